@@ -1,0 +1,48 @@
+using System;
+
+namespace PRILANIX
+{
+    /// <summary>
+    /// Default share of municipal solid waste for a subregion or country, keyed by Id.
+    /// </summary>
+    public class MSWDisposedToSWDS : IIndexedItem<int>
+    {
+        public int Id { get; set; }
+        public int SubregionId { get; set; }
+        public string CountryCode { get; set; }
+        public double DefaultValue { get; set; }
+
+        #region IIndexedItem<int> Members
+
+        public MSWDisposedToSWDS Instance
+        {
+            get { return this; }
+        }
+
+        #endregion
+
+        #region IIndexedItem<int> Members
+
+        public int PrimaryIndex
+        {
+            get { return Id; }
+        }
+
+        #endregion
+
+        #region IIndexedItem Members
+
+        /// <summary>
+        /// No secondary index is defined; any name throws, even though CountryCode exists.
+        /// </summary>
+        public object getSecondaryIndexIdentifier(string secondaryIndexName)
+        {
+            if (string.IsNullOrEmpty(secondaryIndexName))
+                throw new ArgumentOutOfRangeException("secondaryIndexName", "Value cannot be null or empty string");
+
+            throw new ArgumentOutOfRangeException("secondaryIndexName", "Unable to find identifier");
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,46 @@
+using System;
+
+namespace PRILANIX
+{
+    /// <summary>
+    /// Biological treatment type for waste, keyed by Id.
+    /// </summary>
+    public class WasteBiologicalTreatmentType : IIndexedItem<int>
+    {
+        public int Id { get; set; }
+        public string TreatmentTypeName { get; set; }
+
+        #region IIndexedItem<int> Members
+
+        public WasteBiologicalTreatmentType Instance
+        {
+            get { return this; }
+        }
+
+        #endregion
+
+        #region IIndexedItem<int> Members
+
+        public int PrimaryIndex
+        {
+            get { return Id; }
+        }
+
+        #endregion
+
+        #region IIndexedItem Members
+
+        /// <summary>
+        /// No secondary index is defined; any name throws.
+        /// </summary>
+        public object getSecondaryIndexIdentifier(string secondaryIndexName)
+        {
+            if (string.IsNullOrEmpty(secondaryIndexName))
+                throw new ArgumentOutOfRangeException("secondaryIndexName", "Value cannot be null or empty string");
+
+            throw new ArgumentOutOfRangeException("secondaryIndexName", "Unable to find identifier");
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,326 @@
+namespace PRILANIX
+{
+    partial class ucTP1B2
+    {
+        private System.ComponentModel.IContainer components = null;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            Infragistics.Win.Appearance appearance1 = new Infragistics.Win.Appearance();
+            Infragistics.Win.Appearance appearance2 = new Infragistics.Win.Appearance();
+            Infragistics.Win.Appearance appearance3 = new Infragistics.Win.Appearance();
+            Infragistics.Win.Appearance appearance4 = new Infragistics.Win.Appearance();
+            Infragistics.Win.Appearance appearance5 = new Infragistics.Win.Appearance();
+            Infragistics.Win.Appearance appearance6 = new Infragistics.Win.Appearance();
+            Infragistics.Win.Appearance appearance7 = new Infragistics.Win.Appearance();
+            Infragistics.Win.Appearance appearance8 = new Infragistics.Win.Appearance();
+            Infragistics.Win.Appearance appearance9 = new Infragistics.Win.Appearance();
+            Infragistics.Win.Appearance appearance10 = new Infragistics.Win.Appearance();
+            Infragistics.Win.Appearance appearance11 = new Infragistics.Win.Appearance();
+            this.gbxWorksheet = new System.Windows.Forms.GroupBox();
+            this.uddSubcategories = new Infragistics.Win.UltraWinGrid.UltraDropDown();
+            this.lblLegendSector = new System.Windows.Forms.Label();
+            this.lblSector = new System.Windows.Forms.Label();
+            this.lblLegendSubcategory = new System.Windows.Forms.Label();
+            this.gbxData = new System.Windows.Forms.GroupBox();
+            this.btnTSEntry = new System.Windows.Forms.Button();
+            this.btnUncertainties = new System.Windows.Forms.Button();
+            this.btnDelSelRows = new System.Windows.Forms.Button();
+            this.grid1B2 = new Infragistics.Win.UltraWinGrid.UltraGrid();
+            this.btnRowSave = new System.Windows.Forms.Button();
+            this.lblSubCategory = new System.Windows.Forms.Label();
+            this.lblCategory = new System.Windows.Forms.Label();
+            this.lblSheet = new System.Windows.Forms.Label();
+            this.lblLegendSheet = new System.Windows.Forms.Label();
+            this.lblLegendCategory = new System.Windows.Forms.Label();
+            this.gbxWorksheet.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.uddSubcategories)).BeginInit();
+            this.gbxData.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.grid1B2)).BeginInit();
+            this.SuspendLayout();
+            // 
+            // gbxWorksheet
+            // 
+            this.gbxWorksheet.Controls.Add(this.uddSubcategories);
+            this.gbxWorksheet.Controls.Add(this.lblLegendSector);
+            this.gbxWorksheet.Controls.Add(this.lblSector);
+            this.gbxWorksheet.Controls.Add(this.lblLegendSubcategory);
+            this.gbxWorksheet.Controls.Add(this.gbxData);
+            this.gbxWorksheet.Controls.Add(this.lblSubCategory);
+            this.gbxWorksheet.Controls.Add(this.lblCategory);
+            this.gbxWorksheet.Controls.Add(this.lblSheet);
+            this.gbxWorksheet.Controls.Add(this.lblLegendSheet);
+            this.gbxWorksheet.Controls.Add(this.lblLegendCategory);
+            this.gbxWorksheet.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.gbxWorksheet.Location = new System.Drawing.Point(0, 0);
+            this.gbxWorksheet.Name = "gbxWorksheet";
+            this.gbxWorksheet.Size = new System.Drawing.Size(1061, 392);
+            this.gbxWorksheet.TabIndex = 14;
+            this.gbxWorksheet.TabStop = false;
+            this.gbxWorksheet.Text = "Worksheet";
+            // 
+            // uddSubcategories
+            // 
+            appearance1.BackColor = System.Drawing.Color.White;
+            this.uddSubcategories.DisplayLayout.Appearance = appearance1;
+            appearance2.BackColor = System.Drawing.Color.Transparent;
+            this.uddSubcategories.DisplayLayout.Override.CardAreaAppearance = appearance2;
+            appearance3.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(168)))), ((int)(((byte)(167)))), ((int)(((byte)(191)))));
+            appearance3.BackColor2 = System.Drawing.Color.FromArgb(((int)(((byte)(112)))), ((int)(((byte)(111)))), ((int)(((byte)(145)))));
+            appearance3.BackGradientStyle = Infragistics.Win.GradientStyle.Vertical;
+            appearance3.FontData.BoldAsString = "True";
+            appearance3.FontData.Name = "Arial";
+            appearance3.FontData.SizeInPoints = 10F;
+            appearance3.ForeColor = System.Drawing.Color.White;
+            appearance3.ThemedElementAlpha = Infragistics.Win.Alpha.Transparent;
+            this.uddSubcategories.DisplayLayout.Override.HeaderAppearance = appearance3;
+            appearance4.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(168)))), ((int)(((byte)(167)))), ((int)(((byte)(191)))));
+            appearance4.BackColor2 = System.Drawing.Color.FromArgb(((int)(((byte)(112)))), ((int)(((byte)(111)))), ((int)(((byte)(145)))));
+            appearance4.BackGradientStyle = Infragistics.Win.GradientStyle.Vertical;
+            this.uddSubcategories.DisplayLayout.Override.RowSelectorAppearance = appearance4;
+            appearance5.BackColor = System.Drawing.SystemColors.InactiveCaptionText;
+            appearance5.BackColor2 = System.Drawing.SystemColors.InactiveCaptionText;
+            appearance5.BackGradientStyle = Infragistics.Win.GradientStyle.None;
+            appearance5.ForeColor = System.Drawing.Color.Black;
+            this.uddSubcategories.DisplayLayout.Override.SelectedRowAppearance = appearance5;
+            this.uddSubcategories.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(238)));
+            this.uddSubcategories.Location = new System.Drawing.Point(521, 16);
+            this.uddSubcategories.Name = "uddSubcategories";
+            this.uddSubcategories.PreferredDropDownSize = new System.Drawing.Size(0, 0);
+            this.uddSubcategories.Size = new System.Drawing.Size(234, 29);
+            this.uddSubcategories.TabIndex = 11;
+            this.uddSubcategories.Text = "ultraDropDown1";
+            this.uddSubcategories.Visible = false;
+            this.uddSubcategories.InitializeLayout += new Infragistics.Win.UltraWinGrid.InitializeLayoutEventHandler(this.uddSubcategories_InitializeLayout);
+            // 
+            // lblLegendSector
+            // 
+            this.lblLegendSector.AutoSize = true;
+            this.lblLegendSector.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(238)));
+            this.lblLegendSector.Location = new System.Drawing.Point(8, 16);
+            this.lblLegendSector.Name = "lblLegendSector";
+            this.lblLegendSector.Size = new System.Drawing.Size(48, 13);
+            this.lblLegendSector.TabIndex = 0;
+            this.lblLegendSector.Text = "Sector:";
+            // 
+            // lblSector
+            // 
+            this.lblSector.AutoSize = true;
+            this.lblSector.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(238)));
+            this.lblSector.Location = new System.Drawing.Point(103, 16);
+            this.lblSector.Name = "lblSector";
+            this.lblSector.Size = new System.Drawing.Size(40, 13);
+            this.lblSector.TabIndex = 1;
+            this.lblSector.Text = "Energy";
+            // 
+            // lblLegendSubcategory
+            // 
+            this.lblLegendSubcategory.AutoSize = true;
+            this.lblLegendSubcategory.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(238)));
+            this.lblLegendSubcategory.Location = new System.Drawing.Point(8, 48);
+            this.lblLegendSubcategory.Name = "lblLegendSubcategory";
+            this.lblLegendSubcategory.Size = new System.Drawing.Size(82, 13);
+            this.lblLegendSubcategory.TabIndex = 4;
+            this.lblLegendSubcategory.Text = "Subcategory:";
+            // 
+            // gbxData
+            // 
+            this.gbxData.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+            | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
+            this.gbxData.Controls.Add(this.btnTSEntry);
+            this.gbxData.Controls.Add(this.btnUncertainties);
+            this.gbxData.Controls.Add(this.btnDelSelRows);
+            this.gbxData.Controls.Add(this.grid1B2);
+            this.gbxData.Controls.Add(this.btnRowSave);
+            this.gbxData.Location = new System.Drawing.Point(6, 81);
+            this.gbxData.Name = "gbxData";
+            this.gbxData.Size = new System.Drawing.Size(1049, 305);
+            this.gbxData.TabIndex = 8;
+            this.gbxData.TabStop = false;
+            this.gbxData.Text = "Data";
+            // 
+            // btnTSEntry
+            // 
+            this.btnTSEntry.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnTSEntry.Location = new System.Drawing.Point(767, 275);
+            this.btnTSEntry.Name = "btnTSEntry";
+            this.btnTSEntry.Size = new System.Drawing.Size(144, 23);
+            this.btnTSEntry.TabIndex = 27;
+            this.btnTSEntry.Text = "Time Series data entry...";
+            this.btnTSEntry.UseVisualStyleBackColor = true;
+            this.btnTSEntry.Click += new System.EventHandler(this.btnTSEntry_Click);
+            // 
+            // btnUncertainties
+            // 
+            this.btnUncertainties.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnUncertainties.Location = new System.Drawing.Point(632, 275);
+            this.btnUncertainties.Name = "btnUncertainties";
+            this.btnUncertainties.Size = new System.Drawing.Size(129, 23);
+            this.btnUncertainties.TabIndex = 19;
+            this.btnUncertainties.Text = "Uncertainties";
+            this.btnUncertainties.UseVisualStyleBackColor = true;
+            // 
+            // btnDelSelRows
+            // 
+            this.btnDelSelRows.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnDelSelRows.Enabled = false;
+            this.btnDelSelRows.Location = new System.Drawing.Point(917, 275);
+            this.btnDelSelRows.Name = "btnDelSelRows";
+            this.btnDelSelRows.Size = new System.Drawing.Size(126, 23);
+            this.btnDelSelRows.TabIndex = 15;
+            this.btnDelSelRows.Text = "Delete selected rows...";
+            this.btnDelSelRows.UseVisualStyleBackColor = true;
+            // 
+            // grid1B2
+            // 
+            this.grid1B2.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+            | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
+            appearance6.BackColor = System.Drawing.Color.White;
+            this.grid1B2.DisplayLayout.Appearance = appearance6;
+            this.grid1B2.DisplayLayout.AutoFitStyle = Infragistics.Win.UltraWinGrid.AutoFitStyle.ResizeAllColumns;
+            appearance7.BackColor = System.Drawing.SystemColors.InactiveCaption;
+            appearance7.BackColor2 = System.Drawing.SystemColors.InactiveCaptionText;
+            this.grid1B2.DisplayLayout.CaptionAppearance = appearance7;
+            appearance8.BackColor = System.Drawing.Color.Transparent;
+            this.grid1B2.DisplayLayout.Override.CardAreaAppearance = appearance8;
+            appearance9.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(168)))), ((int)(((byte)(167)))), ((int)(((byte)(191)))));
+            appearance9.BackColor2 = System.Drawing.Color.FromArgb(((int)(((byte)(112)))), ((int)(((byte)(111)))), ((int)(((byte)(145)))));
+            appearance9.BackGradientStyle = Infragistics.Win.GradientStyle.Vertical;
+            appearance9.FontData.BoldAsString = "True";
+            appearance9.FontData.Name = "Arial";
+            appearance9.FontData.SizeInPoints = 10F;
+            appearance9.ForeColor = System.Drawing.Color.White;
+            appearance9.ThemedElementAlpha = Infragistics.Win.Alpha.Transparent;
+            this.grid1B2.DisplayLayout.Override.HeaderAppearance = appearance9;
+            appearance10.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(168)))), ((int)(((byte)(167)))), ((int)(((byte)(191)))));
+            appearance10.BackColor2 = System.Drawing.Color.FromArgb(((int)(((byte)(112)))), ((int)(((byte)(111)))), ((int)(((byte)(145)))));
+            appearance10.BackGradientStyle = Infragistics.Win.GradientStyle.Vertical;
+            this.grid1B2.DisplayLayout.Override.RowSelectorAppearance = appearance10;
+            appearance11.BackColor = System.Drawing.SystemColors.InactiveCaptionText;
+            appearance11.BackColor2 = System.Drawing.SystemColors.InactiveCaptionText;
+            appearance11.BackGradientStyle = Infragistics.Win.GradientStyle.None;
+            appearance11.ForeColor = System.Drawing.Color.Black;
+            this.grid1B2.DisplayLayout.Override.SelectedRowAppearance = appearance11;
+            this.grid1B2.DisplayLayout.ScrollBounds = Infragistics.Win.UltraWinGrid.ScrollBounds.ScrollToFill;
+            this.grid1B2.DisplayLayout.ViewStyle = Infragistics.Win.UltraWinGrid.ViewStyle.SingleBand;
+            this.grid1B2.Location = new System.Drawing.Point(6, 14);
+            this.grid1B2.Name = "grid1B2";
+            this.grid1B2.Size = new System.Drawing.Size(1037, 258);
+            this.grid1B2.TabIndex = 9;
+            this.grid1B2.Text = "CH4 emissions from abandoned coal mines";
+            this.grid1B2.AfterCellActivate += new System.EventHandler(this.grid_AfterCellActivate);
+            this.grid1B2.InitializeLayout += new Infragistics.Win.UltraWinGrid.InitializeLayoutEventHandler(this.grid_InitializeLayout);
+            this.grid1B2.InitializeRow += new Infragistics.Win.UltraWinGrid.InitializeRowEventHandler(this.grid_InitializeRow);
+            this.grid1B2.CellListSelect += new Infragistics.Win.UltraWinGrid.CellEventHandler(this.grid_CellListSelect);
+            this.grid1B2.BeforeCellCancelUpdate += new Infragistics.Win.UltraWinGrid.CancelableCellEventHandler(this.grid_BeforeCellCancelUpdate);
+            this.grid1B2.BeforeEnterEditMode += new System.ComponentModel.CancelEventHandler(this.grid_BeforeEnterEditMode);
+            this.grid1B2.BeforeExitEditMode += new Infragistics.Win.UltraWinGrid.BeforeExitEditModeEventHandler(this.grid_BeforeExitEditMode);
+            // 
+            // btnRowSave
+            // 
+            this.btnRowSave.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnRowSave.Enabled = false;
+            this.btnRowSave.Location = new System.Drawing.Point(381, 275);
+            this.btnRowSave.Name = "btnRowSave";
+            this.btnRowSave.Size = new System.Drawing.Size(22, 23);
+            this.btnRowSave.TabIndex = 10;
+            this.btnRowSave.Text = "Save current row";
+            this.btnRowSave.UseVisualStyleBackColor = true;
+            this.btnRowSave.Visible = false;
+            // 
+            // lblSubCategory
+            // 
+            this.lblSubCategory.AutoSize = true;
+            this.lblSubCategory.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(238)));
+            this.lblSubCategory.Location = new System.Drawing.Point(103, 48);
+            this.lblSubCategory.Name = "lblSubCategory";
+            this.lblSubCategory.Size = new System.Drawing.Size(65, 13);
+            this.lblSubCategory.TabIndex = 5;
+            this.lblSubCategory.Text = "subcategory";
+            // 
+            // lblCategory
+            // 
+            this.lblCategory.AutoSize = true;
+            this.lblCategory.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(238)));
+            this.lblCategory.Location = new System.Drawing.Point(103, 32);
+            this.lblCategory.Name = "lblCategory";
+            this.lblCategory.Size = new System.Drawing.Size(245, 13);
+            this.lblCategory.TabIndex = 3;
+            this.lblCategory.Text = "Fugitive Emissions from Fuels - Oil and Natural Gas";
+            // 
+            // lblSheet
+            // 
+            this.lblSheet.AutoSize = true;
+            this.lblSheet.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(238)));
+            this.lblSheet.Location = new System.Drawing.Point(103, 64);
+            this.lblSheet.Name = "lblSheet";
+            this.lblSheet.Size = new System.Drawing.Size(396, 13);
+            this.lblSheet.TabIndex = 7;
+            this.lblSheet.Text = "CO2, CH4 and N2O from fugitive emissions from fuels by source categories – Tier 1";
+            // 
+            // lblLegendSheet
+            // 
+            this.lblLegendSheet.AutoSize = true;
+            this.lblLegendSheet.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(238)));
+            this.lblLegendSheet.Location = new System.Drawing.Point(8, 64);
+            this.lblLegendSheet.Name = "lblLegendSheet";
+            this.lblLegendSheet.Size = new System.Drawing.Size(44, 13);
+            this.lblLegendSheet.TabIndex = 6;
+            this.lblLegendSheet.Text = "Sheet:";
+            // 
+            // lblLegendCategory
+            // 
+            this.lblLegendCategory.AutoSize = true;
+            this.lblLegendCategory.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(238)));
+            this.lblLegendCategory.Location = new System.Drawing.Point(8, 32);
+            this.lblLegendCategory.Name = "lblLegendCategory";
+            this.lblLegendCategory.Size = new System.Drawing.Size(61, 13);
+            this.lblLegendCategory.TabIndex = 2;
+            this.lblLegendCategory.Text = "Category:";
+            // 
+            // ucTP1B2
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.Controls.Add(this.gbxWorksheet);
+            this.Name = "ucTP1B2";
+            this.Size = new System.Drawing.Size(1061, 392);
+            this.Load += new System.EventHandler(this.ucTP1B2_Load);
+            this.gbxWorksheet.ResumeLayout(false);
+            this.gbxWorksheet.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.uddSubcategories)).EndInit();
+            this.gbxData.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this.grid1B2)).EndInit();
+            this.ResumeLayout(false);
+
+        }
+
+        private System.Windows.Forms.GroupBox gbxWorksheet;
+        private System.Windows.Forms.Label lblLegendSector;
+        private System.Windows.Forms.Label lblSector;
+        private System.Windows.Forms.Label lblLegendSubcategory;
+        private System.Windows.Forms.GroupBox gbxData;
+        private System.Windows.Forms.Button btnUncertainties;
+        private System.Windows.Forms.Button btnDelSelRows;
+        private Infragistics.Win.UltraWinGrid.UltraGrid grid1B2;
+        private System.Windows.Forms.Button btnRowSave;
+        private System.Windows.Forms.Label lblSubCategory;
+        private System.Windows.Forms.Label lblCategory;
+        private System.Windows.Forms.Label lblSheet;
+        private System.Windows.Forms.Label lblLegendSheet;
+        private System.Windows.Forms.Label lblLegendCategory;
+        private Infragistics.Win.UltraWinGrid.UltraDropDown uddSubcategories;
+        private System.Windows.Forms.Button btnTSEntry;
+    }
+}

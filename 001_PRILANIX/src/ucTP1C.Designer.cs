@@ -1,0 +1,245 @@
+namespace PRILANIX
+{
+    partial class ucTP1C
+    {
+        private System.ComponentModel.IContainer components = null;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Component Designer generated code
+
+        private void InitializeComponent()
+        {
+            Infragistics.Win.Appearance appearance1 = new Infragistics.Win.Appearance();
+            Infragistics.Win.Appearance appearance2 = new Infragistics.Win.Appearance();
+            Infragistics.Win.Appearance appearance3 = new Infragistics.Win.Appearance();
+            Infragistics.Win.Appearance appearance4 = new Infragistics.Win.Appearance();
+            Infragistics.Win.Appearance appearance5 = new Infragistics.Win.Appearance();
+            Infragistics.Win.Appearance appearance6 = new Infragistics.Win.Appearance();
+            this.gbxWorksheet = new System.Windows.Forms.GroupBox();
+            this.lblLegendSector = new System.Windows.Forms.Label();
+            this.lblSector = new System.Windows.Forms.Label();
+            this.gbxData = new System.Windows.Forms.GroupBox();
+            this.btnTSEntry = new System.Windows.Forms.Button();
+            this.lblInBrackets = new System.Windows.Forms.Label();
+            this.grid1C = new Infragistics.Win.UltraWinGrid.UltraGrid();
+            this.btnRowSave = new System.Windows.Forms.Button();
+            this.lblCategory = new System.Windows.Forms.Label();
+            this.lblSheet = new System.Windows.Forms.Label();
+            this.lblLegendSheet = new System.Windows.Forms.Label();
+            this.lblLegendCategory = new System.Windows.Forms.Label();
+            this.gbxWorksheet.SuspendLayout();
+            this.gbxData.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.grid1C)).BeginInit();
+            this.SuspendLayout();
+            // 
+            // gbxWorksheet
+            // 
+            this.gbxWorksheet.Controls.Add(this.lblLegendSector);
+            this.gbxWorksheet.Controls.Add(this.lblSector);
+            this.gbxWorksheet.Controls.Add(this.gbxData);
+            this.gbxWorksheet.Controls.Add(this.lblCategory);
+            this.gbxWorksheet.Controls.Add(this.lblSheet);
+            this.gbxWorksheet.Controls.Add(this.lblLegendSheet);
+            this.gbxWorksheet.Controls.Add(this.lblLegendCategory);
+            this.gbxWorksheet.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.gbxWorksheet.Location = new System.Drawing.Point(0, 0);
+            this.gbxWorksheet.Name = "gbxWorksheet";
+            this.gbxWorksheet.Size = new System.Drawing.Size(767, 392);
+            this.gbxWorksheet.TabIndex = 14;
+            this.gbxWorksheet.TabStop = false;
+            this.gbxWorksheet.Text = "Worksheet";
+            // 
+            // lblLegendSector
+            // 
+            this.lblLegendSector.AutoSize = true;
+            this.lblLegendSector.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(238)));
+            this.lblLegendSector.Location = new System.Drawing.Point(8, 16);
+            this.lblLegendSector.Name = "lblLegendSector";
+            this.lblLegendSector.Size = new System.Drawing.Size(48, 13);
+            this.lblLegendSector.TabIndex = 0;
+            this.lblLegendSector.Text = "Sector:";
+            // 
+            // lblSector
+            // 
+            this.lblSector.AutoSize = true;
+            this.lblSector.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(238)));
+            this.lblSector.Location = new System.Drawing.Point(103, 16);
+            this.lblSector.Name = "lblSector";
+            this.lblSector.Size = new System.Drawing.Size(40, 13);
+            this.lblSector.TabIndex = 1;
+            this.lblSector.Text = "Energy";
+            // 
+            // gbxData
+            // 
+            this.gbxData.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+            | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
+            this.gbxData.Controls.Add(this.btnTSEntry);
+            this.gbxData.Controls.Add(this.lblInBrackets);
+            this.gbxData.Controls.Add(this.grid1C);
+            this.gbxData.Controls.Add(this.btnRowSave);
+            this.gbxData.Location = new System.Drawing.Point(6, 65);
+            this.gbxData.Name = "gbxData";
+            this.gbxData.Size = new System.Drawing.Size(755, 321);
+            this.gbxData.TabIndex = 8;
+            this.gbxData.TabStop = false;
+            this.gbxData.Text = "Data";
+            // 
+            // btnTSEntry
+            // 
+            this.btnTSEntry.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnTSEntry.Location = new System.Drawing.Point(605, 293);
+            this.btnTSEntry.Name = "btnTSEntry";
+            this.btnTSEntry.Size = new System.Drawing.Size(144, 23);
+            this.btnTSEntry.TabIndex = 28;
+            this.btnTSEntry.Text = "Time Series data entry...";
+            this.btnTSEntry.UseVisualStyleBackColor = true;
+            this.btnTSEntry.Click += new System.EventHandler(this.btnTSEntry_Click);
+            // 
+            // lblInBrackets
+            // 
+            this.lblInBrackets.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+            this.lblInBrackets.AutoSize = true;
+            this.lblInBrackets.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(238)));
+            this.lblInBrackets.ForeColor = System.Drawing.Color.Red;
+            this.lblInBrackets.Location = new System.Drawing.Point(6, 277);
+            this.lblInBrackets.Name = "lblInBrackets";
+            this.lblInBrackets.Size = new System.Drawing.Size(608, 13);
+            this.lblInBrackets.TabIndex = 13;
+            this.lblInBrackets.Text = "(1) In the cell for \"Annual mass of CO2 injected, etc\" for 1C2b Storage, the cumulative amount of CO2 stored should be entered.";
+            // 
+            // grid1C
+            // 
+            this.grid1C.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+            | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
+            appearance1.BackColor = System.Drawing.Color.White;
+            this.grid1C.DisplayLayout.Appearance = appearance1;
+            this.grid1C.DisplayLayout.AutoFitStyle = Infragistics.Win.UltraWinGrid.AutoFitStyle.ResizeAllColumns;
+            appearance2.BackColor = System.Drawing.SystemColors.InactiveCaption;
+            appearance2.BackColor2 = System.Drawing.SystemColors.InactiveCaptionText;
+            this.grid1C.DisplayLayout.CaptionAppearance = appearance2;
+            appearance3.BackColor = System.Drawing.Color.Transparent;
+            this.grid1C.DisplayLayout.Override.CardAreaAppearance = appearance3;
+            appearance4.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(168)))), ((int)(((byte)(167)))), ((int)(((byte)(191)))));
+            appearance4.BackColor2 = System.Drawing.Color.FromArgb(((int)(((byte)(112)))), ((int)(((byte)(111)))), ((int)(((byte)(145)))));
+            appearance4.BackGradientStyle = Infragistics.Win.GradientStyle.Vertical;
+            appearance4.FontData.BoldAsString = "True";
+            appearance4.FontData.Name = "Arial";
+            appearance4.FontData.SizeInPoints = 10F;
+            appearance4.ForeColor = System.Drawing.Color.White;
+            appearance4.ThemedElementAlpha = Infragistics.Win.Alpha.Transparent;
+            this.grid1C.DisplayLayout.Override.HeaderAppearance = appearance4;
+            appearance5.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(168)))), ((int)(((byte)(167)))), ((int)(((byte)(191)))));
+            appearance5.BackColor2 = System.Drawing.Color.FromArgb(((int)(((byte)(112)))), ((int)(((byte)(111)))), ((int)(((byte)(145)))));
+            appearance5.BackGradientStyle = Infragistics.Win.GradientStyle.Vertical;
+            this.grid1C.DisplayLayout.Override.RowSelectorAppearance = appearance5;
+            appearance6.BackColor = System.Drawing.SystemColors.InactiveCaptionText;
+            appearance6.BackColor2 = System.Drawing.SystemColors.InactiveCaptionText;
+            appearance6.BackGradientStyle = Infragistics.Win.GradientStyle.None;
+            appearance6.ForeColor = System.Drawing.Color.Black;
+            this.grid1C.DisplayLayout.Override.SelectedRowAppearance = appearance6;
+            this.grid1C.DisplayLayout.ScrollBounds = Infragistics.Win.UltraWinGrid.ScrollBounds.ScrollToFill;
+            this.grid1C.DisplayLayout.ViewStyle = Infragistics.Win.UltraWinGrid.ViewStyle.SingleBand;
+            this.grid1C.Location = new System.Drawing.Point(6, 13);
+            this.grid1C.Name = "grid1C";
+            this.grid1C.Size = new System.Drawing.Size(743, 261);
+            this.grid1C.TabIndex = 9;
+            this.grid1C.AfterCellUpdate += new Infragistics.Win.UltraWinGrid.CellEventHandler(this.grid_AfterCellUpdate);
+            this.grid1C.InitializeLayout += new Infragistics.Win.UltraWinGrid.InitializeLayoutEventHandler(this.grid_InitializeLayout);
+            this.grid1C.InitializeRow += new Infragistics.Win.UltraWinGrid.InitializeRowEventHandler(this.grid_InitializeRow);
+            this.grid1C.AfterRowCancelUpdate += new Infragistics.Win.UltraWinGrid.RowEventHandler(this.grid1C_AfterRowCancelUpdate);
+            // 
+            // btnRowSave
+            // 
+            this.btnRowSave.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnRowSave.Enabled = false;
+            this.btnRowSave.Location = new System.Drawing.Point(392, 292);
+            this.btnRowSave.Name = "btnRowSave";
+            this.btnRowSave.Size = new System.Drawing.Size(22, 23);
+            this.btnRowSave.TabIndex = 10;
+            this.btnRowSave.Text = "Save current row";
+            this.btnRowSave.UseVisualStyleBackColor = true;
+            this.btnRowSave.Visible = false;
+            // 
+            // lblCategory
+            // 
+            this.lblCategory.AutoSize = true;
+            this.lblCategory.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(238)));
+            this.lblCategory.Location = new System.Drawing.Point(103, 32);
+            this.lblCategory.Name = "lblCategory";
+            this.lblCategory.Size = new System.Drawing.Size(208, 13);
+            this.lblCategory.TabIndex = 3;
+            this.lblCategory.Text = "1.C - CO2 Transport, Injection and Storage";
+            // 
+            // lblSheet
+            // 
+            this.lblSheet.AutoSize = true;
+            this.lblSheet.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(238)));
+            this.lblSheet.Location = new System.Drawing.Point(103, 49);
+            this.lblSheet.Name = "lblSheet";
+            this.lblSheet.Size = new System.Drawing.Size(386, 13);
+            this.lblSheet.TabIndex = 7;
+            this.lblSheet.Text = "Table 1.4a Energy Background Table: 1.C CO2 Transport, Injection and Storage";
+            // 
+            // lblLegendSheet
+            // 
+            this.lblLegendSheet.AutoSize = true;
+            this.lblLegendSheet.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(238)));
+            this.lblLegendSheet.Location = new System.Drawing.Point(8, 49);
+            this.lblLegendSheet.Name = "lblLegendSheet";
+            this.lblLegendSheet.Size = new System.Drawing.Size(44, 13);
+            this.lblLegendSheet.TabIndex = 6;
+            this.lblLegendSheet.Text = "Sheet:";
+            // 
+            // lblLegendCategory
+            // 
+            this.lblLegendCategory.AutoSize = true;
+            this.lblLegendCategory.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(238)));
+            this.lblLegendCategory.Location = new System.Drawing.Point(8, 32);
+            this.lblLegendCategory.Name = "lblLegendCategory";
+            this.lblLegendCategory.Size = new System.Drawing.Size(61, 13);
+            this.lblLegendCategory.TabIndex = 2;
+            this.lblLegendCategory.Text = "Category:";
+            // 
+            // ucTP1C
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.Controls.Add(this.gbxWorksheet);
+            this.Name = "ucTP1C";
+            this.Size = new System.Drawing.Size(767, 392);
+            this.Load += new System.EventHandler(this.ucTP1C_Load);
+            this.gbxWorksheet.ResumeLayout(false);
+            this.gbxWorksheet.PerformLayout();
+            this.gbxData.ResumeLayout(false);
+            this.gbxData.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.grid1C)).EndInit();
+            this.ResumeLayout(false);
+
+        }
+
+        #endregion
+
+        private System.Windows.Forms.GroupBox gbxWorksheet;
+        private System.Windows.Forms.Label lblLegendSector;
+        private System.Windows.Forms.Label lblSector;
+        private System.Windows.Forms.GroupBox gbxData;
+        private Infragistics.Win.UltraWinGrid.UltraGrid grid1C;
+        private System.Windows.Forms.Button btnRowSave;
+        private System.Windows.Forms.Label lblCategory;
+        private System.Windows.Forms.Label lblSheet;
+        private System.Windows.Forms.Label lblLegendSheet;
+        private System.Windows.Forms.Label lblLegendCategory;
+        private System.Windows.Forms.Label lblInBrackets;
+        private System.Windows.Forms.Button btnTSEntry;
+    }
+}

@@ -1,0 +1,308 @@
+namespace PRILANIX
+{
+    partial class ucTP4A_MCF
+    {
+        /// <summary>
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary>
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Component Designer generated code
+
+        /// <summary>
+        /// Required method for Designer support.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            Infragistics.Win.Appearance appearance1 = new Infragistics.Win.Appearance();
+            Infragistics.Win.Appearance appearance2 = new Infragistics.Win.Appearance();
+            Infragistics.Win.Appearance appearance3 = new Infragistics.Win.Appearance();
+            Infragistics.Win.Appearance appearance4 = new Infragistics.Win.Appearance();
+            Infragistics.Win.Appearance appearance5 = new Infragistics.Win.Appearance();
+            Infragistics.Win.Appearance appearance6 = new Infragistics.Win.Appearance();
+            this.gbxWorksheet = new System.Windows.Forms.GroupBox();
+            this.lblLegendSector = new System.Windows.Forms.Label();
+            this.lblSector = new System.Windows.Forms.Label();
+            this.lblLegendSubcategory = new System.Windows.Forms.Label();
+            this.gbxData = new System.Windows.Forms.GroupBox();
+            this.cbxWCT = new System.Windows.Forms.ComboBox();
+            this.lblWCT = new System.Windows.Forms.Label();
+            this.grid4A_MCF = new Infragistics.Win.UltraWinGrid.UltraGrid();
+            this.btnUncertainties = new System.Windows.Forms.Button();
+            this.btnRowSave = new System.Windows.Forms.Button();
+            this.lblSubCategory = new System.Windows.Forms.Label();
+            this.lblCategory = new System.Windows.Forms.Label();
+            this.lblSheet = new System.Windows.Forms.Label();
+            this.lblLegendSheet = new System.Windows.Forms.Label();
+            this.lblLegendCategory = new System.Windows.Forms.Label();
+            this.lblCP = new System.Windows.Forms.Label();
+            this.gbxWorksheet.SuspendLayout();
+            this.gbxData.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.grid4A_MCF)).BeginInit();
+            this.SuspendLayout();
+            // 
+            // gbxWorksheet
+            // 
+            this.gbxWorksheet.Controls.Add(this.lblLegendSector);
+            this.gbxWorksheet.Controls.Add(this.lblSector);
+            this.gbxWorksheet.Controls.Add(this.lblLegendSubcategory);
+            this.gbxWorksheet.Controls.Add(this.gbxData);
+            this.gbxWorksheet.Controls.Add(this.lblSubCategory);
+            this.gbxWorksheet.Controls.Add(this.lblCategory);
+            this.gbxWorksheet.Controls.Add(this.lblSheet);
+            this.gbxWorksheet.Controls.Add(this.lblLegendSheet);
+            this.gbxWorksheet.Controls.Add(this.lblLegendCategory);
+            this.gbxWorksheet.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.gbxWorksheet.Location = new System.Drawing.Point(0, 0);
+            this.gbxWorksheet.Name = "gbxWorksheet";
+            this.gbxWorksheet.Size = new System.Drawing.Size(767, 392);
+            this.gbxWorksheet.TabIndex = 14;
+            this.gbxWorksheet.TabStop = false;
+            this.gbxWorksheet.Text = "Worksheet";
+            // 
+            // lblLegendSector
+            // 
+            this.lblLegendSector.AutoSize = true;
+            this.lblLegendSector.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(238)));
+            this.lblLegendSector.Location = new System.Drawing.Point(8, 16);
+            this.lblLegendSector.Name = "lblLegendSector";
+            this.lblLegendSector.Size = new System.Drawing.Size(48, 13);
+            this.lblLegendSector.TabIndex = 0;
+            this.lblLegendSector.Text = "Sector:";
+            // 
+            // lblSector
+            // 
+            this.lblSector.AutoSize = true;
+            this.lblSector.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(238)));
+            this.lblSector.Location = new System.Drawing.Point(103, 16);
+            this.lblSector.Name = "lblSector";
+            this.lblSector.Size = new System.Drawing.Size(38, 13);
+            this.lblSector.TabIndex = 1;
+            this.lblSector.Text = "Waste";
+            // 
+            // lblLegendSubcategory
+            // 
+            this.lblLegendSubcategory.AutoSize = true;
+            this.lblLegendSubcategory.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(238)));
+            this.lblLegendSubcategory.Location = new System.Drawing.Point(8, 48);
+            this.lblLegendSubcategory.Name = "lblLegendSubcategory";
+            this.lblLegendSubcategory.Size = new System.Drawing.Size(82, 13);
+            this.lblLegendSubcategory.TabIndex = 4;
+            this.lblLegendSubcategory.Text = "Subcategory:";
+            // 
+            // gbxData
+            // 
+            this.gbxData.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+            | System.Windows.Forms.AnchorStyles.Left)
+            | System.Windows.Forms.AnchorStyles.Right)));
+            this.gbxData.Controls.Add(this.lblCP);
+            this.gbxData.Controls.Add(this.cbxWCT);
+            this.gbxData.Controls.Add(this.lblWCT);
+            this.gbxData.Controls.Add(this.grid4A_MCF);
+            this.gbxData.Controls.Add(this.btnUncertainties);
+            this.gbxData.Controls.Add(this.btnRowSave);
+            this.gbxData.Location = new System.Drawing.Point(6, 81);
+            this.gbxData.Name = "gbxData";
+            this.gbxData.Size = new System.Drawing.Size(755, 305);
+            this.gbxData.TabIndex = 8;
+            this.gbxData.TabStop = false;
+            this.gbxData.Text = "Data";
+            // 
+            // cbxWCT
+            // 
+            this.cbxWCT.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cbxWCT.FormattingEnabled = true;
+            this.cbxWCT.Location = new System.Drawing.Point(157, 12);
+            this.cbxWCT.Name = "cbxWCT";
+            this.cbxWCT.Size = new System.Drawing.Size(170, 21);
+            this.cbxWCT.TabIndex = 34;
+            this.cbxWCT.SelectedIndexChanged += new System.EventHandler(this.cbxWCT_SelectedIndexChanged);
+            // 
+            // lblWCT
+            // 
+            this.lblWCT.AutoSize = true;
+            this.lblWCT.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(238)));
+            this.lblWCT.Location = new System.Drawing.Point(5, 15);
+            this.lblWCT.Name = "lblWCT";
+            this.lblWCT.Size = new System.Drawing.Size(147, 13);
+            this.lblWCT.TabIndex = 33;
+            this.lblWCT.Text = "Waste Composition Type";
+            // 
+            // grid4A_MCF
+            // 
+            this.grid4A_MCF.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+            | System.Windows.Forms.AnchorStyles.Left)
+            | System.Windows.Forms.AnchorStyles.Right)));
+            appearance1.BackColor = System.Drawing.Color.White;
+            this.grid4A_MCF.DisplayLayout.Appearance = appearance1;
+            this.grid4A_MCF.DisplayLayout.AutoFitStyle = Infragistics.Win.UltraWinGrid.AutoFitStyle.ResizeAllColumns;
+            appearance2.BackColor = System.Drawing.SystemColors.InactiveCaption;
+            appearance2.BackColor2 = System.Drawing.SystemColors.InactiveCaptionText;
+            this.grid4A_MCF.DisplayLayout.CaptionAppearance = appearance2;
+            appearance3.BackColor = System.Drawing.Color.Transparent;
+            this.grid4A_MCF.DisplayLayout.Override.CardAreaAppearance = appearance3;
+            appearance4.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(168)))), ((int)(((byte)(167)))), ((int)(((byte)(191)))));
+            appearance4.BackColor2 = System.Drawing.Color.FromArgb(((int)(((byte)(112)))), ((int)(((byte)(111)))), ((int)(((byte)(145)))));
+            appearance4.BackGradientStyle = Infragistics.Win.GradientStyle.Vertical;
+            appearance4.FontData.BoldAsString = "True";
+            appearance4.FontData.Name = "Arial";
+            appearance4.FontData.SizeInPoints = 10F;
+            appearance4.ForeColor = System.Drawing.Color.White;
+            appearance4.ThemedElementAlpha = Infragistics.Win.Alpha.Transparent;
+            this.grid4A_MCF.DisplayLayout.Override.HeaderAppearance = appearance4;
+            appearance5.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(168)))), ((int)(((byte)(167)))), ((int)(((byte)(191)))));
+            appearance5.BackColor2 = System.Drawing.Color.FromArgb(((int)(((byte)(112)))), ((int)(((byte)(111)))), ((int)(((byte)(145)))));
+            appearance5.BackGradientStyle = Infragistics.Win.GradientStyle.Vertical;
+            this.grid4A_MCF.DisplayLayout.Override.RowSelectorAppearance = appearance5;
+            appearance6.BackColor = System.Drawing.SystemColors.InactiveCaptionText;
+            appearance6.BackColor2 = System.Drawing.SystemColors.InactiveCaptionText;
+            appearance6.BackGradientStyle = Infragistics.Win.GradientStyle.None;
+            appearance6.ForeColor = System.Drawing.Color.Black;
+            this.grid4A_MCF.DisplayLayout.Override.SelectedRowAppearance = appearance6;
+            this.grid4A_MCF.DisplayLayout.ScrollBounds = Infragistics.Win.UltraWinGrid.ScrollBounds.ScrollToFill;
+            this.grid4A_MCF.DisplayLayout.ViewStyle = Infragistics.Win.UltraWinGrid.ViewStyle.SingleBand;
+            this.grid4A_MCF.Location = new System.Drawing.Point(6, 34);
+            this.grid4A_MCF.Name = "grid4A_MCF";
+            this.grid4A_MCF.Size = new System.Drawing.Size(743, 242);
+            this.grid4A_MCF.TabIndex = 26;
+            this.grid4A_MCF.AfterCellUpdate += new Infragistics.Win.UltraWinGrid.CellEventHandler(this.grid_AfterCellUpdate);
+            this.grid4A_MCF.InitializeLayout += new Infragistics.Win.UltraWinGrid.InitializeLayoutEventHandler(this.grid_InitializeLayout);
+            this.grid4A_MCF.InitializeRow += new Infragistics.Win.UltraWinGrid.InitializeRowEventHandler(this.grid_InitializeRow);
+            this.grid4A_MCF.AfterRowCancelUpdate += new Infragistics.Win.UltraWinGrid.RowEventHandler(this.grid_AfterRowCancelUpdate);
+            this.grid4A_MCF.BeforeEnterEditMode += new System.ComponentModel.CancelEventHandler(this.grid_BeforeEnterEditMode);
+            this.grid4A_MCF.BeforeExitEditMode += new Infragistics.Win.UltraWinGrid.BeforeExitEditModeEventHandler(this.grid_BeforeExitEditMode);
+            // 
+            // btnUncertainties
+            // 
+            this.btnUncertainties.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnUncertainties.Location = new System.Drawing.Point(620, 277);
+            this.btnUncertainties.Name = "btnUncertainties";
+            this.btnUncertainties.Size = new System.Drawing.Size(129, 23);
+            this.btnUncertainties.TabIndex = 25;
+            this.btnUncertainties.Text = "Uncertainties";
+            this.btnUncertainties.UseVisualStyleBackColor = true;
+            this.btnUncertainties.Visible = false;
+            // 
+            // btnRowSave
+            // 
+            this.btnRowSave.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnRowSave.Enabled = false;
+            this.btnRowSave.Location = new System.Drawing.Point(592, 277);
+            this.btnRowSave.Name = "btnRowSave";
+            this.btnRowSave.Size = new System.Drawing.Size(22, 23);
+            this.btnRowSave.TabIndex = 10;
+            this.btnRowSave.Text = "Save current row";
+            this.btnRowSave.UseVisualStyleBackColor = true;
+            this.btnRowSave.Visible = false;
+            // 
+            // lblSubCategory
+            // 
+            this.lblSubCategory.AutoSize = true;
+            this.lblSubCategory.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(238)));
+            this.lblSubCategory.Location = new System.Drawing.Point(103, 48);
+            this.lblSubCategory.Name = "lblSubCategory";
+            this.lblSubCategory.Size = new System.Drawing.Size(65, 13);
+            this.lblSubCategory.TabIndex = 5;
+            this.lblSubCategory.Text = "subcategory";
+            // 
+            // lblCategory
+            // 
+            this.lblCategory.AutoSize = true;
+            this.lblCategory.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(238)));
+            this.lblCategory.Location = new System.Drawing.Point(103, 32);
+            this.lblCategory.Name = "lblCategory";
+            this.lblCategory.Size = new System.Drawing.Size(249, 13);
+            this.lblCategory.TabIndex = 3;
+            this.lblCategory.Text = "Methane emissions from Solid Waste Disposal Sites";
+            // 
+            // lblSheet
+            // 
+            this.lblSheet.AutoSize = true;
+            this.lblSheet.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(238)));
+            this.lblSheet.Location = new System.Drawing.Point(103, 64);
+            this.lblSheet.Name = "lblSheet";
+            this.lblSheet.Size = new System.Drawing.Size(133, 13);
+            this.lblSheet.TabIndex = 7;
+            this.lblSheet.Text = "Methane Correction Factor";
+            // 
+            // lblLegendSheet
+            // 
+            this.lblLegendSheet.AutoSize = true;
+            this.lblLegendSheet.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(238)));
+            this.lblLegendSheet.Location = new System.Drawing.Point(8, 64);
+            this.lblLegendSheet.Name = "lblLegendSheet";
+            this.lblLegendSheet.Size = new System.Drawing.Size(44, 13);
+            this.lblLegendSheet.TabIndex = 6;
+            this.lblLegendSheet.Text = "Sheet:";
+            // 
+            // lblLegendCategory
+            // 
+            this.lblLegendCategory.AutoSize = true;
+            this.lblLegendCategory.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(238)));
+            this.lblLegendCategory.Location = new System.Drawing.Point(8, 32);
+            this.lblLegendCategory.Name = "lblLegendCategory";
+            this.lblLegendCategory.Size = new System.Drawing.Size(61, 13);
+            this.lblLegendCategory.TabIndex = 2;
+            this.lblLegendCategory.Text = "Category:";
+            // 
+            // lblCP
+            // 
+            this.lblCP.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+            this.lblCP.AutoSize = true;
+            this.lblCP.ForeColor = System.Drawing.Color.Red;
+            this.lblCP.Location = new System.Drawing.Point(8, 277);
+            this.lblCP.Name = "lblCP";
+            this.lblCP.Size = new System.Drawing.Size(519, 13);
+            this.lblCP.TabIndex = 35;
+            this.lblCP.Text = "This worksheet allows Ctrl+C/Ctrl+V to copy/paste data. Only editable cells can be overwritten when pasting.";
+            // 
+            // ucTP4A_MCF
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.Controls.Add(this.gbxWorksheet);
+            this.Name = "ucTP4A_MCF";
+            this.Size = new System.Drawing.Size(767, 392);
+            this.Load += new System.EventHandler(this.uc_Load);
+            this.gbxWorksheet.ResumeLayout(false);
+            this.gbxWorksheet.PerformLayout();
+            this.gbxData.ResumeLayout(false);
+            this.gbxData.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.grid4A_MCF)).EndInit();
+            this.ResumeLayout(false);
+
+        }
+
+        #endregion
+
+        private System.Windows.Forms.GroupBox gbxWorksheet;
+        private System.Windows.Forms.Label lblLegendSector;
+        private System.Windows.Forms.Label lblSector;
+        private System.Windows.Forms.Label lblLegendSubcategory;
+        private System.Windows.Forms.GroupBox gbxData;
+        private System.Windows.Forms.Button btnRowSave;
+        private System.Windows.Forms.Label lblSubCategory;
+        private System.Windows.Forms.Label lblCategory;
+        private System.Windows.Forms.Label lblSheet;
+        private System.Windows.Forms.Label lblLegendSheet;
+        private System.Windows.Forms.Label lblLegendCategory;
+        private System.Windows.Forms.Button btnUncertainties;
+        private Infragistics.Win.UltraWinGrid.UltraGrid grid4A_MCF;
+        private System.Windows.Forms.ComboBox cbxWCT;
+        private System.Windows.Forms.Label lblWCT;
+        private System.Windows.Forms.Label lblCP;
+    }
+}
