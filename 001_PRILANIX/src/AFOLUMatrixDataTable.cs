@@ -4,13 +4,7 @@ using System.Linq;
 using System.Data.OleDb;
 using System.Data;
 using System.Data.Common;
-using MimeVex.Common.DataManagement.Managers;
-using MimeVex.Common.DataManagement.Commands;
-using MimeVex.Common.DataManagement.Databases;
-using MimeVex.Common.Shared;
 using MimeVex.Common.Comparers;
-using MimeVex.Common.Interfaces;
-using MimeVex.Waste.Interfaces;
 
 namespace PRILANIX
 {

@@ -9,7 +9,6 @@ namespace PRILANIX
    using System.Xml;
    using System.Windows.Forms;
 
-   using Spirit.Db;
    using Spirit.TranslationManager;
    using Infragistics.Excel;
 

@@ -6,22 +6,15 @@ using System.Data.SqlClient;
 using System.Windows.Forms;
 using System.Data.OleDb;
 using System.Xml;
-using Spirit.Common;
-using Spirit.Common.Model;
-using Spirit.Common.Model.Dao;
 using Infragistics.Win.UltraWinGrid.ExcelExport;
-using PRILANIX.Plugins;
 using Infragistics.Excel;
-using Interfaces;
 using Excel = Infragistics.Excel;
-using Res = Resources.ExceptionTexts;
 using Infragistics.Win.UltraWinCalcManager;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinCalcManager.Excel;
 using Infragistics.Shared;
 using System.Xml.Xsl;
 using Infragistics.Win.UltraWinChart;
-using PRILANIX.Plugins.PlugInD1.Inventory;
 using Infragistics.Win.UltraWinTree;
 
 namespace PRILANIX

@@ -2,9 +2,8 @@ using System;
 using System.Data;
 using System.Diagnostics.Contracts;
 
-using MimeVex.Common;
 
-using PRILANIX.Managers;
+using static PRILANIX.Managers;
 
 namespace PRILANIX
 {

@@ -6,11 +6,7 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Excel;
 
-using CrfParser;
-using General;
-using General.Exceptions;
-using PRILANIX.Managers;
-using PRILANIX.Model;
+using static PRILANIX.Managers;
 using System.Windows.Forms;
 
 namespace PRILANIX

@@ -11,6 +11,14 @@ namespace PRILANIX
 {
     class BackgroundAFOLUCrateReportHandler34 : AbstractCrateReportHandler
     {
+        #region DataSource's column names
+
+        private const string IPCC_CODE = "ipcc_code";
+        private const string IPCC_LEVEL = "ipcc_level";
+        private const string AGGREGATED = "aggregated";
+        private const string SORTORDER = "sortorder";
+        #endregion
+
         public BackgroundAFOLUCrateReportHandler34(string reportName, DataTable dataSource, Action loopMethod) : base(3,reportName, loopMethod)
         {
             DataSource = dataSource;
@@ -400,8 +408,8 @@ namespace PRILANIX
 
             // The code, level, aggregation flag and sort order are internal columns used by
             // InitializeRow and the summing, and are never shown.
-            e.Layout.Bands[0].Columns[DRABEBEX_CODE].Hidden = true;
-            e.Layout.Bands[0].Columns[DRABEBEX_LEVEL].Hidden = true;
+            e.Layout.Bands[0].Columns[IPCC_CODE].Hidden = true;
+            e.Layout.Bands[0].Columns[IPCC_LEVEL].Hidden = true;
             e.Layout.Bands[0].Columns[AGGREGATED].Hidden = true;
 
             //sorting
@@ -429,7 +437,7 @@ namespace PRILANIX
 
             // The cast needs a non-null int. Level 0 and level 1 rows, the top categories, are
             // shown in bold.
-            if ((int)e.Row.Cells[DRABEBEX_LEVEL].Value <= 1)
+            if ((int)e.Row.Cells[IPCC_LEVEL].Value <= 1)
                 e.Row.Cells[CATEGORY].Appearance.FontData.Bold = DefaultableBoolean.True;
 
             // AGGREGATED must never be DBNull on any row, or the bool cast throws. Parent rows get
@@ -569,10 +577,10 @@ namespace PRILANIX
 
                     aggRow = DataSource.Rows[i];
 
-                    // The code is read through the "drabebex_code" column name, so it must stay
-                    // equal to the DRABEBEX_CODE column created in CreateColumns4DataSource. A
+                    // The code is read through the "ipcc_code" column name, so it must stay
+                    // equal to the IPCC_CODE column created in CreateColumns4DataSource. A
                     // DBNull code here fails the string cast.
-                    ComputeAggregatedValue4Row((string)DataSource.Rows[i]["drabebex_code"], aggRow);
+                    ComputeAggregatedValue4Row((string)DataSource.Rows[i]["ipcc_code"], aggRow);
                 }
             }
         }
@@ -646,10 +654,10 @@ namespace PRILANIX
             col.DefaultValue = 0.0;
             DataSource.Columns.Add(col);
 
-            col = new System.Data.DataColumn(DRABEBEX_CODE, typeof(string));
+            col = new System.Data.DataColumn(IPCC_CODE, typeof(string));
             DataSource.Columns.Add(col);
 
-            col = new System.Data.DataColumn(DRABEBEX_LEVEL, typeof(int));
+            col = new System.Data.DataColumn(IPCC_LEVEL, typeof(int));
             DataSource.Columns.Add(col);
 
             // AGGREGATED has no default, so whoever fills the table must set it on every row
@@ -677,11 +685,11 @@ namespace PRILANIX
     
         #region RM related methods
         /// <summary>
-        /// Adds the numeric columns of every leaf row whose code falls under aggDrabebexCode onto
+        /// Adds the numeric columns of every leaf row whose code falls under aggIpccCode onto
         /// aggRow. It adds to the value aggRow already holds, so the caller must reset that value
         /// first.
         /// </summary>
-        public void ComputeAggregatedValue4Row(string aggDrabebexCode, DataRow aggRow)
+        public void ComputeAggregatedValue4Row(string aggIpccCode, DataRow aggRow)
         {
             DataRow poi;
             for (int i = 0; i < DataSource.Rows.Count; i++)
@@ -692,7 +700,7 @@ namespace PRILANIX
                 // order of the rows.
                 if (!(bool)poi[AGGREGATED])
                 {
-                    if (isChild(aggDrabebexCode, (string)poi[DRABEBEX_CODE]))
+                    if (isChild(aggIpccCode, (string)poi[IPCC_CODE]))
                     {
                         sum(aggRow, poi, EM_CO2);
                         sum(aggRow, poi, EM_CH4_BIO);
@@ -716,12 +724,12 @@ namespace PRILANIX
             }
         }
 
-        private bool isChild(string drabebexParentCode,string drabebexChildCode)
+        private bool isChild(string ipccParentCode,string ipccChildCode)
         {
             // The child belongs to the parent when its code starts with the parent code, ignoring
             // case. For example, parent "3B" matches children "3B1" and "3b2a". A child code
             // shorter than the parent never matches.
-            return String.Compare(drabebexParentCode, 0, drabebexChildCode, 0, drabebexParentCode.Length, true) == 0;
+            return String.Compare(ipccParentCode, 0, ipccChildCode, 0, ipccParentCode.Length, true) == 0;
         }
         #endregion
     }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
-using BbMngr;
 using Infragistics.Win.UltraWinGrid.ExcelExport;
 
 namespace PRILANIX

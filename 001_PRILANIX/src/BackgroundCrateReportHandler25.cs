@@ -6,8 +6,7 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinEditors;
 using PRILANIX.Properties;
-using PRILANIX.Managers;
-using Spirit.TranslationManager.Library;
+using static PRILANIX.Managers;
 
 namespace PRILANIX
 {

@@ -10,8 +10,7 @@ using Infragistics.Excel;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 
-using PRILANIX.Managers;
-using PRILANIX.Interface;
+using static PRILANIX.Managers;
 using PRILANIX.Properties;
 
 namespace PRILANIX
@@ -706,7 +705,7 @@ namespace PRILANIX
         {
             // Queries the category manager once per recursion level. Aggregation therefore costs
             // rows × parents × tree depth lookups.
-            IList children = MngIpccCategory.GetItems("TreeIndex", ipccParentCode);
+            IList children = new List<IpccCategory>(MngIpccCategory.GetItems("TreeIndex", ipccParentCode));
 
             foreach (IpccCategory candidate in children)
             {

@@ -167,8 +167,8 @@ namespace PRILANIX
 					 }
 				 });
 
-			e.Layout.Bands[0].Columns["drabebex_code"].Hidden = true;
-			e.Layout.Bands[0].Columns["drabebex_level"].Hidden = true;
+			e.Layout.Bands[0].Columns["ipcc_code"].Hidden = true;
+			e.Layout.Bands[0].Columns["ipcc_level"].Hidden = true;
 			e.Layout.Bands[0].Columns["aggregated"].Hidden = true;
 			e.Layout.Bands[0].Columns["co2Eq"].Hidden = true;
 			e.Layout.Bands[0].Columns["flag"].Hidden = true;
@@ -190,13 +190,13 @@ namespace PRILANIX
 		public override void InitializeRow(InitializeRowEventArgs e)
 		{
 			DataRowView drv = (DataRowView)e.Row.ListObject;
-			if (e.Row.Cells["drabebex_level"].Value != DBNull.Value && (int)e.Row.Cells["drabebex_level"].Value <= 1)
+			if (e.Row.Cells["ipcc_level"].Value != DBNull.Value && (int)e.Row.Cells["ipcc_level"].Value <= 1)
 			{
 				e.Row.Cells["category"].Appearance.FontData.Bold = DefaultableBoolean.True;
 			}
-			if ((e.Row.Cells["drabebex_code"].Value != DBNull.Value && (string)e.Row.Cells["drabebex_code"].Value == "CO2Eq")
-				 || (e.Row.Cells["drabebex_code"].Value != DBNull.Value && (string)e.Row.Cells["drabebex_code"].Value == "EmOrUnit")
-				 || (e.Row.Cells["drabebex_code"].Value != DBNull.Value && (string)e.Row.Cells["drabebex_code"].Value == "EmCO2Unit"))
+			if ((e.Row.Cells["ipcc_code"].Value != DBNull.Value && (string)e.Row.Cells["ipcc_code"].Value == "CO2Eq")
+				 || (e.Row.Cells["ipcc_code"].Value != DBNull.Value && (string)e.Row.Cells["ipcc_code"].Value == "EmOrUnit")
+				 || (e.Row.Cells["ipcc_code"].Value != DBNull.Value && (string)e.Row.Cells["ipcc_code"].Value == "EmCO2Unit"))
 			{
 				e.Row.Cells["category"].Appearance.FontData.Bold = DefaultableBoolean.True;
 			}
@@ -292,7 +292,7 @@ namespace PRILANIX
 						}
 
 					});
-					this.ComputeAggregatedValue4Row((string)this.DataSource.Rows[i]["drabebex_code"], this.DataSource.Rows[i]);
+					this.ComputeAggregatedValue4Row((string)this.DataSource.Rows[i]["ipcc_code"], this.DataSource.Rows[i]);
 				}
 			}
 		}
@@ -301,12 +301,12 @@ namespace PRILANIX
 		/// Only non-aggregated rows are summed, so a parent never adds in another parent's total;
 		/// with nested aggregated rows each one sums its leaves directly.
 		/// </summary>
-		public void ComputeAggregatedValue4Row(string aggDrabebexCode, DataRow aggRow)
+		public void ComputeAggregatedValue4Row(string aggIpccCode, DataRow aggRow)
 		{
 			for (int i = 0; i < this.DataSource.Rows.Count; i++)
 			{
 				DataRow row = this.DataSource.Rows[i];
-				if (!(bool)row["aggregated"] && this.isChild(aggDrabebexCode, (string)row["drabebex_code"]))
+				if (!(bool)row["aggregated"] && this.isChild(aggIpccCode, (string)row["ipcc_code"]))
 				{
 					this.LoopAllGases((colType, colName, colCaption) =>
 					{
@@ -340,19 +340,19 @@ namespace PRILANIX
 		/// search: an exact match returns true, otherwise the search recurses into that subtree.
 		/// The result is true only when the child code is found somewhere under the parent.
 		/// </summary>
-		private bool isChild(string drabebexParentCode, string drabebexChildCode)
+		private bool isChild(string ipccParentCode, string ipccChildCode)
 		{
-			foreach (DrabebexCategory drabebexCategory in Managers.MngDrabebexCategory.GetItems("TreeIndex", drabebexParentCode))
+			foreach (IpccCategory ipccCategory in Managers.MngIpccCategory.GetItems("TreeIndex", ipccParentCode))
 			{
-				if (drabebexChildCode.Contains(drabebexCategory.DrabebexCode))
+				if (ipccChildCode.Contains(ipccCategory.IpccCode))
 				{
-					if (drabebexChildCode.Equals(drabebexCategory.DrabebexCode))
+					if (ipccChildCode.Equals(ipccCategory.IpccCode))
 					{
 						return true;
 					}
 					else
 					{
-						if (this.isChild(drabebexCategory.DrabebexCode, drabebexChildCode))
+						if (this.isChild(ipccCategory.IpccCode, ipccChildCode))
 						{
 							return true;
 						}
@@ -369,7 +369,7 @@ namespace PRILANIX
 		protected override void BeforeDataReloading()
 		{
 			DataRow newRow = this.DataSource.NewRow();
-			newRow["drabebex_code"] = "EmOrUnit";
+			newRow["ipcc_code"] = "EmOrUnit";
 			newRow["category"] = this.EmissionsForGHGsWithoutCO2ConfFactor;
 			this.DataSource.Rows.Add(newRow);
 		}
@@ -378,7 +378,7 @@ namespace PRILANIX
 		{
 			var cmd = CmdFactory.getDbCommand();
 			String selectSt = String.Empty;
-			selectSt = "SELECT drabebex_code, extended_text FROM report_row_extend WHERE report_name = @reportName";
+			selectSt = "SELECT ipcc_code, extended_text FROM report_row_extend WHERE report_name = @reportName";
 
 			cmd.CommandText = selectSt;
 			var reportNameParameter = cmd.CreateParameter();
@@ -386,33 +386,33 @@ namespace PRILANIX
 			reportNameParameter.Value = (object)this.ReportName ?? DBNull.Value;
 			cmd.Parameters.Add(reportNameParameter);
 
-			Dictionary<TempKey, DataRow> indexDrabebex = this.createTempIndex(this.DataSource);
+			Dictionary<TempKey, DataRow> indexIpcc = this.createTempIndex(this.DataSource);
 			// An empty table has nothing to label, so the query is skipped.
-			if (indexDrabebex.Count == 0)
+			if (indexIpcc.Count == 0)
 			{
 				return;
 			}
-			string drabebexCode = string.Empty;
+			string ipccCode = string.Empty;
 			DataRow row = null;
 			TempKey tk = null;
 			CmdExecutor.executeReader(cmd, (data) =>
 			{
-				drabebexCode = (string)data["drabebex_code"];
-				tk = new TempKey() { DrabebexCode = (string)data["drabebex_code"], CO2Eq = false };
-				if (indexDrabebex.ContainsKey(tk))
+				ipccCode = (string)data["ipcc_code"];
+				tk = new TempKey() { IpccCode = (string)data["ipcc_code"], CO2Eq = false };
+				if (indexIpcc.ContainsKey(tk))
 				{
-					row = indexDrabebex[tk];
+					row = indexIpcc[tk];
 					row["category"] = string.Format("{0} {1}", (string)row["category"], (string)data["extended_text"]);
 				}
 
 				// Only 2.B.10 also extends the label of its CO2-equivalent row; for every other
 				// code only the row with co2Eq = false is extended.
-				if (drabebexCode == "2.B.10")
+				if (ipccCode == "2.B.10")
 				{
-					tk = new TempKey() { DrabebexCode = (string)data["drabebex_code"], CO2Eq = true };
-					if (indexDrabebex.ContainsKey(tk))
+					tk = new TempKey() { IpccCode = (string)data["ipcc_code"], CO2Eq = true };
+					if (indexIpcc.ContainsKey(tk))
 					{
-						row = indexDrabebex[tk];
+						row = indexIpcc[tk];
 						row["category"] = string.Format("{0} {1}", (string)row["category"], (string)data["extended_text"]);
 					}
 				}
@@ -487,7 +487,7 @@ namespace PRILANIX
 
 		private class TempKey
 		{
-			public String DrabebexCode { get; set; }
+			public String IpccCode { get; set; }
 			public bool CO2Eq { get; set; }
 
 			public override bool Equals(object obj)
@@ -497,7 +497,7 @@ namespace PRILANIX
 					return false;
 				}
 				TempKey other = (TempKey)obj;
-				if (this.DrabebexCode.Equals(other.DrabebexCode))
+				if (this.IpccCode.Equals(other.IpccCode))
 				{
 					return this.CO2Eq.Equals(other.CO2Eq);
 				}
@@ -506,25 +506,25 @@ namespace PRILANIX
 
 			/// <summary>
 			/// Hash is built from the code plus the flag text, matching Equals, which compares both
-			/// fields; a null DrabebexCode makes Equals throw.
+			/// fields; a null IpccCode makes Equals throw.
 			/// </summary>
 			public override int GetHashCode()
 			{
-				return (this.DrabebexCode + this.CO2Eq.ToString()).GetHashCode();
+				return (this.IpccCode + this.CO2Eq.ToString()).GetHashCode();
 			}
 		}
 
 		#endregion
 		private Dictionary<TempKey, DataRow> createTempIndex(DataTable table)
 		{
-			Dictionary<TempKey, DataRow> indexDrabebex = new Dictionary<TempKey, DataRow>(table.Rows.Count);
+			Dictionary<TempKey, DataRow> indexIpcc = new Dictionary<TempKey, DataRow>(table.Rows.Count);
 			foreach (DataRow row in table.Rows)
 			{
-				// Dictionary.Add throws on a duplicate (drabebex_code, co2Eq) pair, so each code
+				// Dictionary.Add throws on a duplicate (ipcc_code, co2Eq) pair, so each code
 				// may appear at most once per co2Eq value in the table.
-				indexDrabebex.Add(new TempKey() { DrabebexCode = (string)row["drabebex_code"], CO2Eq = (bool)row["co2Eq"] }, row);
+				indexIpcc.Add(new TempKey() { IpccCode = (string)row["ipcc_code"], CO2Eq = (bool)row["co2Eq"] }, row);
 			}
-			return indexDrabebex;
+			return indexIpcc;
 		}
 
 		private void ApplyStyleToCell(UltraGridCell cell)
@@ -575,7 +575,7 @@ namespace PRILANIX
 				}
 			});
 
-			col = new DataColumn("drabebex_code", System.Type.GetType("System.String"));
+			col = new DataColumn("ipcc_code", System.Type.GetType("System.String"));
 			col.DefaultValue = string.Empty;
 			this.DataSource.Columns.Add(col);
 
@@ -583,7 +583,7 @@ namespace PRILANIX
 			col.DefaultValue = false;
 			this.DataSource.Columns.Add(col);
 
-			col = new DataColumn("drabebex_level", System.Type.GetType("System.Int32"));
+			col = new DataColumn("ipcc_level", System.Type.GetType("System.Int32"));
 			this.DataSource.Columns.Add(col);
 
 			col = new DataColumn("aggregated", System.Type.GetType("System.Boolean"));

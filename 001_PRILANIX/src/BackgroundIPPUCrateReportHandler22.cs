@@ -12,11 +12,6 @@ using Infragistics.Win;
 using Infragistics.Excel;
 using Infragistics.Win.UltraWinGrid;
 
-using Crf=PRILANIX.Language.LanguageResource;
-using SharedItems=Shared.Application.SharedObjects;
-using DB=Shared.Application.DataBase;
-using Managers = Shared.Application.DataManager;
-using Forms = Shared.Application.Forms;
 using MyProp = PRILANIX.Properties;
 
 namespace PRILANIX
@@ -402,7 +397,7 @@ namespace PRILANIX
         /// </summary>
         private bool isChild(string ipccParentCode, string ipccChildCode)
         { 
-            List<IpccCategory> list = Managers.MngIpccCategory.GetItems(@"TreeIndex", ipccParentCode);
+            List<IpccCategory> list = new List<IpccCategory>(Managers.MngIpccCategory.GetItems(@"TreeIndex", ipccParentCode));
             foreach (IpccCategory ipccCategory in list)
             {
                 if (ipccChildCode.Contains(ipccCategory.IpccCode))

@@ -18,7 +18,7 @@ using Infragistics.Excel;
 
 using System.Collections.Generic;
 
-using PRILANIX.Managers;
+using static PRILANIX.Managers;
 using PRILANIX.Properties;
 
 #endregion
@@ -29,47 +29,47 @@ namespace PRILANIX
     {
         private string Categories
         {
-            get { return getText("title_crf_category"); }
+            get { return getText(481); }
         }
         private string OtherHFCs
         {
             // The text is laid out as the caption followed by "(2)", then a new line, then the NE
             // notation key.
-            get { return string.Format("{1}(2){0}{2}", System.Environment.NewLine, getText("title_crf_other_hfcs"), getText("label_notation_key_NE")); }
+            get { return string.Format("{1}(2){0}{2}", System.Environment.NewLine, getText(558), getText(464)); }
         }
         private string OtherPFCs
         {
-            get { return string.Format("{1}(2){0}{2}", System.Environment.NewLine, getText("title_crf_other_pfcs"), getText("label_notation_key_NE")); }
+            get { return string.Format("{1}(2){0}{2}", System.Environment.NewLine, getText(559), getText(464)); }
         }
         private string OtherHalogenatedGases
         {
-            get { return string.Format("{1}(2){0}{2}", System.Environment.NewLine, getText("title_other_halogenated_gases"), getText("label_notation_key_NE")); }
+            get { return string.Format("{1}(2){0}{2}", System.Environment.NewLine, getText(560), getText(464)); }
         }
         private string Total
         {
-            get { return getText("crf_sat_sum"); }
+            get { return getText(520); }
         }
         private string TotalHFCs
         {
-            get { return string.Format("{0} HFCs", getText("crf_sat_sum")); }
+            get { return string.Format("{0} HFCs", getText(520)); }
         }
         private string TotalPFCs
         {
-            get { return string.Format("{0} PFCs", getText("crf_sat_sum")); }
+            get { return string.Format("{0} PFCs", getText(520)); }
         }
 
         private string CO2EqConvFactor
         {
-            get { return string.Format("{0} (1)", getText("gwpFactor")); }
+            get { return string.Format("{0} (1)", getText(218)); }
         }
 
         private string EmissionInOriginalMassUnit
         {
-            get { return string.Format("{0} ({1})", getText("label_em_in"), getText("mass_unit")); }
+            get { return string.Format("{0} ({1})", getText(561), getText(158)); }
         }
         private string EmissionInCO2EqUnit
         {
-            get { return string.Format("{0} (Gg CO2)", getText("label_em_in_co2_eq")); }
+            get { return string.Format("{0} (Gg CO2)", getText(562)); }
         }
         public BackgroundIPPUCrateReportHandler24(string reportName, DataTable dataSource, Action reLoop)
             : base(2, reportName, reLoop)
@@ -86,19 +86,19 @@ namespace PRILANIX
                 switch (TabKey)//TabContainerId
                 {
                     case "backReport22":
-                        ret = getText("tab_bkr2_2");
+                        ret = getText(1384);
                         break;
                     case "backReport24":
-                        ret = getText("tab_bkr2_4");
+                        ret = getText(1387);
                         break;
                     case "backReport26":
-                        ret = getText("tab_bkr2_6");
+                        ret = getText(1388);
                         break;
                     case "backReport27":
-                        ret = getText("tab_bkr2_7");
+                        ret = getText(1389);
                         break;
                     case "backReport210":
-                        ret = getText("tab_bkr2_10");
+                        ret = getText(1379);
                         break;
                     default:
                         break;
@@ -121,7 +121,7 @@ namespace PRILANIX
         public override void CreateHeader(Worksheet ws, Color headerBackColor, Color headerForeColor)
         {
             ws.GetCell("A1").Value = string.Format("{0}: {1}",
-              getText("current_year"), SharedItems.Instance.CurrentInventory.Year);
+              getText(91), SharedItems.Instance.CurrentInventory.Year);
 
             WorksheetMergedCellsRegion cellRegion = null;
 
@@ -389,7 +389,7 @@ namespace PRILANIX
         /// </summary>
         private bool isChild(string ipccParentCode, string ipccChildCode)
         {
-            IList<IpccCategory> lst = MngIpccCategory.GetItems("TreeIndex", ipccParentCode);
+            IList<IpccCategory> lst = new List<IpccCategory>(MngIpccCategory.GetItems("TreeIndex", ipccParentCode));
 
             foreach (IpccCategory cat in lst)
             {

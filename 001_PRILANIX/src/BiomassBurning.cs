@@ -8,12 +8,6 @@ namespace PRILANIX
     /// </summary>
     public enum BiomassBurningType { Unknown, ControlledBiomass, ControlledDOM, WildfireBiomass, WildfireDOM }
 
-    public class BiomassBurningData
-    {
-        public BiomassBurningType BiomassBurningType { get; set; }
-        public decimal? BiomassBurningValue { get; set; }
-    }
-
     internal interface IBiomassBurning
     {
         IList<BiomassBurningData> GetBiomassBurningData(int inventoryId, string countryCode, string ipccCode);

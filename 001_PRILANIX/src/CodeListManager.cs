@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using DataTypes;
-using Utility;
 
 namespace PRILANIX
 {

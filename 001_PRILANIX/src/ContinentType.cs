@@ -1,5 +1,4 @@
 using System;
-using Spirit.Model;
 
 namespace PRILANIX
 {

@@ -1,6 +1,3 @@
-using MimeVex.Landtypes;
-using MimeVex.Common;
-using MimeVex.Extensions;
 
 namespace PRILANIX
 {

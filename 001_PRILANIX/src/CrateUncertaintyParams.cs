@@ -1,4 +1,3 @@
-using MimeVex.Common;
 
 namespace PRILANIX
 {

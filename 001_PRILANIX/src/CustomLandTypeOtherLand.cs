@@ -1,5 +1,4 @@
 using System;
-using Spirit.Core;
 using System.Data.Common;
 using System.Globalization;
 using System.Xml;

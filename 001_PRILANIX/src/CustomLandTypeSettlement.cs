@@ -1,7 +1,6 @@
 using System;
 using System.Data.Common;
 using System.Globalization;
-using PRILANIX.OLE.Interop;
 using System.Xml;
 
 namespace PRILANIX

@@ -13,7 +13,7 @@ namespace PRILANIX
   /// This is a user-defined wetland category of one country, persisted in custom_wetland_type. It
   /// supports change tracking against a snapshot taken in OriginalValue.
   /// </summary>
-  public class CustomLandTypeWetland : ICustomLandType, IReproduceable<ICustomLandType>, IContentComparator<ICustomLandType>, IVersionControl<ICustomLandType>
+  public partial class CustomLandTypeWetland : ICustomLandType, IReproduceable<ICustomLandType>, IContentComparator<ICustomLandType>, IVersionControl<ICustomLandType>
   {
     #region Properties
 
@@ -580,133 +580,133 @@ namespace PRILANIX
 
       // Delete related entries in worksheet_3B1_1
       sqlExpression = "DELETE FROM worksheet_3B1_1 WHERE country_code = '" + countryCode + "' AND ";
-      sqlExpression = sqlExpression + "drabebex_code = '3.B.1.b.iii' AND clt_id_init = " + Id.ToString();
+      sqlExpression = sqlExpression + "ipcc_code = '3.B.1.b.iii' AND clt_id_init = " + Id.ToString();
       DbCmd.CommandText = sqlExpression;
       CmdExecutor.executeNonQuery(DbCmd);
 
       // Delete related entries in worksheet_3B1_2
       sqlExpression = "DELETE FROM worksheet_3B1_2 WHERE country_code = '" + countryCode + "' AND ";
-      sqlExpression = sqlExpression + "drabebex_code = '3.B.1.b.iii' AND clt_id_init = " + Id.ToString();
+      sqlExpression = sqlExpression + "ipcc_code = '3.B.1.b.iii' AND clt_id_init = " + Id.ToString();
       DbCmd.CommandText = sqlExpression;
       CmdExecutor.executeNonQuery(DbCmd);
 
       // Delete related entries in worksheet_3B1_3     
       sqlExpression = "DELETE FROM worksheet_3B1_3 WHERE country_code = '" + countryCode + "' AND ";
-      sqlExpression = sqlExpression + "drabebex_code = '3.B.1.b.iii' AND clt_id_init = " + Id.ToString();
+      sqlExpression = sqlExpression + "ipcc_code = '3.B.1.b.iii' AND clt_id_init = " + Id.ToString();
       DbCmd.CommandText = sqlExpression;
       CmdExecutor.executeNonQuery(DbCmd);
 
       // Delete related entries in worksheet_3B1_4
       sqlExpression = "DELETE FROM worksheet_3B1_4 WHERE country_code = '" + countryCode + "' AND ";
-      sqlExpression = sqlExpression + "drabebex_code = '3.B.1.b.iii' AND clt_id_init = " + Id.ToString();
+      sqlExpression = sqlExpression + "ipcc_code = '3.B.1.b.iii' AND clt_id_init = " + Id.ToString();
       DbCmd.CommandText = sqlExpression;
       CmdExecutor.executeNonQuery(DbCmd);
 
       // Delete related entries in worksheet_3B1_5
       sqlExpression = "DELETE FROM worksheet_3B1_5 WHERE country_code = '" + countryCode + "' AND ";
-      sqlExpression = sqlExpression + "drabebex_code = '3.B.1.b.iii' AND clt_id_init = " + Id.ToString();
+      sqlExpression = sqlExpression + "ipcc_code = '3.B.1.b.iii' AND clt_id_init = " + Id.ToString();
       DbCmd.CommandText = sqlExpression;
       CmdExecutor.executeNonQuery(DbCmd);
 
       // Delete related entries in worksheet_3B1_6
       sqlExpression = "DELETE FROM worksheet_3B1_6 WHERE country_code = '" + countryCode + "' AND ";
-      sqlExpression = sqlExpression + "drabebex_code = '3.B.1.b.iii' AND clt_id_init = " + Id.ToString();
+      sqlExpression = sqlExpression + "ipcc_code = '3.B.1.b.iii' AND clt_id_init = " + Id.ToString();
       DbCmd.CommandText = sqlExpression;
       CmdExecutor.executeNonQuery(DbCmd);
 
       // Delete related entries in worksheet_3B1_7
       sqlExpression = "DELETE FROM worksheet_3B1_7 WHERE country_code = '" + countryCode + "' AND ";
-      sqlExpression = sqlExpression + "drabebex_code = '3.B.1.b.iii' AND clt_id_init = " + Id.ToString();
+      sqlExpression = sqlExpression + "ipcc_code = '3.B.1.b.iii' AND clt_id_init = " + Id.ToString();
       DbCmd.CommandText = sqlExpression;
       CmdExecutor.executeNonQuery(DbCmd);
 
       // Delete related entries in worksheet_3B2_4_GL      
       sqlExpression = "DELETE FROM worksheet_3B2_4_GL WHERE country_code = '" + countryCode + "' AND ";
-      sqlExpression = sqlExpression + "drabebex_code = '3.B.2.b.iii' AND clt_id_init = " + Id.ToString();
+      sqlExpression = sqlExpression + "ipcc_code = '3.B.2.b.iii' AND clt_id_init = " + Id.ToString();
       DbCmd.CommandText = sqlExpression;
       CmdExecutor.executeNonQuery(DbCmd);
 
       // Delete related entries in worksheet_3B2_5      
       sqlExpression = "DELETE FROM worksheet_3B2_5 WHERE country_code = '" + countryCode + "' AND ";
-      sqlExpression = sqlExpression + "drabebex_code = '3.B.2.b.iii' AND clt_id_init = " + Id.ToString();
+      sqlExpression = sqlExpression + "ipcc_code = '3.B.2.b.iii' AND clt_id_init = " + Id.ToString();
       DbCmd.CommandText = sqlExpression;
       CmdExecutor.executeNonQuery(DbCmd);
 
       // Delete related entries in worksheet_3B2_6      
       sqlExpression = "DELETE FROM worksheet_3B2_6 WHERE country_code = '" + countryCode + "' AND ";
-      sqlExpression = sqlExpression + "drabebex_code = '3.B.2.b.iii' AND clt_id_init = " + Id.ToString();
+      sqlExpression = sqlExpression + "ipcc_code = '3.B.2.b.iii' AND clt_id_init = " + Id.ToString();
       DbCmd.CommandText = sqlExpression;
       CmdExecutor.executeNonQuery(DbCmd);
 
       // Delete related entries in worksheet_3B2_3
       sqlExpression = "DELETE FROM worksheet_3B2_3 WHERE country_code = '" + countryCode + "' AND ";
-      sqlExpression = sqlExpression + "drabebex_code = '3.B.2.b.iii' AND clt_id_init = " + Id.ToString();
+      sqlExpression = sqlExpression + "ipcc_code = '3.B.2.b.iii' AND clt_id_init = " + Id.ToString();
       DbCmd.CommandText = sqlExpression;
       CmdExecutor.executeNonQuery(DbCmd);
 
       // Delete related entries in worksheet_3B3_3
       sqlExpression = "DELETE FROM worksheet_3B3_3 WHERE country_code = '" + countryCode + "' AND ";
-      sqlExpression = sqlExpression + "drabebex_code = '3.B.3.b.iii' AND clt_id_init = " + Id.ToString();
+      sqlExpression = sqlExpression + "ipcc_code = '3.B.3.b.iii' AND clt_id_init = " + Id.ToString();
       DbCmd.CommandText = sqlExpression;
       CmdExecutor.executeNonQuery(DbCmd);
 
       // Delete related entries in worksheet_3B3_4
       sqlExpression = "DELETE FROM worksheet_3B3_4 WHERE country_code = '" + countryCode + "' AND ";
-      sqlExpression = sqlExpression + "drabebex_code = '3.B.3.b.iii' AND clt_id_init = " + Id.ToString();
+      sqlExpression = sqlExpression + "ipcc_code = '3.B.3.b.iii' AND clt_id_init = " + Id.ToString();
       DbCmd.CommandText = sqlExpression;
       CmdExecutor.executeNonQuery(DbCmd);
 
       // Delete related entries in worksheet_3B3_5      
       sqlExpression = "DELETE FROM worksheet_3B3_5 WHERE country_code = '" + countryCode + "' AND ";
-      sqlExpression = sqlExpression + "drabebex_code = '3.B.3.b.iii' AND clt_id_init = " + Id.ToString();
+      sqlExpression = sqlExpression + "ipcc_code = '3.B.3.b.iii' AND clt_id_init = " + Id.ToString();
       DbCmd.CommandText = sqlExpression;
       CmdExecutor.executeNonQuery(DbCmd);
 
       // Delete related entries in worksheet_3B3_2      
       sqlExpression = "DELETE FROM worksheet_3B3_2 WHERE country_code = '" + countryCode + "' AND ";
-      sqlExpression = sqlExpression + "drabebex_code = '3.B.3.b.iii' AND clt_id_init = " + Id.ToString();
+      sqlExpression = sqlExpression + "ipcc_code = '3.B.3.b.iii' AND clt_id_init = " + Id.ToString();
       DbCmd.CommandText = sqlExpression;
       CmdExecutor.executeNonQuery(DbCmd);
 
       // Delete related entries in worksheet_3B5_2_GL      
       sqlExpression = "DELETE FROM worksheet_3B5_2_GL WHERE country_code = '" + countryCode + "' AND ";
-      sqlExpression = sqlExpression + "drabebex_code = '3.B.5.b.iv' AND clt_id_init = " + Id.ToString();
+      sqlExpression = sqlExpression + "ipcc_code = '3.B.5.b.iv' AND clt_id_init = " + Id.ToString();
       DbCmd.CommandText = sqlExpression;
       CmdExecutor.executeNonQuery(DbCmd);
 
       // Delete related entries in worksheet_3B5_3      
       sqlExpression = "DELETE FROM worksheet_3B5_3 WHERE country_code = '" + countryCode + "' AND ";
-      sqlExpression = sqlExpression + "drabebex_code = '3.B.5.b.iv' AND clt_id_init = " + Id.ToString();
+      sqlExpression = sqlExpression + "ipcc_code = '3.B.5.b.iv' AND clt_id_init = " + Id.ToString();
       DbCmd.CommandText = sqlExpression;
       CmdExecutor.executeNonQuery(DbCmd);
 
       // Delete related entries in worksheet_3B5_4      
       sqlExpression = "DELETE FROM worksheet_3B5_4 WHERE country_code = '" + countryCode + "' AND ";
-      sqlExpression = sqlExpression + "drabebex_code = '3.B.5.b.iv' AND clt_id_init = " + Id.ToString();
+      sqlExpression = sqlExpression + "ipcc_code = '3.B.5.b.iv' AND clt_id_init = " + Id.ToString();
       DbCmd.CommandText = sqlExpression;
       CmdExecutor.executeNonQuery(DbCmd);
 
       // Delete related entries in worksheet_3B5_1      
       sqlExpression = "DELETE FROM worksheet_3B5_1 WHERE country_code = '" + countryCode + "' AND ";
-      sqlExpression = sqlExpression + "drabebex_code = '3.B.5.b.iv' AND clt_id_init = " + Id.ToString();
+      sqlExpression = sqlExpression + "ipcc_code = '3.B.5.b.iv' AND clt_id_init = " + Id.ToString();
       DbCmd.CommandText = sqlExpression;
       CmdExecutor.executeNonQuery(DbCmd);
 
       // Delete related entries in worksheet_3B6_1_GL      
       sqlExpression = "DELETE FROM worksheet_3B6_1_GL WHERE country_code = '" + countryCode + "' AND ";
-      sqlExpression = sqlExpression + "drabebex_code = '3.B.6.b.iv' AND clt_id_init = " + Id.ToString();
+      sqlExpression = sqlExpression + "ipcc_code = '3.B.6.b.iv' AND clt_id_init = " + Id.ToString();
       DbCmd.CommandText = sqlExpression;
       CmdExecutor.executeNonQuery(DbCmd);
 
       // Delete related entries in worksheet_3B6_2     
       sqlExpression = "DELETE FROM worksheet_3B6_2 WHERE country_code = '" + countryCode + "' AND ";
-      sqlExpression = sqlExpression + "drabebex_code = '3.B.6.b.iv' AND clt_id_init = " + Id.ToString();
+      sqlExpression = sqlExpression + "ipcc_code = '3.B.6.b.iv' AND clt_id_init = " + Id.ToString();
       DbCmd.CommandText = sqlExpression;
       CmdExecutor.executeNonQuery(DbCmd);
 
       // Delete related entries in worksheet_3B6_3      
       sqlExpression = "DELETE FROM worksheet_3B6_3 WHERE country_code = '" + countryCode + "' AND ";
-      sqlExpression = sqlExpression + "drabebex_code = '3.B.6.b.iv' AND clt_id_init = " + Id.ToString();
+      sqlExpression = sqlExpression + "ipcc_code = '3.B.6.b.iv' AND clt_id_init = " + Id.ToString();
       DbCmd.CommandText = sqlExpression;
       CmdExecutor.executeNonQuery(DbCmd);
 

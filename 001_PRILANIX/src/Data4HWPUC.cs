@@ -11,8 +11,8 @@ namespace PRILANIX
     {
         #region UITranslation
         private SharedItems ShrItems { get; set; }
-        public Func<Control, string> HandlerGetTextByCtrl { get; set; }
-        public Func<int, string> HandlerGetTextById { get; set; }
+        public System.Func<Control, string> HandlerGetTextByCtrl { get; set; }
+        public System.Func<int, string> HandlerGetTextById { get; set; }
         public Action<Control, string> HandlerSetText4ActiveTab { get; set; }
         #endregion
 

@@ -14,8 +14,8 @@ namespace PRILANIX
         private CommandExecutor CmdExecutor { get; set; }
 
         #region UITranslation
-        public Func<Control, string> HandlerGetTextByCtrl { get; set; }
-        public Func<int, string> HandlerGetTextById { get; set; }
+        public System.Func<Control, string> HandlerGetTextByCtrl { get; set; }
+        public System.Func<int, string> HandlerGetTextById { get; set; }
         public Action<Control, string> HandlerSetText4ActiveTab { get; set; }
         #endregion
 

@@ -3,7 +3,7 @@ using System;
 namespace PRILANIX
 {
     /// <summary>
-    /// Default value with its error range as text, found by Id or by DrabebexCode.
+    /// Default value with its error range as text, found by Id or by IpccCode.
     /// </summary>
     [Serializable()]
     public class DefaultValueWithErrorRange: IIndexedItem<int>
@@ -14,10 +14,10 @@ namespace PRILANIX
         /// Must match the secondary index name callers pass; renaming the property does not change
         /// this string.
         /// </summary>
-        private const string DRABEBEX_CODE = "DrabebexCode";
+        private const string IPCC_CODE = "IpccCode";
 
         public int Id { get; set; }
-        public string DrabebexCode { get; set; }
+        public string IpccCode { get; set; }
         public int ClimateRegionId { get; set; }
         public string ClimateRegionName { get; set; }
         public double DefaultValue { get; set; }
@@ -35,7 +35,7 @@ namespace PRILANIX
         }
 
         /// <summary>
-        /// Returns DrabebexCode, which may be null if unset; codes should be unique for a lookup to
+        /// Returns IpccCode, which may be null if unset; codes should be unique for a lookup to
         /// be unambiguous.
         /// </summary>
         public object getSecondaryIndexIdentifier(string secondaryIndexName)
@@ -45,8 +45,8 @@ namespace PRILANIX
 
             switch (secondaryIndexName)
             {
-                case DRABEBEX_CODE:
-                    return this.DrabebexCode;
+                case IPCC_CODE:
+                    return this.IpccCode;
             }
 
             throw new ArgumentOutOfRangeException("secondaryIndexName", "Unable to find identifier");

@@ -7,7 +7,7 @@ namespace PRILANIX
     /// <summary>
     /// 
     /// </summary>
-    public class Emission : IValueUnit<double>
+    public partial class Emission : IValueUnit<double>
     {
         /// <summary>
         /// 

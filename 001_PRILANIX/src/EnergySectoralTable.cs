@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.OleDb;
 using System.Collections;
-using Managers;
+using static PRILANIX.Managers;
 
 namespace PRILANIX
 {

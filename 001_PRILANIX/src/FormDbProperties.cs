@@ -98,10 +98,9 @@ namespace PRILANIX
                 // fields stay empty.
                 if (reader.Read())
                 {
-                    // A DBNull in either column makes its cast throw. The catch then reports the
-                    // error, and every field after this point stays unfilled.
+                    // A database that was never backed up has no date; the field stays empty.
                     txtDbVersion.Text = (String)reader["db_version"];
-                    txtLastBackup.Text = ((DateTime)reader["backup_last_run"]).ToShortDateString();
+                    txtLastBackup.Text = reader["backup_last_run"] is DateTime ? ((DateTime)reader["backup_last_run"]).ToShortDateString() : String.Empty;
                 }
                 // The reader is closed before the shared command runs its next query.
                 reader.Close();

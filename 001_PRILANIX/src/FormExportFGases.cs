@@ -127,7 +127,7 @@ namespace PRILANIX
             {
                 CodeListInitializer initializeCodeListManager = new CodeListInitializer();
                 ICodeListManager<GasGroup, short> mngGasGroup = new CodeListManager<GasGroup, short>(initializeCodeListManager.GasGroupInitializer);
-                ICodeListManager<Gas, int> mngGas = Managers.MngGas;
+                ICodeListManager<Gas, short> mngGas = Managers.MngGas;
 
                 // root
                 rootNode = this.tree.Nodes.Add("root", this.getText(391));

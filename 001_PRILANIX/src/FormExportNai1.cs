@@ -309,7 +309,7 @@ namespace PRILANIX
             e.Layout.Bands[0].Columns["em_so2"].CellAppearance.TextHAlign = HAlign.Right;
             e.Layout.Bands[0].Columns["em_so2"].CellActivation = Activation.NoEdit;
 
-            e.Layout.Bands[0].Columns["drabebex_code"].Hidden = true;
+            e.Layout.Bands[0].Columns["ipcc_code"].Hidden = true;
 
             e.Layout.Bands[0].Columns["enabled_cells"].Hidden = true;
 
@@ -331,7 +331,7 @@ namespace PRILANIX
         private void grid_InitializeRow(object sender, InitializeRowEventArgs e)
         {
             // Bold formatting for header rows
-            if ((string)e.Row.Cells["drabebex_code"].Value == "header")
+            if ((string)e.Row.Cells["ipcc_code"].Value == "header")
             {
                 e.Row.Cells["category"].Appearance.FontData.Bold = DefaultableBoolean.True;
                 // The loop starts at 1 and skips the first cell, so the category cell keeps its
@@ -434,7 +434,7 @@ namespace PRILANIX
             e.Layout.Bands[0].Columns["em_sf6"].CellAppearance.TextHAlign = HAlign.Right;
             e.Layout.Bands[0].Columns["em_sf6"].CellActivation = Activation.NoEdit;
             
-            e.Layout.Bands[0].Columns["drabebex_code"].Hidden = true;
+            e.Layout.Bands[0].Columns["ipcc_code"].Hidden = true;
             e.Layout.Bands[0].Columns["enabled_cells"].Hidden = true;
             e.Layout.Bands[0].Columns["aggregated"].Hidden = true;
 
@@ -452,7 +452,7 @@ namespace PRILANIX
         private void grid2_InitializeRow(object sender, InitializeRowEventArgs e)
         {
             // Bold formatting for header rows
-            if ((string)e.Row.Cells["drabebex_code"].Value == "header")
+            if ((string)e.Row.Cells["ipcc_code"].Value == "header")
             {
                 e.Row.Cells["category"].Appearance.FontData.Bold = DefaultableBoolean.True;
                 for (int c = 1; c < e.Row.Cells.Count; c++)

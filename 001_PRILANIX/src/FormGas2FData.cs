@@ -9,32 +9,32 @@ namespace PRILANIX
     {
         private Gas selectedGas;
         private IGas2FData gasData;
-        public DrabebexCategory DrabebexCategory { get; set; }
+        public IpccCategory IpccCategory { get; set; }
 
         #region constructor
-        public FormGas2FData(DrabebexCategory drabebexCategory)
+        public FormGas2FData(IpccCategory ipccCategory)
         {
             // Reset to the default cursor in FormGas2FData_Shown.
             Cursor.Current = Cursors.WaitCursor;
 
             InitializeComponent();
 
-            DrabebexCategory = drabebexCategory;
+            IpccCategory = ipccCategory;
             // 2.F.3 reuses the 2.F.1 group box because Gas2F3Data carries the same four fields.
             // Both boxes share one position, and only one is made visible.
-            switch (DrabebexCategory.DrabebexCode)
+            switch (IpccCategory.IpccCode)
             {
                 case "2.F.1.a":
                 case "2.F.1.b":
-                    gasData = new Gas2F1Data(SharedItems.Instance.Country, DrabebexCategory, null);
+                    gasData = new Gas2F1Data(SharedItems.Instance.Country, IpccCategory, null);
                     gbx2F1.Visible = true;
                     break;
                 case "2.F.2":
-                    gasData = new Gas2F2Data(SharedItems.Instance.Country, DrabebexCategory, null);
+                    gasData = new Gas2F2Data(SharedItems.Instance.Country, IpccCategory, null);
                     gbx2F2.Visible = true;
                     break;
                 case "2.F.3":
-                    gasData = new Gas2F3Data(SharedItems.Instance.Country, DrabebexCategory, null);
+                    gasData = new Gas2F3Data(SharedItems.Instance.Country, IpccCategory, null);
                     gbx2F1.Visible = true;
                     break;
             }
@@ -70,7 +70,7 @@ namespace PRILANIX
             ControlBox = false;
 
             txtCountry.Text = SharedItems.Instance.Country.Name;
-            txtCategory.Text = DrabebexCategory.FullName;
+            txtCategory.Text = IpccCategory.FullName;
 
             FillGases();
         }

@@ -3,9 +3,6 @@ using System.Xml;
 using System.Xml.Schema;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using PRILANIX.Exceptions;
-using PRILANIX.Windows.BusinessLogicLayer;
-using PRILANIX.Windows.BusinessLogicLayer.Definition;
 using Infragistics.Win.UltraWinTree;
 
 namespace PRILANIX

@@ -15,9 +15,6 @@ using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinTree;
 using Infragistics.Win.UltraWinTabs;
 
-using MimeVex.DAL;
-using MimeVex.DAL.ORM;
-using MimeVex.DAL.Managers;
 
 namespace PRILANIX
 {

@@ -14,8 +14,6 @@ using Infragistics.Win.UltraWinChart;
 using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.Misc;
 
-using BasicUtils;
-using DRABEBEX;
 using Spirit.TranslationManager;
 
 namespace PRILANIX
@@ -52,7 +50,7 @@ namespace PRILANIX
 
         private const string COL_ID = "id";
         private const string COL_GAS_ID = "gas_id";
-        private const string COL_DRABEBEX_CODE = "drabebex_code";
+        private const string COL_IPCC_CODE = "ipcc_code";
         private const string COL_LIVESTOCK_CATEGORY_ID = "livestock_category_id";
         private const string COL_REGION_ID = "region_id";
         private const string COL_REGION_CUSTOM = "region_custom";
@@ -1198,6 +1196,11 @@ namespace PRILANIX
             {
                 return ex.Message;
             }
+        }
+
+        public void OnChangeLanguage(Spirit.TranslationManager.Language toLng)
+        {
+            this.translateTexts();
         }
 
         private void translateTexts()

@@ -45,7 +45,7 @@ namespace PRILANIX
             this.chkWorksheetZeroPadding = new System.Windows.Forms.CheckBox();
             this.lblWorksheetMaxDecimalPlaces = new System.Windows.Forms.Label();
             this.numWorksheetMaxDecimalPlaces = new System.Windows.Forms.NumericUpDown();
-            this.chkAutoNavigateDrabebexCategory = new System.Windows.Forms.CheckBox();
+            this.chkAutoNavigateIpccCategory = new System.Windows.Forms.CheckBox();
             this.chkWorksheetsExpandTree = new System.Windows.Forms.CheckBox();
             this.chkOpenWorksheetsMaximized = new System.Windows.Forms.CheckBox();
             this.chkOpenWorksheets = new System.Windows.Forms.CheckBox();
@@ -354,7 +354,7 @@ namespace PRILANIX
             this.ultraTabPageControl3.Controls.Add(this.chkWorksheetZeroPadding);
             this.ultraTabPageControl3.Controls.Add(this.lblWorksheetMaxDecimalPlaces);
             this.ultraTabPageControl3.Controls.Add(this.numWorksheetMaxDecimalPlaces);
-            this.ultraTabPageControl3.Controls.Add(this.chkAutoNavigateDrabebexCategory);
+            this.ultraTabPageControl3.Controls.Add(this.chkAutoNavigateIpccCategory);
             this.ultraTabPageControl3.Controls.Add(this.chkWorksheetsExpandTree);
             this.ultraTabPageControl3.Controls.Add(this.chkOpenWorksheetsMaximized);
             this.ultraTabPageControl3.Controls.Add(this.chkOpenWorksheets);
@@ -404,17 +404,17 @@ namespace PRILANIX
             0});
             this.numWorksheetMaxDecimalPlaces.ValueChanged += new System.EventHandler(this.preference_Changed);
             // 
-            // chkAutoNavigateDrabebexCategory
+            // chkAutoNavigateIpccCategory
             // 
-            this.chkAutoNavigateDrabebexCategory.AutoSize = true;
-            this.chkAutoNavigateDrabebexCategory.BackColor = System.Drawing.Color.Transparent;
-            this.chkAutoNavigateDrabebexCategory.Location = new System.Drawing.Point(42, 92);
-            this.chkAutoNavigateDrabebexCategory.Name = "chkAutoNavigateDrabebexCategory";
-            this.chkAutoNavigateDrabebexCategory.Size = new System.Drawing.Size(313, 17);
-            this.chkAutoNavigateDrabebexCategory.TabIndex = 8;
-            this.chkAutoNavigateDrabebexCategory.Text = "Automatically navigate to the last visited 2006 DRABEBEX Category";
-            this.chkAutoNavigateDrabebexCategory.UseVisualStyleBackColor = false;
-            this.chkAutoNavigateDrabebexCategory.CheckedChanged += new System.EventHandler(this.preference_Changed);
+            this.chkAutoNavigateIpccCategory.AutoSize = true;
+            this.chkAutoNavigateIpccCategory.BackColor = System.Drawing.Color.Transparent;
+            this.chkAutoNavigateIpccCategory.Location = new System.Drawing.Point(42, 92);
+            this.chkAutoNavigateIpccCategory.Name = "chkAutoNavigateIpccCategory";
+            this.chkAutoNavigateIpccCategory.Size = new System.Drawing.Size(313, 17);
+            this.chkAutoNavigateIpccCategory.TabIndex = 8;
+            this.chkAutoNavigateIpccCategory.Text = "Automatically navigate to the last visited 2006 IPCC Category";
+            this.chkAutoNavigateIpccCategory.UseVisualStyleBackColor = false;
+            this.chkAutoNavigateIpccCategory.CheckedChanged += new System.EventHandler(this.preference_Changed);
             // 
             // chkWorksheetsExpandTree
             // 
@@ -424,7 +424,7 @@ namespace PRILANIX
             this.chkWorksheetsExpandTree.Name = "chkWorksheetsExpandTree";
             this.chkWorksheetsExpandTree.Size = new System.Drawing.Size(291, 17);
             this.chkWorksheetsExpandTree.TabIndex = 7;
-            this.chkWorksheetsExpandTree.Text = "Expand full 2006 DRABEBEX Category tree structure by default";
+            this.chkWorksheetsExpandTree.Text = "Expand full 2006 IPCC Category tree structure by default";
             this.chkWorksheetsExpandTree.UseVisualStyleBackColor = false;
             this.chkWorksheetsExpandTree.CheckedChanged += new System.EventHandler(this.preference_Changed);
             // 
@@ -1233,7 +1233,7 @@ namespace PRILANIX
         private System.Windows.Forms.CheckBox chkPromptBackup;
         private System.Windows.Forms.NumericUpDown numBaseYear;
         private System.Windows.Forms.Label lblBaseYear;
-        private System.Windows.Forms.CheckBox chkAutoNavigateDrabebexCategory;
+        private System.Windows.Forms.CheckBox chkAutoNavigateIpccCategory;
         private System.Windows.Forms.CheckBox chkGridThousandSeparator;
         private System.Windows.Forms.Label lblWorksheetMaxDecimalPlaces;
         private System.Windows.Forms.NumericUpDown numWorksheetMaxDecimalPlaces;

@@ -122,7 +122,7 @@ namespace PRILANIX
             chkOpenWorksheets.Checked = Properties.Settings.Default.OpenWorksheetsAfterLogin;
             chkOpenWorksheetsMaximized.Checked = Properties.Settings.Default.OpenWorksheetsMaximized;
             chkWorksheetsExpandTree.Checked = Properties.Settings.Default.ExpandWorksheetsTree;
-            chkAutoNavigateDrabebexCategory.Checked = Properties.Settings.Default.AutoNavigateToLastVisitedDrabebexCategory;
+            chkAutoNavigateIpccCategory.Checked = Properties.Settings.Default.AutoNavigateToLastVisitedIpccCategory;
 
             numWorksheetMaxDecimalPlaces.Value = Properties.Settings.Default.WorksheetMaxDecimalPlaces;
             chkWorksheetZeroPadding.Checked = Properties.Settings.Default.WorksheetDecimalPlacesZeroPadding;
@@ -282,7 +282,7 @@ namespace PRILANIX
             Properties.Settings.Default.OpenWorksheetsAfterLogin = chkOpenWorksheets.Checked;
             Properties.Settings.Default.OpenWorksheetsMaximized = chkOpenWorksheetsMaximized.Checked;
             Properties.Settings.Default.ExpandWorksheetsTree = chkWorksheetsExpandTree.Checked;
-            Properties.Settings.Default.AutoNavigateToLastVisitedDrabebexCategory = chkAutoNavigateDrabebexCategory.Checked;
+            Properties.Settings.Default.AutoNavigateToLastVisitedIpccCategory = chkAutoNavigateIpccCategory.Checked;
             Properties.Settings.Default.WorksheetMaxDecimalPlaces = numWorksheetMaxDecimalPlaces.Value;
             Properties.Settings.Default.WorksheetDecimalPlacesZeroPadding = chkWorksheetZeroPadding.Checked;
             #endregion
@@ -639,7 +639,7 @@ namespace PRILANIX
             chkOpenWorksheets.Text = getText(1268);
             chkOpenWorksheetsMaximized.Text = getText(1269);
             chkWorksheetsExpandTree.Text = getText(1270);
-            chkAutoNavigateDrabebexCategory.Text = getText(1584);
+            chkAutoNavigateIpccCategory.Text = getText(1584);
 
             //reports
             gbxDecimalPlaces.Text = getText(1271);

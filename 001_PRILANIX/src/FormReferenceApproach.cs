@@ -10,7 +10,6 @@ using MimeVex.Common.Events.Args;
 using PRILANIX.Forms.ReferenceApproach;
 using Spirit.TranslationManager;
 using PRILANIX.Properties;
-using MimeVex.Forms;
 using Infragistics.UltraChart.Resources.Appearance;
 using Infragistics.UltraChart.Resources;
 using Infragistics.UltraChart.Shared.Styles;

@@ -26,7 +26,7 @@ namespace PRILANIX
             e.Layout.Override.AllowDelete = DefaultableBoolean.False;
 
             // GROUPS
-            e.Layout.Bands[0].Groups.Add("category", LegendDRABEBEXCategories);
+            e.Layout.Bands[0].Groups.Add("category", LegendIPCCCategories);
             // The category column is pinned so row labels stay visible while scrolling through the
             // wide fuel and gas groups.
             e.Layout.Bands[0].Groups["category"].Header.Fixed = true;
@@ -140,8 +140,8 @@ namespace PRILANIX
             // These columns feed InitializeRow logic (memo flag, level, disabled list) and must
             // stay in the data source even though hidden.
             e.Layout.Bands[0].Columns["memo_item"].Hidden = true;
-            e.Layout.Bands[0].Columns["drabebex_code"].Hidden = true;
-            e.Layout.Bands[0].Columns["drabebex_level"].Hidden = true;
+            e.Layout.Bands[0].Columns["ipcc_code"].Hidden = true;
+            e.Layout.Bands[0].Columns["ipcc_level"].Hidden = true;
             e.Layout.Bands[0].Columns["disabled_cells"].Hidden = true;
             e.Layout.Bands[0].Columns["aggregated"].Hidden = true;
 
@@ -303,7 +303,7 @@ namespace PRILANIX
             }
 
             // categories in bold
-            if ((int)e.Row.Cells["drabebex_level"].Value <= 2)
+            if ((int)e.Row.Cells["ipcc_level"].Value <= 2)
             {
                 e.Row.Cells["category"].Appearance.FontData.Bold = DefaultableBoolean.True;
             }

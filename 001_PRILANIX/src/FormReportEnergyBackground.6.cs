@@ -5,6 +5,7 @@ using System.Data;
 using System.Windows.Forms;
 using Infragistics.Shared;
 using Infragistics.Win;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 
 namespace PRILANIX
 {

@@ -582,7 +582,7 @@ namespace PRILANIX
 			}
 		}
 
-		private string LegendDRABEBEXCategories
+		private string LegendIPCCCategories
 		{
 			get
 			{

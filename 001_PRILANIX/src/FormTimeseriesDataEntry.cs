@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Data;
-using PRILANIX.Events;
-using PRILANIX.Events.Args;
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
 using Spirit.TranslationManager;
@@ -55,7 +53,7 @@ namespace PRILANIX
             // EventDistributor, which is passed to it in UCSimpleFactory.
             Program.frmPreferences.AppPreferencesChanged += new FormPreferences.AppPreferencesChangedEventHandler(this.EventDistributor.OnAppPreferencesChanged);
             Program.LanguageManager.AfterLanguageChange += new Action<Language>(this.OnChangeLanguage);
-            DatabaseManager.Instance.OnConnectionClosed += new Infrastructure.Action(this.DatabaseManager_OnConnectionClosed);
+            DatabaseManager.Instance.OnConnectionClosed += new Action(this.DatabaseManager_OnConnectionClosed);
             Program.currentUser.BeforeUserLogout += new User.BeforeUserLogoutEventHandler(this.currentUser_BeforeUserLogout);
             ShrItems.CurrentInventory.InventoryYearChanged += new Inventory.InventoryYearEventHandler(this.CurrentInventory_InventoryYearChanged);
 
@@ -170,7 +168,7 @@ namespace PRILANIX
             // publishers keep the closed form alive and keep calling into it. Removing a new
             // delegate works because delegates compare equal by target and method.
             Program.frmPreferences.AppPreferencesChanged -= new FormPreferences.AppPreferencesChangedEventHandler(this.EventDistributor.OnAppPreferencesChanged);
-            DatabaseManager.Instance.OnConnectionClosed -= new Infrastructure.Action(this.DatabaseManager_OnConnectionClosed);
+            DatabaseManager.Instance.OnConnectionClosed -= new Action(this.DatabaseManager_OnConnectionClosed);
             Program.LanguageManager.AfterLanguageChange -= new Action<Language>(this.OnChangeLanguage);
             Program.currentUser.BeforeUserLogout -= new User.BeforeUserLogoutEventHandler(this.currentUser_BeforeUserLogout);
             ShrItems.CurrentInventory.InventoryYearChanged -= new Inventory.InventoryYearEventHandler(this.CurrentInventory_InventoryYearChanged);

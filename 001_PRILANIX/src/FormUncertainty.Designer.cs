@@ -44,7 +44,7 @@ namespace PRILANIX
             this.lblUpperEf = new System.Windows.Forms.Label();
             this.lblLowerEf = new System.Windows.Forms.Label();
             this.lblCategory = new System.Windows.Forms.Label();
-            this.txtDrabebexCategory = new System.Windows.Forms.TextBox();
+            this.txtIpccCategory = new System.Windows.Forms.TextBox();
             this.btnCancel = new System.Windows.Forms.Button();
             ((System.ComponentModel.ISupportInitialize)(this.ad_u_lower)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.ad_u_upper)).BeginInit();
@@ -244,15 +244,15 @@ namespace PRILANIX
             this.lblCategory.TabIndex = 11;
             this.lblCategory.Text = "Category";
             // 
-            // txtDrabebexCategory
+            // txtIpccCategory
             // 
-            this.txtDrabebexCategory.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.txtDrabebexCategory.Location = new System.Drawing.Point(90, 55);
-            this.txtDrabebexCategory.Name = "txtDrabebexCategory";
-            this.txtDrabebexCategory.ReadOnly = true;
-            this.txtDrabebexCategory.Size = new System.Drawing.Size(368, 20);
-            this.txtDrabebexCategory.TabIndex = 12;
-            this.txtDrabebexCategory.TabStop = false;
+            this.txtIpccCategory.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.txtIpccCategory.Location = new System.Drawing.Point(90, 55);
+            this.txtIpccCategory.Name = "txtIpccCategory";
+            this.txtIpccCategory.ReadOnly = true;
+            this.txtIpccCategory.Size = new System.Drawing.Size(368, 20);
+            this.txtIpccCategory.TabIndex = 12;
+            this.txtIpccCategory.TabStop = false;
             // 
             // btnCancel
             // 
@@ -272,7 +272,7 @@ namespace PRILANIX
             this.CancelButton = this.btnCancel;
             this.ClientSize = new System.Drawing.Size(470, 283);
             this.Controls.Add(this.btnCancel);
-            this.Controls.Add(this.txtDrabebexCategory);
+            this.Controls.Add(this.txtIpccCategory);
             this.Controls.Add(this.lblCategory);
             this.Controls.Add(this.gbxEFU);
             this.Controls.Add(this.gbxADU);
@@ -318,7 +318,7 @@ namespace PRILANIX
         private System.Windows.Forms.Label lblGas;
         private System.Windows.Forms.ComboBox comGas;
         private System.Windows.Forms.Label lblCategory;
-        private System.Windows.Forms.TextBox txtDrabebexCategory;
+        private System.Windows.Forms.TextBox txtIpccCategory;
         private System.Windows.Forms.Button btnCancel;
 
     }

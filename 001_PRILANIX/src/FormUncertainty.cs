@@ -12,7 +12,7 @@ namespace PRILANIX
         private FuelType fuelType;
         private bool adValuesChanged;
         private bool efValuesChanged;
-        private DrabebexCategory drabebexCategory;
+        private IpccCategory ipccCategory;
         private AdLimits adLimits;
         private EfLimits efLimits;
         private string worksheet;
@@ -78,8 +78,8 @@ namespace PRILANIX
             }
             else
             {
-                // DrabebexCategory must be set before Load when this branch runs.
-                FillGases(DrabebexCategory.DrabebexCode);
+                // IpccCategory must be set before Load when this branch runs.
+                FillGases(IpccCategory.IpccCode);
             }
 
             // The flags are cleared again once all loading is done, so only edits made after Load
@@ -103,17 +103,17 @@ namespace PRILANIX
 
         #region Properties
 
-        public DrabebexCategory DrabebexCategory
+        public IpccCategory IpccCategory
         {
             get
             {
-                return drabebexCategory;
+                return ipccCategory;
             }
 
             set
             {
-                drabebexCategory = value;
-                txtDrabebexCategory.Text = drabebexCategory.FullName;
+                ipccCategory = value;
+                txtIpccCategory.Text = ipccCategory.FullName;
             }
         }
 
@@ -247,7 +247,7 @@ namespace PRILANIX
                 iWorksheet.FillAdUncertainties(adLimits, new CrateUncertaintyParams
                 {
                     InventoryId = SharedItems.Instance.CurrentInventory.InventoryId,
-                    DrabebexCategory = drabebexCategory,
+                    IpccCategory = ipccCategory,
                     Gas = gas,
                     RecordId = record_id,
                     FuelTypeId = fuelType.FuelTypeId
@@ -272,7 +272,7 @@ namespace PRILANIX
                 iWorksheet.FillEfUncertainties(efLimits, new CrateUncertaintyParams
                 {
                     InventoryId = SharedItems.Instance.CurrentInventory.InventoryId,
-                    DrabebexCategory = drabebexCategory,
+                    IpccCategory = ipccCategory,
                     Gas = gas,
                     RecordId = record_id,
                     FuelTypeId = fuelType.FuelTypeId
@@ -327,13 +327,13 @@ namespace PRILANIX
         /// <summary>
         /// method for filling gases
         /// </summary>
-        /// <param name="drabebexCode"></param>
-        private void FillGases(string drabebexCode)
+        /// <param name="ipccCode"></param>
+        private void FillGases(string ipccCode)
         {
             bsGas.Clear();
-            MngGas.LoopAndExecute("DrabebexCodeWS",
+            MngGas.LoopAndExecute("IpccCodeWS",
                                   gas => bsGas.Add(gas),
-                                  new DrabebexWsIndex(drabebexCode, SharedItems.Instance.Worksheet));
+                                  new IpccWsIndex(ipccCode, SharedItems.Instance.Worksheet));
 
             if (SelectedGas != null)
             {
@@ -370,7 +370,7 @@ namespace PRILANIX
                 iWorksheet.SaveAdUncertainties(adLimits, new CrateUncertaintyParams
                 {
                     InventoryId = SharedItems.Instance.CurrentInventory.InventoryId,
-                    DrabebexCategory = drabebexCategory,
+                    IpccCategory = ipccCategory,
                     Gas = gas,
                     RecordId = record_id,
                     FuelTypeId = fuelType.FuelTypeId
@@ -391,7 +391,7 @@ namespace PRILANIX
                 iWorksheet.SaveEfUncertainties(efLimits, new CrateUncertaintyParams
                 {
                     InventoryId = SharedItems.Instance.CurrentInventory.InventoryId,
-                    DrabebexCategory = drabebexCategory,
+                    IpccCategory = ipccCategory,
                     Gas = gas,
                     RecordId = record_id,
                     FuelTypeId = fuelType.FuelTypeId

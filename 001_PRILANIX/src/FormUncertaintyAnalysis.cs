@@ -378,12 +378,12 @@ namespace PRILANIX {
 
             // Hidden
             e.Layout.Bands[0].Columns["record_id"].Hidden = true;
-            e.Layout.Bands[0].Columns["drabebex_code"].Hidden = true;
+            e.Layout.Bands[0].Columns["ipcc_code"].Hidden = true;
             e.Layout.Bands[0].Columns["fuel_type_id"].Hidden = true;
             e.Layout.Bands[0].Columns["gas_id"].Hidden = true;
             e.Layout.Bands[0].Columns["worksheet"].Hidden = true;
 
-            e.Layout.Bands[0].Columns["drabebex_ef_source"].Hidden = true;
+            e.Layout.Bands[0].Columns["ipcc_ef_source"].Hidden = true;
 
             // Ocultar contribuciones cuando el inventario base y T sean los mismos
             if (((Inventory)comBaseYear.SelectedItem).Year == ((Inventory)comYearT.SelectedItem).Year) {
@@ -760,7 +760,7 @@ namespace PRILANIX {
 
         //Variables
         private string LegendPRILANIXCategories {
-            get { return this.getText(153); } // "DRABEBEX Source and sink categories"
+            get { return this.getText(153); } // "IPCC Source and sink categories"
         }
         private string LegendGas {
             get { return this.getText(247); } //"Gas";

@@ -1,13 +1,12 @@
 using System;
 using System.Data.OleDb;
-using Spirit.Design;
 
 namespace PRILANIX
 {
     /// <summary>
     /// Used to manage the data from the GAS table
     /// </summary>
-    public class Gas : IIndexedItem<Int16>
+    public partial class Gas : IIndexedItem<Int16>
     {
         private Int16 gas_id = -1;
         private Int16 gas_group_id = -1;

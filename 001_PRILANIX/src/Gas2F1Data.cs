@@ -2,8 +2,7 @@ using System;
 using System.Data.OleDb;
 using System.Xml;
 
-using MimeVex.Common;
-using PRILANIX.Managers;
+using static PRILANIX.Managers;
 
 namespace PRILANIX
 {

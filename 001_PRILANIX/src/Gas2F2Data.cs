@@ -5,20 +5,20 @@ using System.Data.OleDb;
 namespace PRILANIX
 {
     /// <summary>
-    /// Get and set manual parameters of a gas for a specific method country for a specific drabebex category, for a specific gas
+    /// Get and set manual parameters of a gas for a specific method country for a specific ipcc category, for a specific gas
     /// Note: this is ised in fluorinated gases category 2F2
     /// </summary>
     public class Gas2F2Data : IGas2FData
     {
         /// <summary>
-        /// Constructor for gas2f2 data for a specific country, for a specific drabebex category, for a specific gas
+        /// Constructor for gas2f2 data for a specific country, for a specific ipcc category, for a specific gas
         /// </summary>
-        public Gas2F2Data(Country country, DrabebexCategory drabebexCategory, Gas gas)
+        public Gas2F2Data(Country country, IpccCategory ipccCategory, Gas gas)
         {
             // Load runs after all three keys are set, because it returns with defaults when any
             // key is null.
             this.Country        = country;
-            this.DrabebexCategory   = drabebexCategory;
+            this.IpccCategory   = ipccCategory;
             this.Gas            = gas;
             this.Load();
         }
@@ -38,8 +38,8 @@ namespace PRILANIX
                     case "countryCode":
                         this.Country = Managers.MngCountry.GetItem(node.InnerText);
                         break;
-                    case "drabebexCode":
-                        this.DrabebexCategory = Managers.MngDrabebexCategory.GetItem(node.InnerText);
+                    case "ipccCode":
+                        this.IpccCategory = Managers.MngIpccCategory.GetItem(node.InnerText);
                         break;
                     case "gasId":
                         this.Gas = Managers.MngGas.GetItem(Convert.ToInt16(node.InnerText));
@@ -69,9 +69,9 @@ namespace PRILANIX
         public Country Country { get; set; }
 
         /// <summary>
-        /// DrabebexCategory chosen for this method
+        /// IpccCategory chosen for this method
         /// </summary>
-        public DrabebexCategory DrabebexCategory { get; set; }
+        public IpccCategory IpccCategory { get; set; }
 
         /// <summary>
         /// Gas chosen for this method
@@ -106,7 +106,7 @@ namespace PRILANIX
             this.EmissionFactorOtherYear = 0.0;
             
             // Without all three keys there is no row to look up.
-            if (DrabebexCategory == null || Country == null || Gas == null)
+            if (IpccCategory == null || Country == null || Gas == null)
                 return;
 
             // database comes here
@@ -117,13 +117,13 @@ namespace PRILANIX
             string cmdText = "SELECT intro_year, ef_first_year, ef_other_year ";
             cmdText += "FROM gas_2F2_data WHERE ";
             cmdText += "country_code = ? AND ";
-            cmdText += "drabebex_code = ? AND ";
+            cmdText += "ipcc_code = ? AND ";
             cmdText += "gas_id = " + Gas.Id.ToString();
             cmd.CommandText = cmdText;
             // Positional parameters must be added in the same order as the "?" placeholders:
             // country, then category.
             cmd.Parameters.AddWithValue("country_code", Country.Code ?? string.Empty);
-            cmd.Parameters.AddWithValue("drabebex_code", DrabebexCategory.DrabebexCode ?? string.Empty);
+            cmd.Parameters.AddWithValue("ipcc_code", IpccCategory.IpccCode ?? string.Empty);
             rd = cmd.ExecuteReader();
 
             // Only the first matching row is read.
@@ -148,7 +148,7 @@ namespace PRILANIX
         /// </summary>
         public void Save()
         {
-            if (DrabebexCategory == null || Country == null || Gas == null)
+            if (IpccCategory == null || Country == null || Gas == null)
                 return;
 
             // database comes here
@@ -170,17 +170,17 @@ namespace PRILANIX
                 cmdText += "WHERE ";
                 cmdText += "gas_id = "         + Gas.Id.ToString() + " AND ";
                 cmdText += "country_code = ? AND ";
-                cmdText += "drabebex_code = ?";
+                cmdText += "ipcc_code = ?";
                 cmd.CommandText = cmdText;
                 cmd.Parameters.AddWithValue("country_code", Country.Code ?? string.Empty);
-                cmd.Parameters.AddWithValue("drabebex_code", DrabebexCategory.DrabebexCode ?? string.Empty);
+                cmd.Parameters.AddWithValue("ipcc_code", IpccCategory.IpccCode ?? string.Empty);
                 int numrows = cmd.ExecuteNonQuery();
 
                 // Update-then-insert: zero affected rows means the row does not exist yet. The
                 // reused parameters line up with the two "?" in the insert.
                 if (numrows == 0)
                 {
-                    cmdText = "INSERT INTO gas_2F2_data (gas_id, country_code, drabebex_code, intro_year, ";
+                    cmdText = "INSERT INTO gas_2F2_data (gas_id, country_code, ipcc_code, intro_year, ";
                     cmdText += "ef_first_year, ef_other_year) VALUES (";
                     cmdText += Gas.Id.ToString() + ", ?, ?, ";
                     if (IntroYear != null)
@@ -209,7 +209,7 @@ namespace PRILANIX
         /// <returns>Xml Element holding this data structure</returns>
         public XmlElement ToXmlElement(XmlDocument xmlDoc)
         {
-            if (DrabebexCategory == null || Country == null || Gas == null)
+            if (IpccCategory == null || Country == null || Gas == null)
                 return null;
 
             XmlElement xmlRoot = null;
@@ -223,8 +223,8 @@ namespace PRILANIX
             xmlNode.InnerText = Country.Code;
             xmlRoot.AppendChild(xmlNode);
 
-            xmlNode = xmlDoc.CreateElement("drabebexCode");
-            xmlNode.InnerText = DrabebexCategory.DrabebexCode;
+            xmlNode = xmlDoc.CreateElement("ipccCode");
+            xmlNode.InnerText = IpccCategory.IpccCode;
             xmlRoot.AppendChild(xmlNode);
 
             xmlNode = xmlDoc.CreateElement("gasId");

@@ -5,20 +5,20 @@ using System.Xml;
 namespace PRILANIX
 {
 	/// <summary>
-	/// Get and set manual parameters of a gas for a specific method country for a specific drabebex category, for a specific gas
+	/// Get and set manual parameters of a gas for a specific method country for a specific ipcc category, for a specific gas
 	/// Note: this is used in fluorinated gases category 2F3
 	/// </summary>
 	public class Gas2F3Data : IGas2FData
 	{
 		/// <summary>
-		/// Constructor for gas2f3 data for a specific country, for a specific drabebex category, for a specific gas
+		/// Constructor for gas2f3 data for a specific country, for a specific ipcc category, for a specific gas
 		/// </summary>
-		public Gas2F3Data(Country country, DrabebexCategory drabebexCategory, Gas gas)
+		public Gas2F3Data(Country country, IpccCategory ipccCategory, Gas gas)
 		{
 			// Load runs after all three keys are set, because it returns with defaults when any
 			// key is null.
 			this.Country = country;
-			this.DrabebexCategory = drabebexCategory;
+			this.IpccCategory = ipccCategory;
 			this.Gas = gas;
 			this.Load();
 		}
@@ -56,8 +56,8 @@ namespace PRILANIX
 					case "countryCode":
 						this.Country = Managers.MngCountry.GetItem(node.InnerText);
 						break;
-					case "drabebexCode":
-						this.DrabebexCategory = Managers.MngDrabebexCategory.GetItem(node.InnerText);
+					case "ipccCode":
+						this.IpccCategory = Managers.MngIpccCategory.GetItem(node.InnerText);
 						break;
 					case "gasId":
 						this.Gas = Managers.MngGas.GetItem(Convert.ToInt16(node.InnerText));
@@ -98,9 +98,9 @@ namespace PRILANIX
 		public Country Country { get; set; }
 
 		/// <summary>
-		/// DrabebexCategory chosen for this method
+		/// IpccCategory chosen for this method
 		/// </summary>
-		public DrabebexCategory DrabebexCategory { get; set; }
+		public IpccCategory IpccCategory { get; set; }
 
 		/// <summary>
 		/// Gas chosen for this method
@@ -149,7 +149,7 @@ namespace PRILANIX
 			this.Destroyed = 0.0;
 
 			// Without all three keys there is no row to look up, and the defaults stay.
-			if (DrabebexCategory == null || Country == null || Gas == null)
+			if (IpccCategory == null || Country == null || Gas == null)
 				return;
 
 			// database comes here
@@ -160,14 +160,14 @@ namespace PRILANIX
 			string cmdText = "SELECT intro_year, growth_rate, lifetime, ef_value, destroyed ";
 			cmdText += "FROM gas_2F3_data WHERE ";
 			cmdText += "country_code = ? AND ";
-			cmdText += "drabebex_code = ? AND ";
+			cmdText += "ipcc_code = ? AND ";
 			// The gas id is numeric and goes into the text; the two codes are bound as parameters.
 			cmdText += "gas_id = " + Gas.Id.ToString();
 			cmd.CommandText = cmdText;
 			// OleDb binds positional "?" parameters in the order they are added, which must match
 			// the order in the text: country, then category.
 			cmd.Parameters.AddWithValue("country_code", Country.Code ?? string.Empty);
-			cmd.Parameters.AddWithValue("drabebex_code", DrabebexCategory.DrabebexCode ?? string.Empty);
+			cmd.Parameters.AddWithValue("ipcc_code", IpccCategory.IpccCode ?? string.Empty);
 			rd = cmd.ExecuteReader();
 
 			// Only the first matching row is used.
@@ -198,7 +198,7 @@ namespace PRILANIX
 		/// </summary>
 		public void Save()
 		{
-			if (DrabebexCategory == null || Country == null || Gas == null)
+			if (IpccCategory == null || Country == null || Gas == null)
 				return;
 
 			// database comes here
@@ -223,17 +223,17 @@ namespace PRILANIX
 				// The parameters are bound in the order country, then category, matching the
 				// placeholders.
 				cmdText += "country_code = ? AND ";
-				cmdText += "drabebex_code = ?";
+				cmdText += "ipcc_code = ?";
 				cmd.CommandText = cmdText;
 				cmd.Parameters.AddWithValue("country_code", Country.Code ?? string.Empty);
-				cmd.Parameters.AddWithValue("drabebex_code", DrabebexCategory.DrabebexCode ?? string.Empty);
+				cmd.Parameters.AddWithValue("ipcc_code", IpccCategory.IpccCode ?? string.Empty);
 				int numrows = cmd.ExecuteNonQuery();
 
 				// No row updated means none exists yet, so one is inserted. The same command
 				// object is reused, and its two parameters still match the two "?" in the insert.
 				if (numrows == 0)
 				{
-					cmdText = "INSERT INTO gas_2F3_data (gas_id, country_code, drabebex_code, intro_year, growth_rate, ";
+					cmdText = "INSERT INTO gas_2F3_data (gas_id, country_code, ipcc_code, intro_year, growth_rate, ";
 					cmdText += "lifetime, ef_value, destroyed) VALUES (";
 					cmdText += Gas.Id.ToString() + ", ?, ?, ";
 					if (IntroYear != null)
@@ -261,7 +261,7 @@ namespace PRILANIX
 		/// <returns>Xml Element holding this data structure</returns>
 		public XmlElement ToXmlElement(XmlDocument xmlDoc)
 		{
-			if (DrabebexCategory == null || Country == null || Gas == null)
+			if (IpccCategory == null || Country == null || Gas == null)
 				return null;
 
 			XmlElement xmlRoot = null;
@@ -275,8 +275,8 @@ namespace PRILANIX
 			xmlNode.InnerText = Country.Code;
 			xmlRoot.AppendChild(xmlNode);
 
-			xmlNode = xmlDoc.CreateElement("drabebexCode");
-			xmlNode.InnerText = DrabebexCategory.DrabebexCode;
+			xmlNode = xmlDoc.CreateElement("ipccCode");
+			xmlNode.InnerText = IpccCategory.IpccCode;
 			xmlRoot.AppendChild(xmlNode);
 
 			xmlNode = xmlDoc.CreateElement("gasId");

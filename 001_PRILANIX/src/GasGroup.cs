@@ -3,7 +3,7 @@ namespace PRILANIX
     /// <summary>
     /// A gas grouping keyed by Id. The parameterless constructor gives Id 0 with an empty name.
     /// </summary>
-    public class GasGroup : IIndexedItem<short>
+    public partial class GasGroup : IIndexedItem<short>
     {
         /// <summary>
         /// Creates an invalid default object

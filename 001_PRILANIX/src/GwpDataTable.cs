@@ -2,8 +2,6 @@ using System;
 using System.Data;
 using System.Data.Common;
 using System.Windows.Forms;
-using Spirit.Design;
-using Spirit.Extensions;
 namespace PRILANIX
 {
     /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Data.OleDb;
 using System.Collections;
-using Spirit.Design;
 
 namespace PRILANIX
 {

@@ -686,7 +686,7 @@ namespace PRILANIX
     /// An IWorksheet object is a visitor that 
     /// encapsulates all the worksheets default operations: Initialize, Save data, Load data
     /// </summary>
-    public interface IWorksheet
+    public partial interface IWorksheet
     {
         /// <summary>
         /// Free text remark for the worksheet; SaveWorksheetRemark stores it.
@@ -1097,7 +1097,7 @@ namespace PRILANIX
     /// <summary>
     /// A land type defined by the user
     /// </summary>
-    public interface ICustomLandType : IReproduceable<ICustomLandType>, IContentComparator<ICustomLandType>
+    public partial interface ICustomLandType : IReproduceable<ICustomLandType>, IContentComparator<ICustomLandType>
     {
         int Id { get; set; }
         LandTypeCommonData LandTypeCommonData { get; set; }

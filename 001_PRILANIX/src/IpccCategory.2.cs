@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Data;
 using System.Data.OleDb;
 using PRILANIX;
-using Inventory;
 
 namespace PRILANIX
 {

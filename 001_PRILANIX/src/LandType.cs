@@ -5,7 +5,7 @@ using System.Xml;
 
 namespace PRILANIX
 {
-    public class LandType : IIndexedItem<int>
+    public partial class LandType : IIndexedItem<int>
     {
         /// <summary>
         /// Tables for land type ids during import, one per land category key 1 to 6. They are

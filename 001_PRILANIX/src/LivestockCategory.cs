@@ -6,7 +6,7 @@ namespace PRILANIX
     /// Livestock category record with change tracking: OriginalValue holds the snapshot that
     /// IsDirty, Reset and CreateSnapshot work against.
     /// </summary>
-    public class LivestockCategory : IIndexedItem<int>, IVersionControl<LivestockCategory>, IReproduceable<LivestockCategory>, IContentComparator<LivestockCategory>
+    public partial class LivestockCategory : IIndexedItem<int>, IVersionControl<LivestockCategory>, IReproduceable<LivestockCategory>, IContentComparator<LivestockCategory>
     {
         public int Id { get; set; }
         public int LivestockCategoryId { get; set; }

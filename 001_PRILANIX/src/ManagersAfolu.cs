@@ -18,5 +18,27 @@ namespace PRILANIX
         public static ICodeListManager<LeafType, int> MngLeafType { get; set; }
         public static ICodeListManager<RiceEcosystem, int> MngRiceEcosystem { get; set; }
 
+        /// <summary>
+        /// Loads the AFOLU code lists and the land types of the open database; the land types and
+        /// climate regions are those of SharedItems.Instance.Country. Called by
+        /// Managers.Initialize.
+        /// </summary>
+        public static void Initialize()
+        {
+            CodeListInitializerAfolu init = new CodeListInitializerAfolu();
+
+            Managers.MngLandType = new CodeListManager<LandType, int>(init.LandTypeInitializer);
+            Managers.MngLandType.CreateSecondaryIndex("Type", false, new string[] { "Type" });
+
+            MngGrowingStockLevel = new CodeListManager<GrowingStockLevel, int>(init.GrowingStockLevelInitializer);
+            MngContinentType = new CodeListManager<ContinentType, int>(init.ContinentTypeInitializer);
+            MngEcoZone = new CodeListManager<EcoZone, int>(init.EcoZoneInitializer);
+            MngAgeClass = new CodeListManager<AgeClass, int>(init.AgeClassInitializer);
+            MngForestType = new CodeListManager<ForestSpiece, int>(init.ForestTypeInitializer);
+            MngSoilType = new CodeListManager<SoilType, int>(init.SoilTypeInitializer);
+            MngClimateRegion = new CodeListManager<ClimateRegion, int>(init.ClimateRegionInitializer);
+            MngLeafType = new CodeListManager<LeafType, int>(init.LeafTypeInitializer);
+            MngRiceEcosystem = new CodeListManager<RiceEcosystem, int>(init.RiceEcosystemInitializer);
+        }
     }
 }

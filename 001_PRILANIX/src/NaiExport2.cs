@@ -5,11 +5,6 @@ using System.Data;
 using System.Data.Common;
 using System.Data.OleDb;
 
-using MimeVex.Common.DataManagement.Commands;
-using MimeVex.Common.DataManagement.Databases;
-using MimeVex.Common.DataManagement.Managers;
-using MimeVex.Common.Shared;
-using MimeVex.Waste.Interfaces;
 
 namespace PRILANIX
 {

@@ -648,7 +648,7 @@ namespace PRILANIX
             String carbonContent = "";
             String documentation = "";
 
-            if (xmlImportMode == XmlImportMode.OverwriteData)
+            if (xmlImportMode == XmlImportMode.ReplaceData)
             {
                 strCommand = "UPDATE worksheet_ref_approach_auxiliary SET ";
                 strCommand += "estimated_quantities = NULL, conversion_factor = NULL, carbon_content = NULL, documentation = NULL ";

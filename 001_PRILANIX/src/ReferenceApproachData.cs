@@ -720,7 +720,7 @@ namespace PRILANIX
             string fractionOxidised = "";
             string documentation = "";
 
-            if (xmlImportMode == XmlImportMode.REPLACE)
+            if (xmlImportMode == XmlImportMode.ReplaceData)
             {
                 SQL = "UPDATE worksheet_ref_approach SET ";
                 SQL += "prod = NULL, import = NULL, export = NULL, bunkers =  NULL, stock_change = NULL, ";

@@ -23,6 +23,36 @@ namespace PRILANIX
             return this.Name; 
         }
 
+        /// <summary>
+        /// Two regions are equal when their Ids match; Name is ignored.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            Region __region;
+
+            try
+            {
+                if (!(obj is Region))
+                    return false;
+
+                __region = (Region) obj;
+
+                return (Id == __region.Id);
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Hashes on Id only, matching Equals.
+        /// </summary>
+        public override int GetHashCode()
+        {
+            return Id.GetHashCode();
+        }
+
         #region IIndexedItem Members
 
         short IIndexedItem<short>.PrimaryIndex

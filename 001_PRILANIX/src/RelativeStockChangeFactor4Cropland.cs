@@ -19,7 +19,7 @@ namespace PRILANIX
         /// <summary>
         /// The factor value itself; Error holds its uncertainty as text.
         /// </summary>
-        public double DrabebexDefault { get; set; }
+        public double IpccDefault { get; set; }
         public string Error { get; set; }
 
         #endregion

@@ -12,7 +12,7 @@ namespace PRILANIX
     class ReportVisitorBackground32 : IVisitor
     {
         #region Properties
-        public IList<string> listInitializedDrabebexCategories;
+        public IList<string> listInitializedIpccCategories;
         public DataTable DataTable { get; private set; }
         private SharedItems shrItems = SharedItems.Instance;
         #endregion
@@ -39,32 +39,32 @@ namespace PRILANIX
         public ReportVisitorBackground32(DataTable dataTable)
         {
             DataTable = dataTable;
-            this.listInitializedDrabebexCategories = new List<string>();
+            this.listInitializedIpccCategories = new List<string>();
         }
         #endregion
 
         #region IVisitor methods
-        public void Visit(DrabebexCategory drabebexCategory)
+        public void Visit(IpccCategory ipccCategory)
         {
             // Insert a new row into the data table.
             DataRow dr = null;
             dr = DataTable.NewRow();
-            dr["category"] = drabebexCategory.GetFullNameWithPadding(1, true);
-            dr["aggregated"] = !drabebexCategory.IsFinal;
-            dr["drabebex_level"] = drabebexCategory.DrabebexLevel;
-            dr["drabebex_code"] = drabebexCategory.DrabebexCode;
+            dr["category"] = ipccCategory.GetFullNameWithPadding(1, true);
+            dr["aggregated"] = !ipccCategory.IsFinal;
+            dr["ipcc_level"] = ipccCategory.IpccLevel;
+            dr["ipcc_code"] = ipccCategory.IpccCode;
             DataTable.Rows.Add(dr);
             // Get the worksheet.
             IWorksheet ws = null;
-            int drabebexLevel = 1 + 9;
+            int ipccLevel = 1 + 9;
 
-            #region Determine the DRABEBEX level from the DRABEBEX Code
+            #region Determine the IPCC level from the IPCC Code
             // The loop counts leading spaces of the code plus one; the result is not used further
             // in this method.
-            for (int i = 0; i < drabebexCategory.DrabebexCode.Length; i++)
+            for (int i = 0; i < ipccCategory.IpccCode.Length; i++)
             {
-                drabebexLevel++;
-                char iChar = drabebexCategory.DrabebexCode[i];
+                ipccLevel++;
+                char iChar = ipccCategory.IpccCode[i];
                 if (iChar != ' ')
                 {
                     break;
@@ -75,37 +75,37 @@ namespace PRILANIX
             #region Fill the land type conversion data if necessary.
             // Land type conversion data is loaded on first use so the land type ids read below are
             // set.
-            if (drabebexCategory.LandTypeConversionDataEmpty)
+            if (ipccCategory.LandTypeConversionDataEmpty)
             {
-                drabebexCategory.FillLandTypeConversionData();
+                ipccCategory.FillLandTypeConversionData();
             }
             string landConversion = string.Empty;
             #endregion
 
-            #region If the boolean EXTENDED PROPERTY = TRUE, add the data to prepare a comparison with DRABEBEX 1996 Biomass burning
+            #region If the boolean EXTENDED PROPERTY = TRUE, add the data to prepare a comparison with IPCC 1996 Biomass burning
             // The cast assumes the extended property is set to a boolean; a missing key or other
             // type throws here.
             if ((bool)DataTable.ExtendedProperties["IncludeCarbonFromCH4andCO"])
             {
-                string drabebexCodeHardcoded = null;
+                string ipccCodeHardcoded = null;
                 IBiomassBurning biomassBurningWS = null;
                 // Only land type ids 1 to 6 get a code; 4, 5 and 6 share one code. Any other id
                 // leaves the code null, so no fire data is read and the fire columns stay DBNull.
-                switch (drabebexCategory.LandTypeIdFinal)
+                switch (ipccCategory.LandTypeIdFinal)
                 {
-                    case -1: drabebexCodeHardcoded = null; break;
-                    case 1: drabebexCodeHardcoded = "3.C.1.a"; break;
-                    case 2: drabebexCodeHardcoded = "3.C.1.b"; break;
-                    case 3: drabebexCodeHardcoded = "3.C.1.c"; break;
+                    case -1: ipccCodeHardcoded = null; break;
+                    case 1: ipccCodeHardcoded = "3.C.1.a"; break;
+                    case 2: ipccCodeHardcoded = "3.C.1.b"; break;
+                    case 3: ipccCodeHardcoded = "3.C.1.c"; break;
                     case 4:
                     case 5:
-                    case 6: drabebexCodeHardcoded = "3.C.1.d"; break;
+                    case 6: ipccCodeHardcoded = "3.C.1.d"; break;
                 }
-                if (drabebexCodeHardcoded != null)
+                if (ipccCodeHardcoded != null)
                 {
                     // The worksheet for land remaining in the same type is chosen when initial and
                     // final types match, otherwise the one for converted land.
-                    if (drabebexCategory.LandTypeIdInitial == drabebexCategory.LandTypeIdFinal)
+                    if (ipccCategory.LandTypeIdInitial == ipccCategory.LandTypeIdFinal)
                     {
                         biomassBurningWS = WSManager.CreateWSByName("worksheet_3C1_1") as IBiomassBurning;
                     }
@@ -114,7 +114,7 @@ namespace PRILANIX
                         biomassBurningWS = WSManager.CreateWSByName("worksheet_3C1_2") as IBiomassBurning;
                     }
                     IList<BiomassBurningData> bbd = biomassBurningWS.GetBiomassBurningData(
-                        shrItems.CurrentInventory.InventoryId, shrItems.Country.Code, drabebexCodeHardcoded);
+                        shrItems.CurrentInventory.InventoryId, shrItems.Country.Code, ipccCodeHardcoded);
 
                     double co_Carbon = 0, counterC_Carbon = 0;
                     double ok_Carbon = 0, counterK_Carbon = 0;
@@ -122,8 +122,8 @@ namespace PRILANIX
                     {
                         // The burning data can hold several land type pairs under one code; only
                         // records for this category's exact pair are counted.
-                        if (bbdValue.LandTypeInitial.Id == drabebexCategory.LandTypeIdInitial
-                            && bbdValue.LandTypeFinal.Id == drabebexCategory.LandTypeIdFinal)
+                        if (bbdValue.LandTypeInitial.Id == ipccCategory.LandTypeIdInitial
+                            && bbdValue.LandTypeFinal.Id == ipccCategory.LandTypeIdFinal)
                         {
                             foreach (Emission em in bbdValue.Emissions)
                             {
@@ -167,7 +167,7 @@ namespace PRILANIX
 
 
             #region Scan the worksheets and compute the data.
-            foreach (var wsName in drabebexCategory.Worksheets)
+            foreach (var wsName in ipccCategory.Worksheets)
             {
                 ws = WSManager.CreateWSByName(wsName);
                 // We can't aggregate the Land Area.
@@ -179,7 +179,7 @@ namespace PRILANIX
                     {
                         // Aggregated categories read no area or stock data; their cells stay
                         // DBNull.
-                        if (!drabebexCategory.IsAggregated)
+                        if (!ipccCategory.IsAggregated)
                         {
                             landUseArea = ((ILandUseArea)ws).GetLandUseArea(
                                 // Inventory Years
@@ -187,8 +187,8 @@ namespace PRILANIX
                                 // Country Code
                                 shrItems.Country.Code,
                                 // Land types
-                                drabebexCategory.LandTypeIdInitial,
-                                drabebexCategory.LandTypeIdFinal);
+                                ipccCategory.LandTypeIdInitial,
+                                ipccCategory.LandTypeIdFinal);
                         }
                         // A null area leaves both area cells untouched, so a later worksheet in
                         // the list can still supply them.
@@ -206,15 +206,15 @@ namespace PRILANIX
                     if (ws is ICarbonStockChange)
                     {
                         IList<CarbonStockData> carbonStockData = null;
-                        if (!drabebexCategory.IsAggregated)
+                        if (!ipccCategory.IsAggregated)
                         {
                             carbonStockData = ((ICarbonStockChange)ws).GetCarbonStockData(
                                 // Inventory Years
                                 shrItems.CurrentInventory.InventoryId,
                                 // Country Code
                                 shrItems.Country.Code,
-                                // DrabebexCode
-                                drabebexCategory.DrabebexCode);
+                                // IpccCode
+                                ipccCategory.IpccCode);
                         }
                         // With no stock data, computeChanges never runs for this worksheet, so
                         // derived columns stay as they were, possibly DBNull.

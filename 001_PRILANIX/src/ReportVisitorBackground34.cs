@@ -232,7 +232,7 @@ namespace PRILANIX
                     iBiomassBurning = (IBiomassBurning)iWS;
 
                     // biomass burning data from database, depending on the implementation of current worksheet.
-                    List<BiomassBurningData> l = iBiomassBurning.GetBiomassBurningData(shrItems.CurrentInventory.InventoryId, shrItems.Country.Code, ipccCategory.IpccCode);
+                    List<BiomassBurningData> l = new List<BiomassBurningData>(iBiomassBurning.GetBiomassBurningData(shrItems.CurrentInventory.InventoryId, shrItems.Country.Code, ipccCategory.IpccCode));
 
                     foreach (BiomassBurningData bbData in l)
                     {
@@ -555,7 +555,7 @@ namespace PRILANIX
             // The source emission is not modified.
             Emission emGG = new Emission(emission.Gas, 0.0, UnitManager.Instance.getUnitInstance(40), emission.NotationKey);
             emGG.Tag = emission.Tag;
-            ValueUnitConvertor.Convert<Emission>(emission, emGG);
+            ValueUnitConvertor.Convert(emission, emGG);
 
             return emGG;
         }
@@ -570,7 +570,7 @@ namespace PRILANIX
             //Carbonstock default unit is Gigagrams
             CarbonStockData csdGG = new CarbonStockData(csd.CarbonStockType, 0.0, "Gg");
             // Same pattern as em2emGg, but the target unit is given by the abbreviation "Gg".
-            ValueUnitConvertor.Convert<CarbonStockData>(csd, csdGG);
+            ValueUnitConvertor.Convert(csd, csdGG);
 
             return csdGG.Value;
         }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using Excel;
 using PRILANIX.Code_Lists.Common;
 
 namespace PRILANIX {

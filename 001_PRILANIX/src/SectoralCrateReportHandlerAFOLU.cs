@@ -4,9 +4,7 @@ using System.Drawing;
 using Infragistics.Excel;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
-using PRILANIX.Managers;
-using Spirit.Common.DB;
-using Spirit.Common.DM;
+using static PRILANIX.Managers;
 using Infragistics.Win.UltraWinMaskedEdit;
 
 namespace PRILANIX

@@ -718,7 +718,7 @@ namespace PRILANIX
         {
             // Returns the direct children of the parent code in the category tree, and each child
             // is checked the same way in turn, so any depth of descendant is found.
-            List<IpccCategory> l = Managers.MngIpccCategory.GetItems("TreeIndex", ipccParentCode);
+            List<IpccCategory> l = new List<IpccCategory>(Managers.MngIpccCategory.GetItems("TreeIndex", ipccParentCode));
             foreach (IpccCategory aChild in l)
             {
                 // This is a substring test, not a prefix test. The search goes down a branch only

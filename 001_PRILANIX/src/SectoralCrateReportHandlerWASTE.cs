@@ -2,7 +2,6 @@ using System;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Excel;
 using System.Drawing;
-using Luna.Export;
 using System.Data;
 using System.Windows.Forms;
 using PRILANIX.Properties;
@@ -103,9 +102,9 @@ namespace PRILANIX
             itemColumn.DefaultValue = false;
             DataSource.Columns.Add(itemColumn);
 
-            itemColumn = new DataColumn("drabebex_code", System.Type.GetType("System.String"));
+            itemColumn = new DataColumn("ipcc_code", System.Type.GetType("System.String"));
             DataSource.Columns.Add(itemColumn);
-            itemColumn = new DataColumn("drabebex_level", System.Type.GetType("System.Int32"));
+            itemColumn = new DataColumn("ipcc_level", System.Type.GetType("System.Int32"));
             DataSource.Columns.Add(itemColumn);
             itemColumn = new DataColumn("memo_item", System.Type.GetType("System.String"));
             DataSource.Columns.Add(itemColumn);
@@ -259,8 +258,8 @@ namespace PRILANIX
             e.Layout.Bands[0].Columns["em_so2"].CellAppearance.TextHAlign = Infragistics.Win.HAlign.Center;
             e.Layout.Bands[0].Columns["em_so2"].MinWidth = 100;
             e.Layout.Bands[0].Columns["em_so2_locked"].Hidden = true;
-            e.Layout.Bands[0].Columns["drabebex_code"].Hidden = true;
-            e.Layout.Bands[0].Columns["drabebex_level"].Hidden = true;
+            e.Layout.Bands[0].Columns["ipcc_code"].Hidden = true;
+            e.Layout.Bands[0].Columns["ipcc_level"].Hidden = true;
             e.Layout.Bands[0].Columns["memo_item"].Hidden = true;
             e.Layout.Bands[0].Columns["aggregated"].Hidden = true;
             e.Layout.Bands[0].Columns["co2_nk"].Hidden = true;
@@ -283,10 +282,10 @@ namespace PRILANIX
         {
             DataRowView drv = (DataRowView)e.Row.ListObject;
 
-            // drabebex_level must never be DBNull, or the cast throws; the same applies to the
+            // ipcc_level must never be DBNull, or the cast throws; the same applies to the
             // aggregated and *_locked casts below. Rows at level 1 or above the tree are shown in
             // bold.
-            if ((int)e.Row.Cells["drabebex_level"].Value <= 1)
+            if ((int)e.Row.Cells["ipcc_level"].Value <= 1)
             {
                 e.Row.Cells["category"].Appearance.FontData.Bold = Infragistics.Win.DefaultableBoolean.True;
             }
@@ -438,7 +437,7 @@ namespace PRILANIX
                     setDefaultValue(this.DataSource.Rows[i], "em_co");
                     setDefaultValue(this.DataSource.Rows[i], "em_nmvoc");
                     setDefaultValue(this.DataSource.Rows[i], "em_so2");
-                    this.ComputeAggregatedValue4Row((string)this.DataSource.Rows[i]["drabebex_code"], this.DataSource.Rows[i]);
+                    this.ComputeAggregatedValue4Row((string)this.DataSource.Rows[i]["ipcc_code"], this.DataSource.Rows[i]);
                 }
             }
         }
@@ -454,10 +453,10 @@ namespace PRILANIX
         #endregion
 
         /// <summary>
-        /// Adds the seven emission columns of every descendant leaf of aggDrabebexCode into aggRow.
+        /// Adds the seven emission columns of every descendant leaf of aggIpccCode into aggRow.
         /// aggRow must already be reset, because this method only ever adds.
         /// </summary>
-        public void ComputeAggregatedValue4Row(string aggDrabebexCode, DataRow aggRow)
+        public void ComputeAggregatedValue4Row(string aggIpccCode, DataRow aggRow)
         {
             DataRow row;
             for (int i = 0; i < this.DataSource.Rows.Count; i++)
@@ -467,8 +466,8 @@ namespace PRILANIX
                 // except "4.A", which is summed into its parents as if it were a leaf. Because
                 // ComputeAggregatedValues walks rows in table order, "4.A" must already hold its
                 // own total when a parent reaches it, or the parent gets only the partial value.
-                if ((bool)row["aggregated"] && ((string)row["drabebex_code"] != "4.A")) continue;
-                if (this.isChild(aggDrabebexCode, (string)row["drabebex_code"]))
+                if ((bool)row["aggregated"] && ((string)row["ipcc_code"] != "4.A")) continue;
+                if (this.isChild(aggIpccCode, (string)row["ipcc_code"]))
                 {
                     sum(aggRow, row, "em_co2");
                     sum(aggRow, row, "em_ch4");
@@ -495,22 +494,22 @@ namespace PRILANIX
         }
 
         /// <summary>
-        /// Returns true when drabebexChildCode lies anywhere below drabebexParentCode in the
+        /// Returns true when ipccChildCode lies anywhere below ipccParentCode in the
         /// category tree. The parent itself is not its own child unless the tree lists it under
         /// itself.
         /// </summary>
-        private bool isChild(string drabebexParentCode, string drabebexChildCode)
+        private bool isChild(string ipccParentCode, string ipccChildCode)
         {
             // The match is recursive over the category tree. A child counts when its code equals a
             // direct child's code, or when a child's code is contained in its code and the search
             // goes on below that child. Containment is a substring test, so it only narrows the
             // search, and equality decides the match.
-            foreach (DrabebexCategory family in Managers.MngDrabebexCategory.GetItems("TreeIndex", drabebexParentCode))
+            foreach (IpccCategory family in Managers.MngIpccCategory.GetItems("TreeIndex", ipccParentCode))
             {
-                if (drabebexChildCode.Contains(family.DrabebexCode))
+                if (ipccChildCode.Contains(family.IpccCode))
                 {
-                    if (drabebexChildCode.Equals(family.DrabebexCode)) return true;
-                    if (this.isChild(family.DrabebexCode, drabebexChildCode)) return true;
+                    if (ipccChildCode.Equals(family.IpccCode)) return true;
+                    if (this.isChild(family.IpccCode, ipccChildCode)) return true;
                 }
             }
             return false;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
-using CSIDetector;
 
 namespace PRILANIX
 {

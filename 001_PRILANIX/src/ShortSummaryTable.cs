@@ -4,8 +4,6 @@ using System.Data.OleDb;
 using System.Collections;
 using System.Collections.Generic;
 //
-using PRILANIX.DbUtilities;
-using Spc.DataMngt.Interfaces;
 
 namespace PRILANIX
 {

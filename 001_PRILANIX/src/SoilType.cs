@@ -5,7 +5,7 @@ namespace PRILANIX
     /// <summary>
     /// Soil type reference record, found only by Id.
     /// </summary>
-    public class SoilType : IIndexedItem<int>
+    public partial class SoilType : IIndexedItem<int>
     {
         public int Id { get; set; }
         /// <summary>

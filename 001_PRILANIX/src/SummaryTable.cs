@@ -85,7 +85,7 @@ namespace PRILANIX
             newColumn.Caption = "SO2";
             newColumn.DefaultValue = 0;
             Columns.Add(newColumn);
-            newColumn = new System.Data.DataColumn("drabebex_code", System.Type.GetType("System.String"));
+            newColumn = new System.Data.DataColumn("ipcc_code", System.Type.GetType("System.String"));
             Columns.Add(newColumn);
             // Each row holds the names of its editable columns as an ArrayList. FillData replaces
             // this value for every row.
@@ -108,7 +108,7 @@ namespace PRILANIX
             DataRow newRow;
             ArrayList categoryList = new ArrayList();
             ArrayList aggCateoryList = new ArrayList();
-            DrabebexAggList tmpAggList = null;
+            IpccAggList tmpAggList = null;
             string previousWorksheet = "";
 
             try
@@ -120,45 +120,45 @@ namespace PRILANIX
 
                 // Total is always the first category row, ahead of everything read from the
                 // database.
-                categoryList.Add(DrabebexCategory.Total);
-                sqlString = "SELECT a.drabebex_code, b.memo_item ";
-                sqlString += "FROM prilanix a, sum_drabebex_ass b WHERE ";
-                sqlString += "a.drabebex_code = b.drabebex_code ";
+                categoryList.Add(IpccCategory.Total);
+                sqlString = "SELECT a.ipcc_code, b.memo_item ";
+                sqlString += "FROM prilanix a, sum_ipcc_ass b WHERE ";
+                sqlString += "a.ipcc_code = b.ipcc_code ";
                 // Ordering by memo_item first keeps the inventory categories and the memo
-                // categories in separate runs. Within each run, drabebex_ord sets the order.
+                // categories in separate runs. Within each run, ipcc_ord sets the order.
                 // Bunkers goes in just before the first memo category.
-                sqlString += "ORDER BY b.memo_item, a.drabebex_ord";
+                sqlString += "ORDER BY b.memo_item, a.ipcc_ord";
                 sqlCommand.CommandText = sqlString;
                 sqlReader = sqlCommand.ExecuteReader();
                 bool isBunkersAdded = false;
                 while (sqlReader.Read())
                 {
-                    DrabebexCategory drabebexCategory = Managers.MngDrabebexCategory.GetItem((string)sqlReader["drabebex_code"]);
-                    drabebexCategory.MemoItem = (string)sqlReader["memo_item"];
+                    IpccCategory ipccCategory = Managers.MngIpccCategory.GetItem((string)sqlReader["ipcc_code"]);
+                    ipccCategory.MemoItem = (string)sqlReader["memo_item"];
                     // Only the first memo category inserts Bunkers, so it appears exactly once and
                     // always heads the memo block.
-                    if (drabebexCategory.IsMemoItem && !isBunkersAdded)
+                    if (ipccCategory.IsMemoItem && !isBunkersAdded)
                     {
-                        categoryList.Add(DrabebexCategory.Bunkers);
+                        categoryList.Add(IpccCategory.Bunkers);
                         isBunkersAdded = true;
                     }
-                    categoryList.Add(drabebexCategory);
+                    categoryList.Add(ipccCategory);
                 }
                 sqlReader.Close();
 
                 isBunkersAdded = false;
-                foreach (DrabebexCategory drabebexCategory in categoryList)
+                foreach (IpccCategory ipccCategory in categoryList)
                 {
                     // Before the first memo category, two header rows are inserted: a blank spacer
                     // and the "Memo Items (5)" title. Their emission cells are DBNull so the grid
                     // shows them empty instead of 0.
-                    if (drabebexCategory.IsMemoItem && !isBunkersAdded)
+                    if (ipccCategory.IsMemoItem && !isBunkersAdded)
                     {
                         newRow = NewRow();
                         newRow["category"] = "";
                         // The code "header" marks these rows so they can be told apart from real
                         // categories.
-                        newRow["drabebex_code"] = "header";
+                        newRow["ipcc_code"] = "header";
                         newRow["em_co2"] = DBNull.Value;
                         newRow["em_ch4"] = DBNull.Value;
                         newRow["em_n2o"] = DBNull.Value;
@@ -176,7 +176,7 @@ namespace PRILANIX
 
                         newRow = NewRow();
                         newRow["category"] = "Memo Items (5)";
-                        newRow["drabebex_code"] = "header";
+                        newRow["ipcc_code"] = "header";
                         newRow["em_co2"] = DBNull.Value;
                         newRow["em_ch4"] = DBNull.Value;
                         newRow["em_n2o"] = DBNull.Value;
@@ -196,42 +196,42 @@ namespace PRILANIX
                     }
                     
                     newRow = NewRow();
-                    if (drabebexCategory.IsMemoItem)
+                    if (ipccCategory.IsMemoItem)
                     {
                         // Memo categories are indented by 4 and all other categories by 1. This
                         // sets them apart visually under their header.
-                        newRow["category"] = drabebexCategory.GetFullNameWithPadding(4, true);                        
+                        newRow["category"] = ipccCategory.GetFullNameWithPadding(4, true);                        
                     }
                     else
                     {
-                        newRow["category"] = drabebexCategory.GetFullNameWithPadding(1, true);
+                        newRow["category"] = ipccCategory.GetFullNameWithPadding(1, true);
                     }
 
-                    newRow["drabebex_code"] = drabebexCategory.DrabebexCode;
+                    newRow["ipcc_code"] = ipccCategory.IpccCode;
                     
                     // Level 0 and level 1 categories are marked aggregated, so their totals are
                     // calculated by default.
-                    if (drabebexCategory.DrabebexLevel <= 1)
+                    if (ipccCategory.IpccLevel <= 1)
                     {
                         // calculate total by default
                         newRow["aggregated"] = true;
                     }
 
                     // 1.A.5.c is also marked aggregated, even though its level is deeper.
-                    if (drabebexCategory.DrabebexCode == "1.A.5.c")
+                    if (ipccCategory.IpccCode == "1.A.5.c")
                     {
                         newRow["aggregated"] = true;
                     }
 
                     // The editable columns are decided per category from the gases in its child
                     // worksheets.
-                    newRow["enabled_cells"] = GetEnabledCellsList(drabebexCategory);
+                    newRow["enabled_cells"] = GetEnabledCellsList(ipccCategory);
 
-                    sqlString = "SELECT a.drabebex_code_agg, b.worksheet FROM ";
-                    sqlString += "((drabebex_agglist a LEFT JOIN drabebex_worksheet_ass b ON b.drabebex_code = a.drabebex_code_agg) ";
-                    sqlString += "LEFT JOIN prilanix c ON c.drabebex_code = a.drabebex_code_agg) ";
+                    sqlString = "SELECT a.ipcc_code_agg, b.worksheet FROM ";
+                    sqlString += "((ipcc_agglist a LEFT JOIN ipcc_worksheet_ass b ON b.ipcc_code = a.ipcc_code_agg) ";
+                    sqlString += "LEFT JOIN prilanix c ON c.ipcc_code = a.ipcc_code_agg) ";
                     sqlString += "WHERE ";
-                    sqlString += "a.drabebex_code = ? AND ";
+                    sqlString += "a.ipcc_code = ? AND ";
                     // A worksheet link is kept when it has no tier, tier 0, or the same tier as
                     // the category. This way only the worksheet for the category's chosen tier
                     // contributes.
@@ -242,7 +242,7 @@ namespace PRILANIX
                     sqlCommand.Parameters.Clear();
                     // A null code is sent as DBNull, so the query simply returns no rows instead
                     // of failing on a null parameter.
-                    sqlCommand.Parameters.AddWithValue("@drabebex_code", (object)drabebexCategory.DrabebexCode ?? DBNull.Value);
+                    sqlCommand.Parameters.AddWithValue("@ipcc_code", (object)ipccCategory.IpccCode ?? DBNull.Value);
                     sqlReader = sqlCommand.ExecuteReader();
                     // The parameters are cleared once the reader has been opened. The precursor
                     // query that reuses this command has no placeholders and must not carry the
@@ -259,7 +259,7 @@ namespace PRILANIX
                         // created for them.
                         String worksheet = Utilities.Convert2StringOrDefault(sqlReader["worksheet"], "dummy");
 
-                        // Rows are grouped into one DrabebexAggList per worksheet by comparing
+                        // Rows are grouped into one IpccAggList per worksheet by comparing
                         // each row with the previous one. This only works because the query orders
                         // by worksheet. Without that order, the same worksheet could form several
                         // groups and be added twice.
@@ -270,25 +270,25 @@ namespace PRILANIX
                                 aggCateoryList.Add(tmpAggList);
                             }
 
-                            tmpAggList = new DrabebexAggList();
+                            tmpAggList = new IpccAggList();
                             tmpAggList.Worksheet = worksheet;
 
                             previousWorksheet = tmpAggList.Worksheet;
                         }
 
-                        tmpAggList.DrabebexCodeList.Add(sqlReader["drabebex_code_agg"]);
+                        tmpAggList.IpccCodeList.Add(sqlReader["ipcc_code_agg"]);
                     }
 
                     // The last group is never closed inside the loop, so it is added here. When
                     // the query returns no rows, tmpAggList stays null and nothing is added.
-                    if (tmpAggList != null && tmpAggList.DrabebexCodeList.Count > 0)
+                    if (tmpAggList != null && tmpAggList.IpccCodeList.Count > 0)
                     {
                         aggCateoryList.Add(tmpAggList);
                     }
                     sqlReader.Close();
 
                     List<string> precursorsCode = new List<string>();                    
-                    foreach (DrabebexAggList aggCategory in aggCateoryList)
+                    foreach (IpccAggList aggCategory in aggCateoryList)
                     {                        
                         IWorksheet ws = WSManager.CreateWSByName(aggCategory.Worksheet);
                         // When no worksheet matches the name, such as "dummy", no gas emissions
@@ -299,9 +299,9 @@ namespace PRILANIX
                         }
                                                 
                         // precursors
-                        sqlString = "SELECT drabebex_code, em_nox, em_co, em_nmvoc, em_so2 ";
+                        sqlString = "SELECT ipcc_code, em_nox, em_co, em_nmvoc, em_so2 ";
                         sqlString += "FROM precursors WHERE ";
-                        sqlString += "drabebex_code IN (" + aggCategory.Query + ") AND ";
+                        sqlString += "ipcc_code IN (" + aggCategory.Query + ") AND ";
                         sqlString += "inventory_id = " + ShrItems.CurrentInventory.InventoryId.ToString();
                         sqlCommand.CommandText = sqlString;
                         sqlReader = sqlCommand.ExecuteReader();
@@ -310,7 +310,7 @@ namespace PRILANIX
                             // precursorsCode spans all worksheet groups of this row. A code that
                             // appears under several worksheets therefore adds its NOx, CO, NMVOC
                             // and SO2 only once.
-                            if (!precursorsCode.Contains((string)sqlReader["drabebex_code"]))
+                            if (!precursorsCode.Contains((string)sqlReader["ipcc_code"]))
                             {
                                 if (sqlReader["em_nox"] != DBNull.Value)
                                 {
@@ -335,7 +335,7 @@ namespace PRILANIX
                                     newRow["em_so2"] = (double)newRow["em_so2"] + (double)sqlReader["em_so2"];
                                 }
 
-                                precursorsCode.Add((string)sqlReader["drabebex_code"]);
+                                precursorsCode.Add((string)sqlReader["ipcc_code"]);
                             }
                         }
                         sqlReader.Close();
@@ -358,18 +358,18 @@ namespace PRILANIX
         }
 
         /// <summary>
-        /// Creates a list of enabled cells for given <paramref name="drabebexCategory"/>.
+        /// Creates a list of enabled cells for given <paramref name="ipccCategory"/>.
         /// </summary>
-        /// <param name="drabebexCategory"></param>
+        /// <param name="ipccCategory"></param>
         /// <returns></returns>
-        ArrayList GetEnabledCellsList(DrabebexCategory drabebexCategory)
+        ArrayList GetEnabledCellsList(IpccCategory ipccCategory)
         {
             ICodeListManager<Gas, short> mngGas = Managers.MngGas;
             // The category, precursor and bookkeeping columns are always enabled. Gas columns are
             // added only when a child worksheet reports that gas.
             System.Collections.ArrayList enabledCells = new ArrayList()
             {
-                "category", "em_nox", "em_co", "em_nmvoc", "em_so2", "drabebex_code", "enabled_cells", "aggregated"
+                "category", "em_nox", "em_co", "em_nmvoc", "em_so2", "ipcc_code", "enabled_cells", "aggregated"
             };
 
             Action<Gas> patt = (gas) =>
@@ -397,13 +397,13 @@ namespace PRILANIX
                 }
             };
 
-            foreach (var kv in drabebexCategory.getChildDrabebexCodesAWorksheets(true))
+            foreach (var kv in ipccCategory.getChildIpccCodesAWorksheets(true))
             {
                 foreach (var worksheet in kv.Value)
                 {
                     // The gas callback runs once for each pair of child code and worksheet. The
                     // enabled set is the union over all children of the category.
-                    mngGas.LoopAndExecute("DrabebexCodeWS", patt, new DrabebexWsIndex(kv.Key, worksheet));
+                    mngGas.LoopAndExecute("IpccCodeWS", patt, new IpccWsIndex(kv.Key, worksheet));
                 }
             }
             

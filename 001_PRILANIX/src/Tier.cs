@@ -8,6 +8,24 @@ namespace PRILANIX
     [Serializable()]
     public class Tier:IIndexedItem<short>
     {
+        public Tier()
+        {
+            Id = -1;
+            Name = string.Empty;
+        }
+
+        public Tier(short tierId)
+        {
+            // Name stays null here, so ToString gives null.
+            this.Id = tierId; // note that this does not create name
+        }
+
+        public Tier(Tier tier)
+        {
+            Id = tier.Id;
+            Name = tier.Name;
+        }
+
         #region Properties
 
         /// <summary>

@@ -8,6 +8,7 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid.ExcelExport;
 using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinCalcManager;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 using Excel = Infragistics.Excel;
 using ButtonDisplayStyle = Infragistics.Win.UltraWinGrid.ButtonDisplayStyle;
 
@@ -20,17 +21,17 @@ namespace PRILANIX
         #region Additional Methods
 
         // row filtering (on category)
-        public static void ApplyGenericFilter(UltraGridBand ugb, string columnName, object filterValue, bool removePreviousFilters)
+        public static void ApplyGenericFilter(this UltraGridBand ugb, string columnName, object filterValue, bool removePreviousFilters = true)
         {
             ApplyGenericFilter(ugb, columnName, filterValue, FilterComparisionOperator.Equals, removePreviousFilters);
         }
 
-        public static void ApplyGenericFilter(UltraGridBand ugb, string columnName, object filterValue, FilterComparisionOperator filterComparisionOperator, bool removePreviousFilters)
+        public static void ApplyGenericFilter(this UltraGridBand ugb, string columnName, object filterValue, FilterComparisionOperator filterComparisionOperator, bool removePreviousFilters)
         {
             ApplyGenericFilter(ugb, columnName, filterValue, filterComparisionOperator, FilterLogicalOperator.And, removePreviousFilters);
         }
 
-        public static void ApplyGenericFilter(UltraGridBand ugb, string columnName, object filterValue, FilterComparisionOperator filterComparisionOperator, FilterLogicalOperator filterLogicalOperator, bool removePreviousFilters)
+        public static void ApplyGenericFilter(this UltraGridBand ugb, string columnName, object filterValue, FilterComparisionOperator filterComparisionOperator, FilterLogicalOperator filterLogicalOperator, bool removePreviousFilters)
         {
             if (ugb.Columns.Count > 0)
             {
@@ -233,7 +234,7 @@ namespace PRILANIX
         /// tagged cells from the row's activity key (a_nk) and emission key (e_nk). The errors are
         /// cleared first, so each call fully replaces the previous error state of the DataRow.
         /// </summary>
-        public static void SetNKAndErrorToRow(CellsCollection cells, DataRow dr, string a_nk, string e_nk)
+        public static void SetNKAndErrorToRow(CellsCollection cells, DataRow dr, string a_nk = "", string e_nk = "")
         {
             ColumnTag tag = ColumnTag.skip;
 
@@ -352,7 +353,7 @@ namespace PRILANIX
         /// Handler for preference changes, also callable directly with null args to apply the saved
         /// settings. Drop-down grids are styled but their numeric columns keep their own format.
         /// </summary>
-        public static void ApplyStyle2Grid(object sender, AppPreferencesChangedEventArgs args)
+        public static void ApplyStyle2Grid(this object sender, AppPreferencesChangedEventArgs args = null)
         {
             if (!(sender is UltraGridBase))
             {
@@ -428,7 +429,7 @@ namespace PRILANIX
             }
         }
 
-        public static void SetColumnFormat(UltraGridColumn column, Color color)
+        public static void SetColumnFormat(this UltraGridColumn column, Color color)
         {
             // The overloads fill omitted settings from the column's current values. Every path
             // ends in the full overload, so each one also locks the column against editing and
@@ -436,52 +437,52 @@ namespace PRILANIX
             SetColumnFormat(column, color, column.MinWidth, column.MaxWidth, column.CellAppearance.TextHAlign, column.CellMultiLine);
         }
 
-        public static void SetColumnFormat(UltraGridColumn column, Color color, int minWidth)
+        public static void SetColumnFormat(this UltraGridColumn column, Color color, int minWidth)
         {
             SetColumnFormat(column, color, minWidth, column.MaxWidth, column.CellAppearance.TextHAlign, column.CellMultiLine);
         }
 
-        public static void SetColumnFormat(UltraGridColumn column, Color color, HAlign horizontalAlign)
+        public static void SetColumnFormat(this UltraGridColumn column, Color color, HAlign horizontalAlign)
         {
             SetColumnFormat(column, color, column.MinWidth, column.MaxWidth, horizontalAlign, column.CellMultiLine);
         }
 
-        public static void SetColumnFormat(UltraGridColumn column, Color color, HAlign horizontalAlign, DefaultableBoolean cellMultiLine)
+        public static void SetColumnFormat(this UltraGridColumn column, Color color, HAlign horizontalAlign, DefaultableBoolean cellMultiLine)
         {
             SetColumnFormat(column, color, column.MinWidth, column.MaxWidth, horizontalAlign, cellMultiLine);
         }
 
-        public static void SetColumnFormat(UltraGridColumn column, HAlign horizontalAlign)
+        public static void SetColumnFormat(this UltraGridColumn column, HAlign horizontalAlign)
         {
             SetColumnFormat(column, column.CellAppearance.BackColor, column.MinWidth, column.MaxWidth, horizontalAlign, column.CellMultiLine);
         }
 
-        public static void SetColumnFormat(UltraGridColumn column, Color color, int minWidth, HAlign horizontalAlign)
+        public static void SetColumnFormat(this UltraGridColumn column, Color color, int minWidth, HAlign horizontalAlign)
         {
             SetColumnFormat(column, color, minWidth, column.MaxWidth, horizontalAlign, column.CellMultiLine);
         }
 
-        public static void SetColumnFormat(UltraGridColumn column, Color color, int minWidth, HAlign horizontalAlign, DefaultableBoolean cellMultiLine)
+        public static void SetColumnFormat(this UltraGridColumn column, Color color, int minWidth, HAlign horizontalAlign, DefaultableBoolean cellMultiLine)
         {
             SetColumnFormat(column, color, minWidth, column.MaxWidth, horizontalAlign, cellMultiLine);
         }
 
-        public static void SetColumnFormat(UltraGridColumn column, Color color, int minWidth, int maxWidth)
+        public static void SetColumnFormat(this UltraGridColumn column, Color color, int minWidth, int maxWidth)
         {
             SetColumnFormat(column, color, minWidth, maxWidth, column.CellAppearance.TextHAlign, column.CellMultiLine);
         }
 
-        public static void SetColumnFormat(UltraGridColumn column, int minWidth, HAlign horizontalAlign)
+        public static void SetColumnFormat(this UltraGridColumn column, int minWidth, HAlign horizontalAlign)
         {
             SetColumnFormat(column, column.CellAppearance.BackColor, minWidth, column.MaxWidth, horizontalAlign, column.CellMultiLine);
         }
 
-        public static void SetColumnFormat(UltraGridColumn column, int minWidth, HAlign horizontalAlign, DefaultableBoolean cellMultiLine)
+        public static void SetColumnFormat(this UltraGridColumn column, int minWidth, HAlign horizontalAlign, DefaultableBoolean cellMultiLine)
         {
             SetColumnFormat(column, column.CellAppearance.BackColor, minWidth, column.MaxWidth, horizontalAlign, cellMultiLine);
         }
 
-        public static void SetColumnFormat(UltraGridColumn column, Color color, int minWidth, int maxWidth, HAlign horizontalAlign)
+        public static void SetColumnFormat(this UltraGridColumn column, Color color, int minWidth, int maxWidth, HAlign horizontalAlign)
         {
             SetColumnFormat(column, color, minWidth, maxWidth, horizontalAlign, column.CellMultiLine);
         }
@@ -492,7 +493,7 @@ namespace PRILANIX
         /// <param name="column">Instance sloupce v Gridu.</param>
         /// <param name="color">Barva pozadi bunky.</param>
         /// <param name="horizontalAlign">Horizontalni zarovnani textu v bunce.</param>
-        public static void SetColumnFormat(UltraGridColumn column, Color color, int minWidth, int maxWidth, HAlign horizontalAlign, DefaultableBoolean cellMultiLine)
+        public static void SetColumnFormat(this UltraGridColumn column, Color color, int minWidth, int maxWidth, HAlign horizontalAlign, DefaultableBoolean cellMultiLine)
         {
             column.CellAppearance.BackColor = color;
             // Formatted columns are always read-only, and their headers are fixed, so they stay in
@@ -511,7 +512,7 @@ namespace PRILANIX
         /// Builds a dot-separated control path from the root down, for example
         /// "FormMain.panel1.grid1". Empty names are skipped by formatRetValue.
         /// </summary>
-        public static string getFullPath(System.Windows.Forms.Control uc)
+        public static string getFullPath(this System.Windows.Forms.Control uc)
         {
             if (uc.Parent != null)
             {
@@ -521,7 +522,7 @@ namespace PRILANIX
             return uc.Name;
         }
 
-        public static string getFullPath(System.Windows.Forms.ToolStripItem tsi)
+        public static string getFullPath(this System.Windows.Forms.ToolStripItem tsi)
         {
             // A drop-down item is reached through its owner item before the strip itself, so
             // nested menu items keep their full path.
@@ -534,7 +535,7 @@ namespace PRILANIX
             return tsi.Name;
         }
 
-        public static string getFullPath(System.Windows.Forms.ToolStrip ts)
+        public static string getFullPath(this System.Windows.Forms.ToolStrip ts)
         {
             if (ts.Parent != null)
             {
@@ -544,7 +545,7 @@ namespace PRILANIX
             return ts.Name;
         }
 
-        public static string getFullPath(System.Windows.Forms.MenuStrip ms)
+        public static string getFullPath(this System.Windows.Forms.MenuStrip ms)
         {
             if (ms.Parent != null)
             {
@@ -754,17 +755,17 @@ namespace PRILANIX
         /// <summary>
         /// True if the grid is editing a cell or the active row has uncommitted changes.
         /// </summary>
-        public static bool GridInEditOrRowDirty(UltraGrid grid)
+        public static bool GridInEditOrRowDirty(this UltraGrid grid)
         {
             return (grid.CurrentState & UltraGridState.InEdit) == UltraGridState.InEdit || (grid.CurrentState & UltraGridState.RowDirty) == UltraGridState.RowDirty;
         }
 
-        public static bool GridRowDirty(UltraGrid grid)
+        public static bool GridRowDirty(this UltraGrid grid)
         {
             return (grid.CurrentState & UltraGridState.RowDirty) == UltraGridState.RowDirty;
         }
 
-        public static bool GridInEdit(UltraGrid grid)
+        public static bool GridInEdit(this UltraGrid grid)
         {
             return (grid.CurrentState & UltraGridState.InEdit) == UltraGridState.InEdit;
         }
@@ -1103,7 +1104,7 @@ namespace PRILANIX
         /// Adds the remark, save and undo buttons in that order. The delete button is added only if
         /// neither the layout nor the band forbids deletion.
         /// </summary>
-        public static void CreateActionButtons(ColumnsCollection columnCollection, UltraGridGroup group)
+        public static void CreateActionButtons(ColumnsCollection columnCollection, UltraGridGroup group = null)
         {
             CreateActionButtons(columnCollection, group, true);
         }
@@ -1124,7 +1125,7 @@ namespace PRILANIX
         /// Runs before the cell leaves edit mode. Retry keeps the user in the cell; Cancel reverts
         /// the cell and lets editing end.
         /// </summary>
-        public static void CheckDuplicityBeforeExitEditMode(BeforeExitEditModeEventArgs e, UltraGridCell cell, Func<Boolean, UltraGridCell> checkDuplicityFunction, string message)
+        public static void CheckDuplicityBeforeExitEditMode(BeforeExitEditModeEventArgs e, UltraGridCell cell, Func<Boolean, UltraGridCell> checkDuplicityFunction = null, string message = null)
         {
             // With no message given, the default names the entered text.
             if (message == null)
@@ -1305,6 +1306,47 @@ namespace PRILANIX
         private const string constClm_NameBtnUndo = "_btnUndo";
         private const string constClm_NameBtnDelete = "_btnDelete";
         private const int constClm_WithBtnSUD = 20;
+
+        /// <summary>
+        /// Column names of the data tables that the grids bind to.
+        /// </summary>
+        public static class DataTableAdapter
+        {
+            /// <summary>
+            /// Table of the 2.B.4 tier 2 worksheet (worksheet_2B4_t2).
+            /// </summary>
+            public static class TIpcc59
+            {
+                public static class Columns
+                {
+                    public const string record_id = "record_id";
+                    public const string technology = "technology";
+                    public const string chemical = "chemical";
+                    public const string produced = "produced";
+                    public const string ef_value = "ef_value";
+                    public const string destruction = "destruction";
+                    public const string utilisation = "utilisation";
+                    public const string em_gg = "em_gg";
+                    public const string a_nk = "a_nk";
+                    public const string e_nk = "e_nk";
+                    public const string documentation = "documentation";
+                }
+            }
+
+            /// <summary>
+            /// Default emission factors of 2.B.4 (default_ef_2B4).
+            /// </summary>
+            public static class TEF
+            {
+                public static class Columns
+                {
+                    public const string chemical = "chemical";
+                    public const string prod_process = "prod_process";
+                    public const string value = "value";
+                    public const string remark = "remark";
+                }
+            }
+        }
 
         #endregion Constants
     }

@@ -13,7 +13,7 @@ namespace PRILANIX
 	/// <summary>
 	/// This class encapsulates data related to Unit in the database
 	/// </summary>
-	public class Unit
+	public partial class Unit
 	{
 		public int ID { get; set; }
 

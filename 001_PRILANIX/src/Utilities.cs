@@ -170,7 +170,7 @@ namespace PRILANIX
         /// </summary>
         /// <param name="value">Value to format</param>
         /// <returns>Sql string</returns>
-        public static string FormatStringToQueryValue(object value, string retIfNullValue)
+        public static string FormatStringToQueryValue(object value, string retIfNullValue = "")
         {
             if ((value == System.DBNull.Value) || (value == null))
             {
@@ -227,7 +227,7 @@ namespace PRILANIX
         /// System.Double if it is not DBNull.Value
         /// Default value if it is DBNull.Value
         /// </returns>
-        public static double Convert2DoubleOrDefault(object value, double defaultValue)
+        public static double Convert2DoubleOrDefault(object value, double defaultValue = 0)
         {
             if ((value == System.DBNull.Value) || (value == null) || Double.IsNaN(Convert.ToDouble(value)))
                 return defaultValue;
@@ -262,7 +262,7 @@ namespace PRILANIX
         /// System.Int16 if it is not DBNull.Value
         /// Default value if it is DBNull.Value
         /// </returns>
-        public static Int16 Convert2Int16OrDefault(object value, Int16 defaultValue)
+        public static Int16 Convert2Int16OrDefault(object value, Int16 defaultValue = 0)
         {
             if ((value == System.DBNull.Value) || (value == null))
                 return defaultValue;
@@ -298,7 +298,7 @@ namespace PRILANIX
         /// System.String if it is not DBNull.Value
         /// Default value if it is DBNull.Value
         /// </returns>
-        public static string Convert2StringOrDefault(object value, string defaultValue)
+        public static string Convert2StringOrDefault(object value, string defaultValue = null)
         {
             if ((value == System.DBNull.Value) || (value == null))
                 return defaultValue;
@@ -401,5 +401,21 @@ namespace PRILANIX
             return decimalTypeList.Contains(dataType);
         }
         #endregion
+    }
+
+    /// <summary>
+    /// The helpers of Utilities that callers write as extension methods (Utilities itself is a singleton, not static).
+    /// </summary>
+    public static class UtilitiesExtensions
+    {
+        public static string ToCultureInvariantString(this object value) { return Utilities.ToCultureInvariantString(value); }
+
+        public static string FormatNumberToQueryValue(this object value) { return Utilities.FormatNumberToQueryValue(value); }
+
+        public static string FormatStringToQueryValue(this object value, string retIfNullValue) { return Utilities.FormatStringToQueryValue(value, retIfNullValue); }
+
+        public static double Convert2DoubleOrDefault(this object value, double defaultValue) { return Utilities.Convert2DoubleOrDefault(value, defaultValue); }
+
+        public static Int16 Convert2Int16OrDefault(this object value, Int16 defaultValue) { return Utilities.Convert2Int16OrDefault(value, defaultValue); }
     }
 }

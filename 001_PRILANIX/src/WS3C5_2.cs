@@ -13,7 +13,6 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinTabControl;
 #else
-using Janus.Windows.GridEX;
 #endif
 
 namespace PRILANIX

@@ -57,7 +57,7 @@ namespace PRILANIX {
             foreach (IWorksheetRelated ws in RelatedWorksheets) {
                 // The first time this runs, RelatedWorksheets builds its list, which creates and
                 // caches the related worksheet if it does not exist yet.
-                ws.UpdateDrabebexCodeTargetList(SharedItems.Instance.CurrentInventory, SharedItems.Instance.Country);
+                ws.UpdateIpccCodeTargetList(SharedItems.Instance.CurrentInventory, SharedItems.Instance.Country);
             }
         }
 
@@ -376,7 +376,7 @@ namespace PRILANIX {
         /// Has the same shape as the creator lambdas in initializerWSCode: internal name, then
         /// element name, returning the worksheet.
         /// </summary>
-        private delegate IWorksheet dlgWSCreator(string drabebexName, string xmlName);
+        private delegate IWorksheet dlgWSCreator(string ipccName, string xmlName);
 
 
     }

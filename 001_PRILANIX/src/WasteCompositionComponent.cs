@@ -1,17 +1,6 @@
 using System;
 using System.Data.Common;
 using System.Data.OleDb;
-using MimeVex.Common.DataManagement;
-using MimeVex.Common.DataManagement.Commands;
-using MimeVex.Common.DataManagement.Databases;
-using MimeVex.Common.DataManagement.Managers;
-using MimeVex.Common.DbStructures;
-using MimeVex.Common.Shared;
-using MimeVex.Waste;
-using MimeVex.Waste.Enums;
-using MimeVex.Waste.Exceptions;
-using MimeVex.Waste.Test;
-using Spirit.Windows.Forms.Application.Core;
 
 namespace PRILANIX
 {

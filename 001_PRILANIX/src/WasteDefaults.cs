@@ -1,4 +1,3 @@
-using MimeVex.Common.DataManagement.Managers;
 
 namespace PRILANIX
 {

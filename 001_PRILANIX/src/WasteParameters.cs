@@ -1,7 +1,4 @@
 using System;
-using MimeVex.Common.DataManagement;
-using MimeVex.Common.DataManagement.Managers;
-using MimeVex.Common.Shared;
 
 namespace PRILANIX
 {

@@ -8,6 +8,7 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.Misc;
+using ValidationErrorEventArgs = Infragistics.Win.Misc.ValidationErrorEventArgs;
 
 namespace PRILANIX {
     public partial class ucLandTypeCropland :

@@ -7,20 +7,11 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.Misc;
 
-using CCEmpiricFC;
 
 namespace PRILANIX
 {
 	public partial class ucLandTypeForest : UserControl, IUCLandTypeCustom, IBusinessData<CustomLandTypeForest>, IValidator
 	{
-		#region Private fields
-
-		private CustomLandTypeForest data = null;
-		private bool valid;
-		private bool initData = false;
-
-		#endregion
-
 		#region Eventhandler
 
 		#region ultraGridForestLayout

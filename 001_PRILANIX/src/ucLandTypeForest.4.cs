@@ -6,6 +6,7 @@ using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.Misc;
+using ValidationErrorEventArgs = Infragistics.Win.Misc.ValidationErrorEventArgs;
 
 namespace PRILANIX
 {

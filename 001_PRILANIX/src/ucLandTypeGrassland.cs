@@ -7,6 +7,7 @@ using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.Misc;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinEditors;
+using ValidationErrorEventArgs = Infragistics.Win.Misc.ValidationErrorEventArgs;
 
 namespace PRILANIX
 {

@@ -7,6 +7,7 @@ using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.Misc;
 using Infragistics.Win;
+using ValidationErrorEventArgs = Infragistics.Win.Misc.ValidationErrorEventArgs;
 
 namespace PRILANIX
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Spirit.TranslationManager;
 using System.ComponentModel;
-using CommonClasses;
 
 namespace PRILANIX
 {

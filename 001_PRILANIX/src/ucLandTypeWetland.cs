@@ -934,7 +934,7 @@ namespace PRILANIX
             {
                 if (ctrl is UltraNumericEditor)
                     ((UltraNumericEditor)ctrl).Value = defaultValue;
-            }, new string[] { groupNameA, groupNameB });
+            }, groupNameA, groupNameB);
         }
 
         private void rbtn_CheckedChanged(object sender, EventArgs e)

@@ -277,7 +277,7 @@ namespace PRILANIX {
 
             e.Layout.Bands[0].Groups.Add("grpFuel", Fuel);
             if (cbxFuelType.SelectedItem != null)
-                e.Layout.Bands[0].Groups["grpFuel"].Header.Caption = ((MimeVex.Common.Components.FuelType)cbxFuelType.SelectedItem).FuelTypeName;
+                e.Layout.Bands[0].Groups["grpFuel"].Header.Caption = ((FuelType)cbxFuelType.SelectedItem).FuelTypeName;
             e.Layout.Bands[0].Groups.Add("grpConsumption", EnergyConsumption);
             e.Layout.Bands[0].Groups.Add("grpCO2", CO2);
             e.Layout.Bands[0].Groups.Add("grpCH4", CH4);
@@ -852,7 +852,7 @@ namespace PRILANIX {
                 short fuelId = ((Fuel)Grid.ActiveRow.Cells["fuel"].Value).FuelId;
 
                 try {
-                    EmissionFactors.DataSource = Data4UC.GetEFTable(new MimeVex.Common.Components.CrateEFParams() { IpccCode = Data4UC.SelectedIPCCCategory.EmissionFactorSource, FuelId = fuelId, GasId = gas.Id });
+                    EmissionFactors.DataSource = Data4UC.GetEFTable(new CrateEFParams() { IpccCode = Data4UC.SelectedIPCCCategory.EmissionFactorSource, FuelId = fuelId, GasId = gas.Id });
                 } catch (Exception ex) {
                     MessageBox.Show(string.Format("{0} {1} {2}", getText(139), getText(90), ex.Message), getText(122), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
@@ -1168,8 +1168,8 @@ namespace PRILANIX {
 
         #region IFuelTypeControl Members
 
-        public MimeVex.Common.Components.FuelType SelectedValue {
-            get { return cbxFuelType.SelectedValue as MimeVex.Common.Components.FuelType; }
+        public FuelType SelectedValue {
+            get { return cbxFuelType.SelectedValue as FuelType; }
         }
 
         public BindingSource BSFuelTypes {

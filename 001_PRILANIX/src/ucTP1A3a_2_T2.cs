@@ -3,8 +3,6 @@ using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinEditors;
 
 using MimeVex.Common.Events;
-using MimeVex.Data.MngData;
-using MimeVex.Data.ObjectsDA;
 using Spirit.TranslationManager;
 using System.Data;
 using Infragistics.Win;
@@ -751,8 +749,8 @@ namespace PRILANIX
             BindingSource bs = new BindingSource();
             // The gas list holds only the gases indexed for the current category code and
             // worksheet.
-            Data4UC.MngGas.LoopAndExecute("DrabebexCodeWS", new Action<Gas>(gas => { bs.Add(gas); }),
-                                            new DrabebexWsIndex(SharedItems.Instance.DrabebexCategory.DrabebexCode,
+            Data4UC.MngGas.LoopAndExecute("IpccCodeWS", new Action<Gas>(gas => { bs.Add(gas); }),
+                                            new IpccWsIndex(SharedItems.Instance.IpccCategory.IpccCode,
                                                             SharedItems.Instance.Worksheet));
             // Setting DataSource selects the first gas, but SelectionChangeCommitted is raised
             // only by user action. The gas filter and data fill therefore wait for OnUCActivate or

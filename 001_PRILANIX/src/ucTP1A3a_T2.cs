@@ -6,10 +6,12 @@ using System.Linq;
 using System.Windows.Forms;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
-using PRILANIX.Managers;
+using Infragistics.Win.UltraWinEditors;
+using static PRILANIX.Managers;
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
 using Spirit.TranslationManager;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 
 namespace PRILANIX
 {
@@ -632,7 +634,7 @@ namespace PRILANIX
             // Each Gas found for the current category and worksheet goes into the combo. FullName
             // is shown.
             BindingSource bs = new BindingSource();
-            Data4UC.MngGas.LoopAndExecute("DrabebexCodeWS", (Gas x) => bs.Add(x), new DrabebexWsIndex(SharedItems.Instance.DrabebexCategory.DrabebexCode, SharedItems.Instance.Worksheet));
+            Data4UC.MngGas.LoopAndExecute("IpccCodeWS", (Gas x) => bs.Add(x), new IpccWsIndex(SharedItems.Instance.IpccCategory.IpccCode, SharedItems.Instance.Worksheet));
             cbxGas.DataSource = bs;
             cbxGas.DisplayMember = "FullName";
 

@@ -12,6 +12,7 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinCalcManager;
 using MimeVex.Common.Events.Args;
 using System.ComponentModel;
+using ButtonDisplayStyle = Infragistics.Win.UltraWinGrid.ButtonDisplayStyle;
 
 namespace PRILANIX
 {

@@ -8,6 +8,8 @@ using MimeVex.Common.Events.Args;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using PRILANIX.Properties;
+using ButtonDisplayStyle = Infragistics.Win.UltraWinGrid.ButtonDisplayStyle;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 
 #endregion Using Directives
 

@@ -10,6 +10,7 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid.ExcelExport;
 using System.ComponentModel;
 using MimeVex.Common.Events;
+using ButtonDisplayStyle = Infragistics.Win.UltraWinGrid.ButtonDisplayStyle;
 namespace PRILANIX
 {
     public partial class ucTP1B2 : UserControl, IWorksheetUC, IFormWorksheetUC

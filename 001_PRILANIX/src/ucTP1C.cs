@@ -7,6 +7,8 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using MimeVex.Common.Events.Args;
 using PRILANIX.Properties;
+using ButtonDisplayStyle = Infragistics.Win.UltraWinGrid.ButtonDisplayStyle;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 
 
 namespace PRILANIX

@@ -6,13 +6,11 @@ using System.Windows.Forms;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinGrid;
-using Spirit;
-using MimeVex;
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
 using Spirit.TranslationManager;
 using System.Data.OleDb;
-using PRILANIX.WS;
+using ButtonDisplayStyle = Infragistics.Win.UltraWinGrid.ButtonDisplayStyle;
 
 namespace PRILANIX
 {

@@ -7,13 +7,14 @@ using System.Drawing;
 using System.ComponentModel;
 
 using Spirit.TranslationManager;
-using MimeVex.DataProvider;
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinEditors;
 using Infragistics.Shared;
+using ButtonDisplayStyle = Infragistics.Win.UltraWinGrid.ButtonDisplayStyle;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 
 #endregion
 

@@ -2,8 +2,6 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 using System.ComponentModel;
-using Spirit.Common.Factory;
-using Spirit.Common.Options;
 using Spirit.TranslationManager;
 using Infragistics.Win;
 using Infragistics.Shared;

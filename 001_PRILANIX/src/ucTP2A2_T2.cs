@@ -9,6 +9,7 @@ using Infragistics.Win.UltraWinEditors;
 using Spirit.TranslationManager;
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 
 namespace PRILANIX
 {

@@ -6,10 +6,8 @@ using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
 using Infragistics.Win.UltraWinGrid;
 using Spirit.TranslationManager;
-using MimeVex.Data;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinEditors;
-using MimeVex.Entities;
 
 namespace PRILANIX
 {
@@ -443,7 +441,7 @@ namespace PRILANIX
             this.EmissionFactors.DataSource = this.Data4UC.GetEFTable(
                 new CrateEFParams()
                 {
-                    DrabebexCode = Data4UC.SelectedDRABEBEXCategory.DrabebexCode,
+                    IpccCode = Data4UC.SelectedIPCCCategory.IpccCode,
                     GasId = SelectedGas.Id
                 });
 

@@ -6,13 +6,11 @@ using System.Windows.Forms;
 using Infragistics.Win.UltraWinGrid;
 using Spirit.TranslationManager;
 using Infragistics.Win;
-using PRILANIX.Class;
-using PRILANIX.Dialog.UIParameterForm;
-using PRILANIX.Events.Args;
 using Infragistics.Win.UltraWinEditors;
-using PRILANIX.Events.Interfaces;
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
+using ButtonDisplayStyle = Infragistics.Win.UltraWinGrid.ButtonDisplayStyle;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 
 namespace PRILANIX {
 	public partial class ucTP2A4Related : UserControl, IWorksheetUC, IFormWorksheetUC, IGasControl {
@@ -647,7 +645,7 @@ namespace PRILANIX {
 			if (SelectedGasChanged != null) { SelectedGasChanged(this, e); }
 		}
 
-		public MimeVex.Data.Gas SelectedGas {
+		public Gas SelectedGas {
 			// CO2
 			get { return Data4UC.MngGas.GetItem(1); }
 		}

@@ -7,11 +7,8 @@ using Infragistics.Shared;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinEditors;
-using PRILANIX.Configuration;
 using Microsoft.Win32;
-using Spirit.Common.Eventing;
 using MimeVex.Common.Events;
-using Spirit.DbAccess;
 using Spirit.TranslationManager;
 
 namespace PRILANIX

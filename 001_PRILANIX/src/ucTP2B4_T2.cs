@@ -126,9 +126,9 @@ namespace PRILANIX
 
             //Refresh EF table
             EmissionFactors.DataSource = null;
-            // The EF list depends on the selected DRABEBEX category and on N2O, so it is loaded
+            // The EF list depends on the selected IPCC category and on N2O, so it is loaded
             // again on each activation.
-            EmissionFactors.DataSource = Data4UC.GetEFTable(new CrateEFParams() { DrabebexCode = Data4UC.SelectedDRABEBEXCategory.DrabebexCode, GasId = SelectedGas.Id });
+            EmissionFactors.DataSource = Data4UC.GetEFTable(new CrateEFParams() { IpccCode = Data4UC.SelectedIPCCCategory.IpccCode, GasId = SelectedGas.Id });
 
             Initialization = false;
 
@@ -395,7 +395,7 @@ namespace PRILANIX
             e.Layout.Bands[0].Groups["fDoc"].RowLayoutGroupInfo.ParentGroup = e.Layout.Bands[0].Groups["colDoc"];
 
             // Hide the record id column
-            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.record_id].Hidden = true;
+            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TIpcc59.Columns.record_id].Hidden = true;
 
             //ValueList for Chemicals
 
@@ -416,83 +416,83 @@ namespace PRILANIX
 
             #region Technology
 
-            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.technology].RowLayoutColumnInfo.ParentGroup = e.Layout.Bands[0].Groups["f1"];
+            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TIpcc59.Columns.technology].RowLayoutColumnInfo.ParentGroup = e.Layout.Bands[0].Groups["f1"];
             // Equal neighbouring technology values are shown as one merged cell, which relies on
             // the sort set at the end of this method.
-            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.technology].MergedCellStyle = MergedCellStyle.Always;
+            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TIpcc59.Columns.technology].MergedCellStyle = MergedCellStyle.Always;
 
             #endregion Technology
 
             #region Chemical
 
-            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.chemical].RowLayoutColumnInfo.ParentGroup = e.Layout.Bands[0].Groups["fA"];
+            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TIpcc59.Columns.chemical].RowLayoutColumnInfo.ParentGroup = e.Layout.Bands[0].Groups["fA"];
             // DropDownValidate rejects typed text that is not in the chemicals list, so only the
             // three listed names reach the row key.
-            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.chemical].Style = Infragistics.Win.UltraWinGrid.ColumnStyle.DropDownValidate;
-            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.chemical].ValueList = e.Layout.ValueLists["chemicals"];
+            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TIpcc59.Columns.chemical].Style = Infragistics.Win.UltraWinGrid.ColumnStyle.DropDownValidate;
+            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TIpcc59.Columns.chemical].ValueList = e.Layout.ValueLists["chemicals"];
 
             #endregion Chemical
 
             #region Produced
 
-            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.produced].RowLayoutColumnInfo.ParentGroup = e.Layout.Bands[0].Groups["fB"];
-            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.produced].CellAppearance.TextHAlign = HAlign.Right;
+            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TIpcc59.Columns.produced].RowLayoutColumnInfo.ParentGroup = e.Layout.Bands[0].Groups["fB"];
+            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TIpcc59.Columns.produced].CellAppearance.TextHAlign = HAlign.Right;
 
             //tag for Calculation Manager and GridExports
-            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.produced].Tag = UltraUtilities.ColumnTag.actvt_data;
+            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TIpcc59.Columns.produced].Tag = UltraUtilities.ColumnTag.actvt_data;
                         
             //editor and logic for production interval
-            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.produced].MinValue = 0;    //domain support
-            UltraUtilities.AddNKButtonControl2Column((UltraGridColumn)e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.produced], new EditorButtonEventHandler(grid_Activity_NK_Click));
+            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TIpcc59.Columns.produced].MinValue = 0;    //domain support
+            UltraUtilities.AddNKButtonControl2Column((UltraGridColumn)e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TIpcc59.Columns.produced], new EditorButtonEventHandler(grid_Activity_NK_Click));
 
             #endregion Produced
 
             #region CombinedProduceEmissionFactor
 
-            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.ef_value].RowLayoutColumnInfo.ParentGroup = e.Layout.Bands[0].Groups["fC"];
-            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.ef_value].CellAppearance.TextHAlign = HAlign.Right;
+            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TIpcc59.Columns.ef_value].RowLayoutColumnInfo.ParentGroup = e.Layout.Bands[0].Groups["fC"];
+            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TIpcc59.Columns.ef_value].CellAppearance.TextHAlign = HAlign.Right;
 
             //validation and domain
-            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.ef_value].MinValue = 0;
+            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TIpcc59.Columns.ef_value].MinValue = 0;
             // The value may be picked from the EF dropdown, which grid_AfterCellActivate narrows
             // to the row's chemical. MinValue still applies to whatever ends up in the cell.
-            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.ef_value].ValueList = EmissionFactors;
+            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TIpcc59.Columns.ef_value].ValueList = EmissionFactors;
             //tag for GridExports
-            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.ef_value].Tag = UltraUtilities.ColumnTag.ef_value;
+            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TIpcc59.Columns.ef_value].Tag = UltraUtilities.ColumnTag.ef_value;
 
             #endregion CombinedProduceEmissionFactor
 
             #region Destruction
 
-            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.destruction].RowLayoutColumnInfo.ParentGroup = e.Layout.Bands[0].Groups["fD"];
-            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.destruction].CellAppearance.TextHAlign = HAlign.Right;
+            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TIpcc59.Columns.destruction].RowLayoutColumnInfo.ParentGroup = e.Layout.Bands[0].Groups["fD"];
+            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TIpcc59.Columns.destruction].CellAppearance.TextHAlign = HAlign.Right;
 
             // Destruction is a fraction and must lie in 0..1. This keeps the factor (1-D*E) in the
             // formula from going negative.
-            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.destruction].MinValue = 0;
-            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.destruction].MaxValue = 1;
+            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TIpcc59.Columns.destruction].MinValue = 0;
+            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TIpcc59.Columns.destruction].MaxValue = 1;
             //tag for GridExports
-            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.destruction].Tag = UltraUtilities.ColumnTag.ef_value;
+            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TIpcc59.Columns.destruction].Tag = UltraUtilities.ColumnTag.ef_value;
 
             #endregion Destruction
 
             #region Utilisation
 
-            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.utilisation].RowLayoutColumnInfo.ParentGroup = e.Layout.Bands[0].Groups["fE"];
-            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.utilisation].CellAppearance.TextHAlign = HAlign.Right;
+            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TIpcc59.Columns.utilisation].RowLayoutColumnInfo.ParentGroup = e.Layout.Bands[0].Groups["fE"];
+            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TIpcc59.Columns.utilisation].CellAppearance.TextHAlign = HAlign.Right;
 
             // Utilisation is also a fraction in 0..1, for the same reason as destruction.
-            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.utilisation].MinValue = 0;
-            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.utilisation].MaxValue = 1;
+            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TIpcc59.Columns.utilisation].MinValue = 0;
+            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TIpcc59.Columns.utilisation].MaxValue = 1;
             //tag for GridExports
-            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.utilisation].Tag = UltraUtilities.ColumnTag.ef_value;
+            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TIpcc59.Columns.utilisation].Tag = UltraUtilities.ColumnTag.ef_value;
 
             #endregion Utilisation
 
             #region Emissions
 
             // Add new column for Emissions
-            UltraGridColumn colEmissions = e.Layout.Bands[0].Columns.Add(UltraUtilities.DataTableAdapter.TDrabebex59.Columns.em_gg);
+            UltraGridColumn colEmissions = e.Layout.Bands[0].Columns.Add(UltraUtilities.DataTableAdapter.TIpcc59.Columns.em_gg);
             colEmissions.RowLayoutColumnInfo.ParentGroup = e.Layout.Bands[0].Groups["fF"];
             colEmissions.CellAppearance.BackColor = Color.LightGreen;
             colEmissions.CellAppearance.TextHAlign = HAlign.Right;
@@ -505,10 +505,10 @@ namespace PRILANIX
             colEmissions.Formula = "([produced] * [ef_value] * (1 - [destruction] * [utilisation])) / 1000000";
 
             //tag for GridExports
-            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.em_gg].Tag = UltraUtilities.ColumnTag.total_gg;
+            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TIpcc59.Columns.em_gg].Tag = UltraUtilities.ColumnTag.total_gg;
 
             //editor and logic for emission NK
-            UltraUtilities.AddNKButtonControl2Column((UltraGridColumn)e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.em_gg],
+            UltraUtilities.AddNKButtonControl2Column((UltraGridColumn)e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TIpcc59.Columns.em_gg],
                   new EditorButtonEventHandler(grid_Emissions_NK_Click));
 
             #endregion Emissions
@@ -519,13 +519,13 @@ namespace PRILANIX
             UltraUtilities.CreateActionButtons(e.Layout.Bands[0].Columns, e.Layout.Bands[0].Groups["fDoc"]);
 
             // And then hide the original column
-            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.documentation].Hidden = true;
+            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TIpcc59.Columns.documentation].Hidden = true;
 
             // Hide the a_nk and e_nk original columns
-            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.a_nk].Hidden = true;
+            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TIpcc59.Columns.a_nk].Hidden = true;
             // These columns are hidden but must stay in the band, because InitializeRow and the NK
             // handlers read them by key.
-            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.e_nk].Hidden = true;
+            e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TIpcc59.Columns.e_nk].Hidden = true;
 
             #endregion Documentations
 
@@ -534,11 +534,11 @@ namespace PRILANIX
             #region Summaries
 
             // Add sum summaries
-            e.Layout.Bands[0].Summaries.Add("sum_produced", SummaryType.Sum, e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.produced], SummaryPosition.UseSummaryPositionColumn);
+            e.Layout.Bands[0].Summaries.Add("sum_produced", SummaryType.Sum, e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TIpcc59.Columns.produced], SummaryPosition.UseSummaryPositionColumn);
             // "{0}" shows only the summed number, with no label text.
             e.Layout.Bands[0].Summaries["sum_produced"].DisplayFormat = "{0}";
 
-            e.Layout.Bands[0].Summaries.Add("sum_em_gg", SummaryType.Sum, e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.em_gg], SummaryPosition.UseSummaryPositionColumn);
+            e.Layout.Bands[0].Summaries.Add("sum_em_gg", SummaryType.Sum, e.Layout.Bands[0].Columns[UltraUtilities.DataTableAdapter.TIpcc59.Columns.em_gg], SummaryPosition.UseSummaryPositionColumn);
             // Gives the emission total the same bare-number format as the produced total.
             e.Layout.Bands[0].Summaries["sum_em_gg"].DisplayFormat = "{0}";
 
@@ -548,22 +548,22 @@ namespace PRILANIX
             UltraUtilities.ApplyStyle2Grid(grid, null);
 
             //sorting Technology asc, Chemical asc
-            e.Layout.Bands[0].SortedColumns.Add(UltraUtilities.DataTableAdapter.TDrabebex59.Columns.technology, false);
-            e.Layout.Bands[0].SortedColumns.Add(UltraUtilities.DataTableAdapter.TDrabebex59.Columns.chemical, false);
+            e.Layout.Bands[0].SortedColumns.Add(UltraUtilities.DataTableAdapter.TIpcc59.Columns.technology, false);
+            e.Layout.Bands[0].SortedColumns.Add(UltraUtilities.DataTableAdapter.TIpcc59.Columns.chemical, false);
         }
 
         private void grid_InitializeRow(object sender, InitializeRowEventArgs e)
         {
             //NK - to color NK and error cells
-            UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, ((DataRowView)e.Row.ListObject).Row, (string)e.Row.Cells[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.a_nk].Value,
-                (string)e.Row.Cells[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.e_nk].Value);
+            UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, ((DataRowView)e.Row.ListObject).Row, (string)e.Row.Cells[UltraUtilities.DataTableAdapter.TIpcc59.Columns.a_nk].Value,
+                (string)e.Row.Cells[UltraUtilities.DataTableAdapter.TIpcc59.Columns.e_nk].Value);
         }
 
         private void grid_Activity_NK_Click(object sender, EditorButtonEventArgs e)
         {
             //NK - for more info see function header
-            UltraUtilities.OnActivityNKClick(Grid.ActiveRow, UltraUtilities.DataTableAdapter.TDrabebex59.Columns.a_nk,
-                    UltraUtilities.DataTableAdapter.TDrabebex59.Columns.e_nk);
+            UltraUtilities.OnActivityNKClick(Grid.ActiveRow, UltraUtilities.DataTableAdapter.TIpcc59.Columns.a_nk,
+                    UltraUtilities.DataTableAdapter.TIpcc59.Columns.e_nk);
 
             // Releases the cell that held the NK button once the flag has been toggled. The null
             // check covers a click that arrives with no active cell.
@@ -576,7 +576,7 @@ namespace PRILANIX
         private void grid_Emissions_NK_Click(object sender, EditorButtonEventArgs e)
         {
             //NK - for more info see function header
-            UltraUtilities.OnEmissionNKClick(Grid.ActiveRow, UltraUtilities.DataTableAdapter.TDrabebex59.Columns.e_nk);
+            UltraUtilities.OnEmissionNKClick(Grid.ActiveRow, UltraUtilities.DataTableAdapter.TIpcc59.Columns.e_nk);
 
             if (Grid.ActiveCell != null && Grid.ActiveCell.Activated)
             {
@@ -589,7 +589,7 @@ namespace PRILANIX
         private void grid_AfterCellActivate(object sender, EventArgs e)
         {
             //filter for EF when combined
-            if (grid.ActiveCell.Column.Key == UltraUtilities.DataTableAdapter.TDrabebex59.Columns.ef_value)
+            if (grid.ActiveCell.Column.Key == UltraUtilities.DataTableAdapter.TIpcc59.Columns.ef_value)
             {
                 // Limits the dropdown rows to those whose chemical equals the active row's
                 // chemical. The filter is applied again on every activation of an ef_value cell.
@@ -600,8 +600,8 @@ namespace PRILANIX
         private void grid2B2_BeforeCellDeactivate(Object sender, CancelEventArgs e)
         {
             //NK
-            UltraUtilities.OnChangeCell(Grid.ActiveCell, Grid.ActiveRow.Cells[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.a_nk].Value.ToString(),
-                                                                       Grid.ActiveRow.Cells[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.e_nk].Value.ToString());
+            UltraUtilities.OnChangeCell(Grid.ActiveCell, Grid.ActiveRow.Cells[UltraUtilities.DataTableAdapter.TIpcc59.Columns.a_nk].Value.ToString(),
+                                                                       Grid.ActiveRow.Cells[UltraUtilities.DataTableAdapter.TIpcc59.Columns.e_nk].Value.ToString());
         }
 
         private void grid_BeforeExitEditMode(object sender, BeforeExitEditModeEventArgs e)
@@ -611,8 +611,8 @@ namespace PRILANIX
             
             // Only these two columns make up the row key, so edits to any other column skip the
             // duplicate check.
-            if (Grid.ActiveCell.Column.Key == UltraUtilities.DataTableAdapter.TDrabebex59.Columns.technology ||
-                Grid.ActiveCell.Column.Key == UltraUtilities.DataTableAdapter.TDrabebex59.Columns.chemical)
+            if (Grid.ActiveCell.Column.Key == UltraUtilities.DataTableAdapter.TIpcc59.Columns.technology ||
+                Grid.ActiveCell.Column.Key == UltraUtilities.DataTableAdapter.TIpcc59.Columns.chemical)
             {
                 UltraUtilities.CheckDuplicityBeforeExitEditMode(e, Grid.ActiveCell, hasDuplicateRow, getText(1780));
             }
@@ -632,8 +632,8 @@ namespace PRILANIX
                 // compared on the shown text in lower case. Rows are told apart by index, so the
                 // row being edited never matches itself. Two rows with empty technology and the
                 // same chemical also count as duplicates.
-                if (row.Index != cell.Row.Index && cell.Row.Cells[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.technology].Text.ToLower() == row.Cells[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.technology].Text.ToLower()
-                    && cell.Row.Cells[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.chemical].Text.ToLower() == row.Cells[UltraUtilities.DataTableAdapter.TDrabebex59.Columns.chemical].Text.ToLower())
+                if (row.Index != cell.Row.Index && cell.Row.Cells[UltraUtilities.DataTableAdapter.TIpcc59.Columns.technology].Text.ToLower() == row.Cells[UltraUtilities.DataTableAdapter.TIpcc59.Columns.technology].Text.ToLower()
+                    && cell.Row.Cells[UltraUtilities.DataTableAdapter.TIpcc59.Columns.chemical].Text.ToLower() == row.Cells[UltraUtilities.DataTableAdapter.TIpcc59.Columns.chemical].Text.ToLower())
                 {
                     return true;
                 }

@@ -11,8 +11,8 @@ using MimeVex.Common.Events.Args;
 using MimeVex.Common.Events;
 using System.ComponentModel.Design;
 using System.Drawing.Design;
-using PRILANIX.Managers;
-using PRILANIX.Managers.TransitionManagers;
+using ButtonDisplayStyle = Infragistics.Win.UltraWinGrid.ButtonDisplayStyle;
+using static PRILANIX.Managers;
 
 namespace PRILANIX 
 {

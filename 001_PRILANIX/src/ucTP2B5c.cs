@@ -1,6 +1,5 @@
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
-using MimeVex.Common;
 using MimeVex.Common.Events;
 using System;
 using System.ComponentModel;
@@ -331,7 +330,7 @@ namespace PRILANIX
       System.EventHandler<GasArgs> handler = bar;
 			if (handler != null)
 			{
-				GasArgs gasArgs = new MimeVex.Common.Events.GasArgs();
+				GasArgs gasArgs = new GasArgs();
 				gasArgs.SelectedGas = gas;
 
 				handler(this, gasArgs);

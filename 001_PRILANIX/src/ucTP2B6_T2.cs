@@ -12,6 +12,7 @@ using Infragistics.Win.UltraWinGrid;
 using Spirit.TranslationManager;
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 
 namespace PRILANIX
 {

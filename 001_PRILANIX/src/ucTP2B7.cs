@@ -4,14 +4,12 @@ using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
 using Spirit.TranslationManager;
-using MimeVex.Common.Messages;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinEditors;
-using Finder = MimeVex.Common.Finder;
 using Infragistics.Win.SupportDialogs.CalcManager;
 using MimeVex.Common.Events;
-using PRILANIX.Managers;
+using static PRILANIX.Managers;
 
 namespace PRILANIX
 {

@@ -7,10 +7,9 @@ namespace PRILANIX
     using Infragistics.Win;
     using Infragistics.Win.UltraWinGrid;
     using Infragistics.Win.UltraWinEditors;
-    using Spirit.Common.Model.Domain;
-    using Spirit.Common.Model.Manager;
     using MimeVex.Common.Events;
     using MimeVex.Common.Events.Args;
+    using ButtonDisplayStyle = Infragistics.Win.UltraWinGrid.ButtonDisplayStyle;
 
     public partial class ucTP2B8b : System.Windows.Forms.UserControl, IWorksheetUC, IFormWorksheetUC, IGasControl {
         private Infragistics.Win.UltraWinGrid.UltraDropDown emissionFactors;

@@ -11,7 +11,6 @@ using Infragistics.Win.UltraWinEditors;
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
 
-using MimeVex.Common.Data;
 
 namespace PRILANIX
 {

@@ -10,10 +10,9 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinEditors;
 
-using MimeVex.Common;
-using MimeVex.Common.Data;
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
+using ButtonDisplayStyle = Infragistics.Win.UltraWinGrid.ButtonDisplayStyle;
 
 #endregion
 
@@ -581,7 +580,7 @@ namespace PRILANIX
             EmissionFactors.DataSource = null;
             EmissionFactors.DataSource = Data4UC.GetEFTable(new CrateEFParams
                 {
-                    DrabebexCode = Data4UC.SelectedDRABEBEXCategory.DrabebexCode,
+                    IpccCode = Data4UC.SelectedIPCCCategory.IpccCode,
                     GasId = SelectedGas.Id
                 });
             Data4UC.FillData(this);

@@ -6,9 +6,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
-using MimeVex.GreenhouseGas.DBData;
-using MimeVex.GreenhouseGas.DBOperation;
-using Spirit.Math;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinEditors;
 

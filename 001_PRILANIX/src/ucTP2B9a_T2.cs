@@ -5,7 +5,6 @@ namespace PRILANIX {
     using System.ComponentModel;
     using System.Windows.Forms;
 
-    using Spirit;
     using MimeVex.Common.Events;
     using MimeVex.Common.Events.Args;
 
@@ -639,7 +638,7 @@ namespace PRILANIX {
         private void btnTSEntry_Click(object sender, EventArgs e) {
             // ShowDialog blocks until the time-series form closes. OnUCActivate then reloads the
             // data, so the grid shows the edits made in the form.
-            FormTimeseriesDataEntry ftsda = new FormTimeseriesDataEntry((IFormWorksheetUC)this, SharedItems.Instance.Worksheet);
+            FormTimeseriesDataEntry ftsda = new FormTimeseriesDataEntry(this, SharedItems.Instance.Worksheet);
             ftsda.ShowDialog(this);
             OnUCActivate();
         }

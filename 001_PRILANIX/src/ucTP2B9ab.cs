@@ -8,9 +8,9 @@ using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinEditors;
 using Infragistics.Shared;
-using MimeVex.Common;
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
+using ButtonDisplayStyle = Infragistics.Win.UltraWinGrid.ButtonDisplayStyle;
 
 namespace PRILANIX
 {

@@ -53,7 +53,7 @@ namespace PRILANIX
         public void OnUCActivate()
         {
             this.Initialization = true;
-            Types.CalculationType defaultCT = (Types.CalculationType)Managers.MngCalcType.getStoredCalculationType(Data4UC.CurrentInventory.InventoryId, Data4UC.SelectedIPCCCategory.IpccCode, "worksheet_2C3_t2");
+            CalculationType defaultCT = (CalculationType)Managers.MngCalcType.getStoredCalculationType(Data4UC.CurrentInventory.InventoryId, Data4UC.SelectedIPCCCategory.IpccCode, "worksheet_2C3_t2");
             this.cbxCalcType.SelectedItem = defaultCT;
             this.raiseSelectedGasChanged(new GasArgs() { SelectedGas = SelectedGas });
             this.EmissionFactors.DataSource = null;
@@ -237,7 +237,7 @@ namespace PRILANIX
         /// Gets the legend for anode.
         /// </summary>
         /// <value>The legend for anode.</value>
-        private string LegendAnode(Types.CalculationType ct)
+        private string LegendAnode(CalculationType ct)
         {
             if (ct.Abbreviation == "SLP")
             {
@@ -257,7 +257,7 @@ namespace PRILANIX
         /// Gets the legend for coefficient.
         /// </summary>
         /// <value>The legend for coefficient.</value>
-        private string LegendCoefficient(Types.CalculationType ct)
+        private string LegendCoefficient(CalculationType ct)
         {
             if (ct.Abbreviation == "SLP")
             {
@@ -343,7 +343,7 @@ namespace PRILANIX
         /// <param name="e">The <see cref="Infragistics.Win.UltraWinGrid.InitializeLayoutEventArgs"/> instance containing the event data.</param>
         private void grid_InitializeLayout(object sender, InitializeLayoutEventArgs e)
         {
-            Types.CalculationType ct = this.bsCalcType.Current as Types.CalculationType;
+            CalculationType ct = this.bsCalcType.Current as CalculationType;
 
             //Cells cannot be edited when their contents fail validation. Data error icons are displayed as cells cannot be left until edit is correct
             e.Layout.Override.SupportDataErrorInfo = SupportDataErrorInfo.RowsAndCells;
@@ -638,7 +638,7 @@ namespace PRILANIX
 
                 if (key == "coefficient")
                 {
-                    Types.CalculationType ct = bsCalcType.Current as Types.CalculationType;
+                    CalculationType ct = bsCalcType.Current as CalculationType;
                     UltraUtilities.ApplyGenericFilter(this.EmissionFactors.DisplayLayout.Bands[0], "ef_type", ct.Abbreviation == "SLP" ? "Slope Coefficient" : "Overvoltage Coefficient", false);
                 }
                 else
@@ -731,7 +731,7 @@ namespace PRILANIX
         }
         private void setGridHeaderTexts(GroupsCollection gc)
         {
-            Types.CalculationType ct = bsCalcType.Current as Types.CalculationType;
+            CalculationType ct = bsCalcType.Current as CalculationType;
 
             ((HeaderBase)gc["col1"].Header).Caption = LegendTechnology;
             ((HeaderBase)gc["colA"].Header).Caption = LegendProduced;
@@ -754,9 +754,9 @@ namespace PRILANIX
                 this.SelectedGasChanged(this, e);
         }
 
-        public Types.Gas SelectedGas
+        public Gas SelectedGas
         {
-            get { return Data4UC.MngGas.GetItem("Formulae", "CF4") as Types.Gas; }
+            get { return Data4UC.MngGas.GetItem("Formulae", "CF4") as Gas; }
         }
 
         #endregion
@@ -786,7 +786,7 @@ namespace PRILANIX
             if (this.Initialization) return;
 
             //confirm deleting 'plant' table if changing the approach
-            Types.CalculationType ct = this.bsCalcType.Current as Types.CalculationType;
+            CalculationType ct = this.bsCalcType.Current as CalculationType;
             if (ct == null) return;
             System.Windows.Forms.DialogResult sdRes = System.Windows.Forms.MessageBox.Show(getText(1635),
                                         getText(122), System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Exclamation);
@@ -799,7 +799,7 @@ namespace PRILANIX
             }
 
             Managers.MngCalcType.UpdateSelectedCalculationType(this.Data4UC.CurrentInventory.InventoryId, this.Data4UC.SelectedIPCCCategory.IpccCode, "worksheet_2C3_t2", ct);
-            Worksheets.ws2C3_T2 ws = WSManager.CreateWSByName("worksheet_2C3_t2") as Worksheets.ws2C3_T2;
+            ws2C3_T2 ws = WSManager.CreateWSByName("worksheet_2C3_t2") as ws2C3_T2;
             ws.OnCalculationTypeChanged(ct);
             Data4UC.FillData(this);
         }

@@ -517,7 +517,7 @@ namespace PRILANIX
 
             BindingSource bs = new BindingSource();
             // Only the gases listed for the current category and worksheet fill the combo.
-            Data4UC.MngGas.LoopAndExecute("DrabebexCodeWS", (gas) => bs.Add(gas), new DrabebexWsIndex(SharedItems.Instance.DrabebexCategory.DrabebexCode,SharedItems.Instance.Worksheet));
+            Data4UC.MngGas.LoopAndExecute("IpccCodeWS", (gas) => bs.Add(gas), new IpccWsIndex(SharedItems.Instance.IpccCategory.IpccCode,SharedItems.Instance.Worksheet));
             cbxGas.DataSource = bs;
             cbxGas.DisplayMember = "FullName";
         }

@@ -8,6 +8,7 @@ using Infragistics.Win;
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
 using Infragistics.Win.UltraWinEditors;
+using ButtonDisplayStyle = Infragistics.Win.UltraWinGrid.ButtonDisplayStyle;
 
 namespace PRILANIX
 {

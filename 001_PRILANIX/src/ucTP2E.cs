@@ -7,6 +7,7 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinEditors;
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
+using ButtonDisplayStyle = Infragistics.Win.UltraWinGrid.ButtonDisplayStyle;
 
 namespace PRILANIX
 {

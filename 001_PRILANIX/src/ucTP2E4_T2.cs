@@ -410,7 +410,7 @@ namespace PRILANIX
 
             // An empty or non-numeric gas_id becomes -1. The event is raised only when the manager
             // returns a gas, so moving onto such a row keeps the previous selection.
-            short tmp_gas_id = MyUtilities.Utilities.Convert2Int16OrDefault(Grid.ActiveRow.Cells["gas_id"].Value, -1);
+            short tmp_gas_id = Utilities.Convert2Int16OrDefault(Grid.ActiveRow.Cells["gas_id"].Value, -1);
             Gas tmp_gas = Managers.MngGas.GetItem(tmp_gas_id);
             if (tmp_gas != null) raiseSelectedGasChanged(tmp_gas);
         }
@@ -548,7 +548,7 @@ namespace PRILANIX
             {
                 // The two fallbacks differ: 67 when there is no active row, 61 when the active
                 // row's gas_id is empty or not numeric.
-                Gas selected_gas = Grid.ActiveRow == null ? Managers.MngGas.GetItem(67) : Managers.MngGas.GetItem(MyUtilities.Utilities.Convert2Int16OrDefault(Grid.ActiveRow.Cells["gas_id"].Value, 61));
+                Gas selected_gas = Grid.ActiveRow == null ? Managers.MngGas.GetItem(67) : Managers.MngGas.GetItem(Utilities.Convert2Int16OrDefault(Grid.ActiveRow.Cells["gas_id"].Value, 61));
                 return selected_gas;
             }
         }

@@ -8,7 +8,7 @@ using Spirit.TranslationManager;
 
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
-using PRILANIX.Managers;
+using static PRILANIX.Managers;
 
 namespace PRILANIX
 {
@@ -77,7 +77,7 @@ namespace PRILANIX
 
             ((UltraGridBase)EmissionFactors).DataSource = null;
             ((UltraGridBase)EmissionFactors).DataSource = Data4UC.GetEFTable(
-                new CrateEFParams { DrabebexCode = Data4UC.SelectedDRABEBEXCategory.DrabebexCode });
+                new CrateEFParams { IpccCode = Data4UC.SelectedIPCCCategory.IpccCode });
 
             Initialization = false;
 
@@ -240,7 +240,7 @@ namespace PRILANIX
         /// </summary>
         private void grid_InitializeLayout(object sender, InitializeLayoutEventArgs e)
         {
-            if (Data4UC.SelectedDRABEBEXCategory.CurrentTier.Id == 3)
+            if (Data4UC.SelectedIPCCCategory.CurrentTier.Id == 3)
             {
                 initializeLayoutForTier3(e);
             }
@@ -564,7 +564,7 @@ namespace PRILANIX
         {
             if (Grid.ActiveRow == null) return;
 
-            short gasId = Managers.Utilities.Convert2Int16OrDefault(Grid.ActiveRow.Cells["gas_id"].Value, -1);
+            short gasId = Utilities.Convert2Int16OrDefault(Grid.ActiveRow.Cells["gas_id"].Value, -1);
             Gas gas = MngGas.GetItem(gasId);
 
             if (gas != null)
@@ -652,7 +652,7 @@ namespace PRILANIX
         /// </summary>
         private void setGridHeaderTexts(GroupsCollection gc)
         {
-            if (Data4UC.SelectedDRABEBEXCategory.CurrentTier.Id == 3)
+            if (Data4UC.SelectedIPCCCategory.CurrentTier.Id == 3)
             {
                 gc["col1"].Header.Caption = LegendPlant;
                 gc["col2"].Header.Caption = LegendGas;
@@ -703,7 +703,7 @@ namespace PRILANIX
                 // With no active row, or a gas_id that cannot be read, the fixed id 61 is looked
                 // up instead.
                 Gas gas = (Grid.ActiveRow != null) ?
-                     MngGas.GetItem(Managers.Utilities.Convert2Int16OrDefault(Grid.ActiveRow.Cells["gas_id"].Value, (short) 61))
+                     MngGas.GetItem(Utilities.Convert2Int16OrDefault(Grid.ActiveRow.Cells["gas_id"].Value, (short) 61))
                     : MngGas.GetItem((short) 61);
 
                 return gas;

@@ -266,7 +266,7 @@ namespace PRILANIX
         {
             // Tier id 3 gets the single-total layout, and every other tier id gets the etching/CVD
             // split. setGridHeaderTexts uses the same test and must stay in step with it.
-            if (this.Data4UC.SelectedDRABEBEXCategory.CurrentTier.Id == 3)
+            if (this.Data4UC.SelectedIPCCCategory.CurrentTier.Id == 3)
             {
                 initializeLayoutForTier3(e);
             }
@@ -639,7 +639,7 @@ namespace PRILANIX
             // The group keys differ by tier, because grp3 and col4 exist only in the tier 4
             // layout. The wrong branch would look up keys that are not in the collection. grp1 and
             // grp2 keep their empty captions.
-            if (this.Data4UC.SelectedDRABEBEXCategory.CurrentTier.Id == 3)
+            if (this.Data4UC.SelectedIPCCCategory.CurrentTier.Id == 3)
             {
                 // tier 3
                 gc["col1"].Header.Caption = this.LegendPlant;

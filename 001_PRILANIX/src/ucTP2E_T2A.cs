@@ -8,7 +8,6 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
-using MimeVex.Controls;
 using Spirit.TranslationManager;
 using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.SupportDialogs;

@@ -68,7 +68,7 @@ namespace PRILANIX {
       // rather than keep the old binding.
       Initialization = true;
       EmissionFactors.DataSource = null;
-      EmissionFactors.DataSource = Data4UC.GetEFTable(new CrateEFParams { DrabebexCode = Data4UC.SelectedDRABEBEXCategory.DrabebexCode });
+      EmissionFactors.DataSource = Data4UC.GetEFTable(new CrateEFParams { IpccCode = Data4UC.SelectedIPCCCategory.IpccCode });
       Initialization = false;
 
       // SelectionChangeCommitted fires only on a user pick, so it is called here by hand. This
@@ -467,7 +467,7 @@ namespace PRILANIX {
 
       BindingSource bs = new BindingSource();
       // Loads only the gases indexed under the current category code and worksheet.
-      Data4UC.MngGas.LoopAndExecute("DrabebexCodeWS", (gas) => { bs.Add(gas); }, new DrabebexWsIndex(SharedItems.Instance.DrabebexCategory.DrabebexCode, SharedItems.Instance.Worksheet));
+      Data4UC.MngGas.LoopAndExecute("IpccCodeWS", (gas) => { bs.Add(gas); }, new IpccWsIndex(SharedItems.Instance.IpccCategory.IpccCode, SharedItems.Instance.Worksheet));
 
       cbxGas.DataSource = bs;
       // FullName is shown, while the Gas object stays the item and SelectedValue.

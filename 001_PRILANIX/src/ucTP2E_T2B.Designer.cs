@@ -9,9 +9,6 @@ using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinTree;
 using Infragistics.Win.UltraWinTabControl;
-using Spirit.Common.Model.Domain;
-using Spirit.Common.Model.Manager;
-using Spirit.Common.Ctrl;
 
 namespace PRILANIX
 {
@@ -82,7 +79,7 @@ namespace PRILANIX
             Initialization = true;
 
             this.EmissionFactors.DataSource = null;
-            this.EmissionFactors.DataSource = Data4UC.GetEFTable(new LocalBll.LocalBO.EFParams.CrateEFParams {IpccCode = Data4UC.SelectedIPCCCategory.IpccCode});
+            this.EmissionFactors.DataSource = Data4UC.GetEFTable(new CrateEFParams {IpccCode = Data4UC.SelectedIPCCCategory.IpccCode});
 
             Initialization = false;
             
@@ -677,7 +674,7 @@ namespace PRILANIX
             this.changeStaticTexts();
 
             BindingSource _bs = new BindingSource();
-            this.Data4UC.MngGas.LoopAndExecute("IpccCodeWS", gas => _bs.Add(gas), new BLL.BO.IpccWsIndex(Spirit.IpccCommon.Model.SharedItems.Instance.IpccCategory.IpccCode, Spirit.IpccCommon.Model.SharedItems.Instance.Worksheet));
+            this.Data4UC.MngGas.LoopAndExecute("IpccCodeWS", gas => _bs.Add(gas), new IpccWsIndex(SharedItems.Instance.IpccCategory.IpccCode, SharedItems.Instance.Worksheet));
             this.cbxGas.DataSource = _bs;
             this.cbxGas.DisplayMember = "FullName";
         }
@@ -685,7 +682,7 @@ namespace PRILANIX
 
         private void btnTSEntry_Click(object sender, EventArgs e)
         {
-            FormTimeseriesDataEntry _fTS = new FormTimeseriesDataEntry(this, Spirit.IpccCommon.Model.SharedItems.Instance.Worksheet);
+            FormTimeseriesDataEntry _fTS = new FormTimeseriesDataEntry(this, SharedItems.Instance.Worksheet);
             _fTS.ShowDialog(this);
             this.OnUCActivate();
         }

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Xml.Xsl;
 
 using Spirit.TranslationManager;
-using MimeVex.Common.Actions;
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
 using Infragistics.Win;

@@ -119,7 +119,7 @@ namespace PRILANIX
             // The list holds only the gases registered for the current category code and
             // worksheet. It is rebuilt each time the control is activated.
             BindingSource bs = new BindingSource();
-            Data4UC.MngGas.LoopAndExecute("DrabebexCodeWS", delegate(Gas gas) { bs.Add(gas); }, new DrabebexWsIndex(SharedItems.Instance.DrabebexCategory.DrabebexCode, SharedItems.Instance.Worksheet));
+            Data4UC.MngGas.LoopAndExecute("IpccCodeWS", delegate(Gas gas) { bs.Add(gas); }, new IpccWsIndex(SharedItems.Instance.IpccCategory.IpccCode, SharedItems.Instance.Worksheet));
 
             cbxGas.DataSource = bs;
             cbxGas.DisplayMember = "FullName";
@@ -239,7 +239,7 @@ namespace PRILANIX
             if (SelectedGas == null)
                 return;
 
-            Gas2F1Data gData = new Gas2F1Data(SharedItems.Instance.Country, Data4UC.SelectedDRABEBEXCategory, SelectedGas);
+            Gas2F1Data gData = new Gas2F1Data(SharedItems.Instance.Country, Data4UC.SelectedIPCCCategory, SelectedGas);
 
             // A missing IntroYear means no F-gas data for this gas, and the fields keep "NA".
             // grid_InitializeLayout then also turns off adding and deleting rows.
@@ -397,7 +397,7 @@ namespace PRILANIX
 
         private void grid_InitializeLayout(object sender, InitializeLayoutEventArgs e)
         {
-            Gas2F1Data gData = new Gas2F1Data(SharedItems.Instance.Country, Data4UC.SelectedDRABEBEXCategory, SelectedGas);
+            Gas2F1Data gData = new Gas2F1Data(SharedItems.Instance.Country, Data4UC.SelectedIPCCCategory, SelectedGas);
 
             e.Layout.Override.SupportDataErrorInfo = SupportDataErrorInfo.RowsAndCells;
             // Rows can be added or deleted only when gas data exists for the gas, country and
@@ -751,7 +751,7 @@ namespace PRILANIX
 
         private void btnFGasesData_Click(object sender, EventArgs e)
         {
-            FormGas2FData frm = new FormGas2FData(Data4UC.SelectedDRABEBEXCategory);
+            FormGas2FData frm = new FormGas2FData(Data4UC.SelectedIPCCCategory);
             frm.SelectedGas = Data4UC.SelectedGas;
             frm.ShowDialog(this);
 

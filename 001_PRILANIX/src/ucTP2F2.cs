@@ -4,23 +4,11 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinGrid;
+using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win;
-using Spirit.Common.ActionDocumentLogger;
-using Spirit.Common.DefaultValue;
-using Spirit.Common.UncertaintyAnalysis;
-using Spirit.DRABEBEX.Ctrl;
-using Spirit.DRABEBEX.Domain;
-using MimeVex.Domain;
-using Spirit.DRABEBEX.Forms;
-using MimeVex.AppForms;
-using Spirit.DRABEBEX.Ctrl.DataEntry;
-using MimeVex.Forms;
-using MimeVex.Ctrl;
-using Spirit.DRABEBEX.Ctrl.Uncertainties;
-using Spirit.DRABEBEX.Ctrl.ExcelImport;
-using MimeVex.DataEntry.ucFormSharedCalculationTools;
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
+using ButtonDisplayStyle = Infragistics.Win.UltraWinGrid.ButtonDisplayStyle;
 
 namespace PRILANIX
 {
@@ -233,7 +221,7 @@ namespace PRILANIX
 
         void grid_InitializeLayout(object sender, InitializeLayoutEventArgs e)
         {
-            new Gas2F2Data(SharedItems.Instance.Country, this.Data4UC.SelectedDRABEBEXCategory, this.SelectedGas);
+            new Gas2F2Data(SharedItems.Instance.Country, this.Data4UC.SelectedIPCCCategory, this.SelectedGas);
 
             e.Layout.Override.SupportDataErrorInfo = SupportDataErrorInfo.RowsAndCells;
             e.Layout.Override.AllowAddNew = AllowAddNew.Yes;
@@ -528,7 +516,7 @@ namespace PRILANIX
             if (SelectedGas == null)
                 return;
 
-            Gas2F2Data gas2F2Data = new Gas2F2Data(SharedItems.Instance.Country, Data4UC.SelectedDRABEBEXCategory, SelectedGas);
+            Gas2F2Data gas2F2Data = new Gas2F2Data(SharedItems.Instance.Country, Data4UC.SelectedIPCCCategory, SelectedGas);
             if (gas2F2Data.IntroYear == null)
                 return;
             txtIntroYear.Text = gas2F2Data.IntroYear.ToString();
@@ -655,7 +643,7 @@ namespace PRILANIX
 
 
         /// <summary>
-        /// Only gases indexed under the current DRABEBEX code and worksheet are listed. Binding the
+        /// Only gases indexed under the current IPCC code and worksheet are listed. Binding the
         /// list does not load a gas; that happens in OnUCActivate.
         /// </summary>
         private void uc_Load(object sender, EventArgs e)
@@ -663,16 +651,16 @@ namespace PRILANIX
             changeStaticTexts();
             
             BindingSource bindingSource = new BindingSource();
-            this.Data4UC.MngGas.LoopAndExecute("DrabebexCodeWS", 
+            this.Data4UC.MngGas.LoopAndExecute("IpccCodeWS", 
                 gas => bindingSource.Add(gas), 
-                new DrabebexWsIndex(SharedItems.Instance.DrabebexCategory.DrabebexCode, SharedItems.Instance.Worksheet));
+                new IpccWsIndex(SharedItems.Instance.IpccCategory.IpccCode, SharedItems.Instance.Worksheet));
             this.cbxGas.DataSource = bindingSource;
             this.cbxGas.DisplayMember = "FullName";
         }
 
         private void btnFGasesData_Click(object sender, EventArgs e)
         {
-            FormGas2FData formGas2FData = new FormGas2FData(this.Data4UC.SelectedDRABEBEXCategory);
+            FormGas2FData formGas2FData = new FormGas2FData(this.Data4UC.SelectedIPCCCategory);
             formGas2FData.SelectedGas = this.Data4UC.SelectedGas;
             formGas2FData.ShowDialog(this);
 

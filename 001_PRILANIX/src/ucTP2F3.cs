@@ -3,11 +3,9 @@ using System.Windows.Forms;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinTree;
-using Spirit.Common.Dal.Interfaces;
-using MimeVex.Common;
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
-using MimeVex.V1_0.Dal;
+using ButtonDisplayStyle = Infragistics.Win.UltraWinGrid.ButtonDisplayStyle;
 
 namespace PRILANIX
 {

@@ -6,6 +6,7 @@ using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinTabControl;
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 
 namespace PRILANIX
 {
@@ -132,7 +133,7 @@ namespace PRILANIX
         {
             get
             {
-                switch (Data4UC.SelectedDRABEBEXCategory.DrabebexCode)
+                switch (Data4UC.SelectedIPCCCategory.IpccCode)
                 {
                     case "2.F.4":
                         return getText(365);
@@ -150,7 +151,7 @@ namespace PRILANIX
         {
             get 
             {
-                switch (Data4UC.SelectedDRABEBEXCategory.DrabebexCode)
+                switch (Data4UC.SelectedIPCCCategory.IpccCode)
                 {
                     case "2.F.4":
                         return getText(366);
@@ -175,7 +176,7 @@ namespace PRILANIX
         {
             get
             {
-                switch (Data4UC.SelectedDRABEBEXCategory.DrabebexCode)
+                switch (Data4UC.SelectedIPCCCategory.IpccCode)
                 {
                     case "2.F.4":
                         return getText(368);
@@ -316,7 +317,7 @@ namespace PRILANIX
             vl.DisplayStyle = ValueListDisplayStyle.DisplayText;
             // Only gases registered for the current category and worksheet are offered. Each item
             // stores gas.Id and displays FullName.
-            Data4UC.MngGas.LoopAndExecute("DrabebexCodeWS", delegate(Gas gas) { vl.ValueListItems.Add(gas.Id, gas.FullName); }, new DrabebexWsIndex(SharedItems.Instance.DrabebexCategory.DrabebexCode, SharedItems.Instance.Worksheet));
+            Data4UC.MngGas.LoopAndExecute("IpccCodeWS", delegate(Gas gas) { vl.ValueListItems.Add(gas.Id, gas.FullName); }, new IpccWsIndex(SharedItems.Instance.IpccCategory.IpccCode, SharedItems.Instance.Worksheet));
             e.Layout.Bands[0].Columns["gas_id"].ValueList = vl;
             // DropDownList allows only listed gases, so the stored value is always one of the ids
             // above, which SelectedGas looks up.
@@ -496,7 +497,7 @@ namespace PRILANIX
 
             // This assumes the control sits directly on an UltraTabPageControl; any other parent
             // makes the cast throw.
-            if (Data4UC.SelectedDRABEBEXCategory.DrabebexCode == "2.F.6")
+            if (Data4UC.SelectedIPCCCategory.IpccCode == "2.F.6")
             {
                 ((UltraTabPageControl)this.Parent).Tab.Text = "Emissive Application";
             }
@@ -704,7 +705,7 @@ namespace PRILANIX
                         object o = e.Cell.ValueListResolved.GetValue(e.Cell.ValueListResolved.SelectedItemIndex);
                         Int32 gasId = Convert.ToInt32(o);
                         // Passing false keeps this automatic fill out of the undo history.
-                        e.Cell.Row.Cells["prev_quantity"].SetValue(ws.get2F456Quantity(Inventory.GetInventoryIdOfPreviousYear(Data4UC.CurrentInventory.Year), Data4UC.SelectedDRABEBEXCategory.DrabebexCode, gasId), false);
+                        e.Cell.Row.Cells["prev_quantity"].SetValue(ws.get2F456Quantity(Inventory.GetInventoryIdOfPreviousYear(Data4UC.CurrentInventory.Year), Data4UC.SelectedIPCCCategory.IpccCode, gasId), false);
                     }
                 }
             }

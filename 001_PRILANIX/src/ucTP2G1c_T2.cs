@@ -6,7 +6,6 @@ using Spirit.TranslationManager;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinEditors;
-using MimeVex.Common;
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
 

@@ -4,27 +4,12 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Xml.Serialization;
-using Spirit.BusinessLogic;
-using Spirit.Common.Model.Type;
-using Spirit.Common.Libs;
-using Spirit.Common.Model.Manager;
-using Spirit.UI;
-using Spirit.UI.Grid;
-using Spirit.UI.Excel;
-using Spirit.DataGrid;
-using Spirit.Resources;
-using Spirit.SharedTypes;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinEditors;
 using Spirit.TranslationManager;
-using Spirit.UI.Filter;
-using MimeVex;
-using Spirit.Common.Events;
-using MimeVex.Common;
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
-using MimeVex.FormsTimeseries;
 
 namespace PRILANIX
 {

@@ -4,8 +4,6 @@ using System.Data;
 using System.Diagnostics;
 
 using Spirit.TranslationManager;
-using MimeVex.Common.Data.Services.Impl.Repositories;
-using MimeVex.Common.Data.Services.Utilities.Event;
 using MimeVex.Common.Events;
 
 using Infragistics.Win.UltraWinGrid;

@@ -12,6 +12,7 @@ using Spirit.TranslationManager;
 using Infragistics.Win.CalcEngine;
 using MimeVex.Common.Events;
 using PRILANIX.Properties;
+using ButtonDisplayStyle = Infragistics.Win.UltraWinGrid.ButtonDisplayStyle;
 
 namespace PRILANIX
 { 
@@ -506,7 +507,7 @@ namespace PRILANIX
             e.Layout.Bands[0].Columns["recovery_factor"].ValueList = EmissionFactors;
             // This converter is set only on the recovery factor. The disposal formula uses the
             // result as H in 1 - H.
-            e.Layout.Bands[0].Columns["recovery_factor"].FormulaValueConverter = new CustomFormulaValueConverter(FormulaValueType.PercentageAsNumeric);
+            e.Layout.Bands[0].Columns["recovery_factor"].FormulaValueConverter = new CustomFormulaValueConverter((int)FormulaValueType.PercentageAsNumeric);
             e.Layout.Bands[0].Columns["recovery_factor"].MinValue = 0;
             // With H limited to 0..1, the term 1 - H also stays within 0..1.
             e.Layout.Bands[0].Columns["recovery_factor"].MaxValue = 1;

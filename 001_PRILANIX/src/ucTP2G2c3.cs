@@ -9,7 +9,6 @@ using Infragistics.Win;
 
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
-using MimeVex.Data;
 using Spirit.TranslationManager;
 
 namespace PRILANIX

@@ -7,6 +7,7 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinEditors;
 using System.Data;
+using ButtonDisplayStyle = Infragistics.Win.UltraWinGrid.ButtonDisplayStyle;
 
 namespace PRILANIX
 {
@@ -21,7 +22,7 @@ namespace PRILANIX
 
         private const string COL_RECORD_ID = "record_id";
 
-        private const string COL_DRABEBEX_CODE = "drabebex_code";
+        private const string COL_IPCC_CODE = "ipcc_code";
 
         private const string COL_GAS_ID = "gas_id";
 
@@ -85,7 +86,7 @@ namespace PRILANIX
 
         private DataSet ds3A2 = null;
 
-        private DrabebexEfTable tblEmissionFactor;
+        private IpccEfTable tblEmissionFactor;
 
         #endregion
 
@@ -632,7 +633,7 @@ namespace PRILANIX
             // general properties
             band.Columns[COL_RECORD_ID].Hidden = true;
             band.Columns[COL_GAS_ID].Hidden = true;
-            band.Columns[COL_DRABEBEX_CODE].Hidden = true;
+            band.Columns[COL_IPCC_CODE].Hidden = true;
             band.Columns[COL_MMS_ID].Hidden = true;
             band.Columns[COL_LIVESTOCK_CATEGORY_ID].Hidden = true;
             band.Columns[COL_LIVESTOCK_ID].Hidden = true;
@@ -790,7 +791,7 @@ namespace PRILANIX
             // must stay in the factor table.
             e.Layout.Bands[0].Columns[COL_GAS_ID].Hidden = true;
             e.Layout.Bands[0].Columns[COL_MMS_ID].Hidden = true;
-            e.Layout.Bands[0].Columns[COL_DRABEBEX_CODE].Hidden = true;
+            e.Layout.Bands[0].Columns[COL_IPCC_CODE].Hidden = true;
             e.Layout.Bands[0].Columns[COL_LIVESTOCK_CATEGORY_ID].Hidden = true;
 
             setEFRemarkColumnProperties(e.Layout.Bands[0].Columns[COL_DEFINITION]);
@@ -891,7 +892,7 @@ namespace PRILANIX
                 // wsData_InitializeLayout, which hands this table to the dropdown.
                 if (this.tblEmissionFactor == null)
                 {
-                    this.tblEmissionFactor = new DrabebexEfTable();
+                    this.tblEmissionFactor = new IpccEfTable();
                     ws.InitializeEFTable(this.tblEmissionFactor);
                     ws.fillEFTable(this.tblEmissionFactor, null);
                 }
@@ -906,9 +907,9 @@ namespace PRILANIX
             // worksheet are discarded.
             this.ds3A2 = new DataSet("ds3A2");
             this.ds3A2.Tables.Add(new DataTable(TBL_MMS));
-            this.ds3A2.Tables.Add(new DrabebexDataTable("worksheet_3A2") { TableName = TBL_WS_DATA});
+            this.ds3A2.Tables.Add(new IpccDataTable("worksheet_3A2") { TableName = TBL_WS_DATA});
             ws.InitializeManureManagementSystemDataTable(this.ds3A2.Tables[TBL_MMS]);
-            ws.InitializeDrabebexDataTable(this.ds3A2.Tables[TBL_WS_DATA] as DrabebexDataTable);
+            ws.InitializeIpccDataTable(this.ds3A2.Tables[TBL_WS_DATA] as IpccDataTable);
             // The relation is created with constraints. mms_id must be unique in tbl_mms, and
             // every worksheet row's mms_id must exist there. That is why the MMS table is filled
             // before the worksheet table. The grid names the child band after this relation, so
@@ -919,13 +920,13 @@ namespace PRILANIX
 
             ws.FillManureManagementSystemData(this.ds3A2.Tables[TBL_MMS]
                                               , ShrItems.CurrentInventory.InventoryId
-                                              , ShrItems.DrabebexCategory.DrabebexCode
+                                              , ShrItems.IpccCategory.IpccCode
                                               , ShrItems.Country.Code);
             // Loaded rows are accepted so they count as Unchanged. Only later edits then show up
             // as Added or Modified rows.
             this.ds3A2.Tables[TBL_MMS].AcceptChanges();
 
-            ws.FillDrabebexDataTable(this.ds3A2.Tables[TBL_WS_DATA] as DrabebexDataTable);
+            ws.FillIpccDataTable(this.ds3A2.Tables[TBL_WS_DATA] as IpccDataTable);
             this.ds3A2.Tables[TBL_WS_DATA].AcceptChanges();
 
             this.Data4UC.FillData(this.Data4UC.GetWorksheet(SharedItems.Instance.Worksheet));
@@ -1068,7 +1069,7 @@ namespace PRILANIX
                 {
                     return;
                 }
-                ws.SaveDrabebexDataTable(this.ds3A2.Tables[TBL_WS_DATA] as DrabebexDataTable);
+                ws.SaveIpccDataTable(this.ds3A2.Tables[TBL_WS_DATA] as IpccDataTable);
             }
         }
 
@@ -1114,13 +1115,13 @@ namespace PRILANIX
                     // would otherwise keep the previous cell's filters.
                     valueList.DisplayLayout.Bands[0].ColumnFilters.ClearAllFilters();
                     // Only for default_id 1 is the list also narrowed to the current category's
-                    // drabebex code.
+                    // ipcc code.
                     if (ddId == 1)
                     {
                         UltraUtilities.ApplyGenericFilter(
                                                             valueList.DisplayLayout.Bands[0]
-                                                              , COL_DRABEBEX_CODE
-                                                              , this.ShrItems.DrabebexCategory.DrabebexCode
+                                                              , COL_IPCC_CODE
+                                                              , this.ShrItems.IpccCategory.IpccCode
                                                               , false
                                                               );
                     }
@@ -1166,7 +1167,7 @@ namespace PRILANIX
                     }
                     // The whole worksheet table is saved after each committed row edit in the
                     // child band, not just the edited row.
-                    ws.SaveDrabebexDataTable(this.ds3A2.Tables[TBL_WS_DATA] as DrabebexDataTable);
+                    ws.SaveIpccDataTable(this.ds3A2.Tables[TBL_WS_DATA] as IpccDataTable);
                 }
                 // Same refresh as at the end of reinitializeDS.
                 this.Data4UC.FillData(this.Data4UC.GetWorksheet(SharedItems.Instance.Worksheet));

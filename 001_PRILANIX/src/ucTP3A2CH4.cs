@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinGrid;
+using Infragistics.Win.UltraWinEditors;
 using Spirit.TranslationManager;
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;

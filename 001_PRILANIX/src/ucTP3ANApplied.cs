@@ -7,8 +7,6 @@ using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinToolTip;
 using MimeVex.Common.Events.Args;
 using MimeVex.Common.Events;
-using MimeVex.Common.Util;
-using MimeVex.DataLayer;
 using Spirit.TranslationManager;
 
 namespace PRILANIX

@@ -5,16 +5,16 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Infragistics.Win.UltraWinGrid;
+using Infragistics.Win;
 using Infragistics.Win.UltraWinEditors;
 
 using MimeVex.Common.Comparers;
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
-using PRILANIX.Managers;
+using static PRILANIX.Managers;
 
 namespace PRILANIX
 {
-    using MimeVex.Common.Collections;
     public partial class ucTP3B1_2 : System.Windows.Forms.UserControl, IWorksheetUC, IFormWorksheetUC, IGasControl
     {
         private IData4WorksheetUC data4UC;

@@ -1,4 +1,4 @@
-using PRILANIX.Managers;
+using static PRILANIX.Managers;
 namespace PRILANIX
 {
     partial class ucTP3B1_3 : System.Windows.Forms.UserControl ,IWorksheetUC, IFormWorksheetUC, IGasControl

@@ -6,15 +6,11 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 
 
-using Spirit.Common.Style.UI.UltraWinControls;
-using Spirit.Common.Style.UI.UltraWinControls.Tools;
-using Spirit.Common.Style.UI.UltraWinGrid;
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
 using MimeVex.Common.Comparers;
 
-using PRILANIX.Managers;
-using Spirit.Common.Utilities;
+using static PRILANIX.Managers;
 
 namespace PRILANIX
 {
@@ -102,9 +98,9 @@ namespace PRILANIX
 
             // Land type conversion data is filled only when it is empty. This runs before the gas
             // event and FillData, so both see the filled data.
-            if (this.ShrItems.DrabebexCategory.LandTypeConversionDataEmpty)
+            if (this.ShrItems.IpccCategory.LandTypeConversionDataEmpty)
             {
-                this.ShrItems.DrabebexCategory.FillLandTypeConversionData();
+                this.ShrItems.IpccCategory.FillLandTypeConversionData();
             }
 
             // This always raises the event with the gas from SelectedGas, which is fixed. If
@@ -741,8 +737,8 @@ namespace PRILANIX
             // When the initial and final land type ids are equal, LandTypeFinal is hidden and is
             // never placed in grpFinalLandUse3. CustomLandTypeFinal is still placed below in both
             // cases.
-            if (this.ShrItems.DrabebexCategory.LandTypeIdInitial ==
-                this.ShrItems.DrabebexCategory.LandTypeIdFinal)
+            if (this.ShrItems.IpccCategory.LandTypeIdInitial ==
+                this.ShrItems.IpccCategory.LandTypeIdFinal)
             {
                 e.Layout.Bands[0].Columns["LandTypeFinal"].Hidden = true;
             }

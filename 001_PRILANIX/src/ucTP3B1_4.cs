@@ -8,12 +8,10 @@ using System.Windows.Forms;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 
-using MimeVex.Common;
 using MimeVex.Common.Comparers;
 using MimeVex.Common.Events;
-using MimeVex.Common.Interfaces;
 
-using global::PRILANIX.Managers;
+using static PRILANIX.Managers;
 
 #endregion
 
@@ -271,9 +269,9 @@ namespace PRILANIX
             this.Initialization = true;
             // Land type conversion data is loaded only when it is empty, so repeated activations
             // reuse it.
-            if (ShrItems.DrabebexCategory.LandTypeConversionDataEmpty)
+            if (ShrItems.IpccCategory.LandTypeConversionDataEmpty)
             {
-                ShrItems.DrabebexCategory.FillLandTypeConversionData();
+                ShrItems.IpccCategory.FillLandTypeConversionData();
             }
             // Listeners learn the gas before FillData loads the rows.
             raiseSelectedGasChanged(SelectedGas);
@@ -564,7 +562,7 @@ namespace PRILANIX
             // When the initial and final land types are the same, the final land type column is
             // hidden. CustomLandTypeFinal is still placed under grpFinalLandUse3 in both cases,
             // because the sort below depends on it.
-            if (ShrItems.DrabebexCategory.LandTypeIdInitial == ShrItems.DrabebexCategory.LandTypeIdFinal)
+            if (ShrItems.IpccCategory.LandTypeIdInitial == ShrItems.IpccCategory.LandTypeIdFinal)
                 e.Layout.Bands[0].Columns["LandTypeFinal"].Hidden = true;
             else
             {

@@ -66,8 +66,8 @@ namespace PRILANIX {
 			this.Initialization = true;
 
 			// after user chosses new country and category the category data will be checked: are there any land type conversion data
-			if (this.ShrItems.DrabebexCategory.LandTypeConversionDataEmpty) {
-				this.ShrItems.DrabebexCategory.FillLandTypeConversionData();
+			if (this.ShrItems.IpccCategory.LandTypeConversionDataEmpty) {
+				this.ShrItems.IpccCategory.FillLandTypeConversionData();
 			}
 
             // The fixed gas is announced before the data is loaded.
@@ -431,7 +431,7 @@ namespace PRILANIX {
 
             // When initial and final land type are the same, the final land type column adds
             // nothing and is hidden. CustomLandTypeFinal is still shown either way.
-            if (ShrItems.DrabebexCategory.LandTypeIdInitial == ShrItems.DrabebexCategory.LandTypeIdFinal)
+            if (ShrItems.IpccCategory.LandTypeIdInitial == ShrItems.IpccCategory.LandTypeIdFinal)
             {
                 e.Layout.Bands[0].Columns["LandTypeFinal"].Hidden = true;
             } else 

@@ -6,11 +6,9 @@ using System.Data;
 using System.Windows.Forms;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
-using PRILANIX.Managers;
-using MimeVex.Common;
+using static PRILANIX.Managers;
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
-using MimeVex.Common.Events.Interfaces;
 
 #endregion
 
@@ -92,7 +90,7 @@ namespace PRILANIX
 
             // Land-type conversion data is filled only when it is empty, and before FillData so
             // the rows can be built from it.
-            if (ShrItems.DrabebexCategory.LandTypeConversionDataEmpty) ShrItems.DrabebexCategory.FillLandTypeConversionData();
+            if (ShrItems.IpccCategory.LandTypeConversionDataEmpty) ShrItems.IpccCategory.FillLandTypeConversionData();
 
             // Listeners are told the gas before the data is filled. The gas is always item 1 of
             // MngGas.

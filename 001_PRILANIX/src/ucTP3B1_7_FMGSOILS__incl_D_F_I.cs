@@ -76,8 +76,8 @@ namespace PRILANIX {
       this.Initialization = true;
       // The land type conversion data is filled once, only when it is empty, and before FillData,
       // so the rows below can be built from it.
-      if (ShrItems.DrabebexCategory.LandTypeConversionDataEmpty) {
-        ShrItems.DrabebexCategory.FillLandTypeConversionData();
+      if (ShrItems.IpccCategory.LandTypeConversionDataEmpty) {
+        ShrItems.IpccCategory.FillLandTypeConversionData();
       }
       // The gas is announced before FillData, so listeners see the selected gas before the rows
       // are loaded.

@@ -1,11 +1,10 @@
 namespace PRILANIX
 {
     using Infragistics.Win.UltraWinGrid;
-    using Managers;
+    using static PRILANIX.Managers;
     using MimeVex.Common.Comparers;
     using MimeVex.Common.Events;
     using MimeVex.Common.Events.Args;
-    using Spirit.Security.Common;
     using System;
     using System.ComponentModel;
     using System.Data;
@@ -483,9 +482,9 @@ namespace PRILANIX
             this.Initialization = true;
             // Conversion data is loaded only when empty, so activating the panel again does not
             // reload it, and FillData always runs after it exists.
-            if (this.ShrItems.DrabebexCategory.LandTypeConversionDataEmpty)
+            if (this.ShrItems.IpccCategory.LandTypeConversionDataEmpty)
             {
-                this.ShrItems.DrabebexCategory.FillLandTypeConversionData();
+                this.ShrItems.IpccCategory.FillLandTypeConversionData();
             }
             // Listeners learn the gas before the grid is filled.
             this.raiseSelectedGasChanged(this.SelectedGas);

@@ -6,15 +6,10 @@ using System.Windows.Forms;
 
 using Infragistics.Win.UltraWinGrid;
 
-using Spirit.Common.Const.ColorScheme;
-using MimeVex.Actions;
-using MimeVex.BaseLib;
 using MimeVex.Common.Comparers;
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
-using MimeVex.Data;
-using MimeVex.Data.DataSet;
-using MimeVex.Managers;
+using static PRILANIX.Managers;
 
 namespace PRILANIX
 {
@@ -85,9 +80,9 @@ namespace PRILANIX
             Initialization = true;
 
             // Loaded only when empty, so later activations reuse the existing conversion data.
-            if (ShrItems.DrabebexCategory.LandTypeConversionDataEmpty)
+            if (ShrItems.IpccCategory.LandTypeConversionDataEmpty)
             {
-                ShrItems.DrabebexCategory.FillLandTypeConversionData();
+                ShrItems.IpccCategory.FillLandTypeConversionData();
             }
 
             // Fires before FillData, always with gas item 1, because SelectedGas does not depend

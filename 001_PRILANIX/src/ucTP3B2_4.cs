@@ -90,9 +90,9 @@ namespace PRILANIX
             // gas event is raised, and FillData runs last.
             Initialization = true;
             // if data empty, fill them
-            if (ShrItems.DrabebexCategory.LandTypeConversionDataEmpty)
+            if (ShrItems.IpccCategory.LandTypeConversionDataEmpty)
             {
-                ShrItems.DrabebexCategory.FillLandTypeConversionData();
+                ShrItems.IpccCategory.FillLandTypeConversionData();
             }
             // raise selected gas event
             raiseSelectedGasChanged(SelectedGas);
@@ -363,7 +363,7 @@ namespace PRILANIX
             e.Layout.Bands[0].Columns["CustomLandTypeInit"].CellActivation = Activation.NoEdit;
             // When the initial and final land type ids are equal, LandTypeFinal is hidden and
             // never placed in a group. CustomLandTypeFinal still fills grpFinalLandUse3.
-            if (ShrItems.DrabebexCategory.LandTypeIdInitial == ShrItems.DrabebexCategory.LandTypeIdFinal)
+            if (ShrItems.IpccCategory.LandTypeIdInitial == ShrItems.IpccCategory.LandTypeIdFinal)
             {
                 e.Layout.Bands[0].Columns["LandTypeFinal"].Hidden = true;
             }

@@ -115,9 +115,9 @@ namespace PRILANIX
 
             // Conversion data is loaded only when it is empty. It is loaded before the gas event
             // and before FillData.
-            if (ShrItems.DrabebexCategory.LandTypeConversionDataEmpty)
+            if (ShrItems.IpccCategory.LandTypeConversionDataEmpty)
             {
-                ShrItems.DrabebexCategory.FillLandTypeConversionData();
+                ShrItems.IpccCategory.FillLandTypeConversionData();
             }
 
             // Listeners receive the gas before the data is filled.
@@ -198,7 +198,7 @@ namespace PRILANIX
         }
 
         /// <summary>
-        /// get DRABEBEX sector
+        /// get IPCC sector
         /// </summary>
         public string Sector
         {
@@ -206,7 +206,7 @@ namespace PRILANIX
         }
 
         /// <summary>
-        /// get or set the DRABEBEX category
+        /// get or set the IPCC category
         /// </summary>
         public string Category
         {
@@ -222,7 +222,7 @@ namespace PRILANIX
         }
 
         /// <summary>
-        /// get DRABEBEX sheet
+        /// get IPCC sheet
         /// </summary>
         public string Sheet
         {
@@ -230,7 +230,7 @@ namespace PRILANIX
         }
 
         /// <summary>
-        /// get or set the DRABEBEX subcategory
+        /// get or set the IPCC subcategory
         /// </summary>
         public string SubCategory
         {
@@ -637,7 +637,7 @@ namespace PRILANIX
             e.Layout.Bands[0].Columns["CustomLandTypeInit"].MergedCellStyle = MergedCellStyle.Always;
 
             // final land use category
-            if (ShrItems.DrabebexCategory.LandTypeIdInitial == ShrItems.DrabebexCategory.LandTypeIdFinal)
+            if (ShrItems.IpccCategory.LandTypeIdInitial == ShrItems.IpccCategory.LandTypeIdFinal)
             {
                 e.Layout.Bands[0].Columns["LandTypeFinal"].Hidden = true;
             }

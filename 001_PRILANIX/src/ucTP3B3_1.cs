@@ -1,7 +1,6 @@
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using MimeVex.Common.Comparers;
-using MimeVex.Common.Data;
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
 using System;
@@ -63,9 +62,9 @@ namespace PRILANIX
 
 			// Conversion data is filled only when empty, so repeated activations keep what is
 			// loaded; this runs before FillData.
-			if (this.ShrItems.DrabebexCategory.LandTypeConversionDataEmpty)
+			if (this.ShrItems.IpccCategory.LandTypeConversionDataEmpty)
 			{
-				this.ShrItems.DrabebexCategory.FillLandTypeConversionData();
+				this.ShrItems.IpccCategory.FillLandTypeConversionData();
 			}
 
 			// The gas event is raised before FillData, so listeners see the gas before the grid is

@@ -9,16 +9,7 @@ using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.Misc;
 using System.Data.SqlClient;
 using System.Xml.Xsl;
-using Spirit.Common;
-using Spirit.Common.Model;
-using Spirit.Common.Model.Manager;
-using Spirit.Common.Inventory;
-using Spirit.Common.Inventory.Model;
-using MimeVex;
 using MimeVex.Common.Events;
-using Dalrilix.Reporting;
-using MimeVex.BusinessLogic.Categories;
-using MimeVex.BusinessLogic.Services;
 
 namespace PRILANIX
 {

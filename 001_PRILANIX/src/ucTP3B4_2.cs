@@ -1,20 +1,8 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
-using Spirit;
-using Spirit.Text;
-using MimeVex;
-using MimeVex.Interfaces;
 using Infragistics.Win.UltraWinGrid;
-using PRILANIX.Reports;
-using PRILANIX.Data.Inventory;
-using PRILANIX.Errors;
-using PRILANIX.Reports.Body;
-using MimeVex.Common.Composition;
-using MimeVex.Implementation.Extensions;
-using Spirit.BCL;
 using MimeVex.Common.Events;
-using MimeVex.Common.SpiritClasses;
 
 namespace PRILANIX
 {
@@ -89,9 +77,9 @@ namespace PRILANIX
 			this.Initialization = true;
             // Conversion data is loaded only when empty and before FillData, so rows can be filled
             // from it.
-            if (this.ShrItems.DrabebexCategory.LandTypeConversionDataEmpty)
+            if (this.ShrItems.IpccCategory.LandTypeConversionDataEmpty)
             {
-                this.ShrItems.DrabebexCategory.FillLandTypeConversionData();
+                this.ShrItems.IpccCategory.FillLandTypeConversionData();
             }
 
 			// Gas listeners are notified before the data is filled.

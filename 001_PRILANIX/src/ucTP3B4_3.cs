@@ -112,17 +112,17 @@ namespace PRILANIX
             // true until the fill has finished.
             this.Initialization = true;
 
-            // In case something was just added (e.g. Lands) reactive this lands into DRABEBEXCategory
-            if (this.ShrItems.DrabebexCategory.LandTypeConversionDataEmpty)
+            // In case something was just added (e.g. Lands) reactive this lands into IPCCCategory
+            if (this.ShrItems.IpccCategory.LandTypeConversionDataEmpty)
             {
                 // Refills the conversion data only when it is empty, so lands added elsewhere
                 // appear in the category.
-                this.ShrItems.DrabebexCategory.FillLandTypeConversionData();
+                this.ShrItems.IpccCategory.FillLandTypeConversionData();
             }
 
             // Get stored calculation type and show it
             CalculationType ct = Managers.MngCalcType.getStoredCalculationType(this.Data4UC.CurrentInventory.InventoryId,
-                                                                               this.Data4UC.SelectedDRABEBEXCategory.DrabebexCode,
+                                                                               this.Data4UC.SelectedIPCCCategory.IpccCode,
                                                                                "worksheet_3B4_3");
             // No stored type for this inventory, category and sheet. The first entry becomes the
             // default and is stored so that the next activation finds it. Setting SelectedIndex to
@@ -141,7 +141,7 @@ namespace PRILANIX
                     // Written here explicitly because the CurrentChanged handler is suppressed by
                     // the Initialization flag.
                     Managers.MngCalcType.UpdateSelectedCalculationType(this.Data4UC.CurrentInventory.InventoryId,
-                                                                        this.Data4UC.SelectedDRABEBEXCategory.DrabebexCode,
+                                                                        this.Data4UC.SelectedIPCCCategory.IpccCode,
                                                                         "worksheet_3B4_3",
                                                                         tmpType);
                 }
@@ -875,7 +875,7 @@ namespace PRILANIX
             this.bsCalcType.CurrentChanged += new System.EventHandler(this.bsCalcType_CurrentChanged);
             // The key "worksheet_3B4_3" is also used in OnUCActivate and
             // bsCalcType_CurrentChanged. All three must match, or the stored type is never found.
-            Managers.MngCalcType.FillCalculationType(this.bsCalcType, this.Data4UC.SelectedDRABEBEXCategory.DrabebexCode, "worksheet_3B4_3");
+            Managers.MngCalcType.FillCalculationType(this.bsCalcType, this.Data4UC.SelectedIPCCCategory.IpccCode, "worksheet_3B4_3");
 
             this.cbxCalcType.DataSource = this.bsCalcType;
             this.cbxCalcType.DisplayMember = "Value";
@@ -904,7 +904,7 @@ namespace PRILANIX
             }
 
             Managers.MngCalcType.UpdateSelectedCalculationType(this.Data4UC.CurrentInventory.InventoryId,
-                                                                this.Data4UC.SelectedDRABEBEXCategory.DrabebexCode,
+                                                                this.Data4UC.SelectedIPCCCategory.IpccCode,
                                                                 "worksheet_3B4_3",
                                                                 ct);
 

@@ -13,8 +13,6 @@ using PRILANIX.Properties;
 
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
-using Spirit.TranslationManager.Shared;
-using Spirit.TranslationManager.Translation;
 using System.Resources;
 
 namespace PRILANIX
@@ -70,7 +68,7 @@ namespace PRILANIX
             Initialization = true;
             // Conversion data is filled on first use only, before FillData builds the rows that
             // depend on it.
-            if (ShrItems.DrabebexCategory.LandTypeConversionDataEmpty) ShrItems.DrabebexCategory.FillLandTypeConversionData();
+            if (ShrItems.IpccCategory.LandTypeConversionDataEmpty) ShrItems.IpccCategory.FillLandTypeConversionData();
             // Listeners hear about the fixed gas before the rows are refilled.
             raiseSelectedGasChanged(SelectedGas);
 

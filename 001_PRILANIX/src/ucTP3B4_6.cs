@@ -293,9 +293,9 @@ namespace PRILANIX
 
             // Land-type conversion data is filled on first use. This happens before FillData so
             // that it is present when the grid rows are built.
-            if (ShrItems.DrabebexCategory.LandTypeConversionDataEmpty)
+            if (ShrItems.IpccCategory.LandTypeConversionDataEmpty)
             {
-                ShrItems.DrabebexCategory.FillLandTypeConversionData();
+                ShrItems.IpccCategory.FillLandTypeConversionData();
             }
 
             // The gas is announced before the data is filled, so listeners already know it when

@@ -8,8 +8,6 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinEditors;
 using System.Data.SqlClient;
 using Infragistics.Win.UltraWinCalcManager;
-using MimeVex.Common;
-using MimeVex.Common.Managers;
 using MimeVex.Common.Comparers;
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
@@ -30,11 +28,11 @@ namespace PRILANIX
 
 		private SharedItems ShrItems { get; set; }
 		
-		private Common.Events.IEventDistributor EventDistributor { get; set; }
+		private MimeVex.Common.Events.IEventDistributor EventDistributor { get; set; }
 
 		#endregion
 
-		public ucTP3B5_1(Common.Events.IEventDistributor eventDistributor)
+		public ucTP3B5_1(MimeVex.Common.Events.IEventDistributor eventDistributor)
 		{
 			InitializeComponent();
 
@@ -49,7 +47,7 @@ namespace PRILANIX
 
 		#region event handling
 
-		private void OnLanguageChanged(object sender, Common.Events.Args.LanguageArgs e)
+		private void OnLanguageChanged(object sender, MimeVex.Common.Events.Args.LanguageArgs e)
 		{
 			this.changeStaticTexts();
 			this.changeDynamicTexts();
@@ -73,9 +71,9 @@ namespace PRILANIX
 
 			// Conversion data is loaded only when empty, and this happens before the grid is
 			// refilled.
-			if (this.ShrItems.DrabebexCategory.LandTypeConversionDataEmpty)
+			if (this.ShrItems.IpccCategory.LandTypeConversionDataEmpty)
 			{
-				this.ShrItems.DrabebexCategory.FillLandTypeConversionData();
+				this.ShrItems.IpccCategory.FillLandTypeConversionData();
 			}
 
 			// Announces the gas before filling. This sheet always reports gas item 1.
@@ -372,7 +370,7 @@ namespace PRILANIX
 			// When the initial and final land types are equal, only one land type applies, so the
 			// initial land type column is hidden. Otherwise it is shown read-only next to its
 			// custom name.
-			if (this.ShrItems.DrabebexCategory.LandTypeIdInitial == this.ShrItems.DrabebexCategory.LandTypeIdFinal)
+			if (this.ShrItems.IpccCategory.LandTypeIdInitial == this.ShrItems.IpccCategory.LandTypeIdFinal)
 				e.Layout.Bands[0].Columns["LandTypeInit"].Hidden = true;
 			else
 			{

@@ -6,22 +6,11 @@ using Infragistics.Win.UltraWinGrid;
 
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
-using MimeVex.Common.Components;
-using MimeVex.Common.Utils;
-using MimeVex.Common.Data;
-using MimeVex.Messages.Data.Events;
 
-using MimeVex.Sectors.Forestland;
-using MimeVex.Sectors.Cropland;
-using MimeVex.Sectors.Grassland;
-using MimeVex.Sectors.Wetlands;
-using MimeVex.Sectors.Siland;
-using MimeVex.Sectors.Settlements;
 
-using MimeVex.Managers;
+using static PRILANIX.Managers;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinCalcManager;
-using MimeVex.Sectors.Othland;
 
 namespace PRILANIX
 {

@@ -13,12 +13,11 @@ namespace PRILANIX
     using Infragistics.Win.UltraWinGrid.ExcelExport;
     using Infragistics.Win.UltraWinToolTip;
 
-    using PRILANIX.Managers;
+    using static PRILANIX.Managers;
 
     using MimeVex.Common.Events;
     using MimeVex.Common.Events.Args;
 
-    using SharedLibraries.Infragistics;
 
     public class ucTP3B5_3 : UserControl, IWorksheetUC, IFormWorksheetUC, IGasControl
     {
@@ -55,9 +54,9 @@ namespace PRILANIX
         {
             this.Initialization = true;
 
-            if (ShrItems.DrabebexCategory.LandTypeConversionDataEmpty)
+            if (ShrItems.IpccCategory.LandTypeConversionDataEmpty)
             {
-                ShrItems.DrabebexCategory.FillLandTypeConversionData();
+                ShrItems.IpccCategory.FillLandTypeConversionData();
             }
 
             raiseSelectedGasChanged(this.SelectedGas);
@@ -429,8 +428,8 @@ namespace PRILANIX
         private void btnTSEntry_Click(object sender, EventArgs e)
         {
             var form = new FormTimeseriesDataEntry(
-                owner: this,
-                timeseriesDefinition: SharedItems.Instance.Worksheet);
+                parentUC: this,
+                worksheetName: SharedItems.Instance.Worksheet);
             form.ShowDialog(owner: this);
 
             this.OnUCActivate();

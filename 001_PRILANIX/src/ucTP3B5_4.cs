@@ -8,7 +8,6 @@ using Infragistics.Win.UltraWinGrid;
 
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
-using MimeVex.DataAccess;
 using MimeVex.Common.Comparers;
 
 namespace PRILANIX

@@ -1,8 +1,5 @@
 using System;
-using MimeVex.Common.DataTypes;
-using MimeVex.Common.Controls.TextChange;
 using Infragistics.Win.UltraWinGrid;
-using MimeVex.Common;
 
 namespace PRILANIX
 {

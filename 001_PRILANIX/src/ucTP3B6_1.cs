@@ -5,16 +5,10 @@ using System.Windows.Forms;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 
-using Spirit;
-using MimeVex.Common;
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
-using MimeVex.Common.Categories;
-using MimeVex.Common.DataTypes;
-using MimeVex.Common.Managers;
-using MimeVex.Common.Controls;
+using static PRILANIX.Managers;
 using MimeVex.Common.Comparers;
-using MimeVex.Common.Worksheets;
 
 namespace PRILANIX
 {
@@ -75,11 +69,11 @@ namespace PRILANIX
             this.Initialization = true;
 
             // read land type conversion data
-            if (ShrItems.DrabebexCategory.LandTypeConversionDataEmpty)
+            if (ShrItems.IpccCategory.LandTypeConversionDataEmpty)
             {
                 // Land type conversion data is filled only when empty. This must happen before the
                 // gas change and FillData below, which rely on it.
-                ShrItems.DrabebexCategory.FillLandTypeConversionData();
+                ShrItems.IpccCategory.FillLandTypeConversionData();
             }
 
             // call SelectedGasChanged, so that landtypes are loaded if they are missing

@@ -634,8 +634,8 @@ namespace PRILANIX
 
             // The land-type conversion data is loaded only when it is empty, and before FillData
             // reads the worksheet data.
-            if (ShrItems.DrabebexCategory.LandTypeConversionDataEmpty)
-                ShrItems.DrabebexCategory.FillLandTypeConversionData();
+            if (ShrItems.IpccCategory.LandTypeConversionDataEmpty)
+                ShrItems.IpccCategory.FillLandTypeConversionData();
 
             // Listeners are told the gas before the data is filled. SelectedGas is always item 1.
             raiseSelectedGasChanged(SelectedGas);

@@ -5,11 +5,9 @@ using System.Drawing;
 using System.Windows.Forms;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
-using MimeVex.Common;
 using MimeVex.Common.Comparers;
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
-using MimeVex.Common.Utilities;
 
 namespace PRILANIX {
 	/// <summary>

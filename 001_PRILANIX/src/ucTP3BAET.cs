@@ -6,10 +6,7 @@ using System.Windows.Forms;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 
-using MimeVex.Common;
-using MimeVex.Common.Collections;
 using MimeVex.Common.Comparers;
-using MimeVex.Common.Enums;
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
 
@@ -90,8 +87,8 @@ namespace PRILANIX
             // edits. FillData has no try/finally here, so if it throws, the flag stays true.
             Initialization = true;
 
-            lblSector.Text = Data4UC.SelectedDRABEBEXCategory.GetSectorName();
-            lblCategory.Text = Data4UC.SelectedDRABEBEXCategory.GetCategoryName();
+            lblSector.Text = Data4UC.SelectedIPCCCategory.GetSectorName();
+            lblCategory.Text = Data4UC.SelectedIPCCCategory.GetCategoryName();
 
             Data4UC.FillData((IWorksheetUC)this);
 
@@ -271,7 +268,7 @@ namespace PRILANIX
             e.Layout.Bands[0].Columns["CustomLandTypeInit"].CellActivation = Activation.Disabled;
             // Merging is turned off for this column only when the category has an initial land
             // type id other than -1; with -1 the grid's default merge style applies.
-            if (ShrItems.DrabebexCategory.LandTypeIdInitial != -1)
+            if (ShrItems.IpccCategory.LandTypeIdInitial != -1)
             {
                 e.Layout.Bands[0].Columns["CustomLandTypeInit"].MergedCellStyle = MergedCellStyle.Never;
             }

@@ -8,7 +8,6 @@ using System.Drawing;
 
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
-using MimeVex.Utilities;
 
 namespace PRILANIX {
     public partial class ucTP3BMatrix : UserControl, I3BMatrixUC, IFormWorksheetUC {

@@ -368,9 +368,9 @@ namespace PRILANIX
             Initialization = true;
 
             // Conversion data is loaded on first use only.
-            if (ShrItems.DrabebexCategory.LandTypeConversionDataEmpty)
+            if (ShrItems.IpccCategory.LandTypeConversionDataEmpty)
             {
-                ShrItems.DrabebexCategory.FillLandTypeConversionData();
+                ShrItems.IpccCategory.FillLandTypeConversionData();
             }
 
             fillLandTypeInitUdd();
@@ -396,12 +396,12 @@ namespace PRILANIX
 
             BindingSource bs = new BindingSource();
             // Only gases registered for this category code and worksheet are offered.
-            Data4UC.MngGas.LoopAndExecute("DrabebexCodeWS",
+            Data4UC.MngGas.LoopAndExecute("IpccCodeWS",
                                           delegate(Gas gas)
                                           {
                                               bs.Add(gas);
                                           },
-                                          new DrabebexWsIndex(SharedItems.Instance.DrabebexCategory.DrabebexCode, SharedItems.Instance.Worksheet));
+                                          new IpccWsIndex(SharedItems.Instance.IpccCategory.IpccCode, SharedItems.Instance.Worksheet));
             cbxGas.DataSource = bs;
             cbxGas.DisplayMember = "FullName";
             // Setting DataSource does not raise SelectionChangeCommitted. It is called directly so
@@ -561,7 +561,7 @@ namespace PRILANIX
             DataRow r;
             foreach (LandType lt in Managers.MngLandType.GetItems())
             {
-                if (lt.Id != ShrItems.DrabebexCategory.LandTypeIdFinal)
+                if (lt.Id != ShrItems.IpccCategory.LandTypeIdFinal)
                 {
                     r = table.NewRow();
                     customLandTypeInit2Row(r, lt);
@@ -636,7 +636,7 @@ namespace PRILANIX
             List<LandType> lst = new List<LandType>();
 
             //If LU is not defined then consider all land types
-            if (ShrItems.DrabebexCategory.LandTypeIdFinal == -1)
+            if (ShrItems.IpccCategory.LandTypeIdFinal == -1)
             {
                 lst.Add(Managers.MngLandType.GetItem(4));
 
@@ -646,7 +646,7 @@ namespace PRILANIX
             }
             else
             {
-                lst.Add(Managers.MngLandType.GetItem(ShrItems.DrabebexCategory.LandTypeIdFinal));
+                lst.Add(Managers.MngLandType.GetItem(ShrItems.IpccCategory.LandTypeIdFinal));
             }
 
             DataRow r;
@@ -1042,7 +1042,7 @@ namespace PRILANIX
             lblGas.Text = getText(247);
             btnTSEntry.Text = getText(1242);
             // For any other category code the sheet label keeps its previous text.
-            switch (ShrItems.DrabebexCategory.DrabebexCode)
+            switch (ShrItems.IpccCategory.IpccCode)
             {
                 case "3.C.1.a":
                     lblSheet.Text = string.Format("{0} 2 {1} 3 - {2} ({3})",

@@ -6,6 +6,7 @@ using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win;
 using System.Drawing;
 using System;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 
 namespace PRILANIX
 {

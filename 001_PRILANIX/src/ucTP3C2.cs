@@ -5,10 +5,10 @@ using System.Drawing;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinGrid;
 using Spirit.TranslationManager;
-using PRILANIX.Managers;
-using GHGDi;
+using static PRILANIX.Managers;
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 using VAlign = Infragistics.Win.VAlign;
 using HAlign = Infragistics.Win.HAlign;
 
@@ -470,7 +470,7 @@ namespace PRILANIX
             // These columns must exist in the bound table, or the lookup by key fails.
             e.Layout.Bands[0].Columns["record_id"].Hidden = true;
             e.Layout.Bands[0].Columns["gas_id"].Hidden = true;
-            e.Layout.Bands[0].Columns["drabebex_code"].Hidden = true;
+            e.Layout.Bands[0].Columns["ipcc_code"].Hidden = true;
             e.Layout.Bands[0].Columns["country_code"].Hidden = true;
             e.Layout.Bands[0].Columns["land_type_id"].Hidden = true;
             e.Layout.Bands[0].Columns["custom_land_type_id"].Hidden = true;
@@ -646,7 +646,7 @@ namespace PRILANIX
         private void grid_AfterRowInsert(object sender, RowEventArgs e)
         {
             // A newly inserted row is stamped with the current category, country and gas.
-            e.Row.Cells["drabebex_code"].Value = SharedItems.Instance.DrabebexCategory.DrabebexCode;
+            e.Row.Cells["ipcc_code"].Value = SharedItems.Instance.IpccCategory.IpccCode;
             e.Row.Cells["country_code"].Value = SharedItems.Instance.Country.Code;
             e.Row.Cells["gas_id"].Value = SharedItems.Instance.Gas.Id;
         }
@@ -885,13 +885,13 @@ namespace PRILANIX
         #endregion
 
         #region selected gas event
-        public event EventHandler<MimeVex.Common.Events.Args.GasArgs> SelectedGasChanged;
+        public event EventHandler<GasArgs> SelectedGasChanged;
 
         private void RaiseSelectedGasChanged(Gas gas)
         {
             // The null check means raising the event is a no-op when there are no subscribers.
             if (SelectedGasChanged != null)
-                SelectedGasChanged(this, new MimeVex.Common.Events.Args.GasArgs()
+                SelectedGasChanged(this, new GasArgs()
                 {
                     SelectedGas = gas
                 });

@@ -1,11 +1,9 @@
 using System;
-using Spirit;
-using Spirit.Common.Enums;
-using MimeVex.Managers;
-using MimeVex.Objects;
+using static PRILANIX.Managers;
 using MimeVex.Common.Events;
 using Spirit.TranslationManager;
 using Infragistics.Win.UltraWinGrid;
+using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win;
 using System.ComponentModel;
 using System.Data;
@@ -14,6 +12,7 @@ using System.Windows.Forms;
 using System.Linq;
 using PRILANIX.Properties;
 using MimeVex.Common.Events.Args;
+using ButtonDisplayStyle = Infragistics.Win.UltraWinGrid.ButtonDisplayStyle;
 
 namespace PRILANIX
     {
@@ -409,7 +408,7 @@ namespace PRILANIX
             // hide key fields
             e.Layout.Bands[0].Columns["record_id"].Hidden = true;
             e.Layout.Bands[0].Columns["gas_id"].Hidden = true;
-            e.Layout.Bands[0].Columns["drabebex_code"].Hidden = true;
+            e.Layout.Bands[0].Columns["ipcc_code"].Hidden = true;
             e.Layout.Bands[0].Columns["country_code"].Hidden = true;
             e.Layout.Bands[0].Columns["land_type_id"].Hidden = true;
             e.Layout.Bands[0].Columns["custom_land_type_id"].Hidden = true;
@@ -587,7 +586,7 @@ namespace PRILANIX
             {
             // New rows take category, country and gas from the shared selection. These key columns
             // are hidden, so this is the only place they are set.
-            e.Row.Cells["drabebex_code"].Value = SharedItems.Instance.DrabebexCategory.DrabebexCode;
+            e.Row.Cells["ipcc_code"].Value = SharedItems.Instance.IpccCategory.IpccCode;
             e.Row.Cells["country_code"].Value = SharedItems.Instance.Country.Code;
             e.Row.Cells["gas_id"].Value = SharedItems.Instance.Gas.Id;            
             }//grid_AfterRowInsert()

@@ -8,15 +8,8 @@ namespace PRILANIX{
 	using Infragistics.Win;
 	using Infragistics.Win.UltraWinEditors;
 	using Infragistics.Win.UltraWinGrid;
-	using MimeVex.Design.Core;
 	using MimeVex.Common.Events;
 	using MimeVex.Common.Events.Args;
-	using MimeVex.Common.Services;
-	using MimeVex.Common.Controls;
-	using MimeVex.Common.Layers;
-	using MimeVex.LayerAccess;
-	using MimeVex.LayerBusiness;
-	using Spirit.Common;
 	using Spirit.TranslationManager;
 	
 	public class ucTP3C4_1 : UserControl, IWorksheetUC, IFormWorksheetUC, IGasControl{ 

@@ -8,6 +8,7 @@ using Infragistics.Win;
 using Spirit.TranslationManager;
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
+using ButtonDisplayStyle = Infragistics.Win.UltraWinGrid.ButtonDisplayStyle;
 
 namespace PRILANIX
 {

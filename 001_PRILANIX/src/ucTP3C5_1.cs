@@ -169,10 +169,10 @@ namespace PRILANIX
 
             BindingSource bs = new BindingSource();
             // Only gases registered for the current category code and worksheet are offered.
-            Data4UC.MngGas.LoopAndExecute("DrabebexCodeWS", delegate(Gas gas)
+            Data4UC.MngGas.LoopAndExecute("IpccCodeWS", delegate(Gas gas)
             {
                 bs.Add(gas);
-            }, new DrabebexWsIndex(SharedItems.Instance.DrabebexCategory.DrabebexCode, SharedItems.Instance.Worksheet));
+            }, new IpccWsIndex(SharedItems.Instance.IpccCategory.IpccCode, SharedItems.Instance.Worksheet));
             cbxGas.DataSource = bs;
             cbxGas.DisplayMember = "FullName";
 

@@ -8,7 +8,6 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinEditors;
 
-using Spirit.Common.Utility;
 using Spirit.TranslationManager;
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
@@ -76,7 +75,7 @@ namespace PRILANIX {
         /// </summary>
         /// <param name="sender">source of the event</param>
         /// <param name="e">current event args</param>
-        private void OnColorSchemeChanged(object sender, Common.Events.Args.AppPreferencesChangedEventArgs e) {
+        private void OnColorSchemeChanged(object sender, AppPreferencesChangedEventArgs e) {
             // Restyles the grid and every grid-based value list on its first band, which covers
             // the EF and fraction drop downs.
             if (this.Grid != null) {
@@ -701,10 +700,10 @@ namespace PRILANIX {
                 UltraDropDown udd = e.Cell.ValueListResolved as UltraDropDown;
                 if (udd == null) return;
                 // filter the value list
-                int idStaM = Common.Utils.Utilities.Convert2Int32OrDefault(e.Cell.Row.Cells["livestock_category_id"].Value, -1);
+                int idStaM = Utilities.Convert2Int32OrDefault(e.Cell.Row.Cells["livestock_category_id"].Value, -1);
                 // The row's default_id is matched against the drop down's custom_mms_id column,
                 // not against the row's custom_mms_id.
-                int idMMS = Common.Utils.Utilities.Convert2Int32OrDefault(e.Cell.Row.Cells["default_id"].Value, -1);
+                int idMMS = Utilities.Convert2Int32OrDefault(e.Cell.Row.Cells["default_id"].Value, -1);
                 // apply the generic filter to the drop down control
                 UltraUtilities.ApplyGenericFilter(udd.DisplayLayout.Bands[0], "livestock_category_id", idStaM, true);
                 UltraUtilities.ApplyGenericFilter(udd.DisplayLayout.Bands[0], "custom_mms_id", idMMS, true);

@@ -7,14 +7,13 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing;
 
-using Spirit.Common.Patterns.Strategy;
-using Spirit.BusinessLogic;
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinEditors;
 using MimeVex.Common.Comparers;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 
 #endregion
 

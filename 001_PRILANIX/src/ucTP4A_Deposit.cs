@@ -10,9 +10,7 @@ using Infragistics.Win.Misc;
 using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinGrid.ExcelExport;
 
-using MimeVex.Common;
-using Managers;
-using Domain;
+using static PRILANIX.Managers;
 
 namespace PRILANIX
 {

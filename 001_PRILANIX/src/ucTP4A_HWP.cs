@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 using Infragistics.Win.UltraWinGrid;
 
-using PRILANIX.Managers;
+using static PRILANIX.Managers;
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
 using Infragistics.Win;
@@ -94,7 +94,7 @@ namespace PRILANIX
                 {
                     //switch to input parameters
                     if (UCWindowMng != null)
-                        UCWindowMng.SwitchToUCWindow(ShrItems.DrabebexCategory.DrabebexCode, "waste_parameters");
+                        UCWindowMng.SwitchToUCWindow(ShrItems.IpccCategory.IpccCode, "waste_parameters");
                 }
 
                 return false;
@@ -117,7 +117,7 @@ namespace PRILANIX
             if (wsheet != null)
             {
                 //populate datatable
-                DrabebexDataTable dt = Utilities.Instance.DataTable;
+                IpccDataTable dt = Utilities.Instance.DataTable;
                 wsheet.FillWorksheetData(dt, Data4WasteUC.WasteParameterProvider.GetWasteParameters(ShrItems.Country.Code));
 
                 //bind datasource                

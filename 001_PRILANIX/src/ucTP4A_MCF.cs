@@ -7,16 +7,13 @@ using System.Windows.Forms;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinTabControl;
-using PRILANIX.Managers;
+using static PRILANIX.Managers;
 using PRILANIX.Properties;
-using MimeVex;
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
-using MimeVex.Controls.Args;
-using Spirit.Query;
 using Spirit.TranslationManager;
-using Utilities = MimeVex.Utilities;
-using MimeVex.Controls;
+using ButtonDisplayStyle = Infragistics.Win.UltraWinGrid.ButtonDisplayStyle;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 
 namespace PRILANIX
 {

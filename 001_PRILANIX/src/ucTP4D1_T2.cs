@@ -10,11 +10,9 @@ using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.Misc;
 using Infragistics.Excel;
 using Infragistics.Win.UltraWinTree;
-using Spirit.Common.Events;
 using MimeVex.Common.Events;
 using Infragistics.Win.UltraWinEditors;
 using MimeVex.Common.Events.Args;
-using Spirit.Common.Events.Publishers;
 
 namespace PRILANIX {
     public partial class ucTP4D1_T2 : UserControl, IWorksheetUC, IFormWorksheetUC, IGasControl {
@@ -118,9 +116,9 @@ namespace PRILANIX {
             // Clearing the items also clears the selection. This means the first gas is always
             // selected whenever the list is not empty, and SelectedGas is null when it is empty.
             cbxGas.Items.Clear();
-            Data4UC.MngGas.LoopAndExecute("DrabebexCodeWS", new Action<Gas>((Gas gas) => {
+            Data4UC.MngGas.LoopAndExecute("IpccCodeWS", new Action<Gas>((Gas gas) => {
                 cbxGas.Items.Add(gas);
-            }), new DrabebexWsIndex(SharedItems.Instance.DrabebexCategory.DrabebexCode, SharedItems.Instance.Worksheet));
+            }), new IpccWsIndex(SharedItems.Instance.IpccCategory.IpccCode, SharedItems.Instance.Worksheet));
             cbxGas.DisplayMember = "FullName";
             cbxGas.ValueMember = "Instance";
 
@@ -322,7 +320,7 @@ namespace PRILANIX {
 
             layout.Bands[0].Columns["record_id"].Hidden = true;
             layout.Bands[0].Columns["inventory_id"].Hidden = true;
-            layout.Bands[0].Columns["drabebex_code"].Hidden = true;
+            layout.Bands[0].Columns["ipcc_code"].Hidden = true;
             layout.Bands[0].Columns["gas_id"].Hidden = true;
             layout.Bands[0].Columns["e_nk"].Hidden = true;
             layout.Bands[0].Columns["a_nk"].Hidden = true;

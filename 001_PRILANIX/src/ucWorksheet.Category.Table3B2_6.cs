@@ -9,7 +9,6 @@ using Infragistics.Win.UltraWinGrid;
 using MimeVex.Common.Comparers;
 using MimeVex.Common.Events;
 using MimeVex.Common.Events.Args;
-using MimeVex.DataLayer;
 
 namespace PRILANIX
 {

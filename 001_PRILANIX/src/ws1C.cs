@@ -6,7 +6,6 @@ using System.Data.Common;
 using System.Globalization;
 using System.Xml;
 
-using Spirit.DB;
 
 namespace PRILANIX
 {

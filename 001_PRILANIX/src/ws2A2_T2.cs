@@ -18,13 +18,13 @@ namespace PRILANIX
     {
         #region Legend Properties
 
-        private String LegendPlantName { get { return getText("GENERALINPUT_PLANTNAME"); } }
-        private String LegendLimeType { get { return getText("WORKSHEET_LIMETYPE"); } }
-        private String LegendLimeProduced { get { return String.Format("{0} ({1})", getText("WORKSHEET_LIMEPRODUCED"), getText("WORKSHEET_TIERONEUNIT")); } }
-        private String LegendEmissionFactor1 { get { return String.Format("{0} ({1}/{2})", getText("WORKSHEET_EMISSIONFACTOR"), getText("WORKSHEET_TIERTWOUNIT"), getText("WORKSHEET_STONELIMEUNIT")); } }
-        private String LegendEmissionFactor2 { get { return String.Format("{0} ({1}/{2})", getText("WORKSHEET_CORRECTIONFACTOR"), getText("WORKSHEET_STONELIMEUNIT"), getText("WORKSHEET_LIMEUNIT")); } }
-        private String LegendCorrectionFactor1 { get { return String.Format("{0} ({1})", getText("WORKSHEET_CORRECTIONFACTORONE"), getText("GENERIC_UNIT_CF")); } }
-        private String LegendCorrectionFactor2 { get { return String.Format("{0} ({1})", getText("WORKSHEET_CORRECTIONFACTORTWO"), getText("GENERIC_UNIT_CF")); } }
+        private String LegendPlantName { get { return getText(1764); } }
+        private String LegendLimeType { get { return getText(177); } }
+        private String LegendLimeProduced { get { return String.Format("{0} ({1})", getText(178), getText(261)); } }
+        private String LegendEmissionFactor1 { get { return String.Format("{0} ({1}/{2})", getText(1765), getText(160), getText(1766)); } }
+        private String LegendEmissionFactor2 { get { return String.Format("{0} ({1}/{2})", getText(1767), getText(1766), getText(180)); } }
+        private String LegendCorrectionFactor1 { get { return String.Format("{0} ({1})", getText(1768), getText(1755)); } }
+        private String LegendCorrectionFactor2 { get { return String.Format("{0} ({1})", getText(1769), getText(1755)); } }
 
         #endregion
 
@@ -169,7 +169,7 @@ namespace PRILANIX
 
                         row["record_id"] = rd["record_id"];
                         row["plant"] = rd["plant"];
-                        row["lime_type"] = Managers.MngLimeType.GetItem<int>((int)rd["lime_type_id"]);
+                        row["lime_type"] = Managers.MngLimeType.GetItem((int)rd["lime_type_id"]);
                         row["produced"] = rd["produced"];
                         row["ef_value1"] = rd["ef_value1"];
                         row["ef_value2"] = rd["ef_value2"];

@@ -32,7 +32,7 @@ namespace PRILANIX
 			String query = String.Empty;
 
 			//Insert statement
-			query = @"INSERT INTO uncertainty_ad (inventory_id, drabebex_code, worksheet, ad_u_lower, ad_u_upper) VALUES (";
+			query = @"INSERT INTO uncertainty_ad (inventory_id, ipcc_code, worksheet, ad_u_lower, ad_u_upper) VALUES (";
 			// Sets a default activity-data uncertainty of -5 to 5 for category 2.A.3 in the new
 			// inventory.
 			query += inventory.InventoryId + ", '2.A.3', '" + WorksheetName + @"', -5, 5)";
@@ -53,11 +53,11 @@ namespace PRILANIX
 			String query = String.Empty;
 
 			query = @"INSERT INTO " + WorksheetName +
-				" (inventory_id, drabebex_code, gas_id, glass_produced, ef_value, ";
+				" (inventory_id, ipcc_code, gas_id, glass_produced, ef_value, ";
 			query += @"avg_cullet_ratio, documentation, a_nk, e_nk) ";
 			// Copies every row of the source inventory under the target inventory id. record_id is
 			// not in the column list, so it is not copied.
-			query += @"SELECT " + targetInventory.InventoryId + ", drabebex_code, gas_id, glass_produced, ef_value, ";
+			query += @"SELECT " + targetInventory.InventoryId + ", ipcc_code, gas_id, glass_produced, ef_value, ";
 			query += @"avg_cullet_ratio, documentation, a_nk, e_nk ";
 			query += @"FROM " + WorksheetName + " WHERE ";
 			query += @"inventory_id = " + sourceInventory.InventoryId;
@@ -66,35 +66,35 @@ namespace PRILANIX
 			CmdExecutor.executeNonQuery(cmd);
 		}
 
-		public override void InitializeDrabebexDataTable(DrabebexDataTable drabebexDataTable)
+		public override void InitializeIpccDataTable(IpccDataTable ipccDataTable)
 		{
 			//Reset Data Table
-			drabebexDataTable.Clear();
-			drabebexDataTable.Columns.Clear();
+			ipccDataTable.Clear();
+			ipccDataTable.Columns.Clear();
 			DataColumn dataCol = null;
 
 			RowIdentifier =
-				new TimeseriesRowIdentifier(drabebexDataTable.TableName, TimeseriesRowIdentifier.TimeseriesRowIdentifierType.RowIndexer);
+				new TimeseriesRowIdentifier(ipccDataTable.TableName, TimeseriesRowIdentifier.TimeseriesRowIdentifierType.RowIndexer);
 
 			Parameters.Clear();
 
 			//Add some hidden columns
 			dataCol = new DataColumn("record_id", Type.GetType("System.Int32"));
 			dataCol.AllowDBNull = true;
-			drabebexDataTable.Columns.Add(dataCol);
+			ipccDataTable.Columns.Add(dataCol);
 
-			//Add DRABEBEX Categorization Columns
+			//Add IPCC Categorization Columns
 			//2AnkGlassProduction Activity
 			dataCol = new DataColumn("glass_produced", Type.GetType("System.Double"));
 
-			drabebexDataTable.Columns.Add(dataCol);
+			ipccDataTable.Columns.Add(dataCol);
 			//GlassProduction parameter row header
 			Parameters.Add(new TimeseriesParameter<Double?, int>(dataCol, GlassProduction, ParameterType.ActivityData, "a_nk"));
 
 			//2AnkEmissionFactor Activity
 			dataCol = new DataColumn("ef_value", Type.GetType("System.Double"));
 
-			drabebexDataTable.Columns.Add(dataCol);
+			ipccDataTable.Columns.Add(dataCol);
 			Parameters.Add(new TimeseriesParameter<Double?, int>(dataCol,
 				EmissionFactor, ParameterType.EmissionFactor, "e_nk"));
 
@@ -104,7 +104,7 @@ namespace PRILANIX
 			//2AnkCulletRatio Parameter
 			dataCol = new DataColumn("cullet_ratio", Type.GetType("System.Double"));
 
-			drabebexDataTable.Columns.Add(dataCol);
+			ipccDataTable.Columns.Add(dataCol);
 			// The table column is named cullet_ratio, but the stored column is avg_cullet_ratio,
 			// so this parameter is built from the table name and the stored name. It shares the
 			// e_nk notation key with the emission factor.
@@ -121,28 +121,28 @@ namespace PRILANIX
 			// an empty value as NULL.
 			dataCol.AllowDBNull = true;
 			dataCol.DefaultValue = "";
-			drabebexDataTable.Columns.Add(dataCol);
+			ipccDataTable.Columns.Add(dataCol);
 
 			//2AnkActivityData Notation Key
 			dataCol = new DataColumn("a_nk", Type.GetType("System.String"));
 
 			dataCol.DefaultValue = "";
-			drabebexDataTable.Columns.Add(dataCol);
+			ipccDataTable.Columns.Add(dataCol);
 
 			//2AnkEmissionFactor Notation Key
 			dataCol = new DataColumn("e_nk", Type.GetType("System.String"));
 
 			dataCol.DefaultValue = "";
-			drabebexDataTable.Columns.Add(dataCol);
+			ipccDataTable.Columns.Add(dataCol);
 		}
 
-		protected override void FillWorksheetData(DrabebexDataTable drabebexDataTable)
+		protected override void FillWorksheetData(IpccDataTable ipccDataTable)
 		{
 
 			DbCommand cmd = CmdFactory.getDbCommand();
 			String query = "";
 												  
-			drabebexDataTable.Clear();
+			ipccDataTable.Clear();
 
 			try
 			{
@@ -158,7 +158,7 @@ namespace PRILANIX
 				CmdExecutor.executeReader(cmd,
 					(rd) =>
 					{
-						DataRow r = drabebexDataTable.NewRow();
+						DataRow r = ipccDataTable.NewRow();
 
 						r["record_id"] = rd["record_id"];
 						r["glass_produced"] = rd["glass_produced"];
@@ -170,7 +170,7 @@ namespace PRILANIX
 						r["a_nk"] = rd["a_nk"];
 						r["e_nk"] = rd["e_nk"];
 
-						drabebexDataTable.Rows.Add(r);
+						ipccDataTable.Rows.Add(r);
 					});
 
 			}
@@ -188,11 +188,11 @@ namespace PRILANIX
 			// Numbers and strings come from the formatters as ready-made SQL literals. Only the
 			// category code is quoted here. The second argument is the literal used when there is
 			// no value: NULL for documentation and an empty string for notation keys.
-			query = String.Format(@"INSERT INTO worksheet_2A3 (inventory_id, drabebex_code, gas_id, glass_produced, 
+			query = String.Format(@"INSERT INTO worksheet_2A3 (inventory_id, ipcc_code, gas_id, glass_produced, 
                                                                                 ef_value, avg_cullet_ratio, documentation, a_nk, e_nk) 
                                                      VALUES ({0}, '{1}', {2}, {3}, {4}, {5}, {6}, {7}, {8})",
 					ShrItems.CurrentInventory.InventoryId.ToString(),
-					ShrItems.DrabebexCategory.DrabebexCode,
+					ShrItems.IpccCategory.IpccCode,
 					ShrItems.Gas.Id.ToString(),
 					Utilities.FormatNumberToQueryValue(row["glass_produced"]),
 					Utilities.FormatNumberToQueryValue(row["ef_value"]),
@@ -251,14 +251,14 @@ namespace PRILANIX
 			CmdExecutor.executeNonQuery(cmd);
 		}
 
-		public override void InitializeEFTable(DrabebexEfTable efTable)
+		public override void InitializeEFTable(IpccEfTable efTable)
 		{
 			//Reset Data Table
 			efTable.Clear();
 			efTable.Columns.Clear();
 			DataColumn dataCol = null;
 
-			//Add DRABEBEX Categorization Columns
+			//Add IPCC Categorization Columns
 			dataCol = new DataColumn("glass_type", Type.GetType("System.String"));
 			dataCol.Caption = "Glass Type";
 			dataCol.ReadOnly = true;
@@ -283,7 +283,7 @@ namespace PRILANIX
 			efTable.Columns.Add(dataCol);
 		}
 
-		public override void fillEFTable(DrabebexEfTable efTable, CrateEFParams param)
+		public override void fillEFTable(IpccEfTable efTable, CrateEFParams param)
 		{
 			DbCommand cmd = CmdFactory.getDbCommand();
 			String query = "";
@@ -318,7 +318,7 @@ namespace PRILANIX
 			}
 		}
 
-		public override Emission ComputeEmissions(short inventoryYear, ArrayList drabebexCodeList, short gasId)
+		public override Emission ComputeEmissions(short inventoryYear, ArrayList ipccCodeList, short gasId)
 		{
 			DbCommand cmd = CmdFactory.getDbCommand();
 			String query = "";
@@ -336,13 +336,13 @@ namespace PRILANIX
 				query = string.Format(@"SELECT SUM(w.glass_produced * w.ef_value * (1 - IIF(ISNULL(w.avg_cullet_ratio), 0, w.avg_cullet_ratio))) as emissions, 
                                         c.em_unit_id, w.e_nk AS e_nk 
                                         FROM (({3} w INNER JOIN inventory i ON w.inventory_id = i.inventory_id) 
-                                                INNER JOIN drabebex_gas_ass c ON w.drabebex_code = c.drabebex_code AND w.gas_id = c.gas_id)
+                                                INNER JOIN ipcc_gas_ass c ON w.ipcc_code = c.ipcc_code AND w.gas_id = c.gas_id)
                                         WHERE c.worksheet = '{3}'
                                           AND i.[year] = {0}
-                                          AND w.drabebex_code IN ({1})
+                                          AND w.ipcc_code IN ({1})
                                           AND w.gas_id = {2}
                                           GROUP BY c.em_unit_id, w.e_nk", inventoryYear.ToString(),
-													DrabebexAggList.GetQueryFromDrabebexList(drabebexCodeList), ce.gasId.ToString(),
+													IpccAggList.GetQueryFromIpccList(ipccCodeList), ce.gasId.ToString(),
 													WorksheetName);
 
 				cmd.CommandText = query;
@@ -361,7 +361,7 @@ namespace PRILANIX
 			}
 		}
 
-		public override IList<Activity> GetActivityList(short inventoryYear, string drabebexCode)
+		public override IList<Activity> GetActivityList(short inventoryYear, string ipccCode)
 		{
 			DbCommand cmd = CmdFactory.getDbCommand();
 			List<Activity> actList = new List<Activity>();
@@ -369,15 +369,15 @@ namespace PRILANIX
 			// Each worksheet row becomes one Activity with the fixed description Glass production.
 			string query = "SELECT 'Glass production' AS description, ws.glass_produced AS activity, ";
 			query += @"ipccws.activity_unit_id, ws.a_nk ";
-			query += @"FROM " + WorksheetName + " ws, drabebex_worksheet_ass ipccws, inventory i ";
+			query += @"FROM " + WorksheetName + " ws, ipcc_worksheet_ass ipccws, inventory i ";
 			query += @"WHERE ";
 			query += @"ws.inventory_id = i.inventory_id AND ";
 			// Filters by inventory year, not inventory id, so rows from every inventory of that
 			// year are returned.
 			query += @"i.year = " + inventoryYear.ToString() + " AND ";
 			query += @"ipccws.worksheet = '" + WorksheetName + "' AND ";
-			query += @"ipccws.drabebex_code = ws.drabebex_code AND ";
-			query += @"ws.drabebex_code = '" + EscapeQueryString(drabebexCode) + @"'";
+			query += @"ipccws.ipcc_code = ws.ipcc_code AND ";
+			query += @"ws.ipcc_code = '" + EscapeQueryString(ipccCode) + @"'";
 			cmd.CommandText = query;
 
 			CmdExecutor.executeReader(cmd, (data) => actList.Add(new Activity(data)));
@@ -385,7 +385,7 @@ namespace PRILANIX
 			return actList;
 		}
 
-		protected override void FillXmlWorksheetData(XmlElement xmlRootElement, string drabebexCode)
+		protected override void FillXmlWorksheetData(XmlElement xmlRootElement, string ipccCode)
 		{
 			DbCommand cmd = CmdFactory.getDbCommand();
 			XmlElement xmlRecordElement;
@@ -397,8 +397,8 @@ namespace PRILANIX
 			string query = String.Format(@"SELECT gas_id, glass_produced, ef_value, avg_cullet_ratio, documentation, a_nk, e_nk
                                                             FROM worksheet_2A3
                                                             WHERE inventory_id = {0}
-                                                              AND drabebex_code = '{1}'",
-				ShrItems.CurrentInventory.InventoryId.ToString(), EscapeQueryString(drabebexCode));
+                                                              AND ipcc_code = '{1}'",
+				ShrItems.CurrentInventory.InventoryId.ToString(), EscapeQueryString(ipccCode));
 
 			cmd.CommandText = query;
 
@@ -409,8 +409,8 @@ namespace PRILANIX
 
 					xmlWorksheetElement = xmlRootElement.OwnerDocument.CreateElement("worksheet2A3");
 
-					xmlDataElement = xmlRootElement.OwnerDocument.CreateElement("drabebexCode");
-					xmlDataElement.InnerText = drabebexCode;
+					xmlDataElement = xmlRootElement.OwnerDocument.CreateElement("ipccCode");
+					xmlDataElement.InnerText = ipccCode;
 					xmlWorksheetElement.AppendChild(xmlDataElement);
 
 					xmlDataElement = xmlRootElement.OwnerDocument.CreateElement("gasId");
@@ -468,20 +468,20 @@ namespace PRILANIX
 				});
 		}
 
-		public override void SaveXmlRecord(XmlReader xmlRecord, ArrayList drabebexList, Action<string> handleDrabebexCode)
+		public override void SaveXmlRecord(XmlReader xmlRecord, ArrayList ipccList, Action<string> handleIpccCode)
 		{
 			DbCommand cmd = CmdFactory.getDbCommand();
 			// ReadToFollowing only moves forward, so elements must come in the order
-			// FillXmlWorksheetData writes them. A record whose code is not in drabebexList is
-			// skipped before handleDrabebexCode is called or anything is inserted.
-			xmlRecord.ReadToFollowing("drabebexCode");
-			String drabebexCode = xmlRecord.ReadString();
-			if (!drabebexList.Contains(drabebexCode))
+			// FillXmlWorksheetData writes them. A record whose code is not in ipccList is
+			// skipped before handleIpccCode is called or anything is inserted.
+			xmlRecord.ReadToFollowing("ipccCode");
+			String ipccCode = xmlRecord.ReadString();
+			if (!ipccList.Contains(ipccCode))
 				return;
 
-			handleDrabebexCode(drabebexCode);
+			handleIpccCode(ipccCode);
 
-			drabebexCode = "'" + EscapeQueryString(drabebexCode) + "'";
+			ipccCode = "'" + EscapeQueryString(ipccCode) + "'";
 
 			xmlRecord.ReadToFollowing("gasId");
 			// Text that is not an invariant-culture number becomes NULL. For example, "12.5" and
@@ -523,18 +523,18 @@ namespace PRILANIX
 			xmlRecord.ReadToFollowing("emNotationKey");
 			String emNotationKey = "'" + EscapeQueryString(xmlRecord.ReadString()) + "'";
 
-			string query = string.Format(@"INSERT INTO worksheet_2A3 (inventory_id, drabebex_code, gas_id, glass_produced, ef_value, avg_cullet_ratio, documentation, a_nk, e_nk)
+			string query = string.Format(@"INSERT INTO worksheet_2A3 (inventory_id, ipcc_code, gas_id, glass_produced, ef_value, avg_cullet_ratio, documentation, a_nk, e_nk)
                                                         VALUES ({0}, {1}, {2}, {3}, {4}, {5}, {6}, {7}, {8})",
-					ShrItems.CurrentInventory.InventoryId.ToString(), drabebexCode, gasId, glassProduced, efValue, avgCulletRatio, documentation, adNotationKey, emNotationKey);
+					ShrItems.CurrentInventory.InventoryId.ToString(), ipccCode, gasId, glassProduced, efValue, avgCulletRatio, documentation, adNotationKey, emNotationKey);
 			cmd.CommandText = query;
 			CmdExecutor.executeNonQuery(cmd);
 		}
 
-		public override void AddEmissions(DataRow row, short year, DrabebexAggList drabebexAggList)
+		public override void AddEmissions(DataRow row, short year, IpccAggList ipccAggList)
 		{
 			// Adds this worksheet's total, converted to Gg, to the value already in em_co2. The
 			// cast needs that column to hold a double; DBNull would throw.
-			row["em_co2"] = (double)row["em_co2"] + this.ComputeEmissions(year, drabebexAggList.DrabebexCodeList, 1).ToGg().Value;
+			row["em_co2"] = (double)row["em_co2"] + this.ComputeEmissions(year, ipccAggList.IpccCodeList, 1).ToGg().Value;
 		}
 
 		public override void FillUncertaintyAnalysisDataTable(UncertaintyAnalysisDataTable uaDataTable, short yearBase, short yearT)

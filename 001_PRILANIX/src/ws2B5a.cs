@@ -9,7 +9,6 @@ using System.Globalization;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml;
-using AppFramework;
 
 namespace PRILANIX
 {

@@ -20,7 +20,7 @@ namespace PRILANIX
             // init calc type data
             DbCommand cmd = CmdFactory.getDbCommand();
             string query = string.Empty;
-            query = "INSERT INTO worksheet_calculation_type (inventory_id, drabebex_code, worksheet, calculation_type_id) ";
+            query = "INSERT INTO worksheet_calculation_type (inventory_id, ipcc_code, worksheet, calculation_type_id) ";
             query += "VALUES (" + inventory.InventoryId.ToString() + ", '2.B.8.c', '" + WorksheetName + "', 7)";
             cmd.CommandText = query;
             CmdExecutor.executeNonQuery(cmd);
@@ -30,7 +30,7 @@ namespace PRILANIX
         {
             DbCommand cmd = CmdFactory.getDbCommand();
             string query = string.Empty;
-            query = "INSERT INTO uncertainty_ad (inventory_id, drabebex_code, worksheet, ad_u_lower, ad_u_upper) VALUES (";
+            query = "INSERT INTO uncertainty_ad (inventory_id, ipcc_code, worksheet, ad_u_lower, ad_u_upper) VALUES (";
             query += inventory.InventoryId.ToString() + ", '2.B.8.c', '" + WorksheetName + "', -10, 10)";
             cmd.CommandText = query;
             CmdExecutor.executeNonQuery(cmd);
@@ -42,9 +42,9 @@ namespace PRILANIX
         {
             DbCommand cmd = CmdFactory.getDbCommand();
             string query = string.Empty;
-            query = "INSERT INTO worksheet_2B8c (inventory_id, drabebex_code, gas_id, proc_type, produced, ";
+            query = "INSERT INTO worksheet_2B8c (inventory_id, ipcc_code, gas_id, proc_type, produced, ";
             query += "ef_value, a_nk, e_nk, documentation) ";
-            query += "SELECT " + targetInventory.InventoryId + ", drabebex_code, ";      // inventory_id
+            query += "SELECT " + targetInventory.InventoryId + ", ipcc_code, ";      // inventory_id
             query += "gas_id, proc_type, produced, ef_value, a_nk, e_nk, documentation ";
             query += "FROM worksheet_2B8c WHERE ";
             query += "inventory_id = " + sourceInventory.InventoryId;
@@ -52,24 +52,24 @@ namespace PRILANIX
             CmdExecutor.executeNonQuery(cmd);
 
             // copy inventory specific ws level info
-            query = "INSERT INTO worksheet_calculation_type (inventory_id, drabebex_code, worksheet, calculation_type_id) ";
-            query += "SELECT " + targetInventory.InventoryId + ", drabebex_code, worksheet, calculation_type_id ";
+            query = "INSERT INTO worksheet_calculation_type (inventory_id, ipcc_code, worksheet, calculation_type_id) ";
+            query += "SELECT " + targetInventory.InventoryId + ", ipcc_code, worksheet, calculation_type_id ";
             query += "FROM worksheet_calculation_type ";
             query += "WHERE inventory_id = " + sourceInventory.InventoryId.ToString();
-            query += " AND drabebex_code = '2.B.8.c'";
+            query += " AND ipcc_code = '2.B.8.c'";
             query += " AND worksheet = '" + WorksheetName + "'";
             cmd.CommandText = query;
             CmdExecutor.executeNonQuery(cmd);
         }
 
-        public override void InitializeDrabebexDataTable(DrabebexDataTable drabebexDataTable)
+        public override void InitializeIpccDataTable(IpccDataTable ipccDataTable)
         {
-            drabebexDataTable.Clear();
-            drabebexDataTable.Columns.Clear();
+            ipccDataTable.Clear();
+            ipccDataTable.Columns.Clear();
 
             DataColumn newColumn = null;
 
-            RowIdentifier = new TimeseriesRowIdentifier(drabebexDataTable.TableName);
+            RowIdentifier = new TimeseriesRowIdentifier(ipccDataTable.TableName);
 
             RowIdentifier.Parameters.Add(new RowIdentifierParameter<Gas, Int16>(
                 "worksheet_2B8c", "gas_id", "Gas", "gas_id"));
@@ -88,41 +88,41 @@ namespace PRILANIX
             // making the datatable to be used for data input form                   
             newColumn = new DataColumn("record_id", System.Type.GetType("System.Int32"));
             newColumn.AllowDBNull = true;
-            drabebexDataTable.Columns.Add(newColumn);
+            ipccDataTable.Columns.Add(newColumn);
 
             newColumn = new DataColumn("proc_type", System.Type.GetType("System.String"));
             newColumn.AllowDBNull = false;
-            drabebexDataTable.Columns.Add(newColumn);
+            ipccDataTable.Columns.Add(newColumn);
 
             newColumn = new DataColumn("produced", System.Type.GetType("System.Double"));
             newColumn.AllowDBNull = true;
-            drabebexDataTable.Columns.Add(newColumn);
+            ipccDataTable.Columns.Add(newColumn);
 
             newColumn = new DataColumn("emission_factor", System.Type.GetType("System.Double"));
             newColumn.AllowDBNull = true;
-            drabebexDataTable.Columns.Add(newColumn);
+            ipccDataTable.Columns.Add(newColumn);
 
             newColumn = new DataColumn("documentation", System.Type.GetType("System.String"));
             newColumn.AllowDBNull = true;
-            drabebexDataTable.Columns.Add(newColumn);
+            ipccDataTable.Columns.Add(newColumn);
 
             newColumn = new DataColumn("a_nk", System.Type.GetType("System.String"));
             newColumn.AllowDBNull = false;
             newColumn.DefaultValue = "";
-            drabebexDataTable.Columns.Add(newColumn);
+            ipccDataTable.Columns.Add(newColumn);
 
             newColumn = new DataColumn("e_nk", System.Type.GetType("System.String"));
             newColumn.AllowDBNull = false;
             newColumn.DefaultValue = "";
-            drabebexDataTable.Columns.Add(newColumn);
+            ipccDataTable.Columns.Add(newColumn);
         }
 
-        protected override void FillWorksheetData(DrabebexDataTable drabebexDataTable)
+        protected override void FillWorksheetData(IpccDataTable ipccDataTable)
         {
             DbCommand cmd = CmdFactory.getDbCommand();
             string query = "";
 
-            drabebexDataTable.Clear();
+            ipccDataTable.Clear();
 
             try
             {
@@ -135,7 +135,7 @@ namespace PRILANIX
                 CmdExecutor.executeReader(cmd,
                     rd =>
                 {
-                    DataRow newRow = drabebexDataTable.NewRow();
+                    DataRow newRow = ipccDataTable.NewRow();
 
                     newRow["record_id"] = rd["record_id"];
 
@@ -147,7 +147,7 @@ namespace PRILANIX
                     newRow["e_nk"] = rd["e_nk"];
                     newRow["documentation"] = rd["documentation"];
 
-                    drabebexDataTable.Rows.Add(newRow);
+                    ipccDataTable.Rows.Add(newRow);
                 });
             }
             catch (Exception e) { throw e; }
@@ -159,10 +159,10 @@ namespace PRILANIX
             DbCommand cmd = CmdFactory.getDbCommand();
 
             // worksheet_2B8c
-            query = "INSERT INTO worksheet_2B8c (inventory_id, drabebex_code, gas_id, proc_type, ";
+            query = "INSERT INTO worksheet_2B8c (inventory_id, ipcc_code, gas_id, proc_type, ";
             query += "produced, ef_value, a_nk, e_nk, documentation) VALUES (";
             query += ShrItems.CurrentInventory.InventoryId.ToString() + ", ";
-            query += "'" + ShrItems.DrabebexCategory.DrabebexCode + "', ";
+            query += "'" + ShrItems.IpccCategory.IpccCode + "', ";
             query += ShrItems.Gas.Id + ", ";
             if (row["proc_type"] == DBNull.Value) query += "NULL, ";
             else query += "'" + row["proc_type"].ToString().Replace("'", "`") + "', ";
@@ -224,7 +224,7 @@ namespace PRILANIX
 
         }
 
-        public override void InitializeEFTable(DrabebexEfTable efTable)
+        public override void InitializeEFTable(IpccEfTable efTable)
         {
             efTable.Clear();
             efTable.Columns.Clear();
@@ -251,7 +251,7 @@ namespace PRILANIX
             efTable.Columns.Add(newColumn);
         }
 
-        public override void fillEFTable(DrabebexEfTable efTable, CrateEFParams param)
+        public override void fillEFTable(IpccEfTable efTable, CrateEFParams param)
         {
             DbCommand cmd = CmdFactory.getDbCommand();
             string query = "";
@@ -266,7 +266,7 @@ namespace PRILANIX
                 query += "a.calc_type_id = b.calculation_type_id AND ";
                 query += "a.gas_id = " + param.GasId.ToString() + " AND ";
                 query += "b.inventory_id = " + ShrItems.CurrentInventory.InventoryId.ToString() + " AND ";
-                query += "b.drabebex_code = '" + param.DrabebexCode + "' AND ";
+                query += "b.ipcc_code = '" + param.IpccCode + "' AND ";
                 query += "b.worksheet = '" + WorksheetName + "' ";
                 query += "ORDER BY ef_id";
                 cmd.CommandText = query;
@@ -289,7 +289,7 @@ namespace PRILANIX
 
         }
 
-        public override Emission ComputeEmissions(Int16 inventoryYear, ArrayList drabebexCodeList, Int16 gasId)
+        public override Emission ComputeEmissions(Int16 inventoryYear, ArrayList ipccCodeList, Int16 gasId)
         {
             DbCommand cmd = CmdFactory.getDbCommand();
             string query = "";
@@ -298,10 +298,10 @@ namespace PRILANIX
                 query = "SELECT SUM(a.produced * a.ef_value) as emissions, c.em_unit_id, ";
                 query += "a.e_nk AS e_nk ";
                 query += "FROM ((" + WorksheetName + " a INNER JOIN inventory b ON a.inventory_id = b.inventory_id) ";
-                query += " INNER JOIN drabebex_gas_ass c ON a.drabebex_code = c.drabebex_code AND a.gas_id = c.gas_id) WHERE ";
+                query += " INNER JOIN ipcc_gas_ass c ON a.ipcc_code = c.ipcc_code AND a.gas_id = c.gas_id) WHERE ";
                 query += "c.worksheet = '" + WorksheetName + "' AND ";
                 query += "b.[year] = " + inventoryYear.ToString() + " AND ";
-                query += "a.drabebex_code IN (" + DrabebexAggList.GetQueryFromDrabebexList(drabebexCodeList) + ") AND ";
+                query += "a.ipcc_code IN (" + IpccAggList.GetQueryFromIpccList(ipccCodeList) + ") AND ";
                 query += "a.gas_id = " + gasId.ToString() + " ";
                 query += "GROUP BY c.em_unit_id, a.e_nk";
 
@@ -319,20 +319,20 @@ namespace PRILANIX
             catch (Exception e) { throw e; }
         }
 
-        public override IList<Activity> GetActivityList(Int16 inventoryYear, string drabebexCode)
+        public override IList<Activity> GetActivityList(Int16 inventoryYear, string ipccCode)
         {
             DbCommand cmd = CmdFactory.getDbCommand();
             List<Activity> actList = new List<Activity>();
 
             string CmdText = "SELECT ws.proc_type AS description, ws.produced AS activity, ";
             CmdText += "ipccws.activity_unit_id, ws.a_nk ";
-            CmdText += "FROM " + WorksheetName + " ws, drabebex_worksheet_ass ipccws, inventory i ";
+            CmdText += "FROM " + WorksheetName + " ws, ipcc_worksheet_ass ipccws, inventory i ";
             CmdText += "WHERE ";
             CmdText += "ws.inventory_id = i.inventory_id AND ";
             CmdText += "i.year = " + inventoryYear.ToString() + " AND ";
             CmdText += "ipccws.worksheet = '" + WorksheetName + "' AND ";
-            CmdText += "ipccws.drabebex_code = ws.drabebex_code AND ";
-            CmdText += "ws.drabebex_code = '" + drabebexCode + "'";
+            CmdText += "ipccws.ipcc_code = ws.ipcc_code AND ";
+            CmdText += "ws.ipcc_code = '" + ipccCode + "'";
             cmd.CommandText = CmdText;
 
             CmdExecutor.executeReader(cmd, (data) => actList.Add(new Activity(data)));
@@ -340,14 +340,14 @@ namespace PRILANIX
             return actList;
         }
 
-        protected override void FillXmlWorksheetData(XmlElement xmlRootElement, string drabebexCode)
+        protected override void FillXmlWorksheetData(XmlElement xmlRootElement, string ipccCode)
         {
             DbCommand cmd = CmdFactory.getDbCommand();
             string schemaInstanceURI = "http://www.w3.org/2001/XMLSchema-instance";
             string query = "SELECT gas_id, proc_type, produced, ef_value, a_nk, e_nk, documentation ";
             query += "FROM worksheet_2B8c WHERE ";
             query += "inventory_id = " + ShrItems.CurrentInventory.InventoryId.ToString() + " AND ";
-            query += "drabebex_code = '" + drabebexCode + "'";
+            query += "ipcc_code = '" + ipccCode + "'";
             cmd.CommandText = query;
 
             CmdExecutor.executeReader(cmd, (rd =>
@@ -356,8 +356,8 @@ namespace PRILANIX
                     XmlElement xmlWSElement = xmlRootElement.OwnerDocument.CreateElement("worksheet2B8c");
                     XmlElement xmlDataElement;
 
-                    xmlDataElement = xmlRootElement.OwnerDocument.CreateElement("drabebexCode");
-                    xmlDataElement.InnerText = drabebexCode;
+                    xmlDataElement = xmlRootElement.OwnerDocument.CreateElement("ipccCode");
+                    xmlDataElement.InnerText = ipccCode;
                     xmlWSElement.AppendChild(xmlDataElement);
 
                     xmlDataElement = xmlRootElement.OwnerDocument.CreateElement("gasId");
@@ -402,17 +402,17 @@ namespace PRILANIX
                 }));
         }
 
-        public override void SaveXmlRecord(XmlReader xmlRecord, ArrayList drabebexList,  Action<string> handleDrabebexCode)
+        public override void SaveXmlRecord(XmlReader xmlRecord, ArrayList ipccList,  Action<string> handleIpccCode)
         {
             DbCommand cmd = CmdFactory.getDbCommand();
 
-            xmlRecord.ReadToFollowing("drabebexCode");
-            string drabebexCode = xmlRecord.ReadString();
+            xmlRecord.ReadToFollowing("ipccCode");
+            string ipccCode = xmlRecord.ReadString();
 
-            // check if drabebexCode exist
-            if (!drabebexList.Contains(drabebexCode)) return;
-            handleDrabebexCode(drabebexCode);
-            drabebexCode = "'" + drabebexCode + "'";
+            // check if ipccCode exist
+            if (!ipccList.Contains(ipccCode)) return;
+            handleIpccCode(ipccCode);
+            ipccCode = "'" + ipccCode + "'";
 
             xmlRecord.ReadToFollowing("gasId");
             string gasId = Int16.Parse(xmlRecord.ReadString(), NumberStyles.Integer, CultureInfo.InvariantCulture)
@@ -455,10 +455,10 @@ namespace PRILANIX
             else documentation = "'" + xmlRecord.ReadString().Replace("'", "`") + "'";
 
 
-            string query = "INSERT INTO worksheet_2B8c (inventory_id, drabebex_code, gas_id, ";
+            string query = "INSERT INTO worksheet_2B8c (inventory_id, ipcc_code, gas_id, ";
             query += "proc_type, produced, ef_value, a_nk, e_nk, documentation) VALUES (";
             query += ShrItems.CurrentInventory.InventoryId + ", ";
-            query += drabebexCode + ", ";
+            query += ipccCode + ", ";
             query += gasId + ", ";
             query += processType + ", ";
             query += produced + ", ";
@@ -471,10 +471,10 @@ namespace PRILANIX
             CmdExecutor.executeNonQuery(cmd);
         }
 
-        public override void AddEmissions(DataRow row, Int16 year, DrabebexAggList drabebexAggList)
+        public override void AddEmissions(DataRow row, Int16 year, IpccAggList ipccAggList)
         {
-            row["em_co2"] = (double)row["em_co2"] + ComputeEmissions(year, drabebexAggList.DrabebexCodeList, 1).ToGg().Value;
-            row["em_ch4"] = (double)row["em_ch4"] + ComputeEmissions(year, drabebexAggList.DrabebexCodeList, 2).ToGg().Value;
+            row["em_co2"] = (double)row["em_co2"] + ComputeEmissions(year, ipccAggList.IpccCodeList, 1).ToGg().Value;
+            row["em_ch4"] = (double)row["em_ch4"] + ComputeEmissions(year, ipccAggList.IpccCodeList, 2).ToGg().Value;
         }
 
         public override void FillUncertaintyAnalysisDataTable(UncertaintyAnalysisDataTable uaDataTable, 

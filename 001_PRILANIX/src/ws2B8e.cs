@@ -39,7 +39,7 @@ namespace PRILANIX
 			DbCommand dbCommand = CmdFactory.getDbCommand();
 			string sqlString = string.Empty;
 
-			sqlString = "INSERT INTO uncertainty_ad (inventory_id, drabebex_code, worksheet, ad_u_lower, ad_u_upper) VALUES (";
+			sqlString = "INSERT INTO uncertainty_ad (inventory_id, ipcc_code, worksheet, ad_u_lower, ad_u_upper) VALUES (";
 			sqlString += inventory.InventoryId.ToString() + ", '2.B.8.e', '" + this.WorksheetName + "', -10, 10)";
 
 			// execute the insert statement
@@ -64,9 +64,9 @@ namespace PRILANIX
 			DbCommand dbCommand = CmdFactory.getDbCommand();
 			string sqlString = string.Empty;
 
-			sqlString = "INSERT INTO worksheet_2B8e (inventory_id, drabebex_code, gas_id, proc_type, produced, ";
+			sqlString = "INSERT INTO worksheet_2B8e (inventory_id, ipcc_code, gas_id, proc_type, produced, ";
 			sqlString += "ef_value, a_nk, e_nk, documentation) ";
-			sqlString += "SELECT " + targetInventory.InventoryId.ToString() + ", drabebex_code, ";
+			sqlString += "SELECT " + targetInventory.InventoryId.ToString() + ", ipcc_code, ";
 			sqlString += "gas_id, proc_type, produced, ef_value, a_nk, e_nk, documentation ";
 			sqlString += "FROM worksheet_2B8e WHERE ";
 			sqlString += "inventory_id = " + sourceInventory.InventoryId.ToString();
@@ -76,19 +76,19 @@ namespace PRILANIX
 		}
 
         /// <summary>
-        /// Prepares the worksheet DrabebexDataTable of the Core GUI for this worksheet.
+        /// Prepares the worksheet IpccDataTable of the Core GUI for this worksheet.
         /// </summary>
-        /// <param name="drabebexDataTable">DrabebexDataTable to prepare</param>
-		public override void InitializeDrabebexDataTable(DrabebexDataTable drabebexDataTable)
+        /// <param name="ipccDataTable">IpccDataTable to prepare</param>
+		public override void InitializeIpccDataTable(IpccDataTable ipccDataTable)
         {
-            drabebexDataTable.Clear();
-            drabebexDataTable.Columns.Clear();
+            ipccDataTable.Clear();
+            ipccDataTable.Columns.Clear();
 
 
             DataColumn dc = null;
 
 
-            this.RowIdentifier = new TimeseriesRowIdentifier(drabebexDataTable.TableName);
+            this.RowIdentifier = new TimeseriesRowIdentifier(ipccDataTable.TableName);
             this.RowIdentifier.Parameters.Add(new RowIdentifierParameter<Gas, Int16>("worksheet_2B8e", "gas_id", "Gas", "gas_id"));
             this.RowIdentifier.Parameters.Add(new RowIdentifierParameter<String, String>("worksheet_2B8e", "proc_type", ProcessType, "proc_type", false));
 
@@ -100,54 +100,54 @@ namespace PRILANIX
             // record_id column
             dc = new DataColumn("record_id", System.Type.GetType("System.Int32"));
             dc.AllowDBNull = true;
-            drabebexDataTable.Columns.Add(dc);
+            ipccDataTable.Columns.Add(dc);
 
             // proc_type column
             dc = new DataColumn("proc_type", System.Type.GetType("System.String"));
             dc.AllowDBNull = false;
-            drabebexDataTable.Columns.Add(dc);
+            ipccDataTable.Columns.Add(dc);
 
             // produced column
             dc = new DataColumn("produced", System.Type.GetType("System.Double"));
             dc.AllowDBNull = true;
-            drabebexDataTable.Columns.Add(dc);
+            ipccDataTable.Columns.Add(dc);
 
             // emission_factor column
             dc = new DataColumn("emission_factor", System.Type.GetType("System.Double"));
             dc.AllowDBNull = true;
-            drabebexDataTable.Columns.Add(dc);
+            ipccDataTable.Columns.Add(dc);
 
 			// documentation column
 			dc = new DataColumn("documentation", System.Type.GetType("System.String"));
 			dc.AllowDBNull = true;
-			drabebexDataTable.Columns.Add(dc);
+			ipccDataTable.Columns.Add(dc);
 
             // a_nk column
             dc = new DataColumn("a_nk", System.Type.GetType("System.String"));
             dc.AllowDBNull = false;
             dc.DefaultValue = "";			// default value, whenever a_nk is touched it must have a value
-            drabebexDataTable.Columns.Add(dc);
+            ipccDataTable.Columns.Add(dc);
 
             // e_nk column
             dc = new DataColumn("e_nk", System.Type.GetType("System.String"));
             dc.AllowDBNull = false;
             dc.DefaultValue = "";			// default value, whenever e_nk is touched it must have a value
-            drabebexDataTable.Columns.Add(dc);
+            ipccDataTable.Columns.Add(dc);
         }
 
 
 
         /// <summary>
-		/// Fills the worksheet DrabebexDataTable with data from the Compilation Core Database according to the
+		/// Fills the worksheet IpccDataTable with data from the Compilation Core Database according to the
         /// current Inventory and Gas.
 		/// </summary>
-		/// <param name="drabebexDataTable">DrabebexDataTable to fill</param>
-		protected override void FillWorksheetData(DrabebexDataTable drabebexDataTable)
+		/// <param name="ipccDataTable">IpccDataTable to fill</param>
+		protected override void FillWorksheetData(IpccDataTable ipccDataTable)
 		{
 			DbCommand dbCommand = CmdFactory.getDbCommand();
 			string sqlString = "";
 
-			drabebexDataTable.Clear();
+			ipccDataTable.Clear();
 
 			try
 			{
@@ -160,7 +160,7 @@ namespace PRILANIX
 				dbCommand.CommandText = sqlString;
 				CmdExecutor.executeReader(dbCommand, rd =>
 				{
-					DataRow dr = drabebexDataTable.NewRow();
+					DataRow dr = ipccDataTable.NewRow();
 					dr["record_id"] = rd["record_id"];					
 					dr["proc_type"] = rd["proc_type"];
 					dr["produced"] = rd["produced"];
@@ -168,7 +168,7 @@ namespace PRILANIX
 					dr["a_nk"] = rd["a_nk"];
 					dr["e_nk"] = rd["e_nk"];
 					dr["documentation"] = rd["documentation"];
-					drabebexDataTable.Rows.Add(dr);
+					ipccDataTable.Rows.Add(dr);
 				});
 			}
 			catch (Exception ex)
@@ -180,16 +180,16 @@ namespace PRILANIX
         /// <summary>
         /// Adds a new row to the database.
         /// </summary>
-        /// <param name="row">DataRow of the DrabebexDataTable</param>
+        /// <param name="row">DataRow of the IpccDataTable</param>
 		protected override void AddRow(DataRow row)
         {
 			string sqlString = "";
 			DbCommand dbCommand = CmdFactory.getDbCommand();
 
-			sqlString = "INSERT INTO worksheet_2B8e (inventory_id, drabebex_code, gas_id, proc_type, ";
+			sqlString = "INSERT INTO worksheet_2B8e (inventory_id, ipcc_code, gas_id, proc_type, ";
 			sqlString += "produced, ef_value, a_nk, e_nk, documentation) VALUES (";
 			sqlString += ShrItems.CurrentInventory.InventoryId + ", ";
-			sqlString += "'" + ShrItems.DrabebexCategory.DrabebexCode + "', ";
+			sqlString += "'" + ShrItems.IpccCategory.IpccCode + "', ";
 			sqlString += ShrItems.Gas.Id + ", ";
 
 			if (row["proc_type"] == DBNull.Value)
@@ -227,7 +227,7 @@ namespace PRILANIX
         /// <summary>
         /// Modifies an existing row within the database.
         /// </summary>
-        /// <param name="row">DataRow of the DrabebexDataTable</param>
+        /// <param name="row">DataRow of the IpccDataTable</param>
 		protected override void ModifyRow(DataRow row)
 		{
 			string sqlString = "";
@@ -269,7 +269,7 @@ namespace PRILANIX
         /// <summary>
         /// Deletes an existing row from the database.
         /// </summary>
-        /// <param name="row">DataRow of the DrabebexDataTable</param>
+        /// <param name="row">DataRow of the IpccDataTable</param>
 		protected override void DeleteRow(DataRow row)
 		{
 			string sqlString = "";
@@ -284,10 +284,10 @@ namespace PRILANIX
         }
 
         /// <summary>
-		/// Prepares the DrabebexEfTable.
+		/// Prepares the IpccEfTable.
 		/// </summary>
-		/// <param name="efTable">DrabebexEfTable to prepare</param>
-		public override void InitializeEFTable(DrabebexEfTable efTable)
+		/// <param name="efTable">IpccEfTable to prepare</param>
+		public override void InitializeEFTable(IpccEfTable efTable)
 		{
 			efTable.Clear();
 			efTable.Columns.Clear();
@@ -306,11 +306,11 @@ namespace PRILANIX
 		}
 
 		/// <summary>
-		/// Fills the DrabebexEfTable with data from the Compilation Core Database.
+		/// Fills the IpccEfTable with data from the Compilation Core Database.
 		/// </summary>
-		/// <param name="efTable">DrabebexEfTable to fill</param>
+		/// <param name="efTable">IpccEfTable to fill</param>
 		/// <param name="param">CrateEFParams instance to retrieve data from</param>
-		public override void fillEFTable(DrabebexEfTable efTable, CrateEFParams param)
+		public override void fillEFTable(IpccEfTable efTable, CrateEFParams param)
 		{
 			DbCommand dbCommand = CmdFactory.getDbCommand();
 
@@ -339,13 +339,13 @@ namespace PRILANIX
 		}
 
 		/// <summary>
-		/// Computes the Emissions for a given Gas id as the sum of the drabebex_code in drabebexCodeList.
+		/// Computes the Emissions for a given Gas id as the sum of the ipcc_code in ipccCodeList.
 		/// </summary>
 		/// <param name="inventoryYear">Inventory Year</param>
-		/// <param name="drabebexCodeList">DrabebexCode List</param>
+		/// <param name="ipccCodeList">IpccCode List</param>
 		/// <param name="gasId">Gas Id</param>
 		/// <returns>Emissions</returns>
-		public override Emission ComputeEmissions(Int16 inventoryYear, ArrayList drabebexCodeList, Int16 gasId)
+		public override Emission ComputeEmissions(Int16 inventoryYear, ArrayList ipccCodeList, Int16 gasId)
 		{
 			DbCommand dbCommand = CmdFactory.getDbCommand();
 			string sqlString = "";
@@ -353,10 +353,10 @@ namespace PRILANIX
 			{
 				sqlString = "SELECT SUM(a.produced * a.ef_value) as emissions, c.em_unit_id, a.e_nk AS e_nk ";
 				sqlString += "FROM ((" + this.WorksheetName + " a INNER JOIN inventory b ON a.inventory_id = b.inventory_id) ";
-				sqlString += " INNER JOIN drabebex_gas_ass c ON a.drabebex_code = c.drabebex_code AND a.gas_id = c.gas_id) WHERE ";
+				sqlString += " INNER JOIN ipcc_gas_ass c ON a.ipcc_code = c.ipcc_code AND a.gas_id = c.gas_id) WHERE ";
 				sqlString += "c.worksheet = '" + this.WorksheetName + "' AND ";
 				sqlString += "b.[year] = " + inventoryYear.ToString() + " AND ";
-				sqlString += "a.drabebex_code IN (" + DrabebexAggList.GetQueryFromDrabebexList(drabebexCodeList) + ") AND ";
+				sqlString += "a.ipcc_code IN (" + IpccAggList.GetQueryFromIpccList(ipccCodeList) + ") AND ";
 				sqlString += "a.gas_id = " + gasId.ToString() + " ";
 				sqlString += "GROUP BY c.em_unit_id, a.e_nk";
 
@@ -380,21 +380,21 @@ namespace PRILANIX
         /// Provides a list of "activities"/ "process types" that can be used for Interpolation and Extrapolation.
         /// </summary>
         /// <param name="inventoryYear">The Inventory year to retrieve data from.</param>
-        /// <param name="drabebexCode">The DRABEBEX to retrieve data from.</param>
+        /// <param name="ipccCode">The IPCC to retrieve data from.</param>
         /// <returns></returns>
-        public override IList<Activity> GetActivityList(Int16 inventoryYear, String drabebexCode)
+        public override IList<Activity> GetActivityList(Int16 inventoryYear, String ipccCode)
         {            
             DbCommand dbCommand = CmdFactory.getDbCommand();
             List<Activity> actList = new List<Activity>();
             string sqlString = "SELECT ws.proc_type AS description, ws.produced AS activity, ";
             sqlString += "ipccws.activity_unit_id, ws.a_nk ";
-            sqlString += "FROM " + this.WorksheetName + " ws, drabebex_worksheet_ass ipccws, inventory i ";
+            sqlString += "FROM " + this.WorksheetName + " ws, ipcc_worksheet_ass ipccws, inventory i ";
             sqlString += "WHERE ";
             sqlString += "ws.inventory_id = i.inventory_id AND ";
             sqlString += "i.year = " + inventoryYear.ToString() + " AND ";
             sqlString += "ipccws.worksheet = '" + this.WorksheetName + "' AND ";
-            sqlString += "ipccws.drabebex_code = ws.drabebex_code AND ";
-            sqlString += "ws.drabebex_code = '" + drabebexCode + "'";
+            sqlString += "ipccws.ipcc_code = ws.ipcc_code AND ";
+            sqlString += "ws.ipcc_code = '" + ipccCode + "'";
 
             dbCommand.CommandText = sqlString;
             CmdExecutor.executeReader(dbCommand, data =>
@@ -408,8 +408,8 @@ namespace PRILANIX
         /// Fills an XML DOM element with the worksheet's input data.
         /// </summary>
         /// <param name="xmlRootElement">XML DOM root element to fill</param>
-        /// <param name="drabebexCode">DRABEBEX Code to filter on</param>
-        protected override void FillXmlWorksheetData(System.Xml.XmlElement xmlRootElement, string drabebexCode)
+        /// <param name="ipccCode">IPCC Code to filter on</param>
+        protected override void FillXmlWorksheetData(System.Xml.XmlElement xmlRootElement, string ipccCode)
         {
 			System.Xml.XmlElement xmlRecordElement;
 			System.Xml.XmlElement xmlWorksheetElement;
@@ -422,7 +422,7 @@ namespace PRILANIX
 			string sqlString = "SELECT gas_id, proc_type, produced, ef_value, a_nk, e_nk, documentation ";
 			sqlString += "FROM worksheet_2B8e WHERE ";
 			sqlString += "inventory_id = " + ShrItems.CurrentInventory.InventoryId.ToString() + " AND ";
-			sqlString += "drabebex_code = '" + drabebexCode + "'";
+			sqlString += "ipcc_code = '" + ipccCode + "'";
 
 			dbCommand.CommandText = sqlString;
 			CmdExecutor.executeReader(dbCommand, rd =>
@@ -430,9 +430,9 @@ namespace PRILANIX
 				xmlRecordElement = xmlRootElement.OwnerDocument.CreateElement("record");
 				xmlWorksheetElement = xmlRootElement.OwnerDocument.CreateElement("worksheet2B8e");
 
-				// drabebexCode
-				xmlDataElement = xmlRootElement.OwnerDocument.CreateElement("drabebexCode");
-				xmlDataElement.InnerText = drabebexCode;
+				// ipccCode
+				xmlDataElement = xmlRootElement.OwnerDocument.CreateElement("ipccCode");
+				xmlDataElement.InnerText = ipccCode;
 				xmlWorksheetElement.AppendChild(xmlDataElement);
 
 				// gasId
@@ -491,23 +491,23 @@ namespace PRILANIX
         /// Saves a <see cref="System.Xml.XmlReader">XML record</see> to the database.
         /// </summary>
         /// <param name="xmlRecord">XML record to save</param>
-        /// <param name="drabebexList">A List of DRABEBEX Codes for validation</param>
-        /// <param name="handleDrabebexCode">Action delegate invoked when DRABEBEX code is being processed.</param>
-        public override void SaveXmlRecord(System.Xml.XmlReader xmlRecord, ArrayList drabebexList, Action<string> handleDrabebexCode)
+        /// <param name="ipccList">A List of IPCC Codes for validation</param>
+        /// <param name="handleIpccCode">Action delegate invoked when IPCC code is being processed.</param>
+        public override void SaveXmlRecord(System.Xml.XmlReader xmlRecord, ArrayList ipccList, Action<string> handleIpccCode)
 		{
 			DbCommand dbCommand = CmdFactory.getDbCommand();
 
-			// filter on the DRABEBEX Code in the list
-			xmlRecord.ReadToFollowing("drabebexCode");
-			string drabebexCode = xmlRecord.ReadString();
-			if (!drabebexList.Contains(drabebexCode))
+			// filter on the IPCC Code in the list
+			xmlRecord.ReadToFollowing("ipccCode");
+			string ipccCode = xmlRecord.ReadString();
+			if (!ipccList.Contains(ipccCode))
 				return;
 
-			// process the DRABEBEX Code
-			handleDrabebexCode(drabebexCode);
+			// process the IPCC Code
+			handleIpccCode(ipccCode);
 
 			// quotate
-			drabebexCode = "'" + drabebexCode.Replace("'", "`") + "'";
+			ipccCode = "'" + ipccCode.Replace("'", "`") + "'";
 
 			// parse data
 			xmlRecord.ReadToFollowing("gasId");
@@ -548,10 +548,10 @@ namespace PRILANIX
 				documentation = "'" + xmlRecord.ReadString().Replace("'", "`") + "'";
 
 			// insert the record
-			string sqlString = "INSERT INTO worksheet_2B8e (inventory_id, drabebex_code, gas_id, ";
+			string sqlString = "INSERT INTO worksheet_2B8e (inventory_id, ipcc_code, gas_id, ";
 			sqlString += "proc_type, produced, ef_value, a_nk, e_nk, documentation) VALUES (";
 			sqlString += ShrItems.CurrentInventory.InventoryId + ", ";
-			sqlString += drabebexCode + ", " + gasId + ", " + processType + ", " + produced + ", ";
+			sqlString += ipccCode + ", " + gasId + ", " + processType + ", " + produced + ", ";
 			sqlString += emissionFactor + ", " + adNotationKey + ", " + emNotationKey + ", ";
 			sqlString += documentation + ")";
             
@@ -577,11 +577,11 @@ namespace PRILANIX
         /// </summary>
         /// <param name="row">The aggregation row</param>
         /// <param name="year">The year being considered</param>
-        /// <param name="drabebexAggList">A list of DRABEBEX codes</param>
-		public override void AddEmissions(DataRow row, Int16 year, DrabebexAggList drabebexAggList)
+        /// <param name="ipccAggList">A list of IPCC codes</param>
+		public override void AddEmissions(DataRow row, Int16 year, IpccAggList ipccAggList)
 		{
-			row["em_co2"] = (double)row["em_co2"] + this.ComputeEmissions(year, drabebexAggList.DrabebexCodeList, 1).ToGg().Value;
-			row["em_ch4"] = (double)row["em_ch4"] + this.ComputeEmissions(year, drabebexAggList.DrabebexCodeList, 2).ToGg().Value;
+			row["em_co2"] = (double)row["em_co2"] + this.ComputeEmissions(year, ipccAggList.IpccCodeList, 1).ToGg().Value;
+			row["em_ch4"] = (double)row["em_ch4"] + this.ComputeEmissions(year, ipccAggList.IpccCodeList, 2).ToGg().Value;
 		}
 
         /// <summary>

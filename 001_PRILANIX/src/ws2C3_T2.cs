@@ -10,8 +10,6 @@ using Infragistics.Win.UltraWinTree;
 using System.Windows.Forms;
 using System.Data.Common;
 using System.Data;
-using ES.SpiritLib.DbLayer;
-using ES.SpiritLib.Win.DataGrid;
 using Spirit.TranslationManager;
 
 

@@ -526,8 +526,8 @@ namespace PRILANIX
         {
             // Gas 1 always goes to em_co2 in Gg. The unboxing casts need each target column to
             // hold a non-null double.
-            row["em_co2"] = (double)row["em_co2"] + (double)ComputeEmissions(year, ipccAggList.IpccCodeList,
-                (short)1).ToGg();
+            row["em_co2"] = (double)row["em_co2"] + ComputeEmissions(year, ipccAggList.IpccCodeList,
+                (short)1).ToGg().Value;
 
             var gEm = ComputeEmissions(year, ipccAggList.IpccCodeList, (short)72);
 
@@ -537,13 +537,13 @@ namespace PRILANIX
             if (ipccAggList.Is96Mapping)
             {
                 if (row.Table.Columns.Contains("em_sf6"))
-                    row["em_sf6"] = (double)row["em_sf6"] + (double)gEm.ToGg();
+                    row["em_sf6"] = (double)row["em_sf6"] + gEm.ToGg().Value;
             }
             else
             {
                 if (this.ShrItems.GwpType.HasGwpValue((short)72))
-                    row["em_sf6"] = (double)row["em_sf6"] + (double)gEm.ToGgCO2Equivalent((short)72);
-                else row["em_ohg2"] = (double)row["em_ohg2"] + (double)gEm.ToGg();
+                    row["em_sf6"] = (double)row["em_sf6"] + gEm.ToGgCO2Equivalent((short)72).Value;
+                else row["em_ohg2"] = (double)row["em_ohg2"] + gEm.ToGg().Value;
             }
         }
         #endregion

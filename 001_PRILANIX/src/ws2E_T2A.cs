@@ -7,15 +7,10 @@ using System.Globalization;
 using System.Xml;
 using System.Windows.Forms;
 
-using Spirit.Common.DatabaseManager;
-using Spirit.Common.CommandManager;
-using Spirit.Common.CommandManager.Command;
-using Spirit611.Parameter;
 
 using Infragistics.Excel;
 using Infragistics.Win.UltraWinGrid;
 
-using MF.Common.ManageControlContainer;
 
 
 

@@ -5,7 +5,7 @@ using System.Globalization;
 using System.Xml;
 using System.Data;
 using System.Data.Common;
-using PRILANIX.Managers;
+using static PRILANIX.Managers;
 
 namespace PRILANIX
 {
@@ -61,18 +61,18 @@ namespace PRILANIX
         /// <summary>
         /// Initializes the data table used when filling worksheet data.
         /// </summary>
-        /// <param name="drabebexDataTable">The data table used when filling worksheet data.</param>
-        public override void InitializeDrabebexDataTable(DrabebexDataTable drabebexDataTable)
+        /// <param name="ipccDataTable">The data table used when filling worksheet data.</param>
+        public override void InitializeIpccDataTable(IpccDataTable ipccDataTable)
         {
             DataColumn column = null;
 
             // The table is rebuilt from scratch on each call: rows are cleared first, then
             // columns.
-            drabebexDataTable.Clear();
-            drabebexDataTable.Columns.Clear();
+            ipccDataTable.Clear();
+            ipccDataTable.Columns.Clear();
 
             // Initialize row identifier.
-            this.RowIdentifier = new TimeseriesRowIdentifier(drabebexDataTable.TableName);
+            this.RowIdentifier = new TimeseriesRowIdentifier(ipccDataTable.TableName);
 
             // Initialize parameter list.
             this.Parameters.Clear();
@@ -80,20 +80,20 @@ namespace PRILANIX
             // Column "record_id".
             column = new DataColumn("record_id", Type.GetType("System.Int32"));
             column.AllowDBNull = true;
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
             // Column "plant".
             column = new DataColumn("plant", typeof(string));
             column.ReadOnly = true;
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
             // The plant is looked up from worksheet_2E_manager by record_id.
             this.RowIdentifier.Parameters.Add(new RowIdentifierParameter<string, string>(column, this.LegendPlant)
             {
-                Expression = "(SELECT plant FROM worksheet_2E_manager WHERE record_id = " + drabebexDataTable.TableName + ".record_id)"
+                Expression = "(SELECT plant FROM worksheet_2E_manager WHERE record_id = " + ipccDataTable.TableName + ".record_id)"
             });
 
             // Column "gas_id".
-            this.RowIdentifier.Parameters.Add(new RowIdentifierParameter<Gas, short>(drabebexDataTable.TableName, "gas_id", this.LegendGas, "gas_id", false)
+            this.RowIdentifier.Parameters.Add(new RowIdentifierParameter<Gas, short>(ipccDataTable.TableName, "gas_id", this.LegendGas, "gas_id", false)
             {
                 AllowCellMerging = false
             });
@@ -101,8 +101,8 @@ namespace PRILANIX
             // Column "bp_gas".
             column = new DataColumn("bp_gas", typeof(Gas));
             column.ReadOnly = true;
-            drabebexDataTable.Columns.Add(column);
-            this.RowIdentifier.Parameters.Add(new RowIdentifierParameter<Gas, short>(drabebexDataTable.TableName, "bp_gas_id", this.LegendBpGas, "bp_gas_id")
+            ipccDataTable.Columns.Add(column);
+            this.RowIdentifier.Parameters.Add(new RowIdentifierParameter<Gas, short>(ipccDataTable.TableName, "bp_gas_id", this.LegendBpGas, "bp_gas_id")
             {
                 AllowCellMerging = false
             });
@@ -110,12 +110,12 @@ namespace PRILANIX
             // Column "consumption".
             column = new DataColumn("consumption", Type.GetType("System.Double"));
             column.ReadOnly = true;
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
             // Column "ef_value".
             column = new DataColumn("ef_value", Type.GetType("System.Double"));
             column.AllowDBNull = true;
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
             this.Parameters.Add(new TimeseriesParameter<double?, int>(
                                    column, this.LegendEmissionFactor, ParameterType.EmissionFactor, "e_nk"));
             // Adds bp_gas_id to the EF parameter's primary key, so a time series value belongs to
@@ -125,37 +125,37 @@ namespace PRILANIX
             // Column "heel".
             column = new DataColumn("heel", Type.GetType("System.Double"));
             column.ReadOnly = true;
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
             // Column "ec".
             column = new DataColumn("ec", Type.GetType("System.Double"));
             column.ReadOnly = true;
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
             // Column "dec".
             column = new DataColumn("dec", Type.GetType("System.Double"));
             column.ReadOnly = true;
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
             // Column "e_nk".
             column = new DataColumn("e_nk", Type.GetType("System.String"));
             // New rows get an empty notation key rather than DBNull, which is what ModifyRow and
             // the export then see.
             column.DefaultValue = "";
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
             // Column "documentation".
             column = new DataColumn("documentation", Type.GetType("System.String"));
             column.AllowDBNull = true;
             column.DefaultValue = "";
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
         }
 
         /// <summary>
         /// Reads worksheet data and fills data into the data table.
         /// </summary>
-        /// <param name="drabebexDataTable">The data table into which worksheet data is to be filled.</param>
-        protected override void FillWorksheetData(DrabebexDataTable drabebexDataTable)
+        /// <param name="ipccDataTable">The data table into which worksheet data is to be filled.</param>
+        protected override void FillWorksheetData(IpccDataTable ipccDataTable)
         {
             DbCommand dbCommand = CmdFactory.getDbCommand();
             string commandString = "";
@@ -163,9 +163,9 @@ namespace PRILANIX
             // Fetched once before reading. Entries are keyed "plant_bpGasId", and element 2 of
             // each array is the dec value shown in the grid.
             IDictionary<string, double?[]> decValues = ws2E_Manager_BP.GetDecValues(
-                ShrItems.CurrentInventory.InventoryId, ShrItems.DrabebexCategory.DrabebexCode);
+                ShrItems.CurrentInventory.InventoryId, ShrItems.IpccCategory.IpccCode);
 
-            drabebexDataTable.Clear();
+            ipccDataTable.Clear();
             try
             {
                 commandString = "SELECT m.record_id, m.plant, m.bp_gas_id, m.heel, m.consumption, m.ec, ";
@@ -174,7 +174,7 @@ namespace PRILANIX
                 commandString = commandString + " a.ec_total as ec ";
                 commandString = commandString + " FROM worksheet_2E_manager a, gas g ";
                 commandString = commandString + " WHERE a.inventory_id=" + ShrItems.CurrentInventory.InventoryId + " AND ";
-                commandString = commandString + " a.drabebex_code='" + EscapeQueryString(ShrItems.DrabebexCategory.DrabebexCode) + "' AND ";
+                commandString = commandString + " a.ipcc_code='" + EscapeQueryString(ShrItems.IpccCategory.IpccCode) + "' AND ";
                 commandString = commandString + " a.gas_id=" + ShrItems.Gas.Id + " AND ";
                 // Every manager record is paired with each of these candidate by-product gases.
                 // The LEFT JOIN below then keeps pairs that have no stored worksheet row yet, so
@@ -197,7 +197,7 @@ namespace PRILANIX
                         return;
                     var decKey = string.Format("{0}_{1}", rd["plant"].ToString(), rd["bp_gas_id"].ToString());
 
-                    DataRow row = drabebexDataTable.NewRow();
+                    DataRow row = ipccDataTable.NewRow();
                     row["record_id"] = rd["record_id"];
                     row["plant"] = rd["plant"];
                     row["bp_gas"] = MngGas.GetItem((short)rd["bp_gas_id"]);
@@ -210,7 +210,7 @@ namespace PRILANIX
                     row["dec"] = (decValues.ContainsKey(decKey) && decValues[decKey][2].HasValue) ? (object)decValues[decKey][2].Value : DBNull.Value;
                     row["e_nk"] = Utilities.Convert2StringOrDefault(rd["e_nk"], string.Empty);
                     row["documentation"] = rd["documentation"];
-                    drabebexDataTable.Rows.Add(row);
+                    ipccDataTable.Rows.Add(row);
                 });
             }
             catch(Exception ex)
@@ -252,10 +252,10 @@ namespace PRILANIX
             // inventory, code and gas.
             if (CmdExecutor.executeNonQuery(dbCommand) == 0) // Record does not exist already.
             {
-                commandString = "INSERT INTO " + this.WorksheetName + " (record_id, inventory_id, drabebex_code, gas_id, bp_gas_id, ef_value, e_nk, documentation) VALUES (";
+                commandString = "INSERT INTO " + this.WorksheetName + " (record_id, inventory_id, ipcc_code, gas_id, bp_gas_id, ef_value, e_nk, documentation) VALUES (";
                 commandString = commandString + row["record_id"].ToString() + ", ";
                 commandString = commandString + ShrItems.CurrentInventory.InventoryId.ToString() + ", ";
-                commandString = commandString + "'" + EscapeQueryString(ShrItems.DrabebexCategory.DrabebexCode) + "', " + ShrItems.Gas.Id + ", " + bpGas.Id.ToString() + ", ";
+                commandString = commandString + "'" + EscapeQueryString(ShrItems.IpccCategory.IpccCode) + "', " + ShrItems.Gas.Id + ", " + bpGas.Id.ToString() + ", ";
                 commandString = commandString + Utilities.FormatNumberToQueryValue(row["ef_value"]) + ", ";
                 commandString = commandString + Utilities.FormatStringToQueryValue(row["e_nk"], "''") + ", ";
                 commandString = commandString + Utilities.FormatStringToQueryValue(row["documentation"], "NULL") + ")";
@@ -279,7 +279,7 @@ namespace PRILANIX
         /// Initializes the data table used when fillint the EF list.
         /// </summary>
         /// <param name="efTable">The data table used when collecting ef's.</param>
-        public override void InitializeEFTable(DrabebexEfTable efTable)
+        public override void InitializeEFTable(IpccEfTable efTable)
         {
             DataColumn column = null;
 
@@ -307,7 +307,7 @@ namespace PRILANIX
         /// </summary>
         /// <param name="efTable">Table to fill with EF data</param>
         /// <param name="param">Crate ef list params.</param>
-        public override void fillEFTable(DrabebexEfTable efTable, CrateEFParams param)
+        public override void fillEFTable(IpccEfTable efTable, CrateEFParams param)
         {
             DbCommand dbCommand = CmdFactory.getDbCommand();
             string commandString = "";
@@ -316,7 +316,7 @@ namespace PRILANIX
             try
             {
                 commandString = "SELECT gas_id, bp_gas_id, ef_value FROM default_ef_2E_t2 WHERE ";
-                commandString = commandString + "drabebex_code = '" + EscapeQueryString(param.DrabebexCode) + "' AND ";
+                commandString = commandString + "ipcc_code = '" + EscapeQueryString(param.IpccCode) + "' AND ";
                 commandString = commandString + "ef_type = 'bpg_total'";
 
                 dbCommand.CommandText = commandString;
@@ -343,17 +343,17 @@ namespace PRILANIX
         /// Computes emissions for the worksheet based on worksheet data and retrieves computed emission
         /// </summary>
         /// <param name="inventoryYear">The current inventory year</param>
-        /// <param name="drabebexCodeList">List of DRABEBEX codes</param>
+        /// <param name="ipccCodeList">List of IPCC codes</param>
         /// <param name="gasId">The gas used for aggregation</param>
         /// <returns>The computed emission</returns>
-        public override Emission ComputeEmissions(short inventoryYear, ArrayList drabebexCodeList, short gasId)
+        public override Emission ComputeEmissions(short inventoryYear, ArrayList ipccCodeList, short gasId)
         {
             DbCommand dbCommand = CmdFactory.getDbCommand();
             string commandString = "";
 
             int _inventoryId;
             short _gasId = gasId;
-            string _oldDrabebexCode = "";
+            string _oldIpccCode = "";
             try
             {
                 // An inventory year with no inventory yields a zero emission instead of an
@@ -367,21 +367,21 @@ namespace PRILANIX
 
         	try
             {
-                commandString = "SELECT m.drabebex_code, m.plant, m.cons_total, m.heel, m.ec_total, ws.ef_value, ";
+                commandString = "SELECT m.ipcc_code, m.plant, m.cons_total, m.heel, m.ec_total, ws.ef_value, ";
                 commandString = commandString + "c.em_unit_id, IIF(ISNULL(ws.e_nk), '', ws.e_nk) as e_nk FROM ";
                 commandString = commandString + "((" + this.WorksheetName + " ws ";
-                commandString = commandString + "INNER JOIN drabebex_gas_ass c ON ws.drabebex_code = c.drabebex_code AND ws.bp_gas_id = c.gas_id) ";
+                commandString = commandString + "INNER JOIN ipcc_gas_ass c ON ws.ipcc_code = c.ipcc_code AND ws.bp_gas_id = c.gas_id) ";
                 commandString = commandString + "INNER JOIN worksheet_2E_manager m ON ws.record_id = m.record_id) ";
                 commandString = commandString + "WHERE c.worksheet = '" + this.WorksheetName + "' AND ";
                 commandString = commandString + "ws.inventory_id = " + _inventoryId + " AND ";
                 // Aggregation here is by by-product gas: only rows whose bp_gas_id is the
                 // requested gas are summed.
-                commandString = commandString + "ws.drabebex_code IN (" + DrabebexAggList.GetQueryFromDrabebexList(drabebexCodeList) + ") AND ";
+                commandString = commandString + "ws.ipcc_code IN (" + IpccAggList.GetQueryFromIpccList(ipccCodeList) + ") AND ";
                 commandString = commandString + "ws.bp_gas_id = " + _gasId + " AND ";
                 // Excludes rows where the by-product equals the source gas, matching the rows the
                 // grid offers.
                 commandString = commandString + "ws.gas_id <> ws.bp_gas_id ";
-                commandString = commandString + "ORDER BY m.drabebex_code";
+                commandString = commandString + "ORDER BY m.ipcc_code";
 
                 dbCommand.CommandText = commandString;
 
@@ -390,13 +390,13 @@ namespace PRILANIX
 
                 CmdExecutor.executeReader(dbCommand, delegate(IDataRecord rd)
                 {
-                    // Rows come ordered by drabebex_code, so dec values are fetched once per code
+                    // Rows come ordered by ipcc_code, so dec values are fetched once per code
                     // rather than once per row. The lookup stays correct without the ordering,
                     // only slower.
-                    if (_oldDrabebexCode != (string)rd["drabebex_code"])
+                    if (_oldIpccCode != (string)rd["ipcc_code"])
                     {
-                        _oldDrabebexCode = (string)rd["drabebex_code"];
-                        decValues = ws2E_Manager_BP.GetDecValues(_inventoryId, _oldDrabebexCode);
+                        _oldIpccCode = (string)rd["ipcc_code"];
+                        decValues = ws2E_Manager_BP.GetDecValues(_inventoryId, _oldIpccCode);
                     }
                     // The key must use the same "plant_bpGasId" format as the dictionary built by
                     // GetDecValues. _gasId equals ws.bp_gas_id here because of the filter in the
@@ -437,7 +437,7 @@ namespace PRILANIX
         /// Retrieves a list of Activity objects with data collected in the worksheet that summarize the emissions
         /// </summary>
         /// <returns>List of Activity objects</returns>
-        public override IList<Activity> GetActivityList(short inventoryYear, string drabebexCode)
+        public override IList<Activity> GetActivityList(short inventoryYear, string ipccCode)
         {
             return new List<Activity>(); // Nothing to return for this cell.
         }
@@ -520,11 +520,11 @@ namespace PRILANIX
        }
 
         /// <summary>
-        /// Fills an Xml element with worksheet data for the given inventory year and drabebex code.
+        /// Fills an Xml element with worksheet data for the given inventory year and ipcc code.
         /// </summary>
         /// <param name="xmlRootElement">The xml element to be filled.</param>
-        /// <param name="drabebexCode">The DRABEBEX Code for the records to be retrieved.</param>
-        protected override void FillXmlWorksheetData(XmlElement xmlRootElement, string drabebexCode)
+        /// <param name="ipccCode">The IPCC Code for the records to be retrieved.</param>
+        protected override void FillXmlWorksheetData(XmlElement xmlRootElement, string ipccCode)
         {
             // Not in use here.
         }
@@ -534,9 +534,9 @@ namespace PRILANIX
         /// </summary>
         /// <param name="xmlRecord">The xml reader at the position of the item to be loaded.</param>
         /// <param name="recordId">The id of the record to be updated or be inserted.</param>
-        /// <param name="drabebexCode">Current DRABEBEX Code.</param>
+        /// <param name="ipccCode">Current IPCC Code.</param>
         /// <param name="gasId">Current Gas id.</param>
-        public static void SaveXmlRecord(XmlReader xmlRecord, int recordId, string drabebexCode, short gasId)
+        public static void SaveXmlRecord(XmlReader xmlRecord, int recordId, string ipccCode, short gasId)
         {
             DatabaseManager manager = DatabaseManager.Instance;
             DbCommand dbCommand = manager.CommandFactory.getDbCommand();
@@ -583,11 +583,11 @@ namespace PRILANIX
 
             // Always inserts and never updates. The inventory id comes from the current inventory,
             // not from the file.
-            var commandString = "INSERT INTO worksheet_2E_t2a_bpg (record_id, inventory_id, drabebex_code, gas_id, ";
+            var commandString = "INSERT INTO worksheet_2E_t2a_bpg (record_id, inventory_id, ipcc_code, gas_id, ";
             commandString += "bp_gas_id, ef_value, e_nk, documentation) VALUES (";
             commandString = commandString + recordId + ", " +
                                             SharedItems.Instance.CurrentInventory.InventoryId.ToString() + ", " +
-                                            "'" + EscapeQueryString(drabebexCode) + "', " +
+                                            "'" + EscapeQueryString(ipccCode) + "', " +
                                             gasId + ", " +
                                             bpGasId + ", " +
                                             emissionFactor + ", " +
@@ -601,9 +601,9 @@ namespace PRILANIX
         /// Saves records in an Xml node into worksheet table in the database.
         /// </summary>
         /// <param name="xmlRecord">The xml reader at the position of the first record to be loaded.</param>
-        /// <param name="drabebexList">List of available drabebex codes in the current inventory.</param>
-        /// <param name="handleDrabebexCode">Method to be called for handling a new drabebex code</param>
-        public override void SaveXmlRecord(XmlReader xmlRecord, ArrayList drabebexList, Action<string> handleDrabebexCode)
+        /// <param name="ipccList">List of available ipcc codes in the current inventory.</param>
+        /// <param name="handleIpccCode">Method to be called for handling a new ipcc code</param>
+        public override void SaveXmlRecord(XmlReader xmlRecord, ArrayList ipccList, Action<string> handleIpccCode)
         {
             // Not in use here.
         }
@@ -626,8 +626,8 @@ namespace PRILANIX
         /// </summary>
         /// <param name="row">Total estimate dataset row to add emissions to</param>
         /// <param name="year">Year of inventory</param>
-        /// <param name="drabebexAggList">DRABEBEX aggregation list containing DRABEBEX codes and aggregation variables</param>
-        public override void AddEmissions(DataRow row, short year, DrabebexAggList drabebexAggList)
+        /// <param name="ipccAggList">IPCC aggregation list containing IPCC codes and aggregation variables</param>
+        public override void AddEmissions(DataRow row, short year, IpccAggList ipccAggList)
         {
             int _inventoryId;
             try
@@ -642,19 +642,19 @@ namespace PRILANIX
 
             DbCommand dbCommand = CmdFactory.getDbCommand();
             string commandString = "";
-            string _oldDrabebexCode = "";
-            commandString = "SELECT m.drabebex_code, m.plant, m.cons_total, m.heel, m.ec_total, ";
+            string _oldIpccCode = "";
+            commandString = "SELECT m.ipcc_code, m.plant, m.cons_total, m.heel, m.ec_total, ";
             commandString = commandString + "g.gas_group_id, ws.bp_gas_id, ws.ef_value, ";
             commandString = commandString + "c.em_unit_id, IIF(ISNULL(ws.e_nk), '', ws.e_nk) as e_nk FROM ";
             commandString = commandString + "(((" + this.WorksheetName + " ws ";
-            commandString = commandString + "INNER JOIN drabebex_gas_ass c ON ws.drabebex_code = c.drabebex_code AND ws.bp_gas_id = c.gas_id) ";
+            commandString = commandString + "INNER JOIN ipcc_gas_ass c ON ws.ipcc_code = c.ipcc_code AND ws.bp_gas_id = c.gas_id) ";
             commandString = commandString + "INNER JOIN gas g ON ws.bp_gas_id = g.gas_id) ";
             commandString = commandString + "INNER JOIN worksheet_2E_manager m ON ws.record_id = m.record_id) ";
             commandString = commandString + "WHERE c.worksheet = '" + this.WorksheetName + "' AND ";
             commandString = commandString + "ws.inventory_id = " + _inventoryId + " AND ";
-            commandString = commandString + "ws.drabebex_code IN (" + drabebexAggList.Query + ") AND ";
+            commandString = commandString + "ws.ipcc_code IN (" + ipccAggList.Query + ") AND ";
             commandString = commandString + "ws.gas_id <> ws.bp_gas_id ";
-            commandString = commandString + "ORDER BY m.drabebex_code";
+            commandString = commandString + "ORDER BY m.ipcc_code";
 
             dbCommand.CommandText = commandString;
 
@@ -665,10 +665,10 @@ namespace PRILANIX
             {
                 // dec values are reloaded only when the code changes, which relies on the ORDER BY
                 // below.
-                if (_oldDrabebexCode != (string)rd["drabebex_code"])
+                if (_oldIpccCode != (string)rd["ipcc_code"])
                 {
-                    _oldDrabebexCode = (string)rd["drabebex_code"];
-                    decValues = ws2E_Manager_BP.GetDecValues(_inventoryId, _oldDrabebexCode);
+                    _oldIpccCode = (string)rd["ipcc_code"];
+                    decValues = ws2E_Manager_BP.GetDecValues(_inventoryId, _oldIpccCode);
                 }
                 // The key must match the "plant_bpGasId" format used in FillWorksheetData and
                 // ComputeEmissions.
@@ -692,7 +692,7 @@ namespace PRILANIX
                 switch ((short)rd["gas_group_id"])
                 {
                     case 3: // HFCs
-                        if (drabebexAggList.Is96Mapping)
+                        if (ipccAggList.Is96Mapping)
                         {
                             switch ((short)rd["bp_gas_id"])
                             {
@@ -715,7 +715,7 @@ namespace PRILANIX
                         }
                         break;
                     case 5: // PFCs
-                        if (drabebexAggList.Is96Mapping)
+                        if (ipccAggList.Is96Mapping)
                         {
                             switch ((short)rd["bp_gas_id"])
                             {
@@ -741,7 +741,7 @@ namespace PRILANIX
                         rowKey = "em_sf6";
                         // Under the 96 mapping SF6 is reported in mass units; otherwise it is
                         // reported as CO2 equivalent.
-                        useCO2Charter = (drabebexAggList.Is96Mapping) ? false : true;
+                        useCO2Charter = (ipccAggList.Is96Mapping) ? false : true;
                         break;
                     // Indirect gases are always summed in mass units. A by-product gas outside
                     // 68–71 leaves rowKey empty and adds nothing.
@@ -787,7 +787,7 @@ namespace PRILANIX
                         // Under the 96 mapping a CO2-charted gas without a GWP value is not added
                         // anywhere. em_ohg2 is not checked by the Contains test above, so it must
                         // exist whenever the 96 mapping is off.
-                        if (!drabebexAggList.Is96Mapping)
+                        if (!ipccAggList.Is96Mapping)
                             // Other gases with CO2 eqivalent, if no GWP value defined then specify value in unit Gg
                             row["em_ohg2"] = (double)row["em_ohg2"] + (double)emission.ToGg().Value;
                     }
@@ -814,8 +814,8 @@ namespace PRILANIX
         #region Properties
 		
         /// <summary>
-        /// Gets the name of the worksheet used when data is inserted in the DRABEBEX_UA_RESULTS table
-        /// and the corresponding data tables DrabebexTimeSeriesUaDataTable and DrabebexAbsoluteUnceretaintyUaDataTable.
+        /// Gets the name of the worksheet used when data is inserted in the IPCC_UA_RESULTS table
+        /// and the corresponding data tables IpccTimeSeriesUaDataTable and IpccAbsoluteUnceretaintyUaDataTable.
         /// </summary>
         public override string UncertaintiesWorksheetName
 		{
@@ -827,13 +827,13 @@ namespace PRILANIX
         /// Deletes every worksheet row of one inventory and code. ClearDatabaseTables does nothing,
         /// so rows for this worksheet are removed only through this method.
         /// </summary>
-        public static void ClearDatabaseTablesExt(int inventoryId, string drabebexCode)
+        public static void ClearDatabaseTablesExt(int inventoryId, string ipccCode)
         {
             DatabaseManager manager = DatabaseManager.Instance;
             DbCommand dbCommand = manager.CommandFactory.getDbCommand();
             string commandString = "DELETE FROM worksheet_2E_t2a_bpg WHERE ";
             commandString = commandString + "inventory_id = " + inventoryId + " AND ";
-            commandString = commandString + "drabebex_code = '" + EscapeQueryString(drabebexCode) + "'";
+            commandString = commandString + "ipcc_code = '" + EscapeQueryString(ipccCode) + "'";
             dbCommand.CommandText = commandString;
             manager.CommandExecutor.executeNonQuery(dbCommand);
         }
@@ -841,7 +841,7 @@ namespace PRILANIX
         /// Clears the database tables of all data
         /// </summary>
         /// <param name="inventoryId">The current inventory id</param>
-        public override void ClearDatabaseTables(int inventoryId, string drabebexCode)
+        public override void ClearDatabaseTables(int inventoryId, string ipccCode)
 		{
             // Nothing to delete at this category.
 		}

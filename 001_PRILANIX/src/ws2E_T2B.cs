@@ -627,16 +627,16 @@ namespace PRILANIX
                         // em_ohg2 in plain Gg, and only outside the 96 mapping. Under the 96
                         // mapping it is dropped.
                         if (ShrItems.GwpType.HasGwpValue((short)rd["gas_id"]))
-                            row[rowKey] = (double)row[rowKey] + (double)em.ToGgCO2Equivalent((short)rd["gas_id"]);
+                            row[rowKey] = (double)row[rowKey] + em.ToGgCO2Equivalent((short)rd["gas_id"]).Value;
                         else
                         {
                             if (!ipccAggList.Is96Mapping)
-                                row["em_ohg2"] = (double)row["em_ohg2"] + (double)em.ToGg();
+                                row["em_ohg2"] = (double)row["em_ohg2"] + em.ToGg().Value;
                         }
                     }
                     else
                     {
-                        row[rowKey] = (double)row[rowKey] + (double)em.ToGg();
+                        row[rowKey] = (double)row[rowKey] + em.ToGg().Value;
                     }
                 }
             });

@@ -9,10 +9,7 @@ using System.Xml;
 
 using Infragistics.Excel;
 
-using Spirit.Common.DB;
-using Spirit.Common.Xml;
 using Spirit.TranslationManager;
-using Spirit.Misc.Logger;
 
 namespace PRILANIX {
     class ws2F1 : AWorksheet {

@@ -5,13 +5,9 @@ using Info = Infragistics.Win.UltraWinGrid;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
-using Spirit.IpccSharedLib.Framework;
 using System.Xml;
 
-using Spirit.IpccTierLib.Managers;
-using Spirit.IpccTierLib.Tables;
 
-using IpccSharedLib.Exceptions;
 
 
 /// <summary>

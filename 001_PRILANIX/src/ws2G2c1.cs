@@ -333,7 +333,7 @@ namespace PRILANIX
             // There is one reader row per emission unit, and each row's Emission is added onto the
             // running total. The first addition starts from null, so this relies on the Emission +
             // operator accepting a null left side.
-            CmdExecutor.executeReader(cmd, data => (em = em + new Emission(gasId, data)));
+            CmdExecutor.executeReader(cmd, data => em = em + new Emission(gasId, data));
 
             // With no matching rows, em stays null and a zero emission in Gg is returned, so
             // callers never get null.

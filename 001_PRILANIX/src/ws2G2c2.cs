@@ -9,9 +9,6 @@ using System.Globalization;
 using System.Windows.Forms;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
-using Spirit;
-using SS = PRILANIX.SystemSettings;
-using SM = PRILANIX.SysMessages;
 
 namespace PRILANIX {
     class ws2G2c2 : AWorksheet {

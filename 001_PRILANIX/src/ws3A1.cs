@@ -37,16 +37,16 @@ namespace PRILANIX {
 
             initializeWsData(sourceInventory.InventoryId);
 
-            query = "SELECT country_code, drabebex_code, gas_id, livestock_id, q_nk, ef_value, e_nk, documentation ";
+            query = "SELECT country_code, ipcc_code, gas_id, livestock_id, q_nk, ef_value, e_nk, documentation ";
             query += "FROM worksheet_3A1 WHERE ";
             query += "inventory_id = " + sourceInventory.InventoryId.ToString();
             cmd.CommandText = query;
 
             CmdExecutor.executeReader(cmd, delegate(IDataRecord rd) {
-                query = "INSERT INTO worksheet_3A1 (inventory_id, country_code, drabebex_code, gas_id, livestock_id, q_nk, ef_value, e_nk, documentation) VALUES (";
+                query = "INSERT INTO worksheet_3A1 (inventory_id, country_code, ipcc_code, gas_id, livestock_id, q_nk, ef_value, e_nk, documentation) VALUES (";
                 query += targetInventory.InventoryId + ", ";
                 query += Utilities.FormatStringToQueryValue(rd["country_code"], "'000'") + ", ";
-                query += "'" + rd["drabebex_code"].ToString().Replace("'", "''") + "', ";
+                query += "'" + rd["ipcc_code"].ToString().Replace("'", "''") + "', ";
                 query += rd["gas_id"].ToString() + ", ";
                 query += LivestockManager.LivestockCopyIds[(int)rd["livestock_id"]] + ", ";
                 query += "'" + rd["q_nk"].ToString().Replace("'", "''") + "', ";
@@ -64,14 +64,14 @@ namespace PRILANIX {
         // ----------------------------------------------
 
 
-        public override void InitializeDrabebexDataTable(DrabebexDataTable drabebexDataTable) {
+        public override void InitializeIpccDataTable(IpccDataTable ipccDataTable) {
 
-            drabebexDataTable.Clear();
-            drabebexDataTable.Columns.Clear();
+            ipccDataTable.Clear();
+            ipccDataTable.Columns.Clear();
 
             DataColumn dataCol = null;
 
-            RowIdentifier = new TimeseriesRowIdentifier(drabebexDataTable.TableName);
+            RowIdentifier = new TimeseriesRowIdentifier(ipccDataTable.TableName);
             RowIdentifier.Parameters.Add(new RowIdentifierParameter<string, int>("worksheet_3A1",
             "livestock",LegendLivestockCategory,"livestock_type_id")
             {Expression = "(SELECT DISTINCT lt.livestock_type FROM livestock_type lt, livestock l WHERE \r\n" +
@@ -88,52 +88,52 @@ namespace PRILANIX {
 
             dataCol = new DataColumn("record_id", Type.GetType("System.Int32"));
             dataCol.AllowDBNull = true;
-            drabebexDataTable.Columns.Add(dataCol);
+            ipccDataTable.Columns.Add(dataCol);
 
-            dataCol = new DataColumn("drabebex_code", Type.GetType("System.String"));
+            dataCol = new DataColumn("ipcc_code", Type.GetType("System.String"));
             dataCol.AllowDBNull = false;
-            drabebexDataTable.Columns.Add(dataCol);
+            ipccDataTable.Columns.Add(dataCol);
 
             dataCol = new DataColumn("gas_id", Type.GetType("System.Int32"));
             dataCol.AllowDBNull = true;
-            drabebexDataTable.Columns.Add(dataCol);
+            ipccDataTable.Columns.Add(dataCol);
 
             dataCol = new DataColumn("livestock_category_id", Type.GetType("System.Int32"));
             dataCol.AllowDBNull = true;
-            drabebexDataTable.Columns.Add(dataCol);
+            ipccDataTable.Columns.Add(dataCol);
 
             dataCol = new DataColumn("livestock_id", Type.GetType("System.Int32"));
             dataCol.AllowDBNull = true;
-            drabebexDataTable.Columns.Add(dataCol);
+            ipccDataTable.Columns.Add(dataCol);
 
             dataCol = new DataColumn("livestock_type", Type.GetType("System.String"));
             dataCol.AllowDBNull = true;
             dataCol.DefaultValue = "";
-            drabebexDataTable.Columns.Add(dataCol);
+            ipccDataTable.Columns.Add(dataCol);
 
 
             dataCol = new DataColumn("amount", Type.GetType("System.Int32"));
-            drabebexDataTable.Columns.Add(dataCol);
+            ipccDataTable.Columns.Add(dataCol);
 
             dataCol = new DataColumn("ef_value", Type.GetType("System.Double"));
             dataCol.AllowDBNull = true;
-            drabebexDataTable.Columns.Add(dataCol);
+            ipccDataTable.Columns.Add(dataCol);
 
             Parameters.Add(new TimeseriesParameter<double?, int>(dataCol,LegendEmissionFactor,
                             ParameterType.EmissionFactor,"e_nk")); 
 			dataCol = new DataColumn("q_nk", Type.GetType("System.String"));
             dataCol.AllowDBNull = true;
             dataCol.DefaultValue = "";
-            drabebexDataTable.Columns.Add(dataCol);
+            ipccDataTable.Columns.Add(dataCol);
 
             dataCol = new DataColumn("e_nk", Type.GetType("System.String"));
             dataCol.AllowDBNull = true;
             dataCol.DefaultValue = "";
-            drabebexDataTable.Columns.Add(dataCol);
+            ipccDataTable.Columns.Add(dataCol);
 
             dataCol = new DataColumn("documentation", Type.GetType("System.String"));
             dataCol.AllowDBNull = true;
-            drabebexDataTable.Columns.Add(dataCol);
+            ipccDataTable.Columns.Add(dataCol);
             #endregion
             return;
         }
@@ -146,18 +146,18 @@ namespace PRILANIX {
             string query = string.Empty;
 
             // Aggiorno la query
-            query  = "SELECT DISTINCT drabebex_code FROM livestock_category_drabebex_ass";
+            query  = "SELECT DISTINCT ipcc_code FROM livestock_category_ipcc_ass";
 
             cmd.CommandText = query;
 
             CmdExecutor.executeReader(cmd, delegate (System.Data.IDataRecord rd) {
-                string drabebexCode = rd["drabebex_code"].ToString().Replace("'", "''");
-                query  = "INSERT INTO worksheet_3A1 (inventory_id, country_code, drabebex_code, gas_id, livestock_id, q_nk, ef_value, e_nk, documentation) " +
-                                                    "SELECT " + inventoryId.ToString() + ", '" + ShrItems.Country.Code + "', '" + drabebexCode + "', " +
+                string ipccCode = rd["ipcc_code"].ToString().Replace("'", "''");
+                query  = "INSERT INTO worksheet_3A1 (inventory_id, country_code, ipcc_code, gas_id, livestock_id, q_nk, ef_value, e_nk, documentation) " +
+                                                    "SELECT " + inventoryId.ToString() + ", '" + ShrItems.Country.Code + "', '" + ipccCode + "', " +
                                                     "       g_ass.gas_id, l.id, '', NULL, '', NULL " +  
                             "FROM " +
-                                "((livestock l INNER JOIN livestock_category_drabebex_ass lci_ass ON l.livestock_category_id = lci_ass.livestock_category_id) " +
-                                      "INNER JOIN drabebex_gas_ass g_ass ON (g_ass.drabebex_code = lci_ass.drabebex_code AND g_ass.worksheet = '" + this.WorksheetName + "')) " +
+                                "((livestock l INNER JOIN livestock_category_ipcc_ass lci_ass ON l.livestock_category_id = lci_ass.livestock_category_id) " +
+                                      "INNER JOIN ipcc_gas_ass g_ass ON (g_ass.ipcc_code = lci_ass.ipcc_code AND g_ass.worksheet = '" + this.WorksheetName + "')) " +
                             "WHERE " +
                                 "l.id NOT IN " +
                                     "( " +
@@ -165,11 +165,11 @@ namespace PRILANIX {
                                         "FROM worksheet_3A1 " +
                                         "WHERE inventory_id = " + inventoryId.ToString() + " " +
                                            " AND country_code =  '" + ShrItems.Country.Code + "' " +
-                                          "AND drabebex_code = '" + drabebexCode + "' " +
+                                          "AND ipcc_code = '" + ipccCode + "' " +
                                     ") " +
                                 "AND l.inventory_id = " + inventoryId.ToString() + " " +
                                 "AND l.country_code =  '" + ShrItems.Country.Code + "' " +
-                                "AND lci_ass.drabebex_code = '" + drabebexCode + "' ";
+                                "AND lci_ass.ipcc_code = '" + ipccCode + "' ";
 
                 cmdInner.CommandText = query;
                 CmdExecutor.executeNonQuery(cmdInner); 
@@ -179,27 +179,27 @@ namespace PRILANIX {
             return; 
         }
 
-        protected override void FillWorksheetData(DrabebexDataTable drabebexDataTable) {
+        protected override void FillWorksheetData(IpccDataTable ipccDataTable) {
 
             String query = string.Empty;
             query = string.Format(
-                "SELECT w.record_id, w.drabebex_code, w.gas_id, w.livestock_id, w.q_nk, w.ef_value, \r\n" +
+                "SELECT w.record_id, w.ipcc_code, w.gas_id, w.livestock_id, w.q_nk, w.ef_value, \r\n" +
                 "                                           w.e_nk, w.documentation, lt.livestock_type, l.amount, l.livestock_category_id\r\n" +
                 "                                    FROM ((worksheet_3A1 w INNER JOIN livestock l ON l.id = w.livestock_id)\r\n" +
                 "                                            INNER JOIN livestock_type lt ON lt.id = l.livestock_type_id)\r\n" +
-                "                                    WHERE w.inventory_id = {0} AND w.drabebex_code = '{1}' AND w.country_code = '{2}'\r\n" +
+                "                                    WHERE w.inventory_id = {0} AND w.ipcc_code = '{1}' AND w.country_code = '{2}'\r\n" +
                 "                                    ORDER BY lt.livestock_type",
-                ShrItems.CurrentInventory.InventoryId.ToString(), ShrItems.DrabebexCategory.DrabebexCode,ShrItems.Country.Code);
+                ShrItems.CurrentInventory.InventoryId.ToString(), ShrItems.IpccCategory.IpccCode,ShrItems.Country.Code);
 
             DbCommand cmd = CmdFactory.getDbCommand();
             cmd.CommandText = query;
             initializeWsData(ShrItems.CurrentInventory.InventoryId);
-            drabebexDataTable.Clear();
+            ipccDataTable.Clear();
             CmdExecutor.executeReader(cmd,
                 delegate(IDataRecord data) {
-                    DataRow row = drabebexDataTable.NewRow();
+                    DataRow row = ipccDataTable.NewRow();
                     dbData2Row(data, row);
-                    drabebexDataTable.Rows.Add(row);
+                    ipccDataTable.Rows.Add(row);
                 }
             );
             
@@ -209,7 +209,7 @@ namespace PRILANIX {
         private void dbData2Row(IDataRecord source, DataRow target) {
             target["record_id"] = source["record_id"];
             target["gas_id"] = source["gas_id"];
-            target["drabebex_code"] = source["drabebex_code"];
+            target["ipcc_code"] = source["ipcc_code"];
             target["livestock_id"] = source["livestock_id"];
             target["livestock_category_id"] = source["livestock_category_id"];
             target["livestock_type"] = source["livestock_type"];
@@ -224,11 +224,11 @@ namespace PRILANIX {
             string query = string.Empty;
             DbCommand cmd = CmdFactory.getDbCommand();
 
-            query  = "INSERT INTO " + this.WorksheetName + " (w.inventory_id, w.country_code, w.drabebex_code, w.gas_id, w.livestock_id, ";
+            query  = "INSERT INTO " + this.WorksheetName + " (w.inventory_id, w.country_code, w.ipcc_code, w.gas_id, w.livestock_id, ";
             query += "w.q_nk, w.ef_value, w.e_nk, w.documentation) VALUES (" ;
             query += ShrItems.CurrentInventory.InventoryId + ", ";
             query += "'" + ShrItems.Country.Code + "', ";
-            query += "'" + row["drabebex_code"] + "', ";
+            query += "'" + row["ipcc_code"] + "', ";
             query += row["gas_id"] + ", ";
             query += row["livestock_id"] + ", ";
             query += string.Format("{0}, ", Utilities.FormatStringToQueryValue(row["q_nk"],"''"));
@@ -276,18 +276,18 @@ namespace PRILANIX {
             return;
         }
 
-        public override void InitializeEFTable(DrabebexEfTable efTable)
+        public override void InitializeEFTable(IpccEfTable efTable)
         {        
         }
 
-        public override void fillEFTable(DrabebexEfTable efTable, CrateEFParams param)
+        public override void fillEFTable(IpccEfTable efTable, CrateEFParams param)
         {
             return;
         }
 
-        public void InitializeEFTableEntericFermentation(DrabebexEfTable efTable, CrateEFParams param)
+        public void InitializeEFTableEntericFermentation(IpccEfTable efTable, CrateEFParams param)
         {            
-            switch (param.DrabebexCode)
+            switch (param.IpccCode)
             {
                 case "3.A.1.a.i":
                 case "3.A.1.a.ii":
@@ -300,7 +300,7 @@ namespace PRILANIX {
         }
 
         // Init cattle table
-        private void InitializeEFTableEntericFermetationCattle(DrabebexEfTable efTable)
+        private void InitializeEFTableEntericFermetationCattle(IpccEfTable efTable)
         {
             efTable.Clear();
             efTable.Columns.Clear();
@@ -328,7 +328,7 @@ namespace PRILANIX {
 
 
         // Init livestock table
-        private void InitializeEFTableEntericFermetationLivestock(DrabebexEfTable efTable)
+        private void InitializeEFTableEntericFermetationLivestock(IpccEfTable efTable)
         {
             efTable.Clear();
             efTable.Columns.Clear();
@@ -364,9 +364,9 @@ namespace PRILANIX {
 
         // ---------------------- fill ef table -----------------------------
 
-        public void fillEFTableEntericFermentation(DrabebexEfTable efTable, CrateEFParams param)
+        public void fillEFTableEntericFermentation(IpccEfTable efTable, CrateEFParams param)
         {
-            switch (param.DrabebexCode)
+            switch (param.IpccCode)
             {
                 case "3.A.1.a.i":
                 case "3.A.1.a.ii":
@@ -379,17 +379,17 @@ namespace PRILANIX {
         }
 
         // Fill ef table for cattle
-        private void fillEFTableEntericFermetationCattle(DrabebexEfTable efTable, CrateEFParams param)
+        private void fillEFTableEntericFermetationCattle(IpccEfTable efTable, CrateEFParams param)
         {
             string query = string.Empty;
 
             query = string.Format(
                 "SELECT ef.livestock_category_id, ef.region_id, ef.value, ef.regional_characteristics, ef.remark\r\n" +
                 "                                    FROM default_ef_ent_ferm_cattle ef \r\n" +
-                "                                         INNER JOIN (cl_livestock_category lc INNER JOIN prilanix drabebex ON lc.category_name = drabebex.drabebex_name)\r\n" +
+                "                                         INNER JOIN (cl_livestock_category lc INNER JOIN prilanix ipcc ON lc.category_name = ipcc.ipcc_name)\r\n" +
                 "                                            ON ef.livestock_category_id = lc.id\r\n" +
-                "                                    WHERE drabebex.drabebex_code = '{0}'\r\n " +
-                " AND region_id = {1}", param.DrabebexCode, ShrItems.Country.Region.Id.ToString());
+                "                                    WHERE ipcc.ipcc_code = '{0}'\r\n " +
+                " AND region_id = {1}", param.IpccCode, ShrItems.Country.Region.Id.ToString());
 
             DbCommand efCmd = CmdFactory.getDbCommand();
             efCmd.CommandText = query;
@@ -411,12 +411,12 @@ namespace PRILANIX {
         // End fill ef table for cattle
 
         // Fill ef table for livestock
-        private void fillEFTableEntericFermetationLivestock(DrabebexEfTable efTable, CrateEFParams param)
+        private void fillEFTableEntericFermetationLivestock(IpccEfTable efTable, CrateEFParams param)
         {
 
             string query = string.Empty;
 
-            if (param.DrabebexCode == "3.A.1.j")
+            if (param.IpccCode == "3.A.1.j")
             {
                 query = string.Format(
                     "SELECT ef.livestock_category_id, ef.value_developed, ef.value_developing, \r\n" +
@@ -430,9 +430,9 @@ namespace PRILANIX {
                     "SELECT ef.livestock_category_id, ef.value_developed, ef.value_developing, \r\n" +
                     "                                           ef.liveweight, ef.uncertainty, ef.remark\r\n" +
                     "                                    FROM default_ef_ent_ferm_livestock ef \r\n" +
-                    "                                         INNER JOIN (cl_livestock_category lc INNER JOIN prilanix drabebex ON lc.category_name = drabebex.drabebex_name)\r\n" +
+                    "                                         INNER JOIN (cl_livestock_category lc INNER JOIN prilanix ipcc ON lc.category_name = ipcc.ipcc_name)\r\n" +
                     "                                            ON ef.livestock_category_id = lc.id\r\n" +
-                    "                                    WHERE drabebex.drabebex_code = '{0}'", param.DrabebexCode);
+                    "                                    WHERE ipcc.ipcc_code = '{0}'", param.IpccCode);
             }
 
             DbCommand efCmd = CmdFactory.getDbCommand();
@@ -457,7 +457,7 @@ namespace PRILANIX {
         }
         // End fill ef table for livestock
 
-        public override Emission ComputeEmissions(short inventoryYear, ArrayList drabebexCodeList, short gasId)
+        public override Emission ComputeEmissions(short inventoryYear, ArrayList ipccCodeList, short gasId)
         {
             DbCommand cmd = CmdFactory.getDbCommand();
             string query = string.Empty;
@@ -469,13 +469,13 @@ namespace PRILANIX {
                                     "FROM (((worksheet_3A1 ws \r\n" +
 		                                    "INNER JOIN livestock l ON l.id = ws.livestock_id)\r\n" +
 		                                    "INNER JOIN inventory i ON ws.inventory_id = i.inventory_id)\r\n" +
-		                                    "INNER JOIN drabebex_gas_ass g_ass ON g_ass.drabebex_code = ws.drabebex_code AND g_ass.gas_id = ws.gas_id)\r\n" +
+		                                    "INNER JOIN ipcc_gas_ass g_ass ON g_ass.ipcc_code = ws.ipcc_code AND g_ass.gas_id = ws.gas_id)\r\n" +
                                     "WHERE i.year = {0} \r\n" +
-                                      "AND ws.drabebex_code IN ({1}) \r\n" + 
+                                      "AND ws.ipcc_code IN ({1}) \r\n" + 
                                       "AND ws.gas_id = {2} \r\n" +
                                       "AND ws.country_code = '{4}' \r\n" +
                                       "AND g_ass.worksheet = '{3}'\r\n", 
-                inventoryYear, DrabebexAggList.GetQueryFromDrabebexList(drabebexCodeList), gasId, this.WorksheetName,ShrItems.Country.Code);
+                inventoryYear, IpccAggList.GetQueryFromIpccList(ipccCodeList), gasId, this.WorksheetName,ShrItems.Country.Code);
 
             query += string.Format("GROUP BY g_ass.em_unit_id, ws.e_nk");
 
@@ -488,27 +488,27 @@ namespace PRILANIX {
 
             return em ?? new Emission(gasId, 0.0, "Gg");
         }
-        public override void AddEmissions(DataRow row, short year, DrabebexAggList drabebexAggList){
+        public override void AddEmissions(DataRow row, short year, IpccAggList ipccAggList){
             double tmpEm = 0.0;
 
-            tmpEm = this.ComputeEmissions(year, drabebexAggList.DrabebexCodeList, 2).ToGg().Value;
+            tmpEm = this.ComputeEmissions(year, ipccAggList.IpccCodeList, 2).ToGg().Value;
 
             row["em_ch4"] = (double)row["em_ch4"] + tmpEm;
 
         }
 
-        public override IList<Activity> GetActivityList(short inventoryYear, string drabebexCode) {
+        public override IList<Activity> GetActivityList(short inventoryYear, string ipccCode) {
             DbCommand cmd = CmdFactory.getDbCommand();
             List<Activity> actList = new List<Activity>();
             string query = string.Format(
-                 "SELECT NULL AS description, w.q_nk AS a_nk, l.amount AS activity, drabebex_ws_ass.activity_unit_id\r\n" +
+                 "SELECT NULL AS description, w.q_nk AS a_nk, l.amount AS activity, ipcc_ws_ass.activity_unit_id\r\n" +
                                     "FROM (((worksheet_3A1 w INNER JOIN livestock l ON l.id = w.livestock_id)\r\n" +
-                                             "INNER JOIN drabebex_worksheet_ass drabebex_ws_ass ON drabebex_ws_ass.drabebex_code = w.drabebex_code)\r\n" +
+                                             "INNER JOIN ipcc_worksheet_ass ipcc_ws_ass ON ipcc_ws_ass.ipcc_code = w.ipcc_code)\r\n" +
                                              "INNER JOIN inventory i ON w.inventory_id = i.inventory_id)\r\n" +
                                     "WHERE i.year = {0} \r\n" +
-                                      "AND w.drabebex_code = '{1}' \r\n" +
+                                      "AND w.ipcc_code = '{1}' \r\n" +
                                       "AND w.country_code = '{2}' \r\n" +
-                                      "AND drabebex_ws_ass.worksheet = 'worksheet_3A1'", inventoryYear, drabebexCode, ShrItems.Country.Code);
+                                      "AND ipcc_ws_ass.worksheet = 'worksheet_3A1'", inventoryYear, ipccCode, ShrItems.Country.Code);
 
 
             cmd.CommandText = query;
@@ -523,19 +523,19 @@ namespace PRILANIX {
 
         public override void FillUncertaintyAnalysisDataTable(UncertaintyAnalysisDataTable uaDataTable, short yearBase, short yearT) {
             DbCommand cmd = CmdFactory.getDbCommand();
-            string query = "SELECT d.inventory_id, a.drabebex_code, ";
-            query += "b.drabebex_name, ";
+            string query = "SELECT d.inventory_id, a.ipcc_code, ";
+            query += "b.ipcc_name, ";
             query += "c.gas_id, c.formulae, d.[year] ";
-            query += "FROM drabebex_gas_ass a, prilanix b, gas c, inventory d WHERE ";
+            query += "FROM ipcc_gas_ass a, prilanix b, gas c, inventory d WHERE ";
             query += "d.[year] IN (" + yearBase.ToString() + ", " + yearT.ToString() + ") AND ";
-            query += "b.drabebex_code = a.drabebex_code AND ";
+            query += "b.ipcc_code = a.ipcc_code AND ";
             query += "c.gas_id = a.gas_id AND ";
             query += "a.worksheet = '" + this.WorksheetName + "' ";
-            query += "ORDER BY b.drabebex_ord, a.gas_id";
+            query += "ORDER BY b.ipcc_ord, a.gas_id";
             cmd.CommandText = query;
 
             string category = "";
-            string old_drabebex_code = "";
+            string old_ipcc_code = "";
             short old_gas_id = -1;
             string gas = "";
             double em_base_year = 0.0;
@@ -543,32 +543,32 @@ namespace PRILANIX {
             DataRow row = null;
             CmdExecutor.executeReader(cmd, delegate(IDataRecord rd) {
                 if ((old_gas_id != (short)rd["gas_id"])
-                    || old_drabebex_code != (string)rd["drabebex_code"]) { // add row t uaDataTable
+                    || old_ipcc_code != (string)rd["ipcc_code"]) { // add row t uaDataTable
                     if (category != "") {
                         row = uaDataTable.NewRow();
                         row["category"] = category;
                         row["gas"] = gas;
                         row["em_base_year"] = em_base_year;
                         row["em_year_t"] = em_year_t;
-                        row["drabebex_code"] = old_drabebex_code;
+                        row["ipcc_code"] = old_ipcc_code;
                         row["gas_id"] = old_gas_id;
                         row["worksheet"] = WorksheetName;
                         uaDataTable.Rows.Add(row);
                     }
 
                     // New categoru
-                    category = (string)rd["drabebex_code"] + " - " + (string)rd["drabebex_name"];
+                    category = (string)rd["ipcc_code"] + " - " + (string)rd["ipcc_name"];
                     gas = (string)rd["formulae"];
                     em_base_year = 0.0;
                     em_year_t = 0.0;
-                    old_drabebex_code = (string)rd["drabebex_code"];
+                    old_ipcc_code = (string)rd["ipcc_code"];
                     old_gas_id = (short)rd["gas_id"];
                 }
                 if ((short)rd["year"] == yearBase) {
-                    em_base_year = em_base_year + ComputeEmissions(yearBase, new ArrayList { old_drabebex_code }, old_gas_id).ToGgCO2Equivalent(old_gas_id).Value;
+                    em_base_year = em_base_year + ComputeEmissions(yearBase, new ArrayList { old_ipcc_code }, old_gas_id).ToGgCO2Equivalent(old_gas_id).Value;
                 }
                 else {
-                    em_year_t = em_year_t + ComputeEmissions(yearT, new ArrayList { old_drabebex_code }, old_gas_id).ToGgCO2Equivalent(old_gas_id).Value;
+                    em_year_t = em_year_t + ComputeEmissions(yearT, new ArrayList { old_ipcc_code }, old_gas_id).ToGgCO2Equivalent(old_gas_id).Value;
                 }
             });
 
@@ -579,7 +579,7 @@ namespace PRILANIX {
                 row["gas"] = gas;
                 row["em_base_year"] = em_base_year;
                 row["em_year_t"] = em_year_t;
-                row["drabebex_code"] = old_drabebex_code;
+                row["ipcc_code"] = old_ipcc_code;
                 row["gas_id"] = old_gas_id;
                 row["worksheet"] = WorksheetName;
                 uaDataTable.Rows.Add(row);
@@ -589,7 +589,7 @@ namespace PRILANIX {
 
         #region Import/export xml data
 
-        protected override void FillXmlWorksheetData(XmlElement xmlRootElement, string drabebexCode)
+        protected override void FillXmlWorksheetData(XmlElement xmlRootElement, string ipccCode)
         {
             DbCommand cmd = CmdFactory.getDbCommand();
             string schemaInstanceURI = "http://www.w3.org/2001/XMLSchema-instance";
@@ -597,7 +597,7 @@ namespace PRILANIX {
             string query = "SELECT gas_id, livestock_id, q_nk, ef_value, e_nk, documentation ";
             query += "FROM worksheet_3A1 WHERE ";
             query += "inventory_id = " + ShrItems.CurrentInventory.InventoryId.ToString() + " AND ";
-            query += "drabebex_code = '" + drabebexCode + "' AND ";
+            query += "ipcc_code = '" + ipccCode + "' AND ";
             query += "country_code = '" + ShrItems.Country.Code + "'";
             cmd.CommandText = query;
 
@@ -607,8 +607,8 @@ namespace PRILANIX {
 
                 XmlElement xmlElement = xmlRootElement.OwnerDocument.CreateElement("worksheet3A1");
 
-                XmlElement xmlDataElement = xmlRootElement.OwnerDocument.CreateElement("drabebexCode");
-                xmlDataElement.InnerText = drabebexCode;
+                XmlElement xmlDataElement = xmlRootElement.OwnerDocument.CreateElement("ipccCode");
+                xmlDataElement.InnerText = ipccCode;
                 xmlElement.AppendChild(xmlDataElement);
 
                 xmlDataElement = xmlRootElement.OwnerDocument.CreateElement("gasId");
@@ -657,21 +657,21 @@ namespace PRILANIX {
 
         }
 
-        public override void SaveXmlRecord(XmlReader xmlRecord, ArrayList drabebexList, Action<string> handleDrabebexCode)
+        public override void SaveXmlRecord(XmlReader xmlRecord, ArrayList ipccList, Action<string> handleIpccCode)
         {
             DbCommand cmd = CmdFactory.getDbCommand();
 
-            xmlRecord.ReadToFollowing("drabebexCode");
+            xmlRecord.ReadToFollowing("ipccCode");
             string query;
-            string drabebexCodeXmlData = xmlRecord.ReadString();
-            if (!drabebexList.Contains(drabebexCodeXmlData))
+            string ipccCodeXmlData = xmlRecord.ReadString();
+            if (!ipccList.Contains(ipccCodeXmlData))
             {
                 return;
             }
 
-            handleDrabebexCode(drabebexCodeXmlData);
+            handleIpccCode(ipccCodeXmlData);
 
-            drabebexCodeXmlData = "'".PadRight(1) + drabebexCodeXmlData + "'".PadLeft(1);
+            ipccCodeXmlData = "'".PadRight(1) + ipccCodeXmlData + "'".PadLeft(1);
 
             xmlRecord.ReadToFollowing("gasId");
             string gasIdXmlData = xmlRecord.ReadString();
@@ -726,7 +726,7 @@ namespace PRILANIX {
             query += "WHERE ";
             query += "inventory_id = " + ShrItems.CurrentInventory.InventoryId + " AND ";
             query += "country_code = '" + ShrItems.Country.Code + "' AND ";
-            query += "drabebex_code = " + drabebexCodeXmlData + " AND ";
+            query += "ipcc_code = " + ipccCodeXmlData + " AND ";
             query += "livestock_id = " + livestockId + " AND ";
             query += "gas_id =" + Convert.ToInt32(gasIdXmlData);
 
@@ -737,7 +737,7 @@ namespace PRILANIX {
         }
 
         #endregion
-        public override void ClearDatabaseTables(int inventoryId, string drabebexCode) {
+        public override void ClearDatabaseTables(int inventoryId, string ipccCode) {
         }
 
         private string LegendLivestockCategory {

@@ -272,10 +272,10 @@ namespace PRILANIX
         /// </summary>
         private Emission ComputeEmissions(short inventoryYear, ArrayList ipccCodeList, short gasId, string ipccCode96)
         {
-            if (gasId != (short)Gas.Id.CO2)
+            if (gasId != (short)Gas.CO2)
                 return new Emission(gasId, (double)0, "Gg");
 
-            Emission emRes = new Emission((short)Gas.Id.CO2, (double)0, "Gg");
+            Emission emRes = new Emission((short)Gas.CO2, (double)0, "Gg");
 
             int inventoryId = 0;
             try
@@ -577,14 +577,14 @@ namespace PRILANIX
 
             // Make sure that the imported records are correct
             if (LandType.LandTypeImportIds[categoryIndex].ContainsKey(Convert.ToInt32(cltIdInit)) &&
-                LandType.LandTypeImportIds[(int)LandType.Id.Cropland].ContainsKey(Convert.ToInt32(cltIdFinal)))
+                LandType.LandTypeImportIds[(int)LandTypeId.Cropland].ContainsKey(Convert.ToInt32(cltIdFinal)))
             {
                 // Copy the record into the local database
                 q = "INSERT INTO worksheet_3B2_1 (inventory_id, country_code, ipcc_code, clt_id_init, clt_id_final, ";
                 q += "growth_rate, cs_removed, documentation) VALUES (";
                 q += ShrItems.CurrentInventory.InventoryId + ", '" + countryCode + "', '" + ipccCode + "', ";
                 q += LandType.LandTypeImportIds[categoryIndex][Convert.ToInt32(cltIdInit)] + ", ";
-                q += LandType.LandTypeImportIds[(int)LandType.Id.Cropland][Convert.ToInt32(cltIdFinal)] + ", ";
+                q += LandType.LandTypeImportIds[(int)LandTypeId.Cropland][Convert.ToInt32(cltIdFinal)] + ", ";
                 q += growthRate + ", " + csRemoved + ", ";
                 q += documentation + ")";
                 cmd.CommandText = q;
@@ -593,7 +593,7 @@ namespace PRILANIX
                 // Initialize data
                 InitializeData(countryCode, ipccCode,
                     Managers.MngLandType.GetItem(categoryIndex).GetCustomLandType(LandType.LandTypeImportIds[categoryIndex][Convert.ToInt32(cltIdInit)]),
-                    Managers.MngLandType.GetItem((int)LandType.Id.Cropland).GetCustomLandType(LandType.LandTypeImportIds[(int)LandType.Id.Cropland][Convert.ToInt32(cltIdFinal)]));
+                    Managers.MngLandType.GetItem((int)LandTypeId.Cropland).GetCustomLandType(LandType.LandTypeImportIds[(int)LandTypeId.Cropland][Convert.ToInt32(cltIdFinal)]));
             }
         }
 
@@ -632,7 +632,7 @@ namespace PRILANIX
         {
             // Calculate the emission for ipccAggList.IpccCode96
             row["em_co2"] = (double)row["em_co2"] + 
-                ComputeEmissions(year, ipccAggList.IpccCodeList, (short)Gas.Id.CO2, ipccAggList.IpccCode96).ToGg().Value;
+                ComputeEmissions(year, ipccAggList.IpccCodeList, (short)Gas.CO2, ipccAggList.IpccCode96).ToGg().Value;
         }
 
         #endregion

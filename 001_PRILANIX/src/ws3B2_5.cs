@@ -24,81 +24,81 @@ namespace PRILANIX
 		{
 			DbCommand dbCommand = CmdFactory.getDbCommand();
 			string text = string.Empty;
-			text = "INSERT INTO worksheet_3B2_5 (inventory_id, country_code, drabebex_code, clt_id_init, clt_id_final, ";
+			text = "INSERT INTO worksheet_3B2_5 (inventory_id, country_code, ipcc_code, clt_id_init, clt_id_final, ";
 			text += "vegetation, dead_wood_new, dead_wood_old, time_period, documentation) ";
-			text = text + "SELECT " + targetInventory.InventoryId.ToString() + ", country_code, drabebex_code, clt_id_init, clt_id_final, ";
+			text = text + "SELECT " + targetInventory.InventoryId.ToString() + ", country_code, ipcc_code, clt_id_init, clt_id_final, ";
 			text += "vegetation, dead_wood_new, dead_wood_old, time_period, documentation ";
 			text += "FROM worksheet_3B2_5 WHERE ";
 			text = text + "inventory_id = " + sourceInventory.InventoryId.ToString();
 			dbCommand.CommandText = text;
 			CmdExecutor.executeNonQuery(dbCommand);
 		}
-		public override void InitializeDrabebexDataTable(DrabebexDataTable drabebexDataTable)
+		public override void InitializeIpccDataTable(IpccDataTable ipccDataTable)
 		{
-            drabebexDataTable.Clear();
-            drabebexDataTable.Columns.Clear();
+            ipccDataTable.Clear();
+            ipccDataTable.Columns.Clear();
 			DataColumn dataColumn = null;
-			if (ShrItems.DrabebexCategory.LandTypeConversionDataEmpty)
+			if (ShrItems.IpccCategory.LandTypeConversionDataEmpty)
 			{
-				ShrItems.DrabebexCategory.FillLandTypeConversionData();
+				ShrItems.IpccCategory.FillLandTypeConversionData();
 			}
-			this.RowIdentifier = new TimeseriesRowIdentifier(drabebexDataTable.TableName);
+			this.RowIdentifier = new TimeseriesRowIdentifier(ipccDataTable.TableName);
 			this.Parameters.Clear();
 			dataColumn = new DataColumn("record_id", Type.GetType("System.Int32"));
 			dataColumn.AllowDBNull = true;
-			drabebexDataTable.Columns.Add(dataColumn);
+			ipccDataTable.Columns.Add(dataColumn);
 			dataColumn = new DataColumn("LandTypeInit", Type.GetType("PRILANIX.LandType"));
 			dataColumn.ReadOnly = true;
-			drabebexDataTable.Columns.Add(dataColumn);
+			ipccDataTable.Columns.Add(dataColumn);
 			dataColumn = new DataColumn("CustomLandTypeInit", Type.GetType("PRILANIX.ICustomLandType"));
 			dataColumn.ReadOnly = true;
-			drabebexDataTable.Columns.Add(dataColumn);
+			ipccDataTable.Columns.Add(dataColumn);
 			ITimeseriesParameter item = new RowIdentifierParameter<string, int>(dataColumn.Table.TableName, "cltInit", SubcategoriesForReportingYear, "clt_id_init")
 			{
-				Expression = "(SELECT clt.custom_name FROM " + LandTypeCommonData.GetTableNameByLandTypeId(ShrItems.DrabebexCategory.LandTypeIdInitial) + " clt WHERE clt.ID = " + drabebexDataTable.TableName + ".clt_id_init)"
+				Expression = "(SELECT clt.custom_name FROM " + LandTypeCommonData.GetTableNameByLandTypeId(ShrItems.IpccCategory.LandTypeIdInitial) + " clt WHERE clt.ID = " + ipccDataTable.TableName + ".clt_id_init)"
 			};
 			this.RowIdentifier.Parameters.Add(item);
 			dataColumn = new DataColumn("LandTypeFinal", Type.GetType("PRILANIX.LandType"));
 			dataColumn.ReadOnly = true;
-			drabebexDataTable.Columns.Add(dataColumn);
+			ipccDataTable.Columns.Add(dataColumn);
 			dataColumn = new DataColumn("CustomLandTypeFinal", Type.GetType("PRILANIX.ICustomLandType"));
 			dataColumn.ReadOnly = true;
-			drabebexDataTable.Columns.Add(dataColumn);
+			ipccDataTable.Columns.Add(dataColumn);
 			this.RowIdentifier.Parameters.Add(new RowIdentifierParameter<string, int>(dataColumn.Table.TableName, "cltFinal", SubcategoriesForReportingYear, "clt_id_final")
 			{
-				Expression = "(SELECT clt.custom_name FROM custom_cropland_type clt WHERE clt.ID = " + drabebexDataTable.TableName + ".clt_id_final)"
+				Expression = "(SELECT clt.custom_name FROM custom_cropland_type clt WHERE clt.ID = " + ipccDataTable.TableName + ".clt_id_final)"
 			});
 			dataColumn = new DataColumn("vegetation", Type.GetType("System.String"));
 			dataColumn.ReadOnly = true;
-			drabebexDataTable.Columns.Add(dataColumn);
+			ipccDataTable.Columns.Add(dataColumn);
 			this.RowIdentifier.Parameters.Add(new RowIdentifierParameter<string, string>(dataColumn, VegetationType));
 			dataColumn = new DataColumn("area", Type.GetType("System.Double"));
 			dataColumn.ReadOnly = true;
-			drabebexDataTable.Columns.Add(dataColumn);
+			ipccDataTable.Columns.Add(dataColumn);
 			dataColumn = new DataColumn("dead_wood_old", Type.GetType("System.Double"));
 			dataColumn.DefaultValue =0.0;
-			drabebexDataTable.Columns.Add(dataColumn);
+			ipccDataTable.Columns.Add(dataColumn);
 			base.Parameters.Add(new TimeseriesParameter<double?, int>(dataColumn, DeadWoodOld, ParameterType.ActivityData));
 			dataColumn = new DataColumn("dead_wood_new", Type.GetType("System.Double"));
-			drabebexDataTable.Columns.Add(dataColumn);
+			ipccDataTable.Columns.Add(dataColumn);
 			base.Parameters.Add(new TimeseriesParameter<double?, int>(dataColumn, DeadWoodNew, ParameterType.ActivityData));
 			dataColumn = new DataColumn("time_period", Type.GetType("System.Int16"));
 			dataColumn.DefaultValue =(short)20;
-			drabebexDataTable.Columns.Add(dataColumn);
+			ipccDataTable.Columns.Add(dataColumn);
 			base.Parameters.Add(new TimeseriesParameter<short?, int>(dataColumn, TimePeriod, ParameterType.Other));
 			dataColumn = new DataColumn("documentation", Type.GetType("System.String"));
 			dataColumn.AllowDBNull = true;
-			drabebexDataTable.Columns.Add(dataColumn);
+			ipccDataTable.Columns.Add(dataColumn);
 		}
-		protected override void FillWorksheetData(DrabebexDataTable drabebexDataTable)
+		protected override void FillWorksheetData(IpccDataTable ipccDataTable)
 		{
 			DbCommand dbCommand = CmdFactory.getDbCommand();
 			string text = "";
-			drabebexDataTable.Clear();
+			ipccDataTable.Clear();
 			try
 			{
-				LandType ltInitial = Managers.MngLandType.GetItem(ShrItems.DrabebexCategory.LandTypeIdInitial);
-				LandType ltFinal = Managers.MngLandType.GetItem(ShrItems.DrabebexCategory.LandTypeIdFinal);
+				LandType ltInitial = Managers.MngLandType.GetItem(ShrItems.IpccCategory.LandTypeIdInitial);
+				LandType ltFinal = Managers.MngLandType.GetItem(ShrItems.IpccCategory.LandTypeIdFinal);
 				foreach (ICustomLandType cltInitial in ltInitial.ListCustomLandType)
 				{
 					foreach (ICustomLandType cltFinal in ltFinal.ListCustomLandType)
@@ -111,7 +111,7 @@ namespace PRILANIX
 							}
 							else
 							{
-								InitializeData(ShrItems.Country.Code, ShrItems.DrabebexCategory.DrabebexCode, cltInitial, cltFinal);
+								InitializeData(ShrItems.Country.Code, ShrItems.IpccCategory.IpccCode, cltInitial, cltFinal);
 							}
 						}
 					}
@@ -129,7 +129,7 @@ namespace PRILANIX
 				text += "WHERE ";
 				text = text + "a.inventory_id = " + ShrItems.CurrentInventory.InventoryId.ToString() + " AND ";
 				text = text + "a.country_code = '" + ShrItems.Country.Code + "' AND ";
-				text = text + "a.drabebex_code = '" + ShrItems.DrabebexCategory.DrabebexCode + "' ";
+				text = text + "a.ipcc_code = '" + ShrItems.IpccCategory.IpccCode + "' ";
 				text += "ORDER BY a.clt_id_init, a.clt_id_final, a.vegetation";
 				dbCommand.CommandText = text;
 				CmdExecutor.executeReader(dbCommand, delegate(System.Data.IDataRecord rd)
@@ -139,7 +139,7 @@ namespace PRILANIX
 					{
 						customLandTypeForest = (ltInitial.GetCustomLandType((int)rd["clt_id_init"]) as CustomLandTypeForest);
 					}
-					System.Data.DataRow dataRow = drabebexDataTable.NewRow();
+					System.Data.DataRow dataRow = ipccDataTable.NewRow();
 					dataRow["record_id"] = rd["record_id"];
 					dataRow["LandTypeInit"] = ltInitial;
 					dataRow["LandTypeFinal"] = ltFinal;
@@ -158,7 +158,7 @@ namespace PRILANIX
 					}
 					dataRow["time_period"] = rd["time_period"];
 					dataRow["documentation"] = rd["documentation"];
-					drabebexDataTable.Rows.Add(dataRow);
+					ipccDataTable.Rows.Add(dataRow);
 				});
 			}
 			catch (Exception ex)
@@ -185,17 +185,17 @@ namespace PRILANIX
 		protected override void DeleteRow(System.Data.DataRow row)
 		{
 		}
-		public override void InitializeEFTable(DrabebexEfTable efTable)
+		public override void InitializeEFTable(IpccEfTable efTable)
 		{
 		}
-		public override void fillEFTable(DrabebexEfTable efTable, CrateEFParams param)
+		public override void fillEFTable(IpccEfTable efTable, CrateEFParams param)
 		{
 		}
-		public override Emission ComputeEmissions(short inventoryYear, System.Collections.ArrayList drabebexCodeList, short gasId)
+		public override Emission ComputeEmissions(short inventoryYear, System.Collections.ArrayList ipccCodeList, short gasId)
 		{
-			return ComputeEmissions(inventoryYear, drabebexCodeList, gasId, "");
+			return ComputeEmissions(inventoryYear, ipccCodeList, gasId, "");
 		}
-		private Emission ComputeEmissions(short inventoryYear, System.Collections.ArrayList drabebexCodeList, short gasId, string drabebexCode96)
+		private Emission ComputeEmissions(short inventoryYear, System.Collections.ArrayList ipccCodeList, short gasId, string ipccCode96)
 		{
 			if (gasId != 1)
 			{
@@ -211,14 +211,14 @@ namespace PRILANIX
 			{
 				return result;
 			}
-			foreach (string text in drabebexCodeList)
+			foreach (string text in ipccCodeList)
 			{
-				IList<CarbonStockData> carbonStockData = GetCarbonStockData(year_base, ShrItems.Country.Code, text, drabebexCode96);
+				IList<CarbonStockData> carbonStockData = GetCarbonStockData(year_base, ShrItems.Country.Code, text, ipccCode96);
 				result += CarbonStockData.ComputeEmissions(carbonStockData);
 			}
 			return result;
 		}
-		public override IList<Activity> GetActivityList(short inventoryYear, string drabebexCode)
+		public override IList<Activity> GetActivityList(short inventoryYear, string ipccCode)
 		{
 			return null;
 		}
@@ -229,7 +229,7 @@ namespace PRILANIX
 			text = "SELECT ad_u_lower, ad_u_upper FROM uncertainty_ad_ext WHERE ";
 			text = text + "country_code = '" + ShrItems.Country.Code + "' AND ";
 			text = text + "inventory_id = " + param.InventoryId.ToString() + " AND ";
-			text = text + "drabebex_code = '" + param.DrabebexCategory.DrabebexCode + "' AND ";
+			text = text + "ipcc_code = '" + param.IpccCategory.IpccCode + "' AND ";
 			text += "worksheet = 'worksheet_3B2_1'";
 			dbCommand.CommandText = text;
 			CmdExecutor.executeReader(dbCommand, delegate(IDataRecord data)
@@ -245,7 +245,7 @@ namespace PRILANIX
 			text = "SELECT ef_u_lower, ef_u_upper FROM uncertainty_ef_ext WHERE ";
 			text = text + "country_code = '" + ShrItems.Country.Code + "' AND ";
 			text = text + "inventory_id = " + param.InventoryId.ToString() + " AND ";
-			text = text + "drabebex_code = '" + param.DrabebexCategory.DrabebexCode + "' AND ";
+			text = text + "ipcc_code = '" + param.IpccCategory.IpccCode + "' AND ";
 			text += "worksheet = 'worksheet_3B2_1' AND ";
 			text = text + "gas_id = " + param.Gas.Id.ToString();
 			dbCommand.CommandText = text;
@@ -265,15 +265,15 @@ namespace PRILANIX
 			text += "WHERE ";
 			text = text + "country_code = '" + ShrItems.Country.Code + "' AND ";
 			text = text + "inventory_id = " + ShrItems.CurrentInventory.InventoryId.ToString() + " AND ";
-			text = text + "drabebex_code = '" + param.DrabebexCategory.DrabebexCode + "' AND ";
+			text = text + "ipcc_code = '" + param.IpccCategory.IpccCode + "' AND ";
 			text += "worksheet = 'worksheet_3B2_1'";
 			dbCommand.CommandText = text;
 			if (CmdExecutor.executeNonQuery(dbCommand) == 0)
 			{
-				text = "INSERT INTO uncertainty_ad_ext (country_code, inventory_id, drabebex_code, worksheet, ad_u_lower, ad_u_upper) VALUES (";
+				text = "INSERT INTO uncertainty_ad_ext (country_code, inventory_id, ipcc_code, worksheet, ad_u_lower, ad_u_upper) VALUES (";
 				text = text + "'" + ShrItems.Country.Code + "', ";
 				text = text + ShrItems.CurrentInventory.InventoryId.ToString() + ", ";
-				text = text + "'" + param.DrabebexCategory.DrabebexCode + "', ";
+				text = text + "'" + param.IpccCategory.IpccCode + "', ";
 				text += "'worksheet_3B2_1', ";
 				text = text + Utilities.ToCultureInvariantString(adLimits.LowerLimit) + ", ";
 				text = text + Utilities.ToCultureInvariantString(adLimits.UpperLimit) + ")";
@@ -292,16 +292,16 @@ namespace PRILANIX
 			text += "WHERE ";
 			text = text + "country_code = '" + ShrItems.Country.Code + "' AND ";
 			text = text + "inventory_id = " + ShrItems.CurrentInventory.InventoryId.ToString() + " AND ";
-			text = text + "drabebex_code = '" + param.DrabebexCategory.DrabebexCode + "' AND ";
+			text = text + "ipcc_code = '" + param.IpccCategory.IpccCode + "' AND ";
 			text += "worksheet = 'worksheet_3B2_1' AND ";
 			text = text + "gas_id = " + param.Gas.Id.ToString();
 			dbCommand.CommandText = text;
 			if (CmdExecutor.executeNonQuery(dbCommand) == 0)
 			{
-				text = "INSERT INTO uncertainty_ef_ext (country_code, inventory_id, drabebex_code, worksheet, gas_id, ef_u_lower, ef_u_upper) VALUES (";
+				text = "INSERT INTO uncertainty_ef_ext (country_code, inventory_id, ipcc_code, worksheet, gas_id, ef_u_lower, ef_u_upper) VALUES (";
 				text = text + "'" + ShrItems.Country.Code + "', ";
 				text = text + ShrItems.CurrentInventory.InventoryId.ToString() + ", ";
-				text = text + "'" + param.DrabebexCategory.DrabebexCode + "', ";
+				text = text + "'" + param.IpccCategory.IpccCode + "', ";
 				text += "'worksheet_3B2_1', ";
 				text = text + param.Gas.Id.ToString() + ", ";
 				text = text + Utilities.ToCultureInvariantString(efLimits.LowerLimit) + ", ";
@@ -310,7 +310,7 @@ namespace PRILANIX
 				CmdExecutor.executeNonQuery(dbCommand);
 			}
 		}
-		protected override void FillXmlWorksheetData(XmlElement xmlRootElement, string drabebexCode)
+		protected override void FillXmlWorksheetData(XmlElement xmlRootElement, string ipccCode)
 		{
 			DbCommand dbCommand = CmdFactory.getDbCommand();
 			string schemaInstanceURI = "http://www.w3.org/2001/XMLSchema-instance";
@@ -318,7 +318,7 @@ namespace PRILANIX
 			text += "FROM worksheet_3B2_5 WHERE ";
 			text = text + "inventory_id = " + ShrItems.CurrentInventory.InventoryId.ToString() + " AND ";
 			text = text + "country_code = '" + EscapeSqlString(ShrItems.Country.Code) + "' AND ";
-			text = text + "drabebex_code = '" + EscapeSqlString(drabebexCode) + "'";
+			text = text + "ipcc_code = '" + EscapeSqlString(ipccCode) + "'";
 			dbCommand.CommandText = text;
 			CmdExecutor.executeReader(dbCommand, delegate(System.Data.IDataRecord rd)
 			{
@@ -327,8 +327,8 @@ namespace PRILANIX
 				XmlElement xmlElement3 = xmlRootElement.OwnerDocument.CreateElement("countryCode");
 				xmlElement3.InnerText = ShrItems.Country.Code;
 				xmlElement2.AppendChild(xmlElement3);
-				xmlElement3 = xmlRootElement.OwnerDocument.CreateElement("drabebexCode");
-				xmlElement3.InnerText = drabebexCode;
+				xmlElement3 = xmlRootElement.OwnerDocument.CreateElement("ipccCode");
+				xmlElement3.InnerText = ipccCode;
 				xmlElement2.AppendChild(xmlElement3);
 				xmlElement3 = xmlRootElement.OwnerDocument.CreateElement("cltIdInit");
 				xmlElement3.InnerText = rd["clt_id_init"].ToString();
@@ -383,24 +383,24 @@ namespace PRILANIX
 				xmlRootElement.AppendChild(xmlElement);
 			});
 		}
-		public override void SaveXmlRecord(XmlReader xmlRecord, System.Collections.ArrayList drabebexList, Action<string> handleDrabebexCode)
+		public override void SaveXmlRecord(XmlReader xmlRecord, System.Collections.ArrayList ipccList, Action<string> handleIpccCode)
 		{
 			DbCommand dbCommand = CmdFactory.getDbCommand();
 			xmlRecord.ReadToFollowing("countryCode");
 			string countryCode = xmlRecord.ReadString();
-			xmlRecord.ReadToFollowing("drabebexCode");
-			string drabebexCode = xmlRecord.ReadString();
-			if (!drabebexList.Contains(drabebexCode))
+			xmlRecord.ReadToFollowing("ipccCode");
+			string ipccCode = xmlRecord.ReadString();
+			if (!ipccList.Contains(ipccCode))
 			{
 				return;
 			}
-			handleDrabebexCode(drabebexCode);
-			DrabebexCategory drabebexCategory = Managers.MngDrabebexCategory.GetItem(drabebexCode);
-			if (drabebexCategory.LandTypeConversionDataEmpty)
+			handleIpccCode(ipccCode);
+			IpccCategory ipccCategory = Managers.MngIpccCategory.GetItem(ipccCode);
+			if (ipccCategory.LandTypeConversionDataEmpty)
 			{
-				drabebexCategory.FillLandTypeConversionData();
+				ipccCategory.FillLandTypeConversionData();
 			}
-			int id = drabebexCategory.LandTypeIdInitial;
+			int id = ipccCategory.LandTypeIdInitial;
 			xmlRecord.ReadToFollowing("cltIdInit");
 			string cltIdInit = xmlRecord.ReadString();
 			xmlRecord.ReadToFollowing("cltIdFinal");
@@ -451,43 +451,43 @@ namespace PRILANIX
 			{
 				return;
 			}
-			string text = "INSERT INTO worksheet_3B2_5 (inventory_id, country_code, drabebex_code, clt_id_init, clt_id_final, ";
+			string text = "INSERT INTO worksheet_3B2_5 (inventory_id, country_code, ipcc_code, clt_id_init, clt_id_final, ";
 			text += "vegetation, dead_wood_new, dead_wood_old, time_period, documentation) VALUES (";
-			text = text + ShrItems.CurrentInventory.InventoryId.ToString() + ", '" + EscapeSqlString(countryCode) + "', '" + EscapeSqlString(drabebexCode) + "', ";
+			text = text + ShrItems.CurrentInventory.InventoryId.ToString() + ", '" + EscapeSqlString(countryCode) + "', '" + EscapeSqlString(ipccCode) + "', ";
 			text = text + LandType.LandTypeImportIds[id][System.Convert.ToInt32(cltIdInit)] + ", ";
 			text = text + LandType.LandTypeImportIds[2][System.Convert.ToInt32(cltIdFinal)] + ", ";
 			text = text + vegetation + ", " + deadWoodNew + ", " + deadWoodOld + ", " + timePeriod + ", ";
 			text = text + documentation + ")";
 			dbCommand.CommandText = text;
 			CmdExecutor.executeNonQuery(dbCommand);
-			InitializeData(countryCode, drabebexCode, Managers.MngLandType.GetItem(id).GetCustomLandType(LandType.LandTypeImportIds[id][System.Convert.ToInt32(cltIdInit)]), Managers.MngLandType.GetItem(2).GetCustomLandType(LandType.LandTypeImportIds[2][System.Convert.ToInt32(cltIdFinal)]));
+			InitializeData(countryCode, ipccCode, Managers.MngLandType.GetItem(id).GetCustomLandType(LandType.LandTypeImportIds[id][System.Convert.ToInt32(cltIdInit)]), Managers.MngLandType.GetItem(2).GetCustomLandType(LandType.LandTypeImportIds[2][System.Convert.ToInt32(cltIdFinal)]));
 		}
-		public override void ClearDatabaseTables(int inventoryId, string drabebexCode)
+		public override void ClearDatabaseTables(int inventoryId, string ipccCode)
 		{
 			DbCommand dbCommand = CmdFactory.getDbCommand();
 			string text = string.Empty;
 			text = "DELETE FROM worksheet_3B2_5 WHERE ";
 			text = text + "country_code = '" + EscapeSqlString(LandType.LandTypeImportCountryCode) + "' AND ";
 			text = text + "inventory_id = " + inventoryId.ToString() + " AND ";
-			text = text + "drabebex_code = '" + EscapeSqlString(drabebexCode) + "'";
+			text = text + "ipcc_code = '" + EscapeSqlString(ipccCode) + "'";
 			dbCommand.CommandText = text;
 			CmdExecutor.executeNonQuery(dbCommand);
 		}
-		public override void AddEmissions(System.Data.DataRow row, short year, DrabebexAggList drabebexAggList)
+		public override void AddEmissions(System.Data.DataRow row, short year, IpccAggList ipccAggList)
 		{
-			row["em_co2"] = (double)row["em_co2"] + ComputeEmissions(year, drabebexAggList.DrabebexCodeList, 1, drabebexAggList.DrabebexCode96).ToGg().Value;
+			row["em_co2"] = (double)row["em_co2"] + ComputeEmissions(year, ipccAggList.IpccCodeList, 1, ipccAggList.IpccCode96).ToGg().Value;
 		}
 		public override void FillUncertaintyAnalysisDataTable(UncertaintyAnalysisDataTable uaDataTable, short yearBase, short yearT)
 		{
 		}
-		public bool DataInitialized(string countryCode, int inventoryId, string drabebexCode, ICustomLandType cltI, ICustomLandType cltF)
+		public bool DataInitialized(string countryCode, int inventoryId, string ipccCode, ICustomLandType cltI, ICustomLandType cltF)
 		{
 			DbCommand dbCommand = CmdFactory.getDbCommand();
 			string text = string.Empty;
 			text = "SELECT COUNT(*) FROM worksheet_3B2_5 WHERE ";
 			text = text + "inventory_id = " + inventoryId.ToString() + " AND ";
 			text = text + "country_code = '" + EscapeSqlString(countryCode) + "' AND ";
-			text = text + "drabebex_code = '" + EscapeSqlString(drabebexCode) + "' AND ";
+			text = text + "ipcc_code = '" + EscapeSqlString(ipccCode) + "' AND ";
 			text = text + "clt_id_init = " + cltI.Id.ToString() + " AND ";
 			text = text + "clt_id_final = " + cltF.Id.ToString();
 			dbCommand.CommandText = text;
@@ -497,28 +497,28 @@ namespace PRILANIX
 			}
 			return true;
 		}
-		public void InitializeData(string countryCode, string drabebexCode, ICustomLandType cltI, ICustomLandType cltF)
+		public void InitializeData(string countryCode, string ipccCode, ICustomLandType cltI, ICustomLandType cltF)
 		{
 			DbCommand dbCommand = CmdFactory.getDbCommand();
 			string text = string.Empty;
 			foreach (System.Collections.Generic.KeyValuePair<int, short> current in Inventory.GetExistingInventoryYears())
 			{
-				if (!DataInitialized(countryCode, current.Key, drabebexCode, cltI, cltF))
+				if (!DataInitialized(countryCode, current.Key, ipccCode, cltI, cltF))
 				{
-					text = "INSERT INTO worksheet_3B2_5 (inventory_id, country_code, drabebex_code, clt_id_init, clt_id_final, ";
+					text = "INSERT INTO worksheet_3B2_5 (inventory_id, country_code, ipcc_code, clt_id_init, clt_id_final, ";
 					text += "vegetation, dead_wood_new, dead_wood_old, time_period, documentation) VALUES (";
 					text = text + current.Key.ToString() + ", '";
 					text = text + EscapeSqlString(countryCode) + "', '";
-					text = text + EscapeSqlString(drabebexCode) + "', ";
+					text = text + EscapeSqlString(ipccCode) + "', ";
 					text = text + cltI.Id.ToString() + ", ";
 					text = text + cltF.Id.ToString() + ", 'Deadwood', 0, NULL, 1, NULL)";
 					dbCommand.CommandText = text;
 					CmdExecutor.executeNonQuery(dbCommand);
-					text = "INSERT INTO worksheet_3B2_5 (inventory_id, country_code, drabebex_code, clt_id_init, clt_id_final, ";
+					text = "INSERT INTO worksheet_3B2_5 (inventory_id, country_code, ipcc_code, clt_id_init, clt_id_final, ";
 					text += "vegetation, dead_wood_new, dead_wood_old, time_period, documentation) VALUES (";
 					text = text + current.Key.ToString() + ", '";
 					text = text + EscapeSqlString(countryCode) + "', '";
-					text = text + EscapeSqlString(drabebexCode) + "', ";
+					text = text + EscapeSqlString(ipccCode) + "', ";
 					text = text + cltI.Id.ToString() + ", ";
 					text = text + cltF.Id.ToString() + ", 'Litter', 0, NULL, 1, NULL)";
 					dbCommand.CommandText = text;
@@ -528,7 +528,7 @@ namespace PRILANIX
 		}
 		protected override void OnNewTimeseriesCell(ITimeseriesCell tsCell, System.Data.IDataRecord rd)
 		{
-			if (ShrItems.DrabebexCategory.LandTypeIdInitial != 1)
+			if (ShrItems.IpccCategory.LandTypeIdInitial != 1)
 			{
 				return;
 			}
@@ -546,52 +546,52 @@ namespace PRILANIX
 				}
 			}
 		}
-		public System.Collections.Generic.IList<CarbonStockData> GetCarbonStockData(int inventoryId, string countryCode, string drabebexCode)
+		public System.Collections.Generic.IList<CarbonStockData> GetCarbonStockData(int inventoryId, string countryCode, string ipccCode)
 		{
-			return GetCarbonStockData(inventoryId, countryCode, drabebexCode, "");
+			return GetCarbonStockData(inventoryId, countryCode, ipccCode, "");
 		}
-		private System.Collections.Generic.IList<CarbonStockData> GetCarbonStockData(int inventoryId, string countryCode, string drabebexCode, string drabebexCode96)
+		private System.Collections.Generic.IList<CarbonStockData> GetCarbonStockData(int inventoryId, string countryCode, string ipccCode, string ipccCode96)
 		{
-			if (drabebexCode96 == "5D")
+			if (ipccCode96 == "5D")
 			{
 				return new System.Collections.Generic.List<CarbonStockData>();
 			}
 			DbCommand dbCommand = CmdFactory.getDbCommand();
 			string text = string.Empty;
-			DrabebexCategory drabebex = Managers.MngDrabebexCategory.GetItem(drabebexCode);
-			if (drabebex.LandTypeConversionDataEmpty)
+			IpccCategory ipcc = Managers.MngIpccCategory.GetItem(ipccCode);
+			if (ipcc.LandTypeConversionDataEmpty)
 			{
-				drabebex.FillLandTypeConversionData();
+				ipcc.FillLandTypeConversionData();
 			}
 			text = "SELECT m.area_change as area, ws.dead_wood_new, ws.dead_wood_old, ws.time_period, ws.clt_id_init, ws.vegetation ";
 			text += "FROM (worksheet_3B2_5 ws ";
 			text += "LEFT JOIN afolu_annual_area m ON (";
 			text += "m.inventory_id = ws.inventory_id AND ";
 			text += "m.country_code = ws.country_code AND ";
-			text = text + "m.land_type_id_initial = " + drabebex.LandTypeIdInitial.ToString() + " AND ";
+			text = text + "m.land_type_id_initial = " + ipcc.LandTypeIdInitial.ToString() + " AND ";
 			text += "m.land_type_id_final = 2 AND ";
 			text += "m.land_type_custom_id_initial = ws.clt_id_init AND ";
 			text += "m.land_type_custom_id_final = ws.clt_id_final)) ";
 			text += "WHERE ";
 			text = text + "ws.inventory_id = " + inventoryId.ToString() + " AND ";
 			text = text + "ws.country_code = '" + EscapeSqlString(countryCode) + "' AND ";
-			text = text + "ws.drabebex_code = '" + EscapeSqlString(drabebexCode) + "'";
+			text = text + "ws.ipcc_code = '" + EscapeSqlString(ipccCode) + "'";
 			dbCommand.CommandText = text;
 			double carbonStock = 0.0;
 			CmdExecutor.executeReader(dbCommand, delegate(System.Data.IDataRecord rd)
 			{
-				ICustomLandType customLandType = Managers.MngLandType.GetItem(drabebex.LandTypeIdInitial).GetCustomLandType((int)rd["clt_id_init"]);
+				ICustomLandType customLandType = Managers.MngLandType.GetItem(ipcc.LandTypeIdInitial).GetCustomLandType((int)rd["clt_id_init"]);
 				CustomLandTypeForest customLandTypeForest = customLandType as CustomLandTypeForest;
 				if (customLandType.LandTypeCommonData.LandType.Abbr == "FL" || customLandType.LandTypeCommonData.LandType.Abbr == "GL")
 				{
-					if (drabebexCode96 == "5E")
+					if (ipccCode96 == "5E")
 					{
 						return;
 					}
 				}
 				else
 				{
-					if (drabebexCode96 == "5B")
+					if (ipccCode96 == "5B")
 					{
 						return;
 					}

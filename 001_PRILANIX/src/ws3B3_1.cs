@@ -8,7 +8,6 @@ using System.Data;
 using System.Data.Common;
 using System.Collections;
 using System.Globalization;
-using PRILANIX.WorksheetsData;
 using System.Xml;
 
 namespace PRILANIX {
@@ -36,9 +35,9 @@ namespace PRILANIX {
             string sqlCopyData = String.Empty;
 
             // build query for selecting data
-            sqlCopyData = "INSERT INTO worksheet_3B3_1 (inventory_id, country_code, drabebex_code, clt_id_init, clt_id_final, ";
+            sqlCopyData = "INSERT INTO worksheet_3B3_1 (inventory_id, country_code, ipcc_code, clt_id_init, clt_id_final, ";
             sqlCopyData += "time_period, documentation) ";
-            sqlCopyData += "SELECT " + targetInventory.InventoryId.ToString() + ", country_code, drabebex_code, clt_id_init, clt_id_final, ";
+            sqlCopyData += "SELECT " + targetInventory.InventoryId.ToString() + ", country_code, ipcc_code, clt_id_init, clt_id_final, ";
             sqlCopyData += "time_period, documentation ";
             sqlCopyData += "FROM worksheet_3B3_1 WHERE ";
             sqlCopyData += "inventory_id = " + sourceInventory.InventoryId.ToString();
@@ -55,112 +54,112 @@ namespace PRILANIX {
 
         #region Public methods
 
-        public override void InitializeDrabebexDataTable(DrabebexDataTable drabebexDataTable) {
+        public override void InitializeIpccDataTable(IpccDataTable ipccDataTable) {
 
             // clear DataTable
-            drabebexDataTable.Clear();
-            drabebexDataTable.Columns.Clear();
+            ipccDataTable.Clear();
+            ipccDataTable.Columns.Clear();
 
             DataColumn column = null;
 
-            RowIdentifier = new TimeseriesRowIdentifier(drabebexDataTable.TableName);
+            RowIdentifier = new TimeseriesRowIdentifier(ipccDataTable.TableName);
 
             Parameters.Clear();
 
             // database identifier
             column = new DataColumn("record_id", Type.GetType("System.Int32"));
             column.AllowDBNull = true;
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
             // land types
             column = new System.Data.DataColumn("LandTypeInit", Type.GetType("PRILANIX.LandType"));
             column.ReadOnly = true;
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
             column = new System.Data.DataColumn("CustomLandTypeInit", Type.GetType("PRILANIX.ICustomLandType"));
             column.ReadOnly = true;
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
             RowIdentifier.Parameters.Add(new RowIdentifierParameter<string, int>(column.Table.TableName, "cltInit",
                                          SubcategoriesForReportingYear, "clt_id_init") {
                 Expression = String.Format(
                     "(SELECT clt.custom_name FROM custom_grassland_type clt WHERE clt.ID = {0}.clt_id_init)",
-                    drabebexDataTable.TableName)
+                    ipccDataTable.TableName)
             });
             column = new System.Data.DataColumn("LandTypeFinal", Type.GetType("PRILANIX.LandType"));
             column.ReadOnly = true;
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
             column = new System.Data.DataColumn("CustomLandTypeFinal", Type.GetType("PRILANIX.ICustomLandType"));
             column.ReadOnly = true;
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
             RowIdentifier.Parameters.Add(new RowIdentifierParameter<string, int>(column.Table.TableName, "cltFinal",
                                          SubcategoriesForReportingYear, "clt_id_final") {
                 Expression = String.Format(
                     "(SELECT clt.custom_name FROM custom_grassland_type clt WHERE clt.ID = {0}.clt_id_final)",
-                    drabebexDataTable.TableName)
+                    ipccDataTable.TableName)
             });
 
             // area
             column = new System.Data.DataColumn("area", Type.GetType("System.Double"));
             column.ReadOnly = true;
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
             // soc_ref
             column = new System.Data.DataColumn("soc_ref", Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
             
 
             // time_period
             column = new System.Data.DataColumn("time_period", Type.GetType("System.Int16"));
             column.DefaultValue = 20;
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
             Parameters.Add(new TimeseriesParameter<Int16?, int>(column, TimePeriod, ParameterType.Other));
 
             // current factors
             // factor_lu
             column = new System.Data.DataColumn("factor_lu", Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
             // factor_mr
             column = new System.Data.DataColumn("factor_mr", Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
             // factor_i
             column = new System.Data.DataColumn("factor_i", Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
             // previous factors
             // factor_lu_prev
             column = new System.Data.DataColumn("factor_lu_prev", Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
             // factor_mr_prev
             column = new System.Data.DataColumn("factor_mr_prev", Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
             // factor_i_prev
             column = new System.Data.DataColumn("factor_i_prev", Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
             // documentation
             column = new System.Data.DataColumn("documentation", Type.GetType("System.String"));
             column.AllowDBNull = true;
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
         }
 
-        protected override void FillWorksheetData(DrabebexDataTable drabebexDataTable) {
+        protected override void FillWorksheetData(IpccDataTable ipccDataTable) {
 
             // create command for identifing record
             DbCommand dbCmdDataRecord = CmdFactory.getDbCommand();
             string sqlDataRecord = "";
 
             // clear DataTable
-            drabebexDataTable.Clear();
+            ipccDataTable.Clear();
 
-            DrabebexCategory drabebexCategory = ShrItems.DrabebexCategory;
+            IpccCategory ipccCategory = ShrItems.IpccCategory;
 
             try {
 
                 // get initial LandType
-                LandType ltInitial = Managers.MngLandType.GetItem(drabebexCategory.LandTypeIdInitial);
+                LandType ltInitial = Managers.MngLandType.GetItem(ipccCategory.LandTypeIdInitial);
 
                 // get final LandType
-                LandType ltFinal = Managers.MngLandType.GetItem(drabebexCategory.LandTypeIdFinal);
+                LandType ltFinal = Managers.MngLandType.GetItem(ipccCategory.LandTypeIdFinal);
 
                 // initialize data
                 foreach(ICustomLandType cltI in ltInitial.ListCustomLandType) {
@@ -176,7 +175,7 @@ namespace PRILANIX {
                                     LandTypeCommonData.DeleteTransition("worksheet_3B3_1", cltI, cltF);
                                 }
                                 else {
-                                    InitializeData(ShrItems.Country.Code, drabebexCategory.DrabebexCode, cltI, cltF);
+                                    InitializeData(ShrItems.Country.Code, ipccCategory.IpccCode, cltI, cltF);
                                 }
                             }
                         }
@@ -198,7 +197,7 @@ namespace PRILANIX {
                 sqlDataRecord += "WHERE ";
                 sqlDataRecord += "a.inventory_id = " + ShrItems.CurrentInventory.InventoryId.ToString() + " AND ";
                 sqlDataRecord += "a.country_code = '" + ShrItems.Country.Code + "' AND ";
-                sqlDataRecord += "a.drabebex_code = '" + drabebexCategory.DrabebexCode + "'";
+                sqlDataRecord += "a.ipcc_code = '" + ipccCategory.IpccCode + "'";
 
                 // set command text
                 dbCmdDataRecord.CommandText = sqlDataRecord;
@@ -214,7 +213,7 @@ namespace PRILANIX {
                     }
 
                     // new row
-                    DataRow dr = drabebexDataTable.NewRow();
+                    DataRow dr = ipccDataTable.NewRow();
 
                     // database identifier
                     dr["record_id"] = rd["record_id"];
@@ -247,7 +246,7 @@ namespace PRILANIX {
                     dr["documentation"] = rd["documentation"];
 
                     // add new row
-                    drabebexDataTable.Rows.Add(dr);
+                    ipccDataTable.Rows.Add(dr);
                 });
             }
             catch(Exception ex) {
@@ -278,15 +277,15 @@ namespace PRILANIX {
 
         protected override void DeleteRow(DataRow row) { }
 
-        public override void InitializeEFTable(DrabebexEfTable efTable) { }
+        public override void InitializeEFTable(IpccEfTable efTable) { }
 
-        public override void fillEFTable(DrabebexEfTable efTable, CrateEFParams param) { }
+        public override void fillEFTable(IpccEfTable efTable, CrateEFParams param) { }
 
-        public override Emission ComputeEmissions(short inventoryYear, ArrayList drabebexCodeList, short gasId) {
-            return this.ComputeEmissions(inventoryYear, drabebexCodeList, gasId, "");
+        public override Emission ComputeEmissions(short inventoryYear, ArrayList ipccCodeList, short gasId) {
+            return this.ComputeEmissions(inventoryYear, ipccCodeList, gasId, "");
         }
 
-        private Emission ComputeEmissions(short inventoryYear, ArrayList drabebexCodeList, short gasId, string drabebexCode96) {
+        private Emission ComputeEmissions(short inventoryYear, ArrayList ipccCodeList, short gasId, string ipccCode96) {
 
             // gasId has to be 1 (CO2)
             if (gasId != 1) {
@@ -307,12 +306,12 @@ namespace PRILANIX {
             }
 
             // retrieve all carbon stock changes matching
-            // country code, drabebexCode, year
+            // country code, ipccCode, year
             IList<CarbonStockData> stockChanges;
 
-            foreach(string drabebexCode in drabebexCodeList) {
+            foreach(string ipccCode in ipccCodeList) {
                 
-                stockChanges = GetCarbonStockData(inventoryId, ShrItems.Country.Code, drabebexCode, drabebexCode96);
+                stockChanges = GetCarbonStockData(inventoryId, ShrItems.Country.Code, ipccCode, ipccCode96);
                 oEmission += CarbonStockData.ComputeEmissions(stockChanges);
             }
             
@@ -320,7 +319,7 @@ namespace PRILANIX {
             return oEmission;
         }
 
-        public override IList<Activity> GetActivityList(short inventoryYear, string drabebexCode) { return null; }
+        public override IList<Activity> GetActivityList(short inventoryYear, string ipccCode) { return null; }
 
         public override void FillAdUncertainties(AdLimits adLimits, CrateUncertaintyParams param) {
 
@@ -332,7 +331,7 @@ namespace PRILANIX {
             sqlUncertainties = "SELECT ad_u_lower, ad_u_upper FROM uncertainty_ad_ext WHERE ";
             sqlUncertainties += "country_code = '" + ShrItems.Country.Code + "' AND ";
             sqlUncertainties += "inventory_id = " + param.InventoryId.ToString() + " AND ";
-            sqlUncertainties += "drabebex_code = '" + param.DrabebexCategory.DrabebexCode + "' AND ";
+            sqlUncertainties += "ipcc_code = '" + param.IpccCategory.IpccCode + "' AND ";
             sqlUncertainties += "worksheet = 'worksheet_3B3_1'";
 
             // set command text
@@ -358,7 +357,7 @@ namespace PRILANIX {
             sqlUncertainties = "SELECT ef_u_lower, ef_u_upper FROM uncertainty_ef_ext WHERE ";
             sqlUncertainties += "country_code = '" + ShrItems.Country.Code + "' AND ";
             sqlUncertainties += "inventory_id = " + param.InventoryId.ToString() + " AND ";
-            sqlUncertainties += "drabebex_code = '" + param.DrabebexCategory.DrabebexCode + "' AND ";
+            sqlUncertainties += "ipcc_code = '" + param.IpccCategory.IpccCode + "' AND ";
             sqlUncertainties += "worksheet = 'worksheet_3B3_1' AND ";
             sqlUncertainties += "gas_id = " + param.Gas.Id.ToString();
 
@@ -386,7 +385,7 @@ namespace PRILANIX {
             sqlUncertainties += "WHERE ";
             sqlUncertainties += "country_code = '" + ShrItems.Country.Code + "' AND ";
             sqlUncertainties += "inventory_id = " + ShrItems.CurrentInventory.InventoryId.ToString() + " AND ";
-            sqlUncertainties += "drabebex_code = '" + param.DrabebexCategory.DrabebexCode + "' AND ";
+            sqlUncertainties += "ipcc_code = '" + param.IpccCategory.IpccCode + "' AND ";
             sqlUncertainties += "worksheet = 'worksheet_3B3_1'";
 
             // set command text
@@ -397,11 +396,11 @@ namespace PRILANIX {
 
                 // build INSERT query
                 sqlUncertainties = "INSERT INTO uncertainty_ad_ext (" +
-                                   "country_code, inventory_id, drabebex_code, worksheet, " +
+                                   "country_code, inventory_id, ipcc_code, worksheet, " +
                                    "ad_u_lower, ad_u_upper) VALUES (";
                 sqlUncertainties += "'" + ShrItems.Country.Code + "', ";
                 sqlUncertainties += ShrItems.CurrentInventory.InventoryId.ToString() + ", ";
-                sqlUncertainties += "'" + param.DrabebexCategory.DrabebexCode + "', ";
+                sqlUncertainties += "'" + param.IpccCategory.IpccCode + "', ";
                 sqlUncertainties += "'" + "worksheet_3B3_1" + "', ";
                 sqlUncertainties += Utilities.ToCultureInvariantString(adLimits.LowerLimit) + ", ";
                 sqlUncertainties += Utilities.ToCultureInvariantString(adLimits.UpperLimit) + ")";
@@ -427,7 +426,7 @@ namespace PRILANIX {
             sqlUncertainties += "WHERE ";
             sqlUncertainties += "country_code = '" + ShrItems.Country.Code + "' AND ";
             sqlUncertainties += "inventory_id = " + ShrItems.CurrentInventory.InventoryId.ToString() + " AND ";
-            sqlUncertainties += "drabebex_code = '" + param.DrabebexCategory.DrabebexCode + "' AND ";
+            sqlUncertainties += "ipcc_code = '" + param.IpccCategory.IpccCode + "' AND ";
             sqlUncertainties += "worksheet = 'worksheet_3B3_1' AND ";
             sqlUncertainties += "gas_id = " + param.Gas.Id.ToString();
 
@@ -439,11 +438,11 @@ namespace PRILANIX {
 
                 // build INSERT query
                 sqlUncertainties = "INSERT INTO uncertainty_ef_ext (" +
-                                   "country_code, inventory_id, drabebex_code, worksheet, gas_id, " +
+                                   "country_code, inventory_id, ipcc_code, worksheet, gas_id, " +
                                    "ef_u_lower, ef_u_upper) VALUES (";
                 sqlUncertainties += "'" + ShrItems.Country.Code + "', ";
                 sqlUncertainties += ShrItems.CurrentInventory.InventoryId.ToString() + ", ";
-                sqlUncertainties += "'" + param.DrabebexCategory.DrabebexCode + "', ";
+                sqlUncertainties += "'" + param.IpccCategory.IpccCode + "', ";
                 sqlUncertainties += "'" + "worksheet_3B3_1" + "', ";
                 sqlUncertainties += param.Gas.Id.ToString() + ", ";
                 sqlUncertainties += Utilities.ToCultureInvariantString(efLimits.LowerLimit) + ", ";
@@ -457,7 +456,7 @@ namespace PRILANIX {
             }
         }
 
-        protected override void FillXmlWorksheetData(XmlElement xmlRootElement, string drabebexCode) {
+        protected override void FillXmlWorksheetData(XmlElement xmlRootElement, string ipccCode) {
             
             // create commands for selecting data
             DbCommand dbCmdXmlData = CmdFactory.getDbCommand();
@@ -470,7 +469,7 @@ namespace PRILANIX {
             sqlXmlData += "FROM worksheet_3B3_1 WHERE ";
             sqlXmlData += "inventory_id = " + ShrItems.CurrentInventory.InventoryId.ToString() + " AND ";
             sqlXmlData += "country_code = '" + ShrItems.Country.Code + "' AND ";
-            sqlXmlData += "drabebex_code = '" + drabebexCode + "'";
+            sqlXmlData += "ipcc_code = '" + ipccCode + "'";
             
             // set command text
             dbCmdXmlData.CommandText = sqlXmlData;
@@ -488,9 +487,9 @@ namespace PRILANIX {
                 xmlDataElement.InnerText = ShrItems.Country.Code;
                 xmlWorksheetElement.AppendChild(xmlDataElement);
 
-                // drabebexCode
-                xmlDataElement = xmlRootElement.OwnerDocument.CreateElement("drabebexCode");
-                xmlDataElement.InnerText = drabebexCode;
+                // ipccCode
+                xmlDataElement = xmlRootElement.OwnerDocument.CreateElement("ipccCode");
+                xmlDataElement.InnerText = ipccCode;
                 xmlWorksheetElement.AppendChild(xmlDataElement);
 
                 // cltIdInit
@@ -531,7 +530,7 @@ namespace PRILANIX {
             });
         }
 
-        public override void SaveXmlRecord(XmlReader xmlRecord, ArrayList drabebexList, Action<string> handleDrabebexCode) {
+        public override void SaveXmlRecord(XmlReader xmlRecord, ArrayList ipccList, Action<string> handleIpccCode) {
             
             // create command for modifying data
             DbCommand dbCmdSaveData = CmdFactory.getDbCommand();
@@ -541,21 +540,21 @@ namespace PRILANIX {
             xmlRecord.ReadToFollowing("countryCode");
             string countryCode = xmlRecord.ReadString().Replace("'", "''");
 
-            // drabebexCode
-            xmlRecord.ReadToFollowing("drabebexCode");
-            string drabebexCode = xmlRecord.ReadString();
+            // ipccCode
+            xmlRecord.ReadToFollowing("ipccCode");
+            string ipccCode = xmlRecord.ReadString();
 
-            if (!drabebexList.Contains(drabebexCode)) { return; }
+            if (!ipccList.Contains(ipccCode)) { return; }
 
-            handleDrabebexCode(drabebexCode);
+            handleIpccCode(ipccCode);
 
-            DrabebexCategory drabebexCategory = Managers.MngDrabebexCategory.GetItem(drabebexCode);
+            IpccCategory ipccCategory = Managers.MngIpccCategory.GetItem(ipccCode);
 
-            if (drabebexCategory.LandTypeConversionDataEmpty) {
-                drabebexCategory.FillLandTypeConversionData();
+            if (ipccCategory.LandTypeConversionDataEmpty) {
+                ipccCategory.FillLandTypeConversionData();
             }
 
-            int landTypeId = drabebexCategory.LandTypeIdInitial;
+            int landTypeId = ipccCategory.LandTypeIdInitial;
 
             // cltIdInit
             xmlRecord.ReadToFollowing("cltIdInit");
@@ -591,9 +590,9 @@ namespace PRILANIX {
                 LandType.LandTypeImportIds[3].ContainsKey(Convert.ToInt32(cltIdFinal))) {
 
                 // build query for saving data
-                sqlSaveData = "INSERT INTO worksheet_3B3_1 (inventory_id, country_code, drabebex_code, clt_id_init, clt_id_final, ";
+                sqlSaveData = "INSERT INTO worksheet_3B3_1 (inventory_id, country_code, ipcc_code, clt_id_init, clt_id_final, ";
                 sqlSaveData += "time_period, documentation) VALUES (";
-                sqlSaveData += ShrItems.CurrentInventory.InventoryId.ToString() + ", '" + countryCode + "', '" + drabebexCode + "', ";
+                sqlSaveData += ShrItems.CurrentInventory.InventoryId.ToString() + ", '" + countryCode + "', '" + ipccCode + "', ";
                 sqlSaveData += LandType.LandTypeImportIds[landTypeId][Convert.ToInt32(cltIdInit)] + ", ";
                 sqlSaveData += LandType.LandTypeImportIds[3][Convert.ToInt32(cltIdFinal)] + ", ";
                 sqlSaveData += timePeriod + ", ";
@@ -606,13 +605,13 @@ namespace PRILANIX {
                 CmdExecutor.executeNonQuery(dbCmdSaveData);
 
                 // initialize record with default values
-                InitializeData(countryCode, drabebexCode, 
+                InitializeData(countryCode, ipccCode, 
                                Managers.MngLandType.GetItem(landTypeId).GetCustomLandType(LandType.LandTypeImportIds[landTypeId][Convert.ToInt32(cltIdInit)]),
                                Managers.MngLandType.GetItem(3).GetCustomLandType(LandType.LandTypeImportIds[3][Convert.ToInt32(cltIdFinal)]));
             }
         }
 
-        public override void ClearDatabaseTables(int inventoryId, string drabebexCode) {
+        public override void ClearDatabaseTables(int inventoryId, string ipccCode) {
             // create command for deleting data
             DbCommand dbCmdDeleteData = CmdFactory.getDbCommand();
             string sqlDeleteData = string.Empty;
@@ -621,7 +620,7 @@ namespace PRILANIX {
             sqlDeleteData = "DELETE FROM worksheet_3B3_1 WHERE ";
             sqlDeleteData += "country_code = '" + LandType.LandTypeImportCountryCode + "' AND ";
             sqlDeleteData += "inventory_id = " + inventoryId.ToString() + " AND ";
-            sqlDeleteData += "drabebex_code = '" + drabebexCode + "'";
+            sqlDeleteData += "ipcc_code = '" + ipccCode + "'";
 
             // set command text
             dbCmdDeleteData.CommandText = sqlDeleteData;
@@ -630,13 +629,13 @@ namespace PRILANIX {
             CmdExecutor.executeNonQuery(dbCmdDeleteData);
         }
 
-        public override void AddEmissions(DataRow row, short year, DrabebexAggList drabebexAggList) {
+        public override void AddEmissions(DataRow row, short year, IpccAggList ipccAggList) {
             row["em_co2"] = (double)row["em_co2"] + (
                 this.ComputeEmissions(
                 inventoryYear : year,
-                drabebexCodeList : drabebexAggList.DrabebexCodeList,
+                ipccCodeList : ipccAggList.IpccCodeList,
                 gasId : 1,
-                drabebexCode96 : drabebexAggList.DrabebexCode96).ToGg().Value);
+                ipccCode96 : ipccAggList.IpccCode96).ToGg().Value);
         }
 
         public override void FillUncertaintyAnalysisDataTable(UncertaintyAnalysisDataTable uaDataTable, short yearBase, short yearT) { }
@@ -651,11 +650,11 @@ namespace PRILANIX {
         /// </summary>
         /// <param name="countryCode"></param>
         /// <param name="inventoryId"></param>
-        /// <param name="drabebexCode"></param>
+        /// <param name="ipccCode"></param>
         /// <param name="cltI"></param>
         /// <param name="cltF"></param>
         /// <returns></returns>
-        public bool DataInitialized(string countryCode, int inventoryId, string drabebexCode, ICustomLandType cltI, ICustomLandType cltF) {
+        public bool DataInitialized(string countryCode, int inventoryId, string ipccCode, ICustomLandType cltI, ICustomLandType cltF) {
             DbCommand dbCmdCheckData = CmdFactory.getDbCommand();
             string sqlCheckData = string.Empty;
 
@@ -663,7 +662,7 @@ namespace PRILANIX {
             sqlCheckData = "SELECT COUNT(*) FROM worksheet_3B3_1 WHERE ";
             sqlCheckData += "inventory_id = " + inventoryId.ToString() + " AND ";
             sqlCheckData += "country_code = '" + countryCode + "' AND ";
-            sqlCheckData += "drabebex_code = '" + drabebexCode + "' AND ";
+            sqlCheckData += "ipcc_code = '" + ipccCode + "' AND ";
             sqlCheckData += "clt_id_init = " + cltI.Id.ToString() + " AND ";
             sqlCheckData += "clt_id_final = " + cltF.Id.ToString();
             
@@ -672,35 +671,35 @@ namespace PRILANIX {
 
             int count = (int)CmdExecutor.executeScalar(dbCmdCheckData);
 
-            // if count is zero there is no data for this country code, inventory id and drabebex code
+            // if count is zero there is no data for this country code, inventory id and ipcc code
             if (count == 0) {
                 return false;
             }
 
-            // otherwise there is data for this country code, inventory id and drabebex code
+            // otherwise there is data for this country code, inventory id and ipcc code
             return true;
         }
         #endregion
 
         #region InitializeData method
         /// <summary>
-        /// Initializes dataset for a specified country, inventory and drabebexCode with default values.
+        /// Initializes dataset for a specified country, inventory and ipccCode with default values.
         /// </summary>
         /// <param name="countryCode"></param>
-        /// <param name="drabebexCode"></param>
-        public void InitializeData(string countryCode, string drabebexCode, ICustomLandType cltI, ICustomLandType cltF) {
+        /// <param name="ipccCode"></param>
+        public void InitializeData(string countryCode, string ipccCode, ICustomLandType cltI, ICustomLandType cltF) {
             // create command object
             DbCommand dbCmdInitializeData = CmdFactory.getDbCommand();
             string sqlInitializeData = string.Empty;
 
-            // initializes data for each country code/drabebex code pair and each reporting year
+            // initializes data for each country code/ipcc code pair and each reporting year
             foreach (KeyValuePair<int, short> pair in Inventory.GetExistingInventoryYears()) {
                 // check if dataset was already initialized
-                if (DataInitialized(countryCode, pair.Key, drabebexCode, cltI, cltF) == false) {
+                if (DataInitialized(countryCode, pair.Key, ipccCode, cltI, cltF) == false) {
                     // build query for initializing data
-                    sqlInitializeData = "INSERT INTO worksheet_3B3_1 (inventory_id, country_code, drabebex_code, clt_id_init, clt_id_final, ";
+                    sqlInitializeData = "INSERT INTO worksheet_3B3_1 (inventory_id, country_code, ipcc_code, clt_id_init, clt_id_final, ";
                     sqlInitializeData += "time_period, documentation) VALUES (";
-                    sqlInitializeData += pair.Key + ", '" + countryCode + "', '" + drabebexCode + "', ";
+                    sqlInitializeData += pair.Key + ", '" + countryCode + "', '" + ipccCode + "', ";
                     sqlInitializeData += cltI.Id.ToString() + ", " + cltF.Id.ToString() + ", ";
                     sqlInitializeData += "20, ";
                     sqlInitializeData += "NULL)";
@@ -717,7 +716,7 @@ namespace PRILANIX {
 
         #region DeleteInvalidRecords method
         /// <summary>
-        /// Deletes records from worksheet_3B3_1 that are invalid because they are unmanaged and therefore don't match the current drabebex code.
+        /// Deletes records from worksheet_3B3_1 that are invalid because they are unmanaged and therefore don't match the current ipcc code.
         /// </summary>
         /// <param name="cltF"></param>
         public void DeleteInvalidRecords(ICustomLandType cltF) {
@@ -728,7 +727,7 @@ namespace PRILANIX {
             // build query for deleting
             sqlDeleteData = "DELETE FROM worksheet_3B3_1 WHERE ";
             sqlDeleteData += "country_code = '" + ShrItems.Country.Code + "' AND ";
-            sqlDeleteData += "drabebex_code = '" + ShrItems.DrabebexCategory.DrabebexCode + "' AND ";
+            sqlDeleteData += "ipcc_code = '" + ShrItems.IpccCategory.IpccCode + "' AND ";
             sqlDeleteData += "clt_id_final = " + cltF.Id.ToString();
 
             // set command text
@@ -745,15 +744,15 @@ namespace PRILANIX {
         /// </summary>
         /// <param name="inventoryId"></param>
         /// <param name="countryCode"></param>
-        /// <param name="drabebexCode"></param>
+        /// <param name="ipccCode"></param>
         /// <returns></returns>
-        public IList<CarbonStockData> GetCarbonStockData(int inventoryId, string countryCode, string drabebexCode) {
-            return this.GetCarbonStockData(inventoryId, countryCode, drabebexCode, "");
+        public IList<CarbonStockData> GetCarbonStockData(int inventoryId, string countryCode, string ipccCode) {
+            return this.GetCarbonStockData(inventoryId, countryCode, ipccCode, "");
         }
-        private IList<CarbonStockData> GetCarbonStockData(int inventoryId, string countryCode, string drabebexCode, string drabebexCode96) {
+        private IList<CarbonStockData> GetCarbonStockData(int inventoryId, string countryCode, string ipccCode, string ipccCode96) {
 
-            // DRABEBEX code 96 special cases
-            if (drabebexCode96 == "5A") {
+            // IPCC code 96 special cases
+            if (ipccCode96 == "5A") {
                 // 3B3 is already considered
                 return new List<CarbonStockData>();
             }
@@ -765,10 +764,10 @@ namespace PRILANIX {
             // vars that need to get captured
             double carbonStock = 0;
 
-            DrabebexCategory drabebexCategory = Managers.MngDrabebexCategory.GetItem(drabebexCode);
+            IpccCategory ipccCategory = Managers.MngIpccCategory.GetItem(ipccCode);
 
-            if (drabebexCategory.LandTypeConversionDataEmpty) {
-                drabebexCategory.FillLandTypeConversionData();
+            if (ipccCategory.LandTypeConversionDataEmpty) {
+                ipccCategory.FillLandTypeConversionData();
             }
 
             // build query for retrieving record
@@ -777,14 +776,14 @@ namespace PRILANIX {
             sqlDataRecord += "LEFT JOIN afolu_area_entry m ON (";
             sqlDataRecord += "m.tyear = " + Inventory.GetYearById(inventoryId) + " AND ";
             sqlDataRecord += "m.country_code = ws.country_code AND ";
-            sqlDataRecord += "m.land_type_id_initial = " + drabebexCategory.LandTypeIdInitial.ToString() + " AND ";
+            sqlDataRecord += "m.land_type_id_initial = " + ipccCategory.LandTypeIdInitial.ToString() + " AND ";
             sqlDataRecord += "m.land_type_id_final = 3 AND ";
             sqlDataRecord += "m.land_type_custom_id_initial = ws.clt_id_init AND ";
             sqlDataRecord += "m.land_type_custom_id_final = ws.clt_id_final)) ";
             sqlDataRecord += "WHERE ";
             sqlDataRecord += "ws.inventory_id = " + inventoryId.ToString() + " AND ";
             sqlDataRecord += "ws.country_code = '" + countryCode + "' AND ";
-            sqlDataRecord += "ws.drabebex_code = '" + drabebexCode + "'";
+            sqlDataRecord += "ws.ipcc_code = '" + ipccCode + "'";
 
             // set command text
             dbCmdDataRecord.CommandText = sqlDataRecord;
@@ -794,7 +793,7 @@ namespace PRILANIX {
 
                 // get init stock change factor
                 ICustomLandType cltInit = Managers.MngLandType.GetItem(
-                                            drabebexCategory.LandTypeIdInitial).GetCustomLandType((int)rd["clt_id_init"]);
+                                            ipccCategory.LandTypeIdInitial).GetCustomLandType((int)rd["clt_id_init"]);
                 // get final stock change factor
                 ICustomLandType cltFinal = Managers.MngLandType.GetItem(
                                             3).GetCustomLandType((int)rd["clt_id_final"]);
@@ -806,7 +805,7 @@ namespace PRILANIX {
                 }
 
                 // carbon stock in mineral soils
-                // 2006 DRABEBEX Guidelines, ch. 2.3.3.1, Eq. 2.24, p. 2.35
+                // 2006 IPCC Guidelines, ch. 2.3.3.1, Eq. 2.24, p. 2.35
                 carbonStock += Utilities.Convert2DoubleOrDefault(rd["area"], 0) * (
                                (cltFinal.ReferenceCarbonStock * cltFinal.RelativeStockChangeFactorLandUse * cltFinal.RelativeStockChangeFactorTillage * cltFinal.RelativeStockChangeFactorInput) -
                                (cltFinal.ReferenceCarbonStock * cltInit.RelativeStockChangeFactorLandUse * cltInit.RelativeStockChangeFactorTillage * cltInit.RelativeStockChangeFactorInput)) / 

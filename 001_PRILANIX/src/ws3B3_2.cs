@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using Spirit.TranslationManager;
 using System.Globalization;
 using Infragistics.Win;
-using PRILANIX.Enumerations;
 
 namespace PRILANIX
 {
@@ -233,12 +232,12 @@ namespace PRILANIX
 
         private Emission ComputeEmissions(short inventoryYear, ArrayList ipccCodeList, short gasId, String ipccCode96)
         {
-            Emission emission = new Emission(1, 0, Emission.Unit.Gg.ToString());
+            Emission emission = new Emission(1, 0, Unit.UnitType.Gg.ToString());
 
             //Only CO₂ emission and removals are computed in this worksheet
             if (gasId != 1)
             {
-                return new Emission(gasId, 0, Emission.Unit.Gg.ToString());
+                return new Emission(gasId, 0, Unit.UnitType.Gg.ToString());
             }
 
             int inventoryId = 0;

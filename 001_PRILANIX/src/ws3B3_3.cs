@@ -33,9 +33,9 @@ namespace PRILANIX
             DbCommand cmd = CmdFactory.getDbCommand();
             string strSQL = string.Empty;
             // create and assign new query strings
-            strSQL = "INSERT INTO worksheet_3B3_3 (inventory_id, country_code, drabebex_code, clt_id_init, clt_id_final, ";
+            strSQL = "INSERT INTO worksheet_3B3_3 (inventory_id, country_code, ipcc_code, clt_id_init, clt_id_final, ";
             strSQL += "vegetation, growth_rate, cs_removed, documentation) ";
-            strSQL += "SELECT " + targetInventory.InventoryId + ", country_code, drabebex_code, clt_id_init, clt_id_final, ";
+            strSQL += "SELECT " + targetInventory.InventoryId + ", country_code, ipcc_code, clt_id_init, clt_id_final, ";
             strSQL += "vegetation, growth_rate, cs_removed, documentation ";
             strSQL += "FROM worksheet_3B3_3 WHERE ";
             strSQL += "inventory_id = " + sourceInventory.InventoryId;
@@ -44,93 +44,93 @@ namespace PRILANIX
             CmdExecutor.executeNonQuery(cmd);
         }
 
-        public override void InitializeDrabebexDataTable(DrabebexDataTable drabebexDataTable)
+        public override void InitializeIpccDataTable(IpccDataTable ipccDataTable)
         {
-            drabebexDataTable.Clear();
-            drabebexDataTable.Columns.Clear();
+            ipccDataTable.Clear();
+            ipccDataTable.Columns.Clear();
             DataColumn column = null;
 
-            if (ShrItems.DrabebexCategory.LandTypeConversionDataEmpty)
-                ShrItems.DrabebexCategory.FillLandTypeConversionData();
+            if (ShrItems.IpccCategory.LandTypeConversionDataEmpty)
+                ShrItems.IpccCategory.FillLandTypeConversionData();
 
-            RowIdentifier = new TimeseriesRowIdentifier(drabebexDataTable.TableName);
+            RowIdentifier = new TimeseriesRowIdentifier(ipccDataTable.TableName);
             Parameters.Clear();
 
             column = new DataColumn("record_id", System.Type.GetType("System.Int32"));
             column.AllowDBNull = true;
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
             // initial
             column = new DataColumn("LandTypeInit", System.Type.GetType("PRILANIX.LandType"));
             column.ReadOnly = true;
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
             // initial custom land type
             column = new DataColumn("CustomLandTypeInit", System.Type.GetType("PRILANIX.ICustomLandType"));
             column.ReadOnly = true;
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
             RowIdentifier.Parameters.Add(new RowIdentifierParameter<string, int>(column.Table.TableName, "cltInit", SubcategoriesForReportingYear, "clt_id_init")
-            { Expression = "(SELECT clt.custom_name FROM " + LandTypeCommonData.GetTableNameByLandTypeId(ShrItems.DrabebexCategory.LandTypeIdInitial) + " clt WHERE clt.ID = " + drabebexDataTable.TableName + ".clt_id_init)" });
+            { Expression = "(SELECT clt.custom_name FROM " + LandTypeCommonData.GetTableNameByLandTypeId(ShrItems.IpccCategory.LandTypeIdInitial) + " clt WHERE clt.ID = " + ipccDataTable.TableName + ".clt_id_init)" });
 
             // final
             column = new DataColumn("LandTypeFinal", System.Type.GetType("PRILANIX.LandType"));
             column.ReadOnly = true;
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
             // final custom land type
             column = new DataColumn("CustomLandTypeFinal", System.Type.GetType("PRILANIX.ICustomLandType"));
             column.ReadOnly = true;
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
             RowIdentifier.Parameters.Add(new RowIdentifierParameter<string, int>(column.Table.TableName, "cltFinal", SubcategoriesForReportingYear, "clt_id_final")
-            { Expression = "(SELECT clt.custom_name FROM custom_grassland_type clt WHERE clt.ID = " + drabebexDataTable.TableName + ".clt_id_final)" });
+            { Expression = "(SELECT clt.custom_name FROM custom_grassland_type clt WHERE clt.ID = " + ipccDataTable.TableName + ".clt_id_final)" });
 
             // Area
 		 	column = new DataColumn("area", System.Type.GetType("System.Double"));
             column.ReadOnly = true;
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
             // Vegetation
             column = new DataColumn("vegetation", System.Type.GetType("System.String"));
             column.DefaultValue = "";
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
             RowIdentifier.Parameters.Add(new RowIdentifierParameter<string, string>(column, this.VegetationType));
 
             // carbon stocks after
             column = new DataColumn("stocks_after_conv", System.Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
             // carbon stocks before
             column = new DataColumn("stocks_before_conv", System.Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
             // carbon fraction
             column = new DataColumn("carbon_fraction", System.Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
             // Growth Rate
             column = new DataColumn("growth_rate", System.Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
             Parameters.Add(new TimeseriesParameter<double?, int>(column, GrowthRate, ParameterType.Other));
             // Carbon stock removed due to biomass harvest
             column = new DataColumn("cs_removed", System.Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
             Parameters.Add(new TimeseriesParameter<double?, int>(column, CarbonStockRemoved, ParameterType.Other));
 
             // Carbon Change
             column = new DataColumn("carbon_change", System.Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
             column = new DataColumn("documentation", System.Type.GetType("System.String"));
             column.AllowDBNull = true;
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
         }
 
-        protected override void FillWorksheetData(DrabebexDataTable drabebexDataTable)
+        protected override void FillWorksheetData(IpccDataTable ipccDataTable)
         {
             DbCommand cmd = CmdFactory.getDbCommand();
             String strSQL = "";
 
-            drabebexDataTable.Clear();
+            ipccDataTable.Clear();
             try
             {
-                LandType ltInitial = Managers.MngLandType.GetItem(ShrItems.DrabebexCategory.LandTypeIdInitial);
-                LandType ltFinal = Managers.MngLandType.GetItem(ShrItems.DrabebexCategory.LandTypeIdFinal);
+                LandType ltInitial = Managers.MngLandType.GetItem(ShrItems.IpccCategory.LandTypeIdInitial);
+                LandType ltFinal = Managers.MngLandType.GetItem(ShrItems.IpccCategory.LandTypeIdFinal);
 
                 // inititalize worksheet 3.3 records
                 foreach (ICustomLandType clInitial in ltInitial.ListCustomLandType)
@@ -140,10 +140,10 @@ namespace PRILANIX
                         // we consider the land use change to grassland only from the managed categories
                         if (clFinal.LandTypeCommonData.Managed)
                         {
-                            // initialize worksheet3.3 only if the DRABEBEX Reference Land Use Map has this combination
+                            // initialize worksheet3.3 only if the IPCC Reference Land Use Map has this combination
                             if (LandTypeCommonData.IsTransissionValid(clInitial, clFinal))
                             {
-                                InitializeData(ShrItems.Country.Code, ShrItems.DrabebexCategory.DrabebexCode, clInitial, clFinal);
+                                InitializeData(ShrItems.Country.Code, ShrItems.IpccCategory.IpccCode, clInitial, clFinal);
                             }
                             else
                             {
@@ -167,7 +167,7 @@ namespace PRILANIX
                 strSQL += "WHERE ";
                 strSQL += "a.inventory_id = " + ShrItems.CurrentInventory.InventoryId + " AND ";
                 strSQL += "a.country_code = '" + ShrItems.Country.Code + "' AND ";
-                strSQL += "a.drabebex_code = '" + ShrItems.DrabebexCategory.DrabebexCode + "' ";
+                strSQL += "a.ipcc_code = '" + ShrItems.IpccCategory.IpccCode + "' ";
                 strSQL += "ORDER BY a.clt_id_init, a.clt_id_final, a.vegetation";
 
                 cmd.CommandText = strSQL;
@@ -184,9 +184,9 @@ namespace PRILANIX
                         prevCltIdFinal = (int)rd["clt_id_final"];
                     if (prevCltIdInit != (int)rd["clt_id_init"] || prevCltIdFinal != (int)rd["clt_id_final"])
                     {
-                        dr = drabebexDataTable.NewRow();
+                        dr = ipccDataTable.NewRow();
                         dr["vegetation"] = "Subtotal";
-                        drabebexDataTable.Rows.Add(dr);
+                        ipccDataTable.Rows.Add(dr);
                         prevCltIdInit = (int)rd["clt_id_init"];
                         prevCltIdFinal = (int)rd["clt_id_final"];
                     }
@@ -195,7 +195,7 @@ namespace PRILANIX
                     if (cltFinal == null)
                         return;
 
-                    dr = drabebexDataTable.NewRow();
+                    dr = ipccDataTable.NewRow();
 
                     dr["record_id"] = rd["record_id"];
                     dr["LandTypeInit"] = ltInitial;
@@ -230,14 +230,14 @@ namespace PRILANIX
                     dr["growth_rate"] = rd["growth_rate"];
                     dr["cs_removed"] = rd["cs_removed"];
                     dr["documentation"] = rd["documentation"];
-                    drabebexDataTable.Rows.Add(dr);
+                    ipccDataTable.Rows.Add(dr);
                 });
                 // subtotal in last row (if at least 1 row exists)
-                if (drabebexDataTable.Rows.Count > 1)
+                if (ipccDataTable.Rows.Count > 1)
                 {
-                    dr = drabebexDataTable.NewRow();
+                    dr = ipccDataTable.NewRow();
                     dr["vegetation"] = "Subtotal";
-                    drabebexDataTable.Rows.Add(dr);
+                    ipccDataTable.Rows.Add(dr);
                 }
             }
             catch (Exception ex)
@@ -272,18 +272,18 @@ namespace PRILANIX
         protected override void DeleteRow(DataRow row)
         { }
 
-        public override void InitializeEFTable(DrabebexEfTable efTable)
+        public override void InitializeEFTable(IpccEfTable efTable)
         { }
 
-        public override void fillEFTable(DrabebexEfTable efTable, CrateEFParams param)
+        public override void fillEFTable(IpccEfTable efTable, CrateEFParams param)
         { }
 
-        public override Emission ComputeEmissions(short inventoryYear, ArrayList drabebexCodeList, short gasId)
+        public override Emission ComputeEmissions(short inventoryYear, ArrayList ipccCodeList, short gasId)
         {
-            return ComputeEmissions(inventoryYear, drabebexCodeList, gasId, "");
+            return ComputeEmissions(inventoryYear, ipccCodeList, gasId, "");
         }
 
-        private Emission ComputeEmissions(short inventoryYear, ArrayList drabebexCodeList, short gasId, string drabebexCode96)
+        private Emission ComputeEmissions(short inventoryYear, ArrayList ipccCodeList, short gasId, string ipccCode96)
         {
             if (gasId != 1)
                 return new Emission(gasId, 0.0, "Gg");
@@ -302,16 +302,16 @@ namespace PRILANIX
             }
 
             IList<CarbonStockData> csd;
-            foreach (string s in drabebexCodeList)
+            foreach (string s in ipccCodeList)
             {
-                csd = GetCarbonStockData(inventoryId, ShrItems.Country.Code, s, drabebexCode96);
+                csd = GetCarbonStockData(inventoryId, ShrItems.Country.Code, s, ipccCode96);
                 em += CarbonStockData.ComputeEmissions(csd);
             }
 
             return em;
         }
 
-        public override IList<Activity> GetActivityList(short inventoryYear, string drabebexCode)
+        public override IList<Activity> GetActivityList(short inventoryYear, string ipccCode)
         {
             return null;
         }
@@ -325,7 +325,7 @@ namespace PRILANIX
             strSQL = "SELECT ad_u_lower, ad_u_upper FROM uncertainty_ad_ext WHERE ";
             strSQL += "country_code = '" + ShrItems.Country.Code + "' AND ";
             strSQL += "inventory_id = " + param.InventoryId + " AND ";
-            strSQL += "drabebex_code = '" + param.DrabebexCategory.DrabebexCode + "' AND ";
+            strSQL += "ipcc_code = '" + param.IpccCategory.IpccCode + "' AND ";
             strSQL += "worksheet = 'worksheet_3B3_1'";
             cmd.CommandText = strSQL;
             // run it
@@ -344,7 +344,7 @@ namespace PRILANIX
             strSQL = "SELECT ef_u_lower, ef_u_upper FROM uncertainty_ef_ext WHERE ";
             strSQL += "country_code = '" + ShrItems.Country.Code + "' AND ";
             strSQL += "inventory_id = " + param.InventoryId + " AND ";
-            strSQL += "drabebex_code = '" + param.DrabebexCategory.DrabebexCode + "' AND ";
+            strSQL += "ipcc_code = '" + param.IpccCategory.IpccCode + "' AND ";
             strSQL += "worksheet = 'worksheet_3B3_1' AND ";
             strSQL += "gas_id = " + param.Gas.Id;
             cmd.CommandText = strSQL;
@@ -366,17 +366,17 @@ namespace PRILANIX
             strSQL += "WHERE ";
             strSQL += "country_code = '" + ShrItems.Country.Code + "' AND ";
             strSQL += "inventory_id = " + ShrItems.CurrentInventory.InventoryId + " AND ";
-            strSQL += "drabebex_code = '" + param.DrabebexCategory.DrabebexCode + "' AND ";
+            strSQL += "ipcc_code = '" + param.IpccCategory.IpccCode + "' AND ";
             strSQL += "worksheet = 'worksheet_3B3_1'";
             cmd.CommandText = strSQL;
 
             // make sure that something was updated
             if (CmdExecutor.executeNonQuery(cmd) == 0)
             { // create the record
-                strSQL = "INSERT INTO uncertainty_ad_ext (country_code, inventory_id, drabebex_code, worksheet, ad_u_lower, ad_u_upper) VALUES (";
+                strSQL = "INSERT INTO uncertainty_ad_ext (country_code, inventory_id, ipcc_code, worksheet, ad_u_lower, ad_u_upper) VALUES (";
                 strSQL += "'" + ShrItems.Country.Code + "', ";
                 strSQL += ShrItems.CurrentInventory.InventoryId + ", ";
-                strSQL += "'" + param.DrabebexCategory.DrabebexCode + "', ";
+                strSQL += "'" + param.IpccCategory.IpccCode + "', ";
                 strSQL += "'worksheet_3B3_1', ";
                 strSQL += Utilities.ToCultureInvariantString(adLimits.LowerLimit) + ", ";
                 strSQL += Utilities.ToCultureInvariantString(adLimits.UpperLimit) + ")";
@@ -397,7 +397,7 @@ namespace PRILANIX
             strSQL += "WHERE ";
             strSQL += "country_code = '" + ShrItems.Country.Code + "' AND ";
             strSQL += "inventory_id = " + ShrItems.CurrentInventory.InventoryId + " AND ";
-            strSQL += "drabebex_code = '" + param.DrabebexCategory.DrabebexCode + "' AND ";
+            strSQL += "ipcc_code = '" + param.IpccCategory.IpccCode + "' AND ";
             strSQL += "worksheet = 'worksheet_3B3_1' AND ";
             strSQL += "gas_id = " + param.Gas.Id;
             cmd.CommandText = strSQL;
@@ -405,10 +405,10 @@ namespace PRILANIX
             // make sure that something was updated
             if (CmdExecutor.executeNonQuery(cmd) == 0)
             { // create the record
-                strSQL = "INSERT INTO uncertainty_ef_ext (country_code, inventory_id, drabebex_code, worksheet, gas_id, ef_u_lower, ef_u_upper) VALUES (";
+                strSQL = "INSERT INTO uncertainty_ef_ext (country_code, inventory_id, ipcc_code, worksheet, gas_id, ef_u_lower, ef_u_upper) VALUES (";
                 strSQL += "'" + ShrItems.Country.Code + "', ";
                 strSQL += ShrItems.CurrentInventory.InventoryId + ", ";
-                strSQL += "'" + param.DrabebexCategory.DrabebexCode + "', ";
+                strSQL += "'" + param.IpccCategory.IpccCode + "', ";
                 strSQL += "'worksheet_3B3_1', ";
                 strSQL += param.Gas.Id + ", ";
                 strSQL += Utilities.ToCultureInvariantString(efLimits.LowerLimit) + ", ";
@@ -418,7 +418,7 @@ namespace PRILANIX
             }
         }
 
-        protected override void FillXmlWorksheetData(XmlElement xmlRootElement, string drabebexCode)
+        protected override void FillXmlWorksheetData(XmlElement xmlRootElement, string ipccCode)
         {
             DbCommand cmd = CmdFactory.getDbCommand();
             string schemaInstanceURI = "http://www.w3.org/2001/XMLSchema-instance";
@@ -427,7 +427,7 @@ namespace PRILANIX
             strSQL += "FROM worksheet_3B3_3 WHERE ";
             strSQL += "inventory_id = " + ShrItems.CurrentInventory.InventoryId + " AND ";
             strSQL += "country_code = '" + ShrItems.Country.Code + "' AND ";
-            strSQL += "drabebex_code = '" + drabebexCode + "'";
+            strSQL += "ipcc_code = '" + ipccCode + "'";
             cmd.CommandText = strSQL;
 
             CmdExecutor.executeReader(cmd, rd => {
@@ -437,8 +437,8 @@ namespace PRILANIX
                 xmlDataElement.InnerText = ShrItems.Country.Code;
                 xmlElement.AppendChild(xmlDataElement);
 
-                xmlDataElement = xmlRootElement.OwnerDocument.CreateElement("drabebexCode");
-                xmlDataElement.InnerText = drabebexCode;
+                xmlDataElement = xmlRootElement.OwnerDocument.CreateElement("ipccCode");
+                xmlDataElement.InnerText = ipccCode;
                 xmlElement.AppendChild(xmlDataElement);
 
                 xmlDataElement = xmlRootElement.OwnerDocument.CreateElement("cltIdInit");
@@ -480,23 +480,23 @@ namespace PRILANIX
             });
         }
 
-        public override void SaveXmlRecord(XmlReader xmlRecord, ArrayList drabebexList, Action<string> handleDrabebexCode)
+        public override void SaveXmlRecord(XmlReader xmlRecord, ArrayList ipccList, Action<string> handleIpccCode)
         {
             DbCommand cmd = CmdFactory.getDbCommand();
 
             xmlRecord.ReadToFollowing("countryCode");
             string countryCode = xmlRecord.ReadString().Replace("'", "''");
 
-            xmlRecord.ReadToFollowing("drabebexCode");
-            string drabebexCode = xmlRecord.ReadString();
-            if (!drabebexList.Contains(drabebexCode))
+            xmlRecord.ReadToFollowing("ipccCode");
+            string ipccCode = xmlRecord.ReadString();
+            if (!ipccList.Contains(ipccCode))
                 return;
-            handleDrabebexCode(drabebexCode);
+            handleIpccCode(ipccCode);
 
-            DrabebexCategory drabebex = Managers.MngDrabebexCategory.GetItem(drabebexCode);
-            if (drabebex.LandTypeConversionDataEmpty)
-                drabebex.FillLandTypeConversionData();
-            int ltIdInitial = drabebex.LandTypeIdInitial;
+            IpccCategory ipcc = Managers.MngIpccCategory.GetItem(ipccCode);
+            if (ipcc.LandTypeConversionDataEmpty)
+                ipcc.FillLandTypeConversionData();
+            int ltIdInitial = ipcc.LandTypeIdInitial;
 
             xmlRecord.ReadToFollowing("cltIdInit");
             string cltIdInitial = xmlRecord.ReadString();
@@ -531,9 +531,9 @@ namespace PRILANIX
             if (LandType.LandTypeImportIds[ltIdInitial].ContainsKey(Convert.ToInt32(cltIdInitial)) &&
                 LandType.LandTypeImportIds[3].ContainsKey(Convert.ToInt32(cltIdFinal)))
             {
-                string strSQL = "INSERT INTO worksheet_3B3_3 (inventory_id, country_code, drabebex_code, clt_id_init, clt_id_final, ";
+                string strSQL = "INSERT INTO worksheet_3B3_3 (inventory_id, country_code, ipcc_code, clt_id_init, clt_id_final, ";
                 strSQL += "vegetation, growth_rate, cs_removed, documentation) VALUES (";
-                strSQL += ShrItems.CurrentInventory.InventoryId + ", '" + countryCode + "', '" + drabebexCode + "', ";
+                strSQL += ShrItems.CurrentInventory.InventoryId + ", '" + countryCode + "', '" + ipccCode + "', ";
                 strSQL += LandType.LandTypeImportIds[ltIdInitial][Convert.ToInt32(cltIdInitial)] + ", ";
                 strSQL += LandType.LandTypeImportIds[3][Convert.ToInt32(cltIdFinal)] + ", ";
                 strSQL += vegetation + ", " + growthRate + ", " + csRemoved + ", ";
@@ -541,11 +541,11 @@ namespace PRILANIX
                 cmd.CommandText = strSQL;
                 CmdExecutor.executeNonQuery(cmd);
 
-                InitializeData(countryCode, drabebexCode, Managers.MngLandType.GetItem(ltIdInitial).GetCustomLandType(LandType.LandTypeImportIds[ltIdInitial][Convert.ToInt32(cltIdInitial)]), Managers.MngLandType.GetItem(3).GetCustomLandType(LandType.LandTypeImportIds[3][Convert.ToInt32(cltIdFinal)]));
+                InitializeData(countryCode, ipccCode, Managers.MngLandType.GetItem(ltIdInitial).GetCustomLandType(LandType.LandTypeImportIds[ltIdInitial][Convert.ToInt32(cltIdInitial)]), Managers.MngLandType.GetItem(3).GetCustomLandType(LandType.LandTypeImportIds[3][Convert.ToInt32(cltIdFinal)]));
             }
         }
 
-        public override void ClearDatabaseTables(int inventoryId, string drabebexCode)
+        public override void ClearDatabaseTables(int inventoryId, string ipccCode)
         {
             DbCommand cmd = CmdFactory.getDbCommand();
             string strSQL = string.Empty;
@@ -553,15 +553,15 @@ namespace PRILANIX
             strSQL = "DELETE FROM worksheet_3B3_3 WHERE ";
             strSQL += "country_code = '" + LandType.LandTypeImportCountryCode + "' AND ";
             strSQL += "inventory_id = " + inventoryId + " AND ";
-            strSQL += "drabebex_code = '" + drabebexCode + "'";
+            strSQL += "ipcc_code = '" + ipccCode + "'";
             cmd.CommandText = strSQL;
             CmdExecutor.executeNonQuery(cmd);
         }
 
-        public override void AddEmissions(DataRow row, short year, DrabebexAggList drabebexAggList)
+        public override void AddEmissions(DataRow row, short year, IpccAggList ipccAggList)
         {
             row["em_co2"] = (double)row["em_co2"] +
-                this.ComputeEmissions(year, drabebexAggList.DrabebexCodeList, (short)1, drabebexAggList.DrabebexCode96).ToGg().Value;
+                this.ComputeEmissions(year, ipccAggList.IpccCodeList, (short)1, ipccAggList.IpccCode96).ToGg().Value;
         }
 
         public override void FillUncertaintyAnalysisDataTable(UncertaintyAnalysisDataTable uaDataTable, short yearBase, short yearT)
@@ -569,7 +569,7 @@ namespace PRILANIX
         }
         #endregion
 
-        public bool DataInitialized(string countryCode, int inventoryId, string drabebexCode, ICustomLandType cltI, ICustomLandType cltF)
+        public bool DataInitialized(string countryCode, int inventoryId, string ipccCode, ICustomLandType cltI, ICustomLandType cltF)
         {
             DbCommand cmd = CmdFactory.getDbCommand();
             string strSQL = string.Empty;
@@ -577,7 +577,7 @@ namespace PRILANIX
             strSQL = "SELECT COUNT(*) FROM worksheet_3B3_3 WHERE ";
             strSQL += "inventory_id = " + inventoryId + " AND ";
             strSQL += "country_code = '" + countryCode + "' AND ";
-            strSQL += "drabebex_code = '" + drabebexCode + "' AND ";
+            strSQL += "ipcc_code = '" + ipccCode + "' AND ";
             strSQL += "clt_id_init = " + cltI.Id + " AND ";
             strSQL += "clt_id_final = " + cltF.Id;
             cmd.CommandText = strSQL;
@@ -588,27 +588,27 @@ namespace PRILANIX
             return true;
         }
 
-        public void InitializeData(string countryCode, string drabebexCode, ICustomLandType cltI, ICustomLandType cltF)
+        public void InitializeData(string countryCode, string ipccCode, ICustomLandType cltI, ICustomLandType cltF)
         {
             DbCommand cmd = CmdFactory.getDbCommand();
             string strSQL = string.Empty;
 
             foreach (KeyValuePair<int, short> pair in Inventory.GetExistingInventoryYears())
             {
-                if (!this.DataInitialized(countryCode, pair.Key, drabebexCode, cltI, cltF))
+                if (!this.DataInitialized(countryCode, pair.Key, ipccCode, cltI, cltF))
                 {
                     // herbaceous vegetation
-                    strSQL = "INSERT INTO worksheet_3B3_3 (inventory_id, country_code, drabebex_code, clt_id_init, clt_id_final, ";
+                    strSQL = "INSERT INTO worksheet_3B3_3 (inventory_id, country_code, ipcc_code, clt_id_init, clt_id_final, ";
                     strSQL += "vegetation, growth_rate, cs_removed, documentation) VALUES (";
-                    strSQL += pair.Key + ", '" + countryCode + "', '" + drabebexCode + "', ";
+                    strSQL += pair.Key + ", '" + countryCode + "', '" + ipccCode + "', ";
                     strSQL += cltI.Id + ", " + cltF.Id + ", 'Herbaceous', NULL, NULL, NULL)";
                     cmd.CommandText = strSQL;
                     CmdExecutor.executeNonQuery(cmd);
 
                     // woody vegetation
-                    strSQL = "INSERT INTO worksheet_3B3_3 (inventory_id, country_code, drabebex_code, clt_id_init, clt_id_final, ";
+                    strSQL = "INSERT INTO worksheet_3B3_3 (inventory_id, country_code, ipcc_code, clt_id_init, clt_id_final, ";
                     strSQL += "vegetation, growth_rate, cs_removed, documentation) VALUES (";
-                    strSQL += pair.Key + ", '" + countryCode + "', '" + drabebexCode + "', ";
+                    strSQL += pair.Key + ", '" + countryCode + "', '" + ipccCode + "', ";
                     strSQL += cltI.Id + ", " + cltF.Id + ", 'Woody', NULL, NULL, NULL)";
                     cmd.CommandText = strSQL;
                     CmdExecutor.executeNonQuery(cmd);
@@ -616,21 +616,21 @@ namespace PRILANIX
             }
         }
 
-        public IList<CarbonStockData> GetCarbonStockData(int inventoryId, string countryCode, string drabebexCode)
+        public IList<CarbonStockData> GetCarbonStockData(int inventoryId, string countryCode, string ipccCode)
         {
-            return GetCarbonStockData(inventoryId, countryCode, drabebexCode, "");
+            return GetCarbonStockData(inventoryId, countryCode, ipccCode, "");
         }
 
-        private IList<CarbonStockData> GetCarbonStockData(int inventoryId, string countryCode, string drabebexCode, string drabebexCode96)
+        private IList<CarbonStockData> GetCarbonStockData(int inventoryId, string countryCode, string ipccCode, string ipccCode96)
         {
-            if (drabebexCode96 == "5D")
+            if (ipccCode96 == "5D")
                 return new List<CarbonStockData>();
 
             DbCommand cmd = CmdFactory.getDbCommand();
             string strSQL = string.Empty;
-            DrabebexCategory drabebex = Managers.MngDrabebexCategory.GetItem(drabebexCode);
-            if (drabebex.LandTypeConversionDataEmpty)
-                drabebex.FillLandTypeConversionData();
+            IpccCategory ipcc = Managers.MngIpccCategory.GetItem(ipccCode);
+            if (ipcc.LandTypeConversionDataEmpty)
+                ipcc.FillLandTypeConversionData();
 
             strSQL = "SELECT m.area_change as area, ws.clt_id_init, ws.clt_id_final, ws.vegetation, ";
             strSQL += "ws.growth_rate, ws.cs_removed ";
@@ -638,21 +638,21 @@ namespace PRILANIX
             strSQL += "LEFT JOIN afolu_annual_area m ON (";
             strSQL += "m.inventory_id = ws.inventory_id AND ";
             strSQL += "m.country_code = ws.country_code AND ";
-            strSQL += "m.land_type_id_initial = " + drabebex.LandTypeIdInitial + " AND ";
+            strSQL += "m.land_type_id_initial = " + ipcc.LandTypeIdInitial + " AND ";
             strSQL += "m.land_type_id_final = 3 AND ";
             strSQL += "m.land_type_custom_id_initial = ws.clt_id_init AND ";
             strSQL += "m.land_type_custom_id_final = ws.clt_id_final)) ";
             strSQL += "WHERE ";
             strSQL += "ws.inventory_id = " + inventoryId + " AND ";
             strSQL += "ws.country_code = '" + countryCode + "' AND ";
-            strSQL += "ws.drabebex_code = '" + drabebexCode + "'";
+            strSQL += "ws.ipcc_code = '" + ipccCode + "'";
             cmd.CommandText = strSQL;
 
             double csIncrease = 0;
             double csDecrease = 0;
 
             CmdExecutor.executeReader(cmd, rd => {
-                ICustomLandType cltI = Managers.MngLandType.GetItem(drabebex.LandTypeIdInitial).GetCustomLandType((int)rd["clt_id_init"]);
+                ICustomLandType cltI = Managers.MngLandType.GetItem(ipcc.LandTypeIdInitial).GetCustomLandType((int)rd["clt_id_init"]);
                 CustomLandTypeGrassland cltF = Managers.MngLandType.GetItem(3).GetCustomLandType((int)rd["clt_id_final"]) as CustomLandTypeGrassland;
                 if (cltI == null || cltF == null)
                     return;
@@ -660,12 +660,12 @@ namespace PRILANIX
                 // reject transmission (works with the stated IF because no other transission is possible)
                 if (cltI.LandTypeCommonData.LandType.Abbr == "FL")
                 { // process only 5B
-                    if (drabebexCode96 == "5E")
+                    if (ipccCode96 == "5E")
                         return;
                 }
                 else
                 { // process only 5A
-                    if (drabebexCode96 == "5B")
+                    if (ipccCode96 == "5B")
                         return;
                 }
 

@@ -6,8 +6,6 @@ using System.Data.Common;
 using System.Globalization;
 using System.Xml;
 using Infragistics.Win.UltraWinGrid;
-using Spirit.Core;
-using Spirit.DataAccess;
 
 namespace PRILANIX {
 

@@ -155,7 +155,7 @@ namespace PRILANIX
                                 if (cltFinal.LandTypeCommonData.Managed)
                                 {
                                     // Discard records if CLT Final isn't "Peatland"
-                                    if (((CustomLandTypeWetland)cltFinal).CustomWetlandType != CustomLandTypeWetland.CustomWetlandTypeEnum.Peatland)
+                                    if (((CustomLandTypeWetland)cltFinal).CustomWetlandType != CustomLandTypeWetland.WetlandType.Peatland)
                                     {
                                         DeleteInvalidRecords(cltFinal);
                                         continue;
@@ -306,7 +306,7 @@ namespace PRILANIX
                 {
                     CustomLandTypeWetland cltFinal = Managers.MngLandType.GetItem(4).GetCustomLandType((int)rd["clt_id_final"]) as CustomLandTypeWetland;
 
-                    if ((cltFinal == null) || (cltFinal.CustomWetlandType != CustomLandTypeWetland.CustomWetlandTypeEnum.Peatland))
+                    if ((cltFinal == null) || (cltFinal.CustomWetlandType != CustomLandTypeWetland.WetlandType.Peatland))
                         return;
 
                     ipccValue += (Utilities.Convert2DoubleOrDefault(rd["area_rich"], 0) * cltFinal.DefaultEFValueRichNutrient + Utilities.Convert2DoubleOrDefault(rd["area_poor"], 0) * cltFinal.DefaultEFValuePoorNutrient) / 1000;
@@ -336,12 +336,12 @@ namespace PRILANIX
                 {
                     CustomLandTypeWetland cltInit = Managers.MngLandType.GetItem(4).GetCustomLandType((int)rd["land_type_custom_id_initial"]) as CustomLandTypeWetland;
 
-                    if ((cltInit == null) || (cltInit.CustomWetlandType != CustomLandTypeWetland.CustomWetlandTypeEnum.Peatland))
+                    if ((cltInit == null) || (cltInit.CustomWetlandType != CustomLandTypeWetland.WetlandType.Peatland))
                         return;
 
                     CustomLandTypeWetland cltFinal = Managers.MngLandType.GetItem(4).GetCustomLandType((int)rd["land_type_custom_id_final"]) as CustomLandTypeWetland;
 
-                    if ((cltFinal == null) || (cltFinal.CustomWetlandType != CustomLandTypeWetland.CustomWetlandTypeEnum.Peatland))
+                    if ((cltFinal == null) || (cltFinal.CustomWetlandType != CustomLandTypeWetland.WetlandType.Peatland))
                         return;
 
                     actList.Add(new Activity(Utilities.Convert2DoubleOrDefault(rd["area"], 0), "ha"));

@@ -4,7 +4,6 @@ using System.Data;
 using System.Collections;
 using System.Collections.Generic;
 using System.Xml;
-using Ecuset;
 
 using Infragistics.Win.UltraWinCalcManager;
 using Infragistics.Win.UltraWinGrid;
@@ -799,7 +798,7 @@ namespace PRILANIX
 
             string sSql = string.Empty;
             
-            Dictionary<int, short> existingInventoryYears = Inventory.GetExistingInventoryYears();
+            Dictionary<int, short> existingInventoryYears = new Dictionary<int, short>(Inventory.GetExistingInventoryYears());
 
             foreach (KeyValuePair<int,short> pair in existingInventoryYears)
             {

@@ -9,7 +9,6 @@ using System.Data;
 
 using Infragistics.Win.UltraWinGrid;
 
-using ShrItems = PRILANIX.ShrGlobalItems;
 
 namespace PRILANIX
 {
@@ -133,7 +132,7 @@ namespace PRILANIX
                 // Clean incorrect transissions
                 foreach (ICustomLandType cltI in ltInitial.ListCustomLandType)
                 {
-                    if (((CustomLandTypeWetland)cltI).CustomWetlandType != CustomLandTypeWetland.WetlandType.CL_08)
+                    if (((CustomLandTypeWetland)cltI).CustomWetlandType != CustomLandTypeWetland.WetlandType.Peatland)
                     {
                         // This kind of Land is not valid for this activity.
                         LandTypeCommonData.DeleteTransition("worksheet_3B4_4", cltI, null);
@@ -145,7 +144,7 @@ namespace PRILANIX
                     {
 						if (cltF.LandTypeCommonData.Managed)
 						{
-							if (((CustomLandTypeWetland)cltF).CustomWetlandType != CustomLandTypeWetland.WetlandType.CL_08)
+							if (((CustomLandTypeWetland)cltF).CustomWetlandType != CustomLandTypeWetland.WetlandType.Peatland)
 							{
 								// This kind of Land is not valid for this activity.
 								LandTypeCommonData.DeleteTransition("worksheet_3B4_4", cltI, cltF);

@@ -38,9 +38,9 @@ namespace PRILANIX
 			DbCommand dbCommand = CmdFactory.getDbCommand();
 
 			string query = String.Empty;
-			query = "INSERT INTO worksheet_3B5_3 (inventory_id, country_code, drabebex_code, clt_id_init, clt_id_final, ";
+			query = "INSERT INTO worksheet_3B5_3 (inventory_id, country_code, ipcc_code, clt_id_init, clt_id_final, ";
 			query += "vegetation, dead_wood_new, dead_wood_old, time_period, documentation) ";
-			query += "SELECT " + targetInventory.InventoryId.ToString() + ", country_code, drabebex_code, clt_id_init, clt_id_final, ";
+			query += "SELECT " + targetInventory.InventoryId.ToString() + ", country_code, ipcc_code, clt_id_init, clt_id_final, ";
 			query += "vegetation, dead_wood_new, dead_wood_old, time_period, documentation ";
 			query += "FROM worksheet_3B5_3 WHERE ";
 			query += "inventory_id = " + sourceInventory.InventoryId.ToString();
@@ -72,33 +72,33 @@ namespace PRILANIX
 			get { return getText(636); }
 		}
 
-		public override void InitializeDrabebexDataTable(DrabebexDataTable drabebexDataTable)
+		public override void InitializeIpccDataTable(IpccDataTable ipccDataTable)
 		{
-			drabebexDataTable.Clear();
-			drabebexDataTable.Columns.Clear();
+			ipccDataTable.Clear();
+			ipccDataTable.Columns.Clear();
 
 			DataColumn column = null;
 
-			if (ShrItems.DrabebexCategory.LandTypeConversionDataEmpty)
+			if (ShrItems.IpccCategory.LandTypeConversionDataEmpty)
 			{
-				ShrItems.DrabebexCategory.FillLandTypeConversionData();
+				ShrItems.IpccCategory.FillLandTypeConversionData();
 			}
 
-			RowIdentifier = new TimeseriesRowIdentifier(drabebexDataTable.TableName);
+			RowIdentifier = new TimeseriesRowIdentifier(ipccDataTable.TableName);
 			this.Parameters.Clear();
 
 			column = new DataColumn("record_id", System.Type.GetType("System.Int32"));
 			column.AllowDBNull = true;
-			drabebexDataTable.Columns.Add(column);
+			ipccDataTable.Columns.Add(column);
 
 			// setting init land type fields
 			column = new DataColumn("LandTypeInit", System.Type.GetType("PRILANIX.LandType"));
 			column.ReadOnly = true;
-			drabebexDataTable.Columns.Add(column);
+			ipccDataTable.Columns.Add(column);
 
 			column = new DataColumn("CustomLandTypeInit", System.Type.GetType("PRILANIX.ICustomLandType"));
 			column.ReadOnly = true;
-			drabebexDataTable.Columns.Add(column);
+			ipccDataTable.Columns.Add(column);
 
 			RowIdentifier.Parameters.Add(new RowIdentifierParameter<String, int>
 			(
@@ -108,17 +108,17 @@ namespace PRILANIX
 				"clt_id_Init"
 			)
 			{
-				Expression = "(SELECT clt.custom_name FROM " + LandTypeCommonData.GetTableNameByLandTypeId(ShrItems.DrabebexCategory.LandTypeIdInitial) + " clt WHERE clt.ID = " + drabebexDataTable.TableName + ".clt_id_Init)"
+				Expression = "(SELECT clt.custom_name FROM " + LandTypeCommonData.GetTableNameByLandTypeId(ShrItems.IpccCategory.LandTypeIdInitial) + " clt WHERE clt.ID = " + ipccDataTable.TableName + ".clt_id_Init)"
 			});
 
 			// setting final land type fields
 			column = new DataColumn("LandTypeFinal", System.Type.GetType("PRILANIX.LandType"));
 			column.ReadOnly = true;
-			drabebexDataTable.Columns.Add(column);
+			ipccDataTable.Columns.Add(column);
 
 			column = new DataColumn("CustomLandTypeFinal", System.Type.GetType("PRILANIX.ICustomLandType"));
 			column.ReadOnly = true;
-			drabebexDataTable.Columns.Add(column);
+			ipccDataTable.Columns.Add(column);
 
 			// 5 = to "Settlement"
 			RowIdentifier.Parameters.Add(new RowIdentifierParameter<String, int>
@@ -129,48 +129,48 @@ namespace PRILANIX
 				"clt_id_final"
 			)
 			{
-				Expression = "(SELECT clt.custom_name FROM custom_settlement_type clt WHERE clt.ID = " + drabebexDataTable.TableName + ".clt_id_final)"
+				Expression = "(SELECT clt.custom_name FROM custom_settlement_type clt WHERE clt.ID = " + ipccDataTable.TableName + ".clt_id_final)"
 			});
 
 			column = new DataColumn("vegetation", System.Type.GetType("System.String"));
 			column.ReadOnly = true;
-			drabebexDataTable.Columns.Add(column);
+			ipccDataTable.Columns.Add(column);
 			RowIdentifier.Parameters.Add(new RowIdentifierParameter<String, String>(column, this.VegetationType));
 
 			column = new DataColumn("area", System.Type.GetType("System.Double"));
 			column.ReadOnly = true;
-			drabebexDataTable.Columns.Add(column);
+			ipccDataTable.Columns.Add(column);
 
 			column = new DataColumn("dead_wood_old", System.Type.GetType("System.Double"));
 			column.DefaultValue = 0d;
-			drabebexDataTable.Columns.Add(column);
+			ipccDataTable.Columns.Add(column);
 			this.Parameters.Add(new TimeseriesParameter<Double?, Int32>(column, this.DeadWoodOld, ParameterType.Other));
 
 			column = new DataColumn("dead_wood_new", System.Type.GetType("System.Double"));
-			drabebexDataTable.Columns.Add(column);
+			ipccDataTable.Columns.Add(column);
 			this.Parameters.Add(new TimeseriesParameter<Double?, Int32>(column, this.DeadWoodNew, ParameterType.Other));
 
 			column = new DataColumn("time_period", System.Type.GetType("System.Int16"));
 			column.DefaultValue = (Int16)20;
-			drabebexDataTable.Columns.Add(column);
+			ipccDataTable.Columns.Add(column);
 			this.Parameters.Add(new TimeseriesParameter<Int16?, Int32>(column, this.TimePeriod, ParameterType.Other));
 
 			column = new DataColumn("documentation", System.Type.GetType("System.String"));
 			column.AllowDBNull = true;
-			drabebexDataTable.Columns.Add(column);
+			ipccDataTable.Columns.Add(column);
 		}
 
-		protected override void FillWorksheetData(DrabebexDataTable drabebexDataTable)
+		protected override void FillWorksheetData(IpccDataTable ipccDataTable)
 		{
 			DbCommand dbCommand = CmdFactory.getDbCommand();
 
 			string query = "";
-			drabebexDataTable.Clear();
+			ipccDataTable.Clear();
 
 			try
 			{
-				LandType ltInitial = Managers.MngLandType.GetItem(ShrItems.DrabebexCategory.LandTypeIdInitial);
-				LandType ltFinal = Managers.MngLandType.GetItem(ShrItems.DrabebexCategory.LandTypeIdFinal);
+				LandType ltInitial = Managers.MngLandType.GetItem(ShrItems.IpccCategory.LandTypeIdInitial);
+				LandType ltFinal = Managers.MngLandType.GetItem(ShrItems.IpccCategory.LandTypeIdFinal);
 
 				foreach (ICustomLandType cltInitial in ltInitial.ListCustomLandType)
 				{
@@ -184,7 +184,7 @@ namespace PRILANIX
 							}
 							else
 							{
-								InitializeData(ShrItems.Country.Code, ShrItems.DrabebexCategory.DrabebexCode, cltInitial, cltFinal);
+								InitializeData(ShrItems.Country.Code, ShrItems.IpccCategory.IpccCode, cltInitial, cltFinal);
 							}
 						}
 					}
@@ -202,7 +202,7 @@ namespace PRILANIX
 				query += "WHERE ";
 				query += "a.inventory_id = " + ShrItems.CurrentInventory.InventoryId.ToString() + " AND ";
 				query += "a.country_code = '" + ShrItems.Country.Code + "' AND ";
-				query += "a.drabebex_code = '" + ShrItems.DrabebexCategory.DrabebexCode + "' ";
+				query += "a.ipcc_code = '" + ShrItems.IpccCategory.IpccCode + "' ";
 				query += "ORDER BY a.clt_id_init, a.clt_id_final, a.vegetation";
 
 				dbCommand.CommandText = query;
@@ -219,7 +219,7 @@ namespace PRILANIX
 							clt = ltInitial.GetCustomLandType((int)rd["clt_id_init"]) as CustomLandTypeForest;
 						}
 
-						DataRow row = drabebexDataTable.NewRow();
+						DataRow row = ipccDataTable.NewRow();
 						row["record_id"] = rd["record_id"];
 
 						row["LandTypeInit"] = ltInitial;
@@ -243,7 +243,7 @@ namespace PRILANIX
 						row["time_period"] = rd["time_period"];
 						row["documentation"] = rd["documentation"];
 
-						drabebexDataTable.Rows.Add(row);
+						ipccDataTable.Rows.Add(row);
 					}
 				);
 			}
@@ -280,22 +280,22 @@ namespace PRILANIX
 			// nothing to do here
 		}
 
-		public override void InitializeEFTable(DrabebexEfTable efTable)
+		public override void InitializeEFTable(IpccEfTable efTable)
 		{
 			// nothing to do here
 		}
 
-		public override void fillEFTable(DrabebexEfTable efTable, CrateEFParams param)
+		public override void fillEFTable(IpccEfTable efTable, CrateEFParams param)
 		{
 			// nothing to do here
 		}
 
-		public override Emission ComputeEmissions(short inventoryYear, ArrayList drabebexCodeList, short gasId)
+		public override Emission ComputeEmissions(short inventoryYear, ArrayList ipccCodeList, short gasId)
 		{
-			return ComputeEmissions(inventoryYear, drabebexCodeList, gasId, "");
+			return ComputeEmissions(inventoryYear, ipccCodeList, gasId, "");
 		}
 
-		private Emission ComputeEmissions(short inventoryYear, ArrayList drabebexCodeList, short gasId, string drabebexCode96)
+		private Emission ComputeEmissions(short inventoryYear, ArrayList ipccCodeList, short gasId, string ipccCode96)
 		{
 			if (gasId != 1)
 			{
@@ -317,16 +317,16 @@ namespace PRILANIX
 
 			IList<CarbonStockData> csd;
 
-			foreach (string drabebexCode in drabebexCodeList)
+			foreach (string ipccCode in ipccCodeList)
 			{
-				csd = GetCarbonStockData(currentInventoryId, ShrItems.Country.Code, drabebexCode, drabebexCode96);
+				csd = GetCarbonStockData(currentInventoryId, ShrItems.Country.Code, ipccCode, ipccCode96);
 				emission += CarbonStockData.ComputeEmissions(csd);
 			}
 
 			return emission;
 		}
 
-		public override IList<Activity> GetActivityList(short inventoryYear, string drabebexCode)
+		public override IList<Activity> GetActivityList(short inventoryYear, string ipccCode)
 		{
 			return null;
 		}
@@ -339,7 +339,7 @@ namespace PRILANIX
 			query = "SELECT ad_u_lower, ad_u_upper FROM uncertainty_ad_ext WHERE ";
 			query += "country_code = '" + ShrItems.Country.Code + "' AND ";
 			query += "inventory_id = " + param.InventoryId.ToString() + " AND ";
-			query += "drabebex_code = '" + param.DrabebexCategory.DrabebexCode + "' AND ";
+			query += "ipcc_code = '" + param.IpccCategory.IpccCode + "' AND ";
 			query += "worksheet = 'worksheet_3B5_1'";
 
 			dbCommand.CommandText = query;
@@ -363,7 +363,7 @@ namespace PRILANIX
 			query = "SELECT ef_u_lower, ef_u_upper FROM uncertainty_ef_ext WHERE ";
 			query += "country_code = '" + ShrItems.Country.Code + "' AND ";
 			query += "inventory_id = " + param.InventoryId.ToString() + " AND ";
-			query += "drabebex_code = '" + param.DrabebexCategory.DrabebexCode + "' AND ";
+			query += "ipcc_code = '" + param.IpccCategory.IpccCode + "' AND ";
 			query += "worksheet = 'worksheet_3B5_1' AND ";
 			query += "gas_id = " + param.Gas.Id.ToString();
 
@@ -391,17 +391,17 @@ namespace PRILANIX
 			query += "WHERE ";
 			query += "country_code = '" + ShrItems.Country.Code + "' AND ";
 			query += "inventory_id = " + ShrItems.CurrentInventory.InventoryId.ToString() + " AND ";
-			query += "drabebex_code = '" + param.DrabebexCategory.DrabebexCode + "' AND ";
+			query += "ipcc_code = '" + param.IpccCategory.IpccCode + "' AND ";
 			query += "worksheet = 'worksheet_3B5_1'";
 
 			dbCommand.CommandText = query;
 
 			if (CmdExecutor.executeNonQuery(dbCommand) == 0)
 			{
-				query = "INSERT INTO uncertainty_ad_ext (country_code, inventory_id, drabebex_code, worksheet, ad_u_lower, ad_u_upper) VALUES (";
+				query = "INSERT INTO uncertainty_ad_ext (country_code, inventory_id, ipcc_code, worksheet, ad_u_lower, ad_u_upper) VALUES (";
 				query += "'" + ShrItems.Country.Code + "', ";
 				query += ShrItems.CurrentInventory.InventoryId.ToString() + ", ";
-				query += "'" + param.DrabebexCategory.DrabebexCode + "', ";
+				query += "'" + param.IpccCategory.IpccCode + "', ";
 				query += "'worksheet_3B5_1', ";
 				query += Utilities.ToCultureInvariantString(adLimits.LowerLimit) + ", ";
 				query += Utilities.ToCultureInvariantString(adLimits.UpperLimit) + ")";
@@ -422,7 +422,7 @@ namespace PRILANIX
 			query += "WHERE ";
 			query += "country_code = '" + ShrItems.Country.Code + "' AND ";
 			query += "inventory_id = " + ShrItems.CurrentInventory.InventoryId.ToString() + " AND ";
-			query += "drabebex_code = '" + param.DrabebexCategory.DrabebexCode + "' AND ";
+			query += "ipcc_code = '" + param.IpccCategory.IpccCode + "' AND ";
 			query += "worksheet = 'worksheet_3B5_1' AND ";
 			query += "gas_id = " + param.Gas.Id.ToString();
 
@@ -430,10 +430,10 @@ namespace PRILANIX
 
 			if (CmdExecutor.executeNonQuery(dbCommand) == 0)
 			{
-				query = "INSERT INTO uncertainty_ef_ext (country_code, inventory_id, drabebex_code, worksheet, gas_id, ef_u_lower, ef_u_upper) VALUES (";
+				query = "INSERT INTO uncertainty_ef_ext (country_code, inventory_id, ipcc_code, worksheet, gas_id, ef_u_lower, ef_u_upper) VALUES (";
 				query += "'" + ShrItems.Country.Code + "', ";
 				query += ShrItems.CurrentInventory.InventoryId.ToString() + ", ";
-				query += "'" + param.DrabebexCategory.DrabebexCode + "', ";
+				query += "'" + param.IpccCategory.IpccCode + "', ";
 				query += "'worksheet_3B5_1', ";
 				query += param.Gas.Id.ToString() + ", ";
 				query += Utilities.ToCultureInvariantString(efLimits.LowerLimit) + ", ";
@@ -444,7 +444,7 @@ namespace PRILANIX
 			}
 		}
 
-		protected override void FillXmlWorksheetData(XmlElement xmlRootElement, string drabebexCode)
+		protected override void FillXmlWorksheetData(XmlElement xmlRootElement, string ipccCode)
 		{
 			DbCommand dbCommand = CmdFactory.getDbCommand();
 
@@ -454,7 +454,7 @@ namespace PRILANIX
 			query += "FROM worksheet_3B5_3 WHERE ";
 			query += "inventory_id = " + ShrItems.CurrentInventory.InventoryId.ToString() + " AND ";
 			query += "country_code = '" + ShrItems.Country.Code + "' AND ";
-			query += "drabebex_code = '" + drabebexCode + "'";
+			query += "ipcc_code = '" + ipccCode + "'";
 			dbCommand.CommandText = query;
 
 			CmdExecutor.executeReader
@@ -470,8 +470,8 @@ namespace PRILANIX
 					xmlDataElement.InnerText = ShrItems.Country.Code;
 					xmlWorksheetElement.AppendChild(xmlDataElement);
 
-					xmlDataElement = xmlRootElement.OwnerDocument.CreateElement("drabebexCode");
-					xmlDataElement.InnerText = drabebexCode;
+					xmlDataElement = xmlRootElement.OwnerDocument.CreateElement("ipccCode");
+					xmlDataElement.InnerText = ipccCode;
 					xmlWorksheetElement.AppendChild(xmlDataElement);
 
 					xmlDataElement = xmlRootElement.OwnerDocument.CreateElement("cltIdInit");
@@ -550,33 +550,33 @@ namespace PRILANIX
 			return Double.Parse(value, NumberStyles.Float, CultureInfo.InvariantCulture).ToString("R", CultureInfo.InvariantCulture);
 		}
 
-		public override void SaveXmlRecord(XmlReader xmlRecord, ArrayList drabebexList, Action<string> handleDrabebexCode)
+		public override void SaveXmlRecord(XmlReader xmlRecord, ArrayList ipccList, Action<string> handleIpccCode)
 		{
 			DbCommand dbCommand = CmdFactory.getDbCommand();
 
 			xmlRecord.ReadToFollowing("countryCode");
-			String query, code, drabebexCode;
+			String query, code, ipccCode;
 
 			code = xmlRecord.ReadString();
-			xmlRecord.ReadToFollowing("drabebexCode");
-			drabebexCode = xmlRecord.ReadString();
+			xmlRecord.ReadToFollowing("ipccCode");
+			ipccCode = xmlRecord.ReadString();
 
-			if (!drabebexList.Contains(drabebexCode))
+			if (!ipccList.Contains(ipccCode))
 			{
 				return;
 			}
 
-			handleDrabebexCode(drabebexCode);
+			handleIpccCode(ipccCode);
 
 			String cIi, cIf, v, dWN, dWO, tP, dl;
-			DrabebexCategory drabebex = Managers.MngDrabebexCategory.GetItem(drabebexCode);
+			IpccCategory ipcc = Managers.MngIpccCategory.GetItem(ipccCode);
 
-			if (drabebex.LandTypeConversionDataEmpty)
+			if (ipcc.LandTypeConversionDataEmpty)
 			{
-				drabebex.FillLandTypeConversionData();
+				ipcc.FillLandTypeConversionData();
 			}
 
-			int cltIId = drabebex.LandTypeIdInitial;
+			int cltIId = ipcc.LandTypeIdInitial;
 
 			xmlRecord.ReadToFollowing("cltIdInit");
 			cIi = xmlRecord.ReadString();
@@ -631,9 +631,9 @@ namespace PRILANIX
 			// validate the import records
 			if (LandType.LandTypeImportIds[cltIId].ContainsKey(Convert.ToInt32(cIi)) && LandType.LandTypeImportIds[5].ContainsKey(Convert.ToInt32(cIf)))
 			{
-				query = "INSERT INTO worksheet_3B5_3 (inventory_id, country_code, drabebex_code, clt_id_init, clt_id_final, ";
+				query = "INSERT INTO worksheet_3B5_3 (inventory_id, country_code, ipcc_code, clt_id_init, clt_id_final, ";
 				query += "vegetation, dead_wood_new, dead_wood_old, time_period, documentation) VALUES (";
-				query = query + ShrItems.CurrentInventory.InventoryId + ", '" + code.Replace("'", "''") + "', '" + drabebexCode.Replace("'", "''") + "', ";
+				query = query + ShrItems.CurrentInventory.InventoryId + ", '" + code.Replace("'", "''") + "', '" + ipccCode.Replace("'", "''") + "', ";
 				query = query + LandType.LandTypeImportIds[cltIId][Convert.ToInt32(cIi)] + ", ";
 				// 5 => land type "Settlement"
 				query = query + LandType.LandTypeImportIds[5][Convert.ToInt32(cIf)] + ", ";
@@ -643,11 +643,11 @@ namespace PRILANIX
 				dbCommand.CommandText = query;
 				CmdExecutor.executeNonQuery(dbCommand);
 
-				InitializeData(code, drabebexCode, Managers.MngLandType.GetItem(cltIId).GetCustomLandType(LandType.LandTypeImportIds[cltIId][Convert.ToInt32(cIi)]), Managers.MngLandType.GetItem(5).GetCustomLandType(LandType.LandTypeImportIds[5][Convert.ToInt32(cIf)]));
+				InitializeData(code, ipccCode, Managers.MngLandType.GetItem(cltIId).GetCustomLandType(LandType.LandTypeImportIds[cltIId][Convert.ToInt32(cIi)]), Managers.MngLandType.GetItem(5).GetCustomLandType(LandType.LandTypeImportIds[5][Convert.ToInt32(cIf)]));
 			}
 		}
 
-		public override void ClearDatabaseTables(int inventoryId, string drabebexCode)
+		public override void ClearDatabaseTables(int inventoryId, string ipccCode)
 		{
 			DbCommand dbCommand = CmdFactory.getDbCommand();
 			string query = string.Empty;
@@ -655,14 +655,14 @@ namespace PRILANIX
 			query = "DELETE FROM worksheet_3B5_3 WHERE ";
 			query += "country_code = '" + LandType.LandTypeImportCountryCode + "' AND ";
 			query += "inventory_id = " + inventoryId.ToString() + " AND ";
-			query += "drabebex_code = '" + drabebexCode + "'";
+			query += "ipcc_code = '" + ipccCode + "'";
 			dbCommand.CommandText = query;
 			CmdExecutor.executeNonQuery(dbCommand);
 		}
 
-		public override void AddEmissions(System.Data.DataRow row, Int16 year, DrabebexAggList drabebexAggList)
+		public override void AddEmissions(System.Data.DataRow row, Int16 year, IpccAggList ipccAggList)
 		{
-			row["em_co2"] = (double)row["em_co2"] + ComputeEmissions(year, drabebexAggList.DrabebexCodeList, (Int16)1, drabebexAggList.DrabebexCode96).ToGg().Value;
+			row["em_co2"] = (double)row["em_co2"] + ComputeEmissions(year, ipccAggList.IpccCodeList, (Int16)1, ipccAggList.IpccCode96).ToGg().Value;
 		}
 
 		public override void FillUncertaintyAnalysisDataTable(UncertaintyAnalysisDataTable uaDataTable, short yearBase, short yearT)
@@ -670,7 +670,7 @@ namespace PRILANIX
 			// nothing to do here
 		}
 
-		public bool DataInitialized(string countryCode, int inventoryId, string drabebexCode, ICustomLandType cltI, ICustomLandType cltF)
+		public bool DataInitialized(string countryCode, int inventoryId, string ipccCode, ICustomLandType cltI, ICustomLandType cltF)
 		{
 			DbCommand dbCommand = CmdFactory.getDbCommand();
 			string query = string.Empty;
@@ -678,13 +678,13 @@ namespace PRILANIX
 			query = "SELECT COUNT(*) FROM worksheet_3B5_3 WHERE ";
 			query += "inventory_id = " + inventoryId.ToString() + " AND ";
 			query += "country_code = @country_code AND ";
-			query += "drabebex_code = @drabebex_code AND ";
+			query += "ipcc_code = @ipcc_code AND ";
 			query += "clt_id_init = " + cltI.Id.ToString() + " AND ";
 			query += "clt_id_final = " + cltF.Id.ToString();
 
 			dbCommand.CommandText = query;
 			AddParameter(dbCommand, "@country_code", countryCode);
-			AddParameter(dbCommand, "@drabebex_code", drabebexCode);
+			AddParameter(dbCommand, "@ipcc_code", ipccCode);
 
 			if ((int)CmdExecutor.executeScalar(dbCommand) == 0)
 			{
@@ -694,29 +694,29 @@ namespace PRILANIX
 			return true;
 		}
 
-		public void InitializeData(string countryCode, string drabebexCode, ICustomLandType cltI, ICustomLandType cltF)
+		public void InitializeData(string countryCode, string ipccCode, ICustomLandType cltI, ICustomLandType cltF)
 		{
 			DbCommand dbCommand = CmdFactory.getDbCommand();
 			string query = string.Empty;
 
 			foreach (var year in Inventory.GetExistingInventoryYears())
 			{
-				if ((!DataInitialized(countryCode, year.Key, drabebexCode, cltI, cltF)))
+				if ((!DataInitialized(countryCode, year.Key, ipccCode, cltI, cltF)))
 				{
 					dbCommand.Parameters.Clear();
 					AddParameter(dbCommand, "@country_code", countryCode);
-					AddParameter(dbCommand, "@drabebex_code", drabebexCode);
+					AddParameter(dbCommand, "@ipcc_code", ipccCode);
 
-					query = "INSERT INTO worksheet_3B5_3 (inventory_id, country_code, drabebex_code, clt_id_init, clt_id_final, ";
+					query = "INSERT INTO worksheet_3B5_3 (inventory_id, country_code, ipcc_code, clt_id_init, clt_id_final, ";
 					query += "vegetation, dead_wood_new, dead_wood_old, time_period, documentation) VALUES (";
-					query += year.Key + ", @country_code, @drabebex_code, " + cltI.Id + ", " + cltF.Id + ", 'Deadwood', 0, NULL, 1, NULL)";
+					query += year.Key + ", @country_code, @ipcc_code, " + cltI.Id + ", " + cltF.Id + ", 'Deadwood', 0, NULL, 1, NULL)";
 
 					dbCommand.CommandText = query;
 					CmdExecutor.executeNonQuery(dbCommand);
 
-					query = "INSERT INTO worksheet_3B5_3 (inventory_id, country_code, drabebex_code, clt_id_init, clt_id_final, ";
+					query = "INSERT INTO worksheet_3B5_3 (inventory_id, country_code, ipcc_code, clt_id_init, clt_id_final, ";
 					query += "vegetation, dead_wood_new, dead_wood_old, time_period, documentation) VALUES (";
-					query += year.Key + ", @country_code, @drabebex_code, " + cltI.Id + ", " + cltF.Id + ", 'Litter', 0, NULL, 1, NULL)";
+					query += year.Key + ", @country_code, @ipcc_code, " + cltI.Id + ", " + cltF.Id + ", 'Litter', 0, NULL, 1, NULL)";
 
 					dbCommand.CommandText = query;
 					CmdExecutor.executeNonQuery(dbCommand);
@@ -726,7 +726,7 @@ namespace PRILANIX
 
 		protected override void OnNewTimeseriesCell(ITimeseriesCell tsCell, IDataRecord rd)
 		{
-			if ((ShrItems.DrabebexCategory.LandTypeIdInitial == 1) && (tsCell.Parameter.DbColumnName == "dead_wood_old" && (Utilities.Convert2StringOrDefault(rd["vegetation"], string.Empty).ToLower() == "litter")))
+			if ((ShrItems.IpccCategory.LandTypeIdInitial == 1) && (tsCell.Parameter.DbColumnName == "dead_wood_old" && (Utilities.Convert2StringOrDefault(rd["vegetation"], string.Empty).ToLower() == "litter")))
 			{
 				CustomLandTypeForest clt = Managers.MngLandType.GetItem(1).GetCustomLandType((int)rd["clt_id_init"]) as CustomLandTypeForest;
 
@@ -739,14 +739,14 @@ namespace PRILANIX
 			}
 		}
 
-		public IList<CarbonStockData> GetCarbonStockData(int inventoryId, string countryCode, string drabebexCode)
+		public IList<CarbonStockData> GetCarbonStockData(int inventoryId, string countryCode, string ipccCode)
 		{
-			return GetCarbonStockData(inventoryId, countryCode, drabebexCode, "");
+			return GetCarbonStockData(inventoryId, countryCode, ipccCode, "");
 		}
 
-		private IList<CarbonStockData> GetCarbonStockData(int inventoryId, string countryCode, string drabebexCode, string drabebexCode96)
+		private IList<CarbonStockData> GetCarbonStockData(int inventoryId, string countryCode, string ipccCode, string ipccCode96)
 		{
-			if (drabebexCode96 == "5D")
+			if (ipccCode96 == "5D")
 			{
 				return new List<CarbonStockData>();
 			}
@@ -754,11 +754,11 @@ namespace PRILANIX
 			DbCommand dbCommand = CmdFactory.getDbCommand();
 			string query = string.Empty;
 
-			DrabebexCategory drabebex = Managers.MngDrabebexCategory.GetItem(drabebexCode);
+			IpccCategory ipcc = Managers.MngIpccCategory.GetItem(ipccCode);
 
-			if (drabebex.LandTypeConversionDataEmpty)
+			if (ipcc.LandTypeConversionDataEmpty)
 			{
-				drabebex.FillLandTypeConversionData();
+				ipcc.FillLandTypeConversionData();
 			}
 
 			query = "SELECT m.area_change as area, ws.dead_wood_new, ws.dead_wood_old, ws.time_period, ws.clt_id_init, ws.vegetation ";
@@ -766,7 +766,7 @@ namespace PRILANIX
 			query += "LEFT JOIN afolu_annual_area m ON (";
 			query += "m.inventory_id = ws.inventory_id AND ";
 			query += "m.country_code = ws.country_code AND ";
-			query += "m.land_type_id_initial = " + drabebex.LandTypeIdInitial.ToString() + " AND ";
+			query += "m.land_type_id_initial = " + ipcc.LandTypeIdInitial.ToString() + " AND ";
 			// 5 = Settlement
 			query += "m.land_type_id_final = 5 AND ";
 			query += "m.land_type_custom_id_initial = ws.clt_id_init AND ";
@@ -774,7 +774,7 @@ namespace PRILANIX
 			query += "WHERE ";
 			query += "ws.inventory_id = " + inventoryId.ToString() + " AND ";
 			query += "ws.country_code = '" + countryCode + "' AND ";
-			query += "ws.drabebex_code = '" + drabebexCode + "'";
+			query += "ws.ipcc_code = '" + ipccCode + "'";
 
 			dbCommand.CommandText = query;
 
@@ -785,19 +785,19 @@ namespace PRILANIX
 				dbCommand,
 				(rd) =>
 				{
-					ICustomLandType clt = Managers.MngLandType.GetItem(drabebex.LandTypeIdInitial).GetCustomLandType((int)rd["clt_id_init"]);
+					ICustomLandType clt = Managers.MngLandType.GetItem(ipcc.LandTypeIdInitial).GetCustomLandType((int)rd["clt_id_init"]);
 					CustomLandTypeForest cltForest = clt as CustomLandTypeForest;
 
 					if (clt.LandTypeCommonData.LandType.Abbr == "FL")
 					{
-						if (drabebexCode96 == "5E")
+						if (ipccCode96 == "5E")
 						{
 							return;
 						}
 					}
 					else
 					{
-						if (drabebexCode96 == "5B")
+						if (ipccCode96 == "5B")
 						{
 							return;
 						}

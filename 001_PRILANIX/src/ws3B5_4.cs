@@ -5,15 +5,12 @@ using System.Windows.Forms;
 using System.Data;
 using System.Xml;
 using System.Data.Common;
-using Spirit.Db;
-using Spirit.IO;
 
-using Spirit;
 
 namespace PRILANIX
 {
 	/// <summary>
-	/// This class implements the AWorksheetExt abstract class for DRABEBEX worksheet 3B5_4: Carbon stock change in mineral soils from land-use conversion.
+	/// This class implements the AWorksheetExt abstract class for IPCC worksheet 3B5_4: Carbon stock change in mineral soils from land-use conversion.
 	/// </summary>
 	[LanguageFileName("worksheet_3b5_4")]
 	internal class ws3B5_4 : AWorksheetExt, ICarbonStockChange
@@ -69,9 +66,9 @@ namespace PRILANIX
 
 			//create the sql expression for inserting data
 			string sqlCmd = string.Empty;
-			sqlCmd = "INSERT INTO worksheet_3B5_4 (inventory_id, country_code, drabebex_code, clt_id_init, clt_id_final, ";
+			sqlCmd = "INSERT INTO worksheet_3B5_4 (inventory_id, country_code, ipcc_code, clt_id_init, clt_id_final, ";
             sqlCmd += "time_period, documentation) ";
-			sqlCmd += "SELECT " + targetInventory.InventoryId.ToString() + ", country_code, drabebex_code, clt_id_init, clt_id_final, ";
+			sqlCmd += "SELECT " + targetInventory.InventoryId.ToString() + ", country_code, ipcc_code, clt_id_init, clt_id_final, ";
 			sqlCmd += "time_period, documentation ";
             sqlCmd += "FROM worksheet_3B5_4 WHERE ";
 			sqlCmd += "inventory_id = " + sourceInventory.InventoryId.ToString();
@@ -82,32 +79,32 @@ namespace PRILANIX
 		}
 
 		/// <summary>
-		/// Initializes the drabebexDataTable object - defines the columns with columnNames and types
+		/// Initializes the ipccDataTable object - defines the columns with columnNames and types
 		/// </summary>
-		/// <param name="drabebexDataTable">drabebexDataTable object</param>
-		public override void InitializeDrabebexDataTable(DrabebexDataTable drabebexDataTable)
+		/// <param name="ipccDataTable">ipccDataTable object</param>
+		public override void InitializeIpccDataTable(IpccDataTable ipccDataTable)
 		{
-			drabebexDataTable.Clear();
-			drabebexDataTable.Columns.Clear();
+			ipccDataTable.Clear();
+			ipccDataTable.Columns.Clear();
 			DataColumn dc = null;
 
-			if (ShrItems.DrabebexCategory.LandTypeConversionDataEmpty)
-				ShrItems.DrabebexCategory.FillLandTypeConversionData();
+			if (ShrItems.IpccCategory.LandTypeConversionDataEmpty)
+				ShrItems.IpccCategory.FillLandTypeConversionData();
 
-			this.RowIdentifier = new TimeseriesRowIdentifier(drabebexDataTable.TableName);
+			this.RowIdentifier = new TimeseriesRowIdentifier(ipccDataTable.TableName);
 			this.Parameters.Clear();
 
 			dc = new System.Data.DataColumn("record_id", System.Type.GetType("System.Int32"));
 			dc.AllowDBNull = true;
-			drabebexDataTable.Columns.Add(dc);
+			ipccDataTable.Columns.Add(dc);
 
 			dc = new System.Data.DataColumn("LandTypeInit", System.Type.GetType("PRILANIX.LandType"));
 			dc.ReadOnly = true;
-			drabebexDataTable.Columns.Add(dc);
+			ipccDataTable.Columns.Add(dc);
 
 			dc = new System.Data.DataColumn("CustomLandTypeInit", System.Type.GetType("PRILANIX.ICustomLandType"));
 			dc.ReadOnly = true;
-			drabebexDataTable.Columns.Add(dc);
+			ipccDataTable.Columns.Add(dc);
             
             this.RowIdentifier.Parameters.Add(new RowIdentifierParameter<string, int>
 				(dc.Table.TableName
@@ -116,16 +113,16 @@ namespace PRILANIX
 				, "clt_id_init")
             { Expression = "(SELECT clt.custom_name FROM " +
 			      LandTypeCommonData.GetTableNameByLandTypeId
-				  (ShrItems.DrabebexCategory.LandTypeIdInitial) + 
-				  " clt WHERE clt.ID = " + drabebexDataTable.TableName + ".clt_id_init)" });
+				  (ShrItems.IpccCategory.LandTypeIdInitial) + 
+				  " clt WHERE clt.ID = " + ipccDataTable.TableName + ".clt_id_init)" });
 			
 			dc = new System.Data.DataColumn("LandTypeFinal", System.Type.GetType("PRILANIX.LandType"));
 			dc.ReadOnly = true;
-			drabebexDataTable.Columns.Add(dc);
+			ipccDataTable.Columns.Add(dc);
             
             dc = new System.Data.DataColumn("CustomLandTypeFinal", System.Type.GetType("PRILANIX.ICustomLandType"));
 			dc.ReadOnly = true;
-			drabebexDataTable.Columns.Add(dc);
+			ipccDataTable.Columns.Add(dc);
 
 			this.RowIdentifier.Parameters.Add(new RowIdentifierParameter<string, int>
 				(dc.Table.TableName
@@ -134,59 +131,59 @@ namespace PRILANIX
 				, "clt_id_final")
 			{ Expression = "(SELECT clt.custom_name FROM " +
 			      "custom_settlement_type clt" + 
-				  " WHERE clt.ID = " + drabebexDataTable.TableName + ".clt_id_final)" });
+				  " WHERE clt.ID = " + ipccDataTable.TableName + ".clt_id_final)" });
             
             dc = new System.Data.DataColumn("area", System.Type.GetType("System.Double"));
             dc.ReadOnly = true;
-            drabebexDataTable.Columns.Add(dc);
+            ipccDataTable.Columns.Add(dc);
 			
             dc = new System.Data.DataColumn("soc_ref", System.Type.GetType("System.Double"));
-			drabebexDataTable.Columns.Add(dc);
+			ipccDataTable.Columns.Add(dc);
 			
             dc = new System.Data.DataColumn("time_period", System.Type.GetType("System.Int16"));
 			dc.DefaultValue = 20;
-            drabebexDataTable.Columns.Add(dc);
+            ipccDataTable.Columns.Add(dc);
 			this.Parameters.Add(new TimeseriesParameter<short?, int>(
 				dc, this.TimePeriod, ParameterType.Other));
 
             dc = new System.Data.DataColumn("factor_lu", System.Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(dc);
+            ipccDataTable.Columns.Add(dc);
             
             dc = new System.Data.DataColumn("factor_mr", System.Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(dc);
+            ipccDataTable.Columns.Add(dc);
 
             dc = new System.Data.DataColumn("factor_i", System.Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(dc);
+            ipccDataTable.Columns.Add(dc);
             
             dc = new System.Data.DataColumn("factor_lu_prev", System.Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(dc);
+            ipccDataTable.Columns.Add(dc);
 			
             dc = new System.Data.DataColumn("factor_mr_prev", System.Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(dc);
+            ipccDataTable.Columns.Add(dc);
 			
             dc = new System.Data.DataColumn("factor_i_prev", System.Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(dc);
+            ipccDataTable.Columns.Add(dc);
 			
 			dc = new System.Data.DataColumn("documentation", System.Type.GetType("System.String"));
 			dc.AllowDBNull = true;
-            drabebexDataTable.Columns.Add(dc);
+            ipccDataTable.Columns.Add(dc);
 		}
 		
 		/// <summary>
 		/// Fills the DataTable with the Worksheet data
 		/// </summary>
-		/// <param name="drabebexDataTable">drabebexDataTable object</param>
-		protected override void FillWorksheetData(DrabebexDataTable drabebexDataTable)
+		/// <param name="ipccDataTable">ipccDataTable object</param>
+		protected override void FillWorksheetData(IpccDataTable ipccDataTable)
 		{
 			DbCommand dbCmd = CmdFactory.getDbCommand();
 			string cmd = "";
 
-			drabebexDataTable.Clear();
+			ipccDataTable.Clear();
 			try
 			{
-				MngLandType mng = Managers.MngLandType;
-				LandType ltInitial = mng.GetItem(ShrItems.DrabebexCategory.LandTypeIdInitial);
-				LandType ltFinal = mng.GetItem(ShrItems.DrabebexCategory.LandTypeIdFinal);
+				var mng = Managers.MngLandType;
+				LandType ltInitial = mng.GetItem(ShrItems.IpccCategory.LandTypeIdInitial);
+				LandType ltFinal = mng.GetItem(ShrItems.IpccCategory.LandTypeIdFinal);
 				foreach (ICustomLandType cltInitial in ltInitial.ListCustomLandType)
 				{
 					foreach (ICustomLandType cltFinal in ltFinal.ListCustomLandType)
@@ -210,7 +207,7 @@ namespace PRILANIX
 							// finally, process valid land use transitions
 							else
 							{
-								this.InitializeData(ShrItems.Country.Code, ShrItems.DrabebexCategory.DrabebexCode, cltInitial, cltFinal);
+								this.InitializeData(ShrItems.Country.Code, ShrItems.IpccCategory.IpccCode, cltInitial, cltFinal);
 							}
 						}
 					}
@@ -230,7 +227,7 @@ namespace PRILANIX
 				cmd += "WHERE ";
 				cmd += "a.inventory_id = " + ShrItems.CurrentInventory.InventoryId.ToString() + " AND ";
 				cmd += "a.country_code = '" + ShrItems.Country.Code + "' AND ";
-				cmd += "a.drabebex_code = '" + ShrItems.DrabebexCategory.DrabebexCode + "'";
+				cmd += "a.ipcc_code = '" + ShrItems.IpccCategory.IpccCode + "'";
 				dbCmd.CommandText = cmd;
 
 				CmdExecutor.executeReader
@@ -242,7 +239,7 @@ namespace PRILANIX
 						if (cltInitial == null || cltFinal == null)
 							return;
 
-						DataRow dr = drabebexDataTable.NewRow();
+						DataRow dr = ipccDataTable.NewRow();
 						dr["record_id"] = rd["record_id"];
 						dr["LandTypeInit"] = ltInitial;
 						dr["LandTypeFinal"] = ltFinal;
@@ -258,7 +255,7 @@ namespace PRILANIX
 						dr["factor_mr_prev"] = cltInitial.RelativeStockChangeFactorTillage;
 						dr["factor_i_prev"] = cltInitial.RelativeStockChangeFactorInput;
 						dr["documentation"] = rd["documentation"];
-						drabebexDataTable.Rows.Add(dr);
+						ipccDataTable.Rows.Add(dr);
 					});
 			}
 			catch (Exception ex)
@@ -308,7 +305,7 @@ namespace PRILANIX
 		/// Initializes the EF table object - defines the columns with columnNames and types
 		/// </summary>
 		/// <param name="efTable">efTable table object</param>
-		public override void InitializeEFTable(DrabebexEfTable efTable)
+		public override void InitializeEFTable(IpccEfTable efTable)
 		{
 			// not applicable
 		}
@@ -318,7 +315,7 @@ namespace PRILANIX
 		/// </summary>
 		/// <param name="efTable">efTable table object</param>
         /// <param name="param"></param>
-		public override void fillEFTable(DrabebexEfTable efTable, CrateEFParams param)
+		public override void fillEFTable(IpccEfTable efTable, CrateEFParams param)
 		{
 			// not applicable
 		}
@@ -327,25 +324,25 @@ namespace PRILANIX
 		/// Compute emissions for the worksheet.
 		/// </summary>
 		/// <param name="inventoryYear">Inventory year</param>
-		/// <param name="drabebexCodeList">List of of DRABEBEX codes</param>
+		/// <param name="ipccCodeList">List of of IPCC codes</param>
 		/// <param name="gasId">Gas id (1 = CO2; 2 = CH4, etc.)</param>
 		/// <returns></returns>
-		public override Emission ComputeEmissions(short inventoryYear, ArrayList drabebexCodeList, short gasId)
+		public override Emission ComputeEmissions(short inventoryYear, ArrayList ipccCodeList, short gasId)
 		{
-			// Support method for ComputeEmissions(short inventoryYear, ArrayList drabebexCodeList, short gasId, string drabebexCode96)
-			return ComputeEmissions(inventoryYear, drabebexCodeList, gasId, "");
+			// Support method for ComputeEmissions(short inventoryYear, ArrayList ipccCodeList, short gasId, string ipccCode96)
+			return ComputeEmissions(inventoryYear, ipccCodeList, gasId, "");
 		}
 
 		/// <summary>
-		/// Compute the CO2 emissions from the carbon stock changes for the given DRABEBEX codes.
+		/// Compute the CO2 emissions from the carbon stock changes for the given IPCC codes.
 		/// Other gases give zero emissions.
 		/// </summary>
 		/// <param name="inventoryYear">Inventory year</param>
-		/// <param name="drabebexCodeList">List of of DRABEBEX codes</param>
+		/// <param name="ipccCodeList">List of of IPCC codes</param>
 		/// <param name="gasId">Gas id (1 = CO2; 2 = CH4, etc.)</param>
-		/// <param name="drabebexCode96">The 1996 DRABEBEX code</param>
+		/// <param name="ipccCode96">The 1996 IPCC code</param>
 		/// <returns></returns>
-		private Emission ComputeEmissions(short inventoryYear, ArrayList drabebexCodeList, short gasId, string drabebexCode96)
+		private Emission ComputeEmissions(short inventoryYear, ArrayList ipccCodeList, short gasId, string ipccCode96)
 		{
 			if (gasId != 1)
 				return new Emission(gasId, 0d, "Gg");
@@ -362,9 +359,9 @@ namespace PRILANIX
 			}
 
 			IList<CarbonStockData> carbonStockList;
-			foreach (string drabebexCode in drabebexCodeList)
+			foreach (string ipccCode in ipccCodeList)
 			{
-				carbonStockList = GetCarbonStockData(inventoryId, ShrItems.Country.Code, drabebexCode, drabebexCode96);
+				carbonStockList = GetCarbonStockData(inventoryId, ShrItems.Country.Code, ipccCode, ipccCode96);
 				emission += CarbonStockData.ComputeEmissions(carbonStockList);
 			}
 			return emission;
@@ -375,9 +372,9 @@ namespace PRILANIX
         /// NOT USED -- retained for inheritance
         /// </summary>
         /// <param name="inventoryYear"></param>
-        /// <param name="drabebexCode"></param>
+        /// <param name="ipccCode"></param>
         /// <returns></returns>
-		public override IList<Activity> GetActivityList(short inventoryYear, string drabebexCode)
+		public override IList<Activity> GetActivityList(short inventoryYear, string ipccCode)
 		{
 			return null;
 		}
@@ -398,7 +395,7 @@ namespace PRILANIX
             sql = "SELECT ad_u_lower, ad_u_upper FROM uncertainty_ad_ext WHERE ";
             sql += "country_code = '" + ShrItems.Country.Code + "' AND ";
 			sql += "inventory_id = " + param.InventoryId.ToString() + " AND ";
-			sql += "drabebex_code = '" + param.DrabebexCategory.DrabebexCode + "' AND ";
+			sql += "ipcc_code = '" + param.IpccCategory.IpccCode + "' AND ";
             sql += "worksheet = 'worksheet_3B5_1'";
 			cmd.CommandText = sql;
             CmdExecutor.executeReader
@@ -422,7 +419,7 @@ namespace PRILANIX
             sql = "SELECT ef_u_lower, ef_u_upper FROM uncertainty_ef_ext WHERE ";
             sql += "country_code = '" + ShrItems.Country.Code + "' AND ";
 			sql += "inventory_id = " + param.InventoryId.ToString() + " AND ";
-			sql += "drabebex_code = '" + param.DrabebexCategory.DrabebexCode + "' AND ";
+			sql += "ipcc_code = '" + param.IpccCategory.IpccCode + "' AND ";
             sql += "worksheet = 'worksheet_3B5_1' AND ";
 			sql += "gas_id = " + param.Gas.Id.ToString();
 			cmd.CommandText = sql;
@@ -450,15 +447,15 @@ namespace PRILANIX
 			sql += "WHERE ";
             sql += "country_code = '" + ShrItems.Country.Code + "' AND ";
 			sql += "inventory_id = " + ShrItems.CurrentInventory.InventoryId.ToString() + " AND ";
-			sql += "drabebex_code = '" + param.DrabebexCategory.DrabebexCode + "' AND ";
+			sql += "ipcc_code = '" + param.IpccCategory.IpccCode + "' AND ";
             sql += "worksheet = 'worksheet_3B5_1'";
 			cmd.CommandText = sql;
 			if(CmdExecutor.executeNonQuery(cmd) == 0)
 			{
-                sql = "INSERT INTO uncertainty_ad_ext (country_code, inventory_id, drabebex_code, worksheet, ad_u_lower, ad_u_upper) VALUES (";
+                sql = "INSERT INTO uncertainty_ad_ext (country_code, inventory_id, ipcc_code, worksheet, ad_u_lower, ad_u_upper) VALUES (";
                 sql += "'" + ShrItems.Country.Code + "', ";
 				sql += ShrItems.CurrentInventory.InventoryId.ToString() + ", ";
-				sql += "'" + param.DrabebexCategory.DrabebexCode + "', ";
+				sql += "'" + param.IpccCategory.IpccCode + "', ";
                 sql += "'worksheet_3B5_1', ";
 				sql += Utilities.ToCultureInvariantString(adLimits.LowerLimit) + ", ";
 				sql += Utilities.ToCultureInvariantString(adLimits.UpperLimit) + ")";
@@ -483,16 +480,16 @@ namespace PRILANIX
 			sql += "WHERE ";
             sql += "country_code = '" + ShrItems.Country.Code + "' AND ";
 			sql += "inventory_id = " + ShrItems.CurrentInventory.InventoryId.ToString() + " AND ";
-			sql += "drabebex_code = '" + param.DrabebexCategory.DrabebexCode + "' AND ";
+			sql += "ipcc_code = '" + param.IpccCategory.IpccCode + "' AND ";
             sql += "worksheet = 'worksheet_3B5_1' AND ";
 			sql += "gas_id = " + param.Gas.Id.ToString();
 			cmd.CommandText = sql;
 			if(CmdExecutor.executeNonQuery(cmd) == 0)
 			{
-                sql = "INSERT INTO uncertainty_ef_ext (country_code, inventory_id, drabebex_code, worksheet, gas_id, ef_u_lower, ef_u_upper) VALUES (";
+                sql = "INSERT INTO uncertainty_ef_ext (country_code, inventory_id, ipcc_code, worksheet, gas_id, ef_u_lower, ef_u_upper) VALUES (";
                 sql += "'" + ShrItems.Country.Code + "', ";
 				sql += ShrItems.CurrentInventory.InventoryId.ToString() + ", ";
-				sql += "'" + param.DrabebexCategory.DrabebexCode + "', ";
+				sql += "'" + param.IpccCategory.IpccCode + "', ";
                 sql += "'worksheet_3B5_1', ";
 				sql += param.Gas.Id.ToString() + ", ";
                 sql += Utilities.ToCultureInvariantString(efLimits.LowerLimit) + ", ";
@@ -506,11 +503,11 @@ namespace PRILANIX
         #region IWorksheetXml Member
 
         /// <summary>
-        /// Fills XmlElement with worksheet's xlm data for the current inventory and given drabebex code
+        /// Fills XmlElement with worksheet's xlm data for the current inventory and given ipcc code
         /// </summary>
         /// <param name="xmlRootElement">The xml element</param>
-        /// <param name="drabebexCode">The drabebex code</param>
-        protected override void FillXmlWorksheetData(XmlElement xmlRootElement, string drabebexCode)
+        /// <param name="ipccCode">The ipcc code</param>
+        protected override void FillXmlWorksheetData(XmlElement xmlRootElement, string ipccCode)
 		{
 			XmlElement xmlRecordElement;
 			XmlElement xmlWorksheetElement;
@@ -522,7 +519,7 @@ namespace PRILANIX
 			sql += "FROM worksheet_3B5_4 WHERE ";
 			sql += "inventory_id = " + ShrItems.CurrentInventory.InventoryId.ToString() + " AND ";
 			sql += "country_code = '" + ShrItems.Country.Code + "' AND ";
-			sql += "drabebex_code = '" + drabebexCode + "'";
+			sql += "ipcc_code = '" + ipccCode + "'";
 			cmd.CommandText = sql;
 
 			CmdExecutor.executeReader
@@ -535,8 +532,8 @@ namespace PRILANIX
 					xmlDataElement.InnerText = ShrItems.Country.Code;
 					xmlWorksheetElement.AppendChild(xmlDataElement);
 
-					xmlDataElement = xmlRootElement.OwnerDocument.CreateElement("drabebexCode");
-					xmlDataElement.InnerText = drabebexCode;
+					xmlDataElement = xmlRootElement.OwnerDocument.CreateElement("ipccCode");
+					xmlDataElement.InnerText = ipccCode;
 					xmlWorksheetElement.AppendChild(xmlDataElement);
 
 					xmlDataElement = xmlRootElement.OwnerDocument.CreateElement("cltIdInit");
@@ -569,31 +566,31 @@ namespace PRILANIX
 
         /// <summary>
         /// Saves an xml record to the database for the given list of ipcccodes 
-        /// a full list of drabebexCodes is given to have some information about which 
-        /// drabebexCodes still exist in the current drabebexTree. If an drabebexCode
-        /// does not exists in the DRABEBEX Tree then no action is performed.
+        /// a full list of ipccCodes is given to have some information about which 
+        /// ipccCodes still exist in the current ipccTree. If an ipccCode
+        /// does not exists in the IPCC Tree then no action is performed.
         /// </summary>
         /// <param name="xmlRecord">The xmlRecord</param>
-        /// <param name="drabebexList">The drabebexList</param>
-        /// <param name="handleDrabebexCode">The controlling delegate</param>
-        public override void SaveXmlRecord(XmlReader xmlRecord, ArrayList drabebexList, Action<string> handleDrabebexCode)
+        /// <param name="ipccList">The ipccList</param>
+        /// <param name="handleIpccCode">The controlling delegate</param>
+        public override void SaveXmlRecord(XmlReader xmlRecord, ArrayList ipccList, Action<string> handleIpccCode)
 		{
 			DbCommand cmd = CmdFactory.getDbCommand();
-			string drabebexCode;
+			string ipccCode;
 			string sql;
 			string countryCode;
 			xmlRecord.ReadToFollowing("countryCode");
 			countryCode = xmlRecord.ReadString();
-			xmlRecord.ReadToFollowing("drabebexCode");
-			drabebexCode = xmlRecord.ReadString();
-			//Look at only the drabebexCodes that still exist in the current DRABEBEX tree
-			if (drabebexList.Contains(drabebexCode)) 
+			xmlRecord.ReadToFollowing("ipccCode");
+			ipccCode = xmlRecord.ReadString();
+			//Look at only the ipccCodes that still exist in the current IPCC tree
+			if (ipccList.Contains(ipccCode)) 
 			{
-				handleDrabebexCode(drabebexCode);
-                DrabebexCategory drabebex = Managers.MngDrabebexCategory.GetItem(drabebexCode);
-                if (drabebex.LandTypeConversionDataEmpty)
-					drabebex.FillLandTypeConversionData();
-				int ltIdInit = drabebex.LandTypeIdInitial;
+				handleIpccCode(ipccCode);
+                IpccCategory ipcc = Managers.MngIpccCategory.GetItem(ipccCode);
+                if (ipcc.LandTypeConversionDataEmpty)
+					ipcc.FillLandTypeConversionData();
+				int ltIdInit = ipcc.LandTypeIdInitial;
 				string cltIdInit;
 				string cltIdFinal;
 				xmlRecord.ReadToFollowing("cltIdInit");
@@ -602,7 +599,7 @@ namespace PRILANIX
 				cltIdFinal = xmlRecord.ReadString();
 
 				//get the land type manager
-				MngLandType mng = Managers.MngLandType;
+				var mng = Managers.MngLandType;
 
 				string timePeriod;
 				xmlRecord.ReadToFollowing("timePeriod");
@@ -624,26 +621,26 @@ namespace PRILANIX
 				if (LandType.LandTypeImportIds[ltIdInit].ContainsKey(Convert.ToInt32(cltIdInit)) && LandType.LandTypeImportIds[5].ContainsKey(Convert.ToInt32(cltIdFinal)))
 				{
 					string sqlStr;
-					sqlStr = "INSERT INTO worksheet_3B5_4 (inventory_id, country_code, drabebex_code, clt_id_init, clt_id_final, ";
+					sqlStr = "INSERT INTO worksheet_3B5_4 (inventory_id, country_code, ipcc_code, clt_id_init, clt_id_final, ";
                     sqlStr += "time_period, documentation) VALUES (";
-                    sqlStr += ShrItems.CurrentInventory.InventoryId.ToString() + ", '" + countryCode.Replace("'", "''") + "', '" + drabebexCode + "', ";
+                    sqlStr += ShrItems.CurrentInventory.InventoryId.ToString() + ", '" + countryCode.Replace("'", "''") + "', '" + ipccCode + "', ";
                     sqlStr += LandType.LandTypeImportIds[ltIdInit][Convert.ToInt32(cltIdInit)] + ", ";
                     sqlStr += LandType.LandTypeImportIds[5][Convert.ToInt32(cltIdFinal)] + ", ";
                     sqlStr += timePeriod + ", ";
                     sqlStr += documentation + ")";
 					cmd.CommandText = sqlStr;
 					CmdExecutor.executeNonQuery(cmd);
-					this.InitializeData(countryCode, drabebexCode, mng.GetItem(ltIdInit).GetCustomLandType((int)LandType.LandTypeImportIds[ltIdInit][Convert.ToInt32(cltIdInit)]), mng.GetItem(5).GetCustomLandType((int)LandType.LandTypeImportIds[5][Convert.ToInt32(cltIdFinal)]));
+					this.InitializeData(countryCode, ipccCode, mng.GetItem(ltIdInit).GetCustomLandType((int)LandType.LandTypeImportIds[ltIdInit][Convert.ToInt32(cltIdInit)]), mng.GetItem(5).GetCustomLandType((int)LandType.LandTypeImportIds[5][Convert.ToInt32(cltIdFinal)]));
 				}
 			}
 		}
 
         /// <summary>
-        /// Delete all records from the database for all land-use conversions for the iven inventory and drabebexCode
+        /// Delete all records from the database for all land-use conversions for the iven inventory and ipccCode
         /// </summary>
         /// <param name="inventoryId">inventory id</param>
-        /// <param name="drabebexCode">drabebexCode</param>
-        public override void ClearDatabaseTables(int inventoryId, string drabebexCode) 
+        /// <param name="ipccCode">ipccCode</param>
+        public override void ClearDatabaseTables(int inventoryId, string ipccCode) 
 		{
             DbCommand cmd = CmdFactory.getDbCommand();
 			string sql = string.Empty;
@@ -651,7 +648,7 @@ namespace PRILANIX
 			sql = "DELETE FROM worksheet_3B5_4 WHERE ";
 			sql += "country_code = '" + LandType.LandTypeImportCountryCode + "' AND ";
 			sql += "inventory_id = " + inventoryId.ToString() + " AND ";
-			sql += "drabebex_code = '" + drabebexCode + "'";
+			sql += "ipcc_code = '" + ipccCode + "'";
 			cmd.CommandText = sql;
 			CmdExecutor.executeNonQuery(cmd);
 		}
@@ -662,9 +659,9 @@ namespace PRILANIX
         /// </summary>
         /// <param name="year">year</param>
         /// <param name="row">row</param>
-        public override void AddEmissions(DataRow row, short year, DrabebexAggList drabebexAggList)
+        public override void AddEmissions(DataRow row, short year, IpccAggList ipccAggList)
         {
-            row["em_co2"] = (double)row["em_co2"] + ComputeEmissions(year, drabebexAggList.DrabebexCodeList, (short)1, drabebexAggList.DrabebexCode96).ToGg().Value;
+            row["em_co2"] = (double)row["em_co2"] + ComputeEmissions(year, ipccAggList.IpccCodeList, (short)1, ipccAggList.IpccCode96).ToGg().Value;
         }
 
         /// <summary>
@@ -680,7 +677,7 @@ namespace PRILANIX
         }
 
 		#region ICarbonStockChange Member
-        public bool DataInitialized(string countryCode, int inventoryId, string drabebexCode, ICustomLandType cltI, ICustomLandType cltF)
+        public bool DataInitialized(string countryCode, int inventoryId, string ipccCode, ICustomLandType cltI, ICustomLandType cltF)
         {
             //create a DbCommand object
             DbCommand dbCmd = CmdFactory.getDbCommand();
@@ -690,7 +687,7 @@ namespace PRILANIX
             sqlCmd = "SELECT COUNT(*) FROM worksheet_3B5_4 WHERE ";
             sqlCmd += "inventory_id = " + inventoryId.ToString() + " AND ";
             sqlCmd += "country_code = '" + countryCode.Replace("'", "''") + "' AND ";
-            sqlCmd += "drabebex_code = '" + drabebexCode.Replace("'", "''") + "' AND ";
+            sqlCmd += "ipcc_code = '" + ipccCode.Replace("'", "''") + "' AND ";
             sqlCmd += "clt_id_init = " + cltI.Id.ToString() + " AND ";
             sqlCmd += "clt_id_final = " + cltF.Id.ToString();
             dbCmd.CommandText = sqlCmd;
@@ -707,10 +704,10 @@ namespace PRILANIX
         /// Adds any missing rows for a given land use transient to the database
         /// </summary>
         /// <param name="countryCode">The country code</param>
-        /// <param name="drabebexCode">The ipcccode</param>
+        /// <param name="ipccCode">The ipcccode</param>
         /// <param name="cltI">The LULUCF type for the inital year</param>
         /// <param name="cltF">The LULUCF type for the final year</param>
-        public void InitializeData(string countryCode, string drabebexCode, ICustomLandType cltI, ICustomLandType cltF)
+        public void InitializeData(string countryCode, string ipccCode, ICustomLandType cltI, ICustomLandType cltF)
         {
             //create a DbCommand object
             DbCommand dbCmd = CmdFactory.getDbCommand();
@@ -721,11 +718,11 @@ namespace PRILANIX
             //go through all inventories and intialize data if nessesary
             foreach (KeyValuePair<int, short> entry in Inventory.GetExistingInventoryYears())
             {
-                if (!DataInitialized(countryCode, entry.Key, drabebexCode, cltI, cltF))
+                if (!DataInitialized(countryCode, entry.Key, ipccCode, cltI, cltF))
                 {
-                    sqlCmd = "INSERT INTO worksheet_3B5_4 (inventory_id, country_code, drabebex_code, clt_id_init, clt_id_final, ";
+                    sqlCmd = "INSERT INTO worksheet_3B5_4 (inventory_id, country_code, ipcc_code, clt_id_init, clt_id_final, ";
                     sqlCmd += "time_period, documentation) VALUES (";
-                    sqlCmd += entry.Key + ", '" + countryCode.Replace("'", "''") + "', '" + drabebexCode.Replace("'", "''") + "', ";
+                    sqlCmd += entry.Key + ", '" + countryCode.Replace("'", "''") + "', '" + ipccCode.Replace("'", "''") + "', ";
                     sqlCmd += cltI.Id.ToString() + ", " + cltF.Id.ToString() + ", 20, NULL)";
                     //execute command
                     dbCmd.CommandText = sqlCmd;
@@ -735,50 +732,50 @@ namespace PRILANIX
         }
 
         /// <summary>
-        /// Retrieves a list of carbonstock data that the worksheet for a given inventory, country code and drabebexCode
+        /// Retrieves a list of carbonstock data that the worksheet for a given inventory, country code and ipccCode
         /// </summary>
         /// <param name="inventoryId">The inventory id</param>
         /// <param name="countryCode">The country code</param>
-        /// <param name="drabebexCode">The country code</param>
+        /// <param name="ipccCode">The country code</param>
         /// <returns></returns>
-        public IList<CarbonStockData> GetCarbonStockData(int inventoryId, string countryCode, string drabebexCode)
+        public IList<CarbonStockData> GetCarbonStockData(int inventoryId, string countryCode, string ipccCode)
         {
-            return GetCarbonStockData(inventoryId, countryCode, drabebexCode, "");
+            return GetCarbonStockData(inventoryId, countryCode, ipccCode, "");
         }
 
         /// <summary>
-        /// Retrieves a list of carbonstock data that the worksheet for a given inventory, country code and drabebexCode
+        /// Retrieves a list of carbonstock data that the worksheet for a given inventory, country code and ipccCode
         /// </summary>
         /// <param name="inventoryId">The inventory id</param>
         /// <param name="countryCode">The country code</param>
-        /// <param name="drabebexCode">The drabebexCode 3.2.1.1 - 3.2.1.5</param>
-        /// <param name="drabebexCode96">The drabebexCode 3.2.2.1 - 3.2.2.2</param>
+        /// <param name="ipccCode">The ipccCode 3.2.1.1 - 3.2.1.5</param>
+        /// <param name="ipccCode96">The ipccCode 3.2.2.1 - 3.2.2.2</param>
         /// <returns></returns>
-        private IList<CarbonStockData> GetCarbonStockData(int inventoryId, string countryCode, string drabebexCode, string drabebexCode96) 
+        private IList<CarbonStockData> GetCarbonStockData(int inventoryId, string countryCode, string ipccCode, string ipccCode96) 
 		{
-			if (drabebexCode96 == "5B" || drabebexCode96 == "5E")
+			if (ipccCode96 == "5B" || ipccCode96 == "5E")
 				return new List<CarbonStockData>();
 			
 			DbCommand cmd = CmdFactory.getDbCommand();
             string sql = string.Empty;
 
-			DrabebexCategory drabebex = Managers.MngDrabebexCategory.GetItem(drabebexCode);
-			if (drabebex.LandTypeConversionDataEmpty)
-				drabebex.FillLandTypeConversionData();
+			IpccCategory ipcc = Managers.MngIpccCategory.GetItem(ipccCode);
+			if (ipcc.LandTypeConversionDataEmpty)
+				ipcc.FillLandTypeConversionData();
 
 			sql = "SELECT m.area, ws.time_period, ws.clt_id_init, ws.clt_id_final ";
 			sql += "FROM (worksheet_3B5_4 ws ";
 			sql += "LEFT JOIN afolu_area_entry m ON (";
 			sql += "m.tyear = " + Inventory.GetYearById(inventoryId) + " AND ";
 			sql += "m.country_code = ws.country_code AND ";
-			sql += "m.land_type_id_initial = " + drabebex.LandTypeIdInitial.ToString() + " AND ";
+			sql += "m.land_type_id_initial = " + ipcc.LandTypeIdInitial.ToString() + " AND ";
 			sql += "m.land_type_id_final = 5 AND ";
 			sql += "m.land_type_custom_id_initial = ws.clt_id_init AND ";
 			sql += "m.land_type_custom_id_final = ws.clt_id_final)) ";
 			sql += "WHERE ";
 			sql += "ws.inventory_id = " + inventoryId.ToString() + " AND ";
 			sql += "ws.country_code = '" + countryCode + "' AND ";
-			sql += "ws.drabebex_code = '" + drabebexCode + "'";
+			sql += "ws.ipcc_code = '" + ipccCode + "'";
 			cmd.CommandText = sql;
 
 			double carbonStock = 0;
@@ -786,7 +783,7 @@ namespace PRILANIX
 				(cmd, rd =>
 				{
 					// Custom land type 
-					ICustomLandType cltInitial = Managers.MngLandType.GetItem(drabebex.LandTypeIdInitial).GetCustomLandType((int)rd["clt_id_init"]);
+					ICustomLandType cltInitial = Managers.MngLandType.GetItem(ipcc.LandTypeIdInitial).GetCustomLandType((int)rd["clt_id_init"]);
 					ICustomLandType cltFinal = Managers.MngLandType.GetItem(5).GetCustomLandType((int)rd["clt_id_final"]);
 					if (cltInitial == null || cltFinal == null)
 						return;

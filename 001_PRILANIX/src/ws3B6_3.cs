@@ -6,8 +6,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Xml;
 using Managers = PRILANIX.Managers;
-using IpccTable = CSGeneral.DataStructures.IpccTable;
-using IpccUncertaintyRange = CSGeneral.DataStructures.IpccUncertaintyRange;
 
 namespace PRILANIX
 {

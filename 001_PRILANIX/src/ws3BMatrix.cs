@@ -30,28 +30,28 @@ namespace PRILANIX
             Inventory sourceInventory, Inventory targetInventory) {
         }
 
-        public override void InitializeDrabebexDataTable(DrabebexDataTable drabebexDataTable) { }
-        protected override void FillWorksheetData(DrabebexDataTable drabebexDataTable) { }
+        public override void InitializeIpccDataTable(IpccDataTable ipccDataTable) { }
+        protected override void FillWorksheetData(IpccDataTable ipccDataTable) { }
         protected override void AddRow(DataRow row) { }
         protected override void ModifyRow(DataRow row) { }
         protected override void DeleteRow(DataRow row) { }
         public override int GetRowCount() { return 0; }
 
-        public override void InitializeEFTable(DrabebexEfTable efTable) { }
-        public override void fillEFTable(DrabebexEfTable efTable, CrateEFParams param) { }
+        public override void InitializeEFTable(IpccEfTable efTable) { }
+        public override void fillEFTable(IpccEfTable efTable, CrateEFParams param) { }
 
         /// <summary>
         /// Reports zero in Gg for every gas, year and code list, so totals that add this worksheet
         /// stay unchanged.
         /// </summary>
-        public override Emission ComputeEmissions(short inventoryYear, ArrayList drabebexCodeList, short gasId)
+        public override Emission ComputeEmissions(short inventoryYear, ArrayList ipccCodeList, short gasId)
         {
             return new Emission(gasId, 0, "Gg");
         }
 
-        public override void AddEmissions(DataRow row, short year, DrabebexAggList drabebexAggList) { }
+        public override void AddEmissions(DataRow row, short year, IpccAggList ipccAggList) { }
 
-        public override IList<Activity> GetActivityList(short inventoryYear, String drabebexCode)
+        public override IList<Activity> GetActivityList(short inventoryYear, String ipccCode)
         {
             return new List<Activity>();
         }
@@ -66,11 +66,11 @@ namespace PRILANIX
         public override void SaveAdUncertainties(AdLimits adLimits, CrateUncertaintyParams param) { }
         public override void SaveEfUncertainties(EfLimits efLimits, CrateUncertaintyParams param) { }
 
-        protected override void FillXmlWorksheetData(XmlElement xmlRootElement, String drabebexCode) { }
+        protected override void FillXmlWorksheetData(XmlElement xmlRootElement, String ipccCode) { }
 
-        public override void SaveXmlRecord(XmlReader xmlRecord, ArrayList drabebexList, Action<string> handleDrabebexCode) { }
+        public override void SaveXmlRecord(XmlReader xmlRecord, ArrayList ipccList, Action<string> handleIpccCode) { }
 
-        public override void ClearDatabaseTables(int inventoryId, String drabebexCode) { }
+        public override void ClearDatabaseTables(int inventoryId, String ipccCode) { }
 
         /// <summary>
         /// Sums managed area moving from the initial to the final land type in the inventory's year

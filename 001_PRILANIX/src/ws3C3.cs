@@ -733,22 +733,22 @@ namespace PRILANIX
 
         private string LegendLandType
         {
-            get { return Message.Get("LandType", Message.Get("3C3")); }
+            get { return getText(834); }
         }
 
         private string LegendSubcategories
         {
-            get { return Message.Get("Subcategory", Message.Get("3C3")); }
+            get { return getText(666); }
         }
 
         private string LegendAmount
         {
-            get { return string.Format("{0} ({1})", Message.Get("Amount", Message.Get("3C3")), Message.Get("Hectares")); }
+            get { return string.Format("{0} ({1})", getText(898), getText(824)); }
         }
 
         private string LegendEmissionFactor
         {
-            get { return string.Format("{0} ({1})", Message.Get("EmissionFactorN2O", Message.Get("3C1")), Message.Get("tonNha")); }
+            get { return string.Format("{0} ({1})", getText(220), getText(899)); }
         }
 
 

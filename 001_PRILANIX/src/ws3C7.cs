@@ -4,14 +4,9 @@ namespace PRILANIX
     using System.Data;
     using System.Data.Common;
     using System.Collections.Generic;
-    using Spirit.Common.Function;
     using System.Collections;
     using System.Globalization;
     using System.Xml;
-    using Spirit.Common.Tools;
-    using Spirit.Common.Model;
-    using Spirit.DB;
-    using Spirit.Common.Function.Uncertainty;
 
     /// <summary>
     /// Implements the behaviours for Worksheet 3C7 - Rice Cultivation

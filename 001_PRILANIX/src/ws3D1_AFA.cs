@@ -37,21 +37,21 @@ namespace PRILANIX
     /// Rebuilds the schema from scratch, so repeated calls leave exactly two columns: hwp_year and
     /// c_sink.
     /// </summary>
-    public override void InitializeDrabebexDataTable(DrabebexDataTable drabebexDataTable)
+    public override void InitializeIpccDataTable(IpccDataTable ipccDataTable)
     {
-      drabebexDataTable.Clear();
-      drabebexDataTable.Columns.Clear();
+      ipccDataTable.Clear();
+      ipccDataTable.Columns.Clear();
       DataColumn col = null;
       #region HWP_Year
       col = new DataColumn("hwp_year", Type.GetType("System.Int16"));
       col.ReadOnly = true;
-      drabebexDataTable.Columns.Add(col);
+      ipccDataTable.Columns.Add(col);
       #endregion
       col = new DataColumn("c_sink", Type.GetType("System.Double"));
-      drabebexDataTable.Columns.Add(col);
+      ipccDataTable.Columns.Add(col);
     }
 
-    protected override void FillWorksheetData(DrabebexDataTable drabebexDataTable)
+    protected override void FillWorksheetData(IpccDataTable ipccDataTable)
     {
     }
 
@@ -59,9 +59,9 @@ namespace PRILANIX
     /// Clears the target first, so if any source worksheet cannot be created the table is returned
     /// empty.
     /// </summary>
-    public void FillWorksheetData(DrabebexDataTable drabebexDataTable, HWPParameters hwpParams)
+    public void FillWorksheetData(IpccDataTable ipccDataTable, HWPParameters hwpParams)
     {
-      drabebexDataTable.Clear();
+      ipccDataTable.Clear();
       string wsName1 = "worksheet_3D1_sca";
       string wsName2 = "worksheet_3D1_v3";
       string wsName3 = "worksheet_3D1_v4";
@@ -84,20 +84,20 @@ namespace PRILANIX
         return;
       }
 
-      DrabebexDataTable dt1 = new DrabebexDataTable(ws1.WorksheetName);
-      ws1.InitializeDrabebexDataTable(dt1);
+      IpccDataTable dt1 = new IpccDataTable(ws1.WorksheetName);
+      ws1.InitializeIpccDataTable(dt1);
       ws1.FillWorksheetData(dt1, hwpParams);
       // Keys are set after filling because Rows.Find needs them. The sca table is keyed by "year"
       // and the others by "hwp_year". Setting a key fails if a source holds the same year twice.
       dt1.PrimaryKey = new DataColumn[1] { dt1.Columns["year"] };
 
-      DrabebexDataTable dt2 = new DrabebexDataTable(ws2.WorksheetName);
-      ws2.InitializeDrabebexDataTable(dt2);
+      IpccDataTable dt2 = new IpccDataTable(ws2.WorksheetName);
+      ws2.InitializeIpccDataTable(dt2);
       ws2.FillWorksheetData(dt2, hwpParams);
       dt2.PrimaryKey = new DataColumn[1] { dt2.Columns["hwp_year"] };
 
-      DrabebexDataTable dt3 = new DrabebexDataTable(ws3.WorksheetName);
-      ws3.InitializeDrabebexDataTable(dt3);
+      IpccDataTable dt3 = new IpccDataTable(ws3.WorksheetName);
+      ws3.InitializeIpccDataTable(dt3);
       ws3.FillWorksheetData(dt3, hwpParams);
       dt3.PrimaryKey = new DataColumn[1] { dt3.Columns["hwp_year"] };
 
@@ -105,7 +105,7 @@ namespace PRILANIX
       // missing from any of the three tables is skipped, and its new row is never added.
       for (short y = hwpParams.StartingYear; y <= ShrItems.YearEnd; y++)
       {
-        DataRow newRow = drabebexDataTable.NewRow();
+        DataRow newRow = ipccDataTable.NewRow();
         newRow["hwp_year"] = y;
 
         DataRow r1 = dt1.Rows.Find(y);
@@ -122,14 +122,14 @@ namespace PRILANIX
               newRow["c_sink"] = Utilities.Convert2DoubleOrDefault(r1["stock_change"], 0.0)
               - Utilities.Convert2DoubleOrDefault(r2["total"], 0.0)
               + Utilities.Convert2DoubleOrDefault(r3["total"], 0.0);
-              drabebexDataTable.Rows.Add(newRow);
+              ipccDataTable.Rows.Add(newRow);
             }
           }
         }
       }
-      FillWorksheetRemark(drabebexDataTable);
+      FillWorksheetRemark(ipccDataTable);
       // Marks the computed rows as unchanged, so they are not treated as pending additions.
-      drabebexDataTable.AcceptChanges();
+      ipccDataTable.AcceptChanges();
     }
 
     protected override void AddRow(DataRow row)
@@ -144,38 +144,38 @@ namespace PRILANIX
     {
     }
 
-    public override void InitializeEFTable(DrabebexEfTable efTable)
+    public override void InitializeEFTable(IpccEfTable efTable)
     {
     }
 
-    public override void fillEFTable(DrabebexEfTable efTable, CrateEFParams param)
+    public override void fillEFTable(IpccEfTable efTable, CrateEFParams param)
     {
     }
 
-    public override Emission ComputeEmissions(short inventoryYear, ArrayList drabebexCodeList, short gasId)
+    public override Emission ComputeEmissions(short inventoryYear, ArrayList ipccCodeList, short gasId)
     {
       Emission ems = new Emission(gasId, 0, "Gg");
       return ems;
     }
 
-    public override System.Collections.Generic.IList<Activity> GetActivityList(short inventoryYear, string drabebexCode)
+    public override System.Collections.Generic.IList<Activity> GetActivityList(short inventoryYear, string ipccCode)
     {
       return null;
     }
 
-    protected override void FillXmlWorksheetData(XmlElement xmlRootElement, string drabebexCode)
+    protected override void FillXmlWorksheetData(XmlElement xmlRootElement, string ipccCode)
     {
     }
 
-    public override void SaveXmlRecord(XmlReader xmlRecord, ArrayList drabebexList, Action<string> handleDrabebexCode)
+    public override void SaveXmlRecord(XmlReader xmlRecord, ArrayList ipccList, Action<string> handleIpccCode)
     {
     }
 
-    public override void ClearDatabaseTables(int inventoryId, string drabebexCode)
+    public override void ClearDatabaseTables(int inventoryId, string ipccCode)
     {
     }
 
-    public override void AddEmissions(DataRow row, short year, DrabebexAggList drabebexAggList)
+    public override void AddEmissions(DataRow row, short year, IpccAggList ipccAggList)
     {
     }
 

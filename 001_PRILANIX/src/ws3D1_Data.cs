@@ -1015,7 +1015,7 @@ namespace PRILANIX
 		{
 			if (workbook == null)
 			{
-				this.OnValidation(new AWorksheet.ExcelWorkbookValidateEventArgs(Program.Translator.getTextByID(1166), false));
+				this.OnValidation(new ExcelWorkbookValidateEventArgs(Program.Translator.getTextByID(1166), false));
 				return;
 			}
 
@@ -1023,11 +1023,11 @@ namespace PRILANIX
 			// a failure.
 			if (!workbook.Worksheets.Exists("Data1"))
 			{
-				this.OnValidation(new AWorksheet.ExcelWorkbookValidateEventArgs(Program.Translator.getTextByID(1186), false));
+				this.OnValidation(new ExcelWorkbookValidateEventArgs(Program.Translator.getTextByID(1186), false));
 				return;
 			}
 
-			this.OnValidation(new AWorksheet.ExcelWorkbookValidateEventArgs());
+			this.OnValidation(new ExcelWorkbookValidateEventArgs());
 		}
 
 		public override void ImportExcelWorkbook(Workbook workbook)

@@ -12,7 +12,7 @@ namespace PRILANIX
     /// <summary>
     /// Keeps one country's harvested wood products parameters in hwp_parameters. It sets defaults
     /// when none exist, imports them from an Excel "Parameters" sheet, and writes and reads them as
-    /// XML. Every query is keyed on ShrItems.Country.Code, not on inventory or DRABEBEX arguments.
+    /// XML. Every query is keyed on ShrItems.Country.Code, not on inventory or IPCC arguments.
     /// </summary>
     class ws3D1_Params : AWorksheetExt
     {
@@ -89,7 +89,7 @@ namespace PRILANIX
 
                 // Get defaults for the GrowthRate. Since HWPGrowthRate can be either a country or a region       
                 // specified default growth rate, each entry is checked for a matching country or region.
-                IList<HWPGrowthRate> hwpGrowthRateList = dbProvider.GetHwpGrowthRates();
+                IList<HWPGrowthRate> hwpGrowthRateList = new List<HWPGrowthRate>(dbProvider.GetHwpGrowthRates());
                 // Every matching entry assigns, so the last match in list order wins, whether it
                 // is a country entry or a region entry. If nothing matches, the growth rate keeps
                 // whatever GetHWPParameters returned. The region test uses ShrItems.Country, while
@@ -116,12 +116,12 @@ namespace PRILANIX
             }
         }
 
-        public override void InitializeDrabebexDataTable(DrabebexDataTable drabebexDataTable)
+        public override void InitializeIpccDataTable(IpccDataTable ipccDataTable)
         {
             // Not Used: Data obtained from Excel import
         }
 
-        protected override void FillWorksheetData(DrabebexDataTable drabebexDataTable)
+        protected override void FillWorksheetData(IpccDataTable ipccDataTable)
         {
             // Not Used: Data obtained from Excel import
         }
@@ -152,33 +152,33 @@ namespace PRILANIX
             return 0;
         }
 
-        public override void InitializeEFTable(DrabebexEfTable efTable)
+        public override void InitializeEFTable(IpccEfTable efTable)
         {
             // do nothing
         }
 
-        public override void fillEFTable(DrabebexEfTable efTable, CrateEFParams param)
+        public override void fillEFTable(IpccEfTable efTable, CrateEFParams param)
         {
             // do nothing
         }
 
-        public override Emission ComputeEmissions(short inventoryYear, ArrayList drabebexCodeList, short gasId)
+        public override Emission ComputeEmissions(short inventoryYear, ArrayList ipccCodeList, short gasId)
         {
             return new Emission(gasId, 0, "Gg");
         }
 
-        public override void AddEmissions(DataRow row, short year, DrabebexAggList drabebexAggList)
+        public override void AddEmissions(DataRow row, short year, IpccAggList ipccAggList)
         {
             // do nothing
         }
 
         /// <summary>
-        /// Filters Generic ActivityList on DrabebexCode
+        /// Filters Generic ActivityList on IpccCode
         /// </summary>
         /// <param name="inventoryYear">Year of the Inventory</param>
-        /// <param name="drabebexCode">DRABEBEX Code to filter</param>
+        /// <param name="ipccCode">IPCC Code to filter</param>
         /// <returns>List of Activities</returns>
-        public override IList<PRILANIX.Activity> GetActivityList(short inventoryYear, string drabebexCode)
+        public override IList<PRILANIX.Activity> GetActivityList(short inventoryYear, string ipccCode)
         {
             return new List<Activity>();
         }
@@ -233,7 +233,7 @@ namespace PRILANIX
             // Do Nothing: No Uncertainty Emission factor
         }
 
-        protected override void FillXmlWorksheetData(System.Xml.XmlElement xmlRootElement, string drabebexCode)
+        protected override void FillXmlWorksheetData(System.Xml.XmlElement xmlRootElement, string ipccCode)
         {
             XmlDocument xmlDoc = xmlRootElement.OwnerDocument;
             XmlElement xmlDataElement;
@@ -311,7 +311,7 @@ namespace PRILANIX
             xmlRootElement.AppendChild(recordElement);
         }
 
-        public override void SaveXmlRecord(System.Xml.XmlReader xmlRecord, System.Collections.ArrayList drabebexList, Action<string> handleDrabebexCode)
+        public override void SaveXmlRecord(System.Xml.XmlReader xmlRecord, System.Collections.ArrayList ipccList, Action<string> handleIpccCode)
         {
             DbCommand cmd = CmdFactory.getDbCommand();
             string sql = string.Empty;
@@ -437,12 +437,12 @@ namespace PRILANIX
         }
         
 
-        public override void ClearDatabaseTables(int inventoryId, string drabebexCode)
+        public override void ClearDatabaseTables(int inventoryId, string ipccCode)
         {
             DbCommand cmd = CmdFactory.getDbCommand();
             string sql = string.Empty;
 
-            // Removes the current country's parameters whatever inventoryId and drabebexCode are.
+            // Removes the current country's parameters whatever inventoryId and ipccCode are.
             sql = "DELETE FROM hwp_parameters WHERE country_code = @country_code";
             cmd.CommandText = sql;
             AddParameter(cmd, "@country_code", ShrItems.Country.Code);

@@ -46,52 +46,52 @@ namespace PRILANIX
             // Do nothing: No default records for this worksheet.  
         }
 
-        public override void InitializeDrabebexDataTable(DrabebexDataTable drabebexDataTable)
+        public override void InitializeIpccDataTable(IpccDataTable ipccDataTable)
         {
-            drabebexDataTable.Clear();
-            drabebexDataTable.Columns.Clear();
+            ipccDataTable.Clear();
+            ipccDataTable.Columns.Clear();
 
             DataColumn _Column = null;
             _Column = new DataColumn("row_type", System.Type.GetType("System.Enum"));
-            drabebexDataTable.Columns.Add(_Column);
+            ipccDataTable.Columns.Add(_Column);
             _Column = new DataColumn("tspan", System.Type.GetType("System.String"));
-            drabebexDataTable.Columns.Add(_Column);
+            ipccDataTable.Columns.Add(_Column);
             _Column = new DataColumn("year", System.Type.GetType("System.Int16"));
-            drabebexDataTable.Columns.Add(_Column);
+            ipccDataTable.Columns.Add(_Column);
             _Column = new DataColumn("rel_hwp_cons", System.Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(_Column);
+            ipccDataTable.Columns.Add(_Column);
             _Column = new DataColumn("swp_inflow", System.Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(_Column);
+            ipccDataTable.Columns.Add(_Column);
             _Column = new DataColumn("pp_inflow", System.Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(_Column);
+            ipccDataTable.Columns.Add(_Column);
             _Column = new DataColumn("swp_stock", System.Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(_Column);
+            ipccDataTable.Columns.Add(_Column);
             _Column = new DataColumn("swp_outflow", System.Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(_Column);
+            ipccDataTable.Columns.Add(_Column);
             _Column = new DataColumn("swp_sc", System.Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(_Column);
+            ipccDataTable.Columns.Add(_Column);
             _Column = new DataColumn("pp_stock", System.Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(_Column);
+            ipccDataTable.Columns.Add(_Column);
             _Column = new DataColumn("pp_outflow", System.Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(_Column);
+            ipccDataTable.Columns.Add(_Column);
             _Column = new DataColumn("pp_sc", System.Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(_Column);
+            ipccDataTable.Columns.Add(_Column);
             _Column = new DataColumn("total_stock", System.Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(_Column);
+            ipccDataTable.Columns.Add(_Column);
             _Column = new DataColumn("total_sc", System.Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(_Column);
+            ipccDataTable.Columns.Add(_Column);
             _Column = new DataColumn("total_outflow", System.Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(_Column);            
+            ipccDataTable.Columns.Add(_Column);            
         }
 
         /// <summary>
         /// Left empty because the table cannot be built without the country's parameters. Callers
         /// fill it through the overload that takes them.
         /// </summary>
-        protected override void FillWorksheetData(DrabebexDataTable drabebexDataTable)
+        protected override void FillWorksheetData(IpccDataTable ipccDataTable)
         {
             // AWorksheetExt.FillWorksheetData() lacks HWPParameters
-            // Use overload FillWorksheetData(DrabebexDataTable drabebexDataTable, HWPParameters hwpParams)
+            // Use overload FillWorksheetData(IpccDataTable ipccDataTable, HWPParameters hwpParams)
         }
 
         /// <summary>
@@ -99,20 +99,20 @@ namespace PRILANIX
         /// inflows and stocks, then stock changes and outflows. Each pass reads values that the
         /// earlier one wrote.
         /// </summary>
-        public void FillWorksheetData(DrabebexDataTable drabebexDataTable, HWPParameters hwpParams)
+        public void FillWorksheetData(IpccDataTable ipccDataTable, HWPParameters hwpParams)
         {
             DbCommand cmd = CmdFactory.getDbCommand();
             string sql = "";
 
             // Initialize
-            drabebexDataTable.Clear();
+            ipccDataTable.Clear();
             // The year key exists only so that Rows.Find can match years in the passes below.
-            drabebexDataTable.PrimaryKey = new System.Data.DataColumn[] { drabebexDataTable.Columns["year"] };
+            ipccDataTable.PrimaryKey = new System.Data.DataColumn[] { ipccDataTable.Columns["year"] };
 
             // Fill in years
             for (short year = 1900; year <= ShrItems.YearEnd + 1; year++)
             {
-                DataRow destRow = drabebexDataTable.NewRow();
+                DataRow destRow = ipccDataTable.NewRow();
                 destRow["year"] = year;
                 if (year < hwpParams.StartingYear)
                 {
@@ -128,7 +128,7 @@ namespace PRILANIX
                     destRow["row_type"] = RowType.FAOSTAT;
                     destRow["tspan"] = "FAOSTAT";
                 }
-                drabebexDataTable.Rows.Add(destRow);
+                ipccDataTable.Rows.Add(destRow);
             }
 
             // Fill in Inflow of all years
@@ -146,7 +146,7 @@ namespace PRILANIX
             {
                 // Keys are Int16 to match the year column, and years outside the table are
                 // skipped.
-                DataRow destRow = drabebexDataTable.Rows.Find(Convert.ToInt16(rd["hwp_year"]));
+                DataRow destRow = ipccDataTable.Rows.Find(Convert.ToInt16(rd["hwp_year"]));
                 if (destRow == null)
                 {
                     return;
@@ -168,11 +168,11 @@ namespace PRILANIX
             });
 
             // Stock Of Products
-            DataRow startingRow = drabebexDataTable.Rows.Find(hwpParams.StartingYear);
+            DataRow startingRow = ipccDataTable.Rows.Find(hwpParams.StartingYear);
             DataRow previousRow = null;
             // Rows stay in ascending year order as added above, so previousRow is always the year
             // before.
-            foreach (DataRow row in drabebexDataTable.Rows)
+            foreach (DataRow row in ipccDataTable.Rows)
             {
                 // Calcs to History Approx. Data
                 if ((RowType)row["row_type"] == RowType.HistoryApprox)
@@ -203,15 +203,15 @@ namespace PRILANIX
             DataRow nextRow = null;
             // This pass runs after all stocks exist, because stock change reads the next year's
             // stock.
-            foreach (DataRow row in drabebexDataTable.Rows)
+            foreach (DataRow row in ipccDataTable.Rows)
             {
                 // The last row has no next year, so its change, outflow and totals stay empty.
-                if (drabebexDataTable.Rows.Count - 1 == drabebexDataTable.Rows.IndexOf(row))
+                if (ipccDataTable.Rows.Count - 1 == ipccDataTable.Rows.IndexOf(row))
                 {
                     break;
                 }
                 currentRow = row;
-                nextRow = drabebexDataTable.Rows[drabebexDataTable.Rows.IndexOf(row) + 1];
+                nextRow = ipccDataTable.Rows[ipccDataTable.Rows.IndexOf(row) + 1];
                 // Change = next stock − this stock, and outflow = inflow − change. Example: stocks
                 // of 100 then 68.5 with inflow 10 give a change of −31.5 and an outflow of 41.5.
                 currentRow["swp_sc"] = (Utilities.Convert2DoubleOrDefault(nextRow["swp_stock"], 0)) - (Utilities.Convert2DoubleOrDefault(currentRow["swp_stock"],0));
@@ -226,10 +226,10 @@ namespace PRILANIX
             }
 
             // The key is dropped once the lookups are done.
-            drabebexDataTable.PrimaryKey = null;
+            ipccDataTable.PrimaryKey = null;
 
-            FillWorksheetRemark(drabebexDataTable);
-            drabebexDataTable.AcceptChanges();
+            FillWorksheetRemark(ipccDataTable);
+            ipccDataTable.AcceptChanges();
         }
 
         protected override void AddRow(DataRow row)
@@ -247,17 +247,17 @@ namespace PRILANIX
             // Do nothing. Unused: Year data updated from FAOSTAT
         }
 
-        public override void InitializeEFTable(DrabebexEfTable efTable)
+        public override void InitializeEFTable(IpccEfTable efTable)
         {
             // Do nothing. No emissions for this worksheet
         }
 
-        public override void fillEFTable(DrabebexEfTable efTable, CrateEFParams param)
+        public override void fillEFTable(IpccEfTable efTable, CrateEFParams param)
         {
             // Do nothing. No emissions for this worksheet
         }
 
-        public override Emission ComputeEmissions(short inventoryYear, System.Collections.ArrayList drabebexCodeList, short gasId)
+        public override Emission ComputeEmissions(short inventoryYear, System.Collections.ArrayList ipccCodeList, short gasId)
         {
             // Do nothing. No emissions for this worksheet
             return new Emission(gasId, 0, "Gg");
@@ -266,28 +266,28 @@ namespace PRILANIX
         /// <summary>
         /// Returns null, not an empty list, so callers must accept null.
         /// </summary>
-        public override IList<Activity> GetActivityList(short inventoryYear, string drabebexCode)
+        public override IList<Activity> GetActivityList(short inventoryYear, string ipccCode)
         {
             // Do nothing. No emissions for this worksheet
             return null;
         }
 
-        protected override void FillXmlWorksheetData(System.Xml.XmlElement xmlRootElement, string drabebexCode)
+        protected override void FillXmlWorksheetData(System.Xml.XmlElement xmlRootElement, string ipccCode)
         {
-            // Do nothing: DRABEBEX manages all data in this worksheet. No Xml to save.
+            // Do nothing: IPCC manages all data in this worksheet. No Xml to save.
         }
 
-        public override void SaveXmlRecord(System.Xml.XmlReader xmlRecord, System.Collections.ArrayList drabebexList, Action<string> handleDrabebexCode)
+        public override void SaveXmlRecord(System.Xml.XmlReader xmlRecord, System.Collections.ArrayList ipccList, Action<string> handleIpccCode)
         {
-            // Do nothing: DRABEBEX manages all data in this worksheet.
+            // Do nothing: IPCC manages all data in this worksheet.
         }
 
-        public override void ClearDatabaseTables(int inventoryId, string drabebexCode)
+        public override void ClearDatabaseTables(int inventoryId, string ipccCode)
         {
-            // Do Nothing: DRABEBEX manages all records in his worksheet.        
+            // Do Nothing: IPCC manages all records in his worksheet.        
         }
 
-        public override void AddEmissions(DataRow row, short year, DrabebexAggList drabebexAggList)
+        public override void AddEmissions(DataRow row, short year, IpccAggList ipccAggList)
         {
             // Do nothing.: This worksheet has no summable emissions.
         }

@@ -5,7 +5,6 @@ namespace PRILANIX
     using System.Collections.Generic;
     using System.Data;
     using System.Data.SqlClient;
-    using DRAVENOR.Util;
     using System.Xml;
 
     /// <summary>

@@ -34,37 +34,37 @@ namespace PRILANIX
     {
     }
 
-    public override void InitializeDrabebexDataTable(DrabebexDataTable drabebexDataTable)
+    public override void InitializeIpccDataTable(IpccDataTable ipccDataTable)
     {
-      drabebexDataTable.Clear();
-      drabebexDataTable.Columns.Clear();
+      ipccDataTable.Clear();
+      ipccDataTable.Columns.Clear();
       DataColumn col = null;
       #region HWP_Year
       col = new DataColumn("hwp_year", Type.GetType("System.Int16"));
       col.ReadOnly = true;
-      drabebexDataTable.Columns.Add(col);
+      ipccDataTable.Columns.Add(col);
       #endregion
       col = new DataColumn("rw_flow", Type.GetType("System.Double"));
-      drabebexDataTable.Columns.Add(col);
+      ipccDataTable.Columns.Add(col);
       col = new DataColumn("chips_flow", Type.GetType("System.Double"));
-      drabebexDataTable.Columns.Add(col);
+      ipccDataTable.Columns.Add(col);
       col = new DataColumn("char_flow", Type.GetType("System.Double"));
-      drabebexDataTable.Columns.Add(col);
+      ipccDataTable.Columns.Add(col);
       col = new DataColumn("res_flow", Type.GetType("System.Double"));
-      drabebexDataTable.Columns.Add(col);
+      ipccDataTable.Columns.Add(col);
       col = new DataColumn("sw_flow", Type.GetType("System.Double"));
-      drabebexDataTable.Columns.Add(col);
+      ipccDataTable.Columns.Add(col);
       col = new DataColumn("wbp_flow", Type.GetType("System.Double"));
-      drabebexDataTable.Columns.Add(col);
+      ipccDataTable.Columns.Add(col);
       col = new DataColumn("pp_flow", Type.GetType("System.Double"));
-      drabebexDataTable.Columns.Add(col);
+      ipccDataTable.Columns.Add(col);
       col = new DataColumn("wp_flow", Type.GetType("System.Double"));
-      drabebexDataTable.Columns.Add(col);
+      ipccDataTable.Columns.Add(col);
       col = new DataColumn("total", Type.GetType("System.Double"));
-      drabebexDataTable.Columns.Add(col);
+      ipccDataTable.Columns.Add(col);
     }
 
-    protected override void FillWorksheetData(DrabebexDataTable drabebexDataTable)
+    protected override void FillWorksheetData(IpccDataTable ipccDataTable)
     {
     }
 
@@ -72,7 +72,7 @@ namespace PRILANIX
     /// Only this overload fills data. The table is cleared first, then one row is added per stored
     /// year, in year order.
     /// </summary>
-    public void FillWorksheetData(DrabebexDataTable drabebexDataTable, HWPParameters hwpParams)
+    public void FillWorksheetData(IpccDataTable ipccDataTable, HWPParameters hwpParams)
     {
       // Declare and initialize command object.
       System.Data.Common.DbCommand cmd = CmdFactory.getDbCommand();
@@ -81,7 +81,7 @@ namespace PRILANIX
       string sql = "";
 
       // select sql statement.
-      drabebexDataTable.Clear();
+      ipccDataTable.Clear();
       sql = "SELECT hwp_year, ";
       sql += "rw_exp, sw_exp, wbp_exp, pp_exp, wp_exp, chips_exp, char_exp, res_exp ";
       sql += "FROM worksheet_3D1_data WHERE ";
@@ -100,7 +100,7 @@ namespace PRILANIX
       CmdExecutor.executeReader(cmd,
         delegate(IDataRecord rd)
         {
-          DataRow newRow = drabebexDataTable.NewRow();
+          DataRow newRow = ipccDataTable.NewRow();
           newRow["hwp_year"] = rd["hwp_year"];
           // Only roundwood also takes CFBark. Every null or unconvertible export value becomes 0.
           newRow["rw_flow"] = hwpParams.CFSawnwood * hwpParams.CFBark * Utilities.Convert2DoubleOrDefault(rd["rw_exp"], 0.0) / 1000000; //// dimm m3 -> tj
@@ -118,12 +118,12 @@ namespace PRILANIX
           // double, which the casts require.
           newRow["total"] = (double)newRow["rw_flow"] + (double)newRow["chips_flow"] + (double)newRow["char_flow"] + (double)newRow["res_flow"]
             + (double)newRow["sw_flow"] + (double)newRow["wbp_flow"] + (double)newRow["pp_flow"] + (double)newRow["wp_flow"];
-          drabebexDataTable.Rows.Add(newRow);
+          ipccDataTable.Rows.Add(newRow);
         }
       );
 
-      FillWorksheetRemark(drabebexDataTable);
-      drabebexDataTable.AcceptChanges();
+      FillWorksheetRemark(ipccDataTable);
+      ipccDataTable.AcceptChanges();
     }
 
     protected override void AddRow(DataRow row)
@@ -138,38 +138,38 @@ namespace PRILANIX
     {
     }
 
-    public override void InitializeEFTable(DrabebexEfTable efTable)
+    public override void InitializeEFTable(IpccEfTable efTable)
     {
     }
 
-    public override void fillEFTable(DrabebexEfTable efTable, CrateEFParams param)
+    public override void fillEFTable(IpccEfTable efTable, CrateEFParams param)
     {
     }
 
-    public override Emission ComputeEmissions(short inventoryYear, ArrayList drabebexCodeList, short gasId)
+    public override Emission ComputeEmissions(short inventoryYear, ArrayList ipccCodeList, short gasId)
     {
       Emission ems = new Emission(gasId, 0, "Gg");
       return ems;
     }
 
-    public override System.Collections.Generic.IList<Activity> GetActivityList(short inventoryYear, string drabebexCode)
+    public override System.Collections.Generic.IList<Activity> GetActivityList(short inventoryYear, string ipccCode)
     {
       return null;
     }
 
-    protected override void FillXmlWorksheetData(XmlElement xmlRootElement, string drabebexCode)
+    protected override void FillXmlWorksheetData(XmlElement xmlRootElement, string ipccCode)
     {
     }
 
-    public override void SaveXmlRecord(XmlReader xmlRecord, ArrayList drabebexList, Action<string> handleDrabebexCode)
+    public override void SaveXmlRecord(XmlReader xmlRecord, ArrayList ipccList, Action<string> handleIpccCode)
     {
     }
 
-    public override void ClearDatabaseTables(int inventoryId, string drabebexCode)
+    public override void ClearDatabaseTables(int inventoryId, string ipccCode)
     {
     }
 
-    public override void AddEmissions(DataRow row, short year, DrabebexAggList drabebexAggList)
+    public override void AddEmissions(DataRow row, short year, IpccAggList ipccAggList)
     {
     }
 

@@ -33,28 +33,28 @@ namespace PRILANIX
     {
     }
 
-    public override void InitializeDrabebexDataTable(DrabebexDataTable drabebexDataTable)
+    public override void InitializeIpccDataTable(IpccDataTable ipccDataTable)
     {
-      drabebexDataTable.Clear();
-      drabebexDataTable.Columns.Clear();
+      ipccDataTable.Clear();
+      ipccDataTable.Columns.Clear();
       DataColumn col = null;
       #region HWP_Year
       col = new DataColumn("hwp_year", Type.GetType("System.Int16"));
       col.ReadOnly = true;
-      drabebexDataTable.Columns.Add(col);
+      ipccDataTable.Columns.Add(col);
       #endregion
       col = new DataColumn("rw_flow", Type.GetType("System.Double"));
-      drabebexDataTable.Columns.Add(col);
+      ipccDataTable.Columns.Add(col);
     }
 
-    protected override void FillWorksheetData(DrabebexDataTable drabebexDataTable)
+    protected override void FillWorksheetData(IpccDataTable ipccDataTable)
     {
     }
 
     /// <summary>
     /// Only this overload fills data; the parameterless override leaves the table untouched.
     /// </summary>
-    public void FillWorksheetData(DrabebexDataTable drabebexDataTable, HWPParameters hwpParams)
+    public void FillWorksheetData(IpccDataTable ipccDataTable, HWPParameters hwpParams)
     {
       // Declare and initialize command object.
       System.Data.Common.DbCommand cmd = CmdFactory.getDbCommand();
@@ -63,7 +63,7 @@ namespace PRILANIX
       string sql = "";
 
       // select sql statement.
-      drabebexDataTable.Clear();
+      ipccDataTable.Clear();
       sql = "SELECT hwp_year, rw_prod ";
       sql += "FROM worksheet_3D1_data WHERE ";
       sql += "country_code = @country_code ";
@@ -80,18 +80,18 @@ namespace PRILANIX
       CmdExecutor.executeReader(cmd,
         delegate(IDataRecord rd)
         {
-          DataRow newRow = drabebexDataTable.NewRow();
+          DataRow newRow = ipccDataTable.NewRow();
           newRow["hwp_year"] = rd["hwp_year"];
           // A null or unconvertible rw_prod gives 0. Example: CFSawnwood 0.229, CFBark 1.1 and
           // 1,000,000 give 0.229 × 1.1 × 1,000,000 / 1,000,000 = 0.2519.
           newRow["rw_flow"] = hwpParams.CFSawnwood * hwpParams.CFBark * Utilities.Convert2DoubleOrDefault(rd["rw_prod"], 0.0) / 1000000; //// dimm m3 -> tj
-          drabebexDataTable.Rows.Add(newRow);
+          ipccDataTable.Rows.Add(newRow);
         }
       );
 
-      FillWorksheetRemark(drabebexDataTable);
+      FillWorksheetRemark(ipccDataTable);
       // Marks the freshly read rows as unchanged, so they are not treated as pending additions.
-      drabebexDataTable.AcceptChanges();
+      ipccDataTable.AcceptChanges();
     }
 
     protected override void AddRow(DataRow row)
@@ -106,38 +106,38 @@ namespace PRILANIX
     {
     }
 
-    public override void InitializeEFTable(DrabebexEfTable efTable)
+    public override void InitializeEFTable(IpccEfTable efTable)
     {
     }
 
-    public override void fillEFTable(DrabebexEfTable efTable, CrateEFParams param)
+    public override void fillEFTable(IpccEfTable efTable, CrateEFParams param)
     {
     }
 
-    public override Emission ComputeEmissions(short inventoryYear, ArrayList drabebexCodeList, short gasId)
+    public override Emission ComputeEmissions(short inventoryYear, ArrayList ipccCodeList, short gasId)
     {
       Emission ems = new Emission(gasId, 0, "Gg");
       return ems;
     }
 
-    public override System.Collections.Generic.IList<Activity> GetActivityList(short inventoryYear, string drabebexCode)
+    public override System.Collections.Generic.IList<Activity> GetActivityList(short inventoryYear, string ipccCode)
     {
       return null;
     }
 
-    protected override void FillXmlWorksheetData(XmlElement xmlRootElement, string drabebexCode)
+    protected override void FillXmlWorksheetData(XmlElement xmlRootElement, string ipccCode)
     {
     }
 
-    public override void SaveXmlRecord(XmlReader xmlRecord, ArrayList drabebexList, Action<string> handleDrabebexCode)
+    public override void SaveXmlRecord(XmlReader xmlRecord, ArrayList ipccList, Action<string> handleIpccCode)
     {
     }
 
-    public override void ClearDatabaseTables(int inventoryId, string drabebexCode)
+    public override void ClearDatabaseTables(int inventoryId, string ipccCode)
     {
     }
 
-    public override void AddEmissions(DataRow row, short year, DrabebexAggList drabebexAggList)
+    public override void AddEmissions(DataRow row, short year, IpccAggList ipccAggList)
     {
     }
 

@@ -37,9 +37,9 @@ namespace PRILANIX
 			DbCommand dbCmd = CmdFactory.getDbCommand();
 			string query = string.Empty;
 
-			query = "INSERT INTO worksheet_3B6_2 (inventory_id, country_code, drabebex_code, clt_id_init, clt_id_final, ";
+			query = "INSERT INTO worksheet_3B6_2 (inventory_id, country_code, ipcc_code, clt_id_init, clt_id_final, ";
 			query += "time_period, documentation) ";
-			query += "SELECT " + targetInventory.InventoryId.ToString() + ", country_code, drabebex_code, clt_id_init, clt_id_final, ";
+			query += "SELECT " + targetInventory.InventoryId.ToString() + ", country_code, ipcc_code, clt_id_init, clt_id_final, ";
 			query += "time_period, documentation ";
 			query += "FROM worksheet_3B6_2 WHERE ";
 			query += "inventory_id = " + sourceInventory.InventoryId.ToString();
@@ -48,97 +48,97 @@ namespace PRILANIX
 			CmdExecutor.executeNonQuery(dbCmd);
 		}
 
-		public override void InitializeDrabebexDataTable(DrabebexDataTable drabebexDataTable)
+		public override void InitializeIpccDataTable(IpccDataTable ipccDataTable)
 		{
-			drabebexDataTable.Clear();
-			drabebexDataTable.Columns.Clear();
+			ipccDataTable.Clear();
+			ipccDataTable.Columns.Clear();
 
 			DataColumn dc = null;
 
-			if (ShrItems.DrabebexCategory.LandTypeConversionDataEmpty)
+			if (ShrItems.IpccCategory.LandTypeConversionDataEmpty)
 			{
-				ShrItems.DrabebexCategory.FillLandTypeConversionData();
+				ShrItems.IpccCategory.FillLandTypeConversionData();
 			}
 
-			RowIdentifier = new TimeseriesRowIdentifier(drabebexDataTable.TableName);
+			RowIdentifier = new TimeseriesRowIdentifier(ipccDataTable.TableName);
 			Parameters.Clear();
 
 			dc = new DataColumn("record_id", Type.GetType("System.Int32"));
 			dc.AllowDBNull = true;
-			drabebexDataTable.Columns.Add(dc);
+			ipccDataTable.Columns.Add(dc);
 			
 			dc = new DataColumn("LandTypeInit", Type.GetType("PRILANIX.LandType"));
 			dc.ReadOnly = true;
-			drabebexDataTable.Columns.Add(dc);
+			ipccDataTable.Columns.Add(dc);
 
 			dc = new DataColumn("CustomLandTypeInit", Type.GetType("PRILANIX.ICustomLandType"));
 			dc.ReadOnly = true;
-			drabebexDataTable.Columns.Add(dc);
+			ipccDataTable.Columns.Add(dc);
 
 			RowIdentifier.Parameters.Add(new RowIdentifierParameter<string, int>(dc.Table.TableName, "cltInit", SubcategoriesForReportingYear, "clt_id_init")
 			{
-				Expression = "(SELECT clt.custom_name FROM " + LandTypeCommonData.GetTableNameByLandTypeId(ShrItems.DrabebexCategory.LandTypeIdInitial) + " clt WHERE clt.ID = " + drabebexDataTable.TableName + ".clt_id_init)"
+				Expression = "(SELECT clt.custom_name FROM " + LandTypeCommonData.GetTableNameByLandTypeId(ShrItems.IpccCategory.LandTypeIdInitial) + " clt WHERE clt.ID = " + ipccDataTable.TableName + ".clt_id_init)"
 			});
 
 			dc = new DataColumn("LandTypeFinal", Type.GetType("PRILANIX.LandType"));
 			dc.ReadOnly = true;
-			drabebexDataTable.Columns.Add(dc);
+			ipccDataTable.Columns.Add(dc);
 
 			dc = new DataColumn("CustomLandTypeFinal", Type.GetType("PRILANIX.ICustomLandType"));
 			dc.ReadOnly = true;
-			drabebexDataTable.Columns.Add(dc);
+			ipccDataTable.Columns.Add(dc);
 
 			RowIdentifier.Parameters.Add(new RowIdentifierParameter<string, int>(dc.Table.TableName, "cltFinal", SubcategoriesForReportingYear, "clt_id_final")
 			{
-				Expression = "(SELECT clt.custom_name FROM custom_other_land_type clt WHERE clt.ID = " + drabebexDataTable.TableName + ".clt_id_final)"
+				Expression = "(SELECT clt.custom_name FROM custom_other_land_type clt WHERE clt.ID = " + ipccDataTable.TableName + ".clt_id_final)"
 			});
 
 			dc = new DataColumn("area", Type.GetType("System.Double"));
 			dc.ReadOnly = true;
-			drabebexDataTable.Columns.Add(dc);
+			ipccDataTable.Columns.Add(dc);
 
 			dc = new DataColumn("soc_ref", Type.GetType("System.Double"));
-			drabebexDataTable.Columns.Add(dc);
+			ipccDataTable.Columns.Add(dc);
 
 			dc = new DataColumn("time_period", Type.GetType("System.Int16"));
 			dc.DefaultValue = 20;
-			drabebexDataTable.Columns.Add(dc);
+			ipccDataTable.Columns.Add(dc);
 			Parameters.Add(new TimeseriesParameter<Int16?, int>(dc, TimePeriod, ParameterType.Other));
 
 			dc = new DataColumn("factor_lu", Type.GetType("System.Double"));
-			drabebexDataTable.Columns.Add(dc);
+			ipccDataTable.Columns.Add(dc);
 
 			dc = new DataColumn("factor_mr", Type.GetType("System.Double"));
-			drabebexDataTable.Columns.Add(dc);
+			ipccDataTable.Columns.Add(dc);
 
 			dc = new DataColumn("factor_i", Type.GetType("System.Double"));
-			drabebexDataTable.Columns.Add(dc);
+			ipccDataTable.Columns.Add(dc);
 
 			dc = new DataColumn("factor_lu_prev", Type.GetType("System.Double"));
-			drabebexDataTable.Columns.Add(dc);
+			ipccDataTable.Columns.Add(dc);
 
 			dc = new DataColumn("factor_mr_prev", Type.GetType("System.Double"));
-			drabebexDataTable.Columns.Add(dc);
+			ipccDataTable.Columns.Add(dc);
 
 			dc = new DataColumn("factor_i_prev", Type.GetType("System.Double"));
-			drabebexDataTable.Columns.Add(dc);
+			ipccDataTable.Columns.Add(dc);
 
 			dc = new DataColumn("documentation", Type.GetType("System.String"));
 			dc.AllowDBNull = true;
-			drabebexDataTable.Columns.Add(dc);
+			ipccDataTable.Columns.Add(dc);
 		}
 
-		protected override void FillWorksheetData(DrabebexDataTable drabebexDataTable)
+		protected override void FillWorksheetData(IpccDataTable ipccDataTable)
 		{
 			DbCommand dbcmd = CmdFactory.getDbCommand();
 			string query = "";
 
-			drabebexDataTable.Clear();
+			ipccDataTable.Clear();
 
 			try
 			{
-				LandType ltInitial = Managers.MngLandType.GetItem(ShrItems.DrabebexCategory.LandTypeIdInitial);
-				LandType ltFinal = Managers.MngLandType.GetItem(ShrItems.DrabebexCategory.LandTypeIdFinal);
+				LandType ltInitial = Managers.MngLandType.GetItem(ShrItems.IpccCategory.LandTypeIdInitial);
+				LandType ltFinal = Managers.MngLandType.GetItem(ShrItems.IpccCategory.LandTypeIdFinal);
 
 				foreach (ICustomLandType cltInit in ltInitial.ListCustomLandType)
 				{
@@ -158,7 +158,7 @@ namespace PRILANIX
 								}
 								else
 								{
-									InitializeData(ShrItems.Country.Code, ShrItems.DrabebexCategory.DrabebexCode, cltInit, cltFinal);
+									InitializeData(ShrItems.Country.Code, ShrItems.IpccCategory.IpccCode, cltInit, cltFinal);
 								}
 							}
 						}
@@ -178,7 +178,7 @@ namespace PRILANIX
 				query += "WHERE ";
 				query += "a.inventory_id = " + ShrItems.CurrentInventory.InventoryId.ToString() + " AND ";
 				query += "a.country_code = '" + ShrItems.Country.Code + "' AND ";
-				query += "a.drabebex_code = '" + ShrItems.DrabebexCategory.DrabebexCode + "'";
+				query += "a.ipcc_code = '" + ShrItems.IpccCategory.IpccCode + "'";
 
 				dbcmd.CommandText = query;
 
@@ -191,7 +191,7 @@ namespace PRILANIX
 
 						if (cltInit != null && cltFinal != null)
 						{
-							DataRow dr = drabebexDataTable.NewRow();
+							DataRow dr = ipccDataTable.NewRow();
 
 							dr["record_id"] = rd["record_id"];
 							dr["LandTypeInit"] = ltInitial;
@@ -209,7 +209,7 @@ namespace PRILANIX
 							dr["factor_i_prev"] = cltInit.RelativeStockChangeFactorInput;
 							dr["documentation"] = rd["documentation"];
 
-							drabebexDataTable.Rows.Add(dr);
+							ipccDataTable.Rows.Add(dr);
 						}
 					}
 					);
@@ -237,15 +237,15 @@ namespace PRILANIX
 		}
 		protected override void DeleteRow(DataRow row)
 		{ }
-		public override void InitializeEFTable(DrabebexEfTable efTable)
+		public override void InitializeEFTable(IpccEfTable efTable)
 		{ }
-		public override void fillEFTable(DrabebexEfTable efTable, CrateEFParams param)
+		public override void fillEFTable(IpccEfTable efTable, CrateEFParams param)
 		{ }
-		public override Emission ComputeEmissions(short inventoryYear, ArrayList drabebexCodeList, short gasId)
+		public override Emission ComputeEmissions(short inventoryYear, ArrayList ipccCodeList, short gasId)
 		{
-			return ComputeEmissions(inventoryYear, drabebexCodeList, gasId, string.Empty);
+			return ComputeEmissions(inventoryYear, ipccCodeList, gasId, string.Empty);
 		}
-		private Emission ComputeEmissions(short inventoryYear, ArrayList drabebexCodeList, short gasId, string drabebexCode96)
+		private Emission ComputeEmissions(short inventoryYear, ArrayList ipccCodeList, short gasId, string ipccCode96)
 		{
 			if (gasId != 1) { return new Emission(gasId, 0, "Gg"); }
 
@@ -263,15 +263,15 @@ namespace PRILANIX
 
 			IList<CarbonStockData> csdList;
 
-			foreach (string drabebexCode in drabebexCodeList)
+			foreach (string ipccCode in ipccCodeList)
 			{
-				csdList = GetCarbonStockData(invId, ShrItems.Country.Code, drabebexCode, drabebexCode96);
+				csdList = GetCarbonStockData(invId, ShrItems.Country.Code, ipccCode, ipccCode96);
 				result += CarbonStockData.ComputeEmissions(csdList);
 			}
 
 			return result;
 		}
-		public override IList<Activity> GetActivityList(short inventoryYear, string drabebexCode)
+		public override IList<Activity> GetActivityList(short inventoryYear, string ipccCode)
 		{ return null; }
 		public override void FillAdUncertainties(AdLimits adLimits, CrateUncertaintyParams param)
 		{
@@ -281,7 +281,7 @@ namespace PRILANIX
 			query = "SELECT ad_u_lower, ad_u_upper FROM uncertainty_ad_ext WHERE ";
 			query += "country_code = '" + ShrItems.Country.Code + "' AND ";
 			query += "inventory_id = " + param.InventoryId.ToString() + " AND ";
-			query += "drabebex_code = '" + param.DrabebexCategory.DrabebexCode + "' AND ";
+			query += "ipcc_code = '" + param.IpccCategory.IpccCode + "' AND ";
 			query += "worksheet = 'worksheet_3B6_1'";
 
 			dbcmd.CommandText = query;
@@ -302,7 +302,7 @@ namespace PRILANIX
 			query = "SELECT ef_u_lower, ef_u_upper FROM uncertainty_ef_ext WHERE ";
 			query += "country_code = '" + ShrItems.Country.Code + "' AND ";
 			query += "inventory_id = " + param.InventoryId.ToString() + " AND ";
-			query += "drabebex_code = '" + param.DrabebexCategory.DrabebexCode + "' AND ";
+			query += "ipcc_code = '" + param.IpccCategory.IpccCode + "' AND ";
 			query += "worksheet = 'worksheet_3B6_1' AND ";
 			query += "gas_id = " + param.Gas.Id.ToString();
 
@@ -327,16 +327,16 @@ namespace PRILANIX
 			query += "WHERE ";
 			query += "country_code = '" + ShrItems.Country.Code + "' AND ";
 			query += "inventory_id = " + ShrItems.CurrentInventory.InventoryId.ToString() + " AND ";
-			query += "drabebex_code = '" + param.DrabebexCategory.DrabebexCode + "' AND ";
+			query += "ipcc_code = '" + param.IpccCategory.IpccCode + "' AND ";
 			query += "worksheet = 'worksheet_3B6_1'";
 
 			dbcmd.CommandText = query;
 			if (CmdExecutor.executeNonQuery(dbcmd) == 0)
 			{
-				query = "INSERT INTO uncertainty_ad_ext (country_code, inventory_id, drabebex_code, worksheet, ad_u_lower, ad_u_upper) VALUES (";
+				query = "INSERT INTO uncertainty_ad_ext (country_code, inventory_id, ipcc_code, worksheet, ad_u_lower, ad_u_upper) VALUES (";
 				query += "'" + ShrItems.Country.Code + "', ";
 				query += ShrItems.CurrentInventory.InventoryId.ToString() + ", ";
-				query += "'" + param.DrabebexCategory.DrabebexCode + "', ";
+				query += "'" + param.IpccCategory.IpccCode + "', ";
 				query += "'worksheet_3B6_1', ";
 				query += Utilities.ToCultureInvariantString(adLimits.LowerLimit) + ", ";
 				query += Utilities.ToCultureInvariantString(adLimits.UpperLimit) + ")";
@@ -357,17 +357,17 @@ namespace PRILANIX
 			query += "WHERE ";
 			query += "country_code = '" + ShrItems.Country.Code + "' AND ";
 			query += "inventory_id = " + ShrItems.CurrentInventory.InventoryId.ToString() + " AND ";
-			query += "drabebex_code = '" + param.DrabebexCategory.DrabebexCode + "' AND ";
+			query += "ipcc_code = '" + param.IpccCategory.IpccCode + "' AND ";
 			query += "worksheet = 'worksheet_3B6_1' AND ";
 			query += "gas_id = " + param.Gas.Id.ToString();
 
 			dbcmd.CommandText = query;
 			if (CmdExecutor.executeNonQuery(dbcmd) == 0)
 			{
-				query = "INSERT INTO uncertainty_ef_ext (country_code, inventory_id, drabebex_code, worksheet, gas_id, ef_u_lower, ef_u_upper) VALUES (";
+				query = "INSERT INTO uncertainty_ef_ext (country_code, inventory_id, ipcc_code, worksheet, gas_id, ef_u_lower, ef_u_upper) VALUES (";
 				query += "'" + ShrItems.Country.Code + "', ";
 				query += ShrItems.CurrentInventory.InventoryId.ToString() + ", ";
-				query += "'" + param.DrabebexCategory.DrabebexCode + "', ";
+				query += "'" + param.IpccCategory.IpccCode + "', ";
 				query += "'worksheet_3B6_1', ";
 				query += param.Gas.Id.ToString() + ", ";
 				query += Utilities.ToCultureInvariantString(efLimits.LowerLimit) + ", ";
@@ -382,7 +382,7 @@ namespace PRILANIX
 
 		#region ISaveXmlExt Members
 
-		protected override void FillXmlWorksheetData(XmlElement xmlRootElement, string drabebexCode)
+		protected override void FillXmlWorksheetData(XmlElement xmlRootElement, string ipccCode)
 		{
 			DbCommand dbcmd = CmdFactory.getDbCommand();
 			string schemaInstanceURI = "http://www.w3.org/2001/XMLSchema-instance";
@@ -391,7 +391,7 @@ namespace PRILANIX
 			query += "FROM worksheet_3B6_2 WHERE ";
 			query += "inventory_id = " + ShrItems.CurrentInventory.InventoryId.ToString() + " AND ";
 			query += "country_code = '" + (ShrItems.Country.Code ?? string.Empty).Replace("'", "''") + "' AND ";
-			query += "drabebex_code = '" + (drabebexCode ?? string.Empty).Replace("'", "''") + "'";
+			query += "ipcc_code = '" + (ipccCode ?? string.Empty).Replace("'", "''") + "'";
 
 			dbcmd.CommandText = query;
 			CmdExecutor.executeReader(
@@ -405,8 +405,8 @@ namespace PRILANIX
 					xmlDataElement.InnerText = ShrItems.Country.Code;
 					xmlLocalRootElement.AppendChild(xmlDataElement);
 
-					xmlDataElement = xmlRootElement.OwnerDocument.CreateElement("drabebexCode");
-					xmlDataElement.InnerText = drabebexCode;
+					xmlDataElement = xmlRootElement.OwnerDocument.CreateElement("ipccCode");
+					xmlDataElement.InnerText = ipccCode;
 					xmlLocalRootElement.AppendChild(xmlDataElement);
 
 					xmlDataElement = xmlRootElement.OwnerDocument.CreateElement("cltIdInit");
@@ -444,30 +444,30 @@ namespace PRILANIX
 				}
 			);
 		}
-		public override void SaveXmlRecord(XmlReader xmlRecord, ArrayList drabebexList, Action<string> handleDrabebexCode)
+		public override void SaveXmlRecord(XmlReader xmlRecord, ArrayList ipccList, Action<string> handleIpccCode)
 		{
 			DbCommand dbcmd = CmdFactory.getDbCommand();
 			string query = "";
-			string countryCode = "", drabebexCode = "", cltIdInitTMP = "", cltIdFinalTMP = "";
+			string countryCode = "", ipccCode = "", cltIdInitTMP = "", cltIdFinalTMP = "";
 			string timePeriodTMP = "", documentationTMP = "" ;
 
 			xmlRecord.ReadToFollowing("countryCode");
 			countryCode = xmlRecord.ReadString();
-			xmlRecord.ReadToFollowing("drabebexCode");
-			drabebexCode = xmlRecord.ReadString();
+			xmlRecord.ReadToFollowing("ipccCode");
+			ipccCode = xmlRecord.ReadString();
 
-			if (drabebexList.Contains(drabebexCode))
+			if (ipccList.Contains(ipccCode))
 			{
-				handleDrabebexCode(drabebexCode);
+				handleIpccCode(ipccCode);
 
-				DrabebexCategory drabebexCat = Managers.MngDrabebexCategory.GetItem(drabebexCode);
+				IpccCategory ipccCat = Managers.MngIpccCategory.GetItem(ipccCode);
 
-				if (drabebexCat.LandTypeConversionDataEmpty)
+				if (ipccCat.LandTypeConversionDataEmpty)
 				{
-					drabebexCat.FillLandTypeConversionData();
+					ipccCat.FillLandTypeConversionData();
 				}
 
-				int initialLandType = drabebexCat.LandTypeIdInitial;
+				int initialLandType = ipccCat.LandTypeIdInitial;
 
 				xmlRecord.ReadToFollowing("cltIdInit");
 				cltIdInitTMP = xmlRecord.ReadString();
@@ -500,9 +500,9 @@ namespace PRILANIX
 				if (LandType.LandTypeImportIds[initialLandType].ContainsKey(Convert.ToInt32(cltIdInitTMP)) &&
 					LandType.LandTypeImportIds[6].ContainsKey(Convert.ToInt32(cltIdFinalTMP)))
 				{
-					query = "INSERT INTO worksheet_3B6_2 (inventory_id, country_code, drabebex_code, clt_id_init, clt_id_final, ";
+					query = "INSERT INTO worksheet_3B6_2 (inventory_id, country_code, ipcc_code, clt_id_init, clt_id_final, ";
 					query += "time_period, documentation) VALUES (";
-					query += ShrItems.CurrentInventory.InventoryId.ToString() + ", '" + countryCode.Replace("'", "''") + "', '" + drabebexCode.Replace("'", "''") + "', ";
+					query += ShrItems.CurrentInventory.InventoryId.ToString() + ", '" + countryCode.Replace("'", "''") + "', '" + ipccCode.Replace("'", "''") + "', ";
 					query += LandType.LandTypeImportIds[initialLandType][Convert.ToInt32(cltIdInitTMP)] + ", ";
 					query += LandType.LandTypeImportIds[6][Convert.ToInt32(cltIdFinalTMP)] + ", ";
 					query += timePeriodTMP + ", ";
@@ -511,13 +511,13 @@ namespace PRILANIX
 					dbcmd.CommandText = query;
 					CmdExecutor.executeNonQuery(dbcmd);
 
-					InitializeData(countryCode, drabebexCode, Managers.MngLandType.GetItem(initialLandType).GetCustomLandType(LandType.LandTypeImportIds[initialLandType][Convert.ToInt32(cltIdInitTMP)]),
+					InitializeData(countryCode, ipccCode, Managers.MngLandType.GetItem(initialLandType).GetCustomLandType(LandType.LandTypeImportIds[initialLandType][Convert.ToInt32(cltIdInitTMP)]),
 									Managers.MngLandType.GetItem(6).GetCustomLandType(LandType.LandTypeImportIds[6][Convert.ToInt32(cltIdFinalTMP)]));
 				}
 			}
 		}
 
-		public override void ClearDatabaseTables(int inventoryId, string drabebexCode)
+		public override void ClearDatabaseTables(int inventoryId, string ipccCode)
 		{
 			DbCommand dbcmd = CmdFactory.getDbCommand();
 			string query = string.Empty;
@@ -525,23 +525,23 @@ namespace PRILANIX
 			query = "DELETE FROM worksheet_3B6_2 WHERE ";
 			query += "country_code = '" + (LandType.LandTypeImportCountryCode ?? string.Empty).Replace("'", "''") + "' AND ";
 			query += "inventory_id = " + inventoryId.ToString() + " AND ";
-			query += "drabebex_code = '" + (drabebexCode ?? string.Empty).Replace("'", "''") + "'";
+			query += "ipcc_code = '" + (ipccCode ?? string.Empty).Replace("'", "''") + "'";
 
 			dbcmd.CommandText = query;
 			CmdExecutor.executeNonQuery(dbcmd);
 		}
 		#endregion
 
-		public override void AddEmissions(DataRow row, short year, DrabebexAggList drabebexAggList)
+		public override void AddEmissions(DataRow row, short year, IpccAggList ipccAggList)
 		{
-			row["em_co2"] = (double)row["em_co2"] + ComputeEmissions(year, drabebexAggList.DrabebexCodeList, (short)1, drabebexAggList.DrabebexCode96).ToGg().Value;
+			row["em_co2"] = (double)row["em_co2"] + ComputeEmissions(year, ipccAggList.IpccCodeList, (short)1, ipccAggList.IpccCode96).ToGg().Value;
 		}
 
 		public override void FillUncertaintyAnalysisDataTable(UncertaintyAnalysisDataTable uaDataTable, short yearBase, short yearT)
 		{
 			// actualmente no estan soportadas las incertidumbres en esta categoria
 		}
-		public bool DataInitialized(string countryCode, int inventoryId, string drabebexCode, ICustomLandType cltI, ICustomLandType cltF)
+		public bool DataInitialized(string countryCode, int inventoryId, string ipccCode, ICustomLandType cltI, ICustomLandType cltF)
 		{
 			DbCommand dbcmd = CmdFactory.getDbCommand();
 			string query = string.Empty;
@@ -549,7 +549,7 @@ namespace PRILANIX
 			query = "SELECT COUNT(*) FROM worksheet_3B6_2 WHERE ";
 			query += "inventory_id = " + inventoryId.ToString() + " AND ";
 			query += "country_code = '" + (countryCode ?? string.Empty).Replace("'", "''") + "' AND ";
-			query += "drabebex_code = '" + (drabebexCode ?? string.Empty).Replace("'", "''") + "' AND ";
+			query += "ipcc_code = '" + (ipccCode ?? string.Empty).Replace("'", "''") + "' AND ";
 			query += "clt_id_init = " + cltI.Id.ToString() + " AND ";
 			query += "clt_id_final = " + cltF.Id.ToString();
 
@@ -558,18 +558,18 @@ namespace PRILANIX
 			return true;
 		}
 
-		public void InitializeData(string countryCode, string drabebexCode, ICustomLandType cltI, ICustomLandType cltF)
+		public void InitializeData(string countryCode, string ipccCode, ICustomLandType cltI, ICustomLandType cltF)
 		{
 			DbCommand dbcmd = CmdFactory.getDbCommand();
 			string query = string.Empty;
 
 			foreach (var existingInvYear in Inventory.GetExistingInventoryYears())
 			{
-				if (!this.DataInitialized(countryCode, existingInvYear.Key, drabebexCode, cltI, cltF))
+				if (!this.DataInitialized(countryCode, existingInvYear.Key, ipccCode, cltI, cltF))
 				{
-					query = "INSERT INTO worksheet_3B6_2 (inventory_id, country_code, drabebex_code, clt_id_init, clt_id_final, ";
+					query = "INSERT INTO worksheet_3B6_2 (inventory_id, country_code, ipcc_code, clt_id_init, clt_id_final, ";
 					query += "time_period, documentation) VALUES (";
-					query += existingInvYear.Key + ", '" + (countryCode ?? string.Empty).Replace("'", "''") + "', '" + (drabebexCode ?? string.Empty).Replace("'", "''") + "', ";
+					query += existingInvYear.Key + ", '" + (countryCode ?? string.Empty).Replace("'", "''") + "', '" + (ipccCode ?? string.Empty).Replace("'", "''") + "', ";
 					query += cltI.Id.ToString() + ", " + cltF.Id.ToString() + ", 20, NULL)";
 					dbcmd.CommandText = query;
 					CmdExecutor.executeNonQuery(dbcmd);
@@ -579,32 +579,32 @@ namespace PRILANIX
 
 		#region ICarbonStockChange Members
 
-		public IList<CarbonStockData> GetCarbonStockData(int inventoryId, string countryCode, string drabebexCode)
+		public IList<CarbonStockData> GetCarbonStockData(int inventoryId, string countryCode, string ipccCode)
 		{
-			return GetCarbonStockData(inventoryId, countryCode, drabebexCode, string.Empty);
+			return GetCarbonStockData(inventoryId, countryCode, ipccCode, string.Empty);
 		}
-		private IList<CarbonStockData> GetCarbonStockData(int inventoryId, string countryCode, string drabebexCode, string drabebexCode96)
+		private IList<CarbonStockData> GetCarbonStockData(int inventoryId, string countryCode, string ipccCode, string ipccCode96)
 		{
-			if (drabebexCode96 == "5B" || drabebexCode96 == "5E") return new List<CarbonStockData>();
+			if (ipccCode96 == "5B" || ipccCode96 == "5E") return new List<CarbonStockData>();
 			DbCommand dbcmd = CmdFactory.getDbCommand();
 			string query = string.Empty;
 
-			DrabebexCategory drabebex = Managers.MngDrabebexCategory.GetItem(drabebexCode);
-			if (drabebex.LandTypeConversionDataEmpty) { drabebex.FillLandTypeConversionData(); }
+			IpccCategory ipcc = Managers.MngIpccCategory.GetItem(ipccCode);
+			if (ipcc.LandTypeConversionDataEmpty) { ipcc.FillLandTypeConversionData(); }
 
 			query = "SELECT m.area, ws.time_period, ws.clt_id_init, ws.clt_id_final ";
 			query += "FROM (worksheet_3B6_2 ws ";
 			query += "LEFT JOIN afolu_area_entry m ON (";
 			query += "m.tyear = " + Inventory.GetYearById(inventoryId) + " AND ";
 			query += "m.country_code = ws.country_code AND ";
-			query += "m.land_type_id_initial = " + drabebex.LandTypeIdInitial.ToString() + " AND ";
+			query += "m.land_type_id_initial = " + ipcc.LandTypeIdInitial.ToString() + " AND ";
 			query += "m.land_type_id_final = 6 AND ";
 			query += "m.land_type_custom_id_initial = ws.clt_id_init AND ";
 			query += "m.land_type_custom_id_final = ws.clt_id_final)) ";
 			query += "WHERE ";
 			query += "ws.inventory_id = " + inventoryId.ToString() + " AND ";
 			query += "ws.country_code = '" + (countryCode ?? string.Empty).Replace("'", "''") + "' AND ";
-			query += "ws.drabebex_code = '" + (drabebexCode ?? string.Empty).Replace("'", "''") + "'";
+			query += "ws.ipcc_code = '" + (ipccCode ?? string.Empty).Replace("'", "''") + "'";
 
 			dbcmd.CommandText = query;
 
@@ -614,7 +614,7 @@ namespace PRILANIX
 			  dbcmd,
 			  delegate(IDataRecord rd)
 			  {
-				  ICustomLandType ltInitial = Managers.MngLandType.GetItem(drabebex.LandTypeIdInitial).GetCustomLandType((int)rd["clt_id_init"]);
+				  ICustomLandType ltInitial = Managers.MngLandType.GetItem(ipcc.LandTypeIdInitial).GetCustomLandType((int)rd["clt_id_init"]);
 				  ICustomLandType ltFinal = Managers.MngLandType.GetItem(6).GetCustomLandType((int)rd["clt_id_final"]);
 
 				  if (ltInitial != null && ltFinal != null)

@@ -5,8 +5,6 @@ using System.Data;
 using System.Data.Common;
 using System.Globalization;
 using System.Xml;
-using PRILANIX.Code_Lists.General;
-using PRILANIX.xml;
 using PRILANIX.Code_Lists.Common;
 
 namespace PRILANIX

@@ -45,68 +45,68 @@ namespace PRILANIX
         /// The column names here must match those FillWorksheetData assigns. "year" is Int16 to
         /// hold w_year.
         /// </summary>
-        public override void InitializeDrabebexDataTable(DrabebexDataTable drabebexDataTable)
+        public override void InitializeIpccDataTable(IpccDataTable ipccDataTable)
         {
-            drabebexDataTable.Clear();
-            drabebexDataTable.Columns.Clear();
+            ipccDataTable.Clear();
+            ipccDataTable.Columns.Clear();
 
             DataColumn column = null;
 
             column = new DataColumn("record_id", Type.GetType("System.Int32"));
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
             column = new DataColumn("year", Type.GetType("System.Int16"));
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
             column = new DataColumn("food", Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
             column = new DataColumn("garden", Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
             column = new DataColumn("paper", Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
             column = new DataColumn("wood", Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
             column = new DataColumn("textile", Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
             column = new DataColumn("nappies", Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
             column = new DataColumn("deposited_msw", Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
             column = new DataColumn("sludge", Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
             column = new DataColumn("inert", Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
             column = new DataColumn("industrial", Type.GetType("System.Double"));
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
             column = new DataColumn("documentation", Type.GetType("System.String"));
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
         }
 
-        public override void FillDrabebexDataTable(DrabebexDataTable drabebexDataTable)
+        public override void FillIpccDataTable(IpccDataTable ipccDataTable)
         {
-            base.FillDrabebexDataTable(drabebexDataTable);
+            base.FillIpccDataTable(ipccDataTable);
         }
 
         /// <summary>
         /// Rebuilds the table from the database ordered by year. Which columns are computed depends
         /// on ActivityData.
         /// </summary>
-        protected override void FillWorksheetData(DrabebexDataTable drabebexDataTable)
+        protected override void FillWorksheetData(IpccDataTable ipccDataTable)
         {
             DbCommand cmd = CmdFactory.getDbCommand();
             string strSql = "";
 
-            drabebexDataTable.Clear();
+            ipccDataTable.Clear();
 
             // Years are synchronised first, so that a row exists for every year from the starting
             // year to YearEnd before reading.
@@ -158,7 +158,7 @@ namespace PRILANIX
 
             CmdExecutor.executeReader(cmd, (rd) =>
             {
-                DataRow row = drabebexDataTable.NewRow();
+                DataRow row = ipccDataTable.NewRow();
                 row["record_id"] = rd["record_id"];
                 row["year"] = rd["w_year"];
                 row["sludge"] = rd["sludge"];
@@ -173,13 +173,13 @@ namespace PRILANIX
                 row["industrial"] = rd["industrial"];
                 row["documentation"] = rd["documentation"];
 
-                drabebexDataTable.Rows.Add(row);
+                ipccDataTable.Rows.Add(row);
             });
         }
 
-        public override void SaveDrabebexDataTable(DrabebexDataTable drabebexDataTable)
+        public override void SaveIpccDataTable(IpccDataTable ipccDataTable)
         {
-            base.SaveDrabebexDataTable(drabebexDataTable, false);
+            base.SaveIpccDataTable(ipccDataTable, false);
         }
 
         protected override void AddRow(DataRow row)
@@ -235,17 +235,17 @@ namespace PRILANIX
 
         }
 
-        public override void InitializeEFTable(DrabebexEfTable efTable)
+        public override void InitializeEFTable(IpccEfTable efTable)
         {
 
         }
 
-        public override void fillEFTable(DrabebexEfTable efTable, CrateEFParams param)
+        public override void fillEFTable(IpccEfTable efTable, CrateEFParams param)
         {
 
         }
 
-        public override Emission ComputeEmissions(short inventoryYear, ArrayList drabebexCodeList, short gasId)
+        public override Emission ComputeEmissions(short inventoryYear, ArrayList ipccCodeList, short gasId)
         {
             // Always returns 0 Gg for any gas.
             Emission e = new Emission(gasId, 0.0d, "Gg");
@@ -256,7 +256,7 @@ namespace PRILANIX
         /// Returns the year's deposited waste, split into unmanaged, managed and uncategorized
         /// amounts in Gg.
         /// </summary>
-        public override IList<Activity> GetActivityList(short inventoryYear, String drabebexCode)
+        public override IList<Activity> GetActivityList(short inventoryYear, String ipccCode)
         {
             DbCommand cmd = CmdFactory.getDbCommand();
             string strSql = string.Empty;
@@ -392,17 +392,17 @@ namespace PRILANIX
         /// <summary>
         /// Exports the current country's deposit rows as XML.
         /// </summary>
-        protected override void FillXmlWorksheetData(XmlElement xmlRootElement, string drabebexCode)
+        protected override void FillXmlWorksheetData(XmlElement xmlRootElement, string ipccCode)
         {
             DbCommand cmd = CmdFactory.getDbCommand();
             string schemaInstanceURI = @"http://www.w3.org/2001/XMLSchema-instance";
             string strSql;
 
-            // Output shape: record > worksheet4ADeposit > drabebexCode "4.A", followed by one
+            // Output shape: record > worksheet4ADeposit > ipccCode "4.A", followed by one
             // worksheet4ADepositYear element per deposit row of the current country.
             XmlElement record = xmlRootElement.OwnerDocument.CreateElement("record");
             XmlElement worksheet4AHeader = xmlRootElement.OwnerDocument.CreateElement("worksheet4ADeposit");
-            XmlElement header = xmlRootElement.OwnerDocument.CreateElement("drabebexCode");
+            XmlElement header = xmlRootElement.OwnerDocument.CreateElement("ipccCode");
             XmlElement xmlYear;
 
             header.InnerText = "4.A";
@@ -542,7 +542,7 @@ namespace PRILANIX
         /// Imports each worksheet4ADepositYear element as a new deposit row for the current
         /// country.
         /// </summary>
-        public override void SaveXmlRecord(XmlReader xmlRecord, ArrayList drabebexList, Action<string> handleDrabebexCode)
+        public override void SaveXmlRecord(XmlReader xmlRecord, ArrayList ipccList, Action<string> handleIpccCode)
         {
             DbCommand cmd = CmdFactory.getDbCommand();
             string strSql = string.Empty;
@@ -693,19 +693,19 @@ namespace PRILANIX
             return double.Parse(text, NumberStyles.Float, CultureInfo.InvariantCulture);
         }
 
-        public override void ClearDatabaseTables(int inventoryId, string drabebexCode)
+        public override void ClearDatabaseTables(int inventoryId, string ipccCode)
         {
             DbCommand cmd = CmdFactory.getDbCommand();
             String strSql = string.Empty;
 
-            // Removes every year for the current country. inventoryId and drabebexCode do not
+            // Removes every year for the current country. inventoryId and ipccCode do not
             // narrow the delete.
             strSql = "DELETE FROM worksheet_4A_deposit WHERE country_code = '" + ShrItems.Country.Code + "'";
             cmd.CommandText = strSql;
             CmdExecutor.executeNonQuery(cmd);
         }
 
-        public override void AddEmissions(DataRow row, short year, DrabebexAggList drabebexAggList)
+        public override void AddEmissions(DataRow row, short year, IpccAggList ipccAggList)
         {
             
         }

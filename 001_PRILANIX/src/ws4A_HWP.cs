@@ -59,80 +59,80 @@ namespace PRILANIX
         /// <summary>
         /// Clear all rows in datastore and initialize columns
         /// </summary>
-        /// <param name="drabebexDataTable"></param>
-        public override void InitializeDrabebexDataTable(DrabebexDataTable drabebexDataTable)
+        /// <param name="ipccDataTable"></param>
+        public override void InitializeIpccDataTable(IpccDataTable ipccDataTable)
         {
             // Rows are cleared before columns, so no row outlives the schema it was built for.
-            drabebexDataTable.Clear();
-            drabebexDataTable.Columns.Clear();
+            ipccDataTable.Clear();
+            ipccDataTable.Columns.Clear();
 
             DataColumn column = null;
              
             column = new DataColumn(RECORD_ID, System.Type.GetType("System.Int32"));
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
             
             column = new DataColumn(ROW_LABEL, System.Type.GetType("System.String"));
             column.DefaultValue = "";
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
             column = new DataColumn(YEAR, System.Type.GetType("System.Int32"));
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
             column = new DataColumn(GARDEN_C, System.Type.GetType("System.Double"));
             column.DefaultValue = 0.0;
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
             column = new DataColumn(PAPER_C, System.Type.GetType("System.Double"));
             column.DefaultValue = 0.0;
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
             column = new DataColumn(WOOD_C, System.Type.GetType("System.Double"));
             column.DefaultValue = 0.0;
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
             column = new DataColumn(GARDEN_C_ACC, System.Type.GetType("System.Double"));
             column.DefaultValue = 0.0;
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
             column = new DataColumn(PAPER_C_ACC, System.Type.GetType("System.Double"));
             column.DefaultValue = 0.0;
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
             column = new DataColumn(WOOD_C_ACC, System.Type.GetType("System.Double"));
             column.DefaultValue = 0.0;
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
             column = new DataColumn(GARDEN_CH4_GEN, System.Type.GetType("System.Double"));
             column.DefaultValue = 0.0;
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
             column = new DataColumn(PAPER_CH4_GEN, System.Type.GetType("System.Double"));
             column.DefaultValue = 0.0;
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
             column = new DataColumn(WOOD_CH4_GEN, System.Type.GetType("System.Double"));
             column.DefaultValue = 0.0;
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
             column = new DataColumn(GARDEN_CH4_EMI, System.Type.GetType("System.Double"));
             column.DefaultValue = 0.0;
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
             column = new DataColumn(PAPER_CH4_EMI, System.Type.GetType("System.Double"));
             column.DefaultValue = 0.0;
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
             column = new DataColumn(WOOD_CH4_EMI, System.Type.GetType("System.Double"));
             column.DefaultValue = 0.0;
-            drabebexDataTable.Columns.Add(column);
+            ipccDataTable.Columns.Add(column);
 
         }
 
         /// <summary>
         /// No-Op 
         /// </summary>
-        /// <param name="drabebexDataTable"></param>
-        protected override void FillWorksheetData(DrabebexDataTable drabebexDataTable)
+        /// <param name="ipccDataTable"></param>
+        protected override void FillWorksheetData(IpccDataTable ipccDataTable)
         {
             // This method is meaningless without waste Parameters.
         }
@@ -140,14 +140,14 @@ namespace PRILANIX
         /// <summary>
         /// Fills the Worksheet for HWP with calcualted values
         /// </summary>
-        /// <param name="drabebexDataTable">The data structure to fill.</param>
+        /// <param name="ipccDataTable">The data structure to fill.</param>
         /// <param name="wasteParams">The dependent parameters required to perform the calculations</param>
-        public void FillWorksheetData(DrabebexDataTable drabebexDataTable, WasteParameters wasteParams)
+        public void FillWorksheetData(IpccDataTable ipccDataTable, WasteParameters wasteParams)
         {
             DbCommand cmd = CmdFactory.getDbCommand();
 
             string SQL = "";
-            drabebexDataTable.Clear();
+            ipccDataTable.Clear();
             DataRow row = null;
 
             // Single quotes in the country code are doubled so the value stays inside the SQL
@@ -178,14 +178,14 @@ namespace PRILANIX
             // rows are made and every later lookup finds nothing.
             for (short year = startYear; year <= ShrItems.YearEnd; year++)
             {
-                row = drabebexDataTable.NewRow();
+                row = ipccDataTable.NewRow();
                 // Record ids are zero-based and follow row order.
                 row[RECORD_ID] = i++;
                 row[ROW_LABEL] = year;
                 row[YEAR] = year;
                 // Each year is added once, so Add never sees a duplicate key.
                 dictRows.Add(year, row);
-                drabebexDataTable.Rows.Add(row);
+                ipccDataTable.Rows.Add(row);
             }
 
             ws4A_Calc ws4A_Calc = WSManager.CreateWSByName("worksheet_4A_calc") as ws4A_Calc;
@@ -234,9 +234,9 @@ namespace PRILANIX
             // Must run after the stored-carbon columns are filled. It sums in table order, which
             // is ascending year because rows were added that way. Stored values 2, 3 and 1 become
             // running totals 2, 5 and 6.
-            computeLongTermC(drabebexDataTable, GARDEN_C, GARDEN_C_ACC);
-            computeLongTermC(drabebexDataTable, PAPER_C, PAPER_C_ACC);
-            computeLongTermC(drabebexDataTable, WOOD_C, WOOD_C_ACC);
+            computeLongTermC(ipccDataTable, GARDEN_C, GARDEN_C_ACC);
+            computeLongTermC(ipccDataTable, PAPER_C, PAPER_C_ACC);
+            computeLongTermC(ipccDataTable, WOOD_C, WOOD_C_ACC);
             ws4A_Recovery ws4A_Recovery = WSManager.CreateWSByName("worksheet_4A_recovery") as ws4A_Recovery;
             // Without the recovery worksheet, the stored, accumulated and generated columns stay
             // filled, but emitted methane remains 0.0.
@@ -251,10 +251,10 @@ namespace PRILANIX
             // Years without a parameter keep emitted methane at 0.0.
             computeCH4Emitted(dictRows, dictHWPMethaneList);
 
-            FillWorksheetRemark(drabebexDataTable);
+            FillWorksheetRemark(ipccDataTable);
 
             // Marks the computed rows as unchanged, so they do not show up as pending edits.
-            drabebexDataTable.AcceptChanges();
+            ipccDataTable.AcceptChanges();
 
         }
 
@@ -335,16 +335,16 @@ namespace PRILANIX
         }
 
 
-        public override void InitializeEFTable(DrabebexEfTable efTable)
+        public override void InitializeEFTable(IpccEfTable efTable)
         {
         }
 
         /// <summary>
         /// No-op.
         /// </summary>
-        /// <param name="efTable">The DrabebexEfTable to contain the data</param>
+        /// <param name="efTable">The IpccEfTable to contain the data</param>
         /// <param name="param">A CrateEFParams tied to the solid disposal site waste depth</param>
-        public override void fillEFTable(DrabebexEfTable efTable, CrateEFParams param)
+        public override void fillEFTable(IpccEfTable efTable, CrateEFParams param)
         {
         }
 
@@ -352,10 +352,10 @@ namespace PRILANIX
         /// No-op, implementation not necessary.
         /// </summary>
         /// <param name="inventoryYear"></param>
-        /// <param name="drabebexCodeList"></param>
+        /// <param name="ipccCodeList"></param>
         /// <param name="gasId"></param>
         /// <returns></returns>
-        public override Emission ComputeEmissions(short inventoryYear, ArrayList drabebexCodeList, short gasId)
+        public override Emission ComputeEmissions(short inventoryYear, ArrayList ipccCodeList, short gasId)
         {
             // Always reports zero, so this worksheet adds nothing to emission totals.
             return new Emission(gasId, 0.0, "Gg");
@@ -365,15 +365,15 @@ namespace PRILANIX
         ///     No-Op. Implementation not necessary
         /// </summary>
         /// <param name="inventoryYear"></param>
-        /// <param name="drabebexCode"></param>
+        /// <param name="ipccCode"></param>
         /// <returns>null</returns>
-        public override IList<Activity> GetActivityList(short inventoryYear, string drabebexCode)
+        public override IList<Activity> GetActivityList(short inventoryYear, string ipccCode)
         {
             // Callers get null, not an empty list.
             return null;
         }
 
-        protected override void FillXmlWorksheetData(XmlElement xmlRootElement, string drabebexCode)
+        protected override void FillXmlWorksheetData(XmlElement xmlRootElement, string ipccCode)
         {
         }
 
@@ -382,15 +382,15 @@ namespace PRILANIX
         /// </summary>
         /// <param name="xmlRecord"></param>
         /// <returns></returns>
-        public override void SaveXmlRecord(XmlReader xmlRecord, ArrayList drabebexList, Action<string> handleDrabebexCode)
+        public override void SaveXmlRecord(XmlReader xmlRecord, ArrayList ipccList, Action<string> handleIpccCode)
         {
         }
 
-        public override void ClearDatabaseTables(int inventoryId, string drabebexCode)
+        public override void ClearDatabaseTables(int inventoryId, string ipccCode)
         {
         }
 
-        public override void AddEmissions(DataRow row, short year, DrabebexAggList drabebexAggList)
+        public override void AddEmissions(DataRow row, short year, IpccAggList ipccAggList)
         {
         }
 

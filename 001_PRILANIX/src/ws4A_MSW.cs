@@ -1,5 +1,3 @@
-using Spirit;
-using Spirit.DB;
 using System;
 using System.Collections;
 using System.Collections.Generic;

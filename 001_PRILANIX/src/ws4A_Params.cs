@@ -1,6 +1,5 @@
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
-using Spirit3.UI;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -201,11 +200,11 @@ namespace PRILANIX
             }
         }
 
-        public override void InitializeDrabebexDataTable(DrabebexDataTable drabebexDataTable)
+        public override void InitializeIpccDataTable(IpccDataTable ipccDataTable)
         {
         }
 
-        protected override void FillWorksheetData(DrabebexDataTable drabebexDataTable)
+        protected override void FillWorksheetData(IpccDataTable ipccDataTable)
         {
         }
 
@@ -229,11 +228,11 @@ namespace PRILANIX
             return 0;
         }
 
-        public override void InitializeEFTable(DrabebexEfTable efTable)
+        public override void InitializeEFTable(IpccEfTable efTable)
         {
         }
 
-        public override void fillEFTable(DrabebexEfTable efTable, CrateEFParams param)
+        public override void fillEFTable(IpccEfTable efTable, CrateEFParams param)
         {
 
         }
@@ -241,12 +240,12 @@ namespace PRILANIX
         /// <summary>
         /// Always reports zero in Gg, so this worksheet adds nothing to totals for any year or gas.
         /// </summary>
-        public override Emission ComputeEmissions(short inventoryYear, ArrayList drabebexCodeList, short gasId)
+        public override Emission ComputeEmissions(short inventoryYear, ArrayList ipccCodeList, short gasId)
         {
             return new Emission(gasId, 0.0, "Gg");
         }
 
-        public override void AddEmissions(DataRow row, short year, DrabebexAggList drabebexAggList)
+        public override void AddEmissions(DataRow row, short year, IpccAggList ipccAggList)
         {
         }
 
@@ -254,7 +253,7 @@ namespace PRILANIX
         /// Always empty; activity data here lives in the stored parameters, not in per-year
         /// activities.
         /// </summary>
-        public override IList<Activity> GetActivityList(short inventoryYear, String drabebexCode)
+        public override IList<Activity> GetActivityList(short inventoryYear, String ipccCode)
         {
             return new List<Activity>();
         }
@@ -283,7 +282,7 @@ namespace PRILANIX
         /// Writes one record element that holds a wasteParameters container, with one
         /// wasteParameter per stored row for the current country.
         /// </summary>
-        protected override void FillXmlWorksheetData(XmlElement xmlRootElement, String drabebexCode)
+        protected override void FillXmlWorksheetData(XmlElement xmlRootElement, String ipccCode)
         {
             DbCommand cmd = CmdFactory.getDbCommand();
             String xsiURI = "http://www.w3.org/2001/XMLSchema-instance";
@@ -659,7 +658,7 @@ namespace PRILANIX
         /// Reads wasteParameter elements from an exported record and inserts one waste_parameters
         /// row for each, keyed to the current country.
         /// </summary>
-        public override void SaveXmlRecord(XmlReader xmlRecord, ArrayList drabebexList, Action<String> handleDrabebexCode)
+        public override void SaveXmlRecord(XmlReader xmlRecord, ArrayList ipccList, Action<String> handleIpccCode)
         {
             DbCommand cmd = CmdFactory.getDbCommand();
             String sql = String.Empty;
@@ -904,9 +903,9 @@ namespace PRILANIX
 
         /// <summary>
         /// Deletes every stored parameter row for the current country; the inventory id and
-        /// drabebex code play no part.
+        /// ipcc code play no part.
         /// </summary>
-        public override void ClearDatabaseTables(int inventoryId, String drabebexCode)
+        public override void ClearDatabaseTables(int inventoryId, String ipccCode)
         {
             DbCommand cmd = CmdFactory.getDbCommand();
             String sql = String.Empty;

@@ -83,91 +83,91 @@ namespace PRILANIX
 			// not used
 		}
 		/// <summary>
-		/// Initializes worksheet Drabebex Data Table and creates columns.
+		/// Initializes worksheet Ipcc Data Table and creates columns.
 		/// </summary>
-		/// <param name="drabebexDataTable"></param>
-		public override void InitializeDrabebexDataTable(DrabebexDataTable drabebexDataTable)
+		/// <param name="ipccDataTable"></param>
+		public override void InitializeIpccDataTable(IpccDataTable ipccDataTable)
 		{
 			// Rows are cleared before columns so the table never holds rows without a matching
 			// schema; any earlier layout of this table is replaced.
-			drabebexDataTable.Clear();
-			drabebexDataTable.Columns.Clear();
+			ipccDataTable.Clear();
+			ipccDataTable.Columns.Clear();
 			
 			DataColumn column = null;
 
 			// The column order here fixes the order the grid shows, one row per year and one
 			// column per waste component.
 			column = new DataColumn(RECORD_ID, Type.GetType("System.Int32"));			
-			drabebexDataTable.Columns.Add(column);
+			ipccDataTable.Columns.Add(column);
 
 			// used just to fill out 'Year' column
 			column = new DataColumn(ROW_LABEL, Type.GetType("System.String"));
 			column.DefaultValue = "";
-			drabebexDataTable.Columns.Add(column);
+			ipccDataTable.Columns.Add(column);
 
 			column = new DataColumn(YEAR, Type.GetType("System.Int32"));			
-			drabebexDataTable.Columns.Add(column);	
+			ipccDataTable.Columns.Add(column);	
 
 			column = new DataColumn(MSW, Type.GetType("System.Double"));
 			// Every value column defaults to 0.0, so a component with no data for a year shows
 			// zero, and the yearly sum can start from zero without a null check.
 			column.DefaultValue = 0.0;
-			drabebexDataTable.Columns.Add(column);
+			ipccDataTable.Columns.Add(column);
 
 			column = new DataColumn(FOOD, Type.GetType("System.Double"));
 			column.DefaultValue = 0.0;
-			drabebexDataTable.Columns.Add(column);
+			ipccDataTable.Columns.Add(column);
 
 			column = new DataColumn(GARDEN, Type.GetType("System.Double"));
 			column.DefaultValue = 0.0;
-			drabebexDataTable.Columns.Add(column);
+			ipccDataTable.Columns.Add(column);
 
 			column = new DataColumn(PAPER, Type.GetType("System.Double"));
 			column.DefaultValue = 0.0;
-			drabebexDataTable.Columns.Add(column);
+			ipccDataTable.Columns.Add(column);
 
 			column = new DataColumn(WOOD, Type.GetType("System.Double"));
 			column.DefaultValue = 0.0;
-			drabebexDataTable.Columns.Add(column);
+			ipccDataTable.Columns.Add(column);
 
 			column = new DataColumn(TEXTILE, Type.GetType("System.Double"));
 			column.DefaultValue = 0.0;
-			drabebexDataTable.Columns.Add(column);
+			ipccDataTable.Columns.Add(column);
 
 			column = new DataColumn(NAPPIES, Type.GetType("System.Double"));
 			column.DefaultValue = 0.0;
-			drabebexDataTable.Columns.Add(column);
+			ipccDataTable.Columns.Add(column);
 
 			column = new DataColumn(SLUDGE, Type.GetType("System.Double"));
 			column.DefaultValue = 0.0;
-			drabebexDataTable.Columns.Add(column);
+			ipccDataTable.Columns.Add(column);
 
 			column = new DataColumn(C_INDUSTRY, Type.GetType("System.Double"));
 			column.DefaultValue = 0.0;
-			drabebexDataTable.Columns.Add(column);
+			ipccDataTable.Columns.Add(column);
 
 			column = new DataColumn(PAPER_INDUSTRY, Type.GetType("System.Double"));
 			column.DefaultValue = 0.0;
-			drabebexDataTable.Columns.Add(column);
+			ipccDataTable.Columns.Add(column);
 
 			column = new DataColumn(WOOD_INDUSTRY, Type.GetType("System.Double"));
 			column.DefaultValue = 0.0;
-			drabebexDataTable.Columns.Add(column);
+			ipccDataTable.Columns.Add(column);
 
 			column = new DataColumn(LONG_TERM_C, Type.GetType("System.Double"));
 			column.DefaultValue = 0.0;
-			drabebexDataTable.Columns.Add(column);
+			ipccDataTable.Columns.Add(column);
 
 			column = new DataColumn(LONG_TERM_C_ACC, Type.GetType("System.Double"));
 			column.DefaultValue = 0.0;
-			drabebexDataTable.Columns.Add(column);
+			ipccDataTable.Columns.Add(column);
 		}
 		
 		/// <summary>
 		/// Not used.
 		/// </summary>
-		/// <param name="drabebexDataTable"></param>
-		protected override void FillWorksheetData(DrabebexDataTable drabebexDataTable)
+		/// <param name="ipccDataTable"></param>
+		protected override void FillWorksheetData(IpccDataTable ipccDataTable)
 		{
 			//not used
 		}
@@ -177,12 +177,12 @@ namespace PRILANIX
 		/// through ShrItems.YearEnd inclusive, filled with stored carbon by component, a yearly
 		/// total and a running total.
 		/// </summary>
-		public void FillWorksheetData(DrabebexDataTable drabebexDataTable, WasteParameters wasteParams)
+		public void FillWorksheetData(IpccDataTable ipccDataTable, WasteParameters wasteParams)
 		{
 			DbCommand cmd = CmdFactory.getDbCommand();
 			string sqlComm = "";
 			
-			drabebexDataTable.Clear();
+			ipccDataTable.Clear();
 
 			System.Data.DataRow row = null;
 
@@ -190,7 +190,7 @@ namespace PRILANIX
 			// Single quotes are doubled so the country code stays inside the SQL string literal.
 			sqlComm = "SELECT starting_year FROM waste_parameters WHERE country_code = '" + countryCode.Replace("'", "''") + "'";	
 			cmd.CommandText = sqlComm;
-			Object startYearObj = PRILANIX.CmdExecutor.executeScalar(cmd);
+			Object startYearObj = CmdExecutor.executeScalar(cmd);
 
 			// A missing row and a NULL starting_year are both treated as unusable, because the
 			// year range below cannot be built without them.
@@ -206,7 +206,7 @@ namespace PRILANIX
 			// works on an empty table.
 			for (short year = Convert.ToInt16(startYearObj); year <= ShrItems.YearEnd; year++)
 			{
-				row = drabebexDataTable.NewRow();
+				row = ipccDataTable.NewRow();
 				row[RECORD_ID] = recordId++;
 				// The year is stored as text as well, only so the label column can show it.
 				row[ROW_LABEL] = year;
@@ -215,7 +215,7 @@ namespace PRILANIX
 				// without scanning the table.
 				dictYearRow.Add(year, row);
 				
-				drabebexDataTable.Rows.Add(row);
+				ipccDataTable.Rows.Add(row);
 			}
 
 			// If the calculation worksheet cannot be created, the table keeps its year rows with
@@ -268,13 +268,13 @@ namespace PRILANIX
 
 			// This must run after every component has been added, since it reads the finished
 			// yearly totals.
-			computeLongTermC(drabebexDataTable, LONG_TERM_C, LONG_TERM_C_ACC);
+			computeLongTermC(ipccDataTable, LONG_TERM_C, LONG_TERM_C_ACC);
 
 			// Fill remarks
-			FillWorksheetRemark(drabebexDataTable);
+			FillWorksheetRemark(ipccDataTable);
 
 			// Accept all changes
-			drabebexDataTable.AcceptChanges();
+			ipccDataTable.AcceptChanges();
 		}
 
 		/// <summary>
@@ -330,17 +330,17 @@ namespace PRILANIX
 
 		#region MCF Table1
 		/// <summary>
-		/// Initializes EF Drabebex Data Table and creates columns.
+		/// Initializes EF Ipcc Data Table and creates columns.
 		/// </summary>
 		/// <param name="efTable"></param>
-		public override void InitializeEFTable(DrabebexEfTable efTable)
+		public override void InitializeEFTable(IpccEfTable efTable)
 		{
 			//not used
 		}
 		#endregion
 
 		#region Overrides of emissions calculation functions
-		public override void fillEFTable(DrabebexEfTable efTable, CrateEFParams param)
+		public override void fillEFTable(IpccEfTable efTable, CrateEFParams param)
 		{
 			return;
 		}
@@ -349,10 +349,10 @@ namespace PRILANIX
 		/// Not supported for the worksheet.
 		/// </summary>
 		/// <param name="inventoryYear"></param>
-		/// <param name="drabebexCodeList"></param>
+		/// <param name="ipccCodeList"></param>
 		/// <param name="gasId"></param>
 		/// <returns></returns>
-		public override Emission ComputeEmissions( Int16 inventoryYear, ArrayList drabebexCodeList, Int16 gasId)
+		public override Emission ComputeEmissions( Int16 inventoryYear, ArrayList ipccCodeList, Int16 gasId)
 		{			
 			// The sheet computes no emissions, so callers always get a zero amount in Gg for the
 			// requested gas.
@@ -363,9 +363,9 @@ namespace PRILANIX
 		/// Not supported for the worksheet.
 		/// </summary>
 		/// <param name="inventoryYear"></param>
-		/// <param name="drabebexCode"></param>
+		/// <param name="ipccCode"></param>
 		/// <returns></returns>
-		public override IList<Activity> GetActivityList(short inventoryYear, string drabebexCode)
+		public override IList<Activity> GetActivityList(short inventoryYear, string ipccCode)
 		{
 			// Callers must handle a null list here.
 			return null;
@@ -378,8 +378,8 @@ namespace PRILANIX
 		/// Fills worksheet data.
 		/// </summary>
 		/// <param name="xmlRootElement"></param>
-		/// <param name="drabebexCode"></param>
-		protected override void FillXmlWorksheetData(XmlElement xmlRootElement, string drabebexCode)
+		/// <param name="ipccCode"></param>
+		protected override void FillXmlWorksheetData(XmlElement xmlRootElement, string ipccCode)
 		{
 			//not used
 
@@ -390,9 +390,9 @@ namespace PRILANIX
 		/// a category that uses this Worksheet.
 		/// </summary>
 		/// <param name="xmlRecord"></param>
-		/// <param name="drabebexList"></param>
-		/// <param name="handleDrabebexCode">The delegate to use to handle and DRABEBEX Code found while reading the XML</param>
-		public override void SaveXmlRecord(XmlReader xmlRecord, ArrayList drabebexList, Action<string> handleDrabebexCode)
+		/// <param name="ipccList"></param>
+		/// <param name="handleIpccCode">The delegate to use to handle and IPCC Code found while reading the XML</param>
+		public override void SaveXmlRecord(XmlReader xmlRecord, ArrayList ipccList, Action<string> handleIpccCode)
 		{
 			return;
 		}
@@ -405,8 +405,8 @@ namespace PRILANIX
 		/// Removes data for a category.
 		/// </summary>
 		/// <param name="inventoryId"></param>
-		/// <param name="drabebexCode"></param>
-		public override void ClearDatabaseTables(int inventoryId, string drabebexCode)
+		/// <param name="ipccCode"></param>
+		public override void ClearDatabaseTables(int inventoryId, string ipccCode)
 		{
 			return;
 
@@ -415,7 +415,7 @@ namespace PRILANIX
 
 		#region Overrides of database functions
 
-		public override void AddEmissions(DataRow row, Int16 year, DrabebexAggList drabebexAggList)
+		public override void AddEmissions(DataRow row, Int16 year, IpccAggList ipccAggList)
 		{
 			return;
 		}

@@ -194,7 +194,7 @@ namespace PRILANIX
             // amount
             newCol = new DataColumn("amount", System.Type.GetType("System.Double"));
             ipccDataTable.Columns.Add(newCol);
-            this.Parameters.Add(new TimeseriesParameter<double?, int>(newCol, this.LegendAnnualAmount, ParameterType.ActivityData, NotationKeyDbColumn: "a_nk"));
+            this.Parameters.Add(new TimeseriesParameter<double?, int>(newCol, this.LegendAnnualAmount, ParameterType.ActivityData, nkDbColumnName: "a_nk"));
 
             // gas_id
             newCol = new DataColumn("gas_id", System.Type.GetType("System.Int32"));
@@ -203,19 +203,19 @@ namespace PRILANIX
             // ef_value
             newCol = new DataColumn("ef_value", System.Type.GetType("System.Double"));
             ipccDataTable.Columns.Add(newCol);
-            this.Parameters.Add(new TimeseriesParameter<double?, int>("worksheet_4B", "ef_value", "CH4 " + this.LegendEmissionFactorCH4, ParameterType.EmissionFactor, NotationKeyDbColumn: "e_nk"));
+            this.Parameters.Add(new TimeseriesParameter<double?, int>("worksheet_4B", "ef_value", "CH4 " + this.LegendEmissionFactorCH4, ParameterType.EmissionFactor, nkDbColumnName: "e_nk"));
             this.Parameters[1].PrimaryKeyDefinitionList.Items.Add(new KeyValuePair<string, IPrimaryKeyDefinition>("gas_id", new PrimaryKeyDefinition<short>("gas_id", 2)));
             this.Parameters[1].ParentParameter = this.Parameters[0];
 
 
-            this.Parameters.Add(new TimeseriesParameter<double?, int>("worksheet_4B", "ef_value", "N2O " + this.LegendEmissionFactorN2O, ParameterType.EmissionFactor, NotationKeyDbColumn: "e_nk"));
+            this.Parameters.Add(new TimeseriesParameter<double?, int>("worksheet_4B", "ef_value", "N2O " + this.LegendEmissionFactorN2O, ParameterType.EmissionFactor, nkDbColumnName: "e_nk"));
             this.Parameters[2].PrimaryKeyDefinitionList.Items.Add(new KeyValuePair<string, IPrimaryKeyDefinition>("gas_id", new PrimaryKeyDefinition<short>("gas_id", 3)));
             this.Parameters[2].ParentParameter = this.Parameters[0];
 
             // recovered_ch4
             newCol = new DataColumn("recovered_ch4", System.Type.GetType("System.Double"));
             ipccDataTable.Columns.Add(newCol);
-            this.Parameters.Add(new TimeseriesParameter<double?, int>("worksheet_4B", "recovered_ch4", this.LegendRecoveredFlaredCH4, ParameterType.Other, NotationKeyDbColumn: "e_nk"));
+            this.Parameters.Add(new TimeseriesParameter<double?, int>("worksheet_4B", "recovered_ch4", this.LegendRecoveredFlaredCH4, ParameterType.Other, nkDbColumnName: "e_nk"));
             this.Parameters[3].ParentParameter = this.Parameters[0];
 
             // documentation

@@ -13,6 +13,7 @@ namespace PRILANIX
     internal class ws4C2_2 : AWorksheetExt
     {
         private int DEFAULT_VALUE = -1;
+        private const string IPCC_CODE_4C_2 = "4.C.2";
 
         public ws4C2_2(string worksheetName, string xmlElementName)
             : base(worksheetName, xmlElementName)

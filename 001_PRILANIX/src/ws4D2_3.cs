@@ -1,6 +1,4 @@
 using Infragistics.Win.UltraWinGrid;
-using Spirit.Core.DataTimeseries;
-using Spirit.Core.Interface;
 using System;
 using System.Collections;
 using System.Collections.Generic;

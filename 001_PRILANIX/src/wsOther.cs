@@ -746,7 +746,7 @@ namespace PRILANIX
 					if (!row.Table.Columns.Contains(rowKey))
 						return;
 
-					emission = new Emission((short)rd["gas_id"], (double)rd["emissions"], (Emission.EmissionUnitSymbol)(short)rd["em_unit_id"]);
+					emission = new Emission((short)rd["gas_id"], (double)rd["emissions"], (short)rd["em_unit_id"]);
 					if (amount)
 					{
 						// A gas without a GWP value goes to em_ohg2 in Gg under the 2006 mapping;

@@ -1,0 +1,61 @@
+using System;
+using System.Data;
+using System.Drawing;
+using System.Windows.Forms;
+using Infragistics.Win;
+using Infragistics.Win.UltraWinGrid;
+using MimeVex.Common.Events;
+
+namespace PRILANIX
+{
+    /// <summary>
+    /// View of ws4A_MSW: municipal solid waste per year (population, waste per capita, fraction
+    /// disposed to SWDS, composition) of the waste composition type chosen here; the methane
+    /// correction factor sheet follows this choice.
+    /// </summary>
+    public class ucTP4A_MSW : ucTP4AWasteBase
+    {
+        private readonly ComboBox cbxSelection = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(560, 18), Size = new Size(200, 21) };
+
+        public ucTP4A_MSW(IEventDistributor eventDistributor)
+            : base(eventDistributor, "4.A Activity Data")
+        {
+            gbxData.Controls.Add(cbxSelection);
+            cbxSelection.SelectionChangeCommitted += (sender, e) => LoadData();
+        }
+
+        /// <summary>
+        /// The waste composition type chosen on this sheet.
+        /// </summary>
+        public WasteCompositionType SelectedWasteCompositionType
+        {
+            get { return cbxSelection.SelectedItem as WasteCompositionType; }
+        }
+
+        /// <summary>
+        /// Fills the composition types once, then binds the worksheet's rows.
+        /// </summary>
+        protected override void LoadData()
+        {
+            if (cbxSelection.Items.Count == 0)
+            {
+                Data4WasteUC.WasteCompositionTypes.LoopAndExecute((WasteCompositionType type) => { cbxSelection.Items.Add(type); });
+                cbxSelection.DisplayMember = "Name";
+                if (cbxSelection.Items.Count > 0)
+                    cbxSelection.SelectedIndex = 0;
+            }
+            Data4UC.FillData(this);
+        }
+
+        protected override void LayoutBand(UltraGridBand band)
+        {
+            foreach (UltraGridColumn column in band.Columns)
+            {
+                if (column.Key == "w_year" || column.Key == "year")
+                    column.CellActivation = Activation.NoEdit;
+                else if (Utilities.IsNumeric(column.DataType))
+                    column.MinValue = 0;
+            }
+        }
+    }
+}

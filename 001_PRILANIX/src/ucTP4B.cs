@@ -1,0 +1,61 @@
+using System;
+using System.Data;
+using Infragistics.Win;
+using Infragistics.Win.UltraWinGrid;
+using MimeVex.Common.Events;
+
+namespace PRILANIX
+{
+    /// <summary>
+    /// View of ws4B: biological treatment of solid waste, emissions = M * EF - R (R in Gg CH4
+    /// recovered).
+    /// </summary>
+    public class ucTP4B : ucTPWorksheetBase
+    {
+        public ucTP4B(IEventDistributor eventDistributor)
+            : base(eventDistributor, "Waste", "4.B Biological Treatment of Solid Waste")
+        {
+        }
+
+        private readonly UltraDropDown uddFactors = new UltraDropDown();
+        private readonly UltraDropDown uddBasis = new UltraDropDown();
+
+        /// <summary>
+        /// The default factors and the bases of the amounts are offered in the rows.
+        /// </summary>
+        protected override void LoadData()
+        {
+            uddFactors.DataSource = Data4UC.GetEFTable(null);
+            uddFactors.DisplayMember = "ef_value";
+            uddFactors.ValueMember = "ef_value";
+            ws4B worksheet = Data4UC.GetWorksheet(ShrItems.Worksheet) as ws4B;
+            if (worksheet != null)
+            {
+                DataTable basis = new DataTable();
+                worksheet.InitializeWasteBasisTable(basis);
+                worksheet.fillWasteBasisTable(basis);
+                uddBasis.DataSource = basis;
+            }
+            uddBasis.DisplayMember = "waste_basis";
+            uddBasis.ValueMember = "id";
+            base.LoadData();
+        }
+
+        protected override void LayoutBand(UltraGridBand band)
+        {
+            ShowColumn(band, "bio_treatment_type_id", "Type of biological treatment", true);
+            ShowColumn(band, "waste_composition_type", getText(1059), true);
+            ShowColumn(band, "waste_component", "Waste", true);
+            UltraGridColumn column = ShowColumn(band, "waste_basis_id", "Basis", true);
+            column.ValueList = uddBasis;
+            column.Style = ColumnStyle.DropDownList;
+            if (band.Columns.Exists("waste_basis")) band.Columns["waste_basis"].Hidden = true;
+            ShowColumn(band, "amount", "M [Gg]", true);
+            column = ShowColumn(band, "ef_value", string.Format("{0}{1}[g/kg waste]", getText(220), Environment.NewLine), true);
+            column.ValueList = uddFactors;
+            column.Style = ColumnStyle.DropDown;
+            ShowColumn(band, "recovered_ch4", "R [Gg CH4]", true);
+            AddFormulaColumn(band, "emissions", "[Gg]", "[amount] * [ef_value] / 1000 - [recovered_ch4]", true);
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using System;
+using System.Data;
+using Infragistics.Win;
+using Infragistics.Win.UltraWinGrid;
+using MimeVex.Common.Events;
+
+namespace PRILANIX
+{
+    /// <summary>
+    /// View of ws4C1_1: waste incineration; CO2 = amount * dm * CF * FCF * OF * 44/12, other gases
+    /// amount * EF.
+    /// </summary>
+    public class ucTP4C1_1 : ucTPWorksheetBase
+    {
+        public ucTP4C1_1(IEventDistributor eventDistributor)
+            : base(eventDistributor, "Waste", "4.C.1 Waste Incineration")
+        {
+        }
+
+        protected override void LayoutBand(UltraGridBand band)
+        {
+            foreach (string key in new string[] { "row_type", "composition_type_id", "component_id" })
+                if (band.Columns.Exists(key)) band.Columns[key].Hidden = true;
+            ShowColumn(band, "composition_type", getText(1059), false);
+            ShowColumn(band, "component", "Waste", false);
+            UltraGridColumn column;
+            bool co2 = SelectedGas == null || SelectedGas.Id == 1;
+            ShowColumn(band, "amount_incinerated", "Amount incinerated [Gg]", true);
+            ShowColumn(band, "dry_matter_content", "dm", true).MaxValue = 1;
+            ShowColumn(band, "carbon_fraction", "CF", true).MaxValue = 1;
+            ShowColumn(band, "carbon_fraction_fossil", "FCF", true).MaxValue = 1;
+            column = ShowColumn(band, "factor", co2 ? "OF" : getText(220), true);
+            if (co2)
+            {
+                AddFormulaColumn(band, "emissions", "CO2 [Gg]", "[amount_incinerated] * [dry_matter_content] * [carbon_fraction] * [carbon_fraction_fossil] * [factor] * 44.0 / 12.0", true);
+            }
+            else
+            {
+                AddFormulaColumn(band, "emissions", "[Gg]", "[amount_incinerated] * [factor] / 1000000", true);
+            }
+        }
+    }
+}

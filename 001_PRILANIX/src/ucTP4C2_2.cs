@@ -1,0 +1,43 @@
+using System;
+using System.Data;
+using Infragistics.Win;
+using Infragistics.Win.UltraWinGrid;
+using MimeVex.Common.Events;
+
+namespace PRILANIX
+{
+    /// <summary>
+    /// View of ws4C2_2: open burning of waste; CO2 = amount * dm * CF * FCF * OF * 44/12, other
+    /// gases amount * EF.
+    /// </summary>
+    public class ucTP4C2_2 : ucTPWorksheetBase
+    {
+        public ucTP4C2_2(IEventDistributor eventDistributor)
+            : base(eventDistributor, "Waste", "4.C.2 Open Burning of Waste")
+        {
+        }
+
+        protected override void LayoutBand(UltraGridBand band)
+        {
+            foreach (string key in new string[] { "calc_type_id", "waste_composition_type_id", "waste_component_id" })
+                if (band.Columns.Exists(key)) band.Columns[key].Hidden = true;
+            ShowColumn(band, "waste_composition_type", getText(1059), false);
+            ShowColumn(band, "waste_component", "Waste", false);
+            UltraGridColumn column;
+            bool co2 = SelectedGas == null || SelectedGas.Id == 1;
+            ShowColumn(band, "amount", "Amount burned [Gg]", true);
+            ShowColumn(band, "dm_content", "dm", true).MaxValue = 1;
+            ShowColumn(band, "dm_c_fraction", "CF", true).MaxValue = 1;
+            ShowColumn(band, "fossil_c_fraction", "FCF", true).MaxValue = 1;
+            column = ShowColumn(band, "factor", co2 ? "OF" : getText(220), true);
+            if (co2)
+            {
+                AddFormulaColumn(band, "emissions", "CO2 [Gg]", "[amount] * [dm_content] * [dm_c_fraction] * [fossil_c_fraction] * [factor] * 44.0 / 12.0", true);
+            }
+            else
+            {
+                AddFormulaColumn(band, "emissions", "[Gg]", "[amount] * [factor] / 1000000", true);
+            }
+        }
+    }
+}

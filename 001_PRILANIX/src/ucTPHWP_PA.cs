@@ -1,0 +1,24 @@
+using MimeVex.Common.Events;
+
+namespace PRILANIX
+{
+    /// <summary>
+    /// View of ws3D1_PA. Production approach: stock and stock change of the products from domestic
+    /// harvest per year.
+    /// </summary>
+    public class ucTPHWP_PA : ucTPHWPBase
+    {
+        public ucTPHWP_PA(IEventDistributor eventDistributor)
+            : base(eventDistributor, "3.D.1 Harvested Wood Products - PA")
+        {
+        }
+
+        protected override bool FillTable(IpccDataTable table, HWPParameters hwpParameters)
+        {
+            ws3D1_PA worksheet = Data4UC.GetWorksheet(ShrItems.Worksheet) as ws3D1_PA;
+            if (worksheet == null) return false;
+            worksheet.FillWorksheetData(table, hwpParameters);
+            return true;
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using MimeVex.Common.Events;
+
+namespace PRILANIX
+{
+    /// <summary>
+    /// View of ws3D1_Results. Results of all approaches per year: stock change, production,
+    /// atmospheric flow and the derived removals.
+    /// </summary>
+    public class ucTPHWP_Results : ucTPHWPBase
+    {
+        public ucTPHWP_Results(IEventDistributor eventDistributor)
+            : base(eventDistributor, "3.D.1 Harvested Wood Products - Results")
+        {
+        }
+
+        protected override bool FillTable(IpccDataTable table, HWPParameters hwpParameters)
+        {
+            ws3D1_Results worksheet = Data4UC.GetWorksheet(ShrItems.Worksheet) as ws3D1_Results;
+            if (worksheet == null) return false;
+            worksheet.FillWorksheetData(table, hwpParameters);
+            return true;
+        }
+    }
+}

@@ -1,0 +1,320 @@
+// Stand-in for the Infragistics.Win.UltraWinEditors editor controls and buttons,
+// written from this project's callers only: the members they use, over WinForms controls.
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Globalization;
+using System.Windows.Forms;
+using Infragistics.Win.UltraWinGrid;
+
+namespace Infragistics.Win.UltraWinEditors
+{
+    public enum NumericType { Integer, Double, Decimal }
+
+    #region Buttons
+
+    public class EditorButtonEventArgs : EventArgs
+    {
+        public EditorButtonEventArgs(EditorButton button, object context)
+        {
+            Button = button;
+            Context = context;
+        }
+
+        public EditorButton Button { get; private set; }
+
+        /// <summary>The owner of the editor, e.g. the grid cell.</summary>
+        public object Context { get; private set; }
+    }
+
+    public delegate void EditorButtonEventHandler(object sender, EditorButtonEventArgs e);
+
+    /// <summary>A button shown beside an editor's text.</summary>
+    public class EditorButton
+    {
+        private Appearance appearance;
+
+        public EditorButton()
+        {
+        }
+
+        public EditorButton(string key)
+        {
+            Key = key;
+        }
+
+        public string Key { get; set; }
+        public object Tag { get; set; }
+        public Appearance Appearance { get { return appearance ?? (appearance = new Appearance()); } set { appearance = value; } }
+
+        public event EditorButtonEventHandler Click;
+
+        /// <summary>Raises Click for the given owner (a grid cell or an editor control).</summary>
+        internal void PerformClick(object context)
+        {
+            if (Click != null)
+                Click(this, new EditorButtonEventArgs(this, context));
+        }
+    }
+
+    /// <summary>A button that drops down a control (an UltraDropDown) below the editor.</summary>
+    public class DropDownEditorButton : EditorButton
+    {
+        public UltraGridBase Control { get; set; }
+        public Size PreferredDropDownSize { get; set; }
+    }
+
+    #endregion
+
+    #region Numeric editor
+
+    public class ValidationErrorEventArgs : EventArgs
+    {
+        public ValidationErrorEventArgs(string invalidText)
+        {
+            InvalidText = invalidText;
+        }
+
+        public string InvalidText { get; private set; }
+    }
+
+    /// <summary>A text box that holds a number (or nothing, when Nullable).</summary>
+    public class UltraNumericEditorBase : TextBox, ISupportInitialize
+    {
+        public delegate void ValidationErrorEventHandler(object sender, ValidationErrorEventArgs e);
+
+        private readonly NumericEditor editor;
+        private readonly EditorButtonsCollection buttonsRight = new EditorButtonsCollection();
+        private object value;
+        private bool settingText;
+
+        public UltraNumericEditorBase()
+        {
+            editor = new NumericEditor(this);
+            NumericType = NumericType.Integer;
+            TextAlign = HorizontalAlignment.Right;
+        }
+
+        public NumericType NumericType { get; set; }
+        public object MinValue { get; set; }
+        public object MaxValue { get; set; }
+        public string MaskInput { get; set; }
+        public string FormatString { get; set; }
+        public char PromptChar { get; set; }
+        public double SpinIncrement { get; set; }
+        public ButtonDisplayStyle SpinButtonDisplayStyle { get; set; }
+        public bool Nullable { get; set; }
+        public EditorButtonsCollection ButtonsRight { get { return buttonsRight; } }
+        public EmbeddableEditorBase Editor { get { return editor; } }
+
+        public object Value
+        {
+            get { return value ?? (Nullable ? null : ToNumber(0)); }
+            set
+            {
+                if (value is DBNull)
+                    value = null;
+                if (value != null)
+                    value = ToNumber(Convert.ToDouble(value, CultureInfo.CurrentCulture));
+                bool changed = !Equals(this.value, value);
+                this.value = value;
+                settingText = true;
+                Text = value == null ? string.Empty : ((IFormattable)value).ToString(DisplayFormat(), CultureInfo.CurrentCulture);
+                settingText = false;
+                if (changed)
+                    OnValueChanged(EventArgs.Empty);
+            }
+        }
+
+        public event EventHandler ValueChanged;
+
+        public event CancelEventHandler BeforeEnterEditMode;
+
+        public event ValidationErrorEventHandler ValidationError;
+
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
+        }
+
+        protected virtual void OnValueChanged(EventArgs e)
+        {
+            if (ValueChanged != null)
+                ValueChanged(this, e);
+        }
+
+        protected override void OnEnter(EventArgs e)
+        {
+            var args = new CancelEventArgs();
+            if (BeforeEnterEditMode != null)
+                BeforeEnterEditMode(this, args);
+            editor.InEdit = !args.Cancel;
+            base.OnEnter(e);
+        }
+
+        protected override void OnKeyPress(KeyPressEventArgs e)
+        {
+            if (!editor.InEdit)
+                e.Handled = true;
+            base.OnKeyPress(e);
+        }
+
+        protected override void OnTextChanged(EventArgs e)
+        {
+            base.OnTextChanged(e);
+            if (settingText)
+                return;
+            double d;
+            if (Text.Trim().Length == 0 && Nullable)
+                SetValueFromText(null);
+            else if (double.TryParse(Text, NumberStyles.Float, CultureInfo.CurrentCulture, out d) && InRange(d))
+                SetValueFromText(ToNumber(d));
+        }
+
+        protected override void OnValidating(CancelEventArgs e)
+        {
+            double d;
+            string text = Text.Trim();
+            bool valid = (text.Length == 0 && Nullable) || (double.TryParse(text, NumberStyles.Float, CultureInfo.CurrentCulture, out d) && InRange(d));
+            if (!valid)
+            {
+                if (ValidationError != null)
+                    ValidationError(this, new ValidationErrorEventArgs(Text));
+                Value = value;
+            }
+            editor.InEdit = false;
+            base.OnValidating(e);
+        }
+
+        private void SetValueFromText(object newValue)
+        {
+            if (Equals(value, newValue))
+                return;
+            value = newValue;
+            OnValueChanged(EventArgs.Empty);
+        }
+
+        /// <summary>FormatString, else the decimals of a mask such as "{double:6.3}".</summary>
+        private string DisplayFormat()
+        {
+            if (!string.IsNullOrEmpty(FormatString))
+                return FormatString;
+            var match = System.Text.RegularExpressions.Regex.Match(MaskInput ?? string.Empty, @"\{double:-?\d+\.(\d+)\}");
+            return match.Success ? "0." + new string('#', int.Parse(match.Groups[1].Value, CultureInfo.InvariantCulture)) : null;
+        }
+
+        private bool InRange(double d)
+        {
+            return (MinValue == null || d >= Convert.ToDouble(MinValue, CultureInfo.InvariantCulture))
+                && (MaxValue == null || d <= Convert.ToDouble(MaxValue, CultureInfo.InvariantCulture));
+        }
+
+        private object ToNumber(double d)
+        {
+            switch (NumericType)
+            {
+                case NumericType.Integer:
+                    return (int)Math.Round(d);
+                case NumericType.Decimal:
+                    return (decimal)d;
+                default:
+                    return d;
+            }
+        }
+
+        private class NumericEditor : EmbeddableEditorBase
+        {
+            private readonly UltraNumericEditorBase owner;
+
+            public NumericEditor(UltraNumericEditorBase owner)
+            {
+                this.owner = owner;
+            }
+
+            internal bool InEdit { get { return IsInEditMode; } set { IsInEditMode = value; } }
+
+            public override object Value { get { return owner.Value; } set { owner.Value = value; } }
+        }
+    }
+
+    public class UltraNumericEditor : UltraNumericEditorBase
+    {
+    }
+
+    #endregion
+
+    #region Text editor and colour picker
+
+    public class UltraTextEditor : TextBox, ISupportInitialize
+    {
+        private Appearance appearance;
+
+        public Appearance Appearance { get { return appearance ?? (appearance = new Appearance()); } set { appearance = value; } }
+
+        public object Value { get { return Text; } set { Text = value == null ? string.Empty : value.ToString(); } }
+
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
+        }
+    }
+
+    /// <summary>Shows a colour; a click opens the colour dialog.</summary>
+    public class UltraColorPicker : Control, ISupportInitialize
+    {
+        private Color color = Color.Empty;
+
+        public bool AllowEmpty { get; set; }
+
+        public Color Color
+        {
+            get { return color; }
+            set
+            {
+                if (color == value)
+                    return;
+                color = value;
+                Invalidate();
+                if (ColorChanged != null)
+                    ColorChanged(this, EventArgs.Empty);
+            }
+        }
+
+        public event EventHandler ColorChanged;
+
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            var box = new Rectangle(2, 2, Math.Max(1, Width - 5), Math.Max(1, Height - 5));
+            using (var brush = new SolidBrush(color.IsEmpty ? BackColor : color))
+                e.Graphics.FillRectangle(brush, box);
+            e.Graphics.DrawRectangle(SystemPens.ControlDark, box);
+        }
+
+        protected override void OnClick(EventArgs e)
+        {
+            base.OnClick(e);
+            using (var dialog = new ColorDialog { Color = color.IsEmpty ? Color.White : color, FullOpen = true })
+            {
+                if (dialog.ShowDialog(FindForm()) == DialogResult.OK)
+                    Color = dialog.Color;
+            }
+        }
+    }
+
+    #endregion
+}

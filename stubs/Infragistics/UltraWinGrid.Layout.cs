@@ -1,0 +1,1013 @@
+// Stand-in for the Infragistics.Win.UltraWinGrid layout model (layout, override, bands, columns, groups,
+// summaries, filters, sorting), written from this project's callers only: the members they use.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using Infragistics.Win.CalcEngine;
+
+namespace Infragistics.Win.UltraWinGrid
+{
+    #region Layout and override
+
+    /// <summary>Settings shared by the bands of a layout (or set on one band).</summary>
+    public class UltraGridOverride
+    {
+        private readonly Dictionary<string, Appearance> appearances = new Dictionary<string, Appearance>();
+
+        private Appearance Get(string name)
+        {
+            Appearance a;
+            if (!appearances.TryGetValue(name, out a))
+                appearances[name] = a = new Appearance();
+            return a;
+        }
+
+        private void Set(string name, Appearance value)
+        {
+            appearances[name] = value;
+        }
+
+        public DefaultableBoolean AllowDelete { get; set; }
+        public AllowAddNew AllowAddNew { get; set; }
+        public DefaultableBoolean AllowUpdate { get; set; }
+        public SupportDataErrorInfo SupportDataErrorInfo { get; set; }
+        public CellClickAction CellClickAction { get; set; }
+        public HeaderClickAction HeaderClickAction { get; set; }
+        public DefaultableBoolean AllowGroupBy { get; set; }
+        public AllowMultiCellOperation AllowMultiCellOperations { get; set; }
+        public SelectType SelectTypeRow { get; set; }
+        public FixedRowStyle FixedRowStyle { get; set; }
+        public FixedRowSortOrder FixedRowSortOrder { get; set; }
+        public DefaultableBoolean WrapHeaderText { get; set; }
+        public RowSizing RowSizing { get; set; }
+        public ColumnAutoSizeMode ColumnAutoSizeMode { get; set; }
+        public int CellPadding { get; set; }
+        public UIElementBorderStyle BorderStyleRow { get; set; }
+        public UIElementBorderStyle BorderStyleCell { get; set; }
+        public DefaultableBoolean RowSelectors { get; set; }
+        public HeaderStyle HeaderStyle { get; set; }
+        public AllowColMoving AllowColMoving { get; set; }
+        public AllowColSwapping AllowColSwapping { get; set; }
+        public AllowColSizing AllowColSizing { get; set; }
+        public AllowGroupMoving AllowGroupMoving { get; set; }
+        public AllowGroupSwapping AllowGroupSwapping { get; set; }
+        public DefaultableBoolean CellMultiLine { get; set; }
+        public string GroupByRowDescriptionMask { get; set; }
+        public DefaultableBoolean GroupByColumnsHidden { get; set; }
+        public GroupBySummaryDisplayStyle GroupBySummaryDisplayStyle { get; set; }
+
+        public Appearance HeaderAppearance { get { return Get("Header"); } set { Set("Header", value); } }
+        public Appearance CardAreaAppearance { get { return Get("CardArea"); } set { Set("CardArea", value); } }
+        public Appearance SelectedRowAppearance { get { return Get("SelectedRow"); } set { Set("SelectedRow", value); } }
+        public Appearance RowSelectorAppearance { get { return Get("RowSelector"); } set { Set("RowSelector", value); } }
+        public Appearance SummaryValueAppearance { get { return Get("SummaryValue"); } set { Set("SummaryValue", value); } }
+        public Appearance CellAppearance { get { return Get("Cell"); } set { Set("Cell", value); } }
+        public Appearance ActiveRowAppearance { get { return Get("ActiveRow"); } set { Set("ActiveRow", value); } }
+        public Appearance ActiveCellAppearance { get { return Get("ActiveCell"); } set { Set("ActiveCell", value); } }
+        public Appearance RowAppearance { get { return Get("Row"); } set { Set("Row", value); } }
+        public Appearance GroupByRowAppearance { get { return Get("GroupByRow"); } set { Set("GroupByRow", value); } }
+        public Appearance TemplateAddRowAppearance { get { return Get("TemplateAddRow"); } set { Set("TemplateAddRow", value); } }
+        public Appearance GroupBySummaryValueAppearance { get { return Get("GroupBySummaryValue"); } set { Set("GroupBySummaryValue", value); } }
+        public Appearance ActiveCellColumnHeaderAppearance { get { return Get("ActiveCellColumnHeader"); } set { Set("ActiveCellColumnHeader", value); } }
+    }
+
+    public class GroupByBox
+    {
+        private Appearance appearance, promptAppearance, bandLabelAppearance;
+
+        public bool Hidden { get; set; }
+        public UIElementBorderStyle BorderStyle { get; set; }
+        public Appearance Appearance { get { return appearance ?? (appearance = new Appearance()); } set { appearance = value; } }
+        public Appearance PromptAppearance { get { return promptAppearance ?? (promptAppearance = new Appearance()); } set { promptAppearance = value; } }
+        public Appearance BandLabelAppearance { get { return bandLabelAppearance ?? (bandLabelAppearance = new Appearance()); } set { bandLabelAppearance = value; } }
+    }
+
+    public class EmptyRowSettings
+    {
+        public bool ShowEmptyRows { get; set; }
+    }
+
+    /// <summary>The layout of a grid: its bands and the settings that apply to all of them.</summary>
+    public class UltraGridLayout
+    {
+        private readonly UltraGridOverride @override = new UltraGridOverride();
+        private readonly BandsCollection bands;
+        private readonly ValueListsCollection valueLists = new ValueListsCollection();
+        private readonly GroupByBox groupByBox = new GroupByBox();
+        private readonly EmptyRowSettings emptyRowSettings = new EmptyRowSettings();
+        private Appearance appearance, captionAppearance;
+
+        internal UltraGridLayout(UltraGridBase grid)
+        {
+            Grid = grid;
+            bands = new BandsCollection(this);
+            ScrollBounds = ScrollBounds.ScrollToFill;
+            ViewStyle = ViewStyle.MultiBand;
+        }
+
+        /// <summary>The grid (UltraGrid, UltraDropDown or UltraCombo) the layout belongs to.</summary>
+        public object Grid { get; private set; }
+
+        internal UltraGridBase GridBase { get { return (UltraGridBase)Grid; } }
+
+        public UltraGridOverride Override { get { return @override; } }
+        public BandsCollection Bands { get { return bands; } }
+        public ValueListsCollection ValueLists { get { return valueLists; } }
+        public RowsCollection Rows { get { return GridBase.Rows; } }
+        public GroupByBox GroupByBox { get { return groupByBox; } }
+        public EmptyRowSettings EmptyRowSettings { get { return emptyRowSettings; } }
+        public Appearance Appearance { get { return appearance ?? (appearance = new Appearance()); } set { appearance = value; } }
+        public Appearance CaptionAppearance { get { return captionAppearance ?? (captionAppearance = new Appearance()); } set { captionAppearance = value; } }
+
+        public ViewStyle ViewStyle { get; set; }
+        public ViewStyleBand ViewStyleBand { get; set; }
+        public AutoFitStyle AutoFitStyle { get; set; }
+        public ScrollBounds ScrollBounds { get; set; }
+        public ScrollStyle ScrollStyle { get; set; }
+        public Scrollbars Scrollbars { get; set; }
+        public DefaultableBoolean CaptionVisible { get; set; }
+        public DefaultableBoolean ColumnChooserEnabled { get; set; }
+        public UIElementBorderStyle BorderStyle { get; set; }
+        public int MaxColScrollRegions { get; set; }
+        public int MaxRowScrollRegions { get; set; }
+        public bool UseFixedHeaders { get; set; }
+        public int InterBandSpacing { get; set; }
+    }
+
+    #endregion
+
+    #region Bands
+
+    public class BandsCollection : IEnumerable<UltraGridBand>
+    {
+        private readonly List<UltraGridBand> bands = new List<UltraGridBand>();
+
+        internal BandsCollection(UltraGridLayout layout)
+        {
+            Layout = layout;
+        }
+
+        internal UltraGridLayout Layout { get; private set; }
+
+        public int Count { get { return bands.Count; } }
+
+        public UltraGridBand this[int index] { get { return bands[index]; } }
+
+        public UltraGridBand this[string key]
+        {
+            get
+            {
+                UltraGridBand band = bands.Find(b => string.Equals(b.Key, key, StringComparison.OrdinalIgnoreCase));
+                if (band == null)
+                    throw new ArgumentException("Key not found: " + key, "key");
+                return band;
+            }
+        }
+
+        public bool Exists(string key)
+        {
+            return bands.Exists(b => string.Equals(b.Key, key, StringComparison.OrdinalIgnoreCase));
+        }
+
+        internal void Clear()
+        {
+            bands.Clear();
+        }
+
+        internal UltraGridBand Add(string key, UltraGridBand parentBand)
+        {
+            var band = new UltraGridBand(Layout, key, parentBand, bands.Count);
+            bands.Add(band);
+            return band;
+        }
+
+        public IEnumerator<UltraGridBand> GetEnumerator()
+        {
+            return bands.GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
+        }
+    }
+
+    /// <summary>One level of the data: band 0 is the bound list, child bands are its relations.</summary>
+    public class UltraGridBand
+    {
+        private readonly ColumnsCollection columns;
+        private readonly GroupsCollection groups;
+        private readonly SummarySettingsCollection summaries;
+        private readonly ColumnFiltersCollection columnFilters;
+        private readonly SortedColumnsCollection sortedColumns;
+        private UltraGridOverride @override;
+
+        internal UltraGridBand(UltraGridLayout layout, string key, UltraGridBand parentBand, int index)
+        {
+            Layout = layout;
+            Key = key;
+            ParentBand = parentBand;
+            Index = index;
+            columns = new ColumnsCollection(this);
+            groups = new GroupsCollection(this);
+            summaries = new SummarySettingsCollection(this);
+            columnFilters = new ColumnFiltersCollection(this);
+            sortedColumns = new SortedColumnsCollection(this);
+            ColHeadersVisible = true;
+            ColHeaderLines = 1;
+            GroupHeaderLines = 1;
+        }
+
+        public UltraGridLayout Layout { get; private set; }
+        public string Key { get; private set; }
+        public int Index { get; private set; }
+        public UltraGridBand ParentBand { get; private set; }
+        public ColumnsCollection Columns { get { return columns; } }
+        public GroupsCollection Groups { get { return groups; } }
+        public SummarySettingsCollection Summaries { get { return summaries; } }
+        public ColumnFiltersCollection ColumnFilters { get { return columnFilters; } }
+        public SortedColumnsCollection SortedColumns { get { return sortedColumns; } }
+        public UltraGridOverride Override { get { return @override ?? (@override = new UltraGridOverride()); } }
+        public RowLayoutStyle RowLayoutStyle { get; set; }
+        public bool ColHeadersVisible { get; set; }
+        public string SummaryFooterCaption { get; set; }
+        public int ColHeaderLines { get; set; }
+        public int GroupHeaderLines { get; set; }
+
+        /// <summary>The relation to the parent band's list (null for band 0 and for lists that are not tables).</summary>
+        internal System.Data.DataRelation Relation { get; set; }
+
+        /// <summary>The band's own override when one was touched, else null.</summary>
+        internal UltraGridOverride OwnOverride { get { return @override; } }
+
+        /// <summary>Every data row of this band, under all parents.</summary>
+        public IEnumerable GetRowEnumerator(GridRowType rowType)
+        {
+            var result = new List<UltraGridRow>();
+            Collect(Layout.GridBase.Rows, result);
+            return result;
+        }
+
+        private void Collect(RowsCollection rows, List<UltraGridRow> result)
+        {
+            foreach (UltraGridRow row in rows)
+            {
+                if (row.Band == this)
+                    result.Add(row);
+                else if (IsDescendantOf(row.Band))
+                {
+                    foreach (UltraGridChildBand child in row.ChildBands)
+                        Collect(child.Rows, result);
+                }
+            }
+        }
+
+        private bool IsDescendantOf(UltraGridBand band)
+        {
+            for (UltraGridBand b = ParentBand; b != null; b = b.ParentBand)
+            {
+                if (b == band)
+                    return true;
+            }
+            return false;
+        }
+    }
+
+    #endregion
+
+    #region Columns and headers
+
+    public class HeaderBase
+    {
+        private Appearance appearance;
+        private string caption;
+        private int visiblePosition;
+
+        internal HeaderBase(UltraGridBand band)
+        {
+            Band = band;
+        }
+
+        internal UltraGridBand Band { get; private set; }
+
+        public string Caption { get { return caption; } set { caption = value; Band.Layout.GridBase.OnColumnsChanged(); } }
+        public int VisiblePosition { get { return visiblePosition; } set { visiblePosition = value; Band.Layout.GridBase.OnColumnsChanged(); } }
+        public bool Fixed { get; set; }
+        public DefaultableBoolean FixOnRight { get; set; }
+        public Appearance Appearance { get { return appearance ?? (appearance = new Appearance()); } set { appearance = value; } }
+    }
+
+    public class RowLayoutColumnInfo
+    {
+        public UltraGridGroup ParentGroup { get; set; }
+    }
+
+    public class RowLayoutGroupInfo
+    {
+        public UltraGridGroup ParentGroup { get; set; }
+        public Size ActualLabelSize { get; set; }
+        public Size MinimumLabelSize { get; set; }
+    }
+
+    public class ColumnsCollection : IEnumerable<UltraGridColumn>
+    {
+        private readonly List<UltraGridColumn> columns = new List<UltraGridColumn>();
+
+        internal ColumnsCollection(UltraGridBand band)
+        {
+            Band = band;
+        }
+
+        public UltraGridBand Band { get; private set; }
+
+        public int Count { get { return columns.Count; } }
+
+        public UltraGridColumn this[int index] { get { return columns[index]; } }
+
+        public UltraGridColumn this[string key]
+        {
+            get
+            {
+                UltraGridColumn column = Find(key);
+                if (column == null)
+                    throw new ArgumentException("Key not found: " + key, "key");
+                return column;
+            }
+        }
+
+        internal UltraGridColumn Find(string key)
+        {
+            return columns.Find(c => string.Equals(c.Key, key, StringComparison.OrdinalIgnoreCase));
+        }
+
+        public bool Exists(string key)
+        {
+            return Find(key) != null;
+        }
+
+        /// <summary>Adds an unbound column.</summary>
+        public UltraGridColumn Add(string key)
+        {
+            return Add(key, key);
+        }
+
+        /// <summary>Adds an unbound column with a header caption.</summary>
+        public UltraGridColumn Add(string key, string caption)
+        {
+            return Insert(columns.Count, key, caption);
+        }
+
+        public UltraGridColumn Insert(int index, string key)
+        {
+            return Insert(index, key, key);
+        }
+
+        private UltraGridColumn Insert(int index, string key, string caption)
+        {
+            if (Exists(key))
+                throw new ArgumentException("Key already exists: " + key, "key");
+            var column = new UltraGridColumn(Band, key, null);
+            column.Header.Caption = caption;
+            columns.Insert(Math.Min(index, columns.Count), column);
+            Band.Layout.GridBase.OnColumnsChanged();
+            return column;
+        }
+
+        public void ClearUnbound()
+        {
+            columns.RemoveAll(c => !c.IsBound);
+            Band.Layout.GridBase.OnColumnsChanged();
+        }
+
+        internal void AddBound(PropertyDescriptor property)
+        {
+            var column = new UltraGridColumn(Band, property.Name, property);
+            column.Header.Caption = property.DisplayName;
+            columns.Add(column);
+        }
+
+        public IEnumerator<UltraGridColumn> GetEnumerator()
+        {
+            return columns.GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
+        }
+    }
+
+    public class UltraGridColumn
+    {
+        private readonly HeaderBase header;
+        private readonly RowLayoutColumnInfo rowLayoutColumnInfo = new RowLayoutColumnInfo();
+        private Appearance cellAppearance, mergedCellAppearance, cellButtonAppearance;
+        private string formula;
+        private Type dataType;
+
+        internal UltraGridColumn(UltraGridBand band, string key, PropertyDescriptor property)
+        {
+            Band = band;
+            Key = key;
+            Property = property;
+            header = new HeaderBase(band);
+            AutoSizeMode = ColumnAutoSizeMode.Default;
+        }
+
+        public UltraGridBand Band { get; private set; }
+        public string Key { get; private set; }
+        public HeaderBase Header { get { return header; } }
+        public RowLayoutColumnInfo RowLayoutColumnInfo { get { return rowLayoutColumnInfo; } }
+
+        /// <summary>The bound field; null for an unbound column.</summary>
+        internal PropertyDescriptor Property { get; private set; }
+
+        internal bool IsBound { get { return Property != null; } }
+
+        /// <summary>Same-row formula such as "[a] * [b] / 1000"; null or empty clears it.</summary>
+        public string Formula
+        {
+            get { return formula; }
+            set
+            {
+                formula = value;
+                CompiledFormula = null;
+                if (Band.Layout.GridBase.Initialized)
+                    Band.Layout.GridBase.RecalculateFormulas();
+            }
+        }
+
+        internal FormulaExpression CompiledFormula { get; set; }
+
+        internal bool HasFormula { get { return !string.IsNullOrWhiteSpace(formula); } }
+
+        public IFormulaValueConverter FormulaValueConverter { get; set; }
+
+        public Type DataType
+        {
+            get { return dataType ?? (IsBound ? Property.PropertyType : HasFormula ? typeof(double) : typeof(object)); }
+            set { dataType = value; }
+        }
+
+        private bool hidden;
+        private int width;
+
+        public bool Hidden { get { return hidden; } set { hidden = value; Band.Layout.GridBase.OnColumnsChanged(); } }
+        public int Width { get { return width; } set { width = value; Band.Layout.GridBase.OnColumnsChanged(); } }
+        public Activation CellActivation { get; set; }
+        public IValueList ValueList { get; set; }
+        public ColumnStyle Style { get; set; }
+        public EmbeddableEditorBase Editor { get; set; }
+        public ButtonDisplayStyle ButtonDisplayStyle { get; set; }
+        public object MinValue { get; set; }
+        public object MaxValue { get; set; }
+        public object DefaultCellValue { get; set; }
+        public string Format { get; set; }
+        public string MaskInput { get; set; }
+        public SortIndicator SortIndicator { get; set; }
+        public IComparer SortComparer { get; set; }
+        public IComparer GroupByComparer { get; set; }
+        public object Tag { get; set; }
+        public UltraGridGroup Group { get; set; }
+        public int MinWidth { get; set; }
+        public int MaxWidth { get; set; }
+        public bool LockedWidth { get; set; }
+        public MergedCellStyle MergedCellStyle { get; set; }
+        public DefaultableBoolean CellMultiLine { get; set; }
+        public ColumnAutoSizeMode AutoSizeMode { get; set; }
+
+        public Appearance CellAppearance { get { return cellAppearance ?? (cellAppearance = new Appearance()); } set { cellAppearance = value; } }
+        public Appearance MergedCellAppearance { get { return mergedCellAppearance ?? (mergedCellAppearance = new Appearance()); } set { mergedCellAppearance = value; } }
+        public Appearance CellButtonAppearance { get { return cellButtonAppearance ?? (cellButtonAppearance = new Appearance()); } set { cellButtonAppearance = value; } }
+
+        /// <summary>Widths are left to the view.</summary>
+        public void PerformAutoResize(PerformAutoSizeType type, bool includeHeader)
+        {
+            Band.Layout.GridBase.OnLayoutChanged();
+        }
+
+        public void PerformAutoResize()
+        {
+            PerformAutoResize(PerformAutoSizeType.VisibleRows, true);
+        }
+
+        public override string ToString()
+        {
+            return Key;
+        }
+    }
+
+    #endregion
+
+    #region Groups
+
+    public class UltraGridGroup
+    {
+        private readonly HeaderBase header;
+        private bool hidden;
+        private readonly RowLayoutGroupInfo rowLayoutGroupInfo = new RowLayoutGroupInfo();
+
+        internal UltraGridGroup(UltraGridBand band, string key)
+        {
+            Band = band;
+            Key = key;
+            header = new HeaderBase(band);
+        }
+
+        public UltraGridBand Band { get; private set; }
+        public string Key { get; private set; }
+        public HeaderBase Header { get { return header; } }
+        public RowLayoutGroupInfo RowLayoutGroupInfo { get { return rowLayoutGroupInfo; } }
+        public bool Hidden { get { return hidden; } set { hidden = value; Band.Layout.GridBase.OnColumnsChanged(); } }
+    }
+
+    public class GroupsCollection : IEnumerable<UltraGridGroup>
+    {
+        private readonly List<UltraGridGroup> groups = new List<UltraGridGroup>();
+
+        internal GroupsCollection(UltraGridBand band)
+        {
+            Band = band;
+        }
+
+        public UltraGridBand Band { get; private set; }
+
+        public int Count { get { return groups.Count; } }
+
+        public UltraGridGroup this[int index] { get { return groups[index]; } }
+
+        public UltraGridGroup this[string key]
+        {
+            get
+            {
+                UltraGridGroup group = groups.Find(g => string.Equals(g.Key, key, StringComparison.OrdinalIgnoreCase));
+                if (group == null)
+                    throw new ArgumentException("Key not found: " + key, "key");
+                return group;
+            }
+        }
+
+        public bool Exists(string key)
+        {
+            return groups.Exists(g => string.Equals(g.Key, key, StringComparison.OrdinalIgnoreCase));
+        }
+
+        public UltraGridGroup Add(string key)
+        {
+            return Add(key, key);
+        }
+
+        public UltraGridGroup Add(string key, string caption)
+        {
+            if (Exists(key))
+                throw new ArgumentException("Key already exists: " + key, "key");
+            var group = new UltraGridGroup(Band, key);
+            group.Header.Caption = caption;
+            groups.Add(group);
+            return group;
+        }
+
+        public void Clear()
+        {
+            groups.Clear();
+        }
+
+        public IEnumerator<UltraGridGroup> GetEnumerator()
+        {
+            return groups.GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
+        }
+    }
+
+    #endregion
+
+    #region Summaries
+
+    /// <summary>Computes a custom summary over the rows of a band.</summary>
+    public interface ICustomSummaryCalculator
+    {
+        void BeginCustomSummary(SummarySettings summarySettings, RowsCollection rows);
+
+        void AggregateCustomSummary(SummarySettings summarySettings, UltraGridRow row);
+
+        object EndCustomSummary(SummarySettings summarySettings, RowsCollection rows);
+    }
+
+    public class UltraGridSummary
+    {
+        public string DisplayFormat { get; set; }
+    }
+
+    public class SummarySettings : UltraGridSummary
+    {
+        internal SummarySettings(UltraGridBand band, string key)
+        {
+            Band = band;
+            Key = key;
+            DisplayFormat = "{0}";
+            SummaryDisplayArea = SummaryDisplayAreas.Bottom;
+        }
+
+        public UltraGridBand Band { get; private set; }
+        public string Key { get; private set; }
+        public SummaryType SummaryType { get; internal set; }
+        public UltraGridColumn SourceColumn { get; internal set; }
+        public SummaryPosition SummaryPosition { get; set; }
+        public UltraGridColumn SummaryPositionColumn { get; set; }
+        public ICustomSummaryCalculator CustomSummaryCalculator { get; internal set; }
+        public string Formula { get; internal set; }
+        public SummaryDisplayAreas SummaryDisplayArea { get; set; }
+
+        /// <summary>The summary of the given rows (filtered-out rows are left out).</summary>
+        internal object GetValue(RowsCollection rows)
+        {
+            var visible = new List<UltraGridRow>(rows.GetFilteredInNonGroupByRows());
+            switch (SummaryType)
+            {
+                case SummaryType.Custom:
+                    CustomSummaryCalculator.BeginCustomSummary(this, rows);
+                    foreach (UltraGridRow row in visible)
+                        CustomSummaryCalculator.AggregateCustomSummary(this, row);
+                    return CustomSummaryCalculator.EndCustomSummary(this, rows);
+                case SummaryType.Formula:
+                    return FormulaExpression.EvaluateSummary(Formula, visible);
+                case SummaryType.Count:
+                    return visible.Count;
+                default:
+                    double sum = 0, min = double.MaxValue, max = double.MinValue;
+                    int count = 0;
+                    foreach (UltraGridRow row in visible)
+                    {
+                        double? d = FormulaExpression.ToNumber(row.GetCellValue(SourceColumn));
+                        if (!d.HasValue)
+                            continue;
+                        sum += d.Value;
+                        min = Math.Min(min, d.Value);
+                        max = Math.Max(max, d.Value);
+                        count++;
+                    }
+                    if (SummaryType == SummaryType.Sum)
+                        return sum;
+                    if (count == 0)
+                        return DBNull.Value;
+                    return SummaryType == SummaryType.Average ? sum / count : SummaryType == SummaryType.Minimum ? min : (object)max;
+            }
+        }
+
+        /// <summary>The summary text as shown: DisplayFormat applied to the value.</summary>
+        internal string GetText(RowsCollection rows)
+        {
+            object value = GetValue(rows);
+            string format = DisplayFormat ?? "{0}";
+            if (SourceColumn != null && !string.IsNullOrEmpty(SourceColumn.Format) && format == "{0}")
+                format = "{0:" + SourceColumn.Format + "}";
+            try
+            {
+                return string.Format(format, value);
+            }
+            catch (FormatException)
+            {
+                return Convert.ToString(value);
+            }
+        }
+    }
+
+    public class SummarySettingsCollection : IEnumerable<SummarySettings>
+    {
+        private readonly List<SummarySettings> summaries = new List<SummarySettings>();
+
+        internal SummarySettingsCollection(UltraGridBand band)
+        {
+            Band = band;
+        }
+
+        public UltraGridBand Band { get; private set; }
+
+        public int Count { get { return summaries.Count; } }
+
+        public SummarySettings this[int index] { get { return summaries[index]; } }
+
+        public SummarySettings this[string key]
+        {
+            get
+            {
+                SummarySettings summary = summaries.Find(s => string.Equals(s.Key, key, StringComparison.OrdinalIgnoreCase));
+                if (summary == null)
+                    throw new ArgumentException("Key not found: " + key, "key");
+                return summary;
+            }
+        }
+
+        public bool Exists(string key)
+        {
+            return summaries.Exists(s => string.Equals(s.Key, key, StringComparison.OrdinalIgnoreCase));
+        }
+
+        public SummarySettings Add(string key, SummaryType summaryType, UltraGridColumn sourceColumn, SummaryPosition summaryPosition)
+        {
+            return Add(key, summaryType, null, sourceColumn, summaryPosition, null);
+        }
+
+        public SummarySettings Add(string key, SummaryType summaryType, UltraGridColumn sourceColumn, SummaryPosition summaryPosition, UltraGridColumn summaryPositionColumn)
+        {
+            return Add(key, summaryType, null, sourceColumn, summaryPosition, summaryPositionColumn);
+        }
+
+        public SummarySettings Add(string key, SummaryType summaryType, ICustomSummaryCalculator customSummaryCalculator, UltraGridColumn sourceColumn, SummaryPosition summaryPosition, UltraGridColumn summaryPositionColumn)
+        {
+            var summary = new SummarySettings(Band, key)
+            {
+                SummaryType = summaryType,
+                CustomSummaryCalculator = customSummaryCalculator,
+                SourceColumn = sourceColumn,
+                SummaryPosition = summaryPosition,
+                SummaryPositionColumn = summaryPositionColumn ?? sourceColumn
+            };
+            summaries.Add(summary);
+            return summary;
+        }
+
+        /// <summary>A formula summary such as "SUM([col])".</summary>
+        public SummarySettings Add(string key, string formula, SummaryPosition summaryPosition, UltraGridColumn summaryPositionColumn)
+        {
+            var summary = new SummarySettings(Band, key)
+            {
+                SummaryType = SummaryType.Formula,
+                Formula = formula,
+                SummaryPosition = summaryPosition,
+                SummaryPositionColumn = summaryPositionColumn
+            };
+            summaries.Add(summary);
+            return summary;
+        }
+
+        public void Remove(string key)
+        {
+            summaries.RemoveAll(s => string.Equals(s.Key, key, StringComparison.OrdinalIgnoreCase));
+        }
+
+        public void Clear()
+        {
+            summaries.Clear();
+        }
+
+        public IEnumerator<SummarySettings> GetEnumerator()
+        {
+            return summaries.GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
+        }
+    }
+
+    #endregion
+
+    #region Filters and sorting
+
+    public class FilterCondition
+    {
+        public FilterCondition(FilterComparisionOperator comparisionOperator, object compareValue)
+        {
+            ComparisionOperator = comparisionOperator;
+            CompareValue = compareValue;
+        }
+
+        public FilterComparisionOperator ComparisionOperator { get; private set; }
+        public object CompareValue { get; private set; }
+
+        internal bool Matches(object value)
+        {
+            string a = value == null || value is DBNull ? string.Empty : Convert.ToString(value);
+            string b = CompareValue == null || CompareValue is DBNull ? string.Empty : Convert.ToString(CompareValue);
+            switch (ComparisionOperator)
+            {
+                case FilterComparisionOperator.Equals:
+                    return string.Equals(a, b, StringComparison.OrdinalIgnoreCase);
+                case FilterComparisionOperator.NotEquals:
+                    return !string.Equals(a, b, StringComparison.OrdinalIgnoreCase);
+                case FilterComparisionOperator.Contains:
+                    return a.IndexOf(b, StringComparison.OrdinalIgnoreCase) >= 0;
+                case FilterComparisionOperator.StartsWith:
+                    return a.StartsWith(b, StringComparison.OrdinalIgnoreCase);
+                default:
+                    return System.Text.RegularExpressions.Regex.IsMatch(a, "^" + System.Text.RegularExpressions.Regex.Escape(b).Replace(@"\*", ".*").Replace(@"\?", ".") + "$",
+                        System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            }
+        }
+    }
+
+    public class FilterConditionsCollection : IEnumerable
+    {
+        private readonly List<FilterCondition> conditions = new List<FilterCondition>();
+        private readonly ColumnFilter owner;
+
+        internal FilterConditionsCollection(ColumnFilter owner)
+        {
+            this.owner = owner;
+        }
+
+        public int Count { get { return conditions.Count; } }
+
+        public FilterCondition this[int index] { get { return conditions[index]; } }
+
+        public int Add(FilterCondition condition)
+        {
+            conditions.Add(condition);
+            owner.Changed();
+            return conditions.Count - 1;
+        }
+
+        /// <summary>Index of a condition, or of the first condition that compares with the value.</summary>
+        public int IndexOf(object condition)
+        {
+            if (condition is FilterCondition)
+                return conditions.IndexOf((FilterCondition)condition);
+            return conditions.FindIndex(c => Equals(c.CompareValue, condition));
+        }
+
+        public void RemoveAt(int index)
+        {
+            conditions.RemoveAt(index);
+            owner.Changed();
+        }
+
+        public void Clear()
+        {
+            conditions.Clear();
+            owner.Changed();
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return conditions.GetEnumerator();
+        }
+    }
+
+    public class ColumnFilter
+    {
+        private readonly FilterConditionsCollection filterConditions;
+
+        internal ColumnFilter(UltraGridColumn column)
+        {
+            Column = column;
+            filterConditions = new FilterConditionsCollection(this);
+        }
+
+        public UltraGridColumn Column { get; private set; }
+        public FilterConditionsCollection FilterConditions { get { return filterConditions; } }
+        public FilterLogicalOperator LogicalOperator { get; set; }
+
+        public void ClearFilterConditions()
+        {
+            filterConditions.Clear();
+        }
+
+        internal void Changed()
+        {
+            Column.Band.Layout.GridBase.OnFilterChanged();
+        }
+
+        internal bool Matches(UltraGridRow row)
+        {
+            if (filterConditions.Count == 0)
+                return true;
+            object value = row.GetCellValue(Column);
+            foreach (FilterCondition condition in filterConditions)
+            {
+                bool match = condition.Matches(value);
+                if (match && LogicalOperator == FilterLogicalOperator.Or)
+                    return true;
+                if (!match && LogicalOperator == FilterLogicalOperator.And)
+                    return false;
+            }
+            return LogicalOperator == FilterLogicalOperator.And;
+        }
+    }
+
+    public class ColumnFiltersCollection : IEnumerable
+    {
+        private readonly Dictionary<UltraGridColumn, ColumnFilter> filters = new Dictionary<UltraGridColumn, ColumnFilter>();
+
+        internal ColumnFiltersCollection(UltraGridBand band)
+        {
+            Band = band;
+        }
+
+        public UltraGridBand Band { get; private set; }
+
+        public ColumnFilter this[string key] { get { return this[Band.Columns[key]]; } }
+
+        public ColumnFilter this[UltraGridColumn column]
+        {
+            get
+            {
+                ColumnFilter filter;
+                if (!filters.TryGetValue(column, out filter))
+                    filters[column] = filter = new ColumnFilter(column);
+                return filter;
+            }
+        }
+
+        public bool Exists(string key)
+        {
+            return Band.Columns.Exists(key);
+        }
+
+        public void ClearAllFilters()
+        {
+            foreach (ColumnFilter filter in filters.Values)
+                filter.FilterConditions.Clear();
+        }
+
+        internal bool Matches(UltraGridRow row)
+        {
+            foreach (ColumnFilter filter in filters.Values)
+            {
+                if (!filter.Matches(row))
+                    return false;
+            }
+            return true;
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return filters.Values.GetEnumerator();
+        }
+    }
+
+    public class SortedColumnsCollection : IEnumerable
+    {
+        private readonly List<KeyValuePair<UltraGridColumn, bool>> sorted = new List<KeyValuePair<UltraGridColumn, bool>>();
+
+        internal SortedColumnsCollection(UltraGridBand band)
+        {
+            Band = band;
+        }
+
+        public UltraGridBand Band { get; private set; }
+
+        public int Count { get { return sorted.Count; } }
+
+        public UltraGridColumn Add(string key, bool descending)
+        {
+            return Add(Band.Columns[key], descending, false);
+        }
+
+        public UltraGridColumn Add(UltraGridColumn column, bool descending)
+        {
+            return Add(column, descending, false);
+        }
+
+        /// <summary>Sorts by the column; group-by is shown as a sort.</summary>
+        public UltraGridColumn Add(UltraGridColumn column, bool descending, bool groupBy)
+        {
+            sorted.RemoveAll(p => p.Key == column);
+            sorted.Add(new KeyValuePair<UltraGridColumn, bool>(column, descending));
+            column.SortIndicator = descending ? SortIndicator.Descending : SortIndicator.Ascending;
+            Band.Layout.GridBase.OnFilterChanged();
+            return column;
+        }
+
+        public void Clear()
+        {
+            sorted.Clear();
+            Band.Layout.GridBase.OnFilterChanged();
+        }
+
+        internal int Compare(UltraGridRow x, UltraGridRow y)
+        {
+            foreach (KeyValuePair<UltraGridColumn, bool> p in sorted)
+            {
+                int c;
+                if (p.Key.SortComparer != null)
+                    c = p.Key.SortComparer.Compare(x.Cells[p.Key], y.Cells[p.Key]);
+                else
+                    c = Comparer.Default.Compare(Normal(x.GetCellValue(p.Key)), Normal(y.GetCellValue(p.Key)));
+                if (c != 0)
+                    return p.Value ? -c : c;
+            }
+            return 0;
+        }
+
+        private static object Normal(object value)
+        {
+            return value is DBNull ? null : value;
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            foreach (KeyValuePair<UltraGridColumn, bool> p in sorted)
+                yield return p.Key;
+        }
+    }
+
+    #endregion
+}

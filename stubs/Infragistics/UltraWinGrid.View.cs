@@ -1,0 +1,813 @@
+// Stand-in for the on-screen part of the Infragistics.Win.UltraWinGrid grid, written from this project's
+// callers only: the rows are shown in a hosted DataGridView (virtual mode; child-band rows below their parent
+// in a multi-band view) with the summaries of band 0 in a row below it.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Globalization;
+using System.Windows.Forms;
+using Infragistics.Win.UltraWinEditors;
+
+namespace Infragistics.Win.UltraWinGrid
+{
+    public partial class UltraGrid
+    {
+        private const int ButtonWidth = 16;
+        private readonly DataGridView view;
+        private readonly DataGridView summaryView;
+        private readonly List<UltraGridColumn> shownColumns = new List<UltraGridColumn>();
+        private List<UltraGridRow> shownRows = new List<UltraGridRow>();
+        private Font boldFont;
+        private bool syncPending;
+        private bool columnsDirty;
+        private bool syncing;
+
+        public UltraGrid()
+        {
+            view = new DataGridView
+            {
+                Dock = DockStyle.Fill,
+                VirtualMode = true,
+                AllowUserToAddRows = false,
+                AllowUserToResizeRows = false,
+                RowHeadersVisible = false,
+                AutoGenerateColumns = false,
+                BackgroundColor = SystemColors.Window,
+                SelectionMode = DataGridViewSelectionMode.RowHeaderSelect,
+                ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.EnableResizing
+            };
+            view.ColumnHeadersDefaultCellStyle.WrapMode = DataGridViewTriState.True;
+            summaryView = new DataGridView
+            {
+                Dock = DockStyle.Bottom,
+                Height = 24,
+                ReadOnly = true,
+                AllowUserToAddRows = false,
+                RowHeadersVisible = false,
+                ColumnHeadersVisible = false,
+                ScrollBars = ScrollBars.None,
+                Visible = false,
+                TabStop = false,
+                BackgroundColor = SystemColors.Control
+            };
+            summaryView.DefaultCellStyle.SelectionBackColor = summaryView.DefaultCellStyle.BackColor;
+            summaryView.DefaultCellStyle.SelectionForeColor = summaryView.DefaultCellStyle.ForeColor;
+            Controls.Add(view);
+            Controls.Add(summaryView);
+
+            view.CellValueNeeded += View_CellValueNeeded;
+            view.CellValuePushed += View_CellValuePushed;
+            view.CellFormatting += View_CellFormatting;
+            view.CellPainting += View_CellPainting;
+            view.CellEnter += View_CellEnter;
+            view.CellBeginEdit += View_CellBeginEdit;
+            view.CellValidating += View_CellValidating;
+            view.CellEndEdit += View_CellEndEdit;
+            view.CellMouseClick += View_CellMouseClick;
+            view.CellContentClick += View_CellContentClick;
+            view.CurrentCellDirtyStateChanged += View_CurrentCellDirtyStateChanged;
+            view.SelectionChanged += View_SelectionChanged;
+            view.NewRowNeeded += View_NewRowNeeded;
+            view.CancelRowEdit += View_CancelRowEdit;
+            view.UserDeletingRow += View_UserDeletingRow;
+            view.DataError += (sender, e) => e.ThrowException = false;
+            view.CellErrorTextNeeded += View_CellErrorTextNeeded;
+            view.RowErrorTextNeeded += View_RowErrorTextNeeded;
+            view.CellToolTipTextNeeded += (sender, e) =>
+            {
+                UltraGridCell cell = CellAt(e.RowIndex, e.ColumnIndex);
+                if (cell != null)
+                    e.ToolTipText = ErrorText(cell) is string error && error.Length > 0 ? error : cell.ToolTipText;
+            };
+            view.ColumnWidthChanged += (sender, e) => SyncSummaryWidths();
+            view.Scroll += (sender, e) => summaryView.HorizontalScrollingOffset = view.HorizontalScrollingOffset;
+            view.CellMouseEnter += (sender, e) => RaiseElement(true, e.RowIndex, e.ColumnIndex);
+            view.CellMouseLeave += (sender, e) => RaiseElement(false, e.RowIndex, e.ColumnIndex);
+        }
+
+        #region Building the view
+
+        internal override void OnColumnsChanged()
+        {
+            columnsDirty = true;
+            OnLayoutChanged();
+        }
+
+        private void RebuildColumns()
+        {
+            columnsDirty = false;
+            view.CancelEdit();
+            view.AllowUserToAddRows = false;
+            view.RowCount = 0;
+            view.Columns.Clear();
+            summaryView.Columns.Clear();
+            shownColumns.Clear();
+            foreach (UltraGridBand band in ShownBands())
+            {
+                var ordered = new List<UltraGridColumn>(band.Columns);
+                var position = new Dictionary<UltraGridColumn, int>();
+                for (int i = 0; i < ordered.Count; i++)
+                    position[ordered[i]] = GroupIndex(band, ordered[i]) * 100000 + ordered[i].Header.VisiblePosition * 1000 + i;
+                ordered.Sort((a, b) => position[a].CompareTo(position[b]));
+                foreach (UltraGridColumn column in ordered)
+                {
+                    if (column.Hidden || GroupHidden(column))
+                        continue;
+                    shownColumns.Add(column);
+                    DataGridViewColumn c = column.Style == ColumnStyle.Button ? (DataGridViewColumn)new DataGridViewButtonColumn() : new DataGridViewTextBoxColumn();
+                    c.HeaderText = HeaderText(band, column);
+                    c.SortMode = DataGridViewColumnSortMode.NotSortable;
+                    c.ValueType = typeof(string);
+                    if (column.Width > 0)
+                        c.Width = column.Width;
+                    if (column.MinWidth > 0)
+                        c.MinimumWidth = Math.Max(2, column.MinWidth);
+                    view.Columns.Add(c);
+                    summaryView.Columns.Add(new DataGridViewTextBoxColumn { Width = c.Width });
+                }
+            }
+            int lines = 1;
+            foreach (DataGridViewColumn c in view.Columns)
+                lines = Math.Max(lines, c.HeaderText.Split('\n').Length);
+            view.ColumnHeadersHeight = Math.Max(22, lines * (view.Font.Height + 2) + 6);
+            if (DisplayLayout.Bands.Count > 0)
+            {
+                view.RowHeadersVisible = DisplayLayout.Override.RowSelectors != DefaultableBoolean.False;
+                view.SelectionMode = DisplayLayout.Override.CellClickAction == CellClickAction.RowSelect
+                    ? DataGridViewSelectionMode.FullRowSelect : DataGridViewSelectionMode.RowHeaderSelect;
+                view.AutoSizeColumnsMode = DisplayLayout.AutoFitStyle == AutoFitStyle.ResizeAllColumns ? DataGridViewAutoSizeColumnsMode.Fill : DataGridViewAutoSizeColumnsMode.None;
+            }
+        }
+
+        /// <summary>Band 0, and in a multi-band view its child bands (their rows follow their parent row).</summary>
+        private IEnumerable<UltraGridBand> ShownBands()
+        {
+            foreach (UltraGridBand band in DisplayLayout.Bands)
+            {
+                if (band.Index == 0 || (DisplayLayout.ViewStyle == ViewStyle.MultiBand && band.Relation != null))
+                    yield return band;
+            }
+        }
+
+        private void AddShownRows(RowsCollection rows)
+        {
+            foreach (UltraGridRow row in rows.GetFilteredInNonGroupByRows())
+            {
+                if (row.Hidden)
+                    continue;
+                shownRows.Add(row);
+                if (DisplayLayout.ViewStyle != ViewStyle.MultiBand || !row.Expanded)
+                    continue;
+                foreach (UltraGridChildBand child in row.ChildBands)
+                    AddShownRows(child.Rows);
+            }
+        }
+
+        private static int GroupIndex(UltraGridBand band, UltraGridColumn column)
+        {
+            UltraGridGroup group = column.RowLayoutColumnInfo.ParentGroup ?? column.Group;
+            if (group == null)
+                return 0;
+            while (group.RowLayoutGroupInfo.ParentGroup != null && group.RowLayoutGroupInfo.ParentGroup != group)
+                group = group.RowLayoutGroupInfo.ParentGroup;
+            int index = 0;
+            foreach (UltraGridGroup g in band.Groups)
+            {
+                if (g == group)
+                    return index + 1;
+                index++;
+            }
+            return 0;
+        }
+
+        private static bool GroupHidden(UltraGridColumn column)
+        {
+            for (UltraGridGroup g = column.RowLayoutColumnInfo.ParentGroup ?? column.Group; g != null; g = g.RowLayoutGroupInfo.ParentGroup)
+            {
+                if (g.Hidden)
+                    return true;
+                if (g.RowLayoutGroupInfo.ParentGroup == g)
+                    break;
+            }
+            return false;
+        }
+
+        /// <summary>The captions of the column's groups (outermost first) and, when shown, the column's own.</summary>
+        private static string HeaderText(UltraGridBand band, UltraGridColumn column)
+        {
+            var parts = new List<string>();
+            if (band.ColHeadersVisible && !string.IsNullOrEmpty(column.Header.Caption))
+                parts.Add(column.Header.Caption);
+            for (UltraGridGroup g = column.RowLayoutColumnInfo.ParentGroup ?? column.Group; g != null && parts.Count < 10; g = g.RowLayoutGroupInfo.ParentGroup)
+            {
+                if (!string.IsNullOrEmpty(g.Header.Caption))
+                    parts.Insert(0, g.Header.Caption);
+                if (g.RowLayoutGroupInfo.ParentGroup == g)
+                    break;
+            }
+            if (parts.Count == 0 && !string.IsNullOrEmpty(column.Header.Caption))
+                parts.Add(column.Header.Caption);
+            return string.Join(Environment.NewLine, parts);
+        }
+
+        internal override void OnLayoutChanged()
+        {
+            if (IsUpdating || syncPending || !IsHandleCreated)
+                return;
+            syncPending = true;
+            BeginInvoke(new MethodInvoker(SyncView));
+        }
+
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            SyncView();
+        }
+
+        private void SyncView()
+        {
+            syncPending = false;
+            if (syncing || view.IsDisposed)
+                return;
+            syncing = true;
+            try
+            {
+                if (columnsDirty)
+                    RebuildColumns();
+                shownRows = new List<UltraGridRow>();
+                AddShownRows(Rows);
+                bool allowAdd = DisplayLayout.Bands.Count > 0 && AllowsAddNew();
+                if (!view.IsCurrentCellInEditMode && !view.IsCurrentRowDirty)
+                {
+                    if (view.AllowUserToAddRows != allowAdd)
+                        view.AllowUserToAddRows = allowAdd;
+                    int count = shownRows.Count + (allowAdd ? 1 : 0);
+                    if (view.RowCount != count && view.ColumnCount > 0)
+                        view.RowCount = count;
+                }
+                SyncCurrentCell();
+                SyncSummaries();
+                view.Invalidate();
+            }
+            finally
+            {
+                syncing = false;
+            }
+        }
+
+        /// <summary>Moves the view's current cell to the ActiveCell (or ActiveRow) set by code.</summary>
+        private void SyncCurrentCell()
+        {
+            if (view.IsCurrentCellInEditMode || ActiveRow == null)
+                return;
+            int row = shownRows.IndexOf(ActiveRow);
+            int column = ActiveCell != null ? shownColumns.IndexOf(ActiveCell.Column) : (view.CurrentCell != null ? view.CurrentCell.ColumnIndex : 0);
+            if (row < 0 || row >= view.RowCount || column < 0 || column >= view.ColumnCount)
+                return;
+            if (view.CurrentCell == null || view.CurrentCell.RowIndex != row || view.CurrentCell.ColumnIndex != column)
+                view.CurrentCell = view.Rows[row].Cells[column];
+        }
+
+        private bool AllowsAddNew()
+        {
+            UltraGridOverride own = DisplayLayout.Bands[0].OwnOverride;
+            AllowAddNew allow = own != null && own.AllowAddNew != AllowAddNew.Default ? own.AllowAddNew : DisplayLayout.Override.AllowAddNew;
+            return allow != AllowAddNew.Default && allow != AllowAddNew.No;
+        }
+
+        private void SyncSummaries()
+        {
+            UltraGridBand band = DisplayLayout.Bands.Count > 0 ? DisplayLayout.Bands[0] : null;
+            summaryView.Visible = band != null && band.Summaries.Count > 0 && shownColumns.Count > 0;
+            if (!summaryView.Visible)
+                return;
+            if (summaryView.RowCount != 1)
+                summaryView.RowCount = 1;
+            var texts = new Dictionary<UltraGridColumn, string>();
+            foreach (SummarySettings summary in band.Summaries)
+            {
+                UltraGridColumn at = summary.SummaryPositionColumn ?? summary.SourceColumn;
+                if (at == null)
+                    continue;
+                string text;
+                try
+                {
+                    text = summary.GetText(Rows);
+                }
+                catch (Exception ex) when (ex is FormatException || ex is InvalidCastException || ex is NullReferenceException || ex is ArgumentException)
+                {
+                    text = string.Empty;
+                }
+                texts[at] = texts.ContainsKey(at) ? texts[at] + " " + text : text;
+            }
+            Appearance appearance = DisplayLayout.Override.SummaryValueAppearance;
+            for (int i = 0; i < shownColumns.Count; i++)
+            {
+                string text;
+                DataGridViewCell cell = summaryView.Rows[0].Cells[i];
+                cell.Value = texts.TryGetValue(shownColumns[i], out text) ? text : (i == 0 ? band.SummaryFooterCaption : null);
+                if (!appearance.BackColor.IsEmpty && text != null)
+                    cell.Style.BackColor = appearance.BackColor;
+                cell.Style.Alignment = appearance.TextHAlign == HAlign.Right ? DataGridViewContentAlignment.MiddleRight : DataGridViewContentAlignment.MiddleLeft;
+            }
+            SyncSummaryWidths();
+        }
+
+        private void SyncSummaryWidths()
+        {
+            summaryView.RowHeadersVisible = view.RowHeadersVisible;
+            summaryView.RowHeadersWidth = view.RowHeadersWidth;
+            summaryView.ClearSelection();
+            for (int i = 0; i < view.Columns.Count && i < summaryView.Columns.Count; i++)
+                summaryView.Columns[i].Width = view.Columns[i].Width;
+        }
+
+        private UltraGridCell CellAt(int rowIndex, int columnIndex)
+        {
+            if (rowIndex < 0 || rowIndex >= shownRows.Count || columnIndex < 0 || columnIndex >= shownColumns.Count)
+                return null;
+            UltraGridRow row = shownRows[rowIndex];
+            return shownColumns[columnIndex].Band == row.Band ? row.Cells[shownColumns[columnIndex]] : null;
+        }
+
+        #endregion
+
+        #region Showing cells
+
+        private void View_CellValueNeeded(object sender, DataGridViewCellValueEventArgs e)
+        {
+            UltraGridCell cell = CellAt(e.RowIndex, e.ColumnIndex);
+            if (cell == null)
+                return;
+            if (cell.Column.Style == ColumnStyle.Button)
+            {
+                e.Value = cell.Column.Header.Caption;
+                return;
+            }
+            try
+            {
+                e.Value = cell.Text;
+            }
+            catch (Exception ex) when (ex is FormatException || ex is InvalidCastException || ex is ArgumentException)
+            {
+                e.Value = Convert.ToString(cell.Value);
+            }
+        }
+
+        private void View_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
+        {
+            UltraGridCell cell = CellAt(e.RowIndex, e.ColumnIndex);
+            if (cell == null)
+            {
+                if (e.RowIndex >= 0 && e.RowIndex < shownRows.Count)
+                    e.CellStyle.BackColor = SystemColors.Control;
+                return;
+            }
+            Appearance[] layers =
+            {
+                DisplayLayout.Override.CellAppearance, DisplayLayout.Override.RowAppearance, cell.Column.CellAppearance,
+                cell.Row.CellAppearance, cell.Row.Appearance, cell.HasAppearance ? cell.Appearance : null
+            };
+            foreach (Appearance a in layers)
+            {
+                if (a == null)
+                    continue;
+                if (!a.BackColor.IsEmpty)
+                    e.CellStyle.BackColor = a.BackColor;
+                if (!a.ForeColor.IsEmpty)
+                    e.CellStyle.ForeColor = a.ForeColor;
+                if (a.TextHAlign != HAlign.Default)
+                    e.CellStyle.Alignment = a.TextHAlign == HAlign.Right ? DataGridViewContentAlignment.MiddleRight
+                        : a.TextHAlign == HAlign.Center ? DataGridViewContentAlignment.MiddleCenter : DataGridViewContentAlignment.MiddleLeft;
+                if (a.FontData.Bold == DefaultableBoolean.True)
+                    e.CellStyle.Font = boldFont ?? (boldFont = new Font(view.Font, FontStyle.Bold));
+            }
+            if (cell.Activation == Activation.Disabled || cell.Column.CellActivation == Activation.Disabled)
+                e.CellStyle.ForeColor = SystemColors.GrayText;
+            e.CellStyle.WrapMode = cell.Column.CellMultiLine == DefaultableBoolean.True ? DataGridViewTriState.True : DataGridViewTriState.False;
+        }
+
+        /// <summary>Draws the editor buttons (and a drop-down mark for value lists) at the right of a cell.</summary>
+        private void View_CellPainting(object sender, DataGridViewCellPaintingEventArgs e)
+        {
+            UltraGridCell cell = CellAt(e.RowIndex, e.ColumnIndex);
+            if (cell == null)
+                return;
+            if (cell.Column.Style == ColumnStyle.Button)
+            {
+                e.PaintBackground(e.ClipBounds, false);
+                Rectangle face = Rectangle.Inflate(e.CellBounds, -2, -2);
+                ButtonRenderer.DrawButton(e.Graphics, face, System.Windows.Forms.VisualStyles.PushButtonState.Normal);
+                Image image = cell.ButtonImage;
+                if (image != null)
+                    e.Graphics.DrawImage(image, face.Left + (face.Width - image.Width) / 2, face.Top + (face.Height - image.Height) / 2, image.Width, image.Height);
+                e.Handled = true;
+                return;
+            }
+            if (!string.IsNullOrEmpty(ErrorText(cell)))
+            {
+                e.Paint(e.ClipBounds, DataGridViewPaintParts.All);
+                e.Graphics.FillPolygon(Brushes.Red, new[] { new Point(e.CellBounds.Left, e.CellBounds.Top), new Point(e.CellBounds.Left + 7, e.CellBounds.Top), new Point(e.CellBounds.Left, e.CellBounds.Top + 7) });
+                e.Handled = true;
+            }
+            Image icon = cell.HasAppearance ? cell.Appearance.Image as Image : null;
+            if (icon != null)
+            {
+                if (!e.Handled)
+                    e.Paint(e.ClipBounds, DataGridViewPaintParts.All);
+                int size = Math.Min(icon.Height, e.CellBounds.Height - 2);
+                e.Graphics.DrawImage(icon, e.CellBounds.Left + 2, e.CellBounds.Top + (e.CellBounds.Height - size) / 2, size, size);
+                e.Handled = true;
+            }
+            if (!ShowsButton(cell))
+                return;
+            if (!e.Handled)
+                e.Paint(e.ClipBounds, DataGridViewPaintParts.All);
+            var box = new Rectangle(e.CellBounds.Right - ButtonWidth - 1, e.CellBounds.Top + 1, ButtonWidth, e.CellBounds.Height - 3);
+            ButtonRenderer.DrawButton(e.Graphics, box, System.Windows.Forms.VisualStyles.PushButtonState.Normal);
+            using (var brush = new SolidBrush(SystemColors.ControlText))
+            {
+                int x = box.Left + box.Width / 2, y = box.Top + box.Height / 2;
+                e.Graphics.FillPolygon(brush, new[] { new Point(x - 3, y - 1), new Point(x + 4, y - 1), new Point(x, y + 3) });
+            }
+            e.Handled = true;
+        }
+
+        private bool ShowsButton(UltraGridCell cell)
+        {
+            if (cell.ValueListResolved != null)
+                return cell.Column.ButtonDisplayStyle == ButtonDisplayStyle.Always || cell.Activated;
+            var editor = (cell.Editor ?? cell.Column.Editor) as EditorWithText;
+            if (editor == null || editor.ButtonsRight.Count == 0)
+                return false;
+            return cell.Column.ButtonDisplayStyle == ButtonDisplayStyle.Always || cell.Activated;
+        }
+
+        /// <summary>IDataErrorInfo errors of the bound item, as SupportDataErrorInfo asks.</summary>
+        private void View_CellErrorTextNeeded(object sender, DataGridViewCellErrorTextNeededEventArgs e)
+        {
+            UltraGridCell cell = CellAt(e.RowIndex, e.ColumnIndex);
+            if (cell != null)
+                e.ErrorText = ErrorText(cell);
+        }
+
+        private string ErrorText(UltraGridCell cell)
+        {
+            var info = cell.Row.ListObject as IDataErrorInfo;
+            SupportDataErrorInfo support = DisplayLayout.Override.SupportDataErrorInfo;
+            if (info != null && cell.Column.IsBound && (support == SupportDataErrorInfo.CellsOnly || support == SupportDataErrorInfo.RowsAndCells))
+                return info[cell.Column.Key];
+            return null;
+        }
+
+        private void View_RowErrorTextNeeded(object sender, DataGridViewRowErrorTextNeededEventArgs e)
+        {
+            var info = e.RowIndex >= 0 && e.RowIndex < shownRows.Count ? shownRows[e.RowIndex].ListObject as IDataErrorInfo : null;
+            SupportDataErrorInfo support = DisplayLayout.Override.SupportDataErrorInfo;
+            if (info != null && (support == SupportDataErrorInfo.RowsOnly || support == SupportDataErrorInfo.RowsAndCells))
+                e.ErrorText = info.Error;
+        }
+
+        private void RaiseElement(bool enter, int rowIndex, int columnIndex)
+        {
+            UltraGridCell cell = CellAt(rowIndex, columnIndex);
+            if (cell != null)
+                RaiseMouseElement(enter, new CellUIElement(cell));
+        }
+
+        #endregion
+
+        #region Editing
+
+        private void View_CellEnter(object sender, DataGridViewCellEventArgs e)
+        {
+            if (syncing)
+                return;
+            UltraGridCell cell = CellAt(e.RowIndex, e.ColumnIndex);
+            if (cell != null)
+                ActiveCell = cell;
+        }
+
+        private void View_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
+        {
+            UltraGridCell cell = CellAt(e.RowIndex, e.ColumnIndex);
+            if (cell == null)
+            {
+                e.Cancel = e.RowIndex < shownRows.Count;
+                return;
+            }
+            if (!cell.CanEnterEditMode || cell.Column.Style == ColumnStyle.Button || !RaiseBeforeEnterEditMode())
+            {
+                e.Cancel = true;
+                return;
+            }
+            InEditMode = true;
+            EditCancelled = false;
+            EditText = cell.Text;
+            RaiseAfterEnterEditMode();
+        }
+
+        private void View_CurrentCellDirtyStateChanged(object sender, EventArgs e)
+        {
+            UltraGridCell cell = view.CurrentCell == null ? null : CellAt(view.CurrentCell.RowIndex, view.CurrentCell.ColumnIndex);
+            if (cell == null || !view.IsCurrentCellDirty)
+                return;
+            if (view.EditingControl != null)
+                EditText = view.EditingControl.Text;
+            ActiveCellChanged = true;
+            RaiseCellEvent("CellChange", cell);
+        }
+
+        /// <summary>The typed text must convert to the column's type and lie within MinValue/MaxValue.</summary>
+        private void View_CellValidating(object sender, DataGridViewCellValidatingEventArgs e)
+        {
+            UltraGridCell cell = CellAt(e.RowIndex, e.ColumnIndex);
+            if (cell == null || !view.IsCurrentCellInEditMode)
+                return;
+            EditText = Convert.ToString(e.FormattedValue);
+            object value;
+            Exception error = Parse(cell, EditText, out value);
+            EmbeddableEditorBase editor = cell.Editor ?? cell.Column.Editor;
+            if (editor != null)
+                editor.Invalid = error != null;
+            bool stay = !RaiseBeforeExitEditMode(false, false);
+            if (EditCancelled)
+            {
+                EditCancelled = false;
+                view.CancelEdit();
+                return;
+            }
+            if (stay)
+            {
+                e.Cancel = true;
+                return;
+            }
+            if (error != null && RaiseCellDataError(false, cell, e.FormattedValue, error))
+                e.Cancel = true;
+            else if (error != null)
+                view.CancelEdit();
+        }
+
+        private void View_CellValuePushed(object sender, DataGridViewCellValueEventArgs e)
+        {
+            if (e.RowIndex == shownRows.Count && view.AllowUserToAddRows)
+                View_NewRowNeeded(sender, null);
+            UltraGridCell cell = CellAt(e.RowIndex, e.ColumnIndex);
+            if (cell == null)
+                return;
+            object value;
+            if (Parse(cell, Convert.ToString(e.Value), out value) == null)
+                SetCellValue(cell, value, true);
+        }
+
+        private void View_CellEndEdit(object sender, DataGridViewCellEventArgs e)
+        {
+            InEditMode = false;
+            ActiveCellChanged = false;
+            RaiseAfterExitEditMode();
+            OnLayoutChanged();
+        }
+
+        /// <summary>Text to a value for the cell: value-list text to its data value, numbers in the current culture.</summary>
+        private static Exception Parse(UltraGridCell cell, string text, out object value)
+        {
+            value = null;
+            text = text ?? string.Empty;
+            if (cell.ValueListResolved is ValueList)
+            {
+                foreach (ValueListItem item in ((ValueList)cell.ValueListResolved).ValueListItems)
+                {
+                    if (item.ToString() == text)
+                    {
+                        value = item.DataValue;
+                        return null;
+                    }
+                }
+            }
+            else if (cell.ValueListResolved is UltraDropDownBase)
+            {
+                var dropDown = (UltraDropDownBase)cell.ValueListResolved;
+                foreach (UltraGridRow row in dropDown.Rows)
+                {
+                    if (Convert.ToString(dropDown.MemberValue(row, dropDown.DisplayMember)) == text)
+                    {
+                        value = dropDown.MemberValue(row, dropDown.ValueMember);
+                        return null;
+                    }
+                }
+            }
+            if (text.Trim().Length == 0)
+                return null;
+            Type type = Nullable.GetUnderlyingType(cell.Column.DataType) ?? cell.Column.DataType;
+            try
+            {
+                value = type == typeof(object) || type == typeof(string) ? text : Convert.ChangeType(text, type, CultureInfo.CurrentCulture);
+            }
+            catch (Exception ex) when (ex is FormatException || ex is InvalidCastException || ex is OverflowException)
+            {
+                return ex;
+            }
+            double? number = FormulaExpression.ToNumber(value);
+            if (number.HasValue && !(value is string))
+            {
+                double? min = FormulaExpression.ToNumber(cell.Column.MinValue), max = FormulaExpression.ToNumber(cell.Column.MaxValue);
+                if ((min.HasValue && number.Value < min.Value) || (max.HasValue && number.Value > max.Value))
+                    return new ArgumentOutOfRangeException(cell.Column.Key, text);
+            }
+            return null;
+        }
+
+        private void View_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
+        {
+            UltraGridCell cell = CellAt(e.RowIndex, e.ColumnIndex);
+            if (cell == null || e.Button != MouseButtons.Left)
+                return;
+            RaiseClickCell(cell);
+            Rectangle bounds = view.GetCellDisplayRectangle(e.ColumnIndex, e.RowIndex, false);
+            if (!ShowsButton(cell) || e.X < bounds.Width - ButtonWidth - 1)
+                return;
+            var editor = (cell.Editor ?? cell.Column.Editor) as EditorWithText;
+            if (editor != null && editor.ButtonsRight.Count > 0)
+            {
+                foreach (EditorButton button in editor.ButtonsRight)
+                {
+                    var dropDownButton = button as DropDownEditorButton;
+                    if (dropDownButton != null && dropDownButton.Control is UltraDropDownBase)
+                        ShowList(cell, (UltraDropDownBase)dropDownButton.Control);
+                    else
+                        button.PerformClick(cell);
+                    break;
+                }
+                RaiseCellEvent("ClickCellButton", cell);
+            }
+            else if (cell.ValueListResolved != null && cell.CanEnterEditMode && RaiseBeforeCellListDropDown(cell))
+            {
+                ShowList(cell, cell.ValueListResolved);
+            }
+        }
+
+        private void View_CellContentClick(object sender, DataGridViewCellEventArgs e)
+        {
+            UltraGridCell cell = CellAt(e.RowIndex, e.ColumnIndex);
+            if (cell != null && cell.Column.Style == ColumnStyle.Button)
+                RaiseCellEvent("ClickCellButton", cell);
+        }
+
+        /// <summary>Drops a list of the value list's items below the cell; a pick sets the cell value.</summary>
+        private void ShowList(UltraGridCell cell, IValueList list)
+        {
+            var items = new List<KeyValuePair<object, string>>();
+            var valueList = list as ValueList;
+            var dropDown = list as UltraDropDownBase;
+            if (valueList != null)
+            {
+                foreach (ValueListItem item in valueList.ValueListItems)
+                    items.Add(new KeyValuePair<object, string>(item.DataValue, item.ToString()));
+            }
+            else if (dropDown != null)
+            {
+                if (!dropDown.RaiseBeforeDropDown())
+                    return;
+                foreach (UltraGridRow row in dropDown.Rows.GetFilteredInNonGroupByRows())
+                {
+                    if (!row.Hidden)
+                        items.Add(new KeyValuePair<object, string>(dropDown.MemberValue(row, dropDown.ValueMember), Convert.ToString(dropDown.MemberValue(row, dropDown.DisplayMember))));
+                }
+            }
+            var box = new ListBox { IntegralHeight = false, Width = Math.Max(120, view.CurrentCell != null ? view.CurrentCell.Size.Width : 120) };
+            foreach (KeyValuePair<object, string> item in items)
+                box.Items.Add(item.Value);
+            box.Height = Math.Min(200, Math.Max(1, items.Count) * box.ItemHeight + 4);
+            var host = new ToolStripDropDown { Padding = Padding.Empty };
+            host.Items.Add(new ToolStripControlHost(box) { Padding = Padding.Empty, Margin = Padding.Empty, AutoSize = false, Size = box.Size });
+            box.Click += (sender, e) =>
+            {
+                int index = box.SelectedIndex;
+                host.Close();
+                if (index < 0)
+                    return;
+                if (valueList != null)
+                    valueList.SelectedItemIndex = index;
+                else if (dropDown != null)
+                    dropDown.ActiveRow = dropDown.SelectedRow = dropDown.FindRow(items[index].Key);
+                SetCellValue(cell, items[index].Key, true);
+                RaiseCellEvent("CellListSelect", cell);
+                RaiseCellEvent("AfterCellListCloseUp", cell);
+            };
+            Rectangle r = view.GetCellDisplayRectangle(view.CurrentCell != null ? view.CurrentCell.ColumnIndex : 0, view.CurrentCell != null ? view.CurrentCell.RowIndex : 0, false);
+            host.Show(view, new Point(r.Left, r.Bottom));
+        }
+
+        private void View_NewRowNeeded(object sender, DataGridViewRowEventArgs e)
+        {
+            if (ActiveRow != null && ActiveRow.IsAddRow && shownRows.Contains(ActiveRow))
+                return;
+            UltraGridRow row = AddNewRow();
+            if (row != null)
+            {
+                shownRows.Add(row);
+                RaiseInitializeTemplateAddRow(row);
+            }
+        }
+
+        private void View_CancelRowEdit(object sender, QuestionEventArgs e)
+        {
+            if (ActiveRow != null && ActiveRow.IsAddRow)
+                ActiveRow.CancelUpdate();
+        }
+
+        private void View_UserDeletingRow(object sender, DataGridViewRowCancelEventArgs e)
+        {
+            e.Cancel = true;
+            if (e.Row.Index < shownRows.Count)
+            {
+                UltraGridOverride own = DisplayLayout.Bands[0].OwnOverride;
+                DefaultableBoolean allow = own != null && own.AllowDelete != DefaultableBoolean.Default ? own.AllowDelete : DisplayLayout.Override.AllowDelete;
+                if (allow != DefaultableBoolean.False)
+                    DeleteSelectedRows(true);
+            }
+        }
+
+        private void View_SelectionChanged(object sender, EventArgs e)
+        {
+            if (syncing)
+                return;
+            var chosen = new HashSet<UltraGridRow>();
+            foreach (DataGridViewRow r in view.SelectedRows)
+            {
+                if (r.Index >= 0 && r.Index < shownRows.Count)
+                    chosen.Add(shownRows[r.Index]);
+            }
+            foreach (UltraGridRow row in Selected.Rows)
+            {
+                if (!chosen.Contains(row))
+                    row.Selected = false;
+            }
+            foreach (UltraGridRow row in chosen)
+                row.Selected = true;
+        }
+
+        #endregion
+    }
+
+    public partial class UltraCombo
+    {
+        private readonly ComboBox box;
+        private readonly List<UltraGridRow> listed = new List<UltraGridRow>();
+        private bool filling;
+
+        public UltraCombo()
+        {
+            box = new ComboBox { Dock = DockStyle.Fill, DropDownStyle = ComboBoxStyle.DropDownList };
+            Controls.Add(box);
+            Height = box.Height;
+            box.DropDown += (sender, e) => RaiseBeforeDropDown();
+            box.SelectedIndexChanged += (sender, e) =>
+            {
+                if (!filling)
+                    SelectedRow = box.SelectedIndex >= 0 && box.SelectedIndex < listed.Count ? listed[box.SelectedIndex] : null;
+            };
+        }
+
+        /// <summary>Lists the rows' DisplayMember texts again.</summary>
+        internal override void OnLayoutChanged()
+        {
+            if (box == null || IsUpdating)
+                return;
+            filling = true;
+            try
+            {
+                box.Items.Clear();
+                listed.Clear();
+                foreach (UltraGridRow row in Rows.GetFilteredInNonGroupByRows())
+                {
+                    if (row.Hidden)
+                        continue;
+                    listed.Add(row);
+                    box.Items.Add(Convert.ToString(MemberValue(row, DisplayMember)));
+                }
+                box.SelectedIndex = listed.IndexOf(SelectedRow);
+            }
+            finally
+            {
+                filling = false;
+            }
+        }
+
+        private void ShowSelection()
+        {
+            if (box == null || filling)
+                return;
+            filling = true;
+            try
+            {
+                box.SelectedIndex = listed.IndexOf(SelectedRow);
+            }
+            finally
+            {
+                filling = false;
+            }
+        }
+    }
+}

@@ -1,0 +1,37 @@
+using System.IO;
+using PRILANIX;
+using Xunit;
+
+namespace PRILANIX.Tests
+{
+    /// <summary>
+    /// The start as Program and the main window join it: a new database, the shared items and the
+    /// code lists loaded from it, then the login.
+    /// </summary>
+    public class StartTests
+    {
+        [Fact]
+        public void NewDatabaseLoadsCodeListsAndLogsInOnlyWithTheRightPassword()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "prilanix-start-test.mdb");
+            DatabaseManager.Instance.CreateDatabase(file);
+            try
+            {
+                SharedItems.Instance.Load();
+                Managers.Initialize();
+
+                Assert.NotEmpty(Managers.MngGas.GetItems());
+                Assert.NotNull(Managers.MngIpccCategory.GetItem("1.A"));
+
+                User user = new User();
+                Assert.False(user.DoLogin("admin", "wrong"));
+                Assert.True(user.DoLogin("admin", ""));
+                Assert.True(user.Superuser);
+            }
+            finally
+            {
+                DatabaseManager.Instance.CloseDatabase();
+            }
+        }
+    }
+}
