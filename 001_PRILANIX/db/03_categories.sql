@@ -921,7 +921,7 @@ INSERT INTO ipcc_gas_ass (ipcc_code, worksheet, gas_id, em_unit_id) VALUES ('1.C
 INSERT INTO ipcc_gas_ass (ipcc_code, worksheet, gas_id, em_unit_id) VALUES ('1.C.3', 'worksheet_1C', 1, 40);
 INSERT INTO ipcc_gas_ass (ipcc_code, worksheet, gas_id, em_unit_id) VALUES ('2.A.1', 'worksheet_2A1', 1, 40);
 INSERT INTO ipcc_gas_ass (ipcc_code, worksheet, gas_id, em_unit_id) VALUES ('2.A.2', 'worksheet_2A2', 1, 40);
-INSERT INTO ipcc_gas_ass (ipcc_code, worksheet, gas_id, em_unit_id) VALUES ('2.A.3', 'worksheet_2A3', 1, 40);
+INSERT INTO ipcc_gas_ass (ipcc_code, worksheet, gas_id, em_unit_id) VALUES ('2.A.3', 'worksheet_2A3', 1, 4);
 INSERT INTO ipcc_gas_ass (ipcc_code, worksheet, gas_id, em_unit_id) VALUES ('2.A.4.a', 'worksheet_2A4', 1, 40);
 INSERT INTO ipcc_gas_ass (ipcc_code, worksheet, gas_id, em_unit_id) VALUES ('2.A.4.b', 'worksheet_2A4', 1, 40);
 INSERT INTO ipcc_gas_ass (ipcc_code, worksheet, gas_id, em_unit_id) VALUES ('2.A.4.c', 'worksheet_2A4', 1, 40);

@@ -118,11 +118,10 @@ namespace PRILANIX
 
         /// <summary>
         /// Creates a new database file from the SQL files in the db folder beside the executable (in
-        /// file name order; statements end with a semicolon at the end of a line) and opens it.
+        /// file name order; statements end with a semicolon at the end of a line). It is not opened.
         /// </summary>
         public void CreateDatabase(string fileName)
         {
-            CloseDatabase();
             if (File.Exists(fileName))
                 File.Delete(fileName);
 
@@ -159,8 +158,6 @@ namespace PRILANIX
                     transaction.Commit();
                 }
             }
-
-            OpenDatabase(fileName);
         }
 
         /// <summary>

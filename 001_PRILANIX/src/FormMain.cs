@@ -156,7 +156,7 @@ namespace PRILANIX
             string lastDb = LastUsedDatabase;
             if (Properties.Settings.Default.OpenDbAtStartup && !string.IsNullOrEmpty(lastDb) && File.Exists(lastDb))
             {
-                openDatabase(lastDb);
+                openDatabase(lastDb, false);
             }
         }
 
@@ -191,10 +191,11 @@ namespace PRILANIX
         }
 
         /// <summary>
-        /// Opens a database file (closing the open one first), fills the code lists and the shared
-        /// items, then follows the preferences: properties, backup prompt, login.
+        /// Opens a database file, or creates it and opens it (closing the open one first), fills
+        /// the shared items and the code lists, then follows the preferences: properties, backup
+        /// prompt, login.
         /// </summary>
-        private void openDatabase(string fileName)
+        private void openDatabase(string fileName, bool create)
         {
             if (DatabaseManager.Instance.IsOpen && !closeDatabase())
             {
@@ -204,6 +205,10 @@ namespace PRILANIX
             Cursor.Current = Cursors.WaitCursor;
             try
             {
+                if (create)
+                {
+                    DatabaseManager.Instance.CreateDatabase(fileName);
+                }
                 DatabaseManager.Instance.OpenDatabase(fileName);
                 SharedItems.Instance.Load();
                 Managers.Initialize();
@@ -492,24 +497,10 @@ namespace PRILANIX
             {
                 dlg.Filter = DB_FILTER;
                 dlg.InitialDirectory = Properties.Settings.Default.InitialSaveFileDialogDirectory;
-                if (dlg.ShowDialog(this) != DialogResult.OK)
+                if (dlg.ShowDialog(this) == DialogResult.OK)
                 {
-                    return;
+                    openDatabase(dlg.FileName, true);
                 }
-                if (DatabaseManager.Instance.IsOpen && !closeDatabase())
-                {
-                    return;
-                }
-                try
-                {
-                    DatabaseManager.Instance.CreateDatabase(dlg.FileName);
-                }
-                catch (Exception ex)
-                {
-                    MessageBox.Show(this, string.Format("{0} {1}", getText(3025), ex.Message), getText(122), MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    return;
-                }
-                openDatabase(dlg.FileName);
             }
         }
 
@@ -521,7 +512,7 @@ namespace PRILANIX
                 dlg.InitialDirectory = Properties.Settings.Default.InitialSaveFileDialogDirectory;
                 if (dlg.ShowDialog(this) == DialogResult.OK)
                 {
-                    openDatabase(dlg.FileName);
+                    openDatabase(dlg.FileName, false);
                 }
             }
         }

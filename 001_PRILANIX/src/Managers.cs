@@ -34,6 +34,10 @@ namespace PRILANIX
         /// </summary>
         public static void Initialize()
         {
+            // Units and their conversion factors, through which emissions convert.
+            UnitManager.Instance.Initialize();
+            ValueUnitConvertor.initialization();
+
             CodeListInitializer init = new CodeListInitializer();
 
             CodeListManager<Country, string> mngCountry = new CodeListManager<Country, string>(init.LoadCountries);

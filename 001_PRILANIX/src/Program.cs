@@ -88,10 +88,7 @@ namespace PRILANIX
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
 
-            Translator = new DAL(OpenTranslationsDatabase());
-            LanguageManager = new LanguageMng(Translator.getLanguages());
-            Translator.ChangeLanguage(LanguageManager.NeutralLanguage);
-            LanguageManager.SelectedLanguage = LanguageManager.NeutralLanguage;
+            OpenTranslator();
 
             currentUser = new User();
 
@@ -110,15 +107,27 @@ namespace PRILANIX
         }
 
         /// <summary>
+        /// The translator over the translations database and the language manager, in the neutral
+        /// language.
+        /// </summary>
+        internal static void OpenTranslator()
+        {
+            Translator = new DAL(OpenTranslationsDatabase());
+            LanguageManager = new LanguageMng(Translator.getLanguages());
+            Translator.ChangeLanguage(LanguageManager.NeutralLanguage);
+            LanguageManager.SelectedLanguage = LanguageManager.NeutralLanguage;
+        }
+
+        /// <summary>
         /// Connection to the translations database beside the executable, created from its SQL file
         /// when the database is missing.
         /// </summary>
         private static OleDbConnection OpenTranslationsDatabase()
         {
-            string dbFile = Path.Combine(Application.StartupPath, TRANSLATIONS_DB);
+            string dbFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, TRANSLATIONS_DB);
             if (!File.Exists(dbFile))
             {
-                CreateTranslationsDatabase(dbFile, Path.Combine(Application.StartupPath, TRANSLATIONS_SQL));
+                CreateTranslationsDatabase(dbFile, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, TRANSLATIONS_SQL));
             }
 
             return new OleDbConnection(string.Format(CONNECTION_STRING, dbFile));

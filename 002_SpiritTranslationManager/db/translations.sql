@@ -1003,7 +1003,7 @@ INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (1345, 'Energy Sectoral Table
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (1346, 'Sheet name');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (1347, 'Fdlg');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (1348, 'Text 1348');
-INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (1349, 'Mnu report energy background');
+INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (1349, 'Energy Background Tables');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (1350, 'Energy background table');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (1351, 'Overview');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (1352, 'Legendreference approcah');
@@ -1489,7 +1489,6 @@ INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (3021, 'Unable to open the da
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (3022, 'Do you really want to close the current database?');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (3023, 'Do you want to back up the database now?');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (3024, 'Unable to back up the database:');
-INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (3025, 'Unable to create the database:');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (3026, 'The database was compacted.');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (3027, 'Unable to compact the database:');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (3030, 'Login');

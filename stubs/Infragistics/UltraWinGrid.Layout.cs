@@ -466,7 +466,18 @@ namespace Infragistics.Win.UltraWinGrid
         public object DefaultCellValue { get; set; }
         public string Format { get; set; }
         public string MaskInput { get; set; }
-        public SortIndicator SortIndicator { get; set; }
+        private SortIndicator sortIndicator;
+
+        /// <summary>Ascending or Descending sorts the band's rows by the column (see SortedColumns).</summary>
+        public SortIndicator SortIndicator
+        {
+            get { return sortIndicator; }
+            set
+            {
+                sortIndicator = value;
+                Band.SortedColumns.Set(this, value);
+            }
+        }
         public IComparer SortComparer { get; set; }
         public IComparer GroupByComparer { get; set; }
         public object Tag { get; set; }
@@ -969,17 +980,28 @@ namespace Infragistics.Win.UltraWinGrid
         /// <summary>Sorts by the column; group-by is shown as a sort.</summary>
         public UltraGridColumn Add(UltraGridColumn column, bool descending, bool groupBy)
         {
-            sorted.RemoveAll(p => p.Key == column);
-            sorted.Add(new KeyValuePair<UltraGridColumn, bool>(column, descending));
             column.SortIndicator = descending ? SortIndicator.Descending : SortIndicator.Ascending;
-            Band.Layout.GridBase.OnFilterChanged();
             return column;
+        }
+
+        /// <summary>Keeps the list in step with a column's SortIndicator.</summary>
+        internal void Set(UltraGridColumn column, SortIndicator indicator)
+        {
+            int index = sorted.FindIndex(p => p.Key == column);
+            bool sorts = indicator == SortIndicator.Ascending || indicator == SortIndicator.Descending;
+            if (index >= 0 && sorts)
+                sorted[index] = new KeyValuePair<UltraGridColumn, bool>(column, indicator == SortIndicator.Descending);
+            else if (index >= 0)
+                sorted.RemoveAt(index);
+            else if (sorts)
+                sorted.Add(new KeyValuePair<UltraGridColumn, bool>(column, indicator == SortIndicator.Descending));
+            Band.Layout.GridBase.OnFilterChanged();
         }
 
         public void Clear()
         {
-            sorted.Clear();
-            Band.Layout.GridBase.OnFilterChanged();
+            foreach (KeyValuePair<UltraGridColumn, bool> p in sorted.ToArray())
+                p.Key.SortIndicator = SortIndicator.None;
         }
 
         internal int Compare(UltraGridRow x, UltraGridRow y)

@@ -72,6 +72,7 @@ namespace Infragistics.Win.UltraWinGrid
             view.CancelRowEdit += View_CancelRowEdit;
             view.UserDeletingRow += View_UserDeletingRow;
             view.DataError += (sender, e) => e.ThrowException = false;
+            view.ColumnHeaderMouseClick += View_ColumnHeaderMouseClick;
             view.CellErrorTextNeeded += View_CellErrorTextNeeded;
             view.RowErrorTextNeeded += View_RowErrorTextNeeded;
             view.CellToolTipTextNeeded += (sender, e) =>
@@ -599,6 +600,9 @@ namespace Infragistics.Win.UltraWinGrid
             }
             if (text.Trim().Length == 0)
                 return null;
+            ColumnStyle style = cell.Style != ColumnStyle.Default ? cell.Style : cell.Column.Style;
+            if (cell.ValueListResolved != null && (style == ColumnStyle.DropDownList || style == ColumnStyle.DropDownValidate))
+                return new FormatException(text);
             Type type = Nullable.GetUnderlyingType(cell.Column.DataType) ?? cell.Column.DataType;
             try
             {
@@ -697,6 +701,21 @@ namespace Infragistics.Win.UltraWinGrid
             };
             Rectangle r = view.GetCellDisplayRectangle(view.CurrentCell != null ? view.CurrentCell.ColumnIndex : 0, view.CurrentCell != null ? view.CurrentCell.RowIndex : 0, false);
             host.Show(view, new Point(r.Left, r.Bottom));
+        }
+
+        /// <summary>With HeaderClickAction SortSingle/SortMulti a header click sorts by the column (again: reversed).</summary>
+        private void View_ColumnHeaderMouseClick(object sender, DataGridViewCellMouseEventArgs e)
+        {
+            if (e.ColumnIndex < 0 || e.ColumnIndex >= shownColumns.Count || view.IsCurrentCellInEditMode)
+                return;
+            HeaderClickAction action = DisplayLayout.Override.HeaderClickAction;
+            if (action != HeaderClickAction.SortSingle && action != HeaderClickAction.SortMulti)
+                return;
+            UltraGridColumn column = shownColumns[e.ColumnIndex];
+            bool descending = column.SortIndicator == SortIndicator.Ascending;
+            if (action == HeaderClickAction.SortSingle || (ModifierKeys & Keys.Control) == 0)
+                column.Band.SortedColumns.Clear();
+            column.Band.SortedColumns.Add(column, descending);
         }
 
         private void View_NewRowNeeded(object sender, DataGridViewRowEventArgs e)

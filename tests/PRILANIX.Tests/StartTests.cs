@@ -15,6 +15,7 @@ namespace PRILANIX.Tests
         {
             string file = Path.Combine(Path.GetTempPath(), "prilanix-start-test.mdb");
             DatabaseManager.Instance.CreateDatabase(file);
+            DatabaseManager.Instance.OpenDatabase(file);
             try
             {
                 SharedItems.Instance.Load();

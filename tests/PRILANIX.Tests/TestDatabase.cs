@@ -1,0 +1,61 @@
+using System.IO;
+using Xunit;
+
+// The program has one database connection (DatabaseManager.Instance): tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace PRILANIX.Tests
+{
+    /// <summary>
+    /// A new database opened as the start opens it: shared items and code lists loaded, the
+    /// administrator logged in and an inventory year chosen.
+    /// </summary>
+    internal static class TestDatabase
+    {
+        public static User CreateNew(string name, short year = 2020)
+        {
+            if (Program.Translator == null)
+                Program.OpenTranslator();
+            string file = Path.Combine(Path.GetTempPath(), "prilanix-" + name + ".mdb");
+            DatabaseManager.Instance.CreateDatabase(file);
+            DatabaseManager.Instance.OpenDatabase(file);
+            SharedItems.Instance.Load();
+            Managers.Initialize();
+
+            User user = new User();
+            user.DoLogin("admin", "");
+
+            Inventory inventory = new Inventory();
+            inventory.Year = year;
+            inventory.Insert();
+            SharedItems.Instance.CurrentInventory.Copy(inventory);
+            return user;
+        }
+
+        /// <summary>
+        /// Opens the worksheet of a category on a new database, as the worksheets window does.
+        /// </summary>
+        public static IWorksheet OpenWorksheet(string worksheet, string ipccCode, short gasId, out IpccDataTable table)
+        {
+            CreateNew(worksheet);
+            SharedItems.Instance.IpccCategory = Managers.MngIpccCategory.GetItem(ipccCode);
+            SharedItems.Instance.Gas = Managers.MngGas.GetItem(gasId);
+            SharedItems.Instance.Worksheet = worksheet;
+
+            IWorksheet ws = WSManager.CreateWSByName(worksheet);
+            table = Reload(ws, worksheet);
+            return ws;
+        }
+
+        /// <summary>
+        /// Loads the saved rows of the worksheet into a new table.
+        /// </summary>
+        public static IpccDataTable Reload(IWorksheet ws, string worksheet)
+        {
+            IpccDataTable table = new IpccDataTable(worksheet);
+            ws.InitializeIpccDataTable(table);
+            ws.FillIpccDataTable(table);
+            return table;
+        }
+    }
+}
