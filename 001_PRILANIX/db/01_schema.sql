@@ -405,7 +405,7 @@ CREATE TABLE custom_mms (
     country_code TEXT(255) COLLATE NOCASE,
     [system] TEXT(255) COLLATE NOCASE,
     definition MEMO COLLATE NOCASE,
-    selected YESNO
+    selected YESNO DEFAULT 0
 );
 CREATE TABLE custom_other_land_type (
     ID INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -1032,7 +1032,9 @@ CREATE TABLE ebt_ipcc_ass (
     activity_table TEXT(255) COLLATE NOCASE
 );
 CREATE TABLE est_cells (
-    cell_key TEXT(255) COLLATE NOCASE
+    ipcc_code TEXT(15) COLLATE NOCASE,
+    cell_key TEXT(255) COLLATE NOCASE,
+    disabled TEXT(1) COLLATE NOCASE
 );
 CREATE TABLE est_documentation (
     inventory_id INT,
@@ -1177,6 +1179,7 @@ CREATE TABLE ipcc1996 (
     final TEXT(255) COLLATE NOCASE
 );
 CREATE TABLE ipcc_3B_conversion (
+    ipcc_code TEXT(15) COLLATE NOCASE,
     land_type_id_initial INT,
     land_type_id_final INT
 );
@@ -1201,6 +1204,7 @@ CREATE TABLE ipcc_tier_ass (
     PRIMARY KEY (ipcc_code, tier_id)
 );
 CREATE TABLE ipcc_waste_component_ass (
+    ID INTEGER PRIMARY KEY AUTOINCREMENT,
     waste_component_id INT,
     worksheet TEXT(255) COLLATE NOCASE,
     ipcc_code TEXT(15) COLLATE NOCASE
@@ -1437,7 +1441,7 @@ CREATE TABLE waste_defaults (
 );
 CREATE TABLE waste_parameters (
     subregion_id INT,
-    starting_year DOUBLE,
+    starting_year SMALLINT,
     doc_fraction DOUBLE,
     delay_time DOUBLE,
     ch4_fraction DOUBLE,
@@ -3080,7 +3084,7 @@ CREATE TABLE worksheet_3C5 (
     frac_gasf DOUBLE,
     frac_gasm DOUBLE,
     ef_value4 DOUBLE,
-    e_nk1 DOUBLE
+    e_nk1 TEXT(255) COLLATE NOCASE
 );
 CREATE TABLE worksheet_3C5_1 (
     inventory_id INT,
@@ -3149,6 +3153,7 @@ CREATE TABLE worksheet_3D1_afa (
     ipcc_code TEXT(15) COLLATE NOCASE
 );
 CREATE TABLE worksheet_3D1_data (
+    record_id INTEGER PRIMARY KEY AUTOINCREMENT,
     hwp_year SMALLINT,
     rw_prod DOUBLE,
     country_code TEXT(255) COLLATE NOCASE,
@@ -3176,7 +3181,10 @@ CREATE TABLE worksheet_3D1_data (
     chips_exp DOUBLE,
     res_exp DOUBLE,
     wp_exp DOUBLE,
-    char_exp DOUBLE
+    char_exp DOUBLE,
+    oir_imp DOUBLE,
+    oir_exp DOUBLE,
+    documentation MEMO COLLATE NOCASE
 );
 CREATE TABLE worksheet_3D1_pa (
     inventory_id INT,
@@ -3234,7 +3242,7 @@ CREATE TABLE worksheet_4A_calc (
     ipcc_code TEXT(15) COLLATE NOCASE
 );
 CREATE TABLE worksheet_4A_calc_base (
-    process_start DOUBLE,
+    process_start INT,
     country_code TEXT(255) COLLATE NOCASE,
     component_id INT
 );
@@ -3444,6 +3452,7 @@ CREATE TABLE worksheet_4C2 (
     documentation MEMO COLLATE NOCASE
 );
 CREATE TABLE worksheet_4C2_1 (
+    record_id INTEGER PRIMARY KEY AUTOINCREMENT,
     inventory_id INT,
     country_code TEXT(255) COLLATE NOCASE,
     ipcc_code TEXT(15) COLLATE NOCASE,
@@ -3517,6 +3526,12 @@ CREATE TABLE worksheet_4D1_Emissions (
     country_code TEXT(255) COLLATE NOCASE,
     ipcc_code TEXT(15) COLLATE NOCASE,
     gas_id SMALLINT,
+    tow_id INT,
+    ef_id INT,
+    Ui DOUBLE,
+    Tij DOUBLE,
+    sludge DOUBLE,
+    recovery DOUBLE,
     documentation MEMO COLLATE NOCASE,
     a_nk TEXT(255) COLLATE NOCASE,
     e_nk TEXT(255) COLLATE NOCASE
@@ -3614,7 +3629,7 @@ CREATE TABLE worksheet_calculation_type (
     ipcc_code TEXT(15) COLLATE NOCASE,
     worksheet TEXT(255) COLLATE NOCASE,
     calculation_type_id INT,
-    country_code TEXT(255) COLLATE NOCASE
+    country_code TEXT(255) DEFAULT '000' COLLATE NOCASE
 );
 CREATE TABLE worksheet_other (
     record_id INTEGER PRIMARY KEY AUTOINCREMENT,

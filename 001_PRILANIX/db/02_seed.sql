@@ -469,9 +469,9 @@ INSERT INTO fuel_refapp (fuel_id, refapp_primary, refapp_excluded, refapp_unit, 
 INSERT INTO fuel_refapp (fuel_id, refapp_primary, refapp_excluded, refapp_unit, refapp_bunkers) VALUES (53, 0, 1, 'Gg', 0);
 
 -- Calculation types (13 SLP and 14 OVT come with 04_upgrade_data.sql)
-INSERT INTO calculation_type (id, abbreviation, description) VALUES (1, 'T1', 'Tier 1 method');
-INSERT INTO calculation_type (id, abbreviation, description) VALUES (2, 'T2', 'Tier 2 method');
-INSERT INTO calculation_type (id, abbreviation, description) VALUES (3, 'T3', 'Tier 3 method');
+INSERT INTO calculation_type (id, abbreviation, description) VALUES (1, 'RMU', 'Based on raw material use');
+INSERT INTO calculation_type (id, abbreviation, description) VALUES (2, 'CBP', 'Based on carbide produced');
+INSERT INTO calculation_type (id, abbreviation, description) VALUES (3, 'CLI', 'Based on clinker production');
 INSERT INTO calculation_type (id, abbreviation, description) VALUES (4, 'AMW', 'Amount of waste (wet weight)');
 INSERT INTO calculation_type (id, abbreviation, description) VALUES (5, 'DMW', 'Amount of waste (dry weight)');
 INSERT INTO calculation_type (id, abbreviation, description) VALUES (6, 'CLK', 'Based on clinker production');
@@ -491,12 +491,12 @@ INSERT INTO calculation_types_for_worksheet (ipcc_code, worksheet, calc_type_id)
 INSERT INTO row_legend (ID, description) VALUES (1, 'Manufacture of electrical equipment');
 INSERT INTO row_legend (ID, description) VALUES (2, 'Use of electrical equipment');
 INSERT INTO row_legend (ID, description) VALUES (3, 'Gas-insulated switchgear');
-INSERT INTO row_legend (ID, description) VALUES (4, 'Disposal of electrical equipment');
+INSERT INTO row_legend (ID, description) VALUES (4, 'Industrial accelerators (high voltage)');
 
 INSERT INTO row_legend_4_ws (id, ipcc_code, worksheet, row_legend_id) VALUES (1, '2.G.1.a', 'worksheet_2G1', 1);
 INSERT INTO row_legend_4_ws (id, ipcc_code, worksheet, row_legend_id) VALUES (2, '2.G.1.b', 'worksheet_2G1', 2);
 INSERT INTO row_legend_4_ws (id, ipcc_code, worksheet, row_legend_id) VALUES (3, '2.G.1.b', 'worksheet_2G1', 3);
-INSERT INTO row_legend_4_ws (id, ipcc_code, worksheet, row_legend_id) VALUES (4, '2.G.1.c', 'worksheet_2G1', 4);
+INSERT INTO row_legend_4_ws (id, ipcc_code, worksheet, row_legend_id) VALUES (4, '2.G.1.c', 'worksheet_2G1', 8);
 
 -- Land types
 INSERT INTO cl_land_type (id, type_name, ipcc_code, abbr, enabled_custom_types) VALUES (1, 'Forest land', '3.B.1', 'FL', 1);
@@ -1036,29 +1036,29 @@ INSERT INTO wcl_biological_treatment_type (ID, treatment_type) VALUES (1, 'Compo
 INSERT INTO wcl_biological_treatment_type (ID, treatment_type) VALUES (2, 'Anaerobic digestion at biogas facilities');
 
 INSERT INTO wcl_waste_composition_type (ID, composition_type_id, waste_composition_type_id, composition_type, description) VALUES (1, 1, 1, 'Municipal Solid Waste', NULL);
-INSERT INTO wcl_waste_composition_type (ID, composition_type_id, waste_composition_type_id, composition_type, description) VALUES (2, 2, 2, 'Sewage Sludge', NULL);
-INSERT INTO wcl_waste_composition_type (ID, composition_type_id, waste_composition_type_id, composition_type, description) VALUES (3, 3, 3, 'Clinical Waste', NULL);
-INSERT INTO wcl_waste_composition_type (ID, composition_type_id, waste_composition_type_id, composition_type, description) VALUES (4, 4, 4, 'Hazardous Waste', NULL);
-INSERT INTO wcl_waste_composition_type (ID, composition_type_id, waste_composition_type_id, composition_type, description) VALUES (5, 5, 5, 'Fossil liquid waste', NULL);
-INSERT INTO wcl_waste_composition_type (ID, composition_type_id, waste_composition_type_id, composition_type, description) VALUES (6, 6, 6, 'Industrial Waste', NULL);
+INSERT INTO wcl_waste_composition_type (ID, composition_type_id, waste_composition_type_id, composition_type, description) VALUES (2, 2, 2, 'Industrial Waste', NULL);
+INSERT INTO wcl_waste_composition_type (ID, composition_type_id, waste_composition_type_id, composition_type, description) VALUES (3, 3, 3, 'Sewage Sludge', NULL);
+INSERT INTO wcl_waste_composition_type (ID, composition_type_id, waste_composition_type_id, composition_type, description) VALUES (4, 4, 4, 'Clinical Waste', NULL);
+INSERT INTO wcl_waste_composition_type (ID, composition_type_id, waste_composition_type_id, composition_type, description) VALUES (5, 5, 5, 'Hazardous Waste', NULL);
+INSERT INTO wcl_waste_composition_type (ID, composition_type_id, waste_composition_type_id, composition_type, description) VALUES (6, 6, 6, 'Fossil liquid waste', NULL);
 
 -- Waste: components
-INSERT INTO wcl_msw_components (ID, waste_composition_type_id, waste_component_id, component_id, component, visible, description) VALUES (1, 1, 1, 1, 'Food waste', 1, NULL);
-INSERT INTO wcl_msw_components (ID, waste_composition_type_id, waste_component_id, component_id, component, visible, description) VALUES (2, 1, 2, 2, 'Garden and park waste', 1, NULL);
-INSERT INTO wcl_msw_components (ID, waste_composition_type_id, waste_component_id, component_id, component, visible, description) VALUES (3, 1, 3, 3, 'Paper and cardboard', 1, NULL);
+INSERT INTO wcl_msw_components (ID, waste_composition_type_id, waste_component_id, component_id, component, visible, description) VALUES (1, 1, 1, 1, 'Paper and cardboard', 1, NULL);
+INSERT INTO wcl_msw_components (ID, waste_composition_type_id, waste_component_id, component_id, component, visible, description) VALUES (2, 1, 2, 2, 'Textiles', 1, NULL);
+INSERT INTO wcl_msw_components (ID, waste_composition_type_id, waste_component_id, component_id, component, visible, description) VALUES (3, 1, 3, 3, 'Food waste', 1, NULL);
 INSERT INTO wcl_msw_components (ID, waste_composition_type_id, waste_component_id, component_id, component, visible, description) VALUES (4, 1, 4, 4, 'Wood', 1, NULL);
-INSERT INTO wcl_msw_components (ID, waste_composition_type_id, waste_component_id, component_id, component, visible, description) VALUES (5, 1, 5, 5, 'Textiles', 1, NULL);
+INSERT INTO wcl_msw_components (ID, waste_composition_type_id, waste_component_id, component_id, component, visible, description) VALUES (5, 1, 5, 5, 'Garden and park waste', 1, NULL);
 INSERT INTO wcl_msw_components (ID, waste_composition_type_id, waste_component_id, component_id, component, visible, description) VALUES (6, 1, 6, 6, 'Nappies', 1, NULL);
-INSERT INTO wcl_msw_components (ID, waste_composition_type_id, waste_component_id, component_id, component, visible, description) VALUES (7, 1, 7, 7, 'Rubber and leather', 1, NULL);
-INSERT INTO wcl_msw_components (ID, waste_composition_type_id, waste_component_id, component_id, component, visible, description) VALUES (8, 1, 8, 8, 'Plastics', 1, NULL);
-INSERT INTO wcl_msw_components (ID, waste_composition_type_id, waste_component_id, component_id, component, visible, description) VALUES (9, 1, 9, 9, 'Metal', 1, NULL);
-INSERT INTO wcl_msw_components (ID, waste_composition_type_id, waste_component_id, component_id, component, visible, description) VALUES (10, 1, 10, 10, 'Glass', 1, NULL);
-INSERT INTO wcl_msw_components (ID, waste_composition_type_id, waste_component_id, component_id, component, visible, description) VALUES (11, 1, 11, 11, 'Other, inert waste', 1, NULL);
-INSERT INTO wcl_msw_components (ID, waste_composition_type_id, waste_component_id, component_id, component, visible, description) VALUES (12, 2, 12, 12, 'Sewage sludge', 1, NULL);
-INSERT INTO wcl_msw_components (ID, waste_composition_type_id, waste_component_id, component_id, component, visible, description) VALUES (13, 3, 13, 13, 'Clinical waste', 1, NULL);
-INSERT INTO wcl_msw_components (ID, waste_composition_type_id, waste_component_id, component_id, component, visible, description) VALUES (14, 4, 14, 14, 'Hazardous waste', 1, NULL);
-INSERT INTO wcl_msw_components (ID, waste_composition_type_id, waste_component_id, component_id, component, visible, description) VALUES (15, 5, 15, 15, 'Fossil liquid waste', 1, NULL);
-INSERT INTO wcl_msw_components (ID, waste_composition_type_id, waste_component_id, component_id, component, visible, description) VALUES (16, 6, 16, 16, 'Industrial waste', 1, NULL);
+INSERT INTO wcl_msw_components (ID, waste_composition_type_id, waste_component_id, component_id, component, visible, description) VALUES (7, 1, 7, 7, 'Rubber and leather', 0, NULL);
+INSERT INTO wcl_msw_components (ID, waste_composition_type_id, waste_component_id, component_id, component, visible, description) VALUES (8, 1, 8, 8, 'Plastics', 0, NULL);
+INSERT INTO wcl_msw_components (ID, waste_composition_type_id, waste_component_id, component_id, component, visible, description) VALUES (9, 1, 9, 9, 'Metal', 0, NULL);
+INSERT INTO wcl_msw_components (ID, waste_composition_type_id, waste_component_id, component_id, component, visible, description) VALUES (10, 1, 10, 10, 'Glass', 0, NULL);
+INSERT INTO wcl_msw_components (ID, waste_composition_type_id, waste_component_id, component_id, component, visible, description) VALUES (11, 1, 11, 11, 'Other, inert waste', 0, NULL);
+INSERT INTO wcl_msw_components (ID, waste_composition_type_id, waste_component_id, component_id, component, visible, description) VALUES (12, 2, 12, 12, 'Industrial waste', 1, NULL);
+INSERT INTO wcl_msw_components (ID, waste_composition_type_id, waste_component_id, component_id, component, visible, description) VALUES (13, 3, 13, 13, 'Sewage sludge', 1, NULL);
+INSERT INTO wcl_msw_components (ID, waste_composition_type_id, waste_component_id, component_id, component, visible, description) VALUES (14, 4, 14, 14, 'Clinical waste', 0, NULL);
+INSERT INTO wcl_msw_components (ID, waste_composition_type_id, waste_component_id, component_id, component, visible, description) VALUES (15, 5, 15, 15, 'Hazardous waste', 0, NULL);
+INSERT INTO wcl_msw_components (ID, waste_composition_type_id, waste_component_id, component_id, component, visible, description) VALUES (16, 6, 16, 16, 'Fossil liquid waste', 0, NULL);
 
 -- Waste: model defaults (Vol. 5 Ch. 3)
 INSERT INTO waste_defaults ([key], default_value) VALUES ('DOCf', 0.5);
@@ -1702,41 +1702,41 @@ INSERT INTO default_ef_4B (ID, gas_id, bio_treatment_type_id, waste_basis_id, [v
 INSERT INTO default_ef_4B (ID, gas_id, bio_treatment_type_id, waste_basis_id, [value], range_from, range_to, remark) VALUES (8, 3, 2, 2, 0, NULL, NULL, 'Assumed negligible');
 
 -- Degradable organic carbon of MSW components, wet weight (Vol. 5 Table 2.4)
-INSERT INTO wcl_doc_fraction (id, component_id, default_value, values_range) VALUES (1, 1, 0.15, '0.08 - 0.20');
-INSERT INTO wcl_doc_fraction (id, component_id, default_value, values_range) VALUES (2, 2, 0.2, '0.18 - 0.22');
-INSERT INTO wcl_doc_fraction (id, component_id, default_value, values_range) VALUES (3, 3, 0.4, '0.36 - 0.45');
+INSERT INTO wcl_doc_fraction (id, component_id, default_value, values_range) VALUES (1, 3, 0.15, '0.08 - 0.20');
+INSERT INTO wcl_doc_fraction (id, component_id, default_value, values_range) VALUES (2, 5, 0.2, '0.18 - 0.22');
+INSERT INTO wcl_doc_fraction (id, component_id, default_value, values_range) VALUES (3, 1, 0.4, '0.36 - 0.45');
 INSERT INTO wcl_doc_fraction (id, component_id, default_value, values_range) VALUES (4, 4, 0.43, '0.39 - 0.46');
-INSERT INTO wcl_doc_fraction (id, component_id, default_value, values_range) VALUES (5, 5, 0.24, '0.20 - 0.40');
+INSERT INTO wcl_doc_fraction (id, component_id, default_value, values_range) VALUES (5, 2, 0.24, '0.20 - 0.40');
 INSERT INTO wcl_doc_fraction (id, component_id, default_value, values_range) VALUES (6, 6, 0.24, '0.18 - 0.32');
 INSERT INTO wcl_doc_fraction (id, component_id, default_value, values_range) VALUES (7, 7, 0.39, '0.39');
 
 -- Methane generation rate constants k (Vol. 5 Table 3.3)
-INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (1, 1, 1, 0.06, NULL);
-INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (2, 1, 2, 0.05, NULL);
-INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (3, 1, 3, 0.04, NULL);
-INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (4, 1, 4, 0.04, NULL);
-INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (5, 1, 5, 0.04, NULL);
+INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (1, 1, 3, 0.06, NULL);
+INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (2, 1, 5, 0.05, NULL);
+INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (3, 1, 1, 0.04, NULL);
+INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (4, 1, 4, 0.02, NULL);
+INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (5, 1, 2, 0.04, NULL);
 INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (6, 1, 6, 0.05, NULL);
 INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (7, 1, 7, 0.04, NULL);
-INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (8, 2, 1, 0.185, NULL);
-INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (9, 2, 2, 0.1, NULL);
-INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (10, 2, 3, 0.06, NULL);
+INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (8, 2, 3, 0.185, NULL);
+INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (9, 2, 5, 0.1, NULL);
+INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (10, 2, 1, 0.06, NULL);
 INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (11, 2, 4, 0.03, NULL);
-INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (12, 2, 5, 0.06, NULL);
+INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (12, 2, 2, 0.06, NULL);
 INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (13, 2, 6, 0.1, NULL);
 INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (14, 2, 7, 0.03, NULL);
-INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (15, 3, 1, 0.085, NULL);
-INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (16, 3, 2, 0.065, NULL);
-INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (17, 3, 3, 0.045, NULL);
+INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (15, 3, 3, 0.085, NULL);
+INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (16, 3, 5, 0.065, NULL);
+INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (17, 3, 1, 0.045, NULL);
 INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (18, 3, 4, 0.025, NULL);
-INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (19, 3, 5, 0.045, NULL);
+INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (19, 3, 2, 0.045, NULL);
 INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (20, 3, 6, 0.065, NULL);
 INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (21, 3, 7, 0.025, NULL);
-INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (22, 4, 1, 0.4, NULL);
-INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (23, 4, 2, 0.17, NULL);
-INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (24, 4, 3, 0.07, NULL);
+INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (22, 4, 3, 0.4, NULL);
+INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (23, 4, 5, 0.17, NULL);
+INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (24, 4, 1, 0.07, NULL);
 INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (25, 4, 4, 0.035, NULL);
-INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (26, 4, 5, 0.07, NULL);
+INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (26, 4, 2, 0.07, NULL);
 INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (27, 4, 6, 0.17, NULL);
 INSERT INTO wcl_methane_generation_rate (id, climate_zone_id, component_id, default_value, values_range) VALUES (28, 4, 7, 0.035, NULL);
 

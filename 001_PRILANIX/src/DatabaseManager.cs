@@ -4,7 +4,6 @@ using System.Data.Common;
 using System.Data.OleDb;
 using System.IO;
 using System.Text;
-using System.Windows.Forms;
 using Mono.Data.Sqlite;
 
 namespace PRILANIX

@@ -97,7 +97,7 @@ namespace PRILANIX
             this.btnAddType.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
             this.btnAddType.Location = new System.Drawing.Point(482, 46);
             this.btnAddType.Name = "btnAddType";
-            this.btnAddType.Size = new System.Drawing.Size(125, 21);
+            this.btnAddType.Size = new System.Drawing.Size(125, 25);
             this.btnAddType.TabIndex = 22;
             this.btnAddType.Text = "&Add type...";
             this.btnAddType.UseVisualStyleBackColor = true;
@@ -109,7 +109,7 @@ namespace PRILANIX
             this.btnDeleteType.Enabled = false;
             this.btnDeleteType.Location = new System.Drawing.Point(613, 46);
             this.btnDeleteType.Name = "btnDeleteType";
-            this.btnDeleteType.Size = new System.Drawing.Size(125, 21);
+            this.btnDeleteType.Size = new System.Drawing.Size(125, 25);
             this.btnDeleteType.TabIndex = 23;
             this.btnDeleteType.Text = "&Delete type...";
             this.btnDeleteType.UseVisualStyleBackColor = true;
@@ -120,7 +120,7 @@ namespace PRILANIX
             this.btnSetDefault.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
             this.btnSetDefault.Location = new System.Drawing.Point(351, 46);
             this.btnSetDefault.Name = "btnSetDefault";
-            this.btnSetDefault.Size = new System.Drawing.Size(125, 21);
+            this.btnSetDefault.Size = new System.Drawing.Size(125, 25);
             this.btnSetDefault.TabIndex = 24;
             this.btnSetDefault.Text = "&Set as default";
             this.btnSetDefault.UseVisualStyleBackColor = true;

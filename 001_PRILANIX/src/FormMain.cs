@@ -128,32 +128,12 @@ namespace PRILANIX
         #region Start, database, login and inventory
 
         /// <summary>
-        /// Path of the database opened last, kept in the setting "LastUsedDatabase"; empty while
-        /// the settings have no such entry.
-        /// </summary>
-        private static string LastUsedDatabase
-        {
-            get
-            {
-                return Properties.Settings.Default.Properties[LAST_USED_DATABASE] == null
-                    ? string.Empty : (string)Properties.Settings.Default[LAST_USED_DATABASE];
-            }
-            set
-            {
-                if (Properties.Settings.Default.Properties[LAST_USED_DATABASE] != null)
-                {
-                    Properties.Settings.Default[LAST_USED_DATABASE] = value;
-                }
-            }
-        }
-
-        /// <summary>
         /// Once the window shows: open the last used database, then log in and choose the
         /// inventory year as the preferences say.
         /// </summary>
         private void FormMain_Shown(object sender, EventArgs e)
         {
-            string lastDb = LastUsedDatabase;
+            string lastDb = Properties.Settings.Default.LastUsedDatabase;
             if (Properties.Settings.Default.OpenDbAtStartup && !string.IsNullOrEmpty(lastDb) && File.Exists(lastDb))
             {
                 openDatabase(lastDb, false);
@@ -226,7 +206,7 @@ namespace PRILANIX
             }
             Cursor.Current = Cursors.Default;
 
-            LastUsedDatabase = fileName;
+            Properties.Settings.Default.LastUsedDatabase = fileName;
             Properties.Settings.Default.Save();
             updateMenu();
 
@@ -405,6 +385,7 @@ namespace PRILANIX
             if (frmWorksheets == null || frmWorksheets.IsDisposed)
             {
                 frmWorksheets = new FormWorksheets();
+                frmWorksheets.MngGas = Managers.MngGas;
                 if (Properties.Settings.Default.OpenWorksheetsMaximized)
                 {
                     frmWorksheets.WindowState = FormWindowState.Maximized;
@@ -552,7 +533,6 @@ namespace PRILANIX
 
         #region TRANSLATION METHODS
 
-        private const string LAST_USED_DATABASE = "LastUsedDatabase";
         private const string DB_FILTER = "Database files (*.mdb)|*.mdb|All files (*.*)|*.*";
 
         private string getText(int id)

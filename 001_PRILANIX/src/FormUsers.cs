@@ -552,10 +552,10 @@ namespace PRILANIX
 
         }
         /// <summary>
-        /// Returns true when at least one level-1 category lies somewhere below parentNode. Level-1
-        /// categories are always added as leaves. A higher-level category is attached only after
-        /// its own children are built, and only if its branch holds a level-1 category, so empty
-        /// branches never appear. The root call passes an empty code.
+        /// Returns true when at least one level-2 category lies somewhere below parentNode. Level-2
+        /// categories (the codes User.CanEdit checks) are always added as leaves. A sector is attached
+        /// only after its own children are built, and only if its branch holds a level-2 category, so
+        /// empty branches never appear. The root call passes an empty code.
         /// </summary>
         private bool addNodeRecursive(UltraTreeNode parentNode, string parentIpccCode)
         {
@@ -569,7 +569,7 @@ namespace PRILANIX
                 childNode = new UltraTreeNode(childCategory.IpccCode, childCategory.FullName);
                 childNode.Override.NodeStyle = NodeStyle.CheckBox;
 
-                if (childCategory.IpccLevel == 1)
+                if (childCategory.IpccLevel == 2)
                 {
                     parentNode.Nodes.Add(childNode);
                     hasAnyChild = true;

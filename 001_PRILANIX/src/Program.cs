@@ -139,6 +139,7 @@ namespace PRILANIX
         /// </summary>
         private static void CreateTranslationsDatabase(string dbFile, string scriptFile)
         {
+            string[] lines = File.ReadAllLines(scriptFile);
             using (SqliteConnection conn = new SqliteConnection("Data Source=" + dbFile))
             {
                 conn.Open();
@@ -147,7 +148,7 @@ namespace PRILANIX
                 {
                     cmd.Transaction = transaction;
                     StringBuilder statement = new StringBuilder();
-                    foreach (string line in File.ReadAllLines(scriptFile))
+                    foreach (string line in lines)
                     {
                         statement.AppendLine(line);
                         if (line.TrimEnd().EndsWith(";"))

@@ -14,14 +14,14 @@ namespace PRILANIX
         private const string SchemaInstanceURI = "http://www.w3.org/2001/XMLSchema-instance";
 
         /// <summary>
-        /// Appends record/elementName with ipcc_code, country_code and every field of the row.
+        /// Appends record/elementName with ipccCode (the name the import reads), country_code and every field of the row.
         /// </summary>
         public static void AppendRecord(XmlElement xmlRootElement, string elementName, string ipccCode, IDataRecord rd)
         {
             XmlDocument document = xmlRootElement.OwnerDocument;
             XmlElement record = document.CreateElement("record");
             XmlElement data = document.CreateElement(elementName);
-            append(data, "ipcc_code", ipccCode);
+            append(data, "ipccCode", ipccCode);
             append(data, "country_code", SharedItems.Instance.Country.Code);
             for (int i = 0; i < rd.FieldCount; i++)
                 append(data, rd.GetName(i), rd[i]);
@@ -36,15 +36,15 @@ namespace PRILANIX
         {
             XmlDocument document = new XmlDocument();
             document.Load(xmlRecord);
-            return (XmlElement)document.GetElementsByTagName("ipcc_code")[0].ParentNode;
+            return (XmlElement)document.GetElementsByTagName("ipccCode")[0].ParentNode;
         }
 
         /// <summary>
-        /// The text of a field, or null when it is missing or nil.
+        /// The text of a field, or null when it is missing or nil; "ipcc_code" reads the ipccCode element.
         /// </summary>
         public static string Text(XmlElement data, string name)
         {
-            XmlElement element = data[name];
+            XmlElement element = data[name == "ipcc_code" ? "ipccCode" : name];
             if (element == null || element.GetAttribute("nil", SchemaInstanceURI) == "true")
                 return null;
             return element.InnerText;

@@ -16,12 +16,18 @@ namespace PRILANIX
     public class ucTP4A_MSW : ucTP4AWasteBase
     {
         private readonly ComboBox cbxSelection = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(560, 18), Size = new Size(200, 21) };
+        private IpccDataTable industrial;
 
         public ucTP4A_MSW(IEventDistributor eventDistributor)
             : base(eventDistributor, "4.A Activity Data")
         {
             gbxData.Controls.Add(cbxSelection);
             cbxSelection.SelectionChangeCommitted += (sender, e) => LoadData();
+            Grid.AfterRowUpdate += (sender, e) =>
+            {
+                if (industrial != null && Grid.DataSource == industrial)
+                    Data4UC.GetWorksheet(ShrItems.Worksheet).SaveIpccDataTable(industrial);
+            };
         }
 
         /// <summary>
@@ -33,7 +39,9 @@ namespace PRILANIX
         }
 
         /// <summary>
-        /// Fills the composition types once, then binds the worksheet's rows.
+        /// Fills the composition types once, then binds the worksheet's rows: the industrial waste rows
+        /// for industrial waste, else the MSW rows. The industrial rows are kept year by year as the MSW
+        /// rows are, since the calculation joins both.
         /// </summary>
         protected override void LoadData()
         {
@@ -45,6 +53,18 @@ namespace PRILANIX
                     cbxSelection.SelectedIndex = 0;
             }
             Data4UC.FillData(this);
+            ws4A_MSW worksheet = Data4UC.GetWorksheet(ShrItems.Worksheet) as ws4A_MSW;
+            if (worksheet == null)
+                return;
+            industrial = new IpccDataTable();
+            worksheet.InitializeIndustrialDataTable(industrial);
+            worksheet.FillIndustrialWorksheetData(industrial);
+            industrial.AcceptChanges();
+            if (SelectedWasteCompositionType != null && SelectedWasteCompositionType.Id == 2)
+            {
+                Grid.DataSource = null;
+                Grid.DataSource = industrial;
+            }
         }
 
         protected override void LayoutBand(UltraGridBand band)

@@ -19,12 +19,21 @@ namespace PRILANIX
 
         private readonly UltraDropDown uddFactors = new UltraDropDown();
         private readonly UltraDropDown uddBasis = new UltraDropDown();
+        private readonly UltraDropDown uddTreatment = new UltraDropDown();
 
         /// <summary>
-        /// The default factors and the bases of the amounts are offered in the rows.
+        /// The treatment types, the default factors and the bases of the amounts are offered in the rows.
         /// </summary>
         protected override void LoadData()
         {
+            DataTable treatment = new DataTable();
+            treatment.Columns.Add("id", typeof(int));
+            treatment.Columns.Add("treatment_type", typeof(string));
+            foreach (WasteBiologicalTreatmentType type in new Code_Lists.Common.CodeListInitializerWaste().WasteBiologicalTreatmentTypeInitializer())
+                treatment.Rows.Add(type.Id, type.TreatmentTypeName);
+            uddTreatment.DataSource = treatment;
+            uddTreatment.DisplayMember = "treatment_type";
+            uddTreatment.ValueMember = "id";
             uddFactors.DataSource = Data4UC.GetEFTable(null);
             uddFactors.DisplayMember = "ef_value";
             uddFactors.ValueMember = "ef_value";
@@ -39,14 +48,24 @@ namespace PRILANIX
             uddBasis.DisplayMember = "waste_basis";
             uddBasis.ValueMember = "id";
             base.LoadData();
+            // The worksheet keeps a row of each gas for each amount: the rows of the chosen gas are shown
+            // and new rows are of that gas.
+            DataTable table = Grid.DataSource as DataTable;
+            if (table != null && table.Columns.Contains("gas_id"))
+            {
+                table.Columns["gas_id"].DefaultValue = (int)ShrItems.Gas.Id;
+                table.DefaultView.RowFilter = "gas_id = " + ShrItems.Gas.Id;
+            }
         }
 
         protected override void LayoutBand(UltraGridBand band)
         {
-            ShowColumn(band, "bio_treatment_type_id", "Type of biological treatment", true);
+            UltraGridColumn column = ShowColumn(band, "bio_treatment_type_id", "Type of biological treatment", true);
+            column.ValueList = uddTreatment;
+            column.Style = ColumnStyle.DropDownList;
             ShowColumn(band, "waste_composition_type", getText(1059), true);
             ShowColumn(band, "waste_component", "Waste", true);
-            UltraGridColumn column = ShowColumn(band, "waste_basis_id", "Basis", true);
+            column = ShowColumn(band, "waste_basis_id", "Basis", true);
             column.ValueList = uddBasis;
             column.Style = ColumnStyle.DropDownList;
             if (band.Columns.Exists("waste_basis")) band.Columns["waste_basis"].Hidden = true;

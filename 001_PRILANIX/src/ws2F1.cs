@@ -511,7 +511,7 @@ namespace PRILANIX {
             List<Activity> actList = new List<Activity>();
             string strCmd = "SELECT (g.name + ' production') AS description, ws.production AS activity, ";
             strCmd += "ipccws.activity_unit_id, ws.a_nk ";
-            strCmd += "FROM " + WorksheetName + " ws, ipcc_worksheet_ass ipccws, gasg g ";
+            strCmd += "FROM " + WorksheetName + " ws, ipcc_worksheet_ass ipccws, gas g ";
             strCmd += "WHERE ";
             strCmd += "g.gas_id = ws.gas_id AND ";
             strCmd += "ws.[year] = " + inventoryYear + " AND ";

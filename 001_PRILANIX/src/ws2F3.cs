@@ -793,7 +793,7 @@ namespace PRILANIX
 
             string sql = "SELECT (g.name + ' production') AS description, ws.production AS activity, ";
             sql += "ipccws.activity_unit_id, ws.a_nk ";
-            sql += "FROM " + WorksheetName + " ws, ipcc_worksheet_ass ipccws, gasg g ";
+            sql += "FROM " + WorksheetName + " ws, ipcc_worksheet_ass ipccws, gas g ";
             sql += "WHERE ";
             sql += "g.gas_id = ws.gas_id AND ";
             sql += "ws.[year] = " + inventoryYear.ToString() + " AND ";

@@ -224,8 +224,8 @@ namespace PRILANIX {
             string query = string.Empty;
             DbCommand cmd = CmdFactory.getDbCommand();
 
-            query  = "INSERT INTO " + this.WorksheetName + " (w.inventory_id, w.country_code, w.ipcc_code, w.gas_id, w.livestock_id, ";
-            query += "w.q_nk, w.ef_value, w.e_nk, w.documentation) VALUES (" ;
+            query  = "INSERT INTO " + this.WorksheetName + " (inventory_id, country_code, ipcc_code, gas_id, livestock_id, ";
+            query += "q_nk, ef_value, e_nk, documentation) VALUES (" ;
             query += ShrItems.CurrentInventory.InventoryId + ", ";
             query += "'" + ShrItems.Country.Code + "', ";
             query += "'" + row["ipcc_code"] + "', ";

@@ -8,7 +8,7 @@ using System.Data.Common;
 
 namespace PRILANIX
 {
-    internal class ws3B1_1 : AWorksheetExt, ICarbonStockChange
+    internal class ws3B1_1 : AWorksheetExt, ICarbonStockChange, IDataResetable
     {
         public ws3B1_1(string worksheetName, string xmlElementName)
             : base(worksheetName, xmlElementName)
@@ -602,6 +602,16 @@ namespace PRILANIX
         private string CarbonFraction
         {
             get { return string.Format("{0} {1}", getText(660), getText(661)); }
+        }
+
+        /// <summary>
+        /// Deletes the rows of the inventory; the next fill creates the valid transitions again.
+        /// </summary>
+        public void ResetData(Inventory inventory)
+        {
+            CmdExecutor.executeNonQuery(SqlParams.Command(CmdFactory,
+                "DELETE FROM worksheet_3B1_1 WHERE inventory_id = ? AND country_code = ? AND ipcc_code = ?",
+                inventory.InventoryId, ShrItems.Country.Code, ShrItems.IpccCategory.IpccCode));
         }
     }
 }

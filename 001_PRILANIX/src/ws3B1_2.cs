@@ -8,7 +8,7 @@ using System.Xml;
 
 namespace PRILANIX
 {
-    class ws3B1_2:AWorksheetExt, ICarbonStockChange
+    class ws3B1_2:AWorksheetExt, ICarbonStockChange, IDataResetable
     {
         /// <summary>
         /// Constructora que crea también el gestor de perturbaciones
@@ -851,6 +851,16 @@ namespace PRILANIX
             {
                 new CarbonStockData(CarbonStockType.BiomassDecrease, carbonStock, "t")
             };
+        }
+
+        /// <summary>
+        /// Deletes the rows of the inventory; the next fill creates the valid transitions again.
+        /// </summary>
+        public void ResetData(Inventory inventory)
+        {
+            CmdExecutor.executeNonQuery(SqlParams.Command(CmdFactory,
+                "DELETE FROM worksheet_3B1_2 WHERE inventory_id = ? AND country_code = ? AND ipcc_code = ?",
+                inventory.InventoryId, ShrItems.Country.Code, ShrItems.IpccCategory.IpccCode));
         }
     }
 }

@@ -8,7 +8,7 @@ using System.Globalization;
 
 namespace PRILANIX
 {
-    internal class ws3B1_3 : AWorksheetExt, ICarbonStockChange
+    internal class ws3B1_3 : AWorksheetExt, ICarbonStockChange, IDataResetable
     {
 
         public ws3B1_3(string worksheetName, string xmlElementName) : base(worksheetName, xmlElementName) 
@@ -730,5 +730,14 @@ namespace PRILANIX
         }
         #endregion
 
+        /// <summary>
+        /// Deletes the rows of the inventory; the next fill creates the valid transitions again.
+        /// </summary>
+        public void ResetData(Inventory inventory)
+        {
+            CmdExecutor.executeNonQuery(SqlParams.Command(CmdFactory,
+                "DELETE FROM worksheet_3B1_3 WHERE inventory_id = ? AND country_code = ? AND ipcc_code = ?",
+                inventory.InventoryId, ShrItems.Country.Code, ShrItems.IpccCategory.IpccCode));
+        }
     }
 }

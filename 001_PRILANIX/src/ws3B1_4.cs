@@ -9,7 +9,7 @@ using Infragistics.Win.UltraWinGrid;
 
 namespace PRILANIX
 {
-    internal class ws3B1_4 : AWorksheetExt, ICarbonStockChange
+    internal class ws3B1_4 : AWorksheetExt, ICarbonStockChange, IDataResetable
     {
         public ws3B1_4(string worksheetName, string xmlElementName)
         :
@@ -823,5 +823,15 @@ namespace PRILANIX
         }
 
         #endregion
+
+        /// <summary>
+        /// Deletes the rows of the inventory; the next fill creates the valid transitions again.
+        /// </summary>
+        public void ResetData(Inventory inventory)
+        {
+            CmdExecutor.executeNonQuery(SqlParams.Command(CmdFactory,
+                "DELETE FROM worksheet_3B1_4 WHERE inventory_id = ? AND country_code = ? AND ipcc_code = ?",
+                inventory.InventoryId, ShrItems.Country.Code, ShrItems.IpccCategory.IpccCode));
+        }
     }
 }

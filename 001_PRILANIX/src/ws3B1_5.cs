@@ -8,7 +8,7 @@ using System.Xml;
 
 namespace PRILANIX
 {
-    class ws3B1_5 : AWorksheetExt, ICarbonStockChange
+    class ws3B1_5 : AWorksheetExt, ICarbonStockChange, IDataResetable
     {
         #region Protected Methods
 
@@ -608,5 +608,15 @@ namespace PRILANIX
             }
         }
         #endregion
+
+        /// <summary>
+        /// Deletes the rows of the inventory; the next fill creates the valid transitions again.
+        /// </summary>
+        public void ResetData(Inventory inventory)
+        {
+            CmdExecutor.executeNonQuery(SqlParams.Command(CmdFactory,
+                "DELETE FROM worksheet_3B1_5 WHERE inventory_id = ? AND country_code = ? AND ipcc_code = ?",
+                inventory.InventoryId, ShrItems.Country.Code, ShrItems.IpccCategory.IpccCode));
+        }
     }
 }

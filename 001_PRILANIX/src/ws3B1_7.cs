@@ -12,7 +12,7 @@ using Infragistics.Win.UltraWinGrid;
 
 namespace PRILANIX
 {
-	internal class ws3B1_7 : AWorksheetExt, ICarbonStockChange
+	internal class ws3B1_7 : AWorksheetExt, ICarbonStockChange, IDataResetable
 	{
 		public ws3B1_7(string worksheetName, string xmlElementName) : 
 			base(worksheetName, xmlElementName)
@@ -788,5 +788,15 @@ namespace PRILANIX
 			};
         }
 		#endregion
+
+		/// <summary>
+		/// Deletes the rows of the inventory; the next fill creates the valid transitions again.
+		/// </summary>
+		public void ResetData(Inventory inventory)
+		{
+			CmdExecutor.executeNonQuery(SqlParams.Command(CmdFactory,
+				"DELETE FROM worksheet_3B1_7 WHERE inventory_id = ? AND country_code = ? AND ipcc_code = ?",
+				inventory.InventoryId, ShrItems.Country.Code, ShrItems.IpccCategory.IpccCode));
+		}
 	}
 }

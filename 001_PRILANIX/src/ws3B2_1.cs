@@ -12,7 +12,7 @@ namespace PRILANIX
     /// Worksheet for carbon stock change in perennial cropland biomass. It keeps one row per land
     /// use transition and inventory year, with growth, removal and documentation.
     /// </summary>
-    class ws3B2_1 : AWorksheetExt, ICarbonStockChange
+    class ws3B2_1 : AWorksheetExt, ICarbonStockChange, IDataResetable
     {
         public ws3B2_1(string worksheetName, string xmlElementName)
             : base(worksheetName, xmlElementName)
@@ -785,5 +785,15 @@ namespace PRILANIX
         }
 
         #endregion
+
+        /// <summary>
+        /// Deletes the rows of the inventory; the next fill creates the valid transitions again.
+        /// </summary>
+        public void ResetData(Inventory inventory)
+        {
+            CmdExecutor.executeNonQuery(SqlParams.Command(CmdFactory,
+                "DELETE FROM worksheet_3B2_1 WHERE inventory_id = ? AND country_code = ? AND ipcc_code = ?",
+                inventory.InventoryId, ShrItems.Country.Code, ShrItems.IpccCategory.IpccCode));
+        }
     }
 }

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 
 namespace PRILANIX
 {
-    internal class ws3B2_2 : AWorksheetExt, ICarbonStockChange 
+    internal class ws3B2_2 : AWorksheetExt, ICarbonStockChange, IDataResetable 
     {
 
         /// <summary>
@@ -732,5 +732,15 @@ namespace PRILANIX
         #endregion
 
         #endregion
+
+        /// <summary>
+        /// Deletes the rows of the inventory; the next fill creates the valid transitions again.
+        /// </summary>
+        public void ResetData(Inventory inventory)
+        {
+            CmdExecutor.executeNonQuery(SqlParams.Command(CmdFactory,
+                "DELETE FROM worksheet_3B2_2 WHERE inventory_id = ? AND country_code = ? AND ipcc_code = ?",
+                inventory.InventoryId, ShrItems.Country.Code, ShrItems.IpccCategory.IpccCode));
+        }
     }
 }

@@ -12,7 +12,7 @@ using Infragistics.Win;
 
 namespace PRILANIX
 {
-    class ws3B2_4 : AWorksheetExt, ICarbonStockChange
+    class ws3B2_4 : AWorksheetExt, ICarbonStockChange, IDataResetable
     {
         #region Constructors
       
@@ -799,5 +799,15 @@ namespace PRILANIX
         }
 
         #endregion Strings for localization
+
+        /// <summary>
+        /// Deletes the rows of the inventory; the next fill creates the valid transitions again.
+        /// </summary>
+        public void ResetData(Inventory inventory)
+        {
+            CmdExecutor.executeNonQuery(SqlParams.Command(CmdFactory,
+                "DELETE FROM worksheet_3B2_4 WHERE inventory_id = ? AND country_code = ? AND ipcc_code = ?",
+                inventory.InventoryId, ShrItems.Country.Code, ShrItems.IpccCategory.IpccCode));
+        }
     }
 }

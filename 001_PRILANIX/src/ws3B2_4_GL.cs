@@ -18,7 +18,7 @@ namespace PRILANIX
 	/// Worksheets names prefix "ws[IpccCategoryCode]_" 
 	/// XML elements names prefix "worksheets[countryCode]"
 	/// All overridden methods have documentation in AWorksheetExt.cs
-	internal class ws3B2_4_GL : AWorksheetExt, ICarbonStockChange
+	internal class ws3B2_4_GL : AWorksheetExt, ICarbonStockChange, IDataResetable
 	{
 		/// <summary>
 		/// Constructor. Initializes base fields and creates TableInfos as needed
@@ -1003,5 +1003,15 @@ namespace PRILANIX
             get { return getText(TextKey.InventoryWin_0636_VegType); }
         }
         #endregion
+
+		/// <summary>
+		/// Deletes the rows of the inventory; the next fill creates the valid transitions again.
+		/// </summary>
+		public void ResetData(Inventory inventory)
+		{
+			CmdExecutor.executeNonQuery(SqlParams.Command(CmdFactory,
+				"DELETE FROM worksheet_3B2_4_GL WHERE inventory_id = ? AND country_code = ? AND ipcc_code = ?",
+				inventory.InventoryId, ShrItems.Country.Code, ShrItems.IpccCategory.IpccCode));
+		}
     }
 }

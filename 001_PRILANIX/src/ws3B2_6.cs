@@ -9,7 +9,7 @@ using System.Xml;
 
 namespace PRILANIX
 {
-    class ws3B2_6 : AWorksheetExt, ICarbonStockChange
+    class ws3B2_6 : AWorksheetExt, ICarbonStockChange, IDataResetable
     {
         public ws3B2_6(string worksheetName, string xmlElementName)
             : base(worksheetName, xmlElementName)
@@ -743,6 +743,16 @@ namespace PRILANIX
             {
                 return String.Format("{0} (-)", getText(730));
             }
+        }
+
+        /// <summary>
+        /// Deletes the rows of the inventory; the next fill creates the valid transitions again.
+        /// </summary>
+        public void ResetData(Inventory inventory)
+        {
+            CmdExecutor.executeNonQuery(SqlParams.Command(CmdFactory,
+                "DELETE FROM worksheet_3B2_6 WHERE inventory_id = ? AND country_code = ? AND ipcc_code = ?",
+                inventory.InventoryId, ShrItems.Country.Code, ShrItems.IpccCategory.IpccCode));
         }
     }
 }

@@ -11,7 +11,7 @@ using System.Globalization;
 using System.Xml;
 
 namespace PRILANIX {
-    class ws3B3_1 : AWorksheetExt, ICarbonStockChange {
+    class ws3B3_1 : AWorksheetExt, ICarbonStockChange, IDataResetable {
 
         #region Constructor
 
@@ -839,5 +839,14 @@ namespace PRILANIX {
 
         #endregion
 
+        /// <summary>
+        /// Deletes the rows of the inventory; the next fill creates the valid transitions again.
+        /// </summary>
+        public void ResetData(Inventory inventory)
+        {
+            CmdExecutor.executeNonQuery(SqlParams.Command(CmdFactory,
+                "DELETE FROM worksheet_3B3_1 WHERE inventory_id = ? AND country_code = ? AND ipcc_code = ?",
+                inventory.InventoryId, ShrItems.Country.Code, ShrItems.IpccCategory.IpccCode));
+        }
     }
 }

@@ -8,7 +8,7 @@ using System.Xml;
 
 namespace PRILANIX
 {
-    internal class ws3B3_3 : AWorksheetExt, ICarbonStockChange
+    internal class ws3B3_3 : AWorksheetExt, ICarbonStockChange, IDataResetable
     {
         #region constructor
         public ws3B3_3(string worksheetName, string xmlElementName)
@@ -729,5 +729,15 @@ namespace PRILANIX
         private string CarbonStockRemoved { get { return string.Format("{0} {1}", this.getText(759), this.getText(663)); } }
         #endregion
         #endregion
+
+        /// <summary>
+        /// Deletes the rows of the inventory; the next fill creates the valid transitions again.
+        /// </summary>
+        public void ResetData(Inventory inventory)
+        {
+            CmdExecutor.executeNonQuery(SqlParams.Command(CmdFactory,
+                "DELETE FROM worksheet_3B3_3 WHERE inventory_id = ? AND country_code = ? AND ipcc_code = ?",
+                inventory.InventoryId, ShrItems.Country.Code, ShrItems.IpccCategory.IpccCode));
+        }
     }
 }

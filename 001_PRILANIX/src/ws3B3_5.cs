@@ -10,7 +10,7 @@ using System.Linq;
 
 namespace PRILANIX
 {
-    internal class ws3B3_5 : AWorksheetExt, ICarbonStockChange
+    internal class ws3B3_5 : AWorksheetExt, ICarbonStockChange, IDataResetable
     {
 
         #region Constructors
@@ -676,5 +676,15 @@ namespace PRILANIX
         private string FactorMRPrev { get { return string.Format("{0} (-)", getText(729)); } }
         private string FactorIPrev { get { return string.Format("{0} (-)", getText(730)); } }
         #endregion
+
+        /// <summary>
+        /// Deletes the rows of the inventory; the next fill creates the valid transitions again.
+        /// </summary>
+        public void ResetData(Inventory inventory)
+        {
+            CmdExecutor.executeNonQuery(SqlParams.Command(CmdFactory,
+                "DELETE FROM worksheet_3B3_5 WHERE inventory_id = ? AND country_code = ? AND ipcc_code = ?",
+                inventory.InventoryId, ShrItems.Country.Code, ShrItems.IpccCategory.IpccCode));
+        }
     }
 }

@@ -7,7 +7,7 @@ using System.Xml;
 
 namespace PRILANIX
 {
-    class ws3B4_1 : AWorksheetExt
+    class ws3B4_1 : AWorksheetExt, IDataResetable
     {
         #region Constructors
 
@@ -789,5 +789,15 @@ namespace PRILANIX
         }
 
         #endregion
+
+        /// <summary>
+        /// Deletes the rows of the inventory; the next fill creates the valid transitions again.
+        /// </summary>
+        public void ResetData(Inventory inventory)
+        {
+            CmdExecutor.executeNonQuery(SqlParams.Command(CmdFactory,
+                "DELETE FROM worksheet_3B4_1 WHERE inventory_id = ? AND country_code = ? AND ipcc_code = ?",
+                inventory.InventoryId, ShrItems.Country.Code, ShrItems.IpccCategory.IpccCode));
+        }
     }
 }

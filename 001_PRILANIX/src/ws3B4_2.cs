@@ -18,7 +18,7 @@ namespace PRILANIX
     /// keys are stored per record; area, biomass stocks, carbon fraction and peat-soil emissions
     /// are recomputed from land-type settings and other tables each time the grid is filled.
     /// </summary>
-    internal class ws3B4_2 : AWorksheetExt
+    internal class ws3B4_2 : AWorksheetExt, IDataResetable
     {
         
         #region constructors
@@ -886,6 +886,16 @@ namespace PRILANIX
         }
 
         #endregion
+
+        /// <summary>
+        /// Deletes the rows of the inventory; the next fill creates the valid transitions again.
+        /// </summary>
+        public void ResetData(Inventory inventory)
+        {
+            CmdExecutor.executeNonQuery(SqlParams.Command(CmdFactory,
+                "DELETE FROM worksheet_3B4_2 WHERE inventory_id = ? AND country_code = ? AND ipcc_code = ?",
+                inventory.InventoryId, ShrItems.Country.Code, ShrItems.IpccCategory.IpccCode));
+        }
     }
     #endregion
 }

@@ -9,7 +9,7 @@ using System.Globalization;
 
 namespace PRILANIX
 {
-    class ws3B4_3 : AWorksheetExt
+    class ws3B4_3 : AWorksheetExt, IDataResetable
     {
         #region properties
         private string SubcategoriesForReportingYear { get { return getText((ETextIDsExt)666); } }
@@ -751,6 +751,16 @@ namespace PRILANIX
                 tsCell.IsEditable = false;
                 return;
             }
+        }
+
+        /// <summary>
+        /// Deletes the rows of the inventory; the next fill creates the valid transitions again.
+        /// </summary>
+        public void ResetData(Inventory inventory)
+        {
+            CmdExecutor.executeNonQuery(SqlParams.Command(CmdFactory,
+                "DELETE FROM worksheet_3B4_3 WHERE inventory_id = ? AND country_code = ? AND ipcc_code = ?",
+                inventory.InventoryId, ShrItems.Country.Code, ShrItems.IpccCategory.IpccCode));
         }
     }
 

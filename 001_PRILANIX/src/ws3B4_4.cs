@@ -12,7 +12,7 @@ using Infragistics.Win.UltraWinGrid;
 
 namespace PRILANIX
 {
-    class ws3B4_4 : AWorksheetExt
+    class ws3B4_4 : AWorksheetExt, IDataResetable
     {
 		public ws3B4_4(string worksheetName, string xmlElementName) : base(worksheetName, xmlElementName) { }
 
@@ -679,5 +679,15 @@ namespace PRILANIX
 			}
 		}
 		#endregion
+
+        /// <summary>
+        /// Deletes the rows of the inventory; the next fill creates the valid transitions again.
+        /// </summary>
+        public void ResetData(Inventory inventory)
+        {
+            CmdExecutor.executeNonQuery(SqlParams.Command(CmdFactory,
+                "DELETE FROM worksheet_3B4_4 WHERE inventory_id = ? AND country_code = ? AND ipcc_code = ?",
+                inventory.InventoryId, ShrItems.Country.Code, ShrItems.IpccCategory.IpccCode));
+        }
 	}
 }

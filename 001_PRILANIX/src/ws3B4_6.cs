@@ -6,7 +6,7 @@ using System.Xml;
 
 namespace PRILANIX
 {
-	internal class ws3B4_6 : AWorksheetExt
+	internal class ws3B4_6 : AWorksheetExt, IDataResetable
     {
         public ws3B4_6(string worksheetName, string xmlElementName) : base(worksheetName, xmlElementName)
         { }
@@ -753,5 +753,15 @@ namespace PRILANIX
 
         #endregion
         #endregion
+
+		/// <summary>
+		/// Deletes the rows of the inventory; the next fill creates the valid transitions again.
+		/// </summary>
+		public void ResetData(Inventory inventory)
+		{
+			CmdExecutor.executeNonQuery(SqlParams.Command(CmdFactory,
+				"DELETE FROM worksheet_3B4_6 WHERE inventory_id = ? AND country_code = ? AND ipcc_code = ?",
+				inventory.InventoryId, ShrItems.Country.Code, ShrItems.IpccCategory.IpccCode));
+		}
     }
 }

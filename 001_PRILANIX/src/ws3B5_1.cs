@@ -11,7 +11,7 @@ namespace PRILANIX
     /// <summary>
     /// Worksheet for CO2 emissions from organic soils in settlements IPCC 3B5_1
     /// </summary>
-    internal class ws3B5_1 : AWorksheetExt, ICarbonStockChange
+    internal class ws3B5_1 : AWorksheetExt, ICarbonStockChange, IDataResetable
     {
         public ws3B5_1(string worksheetName, string xmlElementName) :
             base(worksheetName, xmlElementName) { }
@@ -722,5 +722,15 @@ namespace PRILANIX
             { return this.getText(707) + " " + this.getText(708); }
         }
         #endregion
+
+        /// <summary>
+        /// Deletes the rows of the inventory; the next fill creates the valid transitions again.
+        /// </summary>
+        public void ResetData(Inventory inventory)
+        {
+            CmdExecutor.executeNonQuery(SqlParams.Command(CmdFactory,
+                "DELETE FROM worksheet_3B5_1 WHERE inventory_id = ? AND country_code = ? AND ipcc_code = ?",
+                inventory.InventoryId, ShrItems.Country.Code, ShrItems.IpccCategory.IpccCode));
+        }
     }
 }

@@ -13,7 +13,7 @@ namespace PRILANIX
     /// category and pair of initial and final subtypes, holding growth rate, removed carbon and
     /// documentation.
     /// </summary>
-    class ws3B5_2 : AWorksheetExt, ICarbonStockChange
+    class ws3B5_2 : AWorksheetExt, ICarbonStockChange, IDataResetable
     {
         public ws3B5_2(string worksheetName, string xmlElementName)
             : base(worksheetName, xmlElementName)
@@ -786,6 +786,16 @@ namespace PRILANIX
         private string CarbonStockRemoved
         {
             get { return String.Format("{0} {1}", getText(759), getText(663)); }
+        }
+
+        /// <summary>
+        /// Deletes the rows of the inventory; the next fill creates the valid transitions again.
+        /// </summary>
+        public void ResetData(Inventory inventory)
+        {
+            CmdExecutor.executeNonQuery(SqlParams.Command(CmdFactory,
+                "DELETE FROM worksheet_3B5_2 WHERE inventory_id = ? AND country_code = ? AND ipcc_code = ?",
+                inventory.InventoryId, ShrItems.Country.Code, ShrItems.IpccCategory.IpccCode));
         }
     }
 }

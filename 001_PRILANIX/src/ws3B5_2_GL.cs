@@ -12,7 +12,7 @@ namespace PRILANIX
 	/// <summary>
 	/// Summary description for worksheet_3B5_2_GL.
 	/// </summary>
-	internal class ws3B5_2_GL : AWorksheetExt, ICarbonStockChange
+	internal class ws3B5_2_GL : AWorksheetExt, ICarbonStockChange, IDataResetable
 	{
 	    #region Properties
 	        private string SubcategoriesForReportingYear
@@ -1022,5 +1022,14 @@ namespace PRILANIX
         }
         #endregion
 
+		/// <summary>
+		/// Deletes the rows of the inventory; the next fill creates the valid transitions again.
+		/// </summary>
+		public void ResetData(Inventory inventory)
+		{
+			CmdExecutor.executeNonQuery(SqlParams.Command(CmdFactory,
+				"DELETE FROM worksheet_3B5_2_GL WHERE inventory_id = ? AND country_code = ? AND ipcc_code = ?",
+				inventory.InventoryId, ShrItems.Country.Code, ShrItems.IpccCategory.IpccCode));
+		}
 	}
 }

@@ -13,7 +13,7 @@ namespace PRILANIX
 	/// This class implements the AWorksheetExt abstract class for IPCC worksheet 3B5_4: Carbon stock change in mineral soils from land-use conversion.
 	/// </summary>
 	[LanguageFileName("worksheet_3b5_4")]
-	internal class ws3B5_4 : AWorksheetExt, ICarbonStockChange
+	internal class ws3B5_4 : AWorksheetExt, ICarbonStockChange, IDataResetable
 	{
 		/// <summary>
 		/// Constructor 
@@ -848,5 +848,14 @@ namespace PRILANIX
 
 		#endregion
 
+		/// <summary>
+		/// Deletes the rows of the inventory; the next fill creates the valid transitions again.
+		/// </summary>
+		public void ResetData(Inventory inventory)
+		{
+			CmdExecutor.executeNonQuery(SqlParams.Command(CmdFactory,
+				"DELETE FROM worksheet_3B5_4 WHERE inventory_id = ? AND country_code = ? AND ipcc_code = ?",
+				inventory.InventoryId, ShrItems.Country.Code, ShrItems.IpccCategory.IpccCode));
+		}
 	}
 }

@@ -8,7 +8,7 @@ using System.Data.Common;
 
 namespace PRILANIX
 {
-    internal class ws3B6_1 : AWorksheetExt, ICarbonStockChange
+    internal class ws3B6_1 : AWorksheetExt, ICarbonStockChange, IDataResetable
     {
         #region Constructors
         public ws3B6_1(string worksheetName, string xmlElementName)
@@ -751,5 +751,14 @@ namespace PRILANIX
 
         #endregion
 
+        /// <summary>
+        /// Deletes the rows of the inventory; the next fill creates the valid transitions again.
+        /// </summary>
+        public void ResetData(Inventory inventory)
+        {
+            CmdExecutor.executeNonQuery(SqlParams.Command(CmdFactory,
+                "DELETE FROM worksheet_3B6_1 WHERE inventory_id = ? AND country_code = ? AND ipcc_code = ?",
+                inventory.InventoryId, ShrItems.Country.Code, ShrItems.IpccCategory.IpccCode));
+        }
     }
 }

@@ -8,7 +8,7 @@ namespace PRILANIX
     /// <summary>
     /// Análogo a ws3B1A1, pero específico para la conversión de Grassland a Other Land
     /// </summary>
-    class ws3B6_1_GL : AWorksheetExt, ICarbonStockChange
+    class ws3B6_1_GL : AWorksheetExt, ICarbonStockChange, IDataResetable
     {
         /// <summary>
         /// Constructor
@@ -870,5 +870,15 @@ namespace PRILANIX
 
 
         #endregion
+
+        /// <summary>
+        /// Deletes the rows of the inventory; the next fill creates the valid transitions again.
+        /// </summary>
+        public void ResetData(Inventory inventory)
+        {
+            CmdExecutor.executeNonQuery(SqlParams.Command(CmdFactory,
+                "DELETE FROM worksheet_3B6_1_GL WHERE inventory_id = ? AND country_code = ? AND ipcc_code = ?",
+                inventory.InventoryId, ShrItems.Country.Code, ShrItems.IpccCategory.IpccCode));
+        }
     }
 }

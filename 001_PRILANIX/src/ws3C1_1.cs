@@ -146,7 +146,7 @@ namespace PRILANIX
 			Parameters[4].ParentParameter = Parameters[0];
 			
 			Parameters.Add(new TimeseriesParameter<double?,int>("worksheet_3C1_data", "ef_value", "NO+NO2 " + this.EmissionFactor, ParameterType.EmissionFactor, "e_nk"));
-			Parameters[5].PrimaryKeyDefinitionList.Items.Add(new KeyValuePair<string, IPrimaryKeyDefinition>("gas_id", new PrimaryKeyDefinition<short>("gas_id", (short)69)));
+			Parameters[5].PrimaryKeyDefinitionList.Items.Add(new KeyValuePair<string, IPrimaryKeyDefinition>("gas_id", new PrimaryKeyDefinition<short>("gas_id", (short)70)));
 			Parameters[5].ParentParameter = Parameters[0];
 			
 			Parameters.Add(new TimeseriesParameter<double?,int>("worksheet_3C1_data", "ef_value", "CO " + this.EmissionFactor, ParameterType.EmissionFactor, "e_nk"));
@@ -1021,7 +1021,7 @@ namespace PRILANIX
 					 														case 3:
 					 															rowKey = "em_n2o";
 					 															break;
-					 														case 69:
+					 														case 70:
 					 															rowKey = "em_nox";
 					 															break;
 					 													}

@@ -193,7 +193,7 @@ namespace PRILANIX
                 ParameterType.EmissionFactor,
                 "e_nk"));
             // Each factor parameter reads the worksheet_3C1_data row keyed by its gas_id: 2 for
-            // CH4, 3 for N2O, 69 for NO+NO2 and 71 for CO. AddEmissions uses the same ids.
+            // CH4, 3 for N2O, 70 for NO+NO2 and 71 for CO. AddEmissions uses the same ids.
             this.Parameters[3].PrimaryKeyDefinitionList.Items.Add(
                 new KeyValuePair<string, IPrimaryKeyDefinition>("gas_id", new PrimaryKeyDefinition<short>("gas_id", (short)2))
             );
@@ -217,7 +217,7 @@ namespace PRILANIX
                 ParameterType.EmissionFactor,
                 "e_nk"));
             this.Parameters[5].PrimaryKeyDefinitionList.Items.Add(
-                new KeyValuePair<string,IPrimaryKeyDefinition>("gas_id", new PrimaryKeyDefinition<short>("gas_id", (short)69))
+                new KeyValuePair<string,IPrimaryKeyDefinition>("gas_id", new PrimaryKeyDefinition<short>("gas_id", (short)70))
             );
             this.Parameters[5].ParentParameter = this.Parameters[0];
 
@@ -826,7 +826,7 @@ namespace PRILANIX
                     return;
                 }
 
-                // Gas ids 2, 71, 3 and 69 map to the CH4, CO, N2O and NOx columns. Any other gas
+                // Gas ids 2, 71, 3 and 70 map to the CH4, CO, N2O and NOx columns. Any other gas
                 // gets an empty key, so the column check below drops it. Assigning the key on
                 // every record keeps a previous gas's column from leaking into the next record.
                 switch ((short)rd["gas_id"])
@@ -840,7 +840,7 @@ namespace PRILANIX
                     case (short)3:
                         rowKey = "em_n2o";
                         break;
-                    case (short)69:
+                    case (short)70:
                         rowKey = "em_nox";
                         break;
                     default:

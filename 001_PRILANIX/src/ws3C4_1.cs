@@ -453,16 +453,16 @@ namespace PRILANIX
                      // other emission type leaves val at 0, but the row still adds its unit and
                      // notation key.
                      if ((int)data[FERTILIZER_ID] != 2)
-                         val = (double)data[AMOUNT] * (double)data[EF_VALUE];
+                         val = Convert.ToDouble(data[AMOUNT]) * Convert.ToDouble(data[EF_VALUE]);
                      else
                      { 
                          if ((int)data[EMISSION_TYPE_ID] == 1)
                          {
-                             val = wsNApplied.GetFONNonRice(inventoryId, ShrItems.Country.Code) * (double)data[EF_VALUE];
+                             val = wsNApplied.GetFONNonRice(inventoryId, ShrItems.Country.Code) * Convert.ToDouble(data[EF_VALUE]);
                          }
                          else if ((int)data[EMISSION_TYPE_ID] == 2)
                          {
-                             val = wsNApplied.GetFONRice(inventoryId, ShrItems.Country.Code) * (double)data[EF_VALUE];
+                             val = wsNApplied.GetFONRice(inventoryId, ShrItems.Country.Code) * Convert.ToDouble(data[EF_VALUE]);
                          }
                      }
                      tmpE = new Emission(gasId, val, Utilities.Convert2Int32OrDefault(data["em_unit_id"], 0), Utilities.Convert2StringOrDefault(data[E_NK], ""));
@@ -946,16 +946,16 @@ namespace PRILANIX
                  {
                      double val = 0d;
                      if (fertilizerId != 2)
-                         val = (double)data[AMOUNT] * (double)data[EF_VALUE];
+                         val = Convert.ToDouble(data[AMOUNT]) * Convert.ToDouble(data[EF_VALUE]);
                      else
                      {
                          if (emissionTypeId == 1)
                          {
-                             val = wsNApplied.GetFONNonRice(inventoryId, ShrItems.Country.Code) * (double)data[EF_VALUE];
+                             val = wsNApplied.GetFONNonRice(inventoryId, ShrItems.Country.Code) * Convert.ToDouble(data[EF_VALUE]);
                          }
                          else if (emissionTypeId == 2)
                          {
-                             val = wsNApplied.GetFONRice(inventoryId, ShrItems.Country.Code) * (double)data[EF_VALUE];
+                             val = wsNApplied.GetFONRice(inventoryId, ShrItems.Country.Code) * Convert.ToDouble(data[EF_VALUE]);
                          }
                      }
                      tmpE = new Emission(gasId, val, Utilities.Convert2Int32OrDefault(data["em_unit_id"], 0), Utilities.Convert2StringOrDefault(data[E_NK], ""));

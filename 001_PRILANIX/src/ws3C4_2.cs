@@ -214,7 +214,7 @@ namespace PRILANIX
             Object result = CmdExecutor.executeScalar(cmd);
             if (result != null && result != DBNull.Value)
             {
-                area = (double)result;
+                area = Convert.ToDouble(result);
             }
 
             return area;

@@ -9,7 +9,7 @@ using System.Xml;
 
 namespace PRILANIX
 {
-	internal class ws3B6_2 : AWorksheetExt, ICarbonStockChange
+	internal class ws3B6_2 : AWorksheetExt, ICarbonStockChange, IDataResetable
 	{
 		#region Constructors
 
@@ -704,5 +704,15 @@ namespace PRILANIX
 			}
 		}
 		#endregion
+
+		/// <summary>
+		/// Deletes the rows of the inventory; the next fill creates the valid transitions again.
+		/// </summary>
+		public void ResetData(Inventory inventory)
+		{
+			CmdExecutor.executeNonQuery(SqlParams.Command(CmdFactory,
+				"DELETE FROM worksheet_3B6_2 WHERE inventory_id = ? AND country_code = ? AND ipcc_code = ?",
+				inventory.InventoryId, ShrItems.Country.Code, ShrItems.IpccCategory.IpccCode));
+		}
 	}
 }

@@ -160,8 +160,8 @@ namespace PRILANIX
             #endregion
 
             #region Fill table with default calculation types
-            // Gives each gas linked to this category and worksheet the calculation type id 12 as
-            // its starting choice.
+            // Gives each gas linked to this category and worksheet the dry matter weight calculation
+            // type as its starting choice.
             query = string.Format(@"INSERT INTO selected_calculation_type(inventory_id, country_code, ipcc_code, worksheet, gas_id, calculation_type_id) 
                                     SELECT {0}, '{1}', '{2}', '{3}', gas_id, {4}
                                     FROM ipcc_gas_ass
@@ -171,7 +171,7 @@ namespace PRILANIX
                                 country.Code, 
                                 "4.C.1",
                                 WorksheetName,
-                                12);
+                                CalculationTypeForWaste.DryMatterWeight);
             cmd.CommandText = query;
             CmdExecutor.executeNonQuery(cmd);
             #endregion

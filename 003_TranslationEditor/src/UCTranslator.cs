@@ -120,6 +120,9 @@ namespace TranslationEditor
         private void fillTranslationTable()
         {
             Language currentLng = cbxLang.SelectedItem as Language;
+            // No language chosen yet (e.g. only the neutral one exists): no table to show.
+            if (currentLng == null)
+                return;
             TranslationTable tbl = usrDataDAL.getTranslationTable(currentLng);
             ugTranslations.DataSource = tbl;
         }

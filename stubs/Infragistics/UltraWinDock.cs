@@ -296,37 +296,46 @@ namespace Infragistics.Win.UltraWinDock
     public class WindowDockingArea : Panel
     {
         private readonly Dictionary<Control, Rectangle> designBounds = new Dictionary<Control, Rectangle>();
-        private Size designSize = Size.Empty;
         private bool laying;
 
         public UltraDockManager Owner { get; set; }
 
+        /// <summary>The designer code may set a window's bounds before or after adding it; bounds set by this area's own layout do not count.</summary>
         protected override void OnControlAdded(ControlEventArgs e)
         {
             base.OnControlAdded(e);
             designBounds[e.Control] = e.Control.Bounds;
+            e.Control.LocationChanged += Window_BoundsChanged;
+            e.Control.SizeChanged += Window_BoundsChanged;
         }
 
-        /// <summary>The size the designer code gives the area; sizes from docking do not count.</summary>
-        protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+        private void Window_BoundsChanged(object sender, EventArgs e)
         {
-            if ((specified & BoundsSpecified.Width) != 0 && (specified & BoundsSpecified.Height) != 0) designSize = new Size(width, height);
-            base.SetBoundsCore(x, y, width, height, specified);
+            if (!laying) designBounds[(Control)sender] = ((Control)sender).Bounds;
         }
 
         protected override void OnLayout(LayoutEventArgs levent)
         {
             base.OnLayout(levent);
-            if (laying || Width <= 0 || Height <= 0 || designSize.Width <= 0 || designSize.Height <= 0) return;
+            List<Control> windows = new List<Control>();
+            int designWidth = 0, designHeight = 0;
+            foreach (Control c in Controls)
+            {
+                Rectangle d;
+                if (!(c is DockableWindow) || !designBounds.TryGetValue(c, out d)) continue;
+                windows.Add(c);
+                designWidth = Math.Max(designWidth, d.Right);
+                designHeight = Math.Max(designHeight, d.Bottom);
+            }
+            if (laying || Width <= 0 || Height <= 0 || designWidth <= 0 || designHeight <= 0) return;
             laying = true;
             try
             {
-                foreach (Control c in Controls)
+                foreach (Control c in windows)
                 {
-                    Rectangle d;
-                    if (!(c is DockableWindow) || !designBounds.TryGetValue(c, out d)) continue;
-                    int left = d.Left * Width / designSize.Width, right = d.Right * Width / designSize.Width;
-                    int top = d.Top * Height / designSize.Height, bottom = d.Bottom * Height / designSize.Height;
+                    Rectangle d = designBounds[c];
+                    int left = d.Left * Width / designWidth, right = d.Right * Width / designWidth;
+                    int top = d.Top * Height / designHeight, bottom = d.Bottom * Height / designHeight;
                     c.Bounds = new Rectangle(left, top, right - left, bottom - top);
                 }
             }

@@ -82,6 +82,9 @@ namespace Infragistics.Win.UltraWinGrid
             get { return dataMember; }
             set
             {
+                // The same member again (as an InitializeLayout handler may set it) does not rebind.
+                if ((value ?? string.Empty) == dataMember)
+                    return;
                 dataMember = value ?? string.Empty;
                 Bind();
             }
@@ -194,13 +197,38 @@ namespace Infragistics.Win.UltraWinGrid
 
         internal bool IsUpdating { get { return updateDepth > 0; } }
 
-        /// <summary>Layout presets are files of the original suite; the stand-in keeps its own layout.</summary>
+        /// <summary>
+        /// Reads a look preset: the elements under DisplayLayout name its properties, a leaf's text is set
+        /// through the property type's converter (invariant culture). Without the file (a host other than
+        /// the program's folder) the layout stays as it is.
+        /// </summary>
         public void ApplyPresetFromXml(string fileName, bool loadAsPreset)
         {
+            if (!System.IO.File.Exists(fileName))
+                return;
+            System.Xml.XmlDocument document = new System.Xml.XmlDocument();
+            document.Load(fileName);
+            ApplyPresetElement(displayLayout, document.DocumentElement);
+            OnLayoutChanged();
+        }
+
+        private static void ApplyPresetElement(object target, System.Xml.XmlElement element)
+        {
+            foreach (System.Xml.XmlElement child in element.SelectNodes("*"))
+            {
+                PropertyDescriptor property = TypeDescriptor.GetProperties(target)[child.Name];
+                if (property == null)
+                    continue;
+                if (child.SelectSingleNode("*") != null)
+                    ApplyPresetElement(property.GetValue(target), child);
+                else
+                    property.SetValue(target, property.Converter.ConvertFromInvariantString(child.InnerText));
+            }
         }
 
         public void ApplyPresetFromXml(string fileName)
         {
+            ApplyPresetFromXml(fileName, true);
         }
 
         private void Bind()
@@ -288,7 +316,9 @@ namespace Infragistics.Win.UltraWinGrid
         {
             foreach (PropertyDescriptor property in ListBindingHelper.GetListItemProperties(list))
             {
-                if (typeof(IList).IsAssignableFrom(property.PropertyType) && property.PropertyType != typeof(byte[]))
+                // A list property is a child band, except a column of a table that holds lists as values.
+                if (typeof(IList).IsAssignableFrom(property.PropertyType) && property.PropertyType != typeof(byte[])
+                    && !(TableOf(list) != null && TableOf(list).Columns.Contains(property.Name)))
                     continue;
                 band.Columns.AddBound(property);
             }
@@ -661,7 +691,7 @@ namespace Infragistics.Win.UltraWinGrid
                 activeCell = null;
             activeRow = row;
             if (previous != null && previous.DataChanged && !previous.IsDeleted)
-                previous.Update();
+                CommitLeftRow(previous);
             if (AfterRowActivate != null)
                 AfterRowActivate(this, EventArgs.Empty);
             OnLayoutChanged();
@@ -699,7 +729,21 @@ namespace Infragistics.Win.UltraWinGrid
         {
             base.OnLeave(e);
             if (activeRow != null && activeRow.DataChanged && !activeRow.IsDeleted)
-                activeRow.Update();
+                CommitLeftRow(activeRow);
+        }
+
+        /// <summary>A row being left is committed; an add row nothing was typed into is dropped.</summary>
+        private void CommitLeftRow(UltraGridRow row)
+        {
+            if (IsUntouchedAddRow(row))
+                row.CancelUpdate();
+            else
+                row.Update();
+        }
+
+        internal virtual bool IsUntouchedAddRow(UltraGridRow row)
+        {
+            return false;
         }
 
         #endregion
@@ -761,6 +805,9 @@ namespace Infragistics.Win.UltraWinGrid
             }
             if (value is UltraCalcValue)
                 return (UltraCalcValue)value;
+            // An empty cell counts as 0, as in a spreadsheet.
+            if (value == null || value is DBNull)
+                return new UltraCalcValue(0d);
             double? d = FormulaExpression.ToNumber(value);
             return d.HasValue ? new UltraCalcValue(d.Value) : UltraCalcValue.Error;
         }

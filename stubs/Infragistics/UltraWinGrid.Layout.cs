@@ -153,7 +153,10 @@ namespace Infragistics.Win.UltraWinGrid
 
         public int Count { get { return bands.Count; } }
 
-        public UltraGridBand this[int index] { get { return bands[index]; } }
+        /// <summary>
+        /// Band 0 exists before the grid is bound (callers set it up first); binding replaces it.
+        /// </summary>
+        public UltraGridBand this[int index] { get { if (index == 0 && bands.Count == 0) Add(string.Empty, null); return bands[index]; } }
 
         public UltraGridBand this[string key]
         {

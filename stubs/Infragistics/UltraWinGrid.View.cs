@@ -22,6 +22,7 @@ namespace Infragistics.Win.UltraWinGrid
         private bool syncPending;
         private bool columnsDirty;
         private bool syncing;
+        private UltraGridRow untouchedAddRow;
 
         public UltraGrid()
         {
@@ -65,10 +66,23 @@ namespace Infragistics.Win.UltraWinGrid
             view.CellValidating += View_CellValidating;
             view.CellEndEdit += View_CellEndEdit;
             view.CellMouseClick += View_CellMouseClick;
+            // Mono's view does not take the focus on a click by itself.
+            view.MouseDown += (sender, e) =>
+            {
+                if (!view.ContainsFocus)
+                    view.Focus();
+            };
             view.CellContentClick += View_CellContentClick;
             view.CurrentCellDirtyStateChanged += View_CurrentCellDirtyStateChanged;
             view.SelectionChanged += View_SelectionChanged;
             view.NewRowNeeded += View_NewRowNeeded;
+            // Mono's view raises no NewRowNeeded; entering its template line adds a row and raises this.
+            view.UserAddedRow += (sender, e) =>
+            {
+                // Only a user in the view adds, not the view moving its current cell after a reset.
+                if (view.ContainsFocus)
+                    View_NewRowNeeded(sender, null);
+            };
             view.CancelRowEdit += View_CancelRowEdit;
             view.UserDeletingRow += View_UserDeletingRow;
             view.DataError += (sender, e) => e.ThrowException = false;
@@ -117,7 +131,7 @@ namespace Infragistics.Win.UltraWinGrid
                         continue;
                     shownColumns.Add(column);
                     DataGridViewColumn c = column.Style == ColumnStyle.Button ? (DataGridViewColumn)new DataGridViewButtonColumn() : new DataGridViewTextBoxColumn();
-                    c.HeaderText = HeaderText(band, column);
+                    c.HeaderText = HeaderText(band, column, shownColumns.Count > 1 ? shownColumns[shownColumns.Count - 2] : null);
                     c.SortMode = DataGridViewColumnSortMode.NotSortable;
                     c.ValueType = typeof(string);
                     if (column.Width > 0)
@@ -130,7 +144,13 @@ namespace Infragistics.Win.UltraWinGrid
             }
             int lines = 1;
             foreach (DataGridViewColumn c in view.Columns)
-                lines = Math.Max(lines, c.HeaderText.Split('\n').Length);
+            {
+                // Each caption line takes as many lines as it wraps to in the column's width.
+                int wrapped = 0;
+                foreach (string part in c.HeaderText.Split('\n'))
+                    wrapped += Math.Max(1, (int)Math.Ceiling(TextRenderer.MeasureText(part.Trim(), view.Font).Width / (double)Math.Max(20, c.Width - 8)));
+                lines = Math.Max(lines, wrapped);
+            }
             view.ColumnHeadersHeight = Math.Max(22, lines * (view.Font.Height + 2) + 6);
             if (DisplayLayout.Bands.Count > 0)
             {
@@ -194,16 +214,22 @@ namespace Infragistics.Win.UltraWinGrid
             return false;
         }
 
-        /// <summary>The captions of the column's groups (outermost first) and, when shown, the column's own.</summary>
-        private static string HeaderText(UltraGridBand band, UltraGridColumn column)
+        /// <summary>
+        /// The captions of the column's groups (outermost first) and, when shown, the column's own; a group
+        /// the previous column is in too shows its caption only there (a blank line here).
+        /// </summary>
+        private static string HeaderText(UltraGridBand band, UltraGridColumn column, UltraGridColumn previous)
         {
             var parts = new List<string>();
             if (band.ColHeadersVisible && !string.IsNullOrEmpty(column.Header.Caption))
                 parts.Add(column.Header.Caption);
+            var previousGroups = new List<UltraGridGroup>();
+            for (UltraGridGroup g = previous == null ? null : previous.RowLayoutColumnInfo.ParentGroup ?? previous.Group; g != null && previousGroups.Count < 10; g = g.RowLayoutGroupInfo.ParentGroup == g ? null : g.RowLayoutGroupInfo.ParentGroup)
+                previousGroups.Add(g);
             for (UltraGridGroup g = column.RowLayoutColumnInfo.ParentGroup ?? column.Group; g != null && parts.Count < 10; g = g.RowLayoutGroupInfo.ParentGroup)
             {
                 if (!string.IsNullOrEmpty(g.Header.Caption))
-                    parts.Insert(0, g.Header.Caption);
+                    parts.Insert(0, previousGroups.Contains(g) ? string.Empty : g.Header.Caption);
                 if (g.RowLayoutGroupInfo.ParentGroup == g)
                     break;
             }
@@ -329,6 +355,10 @@ namespace Infragistics.Win.UltraWinGrid
             if (rowIndex < 0 || rowIndex >= shownRows.Count || columnIndex < 0 || columnIndex >= shownColumns.Count)
                 return null;
             UltraGridRow row = shownRows[rowIndex];
+            // A row removed by a list reset (e.g. a table refilled on save) until the deferred sync.
+            var drv = row.ListObject as System.Data.DataRowView;
+            if (drv != null && !drv.IsNew && drv.Row.RowState == System.Data.DataRowState.Detached)
+                return null;
             return shownColumns[columnIndex].Band == row.Band ? row.Cells[shownColumns[columnIndex]] : null;
         }
 
@@ -439,6 +469,8 @@ namespace Infragistics.Win.UltraWinGrid
         {
             if (cell.ValueListResolved != null)
                 return cell.Column.ButtonDisplayStyle == ButtonDisplayStyle.Always || cell.Activated;
+            if (cell.Column.Style == ColumnStyle.EditButton)
+                return cell.Column.ButtonDisplayStyle == ButtonDisplayStyle.Always || cell.Activated;
             var editor = (cell.Editor ?? cell.Column.Editor) as EditorWithText;
             if (editor == null || editor.ButtonsRight.Count == 0)
                 return false;
@@ -503,9 +535,9 @@ namespace Infragistics.Win.UltraWinGrid
                 e.Cancel = true;
                 return;
             }
+            EditText = cell.Text;
             InEditMode = true;
             EditCancelled = false;
-            EditText = cell.Text;
             RaiseAfterEnterEditMode();
         }
 
@@ -560,6 +592,13 @@ namespace Infragistics.Win.UltraWinGrid
             object value;
             if (Parse(cell, Convert.ToString(e.Value), out value) == null)
                 SetCellValue(cell, value, true);
+            if (cell.Row == untouchedAddRow)
+                untouchedAddRow = null;
+        }
+
+        internal override bool IsUntouchedAddRow(UltraGridRow row)
+        {
+            return row == untouchedAddRow;
         }
 
         private void View_CellEndEdit(object sender, DataGridViewCellEventArgs e)
@@ -629,7 +668,10 @@ namespace Infragistics.Win.UltraWinGrid
                 return;
             RaiseClickCell(cell);
             Rectangle bounds = view.GetCellDisplayRectangle(e.ColumnIndex, e.RowIndex, false);
-            if (!ShowsButton(cell) || e.X < bounds.Width - ButtonWidth - 1)
+            // A list-only cell (DropDownList/DropDownValidate) drops its list on a click anywhere in it.
+            ColumnStyle style = cell.Style != ColumnStyle.Default ? cell.Style : cell.Column.Style;
+            bool listOnly = cell.ValueListResolved != null && (style == ColumnStyle.DropDownList || style == ColumnStyle.DropDownValidate);
+            if (!listOnly && (!ShowsButton(cell) || e.X < bounds.Width - ButtonWidth - 1))
                 return;
             var editor = (cell.Editor ?? cell.Column.Editor) as EditorWithText;
             if (editor != null && editor.ButtonsRight.Count > 0)
@@ -643,6 +685,12 @@ namespace Infragistics.Win.UltraWinGrid
                         button.PerformClick(cell);
                     break;
                 }
+                RaiseCellEvent("ClickCellButton", cell);
+            }
+            else if (cell.Column.Style == ColumnStyle.EditButton && cell.ValueListResolved == null)
+            {
+                // The handler sets the cell's value; an open editor would write its old text back.
+                view.EndEdit();
                 RaiseCellEvent("ClickCellButton", cell);
             }
             else if (cell.ValueListResolved != null && cell.CanEnterEditMode && RaiseBeforeCellListDropDown(cell))
@@ -695,7 +743,12 @@ namespace Infragistics.Win.UltraWinGrid
                     valueList.SelectedItemIndex = index;
                 else if (dropDown != null)
                     dropDown.ActiveRow = dropDown.SelectedRow = dropDown.FindRow(items[index].Key);
+                // An open text editor shows the pick, so that leaving the cell keeps it.
+                if (view.EditingControl != null)
+                    view.EditingControl.Text = items[index].Value;
                 SetCellValue(cell, items[index].Key, true);
+                if (cell.Row == untouchedAddRow)
+                    untouchedAddRow = null;
                 RaiseCellEvent("CellListSelect", cell);
                 RaiseCellEvent("AfterCellListCloseUp", cell);
             };
@@ -721,12 +774,20 @@ namespace Infragistics.Win.UltraWinGrid
         private void View_NewRowNeeded(object sender, DataGridViewRowEventArgs e)
         {
             if (ActiveRow != null && ActiveRow.IsAddRow && shownRows.Contains(ActiveRow))
-                return;
+            {
+                // Moving from the add row to the template line commits the add row first.
+                if (view.CurrentCell == null || shownRows.IndexOf(ActiveRow) == view.CurrentCell.RowIndex || !ActiveRow.Update())
+                    return;
+            }
             UltraGridRow row = AddNewRow();
             if (row != null)
             {
                 shownRows.Add(row);
                 RaiseInitializeTemplateAddRow(row);
+                untouchedAddRow = row;
+                // The cell entered on the template line is the new row's active cell.
+                if (view.CurrentCell != null && view.CurrentCell.RowIndex == shownRows.Count - 1)
+                    ActiveCell = CellAt(view.CurrentCell.RowIndex, view.CurrentCell.ColumnIndex);
             }
         }
 

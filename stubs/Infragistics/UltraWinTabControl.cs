@@ -318,6 +318,16 @@ namespace Infragistics.Win.UltraWinTabControl
         internal void TabAdded(UltraTab tab)
         {
             if (tab.TabPage != null && tab.TabPage.Parent != this) Controls.Add(tab.TabPage);
+            // The first tab is selected silently and announced once the code adding it has finished: by
+            // OnCreateControl before the control is created, by a posted call after.
+            if (selectedTab == null && tab.Visible && (!Created || IsHandleCreated))
+            {
+                selectedTab = tab;
+                if (Created) BeginInvoke((MethodInvoker)delegate
+                {
+                    if (selectedTab == tab && SelectedTabChanged != null) SelectedTabChanged(this, new SelectedTabChangedEventArgs(tab, null));
+                });
+            }
             if (selectedTab == null && tab.Visible) Select(tab);
             else ShowPages();
         }
@@ -418,6 +428,8 @@ namespace Infragistics.Win.UltraWinTabControl
         {
             base.OnCreateControl();
             PlaceSharedControls();
+            // The tab selected while the designer code ran is announced once the control is created.
+            if (selectedTab != null && SelectedTabChanged != null) SelectedTabChanged(this, new SelectedTabChangedEventArgs(selectedTab, null));
         }
 
         protected override void OnLayout(LayoutEventArgs levent)

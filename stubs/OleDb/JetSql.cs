@@ -165,6 +165,8 @@ namespace System.Data.OleDb
                 RewriteTypes(tokens, first == "ALTER");
             if (first == "UPDATE")
                 RewriteUpdateJoin(tokens);
+            if (first == "SELECT")
+                RewriteUnionOrder(tokens);
 
             return Join(tokens, 0, tokens.Count);
         }
@@ -231,7 +233,14 @@ namespace System.Data.OleDb
                         if (i < sql.Length && (sql[i] == '+' || sql[i] == '-')) i++;
                         while (i < sql.Length && char.IsDigit(sql[i])) i++;
                     }
-                    tokens.Add(new Token(Kind.Number, sql.Substring(start, i - start)));
+                    if (i < sql.Length && (char.IsLetter(sql[i]) || sql[i] == '_'))
+                    {
+                        // A name that starts with a digit (the table 3B_matrix), which Jet takes unquoted.
+                        while (i < sql.Length && (char.IsLetterOrDigit(sql[i]) || sql[i] == '_')) i++;
+                        tokens.Add(new Token(Kind.Name, "[" + sql.Substring(start, i - start) + "]"));
+                    }
+                    else
+                        tokens.Add(new Token(Kind.Number, sql.Substring(start, i - start)));
                 }
                 else if (c == '?')
                 {
@@ -461,6 +470,39 @@ namespace System.Data.OleDb
         #endregion
 
         #region Helpers
+
+        /// <summary>
+        /// … UNION … ORDER BY name → ORDER BY n: SQLite matches the ORDER BY of a compound SELECT
+        /// only against output names it can resolve, Jet against the first SELECT's column names.
+        /// </summary>
+        private static void RewriteUnionOrder(List<Token> tokens)
+        {
+            int depth = 0, union = -1, order = -1, from = -1;
+            List<string> names = new List<string>();
+            string last = null;
+            for (int i = 0; i < tokens.Count; i++)
+            {
+                if (tokens[i].Is("(")) depth++;
+                else if (tokens[i].Is(")")) depth--;
+                else if (depth > 0) continue;
+                else if (tokens[i].Is("UNION")) union = i;
+                else if (tokens[i].Is("ORDER") && union >= 0) order = i;
+                else if (from < 0 && (tokens[i].Is(",") || tokens[i].Is("FROM")))
+                {
+                    names.Add(last);
+                    if (tokens[i].Is("FROM")) from = i;
+                }
+                else if (from < 0 && (tokens[i].Kind == Kind.Word || tokens[i].Kind == Kind.Name))
+                    last = tokens[i].Value.Trim('[', ']');
+            }
+            for (int i = order + 1; order >= 0 && i < tokens.Count; i++)
+            {
+                int prev = Prev(tokens, i), next = Next(tokens, i);
+                int index = names.FindIndex(n => string.Equals(n, tokens[i].Value.Trim('[', ']'), StringComparison.OrdinalIgnoreCase));
+                if (index >= 0 && (tokens[prev].Is(",") || tokens[prev].Is("BY")) && (next < 0 || !tokens[next].Is(".")))
+                    tokens[i] = new Token(Kind.Number, (index + 1).ToString());
+            }
+        }
 
         private static int Prev(List<Token> tokens, int i)
         {

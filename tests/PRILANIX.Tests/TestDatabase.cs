@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using Xunit;
 
@@ -15,8 +16,13 @@ namespace PRILANIX.Tests
         public static User CreateNew(string name, short year = 2020)
         {
             if (Program.Translator == null)
+            {
+                // The texts are made anew from the shipped translations.sql.
+                File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "translations.db"));
                 Program.OpenTranslator();
-            string file = Path.Combine(Path.GetTempPath(), "prilanix-" + name + ".mdb");
+            }
+            string file = Path.Combine(Path.GetTempPath(), "prilanix-" + System.Diagnostics.Process.GetCurrentProcess().Id + "-" + name + ".mdb");
+            DatabaseManager.Instance.CloseDatabase();
             DatabaseManager.Instance.CreateDatabase(file);
             DatabaseManager.Instance.OpenDatabase(file);
             SharedItems.Instance.Load();

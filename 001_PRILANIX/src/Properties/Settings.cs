@@ -105,6 +105,17 @@ namespace PRILANIX.Properties
             set { this["OpenDbAtStartup"] = value; }
         }
 
+        /// <summary>
+        /// The database opened last, which OpenDbAtStartup opens again at the start.
+        /// </summary>
+        [UserScopedSetting]
+        [DefaultSettingValue("")]
+        public string LastUsedDatabase
+        {
+            get { return (string)this["LastUsedDatabase"]; }
+            set { this["LastUsedDatabase"] = value; }
+        }
+
         [UserScopedSetting]
         [DefaultSettingValue("True")]
         public bool ShowLoginDialogAfterDbOpen

@@ -1,0 +1,421 @@
+using System.Collections;
+using System.Data;
+using Xunit;
+
+namespace PRILANIX.Tests.Worksheets
+{
+    /// <summary>
+    /// AFOLU worksheets 3.A (livestock) and 3.B (land): rows saved and loaded through the worksheet's
+    /// own save path, and the emissions it computes from them.
+    /// </summary>
+    public class Afolu3A3BTests
+    {
+        [Fact]
+        public void EntericFermentation3A1()
+        {
+            IpccDataTable table;
+            IWorksheet ws = TestDatabase.OpenWorksheet("worksheet_3A1", "3.A.1.a.i", GasId.CH4, out table);
+            // The livestock manager creates the worksheet rows of each new animal type.
+            AddLivestock(1, "Dairy A", 100);
+            AddLivestock(1, "Dairy B", 50);
+
+            table = TestDatabase.Reload(ws, "worksheet_3A1");
+            Assert.Equal(2, table.Rows.Count);
+            table.AcceptChanges();
+            table.Rows[0]["ef_value"] = 128.0;
+            table.Rows[1]["ef_value"] = 128.0;
+            ws.SaveIpccDataTable(table);
+
+            Assert.Equal(128.0, (double)TestDatabase.Reload(ws, "worksheet_3A1").Rows[1]["ef_value"], 9);
+            // (100 + 50) head * 128 kg CH4/head = 19200 kg = 0.0192 Gg
+            Emission emission = ws.ComputeEmissions(2020, new ArrayList { "3.A.1.a.i" }, GasId.CH4);
+            Assert.Equal(0.0192, emission.ToGg().Value, 9);
+        }
+
+        [Fact]
+        public void ManureManagementN2O3A2()
+        {
+            IpccDataTable table;
+            IWorksheet ws = TestDatabase.OpenWorksheet("worksheet_3A2", "3.A.2.a.i", GasId.N2O, out table);
+            // One region with 100 dairy cows of 600 kg excreting 0.5 kg N/(1000 kg day), their manure
+            // in two systems: 60 % and 40 %.
+            AddRegionAnimalsAndSystems(false, 0.6, 0.4);
+
+            table = TestDatabase.Reload(ws, "worksheet_3A2");
+            Assert.Equal(2, table.Rows.Count);
+            table.AcceptChanges();
+            table.Rows[0]["ef_value"] = 0.005;
+            table.Rows[1]["ef_value"] = 0.02;
+            ws.SaveIpccDataTable(table);
+
+            Assert.Equal(0.02, (double)TestDatabase.Reload(ws, "worksheet_3A2").Rows[1]["ef_value"], 9);
+            // Nex = 0.5 * 600 / 1000 * 365 = 109.5 kg N/head; 100 * 109.5 * (0.6 * 0.005 + 0.4 * 0.02)
+            // = 120.45 kg N2O-N * 44 / 28 = 189.2785714 kg N2O
+            Emission emission = ws.ComputeEmissions(2020, new ArrayList { "3.A.2.a.i" }, GasId.N2O);
+            Assert.Equal(189.2785714e-6, emission.ToGg().Value, 12);
+        }
+
+        [Fact]
+        public void ManureManagementCH43A2()
+        {
+            IpccDataTable table;
+            IWorksheet ws = TestDatabase.OpenWorksheet("worksheet_3A2_CH4", "3.A.2.a.i", GasId.CH4, out table);
+            int region = AddRegionAnimalsAndSystems(false, 1.0);
+            int livestock = AddLivestock(1, "Dairy B", 50, 500, 0.5);
+            ws3ACalculations calc = (ws3ACalculations)WSManager.CreateWSByName("worksheet_3A_calculations");
+            DataTable animals = new DataTable();
+            calc.InitializeAnimalsTable(animals);
+            calc.AddAnimalRow(animals.Rows.Add(null, region, livestock, 50));
+
+            table = TestDatabase.Reload(ws, "worksheet_3A2_CH4");
+            Assert.Equal(2, table.Rows.Count);
+            table.AcceptChanges();
+            table.Rows[0]["ef_value"] = 21.0;
+            table.Rows[1]["ef_value"] = 21.0;
+            ws.SaveIpccDataTable(table);
+
+            Assert.Equal(21.0, (double)TestDatabase.Reload(ws, "worksheet_3A2_CH4").Rows[1]["ef_value"], 9);
+            // (100 + 50) head * 21 kg CH4/head = 3150 kg = 0.00315 Gg
+            Emission emission = ws.ComputeEmissions(2020, new ArrayList { "3.A.2.a.i" }, GasId.CH4);
+            Assert.Equal(0.00315, emission.ToGg().Value, 12);
+        }
+
+        [Fact]
+        public void ManagedManureNitrogen3A_NApplied()
+        {
+            IpccDataTable table;
+            ws3ANApplied ws = (ws3ANApplied)TestDatabase.OpenWorksheet("worksheet_3A_napplied", "3.A.2.a.i", GasId.N2O, out table);
+            // The manure of the 100 cows in daily spread (60 %) and solid storage (40 %).
+            AddRegionAnimalsAndSystems(true, 0.6, 0.4);
+            // The sheet keeps no rows of its own, only its remark.
+            ws.WorksheetRemark = "two systems";
+            ws.SaveWorksheetRemark();
+
+            Assert.Equal("two systems", TestDatabase.Reload(ws, "worksheet_3A_napplied").WorksheetRemark);
+            // 100 head * 0.5 * 600 / 1000 * 365 kg N/head * (0.6 + 0.4) = 10950 kg N, nothing lost
+            int inventoryId = SharedItems.Instance.CurrentInventory.InventoryId;
+            Assert.Equal(10950.0, ws.GetManagedManureNforAllMMSExceptPRP(inventoryId, SharedItems.Instance.Country.Code), 9);
+        }
+
+        [Fact]
+        public void CroplandBiomass3B2_1()
+        {
+            IWorksheet ws = OpenLandWorksheet("worksheet_3B2_1", "3.B.2.a");
+            // Cropland remaining cropland: the seeded cropland type and a new perennial one of another
+            // climate region each give one row.
+            AddCustomLandType(new CustomLandTypeCropland(-1, CommonData(2, "Orchards")) { PerennialCrops = true });
+
+            IpccDataTable table = TestDatabase.Reload(ws, "worksheet_3B2_1");
+            Assert.Equal(2, table.Rows.Count);
+            table.AcceptChanges();
+            table.Rows[0]["growth_rate"] = 100.0;
+            table.Rows[0]["cs_removed"] = 40.0;
+            table.Rows[1]["growth_rate"] = 20.0;
+            ws.SaveIpccDataTable(table);
+
+            Assert.Equal(40.0, (double)TestDatabase.Reload(ws, "worksheet_3B2_1").Rows[0]["cs_removed"], 9);
+            // -(100 + 20 - 40) t C * 44 / 12 = -293.333 t CO2 = -0.293333 Gg
+            Emission emission = ws.ComputeEmissions(2020, new ArrayList { "3.B.2.a" }, GasId.CO2);
+            Assert.Equal(-0.2933333333, emission.ToGg().Value, 9);
+        }
+
+        [Fact]
+        public void AreaEntryAndMatrix3B()
+        {
+            IWorksheet ws = OpenLandWorksheet("worksheet_3B_AET", "3.B.1.a");
+            ICustomLandType plantation = AddForestAreas(ws, 1000.0, 500.0);
+
+            Assert.Equal(500.0, (double)TestDatabase.Reload(ws, "worksheet_3B_AET").Rows[1]["2020"], 9);
+            // Forest land remaining forest land: 1000 ha stay seeded forest (id 1), 500 ha stay plantation.
+            AFOLUMatrixDataTable matrix = new AFOLUMatrixDataTable().FillData(false);
+            DataRow plantationRow = matrix.Select("land_type_id = 1 AND land_type_custom_id = " + plantation.Id)[0];
+            Assert.Equal(500.0, (double)plantationRow["1_" + plantation.Id], 9);
+            Assert.Equal(500.0, (double)plantationRow["sum_final"], 9);
+            DataRow initial = matrix.Select("tag = 'sumInitial'")[0];
+            Assert.Equal(1000.0, (double)initial["1_1"], 9);
+            Assert.Equal(1500.0, (double)initial["sum_final"], 9);
+        }
+
+        [Fact]
+        public void AnnualAreaAndMatrix3B_AAT()
+        {
+            IWorksheet ws = OpenLandWorksheet("worksheet_3B_AAT", "3.B.2.a");
+            ICustomLandType orchards = AddCustomLandType(new CustomLandTypeCropland(-1, CommonData(2, "Orchards")));
+            IpccDataTable table = TestDatabase.Reload(ws, "worksheet_3B_AAT");
+            Assert.Equal(2, table.Rows.Count);
+            table.AcceptChanges();
+            table.Rows[0]["area_change"] = 10.0;
+            table.Rows[1]["area_change"] = 5.0;
+            ws.SaveIpccDataTable(table);
+
+            Assert.Equal(5.0, (double)TestDatabase.Reload(ws, "worksheet_3B_AAT").Rows[1]["area_change"], 9);
+            // The annual view of the matrix: 10 ha of seeded cropland (id 1) and 5 ha of orchards stay cropland.
+            AFOLUMatrixDataTable matrix = new AFOLUMatrixDataTable().FillData(true);
+            Assert.Equal(5.0, (double)matrix.Select("land_type_id = 2 AND land_type_custom_id = " + orchards.Id)[0]["2_" + orchards.Id], 9);
+            Assert.Equal(15.0, (double)matrix.Select("tag = 'sumInitial'")[0]["sum_final"], 9);
+        }
+
+        [Fact]
+        public void ForestBiomassIncrease3B1_1()
+        {
+            AddForestAreas(OpenLandWorksheet("worksheet_3B_AET", "3.B.1.a"), 1000.0, 500.0);
+            IWorksheet ws = WSManager.CreateWSByName("worksheet_3B1_1");
+            IpccDataTable table = TestDatabase.Reload(ws, "worksheet_3B1_1");
+            Assert.Equal(2, table.Rows.Count);
+            table.AcceptChanges();
+            table.Rows[0]["documentation"] = "national forest inventory";
+            table.Rows[1]["documentation"] = "plantation survey";
+            ws.SaveIpccDataTable(table);
+
+            Assert.Equal("plantation survey", TestDatabase.Reload(ws, "worksheet_3B1_1").Rows[1]["documentation"]);
+            // Only the plantation has a growth: 500 ha * 5 t dm/ha * (1 + 0.2) * 0.47 t C/t dm = 1410 t C,
+            // a removal of 1410 * 44 / 12 = 5170 t CO2 = -5.17 Gg
+            Emission emission = ws.ComputeEmissions(2020, new ArrayList { "3.B.1.a" }, GasId.CO2);
+            Assert.Equal(-5.17, emission.ToGg().Value, 9);
+        }
+
+        [Fact]
+        public void WoodRemovals3B1_2()
+        {
+            IWorksheet ws = OpenLandWorksheet("worksheet_3B1_2", "3.B.1.a");
+            AddPlantation();
+            IpccDataTable table = TestDatabase.Reload(ws, "worksheet_3B1_2");
+            Assert.Equal(2, table.Rows.Count);
+            table.AcceptChanges();
+            table.Rows[0]["annual_wood_removal"] = 100.0;
+            table.Rows[1]["annual_wood_removal"] = 200.0;
+            ws.SaveIpccDataTable(table);
+
+            Assert.Equal(200.0, (double)TestDatabase.Reload(ws, "worksheet_3B1_2").Rows[1]["annual_wood_removal"], 9);
+            // The seeded forest type has no BCEF; 200 m3 * 1.2 * (1 + 0.2) * 0.47 = 135.36 t C lost,
+            // 135.36 * 44 / 12 = 496.32 t CO2 = 0.49632 Gg
+            Emission emission = ws.ComputeEmissions(2020, new ArrayList { "3.B.1.a" }, GasId.CO2);
+            Assert.Equal(0.49632, emission.ToGg().Value, 9);
+        }
+
+        [Fact]
+        public void GrasslandSoilCarbon3B3_1()
+        {
+            IWorksheet areaEntry = OpenLandWorksheet("worksheet_3B_AET", "3.B.3.b.ii");
+            // Cropland (F_LU 0.69) turned into grassland (SOCref 50 t C/ha, all factors 1), beside the
+            // seeded cropland turned into the seeded grassland.
+            AddCustomLandType(new CustomLandTypeCropland(-1, CommonData(2, "Tilled")) { RelativeStockChangeFactorLandUse = 0.69 });
+            AddCustomLandType(new CustomLandTypeGrassland(-1, CommonData(3, "Pasture")) { ReferenceCarbonStock = 50.0 });
+            EnterAreas(areaEntry, 100.0, 200.0);
+
+            IWorksheet ws = WSManager.CreateWSByName("worksheet_3B3_1");
+            IpccDataTable table = TestDatabase.Reload(ws, "worksheet_3B3_1");
+            Assert.Equal(2, table.Rows.Count);
+            table.AcceptChanges();
+            table.Rows[0]["documentation"] = "no period given";
+            table.Rows[1]["time_period"] = (short)20;
+            ws.SaveIpccDataTable(table);
+
+            Assert.Equal((short)20, TestDatabase.Reload(ws, "worksheet_3B3_1").Rows[1]["time_period"]);
+            // A row without a time period counts nothing; 200 ha * (50 * 1 - 50 * 0.69) t C/ha / 20 yr
+            // = 155 t C gained, 155 * 44 / 12 = 568.333 t CO2 removed = -0.568333 Gg
+            Emission emission = ws.ComputeEmissions(2020, new ArrayList { "3.B.3.b.ii" }, GasId.CO2);
+            Assert.Equal(-0.5683333333, emission.ToGg().Value, 9);
+        }
+
+        [Fact]
+        public void PeatExtractionN2O3B4_4()
+        {
+            IWorksheet ws = OpenLandWorksheet("worksheet_3B4_4", "3.B.4.a.i");
+            // Two peatlands of different climate regions, each remaining itself.
+            AddCustomLandType(new CustomLandTypeWetland(-1, CommonData(4, "Raised bog"))
+                { CustomWetlandType = CustomLandTypeWetland.WetlandType.Peatland, DefaultEFValueN2O = 1.8 });
+            LandTypeCommonData fen = CommonData(4, "Fen");
+            fen.ClimateRegion = ManagersAfolu.MngClimateRegion.GetItem(2);
+            AddCustomLandType(new CustomLandTypeWetland(-1, fen)
+                { CustomWetlandType = CustomLandTypeWetland.WetlandType.Peatland, DefaultEFValueN2O = 0.3 });
+
+            IpccDataTable table = TestDatabase.Reload(ws, "worksheet_3B4_4");
+            Assert.Equal(2, table.Rows.Count);
+            table.AcceptChanges();
+            table.Rows[0]["area_rich"] = 100.0;
+            table.Rows[1]["area_rich"] = 50.0;
+            ws.SaveIpccDataTable(table);
+
+            Assert.Equal(50.0, (double)TestDatabase.Reload(ws, "worksheet_3B4_4").Rows[1]["area_rich"], 9);
+            // (100 ha * 1.8 + 50 ha * 0.3) kg N2O-N/ha * 44 / 28 = 306.4285714 kg N2O
+            Emission emission = ws.ComputeEmissions(2020, new ArrayList { "3.B.4.a.i" }, GasId.N2O);
+            Assert.Equal(306.4285714e-6, emission.ToGg().Value, 12);
+        }
+
+        [Fact]
+        public void SettlementsOrganicSoils3B5_1()
+        {
+            IWorksheet ws = OpenLandWorksheet("worksheet_3B5_1", "3.B.5.a");
+            // Two settlements on organic soil (soil type 7) of different climate regions, each remaining itself.
+            LandTypeCommonData town = CommonData(5, "Town on peat");
+            town.SoilType = ManagersAfolu.MngSoilType.GetItem(7);
+            AddCustomLandType(new CustomLandTypeSettlement(-1, town) { AnnualEmissionFactor = 2.5 });
+            LandTypeCommonData village = CommonData(5, "Village on peat");
+            village.SoilType = ManagersAfolu.MngSoilType.GetItem(7);
+            village.ClimateRegion = ManagersAfolu.MngClimateRegion.GetItem(2);
+            AddCustomLandType(new CustomLandTypeSettlement(-1, village) { AnnualEmissionFactor = 1.0 });
+
+            IpccDataTable table = TestDatabase.Reload(ws, "worksheet_3B5_1");
+            Assert.Equal(2, table.Rows.Count);
+            table.AcceptChanges();
+            table.Rows[0]["area"] = 10.0;
+            table.Rows[1]["area"] = 20.0;
+            ws.SaveIpccDataTable(table);
+
+            Assert.Equal(20.0, (double)TestDatabase.Reload(ws, "worksheet_3B5_1").Rows[1]["area"], 9);
+            // (10 ha * 2.5 + 20 ha * 1.0) t C/ha lost = 45 t C, 45 * 44 / 12 = 165 t CO2 = 0.165 Gg
+            Emission emission = ws.ComputeEmissions(2020, new ArrayList { "3.B.5.a" }, GasId.CO2);
+            Assert.Equal(0.165, emission.ToGg().Value, 9);
+        }
+
+        [Fact]
+        public void OtherLandBiomass3B6_1()
+        {
+            IWorksheet ws = OpenLandWorksheet("worksheet_3B6_1", "3.B.6.b.iii");
+            // Grassland turned into other land, beside the seeded grassland turned into the seeded other land.
+            AddCustomLandType(new CustomLandTypeGrassland(-1, CommonData(3, "Pasture")));
+            AddCustomLandType(new CustomLandTypeOtherLand(-1, CommonData(6, "Bare rock")));
+            IpccDataTable table = TestDatabase.Reload(ws, "worksheet_3B6_1");
+            Assert.Equal(2, table.Rows.Count);
+            table.AcceptChanges();
+            table.Rows[0]["cs_removed"] = 30.0;
+            table.Rows[1]["cs_removed"] = 12.0;
+            ws.SaveIpccDataTable(table);
+
+            Assert.Equal(12.0, (double)TestDatabase.Reload(ws, "worksheet_3B6_1").Rows[1]["cs_removed"], 9);
+            // No annual area is entered, so only the removed stocks count: (30 + 12) t C lost,
+            // 42 * 44 / 12 = 154 t CO2 = 0.154 Gg
+            Emission emission = ws.ComputeEmissions(2020, new ArrayList { "3.B.6.b.iii" }, GasId.CO2);
+            Assert.Equal(0.154, emission.ToGg().Value, 9);
+        }
+
+        /// <summary>
+        /// A forest plantation of another climate region than the seeded forest land type, and the area
+        /// of both that remains forest entered in the area entry table.
+        /// </summary>
+        private static ICustomLandType AddForestAreas(IWorksheet areaEntry, double forestArea, double plantationArea)
+        {
+            ICustomLandType plantation = AddPlantation();
+            EnterAreas(areaEntry, forestArea, plantationArea);
+            return plantation;
+        }
+
+        /// <summary>
+        /// A forest plantation of climate region 1: growth 5 t d.m./ha/yr, BCEF 1.2, R 0.2, CF 0.47.
+        /// </summary>
+        private static ICustomLandType AddPlantation()
+        {
+            CustomLandTypeForest plantation = new CustomLandTypeForest(-1, CommonData(1, "Plantation"), -1, true, -1, -1, -1, -1, -1);
+            plantation.EcosystemType = new EcosystemType { Id = 1 };
+            plantation.AgeClass = new AgeClass { Id = 1 };
+            plantation.GrowingStockLevel = new GrowingStockLevel { Id = 1 };
+            plantation.AboveGroundGrowthBiomass = 5.0;
+            plantation.BCEF = 1.2;
+            plantation.Ratio = 0.2;
+            plantation.CarbonFraction = 0.47;
+            return AddCustomLandType(plantation);
+        }
+
+        /// <summary>
+        /// Enters the 2020 areas of the two transitions of the area entry table.
+        /// </summary>
+        private static void EnterAreas(IWorksheet areaEntry, double seededArea, double newArea)
+        {
+            IpccDataTable table = TestDatabase.Reload(areaEntry, "worksheet_3B_AET");
+            Assert.Equal(2, table.Rows.Count);
+            table.AcceptChanges();
+            table.Rows[0]["2020"] = seededArea;
+            table.Rows[1]["2020"] = newArea;
+            areaEntry.SaveIpccDataTable(table);
+        }
+
+        /// <summary>
+        /// Opens a 3.B worksheet on a new database; the category's land types are read first, as
+        /// its view does.
+        /// </summary>
+        private static IWorksheet OpenLandWorksheet(string worksheet, string ipccCode)
+        {
+            TestDatabase.CreateNew(worksheet);
+            SharedItems.Instance.IpccCategory = Managers.MngIpccCategory.GetItem(ipccCode);
+            SharedItems.Instance.IpccCategory.FillLandTypeConversionData();
+            SharedItems.Instance.Gas = Managers.MngGas.GetItem(GasId.CO2);
+            SharedItems.Instance.Worksheet = worksheet;
+            return WSManager.CreateWSByName(worksheet);
+        }
+
+        /// <summary>
+        /// Managed land of climate region 1 and soil type 1, as the land-type manager creates it.
+        /// </summary>
+        private static LandTypeCommonData CommonData(int landTypeId, string name)
+        {
+            return new LandTypeCommonData(SharedItems.Instance.Country, Managers.MngLandType.GetItem(landTypeId), name, true,
+                ManagersAfolu.MngClimateRegion.GetItem(1), ManagersAfolu.MngSoilType.GetItem(1));
+        }
+
+        /// <summary>
+        /// Saves a new custom land type and adds it to its land type, as the land-type manager does.
+        /// </summary>
+        private static ICustomLandType AddCustomLandType(ICustomLandType customLandType)
+        {
+            customLandType.Save();
+            Managers.MngLandType.GetItem(customLandType.LandTypeCommonData.LandType.Id).ListCustomLandType.Add(customLandType);
+            return customLandType;
+        }
+
+        /// <summary>
+        /// As the livestock manager and the 3.A calculations sheet do: a region, 100 dairy cows
+        /// in it and a manure system per fraction of their manure: new country systems, or the default
+        /// systems after the first (pasture) as the livestock manager lists them; gives the region's record id.
+        /// </summary>
+        private static int AddRegionAnimalsAndSystems(bool defaultSystems, params double[] fractions)
+        {
+            LivestockManager manager = new LivestockManager();
+            int livestock = AddLivestock(1, "Dairy A", 100, 600, 0.5);
+            DataTable regions = new DataTable();
+            manager.tableRegionsInitialize(regions);
+            DataRow region = regions.Rows.Add(null, "Lowland", 15.0);
+            manager.SaveRegionsChanges(regions);
+
+            ws3ACalculations calc = (ws3ACalculations)WSManager.CreateWSByName("worksheet_3A_calculations");
+            DataTable wsRegions = new DataTable();
+            calc.InitializeRegionsTable(wsRegions);
+            DataRow wsRegion = wsRegions.Rows.Add(null, region["id"]);
+            calc.AddRegionRow(wsRegion);
+            DataTable animals = new DataTable();
+            calc.InitializeAnimalsTable(animals);
+            DataRow animal = animals.Rows.Add(null, wsRegion["record_id"], livestock, 100);
+            calc.AddAnimalRow(animal);
+
+            DataTable systems = new DataTable();
+            manager.tableCustomMMSInitialize(systems);
+            if (defaultSystems)
+                manager.LoadCustomMMS(systems);
+            DataTable mms = new DataTable();
+            calc.InitializeMMSTable(mms);
+            for (int i = 0; i < fractions.Length; i++)
+            {
+                DataRow system = defaultSystems ? systems.Rows[i + 1] : systems.Rows.Add(null, "System " + i);
+                manager.SaveCustomMMSChanges(systems);
+                calc.AddMMSRow(mms.Rows.Add(null, animal["record_id"], system["id"], null, fractions[i]));
+            }
+            return (int)wsRegion["record_id"];
+        }
+
+        private static int AddLivestock(int categoryId, string type, int amount, double mass = 0, double rate = 0)
+        {
+            LivestockManager manager = new LivestockManager();
+            DataTable livestock = new DataTable();
+            manager.tableLivestockInitialize(livestock);
+            DataRow row = livestock.NewRow();
+            row["livestock_category_id"] = categoryId;
+            row["livestock_type"] = type;
+            row["amount"] = amount;
+            row["mass"] = mass;
+            row["excretion_rate"] = rate;
+            livestock.Rows.Add(row);
+            manager.SaveLivestockChanges(livestock);
+            return (int)row["id"];
+        }
+    }
+}
