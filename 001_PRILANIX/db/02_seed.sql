@@ -248,7 +248,7 @@ INSERT INTO gwp_value (gwp_type_id, gas_id, gas_name, gas_abbr, gwp_value) VALUE
 INSERT INTO gwp_value (gwp_type_id, gas_id, gas_name, gas_abbr, gwp_value) VALUES (5, 75, 'Sulphur dioxide', 'SO2', NULL);
 
 -- Notation keys
-INSERT INTO notation_keys (notation_key_id, notation_key, definition, explanation) VALUES (1, 'NO', 'Not Occurring', 'For activities or processes in a particular source or sink category that do not occur within a country.');
+INSERT INTO notation_keys (notation_key_id, notation_key, definition, explanation) VALUES (6, 'NO', 'Not Occurring', 'For activities or processes in a particular source or sink category that do not occur within a country.');
 INSERT INTO notation_keys (notation_key_id, notation_key, definition, explanation) VALUES (2, 'NE', 'Not Estimated', 'For activity data and/or emissions by sources and removals by sinks of greenhouse gases which have not been estimated but for which a corresponding activity may occur within a country.');
 INSERT INTO notation_keys (notation_key_id, notation_key, definition, explanation) VALUES (3, 'NA', 'Not Applicable', 'Used for activities in a given source/sink category that do occur within the country but do not result in emissions or removals of a specific gas.');
 INSERT INTO notation_keys (notation_key_id, notation_key, definition, explanation) VALUES (4, 'IE', 'Included Elsewhere', 'For emissions by sources and removals by sinks of greenhouse gases estimated but included elsewhere in the inventory instead of the expected source/sink category.');

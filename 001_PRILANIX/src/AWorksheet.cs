@@ -376,11 +376,12 @@ namespace PRILANIX
             efLimits.UpperLimit = (double)data["ef_u_upper"];
          });
 
-         // Replacing the local reference does not reach the caller, who keeps the object passed
-         // in.
+         // The defaults are copied into the caller's object.
          if (!exist)
          {
-            efLimits = ComputeDefaultEFUncertainties(param);
+            EfLimits defaults = ComputeDefaultEFUncertainties(param);
+            efLimits.LowerLimit = defaults.LowerLimit;
+            efLimits.UpperLimit = defaults.UpperLimit;
          }
       }
 

@@ -384,7 +384,10 @@ namespace PRILANIX
             SqlParams.Read(CmdExecutor, CmdFactory, "SELECT custom_region, temperature, remark FROM custom_regions WHERE country_code = ? ORDER BY id",
                 rd => appendRecord(list, "customRegion", "name", rd["custom_region"], "temperature", rd["temperature"], "remark", rd["remark"]),
                 ShrItems.Country.Code);
-            xmlRootElement.AppendChild(list);
+            // In a record, where the import reads it, as LivestockManager writes its list.
+            XmlElement record = xmlRootElement.OwnerDocument.CreateElement("record");
+            record.AppendChild(list);
+            xmlRootElement.AppendChild(record);
         }
 
         /// <summary>
@@ -397,7 +400,10 @@ namespace PRILANIX
             SqlParams.Read(CmdExecutor, CmdFactory, "SELECT system, definition, default_id FROM custom_mms WHERE country_code = ? ORDER BY id",
                 rd => appendRecord(list, "customManureManagementSystem", "name", rd["system"], "definition", rd["definition"], "defaultId", rd["default_id"]),
                 ShrItems.Country.Code);
-            xmlRootElement.AppendChild(list);
+            // In a record, where the import reads it, as LivestockManager writes its list.
+            XmlElement record = xmlRootElement.OwnerDocument.CreateElement("record");
+            record.AppendChild(list);
+            xmlRootElement.AppendChild(record);
         }
 
         /// <summary>

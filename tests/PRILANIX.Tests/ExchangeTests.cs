@@ -1,0 +1,271 @@
+using System;
+using System.Collections;
+using System.Data;
+using System.IO;
+using System.Xml;
+using System.Xml.Schema;
+using Infragistics.Excel;
+using Infragistics.Win.UltraWinGrid;
+using Infragistics.Win.UltraWinGrid.ExcelExport;
+using NPOI.HSSF.UserModel;
+using Xunit;
+
+namespace PRILANIX.Tests
+{
+    /// <summary>
+    /// Export and import files. The forms' handlers open file dialogs around their work, so the
+    /// steps between the dialogs are taken here as the forms take them: the document built from the
+    /// same calls, validated against the shipped schema, signed, saved; then loaded into a new
+    /// database, verified, validated and saved through the same calls.
+    /// </summary>
+    public class ExchangeTests
+    {
+        private const string Ns = "http://prilanix.example/PRILANIXExport";
+        private const string Xsi = "http://www.w3.org/2001/XMLSchema-instance";
+
+        [Fact]
+        public void WorksheetDataRoundTrip()
+        {
+            IpccDataTable table;
+            IWorksheet glass = TestDatabase.OpenWorksheet("worksheet_2A3", "2.A.3", GasId.CO2, out table);
+            AddRow(table, "glass_produced", 1000.0, "ef_value", 0.2, "cullet_ratio", 0.25);
+            AddRow(table, "glass_produced", 500.0, "ef_value", 0.2);
+            glass.SaveIpccDataTable(table);
+            IWorksheet effluent = Open("worksheet_4D1_eff1", "4.D.1", GasId.N2O, out table);
+            AddRow(table, "population", 1000.0, "protein", 25.0, "f_npr", 0.16, "f_noncon", 1.1, "f_indcom", 1.25);
+            effluent.SaveIpccDataTable(table);
+
+            // FormExportWorksheetData.Export: header, each category's worksheets, skip list.
+            XmlDocument doc = NewDocument("PRILANIXExport", "IPCC2006Export.xsd");
+            Append(doc, "inventoryYear", "2020");
+            Append(doc, "countryCode", SharedItems.Instance.Country.Code);
+            Append(doc, "tiers", null);
+            glass.FillXmlRootElement(doc.DocumentElement, "2.A.3");
+            effluent.FillXmlRootElement(doc.DocumentElement, "4.D.1");
+            Append(doc, "skipIpccCodeList", null);
+            string file = Save(doc, "worksheets");
+
+            File.WriteAllText(file + ".altered", File.ReadAllText(file).Replace(">1000<", ">2000<"));
+            XmlDocument altered = new XmlDocument();
+            altered.Load(file + ".altered");
+            Assert.False(Program.VerifyXml(altered));
+
+            // FormImportWorksheetData: the codes of the file, then each record to its worksheet.
+            TestDatabase.CreateNew("worksheets-import");
+            doc = Load(file, "PRILANIXExport.xsd");
+            ArrayList ipccList = new ArrayList();
+            foreach (XmlNode node in doc.DocumentElement.GetElementsByTagName("ipccCode"))
+                if (!ipccList.Contains(node.InnerText))
+                    ipccList.Add(node.InnerText);
+            Assert.Equal(new ArrayList { "2.A.3", "4.D.1" }, ipccList);
+            XmlNodeReader nodeReader = new XmlNodeReader(doc);
+            while (nodeReader.ReadToFollowing("record"))
+            {
+                XmlReader reader = nodeReader.ReadSubtree();
+                while (reader.Read())
+                {
+                    IWorksheet ws = reader.NodeType == XmlNodeType.Element ? WSManager.CreateWSByXmlElementName(reader.LocalName) : null;
+                    if (ws != null)
+                        ws.SaveXmlRecord(reader, ipccList, code => { });
+                }
+                reader.Close();
+            }
+
+            Open("worksheet_2A3", "2.A.3", GasId.CO2, out table);
+            Assert.Equal(new[] { 1000.0, 500.0 }, new[] { (double)table.Rows[0]["glass_produced"], (double)table.Rows[1]["glass_produced"] });
+            Assert.Equal(0.25, (double)table.Rows[0]["cullet_ratio"], 9);
+            Open("worksheet_4D1_eff1", "4.D.1", GasId.N2O, out table);
+            Assert.Equal(1, table.Rows.Count);
+            Assert.Equal(1.1, (double)table.Rows[0]["f_noncon"], 9);
+        }
+
+        [Fact]
+        public void GwpRoundTrip()
+        {
+            TestDatabase.CreateNew("gwp");
+            GwpType type = GwpType.Insert("Exchange test");
+            new GwpValue { GwpType = type, GasId = GasId.CH4, Value = 28 }.Save();
+            new GwpValue { GwpType = type, GasId = GasId.N2O, Value = null }.Save();
+            type.FillGwpValues();
+
+            // FormExportGWP.Export: one gwpType with its gwpValue elements.
+            XmlDocument doc = NewDocument("PRILANIXExportGwp", "GWP.xsd");
+            XmlElement gwpType = Append(doc, "gwpType", null);
+            gwpType.AppendChild(doc.CreateElement("gwpTypeName")).InnerText = type.GwpTypeName;
+            foreach (GwpValue value in type.GwpValues)
+            {
+                XmlElement gwpValue = (XmlElement)gwpType.AppendChild(doc.CreateElement("gwpValue"));
+                gwpValue.AppendChild(doc.CreateElement("gasId")).InnerText = value.GasId.ToString();
+                XmlElement element = (XmlElement)gwpValue.AppendChild(doc.CreateElement("value"));
+                if (value.Value != null)
+                    element.InnerText = Utilities.ToCultureInvariantString(value.Value);
+                else
+                    element.SetAttribute("nil", Xsi, "true");
+            }
+            string file = Save(doc, "gwp");
+
+            // FormImportGWP: AddTreeNodes reads each value, btnImport_Click inserts the type and saves them.
+            TestDatabase.CreateNew("gwp-import");
+            doc = Load(file, "GWP.xsd");
+            XmlElement imported = (XmlElement)doc.GetElementsByTagName("gwpType")[0];
+            Assert.False(GwpType.Exists(imported.FirstChild.InnerText));
+            type = GwpType.Insert(imported.FirstChild.InnerText);
+            foreach (XmlElement xeGwpValue in imported.GetElementsByTagName("gwpValue"))
+            {
+                GwpValue gv = new GwpValue { GwpType = type, GasId = Convert.ToInt16(xeGwpValue.FirstChild.InnerText) };
+                if (xeGwpValue.FirstChild.NextSibling.Attributes["xsi:nil"] == null)
+                    gv.Value = Convert.ToDouble(xeGwpValue.FirstChild.NextSibling.InnerText);
+                gv.Save();
+            }
+            type.FillGwpValues();
+            Assert.Equal(28.0, type.GetGwpValue(GasId.CH4));
+            Assert.False(type.HasGwpValue(GasId.N2O));
+        }
+
+        [Fact]
+        public void FGasesRoundTrip()
+        {
+            TestDatabase.CreateNew("fgases");
+            Country country = SharedItems.Instance.Country;
+            Gas gas = Managers.MngGas.GetItem(GasId.HFC134a);
+            Gas2F1Data data = new Gas2F1Data(country, Managers.MngIpccCategory.GetItem("2.F.1.a"), gas);
+            data.IntroYear = 1995;
+            data.GrowthRate = 0.05;
+            data.Lifetime = 15;
+            data.EmissionFactor = 0.1;
+            data.Save();
+
+            // FormExportFGases.Export: country, then per gas the 2.F.1.a/b, 2.F.2 and 2.F.3 data.
+            XmlDocument doc = NewDocument("PRILANIXExportFGasesData", "FGases.xsd");
+            XmlElement elCountry = Append(doc, "country", null);
+            elCountry.AppendChild(doc.CreateElement("countryCode")).InnerText = country.Code;
+            elCountry.AppendChild(doc.CreateElement("countryName")).InnerText = country.Name;
+            XmlElement elGas = (XmlElement)elCountry.AppendChild(doc.CreateElement("fGasData"));
+            elGas.AppendChild(doc.CreateElement("gasId")).InnerText = gas.Id.ToString();
+            elGas.AppendChild(new Gas2F1Data(country, Managers.MngIpccCategory.GetItem("2.F.1.a"), gas).ToXmlElement(doc));
+            elGas.AppendChild(new Gas2F1Data(country, Managers.MngIpccCategory.GetItem("2.F.1.b"), gas).ToXmlElement(doc));
+            elGas.AppendChild(new Gas2F2Data(country, Managers.MngIpccCategory.GetItem("2.F.2"), gas).ToXmlElement(doc));
+            elGas.AppendChild(new Gas2F3Data(country, Managers.MngIpccCategory.GetItem("2.F.3"), gas).ToXmlElement(doc));
+            string file = Save(doc, "fgases");
+
+            // FormImportFGases: each fGas2F*Data element read into its data object and saved.
+            TestDatabase.CreateNew("fgases-import");
+            doc = Load(file, "FGases.xsd");
+            foreach (XmlElement element in doc.GetElementsByTagName("fGas2F1Data"))
+                new Gas2F1Data(element.ChildNodes).Save();
+            data = new Gas2F1Data(SharedItems.Instance.Country, Managers.MngIpccCategory.GetItem("2.F.1.a"), Managers.MngGas.GetItem(GasId.HFC134a));
+            Assert.Equal((short?)1995, data.IntroYear);
+            Assert.Equal(0.05, data.GrowthRate, 9);
+            Assert.Equal((short)15, data.Lifetime);
+        }
+
+        [Fact]
+        public void NaiWorkbook()
+        {
+            IpccDataTable table;
+            IWorksheet glass = TestDatabase.OpenWorksheet("worksheet_2A3", "2.A.3", GasId.CO2, out table);
+            AddRow(table, "glass_produced", 1000.0, "ef_value", 0.2);
+            glass.SaveIpccDataTable(table);
+
+            // FormExportNai.btnExcel_Click: each table filled, bound to a grid and exported to its sheet.
+            NaiExport1 nai1 = new NaiExport1();
+            nai1.Initialize();
+            nai1.FillData();
+            NaiExport2 nai2 = new NaiExport2();
+            nai2.Initialize();
+            nai2.FillData();
+            Workbook wk = new Workbook();
+            UltraGridExcelExporter exporter = new UltraGridExcelExporter();
+            foreach (DataTable nai in new DataTable[] { nai1, nai2 })
+            {
+                Worksheet sheet = wk.Worksheets.Add("Table " + wk.Worksheets.Count);
+                sheet.GetCell("A1").Value = "Inventory year: 2020";
+                UltraGrid grid = new UltraGrid();
+                grid.DataSource = nai;
+                exporter.Export(grid, sheet, 1, 0);
+            }
+            string file = Path.Combine(Path.GetTempPath(), "prilanix-nai.xls");
+            wk.Save(file);
+
+            using (FileStream stream = File.OpenRead(file))
+            {
+                HSSFWorkbook opened = new HSSFWorkbook(stream);
+                Assert.Equal(2, opened.NumberOfSheets);
+                Assert.Equal("Inventory year: 2020", opened.GetSheetAt(0).GetRow(0).GetCell(0).StringCellValue);
+                Assert.True(opened.GetSheetAt(0).LastRowNum > nai1.Rows.Count / 2);
+            }
+        }
+
+        private static IWorksheet Open(string worksheet, string ipccCode, short gasId, out IpccDataTable table)
+        {
+            SharedItems.Instance.IpccCategory = Managers.MngIpccCategory.GetItem(ipccCode);
+            SharedItems.Instance.Gas = Managers.MngGas.GetItem(gasId);
+            SharedItems.Instance.Worksheet = worksheet;
+            IWorksheet ws = WSManager.CreateWSByName(worksheet);
+            table = TestDatabase.Reload(ws, worksheet);
+            return ws;
+        }
+
+        private static void AddRow(IpccDataTable table, params object[] values)
+        {
+            DataRow row = table.NewRow();
+            for (int i = 0; i < values.Length; i += 2)
+                row[(string)values[i]] = values[i + 1];
+            table.Rows.Add(row);
+        }
+
+        private static string Schema(string name)
+        {
+            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "xsd", name);
+        }
+
+        /// <summary>The forms' header: the root in the export namespace with Version.</summary>
+        private static XmlDocument NewDocument(string rootName, string schema)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.AppendChild(doc.CreateXmlDeclaration("1.0", "utf-8", null));
+            doc.Schemas.Add(Ns, Schema(schema));
+            XmlElement root = doc.CreateElement(rootName, Ns);
+            root.SetAttribute("xmlns:xsi", Xsi);
+            doc.AppendChild(root);
+            Append(doc, "Version", Program.exportVersion);
+            return doc;
+        }
+
+        private static XmlElement Append(XmlDocument doc, string name, string text)
+        {
+            XmlElement element = doc.CreateElement(name);
+            if (text != null)
+                element.InnerText = text;
+            return (XmlElement)doc.DocumentElement.AppendChild(element);
+        }
+
+        private static void Validate(XmlDocument doc)
+        {
+            doc.Validate((sender, e) => { if (e.Severity == XmlSeverityType.Error) throw e.Exception; });
+        }
+
+        /// <summary>Validated, signed and saved as the export forms do.</summary>
+        private static string Save(XmlDocument doc, string name)
+        {
+            Validate(doc);
+            Program.SignXml(doc);
+            string file = Path.Combine(Path.GetTempPath(), "prilanix-" + name + ".xml");
+            doc.Save(file);
+            return file;
+        }
+
+        /// <summary>Loaded, verified, validated and version-checked as the import forms do.</summary>
+        private static XmlDocument Load(string file, string schema)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.XmlResolver = null;
+            doc.Load(file);
+            Assert.True(Program.VerifyXml(doc));
+            doc.Schemas.Add(Ns, Schema(schema));
+            Validate(doc);
+            Assert.Equal(Program.exportVersion, doc.DocumentElement.GetElementsByTagName("Version")[0].InnerText);
+            return doc;
+        }
+    }
+}
