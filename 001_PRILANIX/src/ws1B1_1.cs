@@ -238,8 +238,8 @@ namespace PRILANIX
                         queryInsertWData += "NULL, ";
                     }
                     queryInsertWData += "'" + (string)rd["notation_key"] + "', ";
-                    queryInsertWData += Utilities.ToCultureInvariantString(rd["ad_u_lower"]) + ", ";
-                    queryInsertWData += Utilities.ToCultureInvariantString(rd["ad_u_upper"]) + ")";
+                    queryInsertWData += Utilities.FormatNumberToQueryValue(rd["ad_u_lower"]) + ", ";
+                    queryInsertWData += Utilities.FormatNumberToQueryValue(rd["ad_u_upper"]) + ")";
                     innerCmd.CommandText = queryInsertWData;
                     this.CmdExecutor.executeNonQuery(innerCmd);
                     queryInsertWData = "SELECT @@IDENTITY";

@@ -1,0 +1,145 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Data;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
+using Infragistics.Win.UltraWinGrid;
+using Xunit;
+
+namespace PRILANIX.Tests
+{
+    /// <summary>
+    /// The cement worksheet view (2.A.1) in the worksheets window, its grid bound by the window to the
+    /// worksheet's table: formula columns, summaries and values typed into the grid on screen.
+    /// </summary>
+    public class GridTests
+    {
+        [Fact]
+        public void FormulaColumnsAndSummariesFollowTheValuesOfTwoRows()
+        {
+            FormWorksheets form = OpenCementWorksheet("grid-formulas");
+            try
+            {
+                UltraGrid grid = FindView(form).Grid;
+                DataTable table = (DataTable)grid.DataSource;
+                foreach (string cementType in new[] { "Portland", "Masonry" })
+                {
+                    DataRow row = table.NewRow();
+                    row["cement_type"] = cementType;
+                    table.Rows.Add(row);
+                }
+                grid.Rows[0].Cells["clinker_produced"].Value = 1000.0;
+                grid.Rows[0].Cells["ef_value"].Value = 0.52;
+                grid.Rows[1].Cells["clinker_produced"].Value = 500.0;
+                grid.Rows[1].Cells["ef_value"].Value = 0.5;
+                Application.DoEvents();
+
+                // em_tonne = clinker * EF: 1000 * 0.52 = 520 and 500 * 0.5 = 250; em_gg = em_tonne / 1000
+                Assert.Equal(520.0, (double)grid.Rows[0].Cells["em_tonne"].Value, 9);
+                Assert.Equal(0.25, (double)grid.Rows[1].Cells["em_gg"].Value, 9);
+                // The summaries row on screen: clinker 1500 t, 770 t = 0.77 Gg
+                Assert.Superset(new HashSet<string> { "1,500", "770", "0.77" }, SummaryTexts(grid));
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void ValuesTypedIntoTheNewRowLineAreSavedWhenTheRowIsLeft()
+        {
+            FormWorksheets form = OpenCementWorksheet("grid-typing");
+            try
+            {
+                UltraGrid grid = FindView(form).Grid;
+                DataGridView view = (DataGridView)grid.Controls[0];
+                view.Focus();
+                Type(view, 0, "cement_type", "Portland");
+                Type(view, 0, "clinker_produced", "1000");
+                // Entering the new-row line below commits the row; the worksheet saves it (AfterRowUpdate).
+                view.CurrentCell = view.Rows[1].Cells[0];
+
+                DataRow saved = TestDatabase.Reload(WSManager.CreateWSByName("worksheet_2A1"), "worksheet_2A1").Rows[0];
+                Assert.Equal("Portland", saved["cement_type"]);
+                Assert.Equal(1000.0, (double)saved["clinker_produced"], 9);
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        /// <summary>
+        /// A new database, the cement worksheet's inventory data as the new-inventory window makes it, and the
+        /// worksheets window opened on 2.A.1 as the main window opens it.
+        /// </summary>
+        private static FormWorksheets OpenCementWorksheet(string name)
+        {
+            User user = TestDatabase.CreateNew(name);
+            SharedItems.Instance.IpccCategory = Managers.MngIpccCategory.GetItem("2.A.1");
+            SharedItems.Instance.Gas = Managers.MngGas.GetItem(GasId.CO2);
+            WSManager.CreateWSByName("worksheet_2A1").InitializeInventoryData(SharedItems.Instance.CurrentInventory);
+            // The window reads the session's user and preferences dialog, which the start sets. The dialog
+            // is left unbuilt: it reads its presets beside the executable, which the test host is not.
+            typeof(Program).GetProperty("currentUser").SetValue(null, user);
+            if (Program.frmPreferences == null)
+                typeof(Program).GetProperty("frmPreferences").SetValue(null, FormatterServices.GetUninitializedObject(typeof(FormPreferences)));
+            Properties.Settings.Default.AutoNavigateToLastVisitedIpccCategory = true;
+            Properties.Settings.Default.LastVisitedIpccCategory = "2.A.1";
+
+            FormWorksheets form = new FormWorksheets();
+            form.MngGas = Managers.MngGas;
+            // The window reports on opening that it cannot show the time series yet (a known fault of the
+            // window, not of the grid); its message box is closed so that the test goes on.
+            var closer = new Timer { Interval = 300 };
+            closer.Tick += (sender, e) =>
+            {
+                foreach (Form open in new List<Form>(Application.OpenForms.Cast<Form>()))
+                {
+                    if (open.Modal)
+                        open.Close();
+                }
+            };
+            closer.Start();
+            form.FormClosed += (sender, e) => closer.Dispose();
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+
+        private static ucTP2A1 FindView(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                ucTP2A1 found = child as ucTP2A1 ?? FindView(child);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        /// <summary>Types a text into the cell of the grid column as a user does: enter, edit, leave the cell.</summary>
+        private static void Type(DataGridView view, int row, string key, string text)
+        {
+            UltraGrid grid = (UltraGrid)view.Parent;
+            int column = 0;
+            view.CurrentCell = view.Rows[row].Cells[column];
+            while (grid.ActiveCell == null || grid.ActiveCell.Column.Key != key)
+                view.CurrentCell = view.Rows[row].Cells[++column];
+            view.BeginEdit(true);
+            view.EditingControl.Text = text;
+            view.NotifyCurrentCellDirty(true);
+            view.EndEdit();
+            Application.DoEvents();
+        }
+
+        private static HashSet<string> SummaryTexts(UltraGrid grid)
+        {
+            var texts = new HashSet<string>();
+            foreach (DataGridViewCell cell in ((DataGridView)grid.Controls[1]).Rows[0].Cells)
+                texts.Add(System.Convert.ToString(cell.Value));
+            return texts;
+        }
+    }
+}

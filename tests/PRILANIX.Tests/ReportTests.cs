@@ -1,0 +1,201 @@
+using System.Data;
+using System.Drawing;
+using System.IO;
+using Infragistics.Excel;
+using Infragistics.Win.UltraWinGrid;
+using Infragistics.Win.UltraWinGrid.ExcelExport;
+using NPOI.HSSF.UserModel;
+using NPOI.SS.UserModel;
+using Xunit;
+
+namespace PRILANIX.Tests
+{
+    /// <summary>
+    /// The reports computed from a new database with rows in worksheets of three sectors:
+    /// fuel combustion (1.A.1.a.i, CO2 28 Gg), glass production (2.A.3, CO2 0.25 Gg) and biological treatment
+    /// of waste (4.B, CH4 0.043 Gg).
+    /// </summary>
+    public class ReportTests
+    {
+        private static void CreateWithTwoSectors(string name)
+        {
+            TestDatabase.CreateNew(name);
+            // The default rows of every worksheet, as the new-inventory window gives them.
+            WSManager.MngWSNeutralName.LoopSecondaryIndexKeys("WSName", keys =>
+            {
+                IInventoryDataManager manager = WSManager.CreateWSByName((string)keys[0]) as IInventoryDataManager;
+                if (manager != null)
+                {
+                    manager.InitializeInventoryData(SharedItems.Instance.CurrentInventory, SharedItems.Instance.Country);
+                }
+                else
+                {
+                    WSManager.CreateWSByName((string)keys[0])?.InitializeInventoryData(SharedItems.Instance.CurrentInventory);
+                }
+            });
+            // 10 TJ * 40 * 70000 kg/TJ / 1e6 = 28 Gg CO2
+            Save("worksheet_1A", "1.A.1.a.i", GasId.CO2, new object[] { "fuel", Managers.MngFuel.GetItem(1), "a_consumption", 10.0, "b_conversion_factor", 40.0, "d_co2_ef", 70000.0 });
+            // 1000 t * 0.2 * (1 - 0.25) + 500 t * 0.2 = 250 t CO2 = 0.25 Gg
+            Save("worksheet_2A3", "2.A.3", GasId.CO2, new object[] { "glass_produced", 1000.0, "ef_value", 0.2, "cullet_ratio", 0.25 },
+                new object[] { "glass_produced", 500.0, "ef_value", 0.2 });
+            // 10 Gg * 4 g/kg + 5 Gg * 0.8 g/kg = 44 t, less 0.001 Gg recovered = 43 t CH4 = 0.043 Gg
+            Save("worksheet_4B", "4.B", GasId.CH4,
+                new object[] { "bio_treatment_type_id", 1, "waste_composition_type", "MSW", "waste_component", "Food", "waste_basis_id", 2, "amount", 10.0, "gas_id", 2, "ef_value", 4.0 },
+                new object[] { "bio_treatment_type_id", 2, "waste_composition_type", "MSW", "waste_component", "Garden", "waste_basis_id", 2, "amount", 5.0, "gas_id", 2, "ef_value", 0.8, "recovered_ch4", 0.001 });
+        }
+
+        private static void Save(string worksheet, string ipccCode, short gasId, params object[][] rows)
+        {
+            SharedItems.Instance.IpccCategory = Managers.MngIpccCategory.GetItem(ipccCode);
+            SharedItems.Instance.Gas = Managers.MngGas.GetItem(gasId);
+            SharedItems.Instance.Worksheet = worksheet;
+            IWorksheet ws = WSManager.CreateWSByName(worksheet);
+            IpccDataTable table = TestDatabase.Reload(ws, worksheet);
+            foreach (object[] values in rows)
+            {
+                DataRow row = table.NewRow();
+                for (int i = 0; i < values.Length; i += 2)
+                {
+                    row[(string)values[i]] = values[i + 1];
+                }
+                table.Rows.Add(row);
+            }
+            ws.SaveIpccDataTable(table);
+        }
+
+        private static DataRow Find(DataTable table, string column, string value)
+        {
+            foreach (DataRow row in table.Rows)
+            {
+                if (value.Equals(row[column] as string))
+                {
+                    return row;
+                }
+            }
+            return null;
+        }
+
+        [Fact]
+        public void SummaryTable()
+        {
+            CreateWithTwoSectors("report-summary");
+            SummaryTable table = new SummaryTable();
+            table.Initialize();
+            table.FillData();
+
+            Assert.Equal(0.25, (double)Find(table, "ipcc_code", "2")["em_co2"], 9);
+            Assert.Equal(0.043, (double)Find(table, "ipcc_code", "4")["em_ch4"], 9);
+            Assert.Equal(28.0, (double)Find(table, "ipcc_code", "1")["em_co2"], 9);
+            Assert.Equal(28.25, (double)Find(table, "ipcc_code", "total")["em_co2"], 9);
+        }
+
+        [Fact]
+        public void ShortSummaryTable()
+        {
+            CreateWithTwoSectors("report-short-summary");
+            ShortSummaryTable table = new ShortSummaryTable();
+            table.Initialize();
+            table.FillData();
+
+            Assert.Equal(28.0, (double)Find(table, "ipcc_code", "1")["em_co2"], 9);
+            Assert.Equal(0.043, (double)Find(table, "ipcc_code", "4")["em_ch4"], 9);
+        }
+
+        [Fact]
+        public void EnergySectoralTable()
+        {
+            CreateWithTwoSectors("report-energy-sectoral");
+            EnergySectoralTable table = new EnergySectoralTable();
+            table.Initialize();
+            table.FillData();
+
+            Assert.Equal(28.0, (double)Find(table, "ipcc_code", "1.A.1")["em_co2"], 9);
+        }
+
+        [Fact]
+        public void BackgroundReportIppu21()
+        {
+            CreateWithTwoSectors("report-background");
+            ICrateReportHandler handler = new BackgroundIPPUReportManager().Reports["backReport21"];
+            handler.InitializeDataSource();
+            handler.Reload();
+
+            Assert.Equal(0.25, (double)Find(handler.DataSource, "ipcc_code", "2.A.3")["em_co2"], 9);
+        }
+
+        [Fact]
+        public void SectoralReportWaste()
+        {
+            CreateWithTwoSectors("report-sectoral");
+            ICrateReportHandler handler = new SectoralWASTEReportManager().Reports["secReport"];
+            handler.InitializeDataSource();
+            handler.Reload();
+
+            Assert.Equal(0.043, (double)Find(handler.DataSource, "ipcc_code", "4.B")["em_ch4"], 9);
+        }
+
+        [Fact]
+        public void UncertaintyReport()
+        {
+            CreateWithTwoSectors("report-uncertainty");
+            UncertaintyReportDataTable table = new UncertaintyReportDataTable();
+            table.BaseYear = SharedItems.Instance.CurrentInventory;
+            table.YearT = SharedItems.Instance.CurrentInventory;
+            table.FillData();
+
+            Assert.Equal(0.25, (double)Find(table, "ipcc_code", "2.A.3")["em_year_t"], 9);
+        }
+
+        [Fact]
+        public void KeyCategoryLevel()
+        {
+            CreateWithTwoSectors("report-kca");
+            KCA1LevelData data = new KCA1LevelData();
+            data.FillData(SharedItems.Instance.CurrentInventory, SharedItems.Instance.Country);
+
+            Assert.Equal(0.25, (double)Find(data.DataTable, "ipcc_code", "2.A.3")["emission"], 9);
+        }
+
+        [Fact]
+        public void ExcelExport()
+        {
+            CreateWithTwoSectors("report-excel");
+            Workbook workbook = new Workbook();
+            // Background report 2.1 as FormReportCommon exports it: its header, then the grid without the grid's headers.
+            ICrateReportHandler handler = new BackgroundIPPUReportManager().Reports["backReport21"];
+            handler.InitializeDataSource();
+            handler.Reload();
+            UltraGrid grid = new UltraGrid();
+            grid.DataSource = handler.DataSource;
+            Worksheet sheet = workbook.Worksheets.Add("2.1");
+            handler.CreateHeader(sheet, Color.LightBlue, Color.Black);
+            UltraGridExcelExporter exporter = new UltraGridExcelExporter();
+            exporter.HeaderRowExporting += (o, e) => e.Cancel = true;
+            exporter.Export(grid, sheet, handler.HeaderRowsCount, 0);
+            // The reference approach worksheet as FormReferenceApproach exports it, with its formulas.
+            ReferenceApproachData data = new ReferenceApproachData();
+            data.FillData(SharedItems.Instance.CurrentInventory, SharedItems.Instance.Country);
+            data.ExportToExcelWorksheet(workbook.Worksheets.Add("1.A"));
+            string file = Path.Combine(Path.GetTempPath(), "prilanix-report.xls");
+            workbook.Save(file);
+
+            using (FileStream stream = File.OpenRead(file))
+            {
+                HSSFWorkbook read = new HSSFWorkbook(stream);
+                ISheet report = read.GetSheet("2.1");
+                Assert.Contains(report.MergedRegions, r => r.FirstRow == 1 && r.FirstColumn == 0 && r.LastRow == 3 && r.LastColumn == 0);
+                int emissions = handler.DataSource.Columns["em_co2"].Ordinal;
+                bool found = false;
+                for (int r = handler.HeaderRowsCount; r <= report.LastRowNum; r++)
+                {
+                    ICell cell = report.GetRow(r)?.GetCell(emissions);
+                    found |= cell != null && cell.CellType == CellType.Numeric && System.Math.Abs(cell.NumericCellValue - 0.25) < 1e-9;
+                }
+                Assert.True(found);
+                ICell formula = read.GetSheet("1.A").GetRow(1).GetCell(7);
+                Assert.Equal(CellType.Formula, formula.CellType);
+                Assert.Equal("(C2+D2-E2-F2-G2)", formula.CellFormula);
+            }
+        }
+    }
+}
