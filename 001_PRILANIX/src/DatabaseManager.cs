@@ -127,7 +127,15 @@ namespace PRILANIX
             string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, SCHEMA_FOLDER);
             string[] scripts = Directory.GetFiles(folder, "*.sql");
             Array.Sort(scripts, StringComparer.Ordinal);
+            RunScripts(fileName, scripts);
+        }
 
+        /// <summary>
+        /// Runs SQL files on a database file, which is created when missing, in one transaction;
+        /// statements end with a semicolon at the end of a line.
+        /// </summary>
+        internal static void RunScripts(string fileName, params string[] scripts)
+        {
             using (SqliteConnection conn = new SqliteConnection("Data Source=" + Path.GetFullPath(fileName)))
             {
                 conn.Open();

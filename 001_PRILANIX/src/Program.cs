@@ -3,10 +3,8 @@ using System.Data.OleDb;
 using System.IO;
 using System.Security.Cryptography;
 using System.Security.Cryptography.Xml;
-using System.Text;
 using System.Windows.Forms;
 using System.Xml;
-using Mono.Data.Sqlite;
 using Spirit.TranslationManager;
 
 namespace PRILANIX
@@ -127,40 +125,10 @@ namespace PRILANIX
             string dbFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, TRANSLATIONS_DB);
             if (!File.Exists(dbFile))
             {
-                CreateTranslationsDatabase(dbFile, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, TRANSLATIONS_SQL));
+                DatabaseManager.RunScripts(dbFile, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, TRANSLATIONS_SQL));
             }
 
             return new OleDbConnection(string.Format(CONNECTION_STRING, dbFile));
-        }
-
-        /// <summary>
-        /// Runs the SQL file, whose statements each end with a semicolon at the end of a line, in
-        /// one transaction on a new database file, as DatabaseManager.CreateDatabase does.
-        /// </summary>
-        private static void CreateTranslationsDatabase(string dbFile, string scriptFile)
-        {
-            string[] lines = File.ReadAllLines(scriptFile);
-            using (SqliteConnection conn = new SqliteConnection("Data Source=" + dbFile))
-            {
-                conn.Open();
-                using (SqliteTransaction transaction = conn.BeginTransaction())
-                using (SqliteCommand cmd = conn.CreateCommand())
-                {
-                    cmd.Transaction = transaction;
-                    StringBuilder statement = new StringBuilder();
-                    foreach (string line in lines)
-                    {
-                        statement.AppendLine(line);
-                        if (line.TrimEnd().EndsWith(";"))
-                        {
-                            cmd.CommandText = statement.ToString();
-                            cmd.ExecuteNonQuery();
-                            statement.Length = 0;
-                        }
-                    }
-                    transaction.Commit();
-                }
-            }
         }
 
         #region Uncertainty
