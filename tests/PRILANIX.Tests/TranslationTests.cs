@@ -17,7 +17,7 @@ namespace PRILANIX.Tests
         [Fact]
         public void NewLanguageTranslationsAndNeutralTextWithControlAreReadBack()
         {
-            string file = Path.Combine(Path.GetTempPath(), "prilanix-translations-test.db");
+            string file = Path.Combine(Path.GetTempPath(), "prilanix-" + System.Diagnostics.Process.GetCurrentProcess().Id + "-translations.db");
             File.Delete(file);
             using (SqliteConnection conn = new SqliteConnection("Data Source=" + file))
             {
