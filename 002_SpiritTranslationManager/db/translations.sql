@@ -27,7 +27,7 @@ INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (133, 'This category has data
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (134, 'This category has data at the aggregated level; no worksheet can be shown.');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (136, 'The worksheet remark was changed. Do you want to save it?');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (137, 'Unable to save the worksheet remark.');
-INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (138, 'Title top');
+INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (138, 'emissions');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (139, 'Unable to load the emission factors.');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (140, 'Unable to load the subcategories.');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (141, 'An error occurred:');
