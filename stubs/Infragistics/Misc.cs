@@ -128,6 +128,14 @@ namespace Infragistics.Win.Misc
         {
             get { return clientArea; }
         }
+
+        /// <summary>The client area takes the panel's size at once, also while layout is suspended, so that the
+        /// anchors of the controls added to it count from the panel's designed size.</summary>
+        protected override void OnClientSizeChanged(EventArgs e)
+        {
+            base.OnClientSizeChanged(e);
+            clientArea.Size = ClientSize;
+        }
     }
 
     internal static class AppearanceHelper

@@ -321,6 +321,9 @@ namespace Infragistics.Win.UltraWinGrid
                     && !(TableOf(list) != null && TableOf(list).Columns.Contains(property.Name)))
                     continue;
                 band.Columns.AddBound(property);
+                // A table's column shows its caption, as the grid shows it.
+                if (TableOf(list) != null && TableOf(list).Columns.Contains(property.Name))
+                    band.Columns[property.Name].Header.Caption = TableOf(list).Columns[property.Name].Caption;
             }
         }
 
@@ -612,10 +615,10 @@ namespace Infragistics.Win.UltraWinGrid
                 AfterRowCancelUpdate(this, e);
         }
 
-        /// <summary>Adds a new item to the bound list through the grid (the add row); raises AfterRowInsert.</summary>
-        internal UltraGridRow AddNewRow()
+        /// <summary>Adds a new item to the bound list (or to a child band's rows) through the grid (the add row); raises AfterRowInsert.</summary>
+        internal UltraGridRow AddNewRow(RowsCollection target = null)
         {
-            var list = boundList;
+            var list = target == null ? boundList : target.List as IBindingList;
             if (list == null || !list.AllowNew)
                 return null;
             object item;
@@ -628,8 +631,8 @@ namespace Infragistics.Win.UltraWinGrid
             {
                 SuspendListEvents--;
             }
-            rows.Load(false);
-            UltraGridRow row = rows.FindByItem(item);
+            (target ?? rows).Load(false);
+            UltraGridRow row = (target ?? rows).FindByItem(item);
             if (row == null)
                 return null;
             row.MarkEditing();

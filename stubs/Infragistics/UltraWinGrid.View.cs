@@ -39,6 +39,7 @@ namespace Infragistics.Win.UltraWinGrid
                 ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.EnableResizing
             };
             view.ColumnHeadersDefaultCellStyle.WrapMode = DataGridViewTriState.True;
+            view.EnableHeadersVisualStyles = false;
             summaryView = new DataGridView
             {
                 Dock = DockStyle.Bottom,
@@ -127,7 +128,8 @@ namespace Infragistics.Win.UltraWinGrid
                 ordered.Sort((a, b) => position[a].CompareTo(position[b]));
                 foreach (UltraGridColumn column in ordered)
                 {
-                    if (column.Hidden || GroupHidden(column))
+                    // A band with groups (and no row layout) shows only the columns placed in a group.
+                    if (column.Hidden || GroupHidden(column) || (band.Groups.Count > 0 && band.RowLayoutStyle == RowLayoutStyle.None && GroupIndex(band, column) == 0))
                         continue;
                     shownColumns.Add(column);
                     DataGridViewColumn c = column.Style == ColumnStyle.Button ? (DataGridViewColumn)new DataGridViewButtonColumn() : new DataGridViewTextBoxColumn();
@@ -139,6 +141,10 @@ namespace Infragistics.Win.UltraWinGrid
                     if (column.MinWidth > 0)
                         c.MinimumWidth = Math.Max(2, column.MinWidth);
                     view.Columns.Add(c);
+                    // Fitting the grid's width keeps the columns' proportions and leaves locked widths alone.
+                    c.FillWeight = Math.Max(1, c.Width);
+                    if (column.LockedWidth)
+                        c.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
                     summaryView.Columns.Add(new DataGridViewTextBoxColumn { Width = c.Width });
                 }
             }
@@ -171,17 +177,35 @@ namespace Infragistics.Win.UltraWinGrid
             }
         }
 
-        private void AddShownRows(RowsCollection rows)
+        private void AddShownRows(RowsCollection rows, UltraGridRow skip = null)
         {
             foreach (UltraGridRow row in rows.GetFilteredInNonGroupByRows())
             {
-                if (row.Hidden)
+                if (row.Hidden || row == skip)
                     continue;
                 shownRows.Add(row);
                 if (DisplayLayout.ViewStyle != ViewStyle.MultiBand || !row.Expanded)
                     continue;
                 foreach (UltraGridChildBand child in row.ChildBands)
-                    AddShownRows(child.Rows);
+                {
+                    // A child band whose own override allows adding shows a line for a new row (its pending
+                    // add row, else an empty line without a list object) on top of its rows or below them.
+                    AllowAddNew allow = child.Band.OwnOverride != null ? child.Band.OwnOverride.AllowAddNew : AllowAddNew.Default;
+                    UltraGridRow addRow = null;
+                    if (allow != AllowAddNew.Default && allow != AllowAddNew.No)
+                    {
+                        foreach (UltraGridRow r in child.Rows)
+                            if (addRow == null && r.IsAddRow)
+                                addRow = r;
+                        addRow = addRow ?? new UltraGridRow(child.Rows, null);
+                    }
+                    bool onTop = allow == AllowAddNew.FixedAddRowOnTop || allow == AllowAddNew.TemplateOnTop;
+                    if (addRow != null && onTop)
+                        shownRows.Add(addRow);
+                    AddShownRows(child.Rows, addRow);
+                    if (addRow != null && !onTop)
+                        shownRows.Add(addRow);
+                }
             }
         }
 
@@ -355,6 +379,8 @@ namespace Infragistics.Win.UltraWinGrid
             if (rowIndex < 0 || rowIndex >= shownRows.Count || columnIndex < 0 || columnIndex >= shownColumns.Count)
                 return null;
             UltraGridRow row = shownRows[rowIndex];
+            if (row.ListObject == null)
+                return null;
             // A row removed by a list reset (e.g. a table refilled on save) until the deferred sync.
             var drv = row.ListObject as System.Data.DataRowView;
             if (drv != null && !drv.IsNew && drv.Row.RowState == System.Data.DataRowState.Detached)
@@ -391,7 +417,7 @@ namespace Infragistics.Win.UltraWinGrid
             UltraGridCell cell = CellAt(e.RowIndex, e.ColumnIndex);
             if (cell == null)
             {
-                if (e.RowIndex >= 0 && e.RowIndex < shownRows.Count)
+                if (e.RowIndex >= 0 && e.RowIndex < shownRows.Count && (shownRows[e.RowIndex].ListObject != null || shownColumns[e.ColumnIndex].Band != shownRows[e.RowIndex].Band))
                     e.CellStyle.BackColor = SystemColors.Control;
                 return;
             }
@@ -414,6 +440,11 @@ namespace Infragistics.Win.UltraWinGrid
                 if (a.FontData.Bold == DefaultableBoolean.True)
                     e.CellStyle.Font = boldFont ?? (boldFont = new Font(view.Font, FontStyle.Bold));
             }
+            Appearance selected = DisplayLayout.Override.SelectedRowAppearance;
+            if (!selected.BackColor.IsEmpty)
+                e.CellStyle.SelectionBackColor = selected.BackColor;
+            if (!selected.ForeColor.IsEmpty)
+                e.CellStyle.SelectionForeColor = selected.ForeColor;
             if (cell.Activation == Activation.Disabled || cell.Column.CellActivation == Activation.Disabled)
                 e.CellStyle.ForeColor = SystemColors.GrayText;
             e.CellStyle.WrapMode = cell.Column.CellMultiLine == DefaultableBoolean.True ? DataGridViewTriState.True : DataGridViewTriState.False;
@@ -422,6 +453,22 @@ namespace Infragistics.Win.UltraWinGrid
         /// <summary>Draws the editor buttons (and a drop-down mark for value lists) at the right of a cell.</summary>
         private void View_CellPainting(object sender, DataGridViewCellPaintingEventArgs e)
         {
+            if (e.RowIndex < 0 || e.ColumnIndex < 0)
+            {
+                // Headers and row selectors in the layout's colours (the preferences').
+                Appearance header = e.RowIndex < 0 ? DisplayLayout.Override.HeaderAppearance : DisplayLayout.Override.RowSelectorAppearance;
+                if (header.BackColor.IsEmpty || e.CellBounds.Width <= 0 || e.CellBounds.Height <= 0)
+                    return;
+                bool gradient = !header.BackColor2.IsEmpty && header.BackGradientStyle != GradientStyle.None;
+                using (var brush = new System.Drawing.Drawing2D.LinearGradientBrush(e.CellBounds, header.BackColor, gradient ? header.BackColor2 : header.BackColor,
+                    header.BackGradientStyle == GradientStyle.Horizontal ? System.Drawing.Drawing2D.LinearGradientMode.Horizontal : System.Drawing.Drawing2D.LinearGradientMode.Vertical))
+                    e.Graphics.FillRectangle(brush, e.CellBounds);
+                if (!header.ForeColor.IsEmpty)
+                    e.CellStyle.ForeColor = header.ForeColor;
+                e.Paint(e.ClipBounds, DataGridViewPaintParts.All & ~DataGridViewPaintParts.Background);
+                e.Handled = true;
+                return;
+            }
             UltraGridCell cell = CellAt(e.RowIndex, e.ColumnIndex);
             if (cell == null)
                 return;
@@ -525,12 +572,26 @@ namespace Infragistics.Win.UltraWinGrid
         private void View_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
         {
             UltraGridCell cell = CellAt(e.RowIndex, e.ColumnIndex);
+            UltraGridRow line = e.RowIndex < shownRows.Count ? shownRows[e.RowIndex] : null;
+            if (cell == null && line != null && line.ListObject == null && shownColumns[e.ColumnIndex].Band == line.Band)
+            {
+                // Editing the empty line of a child band adds its new row there.
+                UltraGridRow added = AddNewRow(line.ParentCollection);
+                if (added != null)
+                {
+                    shownRows[e.RowIndex] = added;
+                    untouchedAddRow = added;
+                    cell = CellAt(e.RowIndex, e.ColumnIndex);
+                    ActiveCell = cell;
+                }
+            }
             if (cell == null)
             {
                 e.Cancel = e.RowIndex < shownRows.Count;
                 return;
             }
-            if (!cell.CanEnterEditMode || cell.Column.Style == ColumnStyle.Button || !RaiseBeforeEnterEditMode())
+            // Only the active cell edits: the view's own move to a cell (after a rebind) activates nothing.
+            if (cell != ActiveCell || !cell.CanEnterEditMode || cell.Column.Style == ColumnStyle.Button || !RaiseBeforeEnterEditMode())
             {
                 e.Cancel = true;
                 return;
@@ -667,6 +728,10 @@ namespace Infragistics.Win.UltraWinGrid
             if (cell == null || e.Button != MouseButtons.Left)
                 return;
             RaiseClickCell(cell);
+            // A click into a cell edits it, unless the grid selects rows or cells on a click.
+            CellClickAction action = DisplayLayout.Override.CellClickAction;
+            if (action != CellClickAction.RowSelect && action != CellClickAction.CellSelect && cell == ActiveCell && !view.IsCurrentCellInEditMode)
+                view.BeginEdit(action == CellClickAction.EditAndSelectText);
             Rectangle bounds = view.GetCellDisplayRectangle(e.ColumnIndex, e.RowIndex, false);
             // A list-only cell (DropDownList/DropDownValidate) drops its list on a click anywhere in it.
             ColumnStyle style = cell.Style != ColumnStyle.Default ? cell.Style : cell.Column.Style;
@@ -816,7 +881,7 @@ namespace Infragistics.Win.UltraWinGrid
             var chosen = new HashSet<UltraGridRow>();
             foreach (DataGridViewRow r in view.SelectedRows)
             {
-                if (r.Index >= 0 && r.Index < shownRows.Count)
+                if (r.Index >= 0 && r.Index < shownRows.Count && shownRows[r.Index].ListObject != null)
                     chosen.Add(shownRows[r.Index]);
             }
             foreach (UltraGridRow row in Selected.Rows)

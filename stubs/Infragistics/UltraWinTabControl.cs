@@ -344,8 +344,9 @@ namespace Infragistics.Win.UltraWinTabControl
                     if (tabs[i].Visible) next = tabs[i];
                 if (!Select(next)) tab.Visible = true;
             }
-            else if (tab.Visible && selectedTab == null)
+            else if (tab.Visible && selectedTab == null && Visible)
             {
+                // A hidden tab control selects nothing by itself: the code selects the tab once it shows the control.
                 Select(tab);
             }
             ShowPages();
@@ -365,8 +366,30 @@ namespace Infragistics.Win.UltraWinTabControl
             selectedTab = tab;
             PlaceSharedControls();
             ShowPages();
+            CreatePage(tab);
             if (SelectedTabChanged != null) SelectedTabChanged(this, new SelectedTabChangedEventArgs(tab, previous));
             return true;
+        }
+
+        private bool creatingPage;
+
+        /// <summary>
+        /// Creates the page (so its controls' Load runs) before the change is announced, as a click on the tab does.
+        /// </summary>
+        private void CreatePage(UltraTab tab)
+        {
+            if (tab == null || tab.TabPage == null || tab.TabPage.Created || FindForm() == null || !FindForm().Created) return;
+            var uncreated = new Stack<Control>();
+            for (Control c = tab.TabPage; c != null && !c.Created; c = c.Parent) uncreated.Push(c);
+            creatingPage = true;
+            try
+            {
+                while (uncreated.Count > 0) uncreated.Pop().CreateControl();
+            }
+            finally
+            {
+                creatingPage = false;
+            }
         }
 
         /// <summary>Moves the shared controls onto the selected tab's page (or back to the shared page when none is selected).</summary>
@@ -429,7 +452,7 @@ namespace Infragistics.Win.UltraWinTabControl
             base.OnCreateControl();
             PlaceSharedControls();
             // The tab selected while the designer code ran is announced once the control is created.
-            if (selectedTab != null && SelectedTabChanged != null) SelectedTabChanged(this, new SelectedTabChangedEventArgs(selectedTab, null));
+            if (selectedTab != null && SelectedTabChanged != null && !creatingPage) SelectedTabChanged(this, new SelectedTabChangedEventArgs(selectedTab, null));
         }
 
         protected override void OnLayout(LayoutEventArgs levent)

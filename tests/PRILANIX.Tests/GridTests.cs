@@ -90,8 +90,7 @@ namespace PRILANIX.Tests
 
             FormWorksheets form = new FormWorksheets();
             form.MngGas = Managers.MngGas;
-            // The window reports on opening that it cannot show the time series yet (a known fault of the
-            // window, not of the grid); its message box is closed so that the test goes on.
+            // A message box the window opens would stop the test; it is closed so that the test goes on.
             var closer = new Timer { Interval = 300 };
             closer.Tick += (sender, e) =>
             {
