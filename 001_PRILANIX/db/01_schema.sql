@@ -678,7 +678,7 @@ CREATE TABLE default_ef_2B4 (
 );
 CREATE TABLE default_ef_2B5 (
     ef_id INTEGER PRIMARY KEY AUTOINCREMENT,
-    carbid DOUBLE,
+    carbid TEXT(255) COLLATE NOCASE,
     process TEXT(255) COLLATE NOCASE,
     gas_id SMALLINT,
     calc_type_id INT,
@@ -911,7 +911,7 @@ CREATE TABLE default_ef_ent_ferm_livestock (
 CREATE TABLE default_ef_manure_mng_14 (
     livestock_category_id INT,
     custom_livestock_type TEXT(255) COLLATE NOCASE,
-    LE10 DOUBLE,
+    LE10 DOUBLE, [11] DOUBLE, [12] DOUBLE, [13] DOUBLE, [14] DOUBLE, [15] DOUBLE, [16] DOUBLE, [17] DOUBLE, [18] DOUBLE, [19] DOUBLE, [20] DOUBLE, [21] DOUBLE, [22] DOUBLE, [23] DOUBLE, [24] DOUBLE, [25] DOUBLE, [26] DOUBLE, [27] DOUBLE,
     GE28 DOUBLE,
     remark MEMO COLLATE NOCASE,
     region_id INT

@@ -472,20 +472,20 @@ INSERT INTO fuel_refapp (fuel_id, refapp_primary, refapp_excluded, refapp_unit, 
 INSERT INTO calculation_type (id, abbreviation, description) VALUES (1, 'RMU', 'Based on raw material use');
 INSERT INTO calculation_type (id, abbreviation, description) VALUES (2, 'CBP', 'Based on carbide produced');
 INSERT INTO calculation_type (id, abbreviation, description) VALUES (3, 'CLI', 'Based on clinker production');
-INSERT INTO calculation_type (id, abbreviation, description) VALUES (4, 'AMW', 'Amount of waste (wet weight)');
-INSERT INTO calculation_type (id, abbreviation, description) VALUES (5, 'DMW', 'Amount of waste (dry weight)');
-INSERT INTO calculation_type (id, abbreviation, description) VALUES (6, 'CLK', 'Based on clinker production');
-INSERT INTO calculation_type (id, abbreviation, description) VALUES (7, 'CEM', 'Based on cement production');
-INSERT INTO calculation_type (id, abbreviation, description) VALUES (8, 'CAR', 'Based on carbonate input');
-INSERT INTO calculation_type (id, abbreviation, description) VALUES (9, 'PRD', 'Based on product output');
-INSERT INTO calculation_type (id, abbreviation, description) VALUES (10, 'MBL', 'Mass balance');
-INSERT INTO calculation_type (id, abbreviation, description) VALUES (11, 'DEF', 'Default emission factor');
-INSERT INTO calculation_type (id, abbreviation, description) VALUES (12, 'CSF', 'Country-specific emission factor');
+INSERT INTO calculation_type (id, abbreviation, description) VALUES (4, 'CEM', 'Based on cement production');
+INSERT INTO calculation_type (id, abbreviation, description) VALUES (5, 'TRU', 'Based on trona used');
+INSERT INTO calculation_type (id, abbreviation, description) VALUES (6, 'SAP', 'Based on soda ash produced');
+INSERT INTO calculation_type (id, abbreviation, description) VALUES (7, 'EDC', 'Based on ethylene dichloride produced');
+INSERT INTO calculation_type (id, abbreviation, description) VALUES (8, 'VCM', 'Based on vinyl chloride monomer produced');
+INSERT INTO calculation_type (id, abbreviation, description) VALUES (9, 'VOL', 'Based on volume of peat extracted');
+INSERT INTO calculation_type (id, abbreviation, description) VALUES (10, 'WET', 'Based on weight of peat extracted');
+INSERT INTO calculation_type (id, abbreviation, description) VALUES (11, 'AMW', 'Amount of waste (wet weight)');
+INSERT INTO calculation_type (id, abbreviation, description) VALUES (12, 'DMW', 'Amount of waste (dry weight)');
 
-INSERT INTO calculation_types_for_worksheet (ipcc_code, worksheet, calc_type_id) VALUES ('4.C.1', 'worksheet_4C1_1', 4);
-INSERT INTO calculation_types_for_worksheet (ipcc_code, worksheet, calc_type_id) VALUES ('4.C.1', 'worksheet_4C1_1', 5);
-INSERT INTO calculation_types_for_worksheet (ipcc_code, worksheet, calc_type_id) VALUES ('4.C.2', 'worksheet_4C2_1', 4);
-INSERT INTO calculation_types_for_worksheet (ipcc_code, worksheet, calc_type_id) VALUES ('4.C.2', 'worksheet_4C2_1', 5);
+INSERT INTO calculation_types_for_worksheet (ipcc_code, worksheet, calc_type_id) VALUES ('4.C.1', 'worksheet_4C1_1', 11);
+INSERT INTO calculation_types_for_worksheet (ipcc_code, worksheet, calc_type_id) VALUES ('4.C.1', 'worksheet_4C1_1', 12);
+INSERT INTO calculation_types_for_worksheet (ipcc_code, worksheet, calc_type_id) VALUES ('4.C.2', 'worksheet_4C2_1', 11);
+INSERT INTO calculation_types_for_worksheet (ipcc_code, worksheet, calc_type_id) VALUES ('4.C.2', 'worksheet_4C2_1', 12);
 
 -- Row legends
 INSERT INTO row_legend (ID, description) VALUES (1, 'Manufacture of electrical equipment');

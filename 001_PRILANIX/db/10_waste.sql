@@ -91,16 +91,95 @@ INSERT INTO default_4D2_industry (id, industry_type, ww_generated, cod) VALUES (
 -- Incineration and open burning: CH4 and N2O as amount (Gg) * EF (kg/Gg) in kg, CO2 in Gg.
 INSERT INTO ipcc_gas_ass (ipcc_code, worksheet, gas_id, em_unit_id) VALUES ('4.C.1', 'worksheet_4C1_1', 3, 12);
 INSERT INTO ipcc_gas_ass (ipcc_code, worksheet, gas_id, em_unit_id) VALUES ('4.C.2', 'worksheet_4C2_2', 1, 40);
--- Amount of waste as wet weight (4) or as dry matter (5) for each gas of incineration and open burning.
-INSERT INTO calculation_types_ass (calc_type_ID, ipcc_code, worksheet, gas_id) VALUES (4, '4.C.1', 'worksheet_4C1_1', 1);
-INSERT INTO calculation_types_ass (calc_type_ID, ipcc_code, worksheet, gas_id) VALUES (5, '4.C.1', 'worksheet_4C1_1', 1);
-INSERT INTO calculation_types_ass (calc_type_ID, ipcc_code, worksheet, gas_id) VALUES (4, '4.C.1', 'worksheet_4C1_1', 2);
-INSERT INTO calculation_types_ass (calc_type_ID, ipcc_code, worksheet, gas_id) VALUES (5, '4.C.1', 'worksheet_4C1_1', 2);
-INSERT INTO calculation_types_ass (calc_type_ID, ipcc_code, worksheet, gas_id) VALUES (4, '4.C.1', 'worksheet_4C1_1', 3);
-INSERT INTO calculation_types_ass (calc_type_ID, ipcc_code, worksheet, gas_id) VALUES (5, '4.C.1', 'worksheet_4C1_1', 3);
-INSERT INTO calculation_types_ass (calc_type_ID, ipcc_code, worksheet, gas_id) VALUES (4, '4.C.2', 'worksheet_4C2_2', 1);
-INSERT INTO calculation_types_ass (calc_type_ID, ipcc_code, worksheet, gas_id) VALUES (5, '4.C.2', 'worksheet_4C2_2', 1);
-INSERT INTO calculation_types_ass (calc_type_ID, ipcc_code, worksheet, gas_id) VALUES (4, '4.C.2', 'worksheet_4C2_2', 2);
-INSERT INTO calculation_types_ass (calc_type_ID, ipcc_code, worksheet, gas_id) VALUES (5, '4.C.2', 'worksheet_4C2_2', 2);
-INSERT INTO calculation_types_ass (calc_type_ID, ipcc_code, worksheet, gas_id) VALUES (4, '4.C.2', 'worksheet_4C2_2', 3);
-INSERT INTO calculation_types_ass (calc_type_ID, ipcc_code, worksheet, gas_id) VALUES (5, '4.C.2', 'worksheet_4C2_2', 3);
+-- Amount of waste as wet weight (11) or as dry matter (12) for each gas of incineration and open burning.
+INSERT INTO calculation_types_ass (calc_type_ID, ipcc_code, worksheet, gas_id) VALUES (11, '4.C.1', 'worksheet_4C1_1', 1);
+INSERT INTO calculation_types_ass (calc_type_ID, ipcc_code, worksheet, gas_id) VALUES (12, '4.C.1', 'worksheet_4C1_1', 1);
+INSERT INTO calculation_types_ass (calc_type_ID, ipcc_code, worksheet, gas_id) VALUES (11, '4.C.1', 'worksheet_4C1_1', 2);
+INSERT INTO calculation_types_ass (calc_type_ID, ipcc_code, worksheet, gas_id) VALUES (12, '4.C.1', 'worksheet_4C1_1', 2);
+INSERT INTO calculation_types_ass (calc_type_ID, ipcc_code, worksheet, gas_id) VALUES (11, '4.C.1', 'worksheet_4C1_1', 3);
+INSERT INTO calculation_types_ass (calc_type_ID, ipcc_code, worksheet, gas_id) VALUES (12, '4.C.1', 'worksheet_4C1_1', 3);
+INSERT INTO calculation_types_ass (calc_type_ID, ipcc_code, worksheet, gas_id) VALUES (11, '4.C.2', 'worksheet_4C2_2', 1);
+INSERT INTO calculation_types_ass (calc_type_ID, ipcc_code, worksheet, gas_id) VALUES (12, '4.C.2', 'worksheet_4C2_2', 1);
+INSERT INTO calculation_types_ass (calc_type_ID, ipcc_code, worksheet, gas_id) VALUES (11, '4.C.2', 'worksheet_4C2_2', 2);
+INSERT INTO calculation_types_ass (calc_type_ID, ipcc_code, worksheet, gas_id) VALUES (12, '4.C.2', 'worksheet_4C2_2', 2);
+INSERT INTO calculation_types_ass (calc_type_ID, ipcc_code, worksheet, gas_id) VALUES (11, '4.C.2', 'worksheet_4C2_2', 3);
+INSERT INTO calculation_types_ass (calc_type_ID, ipcc_code, worksheet, gas_id) VALUES (12, '4.C.2', 'worksheet_4C2_2', 3);
+-- Regional MSW generation (t/cap/yr) and percent disposed to SWDS of each subregion, country_code '' for the
+-- region's default (IPCC 2006 Vol. 5 Table 2.1).
+INSERT INTO wcl_msw_waste_per_capita (id, subregion_id, country_code, default_value) VALUES (1, 1, '', 0.37);
+INSERT INTO wcl_msw_waste_per_capita (id, subregion_id, country_code, default_value) VALUES (2, 2, '', 0.21);
+INSERT INTO wcl_msw_waste_per_capita (id, subregion_id, country_code, default_value) VALUES (3, 3, '', 0.27);
+INSERT INTO wcl_msw_waste_per_capita (id, subregion_id, country_code, default_value) VALUES (4, 4, '', 0.41);
+INSERT INTO wcl_msw_waste_per_capita (id, subregion_id, country_code, default_value) VALUES (5, 5, '', 0.29);
+INSERT INTO wcl_msw_waste_per_capita (id, subregion_id, country_code, default_value) VALUES (6, 6, '', 0.38);
+INSERT INTO wcl_msw_waste_per_capita (id, subregion_id, country_code, default_value) VALUES (7, 7, '', 0.64);
+INSERT INTO wcl_msw_waste_per_capita (id, subregion_id, country_code, default_value) VALUES (8, 8, '', 0.52);
+INSERT INTO wcl_msw_waste_per_capita (id, subregion_id, country_code, default_value) VALUES (9, 9, '', 0.56);
+INSERT INTO wcl_msw_waste_per_capita (id, subregion_id, country_code, default_value) VALUES (10, 10, '', 0.65);
+INSERT INTO wcl_msw_waste_per_capita (id, subregion_id, country_code, default_value) VALUES (11, 11, '', 0.21);
+INSERT INTO wcl_msw_waste_per_capita (id, subregion_id, country_code, default_value) VALUES (12, 12, '', 0.26);
+INSERT INTO wcl_msw_waste_per_capita (id, subregion_id, country_code, default_value) VALUES (13, 13, '', 0.49);
+INSERT INTO wcl_msw_waste_per_capita (id, subregion_id, country_code, default_value) VALUES (14, 14, '', 0.69);
+INSERT INTO wcl_msw_disposed_to_swds (id, subregion_id, country_code, default_value) VALUES (1, 1, '', 55);
+INSERT INTO wcl_msw_disposed_to_swds (id, subregion_id, country_code, default_value) VALUES (2, 2, '', 74);
+INSERT INTO wcl_msw_disposed_to_swds (id, subregion_id, country_code, default_value) VALUES (3, 3, '', 59);
+INSERT INTO wcl_msw_disposed_to_swds (id, subregion_id, country_code, default_value) VALUES (4, 4, '', 85);
+INSERT INTO wcl_msw_disposed_to_swds (id, subregion_id, country_code, default_value) VALUES (5, 5, '', 69);
+INSERT INTO wcl_msw_disposed_to_swds (id, subregion_id, country_code, default_value) VALUES (6, 6, '', 90);
+INSERT INTO wcl_msw_disposed_to_swds (id, subregion_id, country_code, default_value) VALUES (7, 7, '', 47);
+INSERT INTO wcl_msw_disposed_to_swds (id, subregion_id, country_code, default_value) VALUES (8, 8, '', 85);
+INSERT INTO wcl_msw_disposed_to_swds (id, subregion_id, country_code, default_value) VALUES (9, 9, '', 47);
+INSERT INTO wcl_msw_disposed_to_swds (id, subregion_id, country_code, default_value) VALUES (10, 10, '', 58);
+INSERT INTO wcl_msw_disposed_to_swds (id, subregion_id, country_code, default_value) VALUES (11, 11, '', 50);
+INSERT INTO wcl_msw_disposed_to_swds (id, subregion_id, country_code, default_value) VALUES (12, 12, '', 54);
+INSERT INTO wcl_msw_disposed_to_swds (id, subregion_id, country_code, default_value) VALUES (13, 13, '', 83);
+INSERT INTO wcl_msw_disposed_to_swds (id, subregion_id, country_code, default_value) VALUES (14, 14, '', 85);
+-- Dry matter content (fraction of wet weight), total carbon content (fraction of dry weight) and fossil carbon
+-- fraction (fraction of total carbon) of the MSW components, for CO2 (Vol. 5 Table 2.4).
+INSERT INTO default_4C_dry_matter_content (gas_id, waste_composition_type_id, waste_component_id, [value], range_from, range_to, remark) VALUES (1, 1, 1, 0.9, NULL, NULL, 'Table 2.4');
+INSERT INTO default_4C_dry_matter_content (gas_id, waste_composition_type_id, waste_component_id, [value], range_from, range_to, remark) VALUES (1, 1, 2, 0.8, NULL, NULL, 'Table 2.4');
+INSERT INTO default_4C_dry_matter_content (gas_id, waste_composition_type_id, waste_component_id, [value], range_from, range_to, remark) VALUES (1, 1, 3, 0.4, NULL, NULL, 'Table 2.4');
+INSERT INTO default_4C_dry_matter_content (gas_id, waste_composition_type_id, waste_component_id, [value], range_from, range_to, remark) VALUES (1, 1, 4, 0.85, NULL, NULL, 'Table 2.4');
+INSERT INTO default_4C_dry_matter_content (gas_id, waste_composition_type_id, waste_component_id, [value], range_from, range_to, remark) VALUES (1, 1, 5, 0.4, NULL, NULL, 'Table 2.4');
+INSERT INTO default_4C_dry_matter_content (gas_id, waste_composition_type_id, waste_component_id, [value], range_from, range_to, remark) VALUES (1, 1, 6, 0.4, NULL, NULL, 'Table 2.4');
+INSERT INTO default_4C_dry_matter_content (gas_id, waste_composition_type_id, waste_component_id, [value], range_from, range_to, remark) VALUES (1, 1, 7, 0.84, NULL, NULL, 'Table 2.4');
+INSERT INTO default_4C_dry_matter_content (gas_id, waste_composition_type_id, waste_component_id, [value], range_from, range_to, remark) VALUES (1, 1, 8, 1.0, NULL, NULL, 'Table 2.4');
+INSERT INTO default_4C_dry_matter_content (gas_id, waste_composition_type_id, waste_component_id, [value], range_from, range_to, remark) VALUES (1, 1, 9, 1.0, NULL, NULL, 'Table 2.4');
+INSERT INTO default_4C_dry_matter_content (gas_id, waste_composition_type_id, waste_component_id, [value], range_from, range_to, remark) VALUES (1, 1, 10, 1.0, NULL, NULL, 'Table 2.4');
+INSERT INTO default_4C_dry_matter_content (gas_id, waste_composition_type_id, waste_component_id, [value], range_from, range_to, remark) VALUES (1, 1, 11, 0.9, NULL, NULL, 'Table 2.4');
+INSERT INTO default_4C_carbon_content (gas_id, waste_composition_type_id, waste_component_id, [value], range_from, range_to, remark) VALUES (1, 1, 1, 0.46, 0.42, 0.5, 'Table 2.4');
+INSERT INTO default_4C_carbon_content (gas_id, waste_composition_type_id, waste_component_id, [value], range_from, range_to, remark) VALUES (1, 1, 2, 0.5, 0.25, 0.5, 'Table 2.4');
+INSERT INTO default_4C_carbon_content (gas_id, waste_composition_type_id, waste_component_id, [value], range_from, range_to, remark) VALUES (1, 1, 3, 0.38, 0.2, 0.5, 'Table 2.4');
+INSERT INTO default_4C_carbon_content (gas_id, waste_composition_type_id, waste_component_id, [value], range_from, range_to, remark) VALUES (1, 1, 4, 0.5, 0.46, 0.54, 'Table 2.4');
+INSERT INTO default_4C_carbon_content (gas_id, waste_composition_type_id, waste_component_id, [value], range_from, range_to, remark) VALUES (1, 1, 5, 0.49, 0.45, 0.55, 'Table 2.4');
+INSERT INTO default_4C_carbon_content (gas_id, waste_composition_type_id, waste_component_id, [value], range_from, range_to, remark) VALUES (1, 1, 6, 0.7, 0.54, 0.9, 'Table 2.4');
+INSERT INTO default_4C_carbon_content (gas_id, waste_composition_type_id, waste_component_id, [value], range_from, range_to, remark) VALUES (1, 1, 7, 0.67, NULL, NULL, 'Table 2.4');
+INSERT INTO default_4C_carbon_content (gas_id, waste_composition_type_id, waste_component_id, [value], range_from, range_to, remark) VALUES (1, 1, 8, 0.75, 0.67, 0.85, 'Table 2.4');
+INSERT INTO default_4C_carbon_content (gas_id, waste_composition_type_id, waste_component_id, [value], range_from, range_to, remark) VALUES (1, 1, 11, 0.03, 0.0, 0.05, 'Table 2.4');
+INSERT INTO default_4C_fossil_carbon_fraction (gas_id, waste_composition_type_id, waste_component_id, [value], range_from, range_to, remark) VALUES (1, 1, 1, 0.01, 0.0, 0.05, 'Table 2.4');
+INSERT INTO default_4C_fossil_carbon_fraction (gas_id, waste_composition_type_id, waste_component_id, [value], range_from, range_to, remark) VALUES (1, 1, 2, 0.2, 0.0, 0.5, 'Table 2.4');
+INSERT INTO default_4C_fossil_carbon_fraction (gas_id, waste_composition_type_id, waste_component_id, [value], range_from, range_to, remark) VALUES (1, 1, 5, 0.0, NULL, NULL, 'Table 2.4');
+INSERT INTO default_4C_fossil_carbon_fraction (gas_id, waste_composition_type_id, waste_component_id, [value], range_from, range_to, remark) VALUES (1, 1, 6, 0.1, NULL, NULL, 'Table 2.4');
+INSERT INTO default_4C_fossil_carbon_fraction (gas_id, waste_composition_type_id, waste_component_id, [value], range_from, range_to, remark) VALUES (1, 1, 7, 0.2, NULL, NULL, 'Table 2.4');
+INSERT INTO default_4C_fossil_carbon_fraction (gas_id, waste_composition_type_id, waste_component_id, [value], range_from, range_to, remark) VALUES (1, 1, 8, 1.0, 0.95, 1.0, 'Table 2.4');
+INSERT INTO default_4C_fossil_carbon_fraction (gas_id, waste_composition_type_id, waste_component_id, [value], range_from, range_to, remark) VALUES (1, 1, 11, 1.0, 0.5, 1.0, 'Table 2.4');
+-- Factors of incineration (4.C.1) and open burning (4.C.2): oxidation factor for CO2, CH4 and N2O emission factors
+-- in kg per Gg of waste (Vol. 5 Tables 5.2 to 5.4).
+INSERT INTO default_4C_factor (ID, gas_id, mgmt_type, waste_composition_type_id, [value], remark, ipcc_code) VALUES (1, 1, 'Incineration', 1, 1.0, 'Oxidation factor (Table 5.2)', '4.C.1');
+INSERT INTO default_4C_factor (ID, gas_id, mgmt_type, waste_composition_type_id, [value], remark, ipcc_code) VALUES (2, 1, 'Incineration', 2, 1.0, 'Oxidation factor (Table 5.2)', '4.C.1');
+INSERT INTO default_4C_factor (ID, gas_id, mgmt_type, waste_composition_type_id, [value], remark, ipcc_code) VALUES (3, 1, 'Incineration', 3, 1.0, 'Oxidation factor (Table 5.2)', '4.C.1');
+INSERT INTO default_4C_factor (ID, gas_id, mgmt_type, waste_composition_type_id, [value], remark, ipcc_code) VALUES (4, 1, 'Open burning', 1, 0.58, 'Oxidation factor (Table 5.2)', '4.C.2');
+INSERT INTO default_4C_factor (ID, gas_id, mgmt_type, waste_composition_type_id, [value], remark, ipcc_code) VALUES (5, 3, 'Open burning', 1, 150.0, 'kg N2O/Gg dry weight (Table 5.4)', '4.C.2');
+INSERT INTO default_4C_factor (ID, gas_id, mgmt_type, waste_composition_type_id, [value], remark, ipcc_code) VALUES (6, 2, 'Open burning', 1, 6500.0, 'kg CH4/Gg wet weight (section 5.4.2)', '4.C.2');
+INSERT INTO default_4C_factor (ID, gas_id, mgmt_type, waste_composition_type_id, [value], remark, ipcc_code) VALUES (7, 2, 'Semi-continuous incineration, stoker', 1, 6.0, 'kg CH4/Gg wet weight (Table 5.3)', '4.C.1');
+INSERT INTO default_4C_factor (ID, gas_id, mgmt_type, waste_composition_type_id, [value], remark, ipcc_code) VALUES (8, 2, 'Semi-continuous incineration, fluidised bed', 1, 188.0, 'kg CH4/Gg wet weight (Table 5.3)', '4.C.1');
+INSERT INTO default_4C_factor (ID, gas_id, mgmt_type, waste_composition_type_id, [value], remark, ipcc_code) VALUES (9, 2, 'Batch type incineration, stoker', 1, 60.0, 'kg CH4/Gg wet weight (Table 5.3)', '4.C.1');
+INSERT INTO default_4C_factor (ID, gas_id, mgmt_type, waste_composition_type_id, [value], remark, ipcc_code) VALUES (10, 2, 'Batch type incineration, fluidised bed', 1, 237.0, 'kg CH4/Gg wet weight (Table 5.3)', '4.C.1');
+INSERT INTO default_4C_factor (ID, gas_id, mgmt_type, waste_composition_type_id, [value], remark, ipcc_code) VALUES (11, 2, 'Continuous incineration, stoker', 1, 0.2, 'kg CH4/Gg wet weight (Table 5.3)', '4.C.1');
+INSERT INTO default_4C_factor (ID, gas_id, mgmt_type, waste_composition_type_id, [value], remark, ipcc_code) VALUES (12, 2, 'Continuous incineration, fluidised bed', 1, 0.0, 'kg CH4/Gg wet weight (Table 5.3)', '4.C.1');
+INSERT INTO default_4C_factor (ID, gas_id, mgmt_type, waste_composition_type_id, [value], remark, ipcc_code) VALUES (13, 3, 'Continuous and semi-continuous incinerators', 1, 47.0, 'kg N2O/Gg wet weight (Table 5.4)', '4.C.1');
+INSERT INTO default_4C_factor (ID, gas_id, mgmt_type, waste_composition_type_id, [value], remark, ipcc_code) VALUES (14, 3, 'Batch type incinerators', 1, 67.0, 'kg N2O/Gg wet weight (Table 5.4)', '4.C.1');
+INSERT INTO default_4C_factor (ID, gas_id, mgmt_type, waste_composition_type_id, [value], remark, ipcc_code) VALUES (15, 3, 'All types of incineration', 2, 100.0, 'kg N2O/Gg wet weight (Table 5.4)', '4.C.1');
+INSERT INTO default_4C_factor (ID, gas_id, mgmt_type, waste_composition_type_id, [value], remark, ipcc_code) VALUES (16, 3, 'Sewage sludge incineration', 3, 900.0, 'kg N2O/Gg wet weight (Table 5.4)', '4.C.1');
+-- Emission factor of N2O from discharged wastewater, kg N2O-N/kg N (Vol. 5 Table 6.11).
+INSERT INTO default_effluent_4D1 (id, [name], definition, [value], [range]) VALUES (1, 'EF effluent', 'Emission factor for N2O emissions from discharged wastewater', 0.005, '0.0005 - 0.25');

@@ -76,7 +76,8 @@ namespace PRILANIX
 					#region Ad Collecting
 					// Each worksheet with an activity overwrites amount, so the last such
 					// worksheet wins.
-					aggregatedActivity = Utilities.AggregateActivityList(iWS.GetActivityList(SharedItems.Instance.CurrentInventory.Year, ipccCategory.IpccCode));
+					IList<Activity> activities = iWS.GetActivityList(SharedItems.Instance.CurrentInventory.Year, ipccCategory.IpccCode);
+					aggregatedActivity = Utilities.AggregateActivityList(activities == null ? new List<Activity>() : activities);
 					if(aggregatedActivity != null)
 					{
 						// A notation key takes precedence over the numeric value.

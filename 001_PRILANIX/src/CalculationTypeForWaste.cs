@@ -6,6 +6,6 @@ namespace PRILANIX
     public static class CalculationTypeForWaste
     {
         /// <summary>Dry matter weight (abbreviation DMW).</summary>
-        public const int DryMatterWeight = 5;
+        public const int DryMatterWeight = 12;
     }
 }

@@ -42,7 +42,6 @@ namespace PRILANIX
             // The wait cursor is reset in the Shown handler.
             Cursor.Current = Cursors.WaitCursor;
             InitializeComponent();
-            comGas.DataSource = bsGas;
             
             DatabaseManager.Instance.OnConnectionClosed += DatabaseManager_OnConnectionClosed;
 
@@ -334,6 +333,8 @@ namespace PRILANIX
             MngGas.LoopAndExecute("IpccCodeWS",
                                   gas => bsGas.Add(gas),
                                   new IpccWsIndex(ipccCode, SharedItems.Instance.Worksheet));
+            // Bound once the gases are in: a list bound while still empty shows no current gas.
+            comGas.DataSource = bsGas;
 
             if (SelectedGas != null)
             {

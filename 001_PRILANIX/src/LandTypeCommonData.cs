@@ -32,8 +32,8 @@ namespace PRILANIX
 
         /// <summary>
         /// managed is assigned before ClimateRegion and SoilType because both setters drop the
-        /// value when Managed is false. The ids are written after the objects, so the explicit id
-        /// replaces the id the setter derived.
+        /// value when Managed is false. The ids are written after the objects, so an explicit id
+        /// (other than -1) replaces the id the setter derived.
         /// </summary>
         public LandTypeCommonData(Country country, LandType landType, string customName, bool managed, ClimateRegion climateRegion, int climateRegionId, SoilType soilType, int soilTypeId) 
         {
@@ -45,9 +45,9 @@ namespace PRILANIX
             CustomName = customName;
             this.managed = managed;
             ClimateRegion = climateRegion;
-            ClimateRegionId = climateRegionId;
+            ClimateRegionId = climateRegionId != -1 ? climateRegionId : ClimateRegionId;
             SoilType = soilType;
-            SoilTypeId = soilTypeId;
+            SoilTypeId = soilTypeId != -1 ? soilTypeId : SoilTypeId;
 
             // The snapshot is taken only after every field is set, so IsDirty starts false for a
             // freshly built instance.

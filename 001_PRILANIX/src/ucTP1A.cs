@@ -1200,6 +1200,8 @@ namespace PRILANIX {
             }
             
             Data4UC.FillFuelTypes2BS(BSFuelTypes);
+            // The combo box loses its selection when its list is reset; show the current fuel type.
+            cbxFuelType.SelectedIndex = BSFuelTypes.Position;
             raiseSelectedGasChanged(SelectedGas);
             Initialization = false;
             Data4UC.FillData(this);

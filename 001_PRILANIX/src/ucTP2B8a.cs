@@ -242,6 +242,8 @@ namespace PRILANIX
         /// </summary>
         public void OnUCActivate()
         {
+            // Before Load has bound the gas combo there is no gas and nothing to load yet.
+            if (this.SelectedGas == null) return;
             // Initialization stays true only while the drop-down source is swapped and is cleared
             // before the rows are refilled.
             this.Initialization = true;

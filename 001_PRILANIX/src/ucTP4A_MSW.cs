@@ -64,14 +64,45 @@ namespace PRILANIX
             {
                 Grid.DataSource = null;
                 Grid.DataSource = industrial;
+                return;
             }
+            foreach (UltraGridRow row in Grid.Rows)
+            {
+                if (row.Cells.Exists("row_type") && Equals(row.Cells["row_type"].Value, ws4A_MSW.MswRowType.mswDefaultValues))
+                {
+                    row.Cells["waste_per_capita"].ValueList = RegionalList(worksheet.GetMswWastePerCapita(), d => d.SubregionId, d => d.CountryCode, d => d.DefaultValue);
+                    row.Cells["perc_to_swds"].ValueList = RegionalList(worksheet.GetMswDisposedToSWDS(), d => d.SubregionId, d => d.CountryCode, d => d.DefaultValue);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The IPCC defaults of the subregions of the country's region (and of the country itself) for the
+        /// "IPCC Regional Defaults" row, shown as "subregion: value".
+        /// </summary>
+        private ValueList RegionalList<T>(System.Collections.Generic.IEnumerable<T> defaults, System.Func<T, int> subregionId, System.Func<T, string> countryCode, System.Func<T, double> value)
+        {
+            ValueList list = new ValueList();
+            foreach (Subregion subregion in Data4WasteUC.WasteDefaultParameterProvider.GetSubregions())
+            {
+                if (subregion.RegionId != ShrItems.Country.Region.Id)
+                    continue;
+                foreach (T item in defaults)
+                {
+                    if (subregionId(item) == subregion.Id && (countryCode(item) == string.Empty || countryCode(item) == ShrItems.Country.Code))
+                        list.ValueListItems.Add(value(item), subregion.SubregionName + (countryCode(item) == string.Empty ? "" : " (" + countryCode(item) + ")") + ": " + value(item));
+                }
+            }
+            return list;
         }
 
         protected override void LayoutBand(UltraGridBand band)
         {
             foreach (UltraGridColumn column in band.Columns)
             {
-                if (column.Key == "w_year" || column.Key == "year")
+                if (column.Key == "row_type" || column.Key == "record_id")
+                    column.Hidden = true;
+                else if (column.Key == "w_year" || column.Key == "year" || column.Key == "row_label")
                     column.CellActivation = Activation.NoEdit;
                 else if (Utilities.IsNumeric(column.DataType))
                     column.MinValue = 0;

@@ -1,5 +1,7 @@
 using System;
 using System.Data;
+using System.Drawing;
+using System.Windows.Forms;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using MimeVex.Common.Events;
@@ -12,9 +14,29 @@ namespace PRILANIX
     /// </summary>
     public class ucTPReduction : ucTPWorksheetBase
     {
+        private Button btnTSEntry;
+
         public ucTPReduction(IEventDistributor eventDistributor)
             : base(eventDistributor, "", "Capture and storage or other reduction")
         {
+            btnTSEntry = new Button { Name = "btnTSEntry", Text = "Time Series data entry...", Location = new Point(543, 17), Size = new Size(144, 23) };
+            btnTSEntry.Click += btnTSEntry_Click;
+            gbxData.Controls.Add(btnTSEntry);
+        }
+
+        protected override void changeStaticTexts()
+        {
+            base.changeStaticTexts();
+            if (Data4UC != null)
+                btnTSEntry.Text = getText(ResourcesIds.TimeSeriesDataEntry);
+        }
+
+        private void btnTSEntry_Click(object sender, EventArgs e)
+        {
+            FormTimeseriesDataEntry form = new FormTimeseriesDataEntry(this, SharedItems.Instance.Worksheet);
+            form.ShowDialog(this);
+            // Values entered for the years show in the grid after the dialog closes.
+            OnUCActivate();
         }
 
 /// <summary>

@@ -62,7 +62,10 @@ namespace PRILANIX
 
         private void InitializeComponent()
         {
+            // Sized and framed first, so that the anchored boxes below keep their designed margins.
+            Size = new Size(846, 392);
             gbxWorksheet = new GroupBox { Name = "gbxWorksheet", Text = "Worksheet", Dock = DockStyle.Fill };
+            Controls.Add(gbxWorksheet);
             gbxData = new GroupBox { Name = "gbxData", Text = "Data",
                 Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right,
                 Location = new Point(6, 80), Size = new Size(834, 306) };
@@ -91,9 +94,7 @@ namespace PRILANIX
             gbxData.Controls.AddRange(new Control[] { lblGas, cbxGas, btnUncertainties, btnDelSelRows, btnRowSave, grid });
             gbxWorksheet.Controls.AddRange(new Control[] { lblLegendSector, lblSector, lblLegendCategory, lblCategory,
                 lblLegendSubcategory, lblSubCategory, lblLegendSheet, lblSheet, gbxData });
-            Controls.Add(gbxWorksheet);
             Name = GetType().Name;
-            Size = new Size(846, 392);
             Load += uc_Load;
         }
 

@@ -321,7 +321,7 @@ namespace PRILANIX
 
             string query = "SELECT NULL AS description, w.a_nk, SUM (IIF(ISNULL(w.amount), 0, w.amount)) AS activity, \r\n";
             query       += "\t                                       ipcc_ws_ass.activity_unit_id\r\n";
-            query       += "                                    FROM ((worksheet_4C1_3 w INNER JOIN ipcc_worksheet_ass ipcc_ws_ass ON ipcc_ws_ass.ipcc_code = w.ipcc_code)\r\n";
+            query       += "                                    FROM ((worksheet_3C1_3 w INNER JOIN ipcc_worksheet_ass ipcc_ws_ass ON ipcc_ws_ass.ipcc_code = w.ipcc_code)\r\n";
             query       += "\t                                      INNER JOIN inventory i ON w.inventory_id = i.inventory_id)\r\n";
             query       += "                                    WHERE i.year = " + inventoryYear + " \r\n";
             query       += "                                      AND w.country_code = '" + ShrItems.Country.Code + "' \r\n";

@@ -96,10 +96,11 @@ namespace Infragistics.Win.FormattedLinkLabel
             ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
         }
 
+        /// <summary>A read-only editor shows formatted text as plain text.</summary>
         public string Value
         {
             get { return Text; }
-            set { Text = value; }
+            set { Text = ReadOnly && value != null ? UltraFormattedLinkLabel.ToPlain(value) : value; }
         }
 
         /// <summary>Text set by code is the text that Undo goes back to.</summary>
@@ -158,8 +159,13 @@ namespace Infragistics.Win.FormattedLinkLabel
             set
             {
                 this.value = value ?? string.Empty;
-                label.Text = tags.Replace(this.value, m => Plain(m.Value));
+                label.Text = ToPlain(this.value);
             }
+        }
+
+        internal static string ToPlain(string formatted)
+        {
+            return tags.Replace(formatted, m => Plain(m.Value));
         }
 
         public override string Text

@@ -731,7 +731,8 @@ namespace Infragistics.Win.UltraWinGrid
         protected override void OnLeave(EventArgs e)
         {
             base.OnLeave(e);
-            if (activeRow != null && activeRow.DataChanged && !activeRow.IsDeleted)
+            // The focus going to the grid's own drop-down list leaves nothing.
+            if (activeRow != null && activeRow.DataChanged && !activeRow.IsDeleted && !ListShown)
                 CommitLeftRow(activeRow);
         }
 
@@ -743,6 +744,8 @@ namespace Infragistics.Win.UltraWinGrid
             else
                 row.Update();
         }
+
+        internal bool ListShown { get; set; }
 
         internal virtual bool IsUntouchedAddRow(UltraGridRow row)
         {

@@ -134,11 +134,15 @@ namespace Infragistics.Win.UltraWinGrid
             var order = new Dictionary<UltraGridRow, int>();
             for (int i = 0; i < rows.Count; i++)
                 order[rows[i]] = i;
+            // A row still being added is not sorted with the others; it stays last.
+            List<UltraGridRow> adding = rows.FindAll(r => r.IsAddRow);
+            rows.RemoveAll(r => r.IsAddRow);
             rows.Sort((x, y) =>
             {
                 int c = Band.SortedColumns.Compare(x, y);
                 return c != 0 ? c : order[x].CompareTo(order[y]);
             });
+            rows.AddRange(adding);
         }
 
         internal void Remove(UltraGridRow row)
@@ -672,6 +676,14 @@ namespace Infragistics.Win.UltraWinGrid
                 if (IsEditing)
                     return Row.Grid.EditText ?? string.Empty;
                 object value = Value;
+                EmbeddableEditorBase filtered = Editor ?? Column.Editor;
+                if (filtered != null && filtered.DataFilter != null && value != null)
+                {
+                    var args = new EditorDataFilterConvertArgs(ConversionDirection.EditorToOwner, this, value);
+                    object shown = filtered.DataFilter.Convert(args);
+                    if (args.Handled)
+                        return Convert.ToString(shown, CultureInfo.CurrentCulture);
+                }
                 IValueList list = ValueListResolved;
                 if (list is ValueList)
                     return ((ValueList)list).GetText(value);

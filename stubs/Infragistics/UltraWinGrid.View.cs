@@ -74,6 +74,22 @@ namespace Infragistics.Win.UltraWinGrid
                     view.Focus();
             };
             view.CellContentClick += View_CellContentClick;
+            // The text editor covers the cell: a click on its right end is a click on the cell's button.
+            view.EditingControlShowing += (sender, e) =>
+            {
+                if (e.Control.Tag == this)
+                    return;
+                e.Control.Tag = this;
+                e.Control.MouseDown += (editor, me) =>
+                {
+                    if (view.CurrentCell == null || me.Button != MouseButtons.Left)
+                        return;
+                    Rectangle bounds = view.GetCellDisplayRectangle(view.CurrentCell.ColumnIndex, view.CurrentCell.RowIndex, false);
+                    Point p = view.PointToClient(((Control)editor).PointToScreen(me.Location));
+                    if (p.X - bounds.Left >= bounds.Width - ButtonWidth - 1)
+                        View_CellMouseClick(view, new DataGridViewCellMouseEventArgs(view.CurrentCell.ColumnIndex, view.CurrentCell.RowIndex, p.X - bounds.Left, p.Y - bounds.Top, me));
+                };
+            };
             view.CurrentCellDirtyStateChanged += View_CurrentCellDirtyStateChanged;
             view.SelectionChanged += View_SelectionChanged;
             view.NewRowNeeded += View_NewRowNeeded;
@@ -81,6 +97,10 @@ namespace Infragistics.Win.UltraWinGrid
             view.UserAddedRow += (sender, e) =>
             {
                 // Only a user in the view adds, not the view moving its current cell after a reset.
+                // Nor Mono's own move there when a click on another row ends an edit of the new row.
+                Point click = view.PointToClient(MousePosition);
+                if ((MouseButtons & MouseButtons.Left) != 0 && view.HitTest(click.X, click.Y).RowIndex != e.Row.Index)
+                    return;
                 if (view.ContainsFocus)
                     View_NewRowNeeded(sender, null);
             };
@@ -117,6 +137,8 @@ namespace Infragistics.Win.UltraWinGrid
             view.AllowUserToAddRows = false;
             view.RowCount = 0;
             view.Columns.Clear();
+            // The columns take their own widths first; fitting them to the grid follows below.
+            view.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.None;
             summaryView.Columns.Clear();
             shownColumns.Clear();
             foreach (UltraGridBand band in ShownBands())
@@ -653,7 +675,8 @@ namespace Infragistics.Win.UltraWinGrid
             object value;
             if (Parse(cell, Convert.ToString(e.Value), out value) == null)
                 SetCellValue(cell, value, true);
-            if (cell.Row == untouchedAddRow)
+            // An add row left with nothing typed into it stays untouched (and is dropped).
+            if (cell.Row == untouchedAddRow && !string.IsNullOrEmpty(Convert.ToString(e.Value)))
                 untouchedAddRow = null;
         }
 
@@ -675,6 +698,17 @@ namespace Infragistics.Win.UltraWinGrid
         {
             value = null;
             text = text ?? string.Empty;
+            EmbeddableEditorBase filtered = cell.Editor ?? cell.Column.Editor;
+            if (filtered != null && filtered.DataFilter != null)
+            {
+                var args = new EditorDataFilterConvertArgs(ConversionDirection.OwnerToEditor, cell, text);
+                object converted = filtered.DataFilter.Convert(args);
+                if (args.Handled)
+                {
+                    value = converted;
+                    return args.IsValid ? null : new FormatException(text);
+                }
+            }
             if (cell.ValueListResolved is ValueList)
             {
                 foreach (ValueListItem item in ((ValueList)cell.ValueListResolved).ValueListItems)
@@ -792,10 +826,11 @@ namespace Infragistics.Win.UltraWinGrid
                         items.Add(new KeyValuePair<object, string>(dropDown.MemberValue(row, dropDown.ValueMember), Convert.ToString(dropDown.MemberValue(row, dropDown.DisplayMember))));
                 }
             }
-            var box = new ListBox { IntegralHeight = false, Width = Math.Max(120, view.CurrentCell != null ? view.CurrentCell.Size.Width : 120) };
+            var box = new ListBox { IntegralHeight = false, Font = view.Font, Width = Math.Max(120, view.CurrentCell != null ? view.CurrentCell.Size.Width : 120) };
             foreach (KeyValuePair<object, string> item in items)
                 box.Items.Add(item.Value);
-            box.Height = Math.Min(200, Math.Max(1, items.Count) * box.ItemHeight + 4);
+            // Room for every item (up to 200 pixels), and for two at least: Mono's list fails on a click in a one-line list.
+            box.Height = Math.Min(200, Math.Max(2, items.Count) * Math.Max(box.ItemHeight, view.Font.Height + 2) + 4);
             var host = new ToolStripDropDown { Padding = Padding.Empty };
             host.Items.Add(new ToolStripControlHost(box) { Padding = Padding.Empty, Margin = Padding.Empty, AutoSize = false, Size = box.Size });
             box.Click += (sender, e) =>
@@ -817,7 +852,13 @@ namespace Infragistics.Win.UltraWinGrid
                 RaiseCellEvent("CellListSelect", cell);
                 RaiseCellEvent("AfterCellListCloseUp", cell);
             };
+            host.Closed += (sender, e) =>
+            {
+                ListShown = false;
+                view.Focus();
+            };
             Rectangle r = view.GetCellDisplayRectangle(view.CurrentCell != null ? view.CurrentCell.ColumnIndex : 0, view.CurrentCell != null ? view.CurrentCell.RowIndex : 0, false);
+            ListShown = true;
             host.Show(view, new Point(r.Left, r.Bottom));
         }
 

@@ -174,6 +174,10 @@ namespace PRILANIX.Tests
             NaiExport2 nai2 = new NaiExport2();
             nai2.Initialize();
             nai2.FillData();
+            // 1000 t * 0.2 = 0.2 Gg CO2 in 2A (2.A.3), in sector 2 and in the total.
+            Assert.Equal(0.2, (double)nai1.Select("ipcc_code = '2A'")[0]["em_co2"], 9);
+            Assert.Equal(0.2, (double)nai1.Select("ipcc_code = '2'")[0]["em_co2"], 9);
+            Assert.Equal(0.2, (double)nai1.Select("ipcc_code = 'total'")[0]["em_co2"], 9);
             Workbook wk = new Workbook();
             UltraGridExcelExporter exporter = new UltraGridExcelExporter();
             foreach (DataTable nai in new DataTable[] { nai1, nai2 })

@@ -79,6 +79,8 @@ namespace PRILANIX.Tests
         public void SummaryTable()
         {
             CreateWithTwoSectors("report-summary");
+            // International aviation, a memo item: 1 TJ * 1 * 70000 kg/TJ = 0.07 Gg CO2 under bunkers only.
+            Save("worksheet_1A", "1.A.3.a.i", GasId.CO2, new object[] { "fuel", Managers.MngFuel.GetItem(5), "a_consumption", 1.0, "b_conversion_factor", 1.0, "d_co2_ef", 70000.0 });
             SummaryTable table = new SummaryTable();
             table.Initialize();
             table.FillData();
@@ -87,6 +89,7 @@ namespace PRILANIX.Tests
             Assert.Equal(0.043, (double)Find(table, "ipcc_code", "4")["em_ch4"], 9);
             Assert.Equal(28.0, (double)Find(table, "ipcc_code", "1")["em_co2"], 9);
             Assert.Equal(28.25, (double)Find(table, "ipcc_code", "total")["em_co2"], 9);
+            Assert.Equal(0.07, (double)Find(table, "ipcc_code", "bunkers")["em_co2"], 9);
         }
 
         [Fact]
@@ -157,6 +160,99 @@ namespace PRILANIX.Tests
         }
 
         [Fact]
+        public void EnergyBackgroundTable()
+        {
+            CreateWithTwoSectors("report-energy-background");
+            EnergyBackgroundTable1 table = new EnergyBackgroundTable1(1);
+            table.Initialize();
+            table.FillData();
+
+            // Crude oil is a liquid fuel: 10 TJ * 40 and 28 Gg CO2 (see CreateWithTwoSectors)
+            DataRow row = Find(table, "ipcc_code", "1.A.1.a.i");
+            Assert.Equal(28.0, (double)row["e_liquid_co2"], 9);
+        }
+
+        [Fact]
+        public void ReferenceApproachCompared()
+        {
+            CreateWithTwoSectors("report-reference-approach");
+            ReferenceApproachData data = new ReferenceApproachData();
+            data.FillData(SharedItems.Instance.CurrentInventory, SharedItems.Instance.Country);
+            Fuel crudeOil = Managers.MngFuel.GetItem(1);
+            foreach (DataRow row in data.DataTable.Rows)
+            {
+                if (row["fuel"].Equals(crudeOil))
+                {
+                    row["import"] = 10.0;
+                    row["conv_factor"] = 40.0;
+                    row["carbon_content"] = 20.0;
+                    row["fraction_oxidised"] = 1.0;
+                }
+            }
+            data.SaveData();
+            ReferenceApproachDataCompared compared = new ReferenceApproachDataCompared();
+            compared.FillData(SharedItems.Instance.CurrentInventory, SharedItems.Instance.Country);
+
+            // 10 * 40 TJ * 20 t C/TJ / 1000 * 44/12 = 29.333 Gg CO2 against the sectoral 28 Gg: 4.762 % more
+            int found = 0;
+            foreach (DataRow row in compared.DataTable.Rows)
+            {
+                if (row["fuel"].Equals(crudeOil))
+                {
+                    found++;
+                    Assert.Equal(400.0 * 20 / 1000 * 44 / 12, (double)row["ra_emissions"], 9);
+                    Assert.Equal(28.0, (double)row["sa_emissions"], 9);
+                    Assert.Equal((400.0 * 20 / 1000 * 44 / 12 - 28) / 28 * 100, (double)row["diff_emissions"], 9);
+                }
+            }
+            Assert.Equal(1, found);
+        }
+
+        [Fact]
+        public void KeyCategoryTrend()
+        {
+            CreateWithTwoSectors("report-kca-trend");
+            Inventory baseYear = new Inventory();
+            baseYear.Copy(SharedItems.Instance.CurrentInventory);
+            Inventory yearT = new Inventory();
+            yearT.Year = 2021;
+            yearT.Insert();
+            KCA1TrendData data = new KCA1TrendData();
+            data.FillData(baseYear, yearT, SharedItems.Instance.Country);
+
+            // Only the base year has emissions: 2.A.3 falls from 0.25 Gg to nothing.
+            DataRow row = Find(data.DataTable, "ipcc_code", "2.A.3");
+            Assert.Equal(0.25, (double)row["emission_0"], 9);
+            Assert.Equal(0.0, (double)row["emission_t"], 9);
+        }
+
+        [Fact]
+        public void BackgroundReportAfolu39()
+        {
+            CreateWithTwoSectors("report-background-afolu");
+            // (2000 + 1000) kg dm * 4 g/kg = 12000 g CH4 = 1.2e-5 Gg
+            Save("worksheet_3C1_3", "3.C.1.a", GasId.CH4, new object[] { "description", "Residues", "amount", 2000.0, "ef_value", 4.0 },
+                new object[] { "description", "Litter", "amount", 1000.0, "ef_value", 4.0 });
+            ICrateReportHandler handler = new BackgroundAFOLUReportManager().Reports["backReport39"];
+            handler.InitializeDataSource();
+            handler.Reload();
+
+            Assert.Equal(1.2e-5, (double)Find(handler.DataSource, "ipcc_code", "3.C.1.a")["em_CH4"], 12);
+        }
+
+        [Fact]
+        public void BackgroundReportWaste42()
+        {
+            CreateWithTwoSectors("report-background-waste");
+            ICrateReportHandler handler = new BackgroundWASTEReportManager().Reports["backReport42"];
+            handler.InitializeDataSource();
+            handler.Reload();
+
+            // Methane recovered in the second row of 4.B (see CreateWithTwoSectors)
+            Assert.Equal(0.001, (double)Find(handler.DataSource, "ipcc_code", "4.B")["flared"], 9);
+        }
+
+        [Fact]
         public void ExcelExport()
         {
             CreateWithTwoSectors("report-excel");
@@ -175,6 +271,8 @@ namespace PRILANIX.Tests
             // The reference approach worksheet as FormReferenceApproach exports it, with its formulas.
             ReferenceApproachData data = new ReferenceApproachData();
             data.FillData(SharedItems.Instance.CurrentInventory, SharedItems.Instance.Country);
+            data.DataTable.Rows[0]["import"] = 500.0;
+            data.SaveData();
             data.ExportToExcelWorksheet(workbook.Worksheets.Add("1.A"));
             string file = Path.Combine(Path.GetTempPath(), "prilanix-report.xls");
             workbook.Save(file);
@@ -196,6 +294,16 @@ namespace PRILANIX.Tests
                 Assert.Equal(CellType.Formula, formula.CellType);
                 Assert.Equal("(C2+D2-E2-F2-G2)", formula.CellFormula);
             }
+
+            // FormImportExcel reads the file into the reference approach of a new database.
+            TestDatabase.CreateNew("report-excel-import");
+            data = new ReferenceApproachData();
+            data.FillData(SharedItems.Instance.CurrentInventory, SharedItems.Instance.Country);
+            Worksheet imported = Workbook.Load(file).Worksheets["1.A"];
+            Assert.True(data.ValidateExcelWorksheet(imported, null));
+            data.ImportFromExcelWorksheet(imported);
+            data.FillData(SharedItems.Instance.CurrentInventory, SharedItems.Instance.Country);
+            Assert.Equal(500.0, (double)data.DataTable.Rows[0]["import"], 9);
         }
     }
 }

@@ -90,6 +90,8 @@ namespace PRILANIX.Tests
             form.RecordId = (int)table.Rows[0]["record_id"];
             form.MngGas = Managers.MngGas;
             form.Show();
+            // The gas box shows the first gas of the category
+            Assert.NotNull(((ComboBox)form.Controls.Find("comGas", true)[0]).SelectedItem);
             UltraNumericEditor lower = (UltraNumericEditor)form.Controls.Find("ad_u_lower", true)[0];
             lower.Text = "-10";
             form.Controls.Find("ad_u_upper", true)[0].Text = "30";

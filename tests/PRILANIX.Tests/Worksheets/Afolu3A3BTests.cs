@@ -194,6 +194,75 @@ namespace PRILANIX.Tests.Worksheets
         }
 
         [Fact]
+        public void FuelwoodRemovals3B1_3()
+        {
+            IWorksheet ws = OpenLandWorksheet("worksheet_3B1_3", "3.B.1.a");
+            AddPlantation();
+            IpccDataTable table = TestDatabase.Reload(ws, "worksheet_3B1_3");
+            Assert.Equal(2, table.Rows.Count);
+            table.AcceptChanges();
+            table.Rows[0]["documentation"] = "no removals";
+            table.Rows[1]["fw_removal_whole"] = 10.0;
+            table.Rows[1]["fw_removal_parts"] = 20.0;
+            table.Rows[1]["density"] = 0.5;
+            ws.SaveIpccDataTable(table);
+
+            Assert.Equal(20.0, (double)TestDatabase.Reload(ws, "worksheet_3B1_3").Rows[1]["fw_removal_parts"], 9);
+            // (10 m3 * 1.2 * (1 + 0.2) + 20 m3 * 0.5 t/m3) * 0.47 = 11.468 t C lost,
+            // 11.468 * 44 / 12 = 42.049333 t CO2 = 0.042049333 Gg
+            Emission emission = ws.ComputeEmissions(2020, new ArrayList { "3.B.1.a" }, GasId.CO2);
+            Assert.Equal(0.0420493333, emission.ToGg().Value, 9);
+        }
+
+        [Fact]
+        public void DisturbanceLosses3B1_4()
+        {
+            IWorksheet ws = OpenLandWorksheet("worksheet_3B1_4", "3.B.1.a");
+            ((CustomLandTypeForest)AddPlantation()).AboveGroundBiomass = 100.0;
+            IpccDataTable table = TestDatabase.Reload(ws, "worksheet_3B1_4");
+            Assert.Equal(2, table.Rows.Count);
+            table.AcceptChanges();
+            table.Rows[0]["fd"] = 0.3;
+            table.Rows[1]["disturbance"] = 10.0;
+            table.Rows[1]["fd"] = 0.5;
+            ws.SaveIpccDataTable(table);
+
+            Assert.Equal(10.0, (double)TestDatabase.Reload(ws, "worksheet_3B1_4").Rows[1]["disturbance"], 9);
+            // A row without a disturbed area counts nothing; 10 ha * 100 t dm/ha * (1 + 0.2) * 0.47 * 0.5
+            // = 282 t C lost, 282 * 44 / 12 = 1034 t CO2 = 1.034 Gg
+            Emission emission = ws.ComputeEmissions(2020, new ArrayList { "3.B.1.a" }, GasId.CO2);
+            Assert.Equal(1.034, emission.ToGg().Value, 9);
+        }
+
+        /// <summary>Dead organic matter; worksheets 3B2_5, 3B3_4 and 3B5_3 compute the same way from their tables.</summary>
+        [Fact]
+        public void DeadOrganicMatter3B1_6()
+        {
+            AddForestAreas(OpenLandWorksheet("worksheet_3B_AET", "3.B.1.a"), 1000.0, 500.0);
+            IWorksheet ws = WSManager.CreateWSByName("worksheet_3B1_6");
+            // A dead wood and a litter row per transition; the litter rows get no time period, so they count nothing.
+            IpccDataTable table = TestDatabase.Reload(ws, "worksheet_3B1_6");
+            Assert.Equal(4, table.Rows.Count);
+            table.AcceptChanges();
+            table.Rows[0]["dead_wood_new"] = 10.0;
+            table.Rows[0]["dead_wood_old"] = 5.0;
+            table.Rows[0]["time_period"] = (short)20;
+            table.Rows[1]["time_period"] = (short)0;
+            table.Rows[2]["dead_wood_new"] = 4.0;
+            table.Rows[2]["dead_wood_old"] = 2.0;
+            table.Rows[2]["time_period"] = (short)10;
+            table.Rows[3]["time_period"] = (short)0;
+            ws.SaveIpccDataTable(table);
+
+            Assert.Equal((short)10, TestDatabase.Reload(ws, "worksheet_3B1_6").Rows[2]["time_period"]);
+            // 1000 ha * (10 - 5) / 20 + 500 ha * (4 - 2) / 10 = 350 t C gained,
+            // 350 * 44 / 12 = 1283.333 t CO2 removed = -1.283333 Gg
+            Emission emission = ws.ComputeEmissions(2020, new ArrayList { "3.B.1.a" }, GasId.CO2);
+            Assert.Equal(-1.2833333333, emission.ToGg().Value, 9);
+        }
+
+        /// <summary>Mineral soils; worksheets 3B1_7, 3B2_2, 3B2_6, 3B3_5, 3B5_4 and 3B6_2 compute the same way from their tables.</summary>
+        [Fact]
         public void GrasslandSoilCarbon3B3_1()
         {
             IWorksheet areaEntry = OpenLandWorksheet("worksheet_3B_AET", "3.B.3.b.ii");
@@ -218,6 +287,7 @@ namespace PRILANIX.Tests.Worksheets
             Assert.Equal(-0.5683333333, emission.ToGg().Value, 9);
         }
 
+        /// <summary>Worksheet 3B4_5 is the same code for the wetlands that are not peatland.</summary>
         [Fact]
         public void PeatExtractionN2O3B4_4()
         {
@@ -243,6 +313,76 @@ namespace PRILANIX.Tests.Worksheets
             Assert.Equal(306.4285714e-6, emission.ToGg().Value, 12);
         }
 
+        /// <summary>The on-site emissions of peatlands (3B4_1) counted in the peat extraction sheet (3B4_3).</summary>
+        [Fact]
+        public void PeatlandsOnSite3B4_1And3B4_3()
+        {
+            IWorksheet onSite = OpenLandWorksheet("worksheet_3B4_1", "3.B.4.a.i");
+            // Two peatlands on organic soil (soil type 7) of different climate regions, each remaining itself.
+            LandTypeCommonData bog = CommonData(4, "Raised bog"), fen = CommonData(4, "Fen");
+            bog.SoilType = fen.SoilType = ManagersAfolu.MngSoilType.GetItem(7);
+            fen.ClimateRegion = ManagersAfolu.MngClimateRegion.GetItem(2);
+            AddCustomLandType(new CustomLandTypeWetland(-1, bog)
+                { CustomWetlandType = CustomLandTypeWetland.WetlandType.Peatland, DefaultEFValueRichNutrient = 1.1, DefaultEFValuePoorNutrient = 0.2 });
+            AddCustomLandType(new CustomLandTypeWetland(-1, fen) { CustomWetlandType = CustomLandTypeWetland.WetlandType.Peatland, DefaultEFValueRichNutrient = 2.0 });
+            IpccDataTable table = TestDatabase.Reload(onSite, "worksheet_3B4_1");
+            Assert.Equal(2, table.Rows.Count);
+            table.AcceptChanges();
+            table.Rows[0]["area_rich"] = 100.0;
+            table.Rows[0]["area_poor"] = 50.0;
+            table.Rows[1]["area_rich"] = 20.0;
+            onSite.SaveIpccDataTable(table);
+            Assert.Equal(50.0, (double)TestDatabase.Reload(onSite, "worksheet_3B4_1").Rows[0]["area_poor"], 9);
+
+            // (100 ha * 1.1 + 50 ha * 0.2) t C / 1000 = 0.12 Gg C on site of the bog
+            IWorksheet ws = WSManager.CreateWSByName("worksheet_3B4_3");
+            table = TestDatabase.Reload(ws, "worksheet_3B4_3");
+            Assert.Equal(0.12, (double)table.Rows[0]["em_peat_onsite"], 9);
+            table.AcceptChanges();
+            table.Rows[1]["documentation"] = "no extraction";
+            ws.SaveIpccDataTable(table);
+            // No off-site part without a chosen carbon fraction: (0.12 + 20 ha * 2.0 / 1000) Gg C * 44 / 12
+            // = 0.5866667 Gg CO2
+            Emission emission = ws.ComputeEmissions(2020, new ArrayList { "3.B.4.a.i" }, GasId.CO2);
+            Assert.Equal(0.5866666667, emission.ToGg().Value, 9);
+        }
+
+        /// <summary>Worksheet 3B4_2 computes the same way (in Gg) for land converted to peatland.</summary>
+        [Fact]
+        public void LandConvertedToFloodedLand3B4_6()
+        {
+            IWorksheet annualArea = OpenLandWorksheet("worksheet_3B_AAT", "3.B.4.b.ii");
+            // Two grasslands (woody biomass 10 and 20 t dm/ha) flooded into a reservoir without biomass,
+            // all on organic soil (soil type 7), which the code requires of land flooded into a reservoir.
+            LandTypeCommonData[] data = { CommonData(3, "Pasture"), CommonData(3, "Shrubland"), CommonData(4, "Reservoir") };
+            foreach (LandTypeCommonData d in data)
+                d.SoilType = ManagersAfolu.MngSoilType.GetItem(7);
+            AddCustomLandType(new CustomLandTypeGrassland(-1, data[0]) { BiomassStockWoody = 10.0 });
+            AddCustomLandType(new CustomLandTypeGrassland(-1, data[1]) { BiomassStockWoody = 20.0 });
+            AddCustomLandType(new CustomLandTypeWetland(-1, data[2])
+                { CustomWetlandType = CustomLandTypeWetland.WetlandType.FloodedLand, DefaultCarbonFractionDryMatter = 0.5 });
+            // The annual area table also lists the seeded grassland turned into the seeded wetland (row 0).
+            IpccDataTable areas = TestDatabase.Reload(annualArea, "worksheet_3B_AAT");
+            Assert.Equal(3, areas.Rows.Count);
+            areas.AcceptChanges();
+            areas.Rows[1]["area_change"] = 10.0;
+            areas.Rows[2]["area_change"] = 5.0;
+            annualArea.SaveIpccDataTable(areas);
+
+            IWorksheet ws = WSManager.CreateWSByName("worksheet_3B4_6");
+            IpccDataTable table = TestDatabase.Reload(ws, "worksheet_3B4_6");
+            Assert.Equal(2, table.Rows.Count);
+            table.AcceptChanges();
+            table.Rows[1]["documentation"] = "reservoir survey";
+            ws.SaveIpccDataTable(table);
+
+            Assert.Equal("reservoir survey", TestDatabase.Reload(ws, "worksheet_3B4_6").Rows[1]["documentation"]);
+            // (10 ha * (0 - 10) + 5 ha * (0 - 20)) t dm * 0.5 = -100 t C, 100 * 44 / 12 = 366.667 t CO2
+            Emission emission = ws.ComputeEmissions(2020, new ArrayList { "3.B.4.b.ii" }, GasId.CO2);
+            Assert.Equal(0.3666666667, emission.ToGg().Value, 9);
+        }
+
+        /// <summary>Organic soils; worksheets 3B1_5, 3B2_3, 3B3_2 and 3B6_3 compute the same way from their tables.</summary>
         [Fact]
         public void SettlementsOrganicSoils3B5_1()
         {
@@ -269,6 +409,7 @@ namespace PRILANIX.Tests.Worksheets
             Assert.Equal(0.165, emission.ToGg().Value, 9);
         }
 
+        /// <summary>Biomass of converted land; worksheets 3B2_4, 3B3_3 and 3B5_2 compute the same way from their tables.</summary>
         [Fact]
         public void OtherLandBiomass3B6_1()
         {

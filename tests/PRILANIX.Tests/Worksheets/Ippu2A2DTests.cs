@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Data;
+using System.Linq;
 using Xunit;
 
 namespace PRILANIX.Tests.Worksheets
@@ -311,15 +312,20 @@ namespace PRILANIX.Tests.Worksheets
         public void SodaAshProduction2B7()
         {
             IpccDataTable table;
-            IWorksheet ws = TestDatabase.OpenWorksheet("worksheet_2B7", "2.B.7", GasId.CO2, out table);
-            AddRow(table, "activity", 1000.0, "ef_value", 0.138);
-            AddRow(table, "activity", 500.0, "ef_value", 0.138);
+            IWorksheet ws = OpenInitialized("worksheet_2B7", "2.B.7", GasId.CO2, out table);
+            // The drop down lists the default of the calculation type the inventory starts with (5, trona used)
+            IpccEfTable defaults = new IpccEfTable();
+            ws.InitializeEFTable(defaults);
+            ws.fillEFTable(defaults, new CrateEFParams { IpccCode = "2.B.7" });
+            Assert.Equal(0.097, (double)Assert.Single(defaults.Rows.Cast<DataRow>())["value"], 9);
+            AddRow(table, "activity", 1000.0, "ef_value", 0.097);
+            AddRow(table, "activity", 500.0, "ef_value", 0.097);
             ws.SaveIpccDataTable(table);
 
             Assert.Equal(2, TestDatabase.Reload(ws, "worksheet_2B7").Rows.Count);
-            // 1500 * 0.138 = 207 tonnes = 0.207 Gg
+            // 1500 t trona * 0.097 = 145.5 tonnes = 0.1455 Gg
             Emission emission = ws.ComputeEmissions(2020, new ArrayList { "2.B.7" }, GasId.CO2);
-            Assert.Equal(0.207, emission.ToGg().Value, 9);
+            Assert.Equal(0.1455, emission.ToGg().Value, 9);
         }
 
         [Fact]

@@ -404,8 +404,14 @@ namespace PRILANIX.Tests.Worksheets
             IWorksheet ws = OpenPrefilled("worksheet_2G2b", "2.G.2.b", GasId.SF6, out table);
 
             Assert.Equal(4, table.Rows.Count);
-            SetValues(table.Select("process_type_id = 7")[0], "quantity", (short)2, "cf_value", 1300.0, "ef_value", 0.07);
-            SetValues(table.Select("process_type_id = 10")[0], "quantity", (short)3, "uf_value", 0.33, "cf_value", 2400.0, "ef_value", 0.07);
+            // The factors picked from the drop down: use (U), charge (C) and emission (E) factor of each process type
+            IpccEfTable defaults = new IpccEfTable();
+            ws.InitializeEFTable(defaults);
+            ws.fillEFTable(defaults, new CrateEFParams { IpccCode = "2.G.2.b", GasId = GasId.SF6 });
+            System.Func<char, int, object> factor = (type, process) => defaults.Rows.Cast<DataRow>()
+                .Single(r => (char)r["factor_type"] == type && (int)r["process_type_id"] == process)["ef_value"];
+            SetValues(table.Select("process_type_id = 7")[0], "quantity", (short)2, "cf_value", factor('C', 7), "ef_value", factor('E', 7));
+            SetValues(table.Select("process_type_id = 10")[0], "quantity", (short)3, "uf_value", factor('U', 10), "cf_value", factor('C', 10), "ef_value", factor('E', 10));
             ws.SaveIpccDataTable(table);
 
             Assert.Equal((short)3, TestDatabase.Reload(ws, "worksheet_2G2b").Select("process_type_id = 10")[0]["quantity"]);
