@@ -526,18 +526,27 @@ INSERT INTO cl_climate_region (id, region, gsl_domain_id, domain_id) VALUES (10,
 INSERT INTO cl_climate_region (id, region, gsl_domain_id, domain_id) VALUES (11, 'Polar Moist', 5, 5);
 INSERT INTO cl_climate_region (id, region, gsl_domain_id, domain_id) VALUES (12, 'Polar Dry', 5, 5);
 
+-- The climate domains of each region (continent) of the region table
 INSERT INTO ass_region_climate_domain (region_id, climate_domain_id) VALUES (1, 1);
+INSERT INTO ass_region_climate_domain (region_id, climate_domain_id) VALUES (1, 2);
+INSERT INTO ass_region_climate_domain (region_id, climate_domain_id) VALUES (1, 3);
+INSERT INTO ass_region_climate_domain (region_id, climate_domain_id) VALUES (1, 4);
+INSERT INTO ass_region_climate_domain (region_id, climate_domain_id) VALUES (1, 5);
 INSERT INTO ass_region_climate_domain (region_id, climate_domain_id) VALUES (2, 1);
-INSERT INTO ass_region_climate_domain (region_id, climate_domain_id) VALUES (3, 1);
+INSERT INTO ass_region_climate_domain (region_id, climate_domain_id) VALUES (2, 2);
+INSERT INTO ass_region_climate_domain (region_id, climate_domain_id) VALUES (2, 3);
+INSERT INTO ass_region_climate_domain (region_id, climate_domain_id) VALUES (3, 2);
+INSERT INTO ass_region_climate_domain (region_id, climate_domain_id) VALUES (3, 3);
+INSERT INTO ass_region_climate_domain (region_id, climate_domain_id) VALUES (3, 4);
+INSERT INTO ass_region_climate_domain (region_id, climate_domain_id) VALUES (3, 5);
 INSERT INTO ass_region_climate_domain (region_id, climate_domain_id) VALUES (4, 1);
+INSERT INTO ass_region_climate_domain (region_id, climate_domain_id) VALUES (4, 2);
+INSERT INTO ass_region_climate_domain (region_id, climate_domain_id) VALUES (4, 3);
+INSERT INTO ass_region_climate_domain (region_id, climate_domain_id) VALUES (4, 4);
+INSERT INTO ass_region_climate_domain (region_id, climate_domain_id) VALUES (4, 5);
+INSERT INTO ass_region_climate_domain (region_id, climate_domain_id) VALUES (5, 1);
+INSERT INTO ass_region_climate_domain (region_id, climate_domain_id) VALUES (5, 2);
 INSERT INTO ass_region_climate_domain (region_id, climate_domain_id) VALUES (5, 3);
-INSERT INTO ass_region_climate_domain (region_id, climate_domain_id) VALUES (6, 3);
-INSERT INTO ass_region_climate_domain (region_id, climate_domain_id) VALUES (7, 3);
-INSERT INTO ass_region_climate_domain (region_id, climate_domain_id) VALUES (8, 3);
-INSERT INTO ass_region_climate_domain (region_id, climate_domain_id) VALUES (9, 4);
-INSERT INTO ass_region_climate_domain (region_id, climate_domain_id) VALUES (10, 4);
-INSERT INTO ass_region_climate_domain (region_id, climate_domain_id) VALUES (11, 5);
-INSERT INTO ass_region_climate_domain (region_id, climate_domain_id) VALUES (12, 5);
 
 -- Ecological zones
 INSERT INTO cl_eco_zone (id, [zone], code, zone_criteria) VALUES (1, 'Tropical rain forest', 'TAr', '');

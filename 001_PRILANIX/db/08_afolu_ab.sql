@@ -233,3 +233,9 @@ INSERT INTO default_frac_gas_ms (gas_id, mms_id, livestock_category_id, [value],
 INSERT INTO default_frac_gas_ms (gas_id, mms_id, livestock_category_id, [value], [range], remark) VALUES (3, 10, 2, 0.3, '20-40%', NULL);
 INSERT INTO default_frac_gas_ms (gas_id, mms_id, livestock_category_id, [value], [range], remark) VALUES (3, 10, 11, 0.25, '10-30%', NULL);
 INSERT INTO default_frac_gas_ms (gas_id, mms_id, livestock_category_id, [value], [range], remark) VALUES (3, 3, 11, 0.12, '5-20%', NULL);
+
+-- Calculation types of the peat extraction worksheet (by volume or by weight)
+INSERT INTO calculation_types_for_worksheet (ipcc_code, worksheet, calc_type_id) VALUES ('3.B.4.a.i', 'worksheet_3B4_3', 9);
+INSERT INTO calculation_types_for_worksheet (ipcc_code, worksheet, calc_type_id) VALUES ('3.B.4.a.i', 'worksheet_3B4_3', 10);
+INSERT INTO calculation_types_for_worksheet (ipcc_code, worksheet, calc_type_id) VALUES ('3.B.4.b.i', 'worksheet_3B4_3', 9);
+INSERT INTO calculation_types_for_worksheet (ipcc_code, worksheet, calc_type_id) VALUES ('3.B.4.b.i', 'worksheet_3B4_3', 10);

@@ -296,7 +296,7 @@ namespace PRILANIX.Tests.Worksheets
             AddCustomLandType(new CustomLandTypeWetland(-1, CommonData(4, "Raised bog"))
                 { CustomWetlandType = CustomLandTypeWetland.WetlandType.Peatland, DefaultEFValueN2O = 1.8 });
             LandTypeCommonData fen = CommonData(4, "Fen");
-            fen.ClimateRegion = ManagersAfolu.MngClimateRegion.GetItem(2);
+            fen.ClimateRegion = ManagersAfolu.MngClimateRegion.GetItem(7);
             AddCustomLandType(new CustomLandTypeWetland(-1, fen)
                 { CustomWetlandType = CustomLandTypeWetland.WetlandType.Peatland, DefaultEFValueN2O = 0.3 });
 
@@ -321,7 +321,7 @@ namespace PRILANIX.Tests.Worksheets
             // Two peatlands on organic soil (soil type 7) of different climate regions, each remaining itself.
             LandTypeCommonData bog = CommonData(4, "Raised bog"), fen = CommonData(4, "Fen");
             bog.SoilType = fen.SoilType = ManagersAfolu.MngSoilType.GetItem(7);
-            fen.ClimateRegion = ManagersAfolu.MngClimateRegion.GetItem(2);
+            fen.ClimateRegion = ManagersAfolu.MngClimateRegion.GetItem(7);
             AddCustomLandType(new CustomLandTypeWetland(-1, bog)
                 { CustomWetlandType = CustomLandTypeWetland.WetlandType.Peatland, DefaultEFValueRichNutrient = 1.1, DefaultEFValuePoorNutrient = 0.2 });
             AddCustomLandType(new CustomLandTypeWetland(-1, fen) { CustomWetlandType = CustomLandTypeWetland.WetlandType.Peatland, DefaultEFValueRichNutrient = 2.0 });
@@ -393,7 +393,7 @@ namespace PRILANIX.Tests.Worksheets
             AddCustomLandType(new CustomLandTypeSettlement(-1, town) { AnnualEmissionFactor = 2.5 });
             LandTypeCommonData village = CommonData(5, "Village on peat");
             village.SoilType = ManagersAfolu.MngSoilType.GetItem(7);
-            village.ClimateRegion = ManagersAfolu.MngClimateRegion.GetItem(2);
+            village.ClimateRegion = ManagersAfolu.MngClimateRegion.GetItem(7);
             AddCustomLandType(new CustomLandTypeSettlement(-1, village) { AnnualEmissionFactor = 1.0 });
 
             IpccDataTable table = TestDatabase.Reload(ws, "worksheet_3B5_1");
@@ -486,12 +486,12 @@ namespace PRILANIX.Tests.Worksheets
         }
 
         /// <summary>
-        /// Managed land of climate region 1 and soil type 1, as the land-type manager creates it.
+        /// Managed land of climate region 5 and soil type 1, as the land-type manager creates it.
         /// </summary>
         private static LandTypeCommonData CommonData(int landTypeId, string name)
         {
             return new LandTypeCommonData(SharedItems.Instance.Country, Managers.MngLandType.GetItem(landTypeId), name, true,
-                ManagersAfolu.MngClimateRegion.GetItem(1), ManagersAfolu.MngSoilType.GetItem(1));
+                ManagersAfolu.MngClimateRegion.GetItem(5), ManagersAfolu.MngSoilType.GetItem(1));
         }
 
         /// <summary>

@@ -247,7 +247,7 @@ namespace PRILANIX.Tests.Worksheets
         private static LandTypeCommonData Common(int landTypeId, string name, int soilTypeId)
         {
             return new LandTypeCommonData(SharedItems.Instance.Country, Managers.MngLandType.GetItem(landTypeId), name, true,
-                ManagersAfolu.MngClimateRegion.GetItem(3), 3, ManagersAfolu.MngSoilType.GetItem(soilTypeId), soilTypeId);
+                ManagersAfolu.MngClimateRegion.GetItem(7), 7, ManagersAfolu.MngSoilType.GetItem(soilTypeId), soilTypeId);
         }
 
         /// <summary>
