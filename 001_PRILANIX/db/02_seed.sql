@@ -1788,7 +1788,7 @@ INSERT INTO default_ef_2B2 (ef_id, prod_process, [value]) VALUES (4, 'Medium pre
 INSERT INTO default_ef_2B2 (ef_id, prod_process, [value]) VALUES (5, 'High pressure plants', 9.0);
 
 -- Titanium dioxide production (Vol. 3 Table 3.9)
-INSERT INTO default_ef_2B6 (ef_id, product, [value], remark) VALUES (1, 'Synthetic rutile', 0.43, 't CO2/t product');
+INSERT INTO default_ef_2B6 (ef_id, product, [value], remark) VALUES (1, 'Synthetic rutile', 1.43, 't CO2/t product');
 INSERT INTO default_ef_2B6 (ef_id, product, [value], remark) VALUES (2, 'Rutile TiO2 (chloride route)', 1.34, 't CO2/t product');
 INSERT INTO default_ef_2B6 (ef_id, product, [value], remark) VALUES (3, 'Titanium slag', 0.0, 'Not estimated');
 

@@ -5,6 +5,6 @@ namespace PRILANIX
     /// </summary>
     public static class eLanguageID
     {
-        public const int EN = 0;
+        public const int EN = 1;
     }
 }

@@ -241,8 +241,9 @@ namespace PRILANIX
         {
             // styling
             e.Layout.Override.SupportDataErrorInfo = SupportDataErrorInfo.RowsAndCells;
-            e.Layout.Override.AllowAddNew = AllowAddNew.Yes;
-            // Rows can be added but not deleted, consistent with BtnDelRows returning null.
+            e.Layout.Override.AllowAddNew = AllowAddNew.No;
+            // The sheet has its one seeded row: none is added or deleted (AddRow and DeleteRow of
+            // the model do nothing), consistent with BtnDelRows returning null.
             e.Layout.Override.AllowDelete = Infragistics.Win.DefaultableBoolean.False;
             e.Layout.Override.RowSizing = RowSizing.AutoFree;
             e.Layout.Override.SummaryValueAppearance.TextHAlign = Infragistics.Win.HAlign.Center;

@@ -180,7 +180,7 @@ namespace PRILANIX
         private void uddCC_InitializeLayout(object sender, InitializeLayoutEventArgs e)
         {
             uddCC.DisplayMember = "default";
-            uddCC.DataMember = "default";
+            uddCC.ValueMember = "default";
 
             e.Layout.Override.RowSizing = RowSizing.AutoFree;
 

@@ -768,7 +768,7 @@ namespace PRILANIX
             this.lblCategory.Name = "lblCategory";
             this.lblCategory.Size = new System.Drawing.Size(90, 13);
             this.lblCategory.TabIndex = 3;
-            this.lblCategory.Text = "Chemical Industry";
+            this.lblCategory.Text = "Product Uses as Substitutes for Ozone Depleting Substances";
             // 
             // lblSheet
             // 

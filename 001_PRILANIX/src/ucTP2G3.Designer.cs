@@ -201,7 +201,7 @@ namespace PRILANIX
             this.grid2G2c3.DisplayLayout.ViewStyle = Infragistics.Win.UltraWinGrid.ViewStyle.SingleBand;
             this.grid2G2c3.Location = new System.Drawing.Point(6, 60);
             this.grid2G2c3.Name = "grid2G2c3";
-            this.grid2G2c3.Size = new System.Drawing.Size(743, 236);
+            this.grid2G2c3.Size = new System.Drawing.Size(743, 213);
             this.grid2G2c3.TabIndex = 9;
             this.grid2G2c3.AfterCellUpdate += new Infragistics.Win.UltraWinGrid.CellEventHandler(this.grid_AfterCellUpdate);
             this.grid2G2c3.InitializeLayout += new Infragistics.Win.UltraWinGrid.InitializeLayoutEventHandler(this.grid_InitializeLayout);

@@ -15,6 +15,7 @@ namespace PRILANIX
         public ucTP3A1(IEventDistributor eventDistributor)
             : base(eventDistributor, "Agriculture, Forestry, and Other Land Use", "3.A.1 Enteric Fermentation")
         {
+            lblCategory.Text = "Livestock";
         }
 
         private readonly UltraDropDown uddFactors = new UltraDropDown();
@@ -26,9 +27,17 @@ namespace PRILANIX
 
         protected override void LoadData()
         {
-            uddFactors.DataSource = Data4UC.GetEFTable(null);
-            uddFactors.DisplayMember = "ef_value";
-            uddFactors.ValueMember = "ef_value";
+            // The defaults come from the worksheet's own enteric fermentation tables: cattle give
+            // ef_value, the other livestock the value for developed countries.
+            ws3A1 ws = (ws3A1)Data4UC.GetWorksheet("worksheet_3A1");
+            CrateEFParams ceParams = new CrateEFParams { IpccCode = Data4UC.SelectedIPCCCategory.IpccCode };
+            IpccEfTable efTable = new IpccEfTable("ef_4_worksheet_3A1");
+            ws.InitializeEFTableEntericFermentation(efTable, ceParams);
+            ws.fillEFTableEntericFermentation(efTable, ceParams);
+            string valueColumn = efTable.Columns.Contains("ef_value") ? "ef_value" : "value_developed";
+            uddFactors.DataSource = efTable;
+            uddFactors.DisplayMember = valueColumn;
+            uddFactors.ValueMember = valueColumn;
             base.LoadData();
         }
 

@@ -49,5 +49,32 @@ namespace PRILANIX
         {
             return false;
         }
+
+        /// <summary>
+        /// Column headers of the year tables of 4.A (activity data, results, stored carbon).
+        /// </summary>
+        private static readonly System.Collections.Generic.Dictionary<string, string> Captions = new System.Collections.Generic.Dictionary<string, string>
+        {
+            { "row_label", "" }, { "year", "Year" }, { "population", "Population [millions]" },
+            { "waste_per_capita", "Waste per capita [t/cap/yr]" }, { "total_msw", "Total MSW [Gg]" },
+            { "perc_to_swds", "% to SWDS" }, { "food", "Food" }, { "garden", "Garden" }, { "paper", "Paper" },
+            { "wood", "Wood" }, { "textile", "Textiles" }, { "nappies", "Nappies" }, { "other", "Plastics, other inert" },
+            { "gdp", "GDP [$ millions]" }, { "waste_gen_rate", "Waste generation rate [Gg/$m GDP/yr]" },
+            { "total_industrial", "Total industrial waste [Gg]" }, { "documentation", "Documentation" },
+            { "bulk_msw", "Bulk MSW" }, { "sludge", "Sewage sludge" }, { "industrial", "Industrial waste" },
+            { "recovery", "Recovery [Gg]" }, { "msw", "MSW" }, { "c_industry", "Industrial waste" },
+            { "paper_industry", "Paper (industrial)" }, { "wood_industry", "Wood (industrial)" },
+            { "long_term_c", "Long-term stored C [Gg]" }, { "long_term_c_acc", "Accumulated stored C [Gg]" }, { "total", "Total [Gg]" }
+        };
+
+        /// <summary>
+        /// Gives the band's columns their headers.
+        /// </summary>
+        protected static void SetCaptions(Infragistics.Win.UltraWinGrid.UltraGridBand band)
+        {
+            foreach (Infragistics.Win.UltraWinGrid.UltraGridColumn column in band.Columns)
+                if (Captions.ContainsKey(column.Key))
+                    column.Header.Caption = Captions[column.Key];
+        }
     }
 }

@@ -107,6 +107,7 @@ namespace PRILANIX
                 else if (Utilities.IsNumeric(column.DataType))
                     column.MinValue = 0;
             }
+            SetCaptions(band);
         }
     }
 }

@@ -10,7 +10,7 @@ namespace PRILANIX
 {
     /// <summary>
     /// View of ws4A_Recovery: methane generated per year with the methane recovered and the
-    /// fraction oxidised; emissions = (generated - R) * (1 - OX).
+    /// fraction oxidised (of the waste parameters); emissions = (generated - R) * (1 - OX).
     /// </summary>
     public class ucTP4A_Recovery : ucTP4AWasteBase
     {
@@ -32,7 +32,7 @@ namespace PRILANIX
             ShowColumn(band, "year", "Year", false);
             ShowColumn(band, "total", "CH4 generated [Gg]", false);
             ShowColumn(band, "recovery", "R [Gg]", true);
-            ShowColumn(band, "oxidised", "OX", true).MaxValue = 1;
+            ShowColumn(band, "oxidised", "OX", false);
             AddFormulaColumn(band, "emissions", "CH4 emitted [Gg]", "([total] - [recovery]) * (1 - [oxidised])", false);
         }
     }

@@ -9,10 +9,12 @@ using MimeVex.Common.Events;
 namespace PRILANIX
 {
     /// <summary>
-    /// View of ws4A_Results: the methane emitted per year by waste type and in total.
+    /// View of ws4A_Results: the methane emitted per year by waste type and in total (net of recovery, times 1 - OX).
     /// </summary>
     public class ucTP4A_Results : ucTP4AWasteBase
     {
+        private double oxidationFactor;
+
         public ucTP4A_Results(IEventDistributor eventDistributor)
             : base(eventDistributor, "4.A Results")
         {
@@ -23,6 +25,7 @@ namespace PRILANIX
             ws4A_Results worksheet = Data4UC.GetWorksheet(ShrItems.Worksheet) as ws4A_Results;
             if (worksheet == null) return false;
             worksheet.FillWorksheetData(table, wasteParameters);
+            oxidationFactor = wasteParameters.OxidationFactor;
             return true;
         }
 
@@ -30,7 +33,8 @@ namespace PRILANIX
         {
             foreach (UltraGridColumn column in band.Columns)
                 column.CellActivation = Activation.NoEdit;
-            AddFormulaColumn(band, "total", "Total [Gg]", "[food] + [garden] + [paper] + [wood] + [textile] + [nappies] + [bulk_msw] + [sludge] + [industrial] - [recovery]", false);
+            SetCaptions(band);
+            AddFormulaColumn(band, "total", "Total [Gg]", "([food] + [garden] + [paper] + [wood] + [textile] + [nappies] + [bulk_msw] + [sludge] + [industrial] - [recovery]) * (1 - " + oxidationFactor.ToString(System.Globalization.CultureInfo.InvariantCulture) + ")", false);
         }
     }
 }

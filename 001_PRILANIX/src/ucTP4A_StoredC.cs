@@ -31,6 +31,7 @@ namespace PRILANIX
         {
             foreach (UltraGridColumn column in band.Columns)
                 column.CellActivation = Activation.NoEdit;
+            SetCaptions(band);
         }
     }
 }

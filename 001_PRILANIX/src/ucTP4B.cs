@@ -22,7 +22,7 @@ namespace PRILANIX
         private readonly UltraDropDown uddTreatment = new UltraDropDown();
 
         /// <summary>
-        /// The treatment types, the default factors and the bases of the amounts are offered in the rows.
+        /// The treatment types, the default factors of the chosen gas and the bases of the amounts are offered in the rows.
         /// </summary>
         protected override void LoadData()
         {
@@ -34,7 +34,7 @@ namespace PRILANIX
             uddTreatment.DataSource = treatment;
             uddTreatment.DisplayMember = "treatment_type";
             uddTreatment.ValueMember = "id";
-            uddFactors.DataSource = Data4UC.GetEFTable(null);
+            uddFactors.DataSource = new DataView(Data4UC.GetEFTable(null), "gas_id = " + ShrItems.Gas.Id, null, DataViewRowState.CurrentRows);
             uddFactors.DisplayMember = "ef_value";
             uddFactors.ValueMember = "ef_value";
             ws4B worksheet = Data4UC.GetWorksheet(ShrItems.Worksheet) as ws4B;

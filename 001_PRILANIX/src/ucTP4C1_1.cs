@@ -17,6 +17,11 @@ namespace PRILANIX
         {
         }
 
+        /// <summary>
+        /// The default factors of the chosen gas, offered in the factor column.
+        /// </summary>
+        private readonly UltraDropDown uddFactors = new UltraDropDown();
+
         protected override void LayoutBand(UltraGridBand band)
         {
             foreach (string key in new string[] { "row_type", "composition_type_id", "component_id" })
@@ -27,9 +32,17 @@ namespace PRILANIX
             bool co2 = SelectedGas == null || SelectedGas.Id == 1;
             ShowColumn(band, "amount_incinerated", "Amount incinerated [Gg]", true);
             ShowColumn(band, "dry_matter_content", "dm", true).MaxValue = 1;
+            band.Columns["dry_matter_content"].Hidden = !co2;
             ShowColumn(band, "carbon_fraction", "CF", true).MaxValue = 1;
+            band.Columns["carbon_fraction"].Hidden = !co2;
             ShowColumn(band, "carbon_fraction_fossil", "FCF", true).MaxValue = 1;
+            band.Columns["carbon_fraction_fossil"].Hidden = !co2;
             column = ShowColumn(band, "factor", co2 ? "OF" : getText(220), true);
+            uddFactors.DataSource = new DataView(Data4UC.GetEFTable(null), "gas_id = " + (co2 ? 1 : SelectedGas.Id), null, DataViewRowState.CurrentRows).ToTable(true, "value");
+            uddFactors.DisplayMember = "value";
+            uddFactors.ValueMember = "value";
+            column.ValueList = uddFactors;
+            column.Style = ColumnStyle.DropDown;
             if (co2)
             {
                 AddFormulaColumn(band, "emissions", "CO2 [Gg]", "[amount_incinerated] * [dry_matter_content] * [carbon_fraction] * [carbon_fraction_fossil] * [factor] * 44.0 / 12.0", true);

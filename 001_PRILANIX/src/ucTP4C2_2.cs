@@ -17,6 +17,11 @@ namespace PRILANIX
         {
         }
 
+        /// <summary>
+        /// The default factors of the chosen gas, offered in the factor column.
+        /// </summary>
+        private readonly UltraDropDown uddFactors = new UltraDropDown();
+
         protected override void LayoutBand(UltraGridBand band)
         {
             foreach (string key in new string[] { "calc_type_id", "waste_composition_type_id", "waste_component_id" })
@@ -27,9 +32,17 @@ namespace PRILANIX
             bool co2 = SelectedGas == null || SelectedGas.Id == 1;
             ShowColumn(band, "amount", "Amount burned [Gg]", true);
             ShowColumn(band, "dm_content", "dm", true).MaxValue = 1;
+            band.Columns["dm_content"].Hidden = !co2;
             ShowColumn(band, "dm_c_fraction", "CF", true).MaxValue = 1;
+            band.Columns["dm_c_fraction"].Hidden = !co2;
             ShowColumn(band, "fossil_c_fraction", "FCF", true).MaxValue = 1;
+            band.Columns["fossil_c_fraction"].Hidden = !co2;
             column = ShowColumn(band, "factor", co2 ? "OF" : getText(220), true);
+            uddFactors.DataSource = new DataView(Data4UC.GetEFTable(null), "gas_id = " + (co2 ? 1 : SelectedGas.Id), null, DataViewRowState.CurrentRows).ToTable(true, "value");
+            uddFactors.DisplayMember = "value";
+            uddFactors.ValueMember = "value";
+            column.ValueList = uddFactors;
+            column.Style = ColumnStyle.DropDown;
             if (co2)
             {
                 AddFormulaColumn(band, "emissions", "CO2 [Gg]", "[amount] * [dm_content] * [dm_c_fraction] * [fossil_c_fraction] * [factor] * 44.0 / 12.0", true);

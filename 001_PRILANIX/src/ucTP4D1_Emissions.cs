@@ -36,6 +36,26 @@ namespace PRILANIX
             base.LoadData();
         }
 
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            grid.CellListSelect += grid_CellListSelect;
+        }
+
+        /// <summary>
+        /// A picked region or system brings its TOW or emission factor into the row.
+        /// </summary>
+        private void grid_CellListSelect(object sender, CellEventArgs e)
+        {
+            string key = e.Cell.Column.Key == "tow_id" ? "tow" : e.Cell.Column.Key == "ef_id" ? "ef" : null;
+            UltraDropDown list = key == "tow" ? uddRegions : uddSystems;
+            DataTable table = Grid.DataSource as DataTable;
+            if (key == null || list.ActiveRow == null || table == null) return;
+            table.Columns[key].ReadOnly = false;
+            e.Cell.Row.Cells[key].Value = list.ActiveRow.Cells[key].Value;
+            table.Columns[key].ReadOnly = true;
+        }
+
         protected override void LayoutBand(UltraGridBand band)
         {
             UltraGridColumn column = ShowColumn(band, "tow_id", getText(1085), true);

@@ -16,9 +16,36 @@ namespace PRILANIX
         {
         }
 
+        private readonly UltraDropDown uddSystems = new UltraDropDown();
+
+        /// <summary>
+        /// The default systems are offered in the treatment type column.
+        /// </summary>
+        protected override void LoadData()
+        {
+            uddSystems.DataSource = Data4UC.GetEFTable(null);
+            uddSystems.DisplayMember = "treatment_type";
+            uddSystems.ValueMember = "treatment_type";
+            base.LoadData();
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            grid.CellListSelect += grid_CellListSelect;
+        }
+
+        private void grid_CellListSelect(object sender, CellEventArgs e)
+        {
+            if (e.Cell.Column.Key != "treatment_type" || uddSystems.ActiveRow == null) return;
+            e.Cell.Row.Cells["mcf"].Value = uddSystems.ActiveRow.Cells["mcf"].Value;
+        }
+
         protected override void LayoutBand(UltraGridBand band)
         {
-            ShowColumn(band, "treatment_type", getText(1066), true);
+            UltraGridColumn column = ShowColumn(band, "treatment_type", getText(1066), true);
+            column.ValueList = uddSystems;
+            column.Style = ColumnStyle.DropDown;
             ShowColumn(band, "b0", "B0 [kg CH4/kg COD]", true);
             ShowColumn(band, "mcf", "MCF", true).MaxValue = 1;
             AddFormulaColumn(band, "ef", string.Format("{0}{1}[kg CH4/kg COD]", getText(220), Environment.NewLine), "[b0] * [mcf]", false);

@@ -35,6 +35,25 @@ namespace PRILANIX
             base.LoadData();
         }
 
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            grid.CellListSelect += grid_CellListSelect;
+        }
+
+        /// <summary>
+        /// A picked treatment type brings its emission factor into the row.
+        /// </summary>
+        private void grid_CellListSelect(object sender, CellEventArgs e)
+        {
+            DataRowView view = e.Cell.Row.ListObject as DataRowView;
+            if (e.Cell.Column.Key != "treatment_type_id" || uddTypes.ActiveRow == null || view == null) return;
+            bool readOnly = view.Row.Table.Columns["ef"].ReadOnly;
+            view.Row.Table.Columns["ef"].ReadOnly = false;
+            view.Row["ef"] = uddTypes.ActiveRow.Cells["ef"].Value;
+            view.Row.Table.Columns["ef"].ReadOnly = readOnly;
+        }
+
         protected override void LayoutBand(UltraGridBand band)
         {
             ShowColumn(band, "sector", getText(1069), false);

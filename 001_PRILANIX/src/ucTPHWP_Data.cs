@@ -24,6 +24,7 @@ namespace PRILANIX
 
         protected override void LayoutBand(UltraGridBand band)
         {
+            SetCaptions(band);
             foreach (UltraGridColumn column in band.Columns)
             {
                 if (column.Key == "hwp_year")

@@ -107,10 +107,16 @@ namespace PRILANIX
         {
             efTable.Clear();
             efTable.Columns.Clear();
+            SqlParams.AddColumns(efTable, "industry_type", typeof(string), "ww_generated", typeof(double), "cod", typeof(double));
         }
 
+        /// <summary>
+        /// The industry types with their default wastewater generated and COD (default_4D2_industry).
+        /// </summary>
         public override void fillEFTable(IpccEfTable efTable, CrateEFParams param)
         {
+            efTable.Clear();
+            SqlParams.Fill(CmdExecutor, CmdFactory, efTable, "SELECT industry_type, ww_generated, cod FROM default_4D2_industry ORDER BY id");
         }
 
         /// <summary>

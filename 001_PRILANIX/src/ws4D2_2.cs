@@ -98,10 +98,16 @@ namespace PRILANIX
         {
             efTable.Clear();
             efTable.Columns.Clear();
+            SqlParams.AddColumns(efTable, "treatment_type", typeof(string), "mcf", typeof(double));
         }
 
+        /// <summary>
+        /// The treatment and discharge systems with their default MCF (default_4D_treatment).
+        /// </summary>
         public override void fillEFTable(IpccEfTable efTable, CrateEFParams param)
         {
+            efTable.Clear();
+            SqlParams.Fill(CmdExecutor, CmdFactory, efTable, "SELECT treatment_type, mcf FROM default_4D_treatment ORDER BY id");
         }
 
         /// <summary>

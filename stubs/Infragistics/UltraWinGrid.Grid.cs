@@ -110,16 +110,17 @@ namespace Infragistics.Win.UltraWinGrid
                 if (activeRow != null)
                 {
                     state |= UltraGridState.Row;
-                    if (activeRow.DataChanged)
+                    if (activeRow.DataChanged && !IsUntouchedAddRow(activeRow))
                         state |= UltraGridState.RowDirty;
                     if (activeRow.IsAddRow)
                         state |= UltraGridState.AddRow | UltraGridState.InAddNew;
                 }
                 if (activeCell != null)
                     state |= UltraGridState.Cell;
-                if (InEditMode)
+                // An edit is that of the active cell: none is left once its row is gone.
+                if (InEditMode && activeCell != null)
                     state |= UltraGridState.InEdit;
-                if (ActiveCellChanged)
+                if (ActiveCellChanged && activeCell != null)
                     state |= UltraGridState.CellChanged | UltraGridState.CellDataChanged | UltraGridState.ActiveCellHasDataChanges;
                 return state;
             }
@@ -1054,9 +1055,15 @@ namespace Infragistics.Win.UltraWinGrid
         /// <summary>The row whose ValueMember value equals the value, or null.</summary>
         internal UltraGridRow FindRow(object value)
         {
+            // An equal value first; the text of the value only when no row holds an equal one.
             foreach (UltraGridRow row in Rows)
             {
-                if (SameValue(MemberValue(row, ValueMember), value) || Equals(Convert.ToString(MemberValue(row, ValueMember)), Convert.ToString(value)))
+                if (SameValue(MemberValue(row, ValueMember), value))
+                    return row;
+            }
+            foreach (UltraGridRow row in Rows)
+            {
+                if (Equals(Convert.ToString(MemberValue(row, ValueMember)), Convert.ToString(value)))
                     return row;
             }
             return null;

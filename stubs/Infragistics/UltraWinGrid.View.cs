@@ -23,6 +23,7 @@ namespace Infragistics.Win.UltraWinGrid
         private bool columnsDirty;
         private bool syncing;
         private UltraGridRow untouchedAddRow;
+        private string editStartText;
 
         public UltraGrid()
         {
@@ -594,6 +595,7 @@ namespace Infragistics.Win.UltraWinGrid
         private void View_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
         {
             UltraGridCell cell = CellAt(e.RowIndex, e.ColumnIndex);
+            editStartText = cell == null ? string.Empty : cell.Text;
             UltraGridRow line = e.RowIndex < shownRows.Count ? shownRows[e.RowIndex] : null;
             if (cell == null && line != null && line.ListObject == null && shownColumns[e.ColumnIndex].Band == line.Band)
             {
@@ -667,6 +669,9 @@ namespace Infragistics.Win.UltraWinGrid
 
         private void View_CellValuePushed(object sender, DataGridViewCellValueEventArgs e)
         {
+            // A cell left with the text it showed keeps its value (the shown text may be rounded).
+            if (Convert.ToString(e.Value) == editStartText)
+                return;
             if (e.RowIndex == shownRows.Count && view.AllowUserToAddRows)
                 View_NewRowNeeded(sender, null);
             UltraGridCell cell = CellAt(e.RowIndex, e.ColumnIndex);
