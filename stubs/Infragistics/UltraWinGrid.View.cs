@@ -81,6 +81,7 @@ namespace Infragistics.Win.UltraWinGrid
                 if (e.Control.Tag == this)
                     return;
                 e.Control.Tag = this;
+                e.Control.PreviewKeyDown += View_PreviewKeyDown;
                 e.Control.MouseDown += (editor, me) =>
                 {
                     if (view.CurrentCell == null || me.Button != MouseButtons.Left)
@@ -102,9 +103,13 @@ namespace Infragistics.Win.UltraWinGrid
                 Point click = view.PointToClient(MousePosition);
                 if ((MouseButtons & MouseButtons.Left) != 0 && view.HitTest(click.X, click.Y).RowIndex != e.Row.Index)
                     return;
+                // Nor its move there while Tab goes on to the next cell of the new row.
+                if (tabbing)
+                    return;
                 if (view.ContainsFocus)
                     View_NewRowNeeded(sender, null);
             };
+            view.PreviewKeyDown += View_PreviewKeyDown;
             view.CancelRowEdit += View_CancelRowEdit;
             view.UserDeletingRow += View_UserDeletingRow;
             view.DataError += (sender, e) => e.ThrowException = false;
@@ -590,6 +595,17 @@ namespace Infragistics.Win.UltraWinGrid
             UltraGridCell cell = CellAt(e.RowIndex, e.ColumnIndex);
             if (cell != null)
                 ActiveCell = cell;
+        }
+
+        private bool tabbing;
+
+        /// <summary>Notes a Tab until the view has handled it.</summary>
+        private void View_PreviewKeyDown(object sender, PreviewKeyDownEventArgs e)
+        {
+            if (e.KeyCode != Keys.Tab || tabbing)
+                return;
+            tabbing = true;
+            BeginInvoke((MethodInvoker)delegate { tabbing = false; });
         }
 
         private void View_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
