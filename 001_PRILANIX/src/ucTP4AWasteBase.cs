@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Windows.Forms;
+using Infragistics.Win.UltraWinGrid;
 using MimeVex.Common.Events;
 
 namespace PRILANIX
@@ -53,7 +55,7 @@ namespace PRILANIX
         /// <summary>
         /// Column headers of the year tables of 4.A (activity data, results, stored carbon).
         /// </summary>
-        private static readonly System.Collections.Generic.Dictionary<string, string> Captions = new System.Collections.Generic.Dictionary<string, string>
+        private static readonly Dictionary<string, string> Captions = new Dictionary<string, string>
         {
             { "row_label", "" }, { "year", "Year" }, { "population", "Population [millions]" },
             { "waste_per_capita", "Waste per capita [t/cap/yr]" }, { "total_msw", "Total MSW [Gg]" },
@@ -70,9 +72,9 @@ namespace PRILANIX
         /// <summary>
         /// Gives the band's columns their headers.
         /// </summary>
-        protected static void SetCaptions(Infragistics.Win.UltraWinGrid.UltraGridBand band)
+        protected static void SetCaptions(UltraGridBand band)
         {
-            foreach (Infragistics.Win.UltraWinGrid.UltraGridColumn column in band.Columns)
+            foreach (UltraGridColumn column in band.Columns)
                 if (Captions.ContainsKey(column.Key))
                     column.Header.Caption = Captions[column.Key];
         }

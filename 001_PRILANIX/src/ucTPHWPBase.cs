@@ -48,7 +48,7 @@ namespace PRILANIX
         }
 
         /// <summary>
-        /// The computed values cannot be edited; the captions name the columns.
+        /// The computed values cannot be edited.
         /// </summary>
         protected override void LayoutBand(UltraGridBand band)
         {
@@ -57,39 +57,7 @@ namespace PRILANIX
                 column.CellActivation = Activation.NoEdit;
                 if (column.Key == "row_type")
                     column.Hidden = true;
-            }
-            SetCaptions(band);
-        }
-
-        /// <summary>
-        /// Words of the column keys of the HWP tables (a key is read part by part, e.g. sw_imp).
-        /// </summary>
-        private static readonly System.Collections.Generic.Dictionary<string, string> Words = new System.Collections.Generic.Dictionary<string, string>
-        {
-            { "hwp", "" }, { "year", "Year" }, { "tspan", "Time span" }, { "rw", "Roundwood" }, { "sw", "Sawnwood" },
-            { "wbp", "Wood-based panels" }, { "pp", "Paper and paperboard" }, { "wp", "Wood pulp" }, { "ir", "Industrial roundwood" },
-            { "oir", "Other industrial roundwood" }, { "chips", "Wood chips" }, { "char", "Charcoal" }, { "res", "Wood residues" },
-            { "swp", "Solid wood" }, { "prod", "production" }, { "imp", "imports" }, { "exp", "exports" }, { "sc", "stock change" },
-            { "rel", "relative" }, { "cons", "consumption" }, { "c", "C" }, { "app", "" }, { "af", "atmospheric flow" },
-            { "sd", "simple decay" }, { "h", "harvest" }, { "r", "release" }, { "percentage", "%" }
-        };
-
-        /// <summary>
-        /// Names the band's columns from their keys and keeps them wide enough to read.
-        /// </summary>
-        protected static void SetCaptions(UltraGridBand band)
-        {
-            foreach (UltraGridColumn column in band.Columns)
-            {
-                System.Collections.Generic.List<string> words = new System.Collections.Generic.List<string>();
-                foreach (string part in column.Key.Split('_'))
-                {
-                    string word = Words.ContainsKey(part) ? Words[part] : part;
-                    if (word.Length > 0) words.Add(word);
-                }
-                string caption = string.Join(" ", words.ToArray());
-                if (caption.Length > 0)
-                    column.Header.Caption = char.ToUpper(caption[0]) + caption.Substring(1);
+                // The year tables have many columns: each stays wide enough to read.
                 column.MinWidth = 80;
             }
         }

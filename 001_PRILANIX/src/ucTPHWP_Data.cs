@@ -24,9 +24,9 @@ namespace PRILANIX
 
         protected override void LayoutBand(UltraGridBand band)
         {
-            SetCaptions(band);
             foreach (UltraGridColumn column in band.Columns)
             {
+                column.MinWidth = 80;
                 if (column.Key == "hwp_year")
                 {
                     column.Header.Caption = "Year";
