@@ -172,7 +172,7 @@ CREATE TABLE cl_factor_type (
 );
 CREATE TABLE cl_fertilizers (
     id INTEGER PRIMARY KEY AUTOINCREMENT,
-    fertilizer DOUBLE,
+    fertilizer TEXT(255) COLLATE NOCASE,
     fertilizer_id INT,
     description MEMO COLLATE NOCASE
 );

@@ -597,7 +597,7 @@ INSERT INTO ass_clim_region_eco_zone (eco_zone_id, clim_region_id) VALUES (20, 1
 
 INSERT INTO cl_continent_type (id, [type], remark) VALUES (1, 'Africa', NULL);
 INSERT INTO cl_continent_type (id, [type], remark) VALUES (2, 'North and South America', NULL);
-INSERT INTO cl_continent_type (id, [type], remark) VALUES (3, 'Asia (continental)', NULL);
+INSERT INTO cl_continent_type (id, [type], remark) VALUES (3, 'All', NULL);
 INSERT INTO cl_continent_type (id, [type], remark) VALUES (4, 'Asia (insular)', NULL);
 INSERT INTO cl_continent_type (id, [type], remark) VALUES (5, 'Europe', NULL);
 
@@ -628,7 +628,7 @@ INSERT INTO cl_factor_type (id, land_type_id, factory_type, description) VALUES 
 -- Above-ground biomass in natural forests (Table 4.7)
 INSERT INTO cl_above_ground_biomass (ID, eco_zone_id, region_id, continent_type_id, age_class_id, plantation, [value], [interval]) VALUES (1, 1, NULL, 1, NULL, 0, 310, '(130-510)');
 INSERT INTO cl_above_ground_biomass (ID, eco_zone_id, region_id, continent_type_id, age_class_id, plantation, [value], [interval]) VALUES (2, 1, NULL, 2, NULL, 0, 300, '(120-400)');
-INSERT INTO cl_above_ground_biomass (ID, eco_zone_id, region_id, continent_type_id, age_class_id, plantation, [value], [interval]) VALUES (3, 1, NULL, 3, NULL, 0, 280, '(120-680)');
+INSERT INTO cl_above_ground_biomass (ID, eco_zone_id, region_id, continent_type_id, age_class_id, plantation, [value], [interval]) VALUES (3, 1, NULL, 6, NULL, 0, 280, '(120-680)');
 INSERT INTO cl_above_ground_biomass (ID, eco_zone_id, region_id, continent_type_id, age_class_id, plantation, [value], [interval]) VALUES (4, 1, NULL, 4, NULL, 0, 350, '(280-520)');
 INSERT INTO cl_above_ground_biomass (ID, eco_zone_id, region_id, continent_type_id, age_class_id, plantation, [value], [interval]) VALUES (5, 2, NULL, 1, NULL, 0, 260, '(160-430)');
 INSERT INTO cl_above_ground_biomass (ID, eco_zone_id, region_id, continent_type_id, age_class_id, plantation, [value], [interval]) VALUES (6, 3, NULL, 1, NULL, 0, 120, '(120-130)');
@@ -1680,9 +1680,9 @@ INSERT INTO default_ef_3C4 (id, emission_factor_abbr, [value], uncertainty, rema
 -- Indirect N2O emission factors (Vol. 4 Table 11.3)
 INSERT INTO default_ef_3C5 (id, emission_factor_abbr, [value], uncertainty, remark) VALUES (1, 'EF4', 0.01, '0.002 - 0.05', 'Volatilisation and re-deposition');
 INSERT INTO default_ef_3C5 (id, emission_factor_abbr, [value], uncertainty, remark) VALUES (2, 'EF5', 0.0075, '0.0005 - 0.025', 'Leaching and runoff');
-INSERT INTO default_ef_3C5 (id, emission_factor_abbr, [value], uncertainty, remark) VALUES (3, 'FracGASF', 0.1, '0.03 - 0.3', 'Volatilisation from synthetic fertiliser');
-INSERT INTO default_ef_3C5 (id, emission_factor_abbr, [value], uncertainty, remark) VALUES (4, 'FracGASM', 0.2, '0.05 - 0.5', 'Volatilisation from organic N fertilisers and dung and urine');
-INSERT INTO default_ef_3C5 (id, emission_factor_abbr, [value], uncertainty, remark) VALUES (5, 'FracLEACH-(H)', 0.3, '0.1 - 0.8', 'N losses by leaching and runoff');
+INSERT INTO default_ef_3C5 (id, emission_factor_abbr, [value], uncertainty, remark) VALUES (3, 'Frac(GASF)', 0.1, '0.03 - 0.3', 'Volatilisation from synthetic fertiliser');
+INSERT INTO default_ef_3C5 (id, emission_factor_abbr, [value], uncertainty, remark) VALUES (4, 'Frac(GASM)', 0.2, '0.05 - 0.5', 'Volatilisation from organic N fertilisers and dung and urine');
+INSERT INTO default_ef_3C5 (id, emission_factor_abbr, [value], uncertainty, remark) VALUES (5, 'Frac(LEACH-(H))', 0.3, '0.1 - 0.8', 'N losses by leaching and runoff');
 
 -- Direct N2O from managed soils: emission types and N inputs (worksheet 3.C.4)
 INSERT INTO cl_n2o_emission_types (id, emission_type_id, description, emission_factor_abbr) VALUES (1, 1, 'N inputs to managed soils', 'EF1');

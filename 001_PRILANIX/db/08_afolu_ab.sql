@@ -65,9 +65,11 @@ INSERT INTO ipcc_worksheet_ass (ipcc_code, worksheet, ord, activity_unit_id, tie
 INSERT INTO ipcc_worksheet_ass (ipcc_code, worksheet, ord, activity_unit_id, tier_id) SELECT ipcc_code, 'worksheet_3B_AAT', -1, 2, 0 FROM prilanix WHERE ipcc_code LIKE '3.B._.%' AND ipcc_code NOT LIKE '3.B.4.%' AND final = 'Y';
 INSERT INTO ipcc_gas_ass (ipcc_code, worksheet, gas_id, em_unit_id) SELECT ipcc_code, 'worksheet_3B_AET', 1, 40 FROM prilanix WHERE ipcc_code LIKE '3.B._.%' AND ipcc_code NOT LIKE '3.B.4.%' AND final = 'Y';
 INSERT INTO ipcc_gas_ass (ipcc_code, worksheet, gas_id, em_unit_id) SELECT ipcc_code, 'worksheet_3B_AAT', 1, 40 FROM prilanix WHERE ipcc_code LIKE '3.B._.%' AND ipcc_code NOT LIKE '3.B.4.%' AND final = 'Y';
--- Above-ground biomass of natural forests is given per ecological zone: its climate region is the
--- zone's (the forest land type form reads region_id of every row).
-UPDATE cl_above_ground_biomass SET region_id = (SELECT MIN(z.clim_region_id) FROM ass_clim_region_eco_zone z WHERE z.eco_zone_id = cl_above_ground_biomass.eco_zone_id) WHERE region_id IS NULL;
+-- Above-ground biomass (and its growth) of natural forests: region_id is the country's region of the region table
+-- (the forest form filters on it), taken from the continent of each row; only Asia (region 1) is split by continent.
+INSERT INTO cl_continent_type (id, [type], remark) VALUES (6, 'Asia (continental)', NULL);
+UPDATE cl_above_ground_biomass SET region_id = CASE continent_type_id WHEN 1 THEN 2 WHEN 2 THEN 4 WHEN 5 THEN 3 ELSE 1 END WHERE region_id IS NULL;
+UPDATE cl_above_ground_net_biomass SET region_id = CASE continent_type_id WHEN 1 THEN 2 WHEN 2 THEN 4 WHEN 5 THEN 3 ELSE 1 END WHERE region_id IS NULL;
 -- IPCC 2006 Guidelines, Volume 4, chapter 10: defaults of the livestock worksheets. The program's regions
 -- (1 Asia, 2 Africa, 3 Europe, 4 America, 5 Oceania) take the rows of the guidelines' regions within them.
 -- Table 10.11: enteric fermentation factors of cattle [kg CH4/head/yr] (1 dairy cows, 2 other cattle).
@@ -234,8 +236,44 @@ INSERT INTO default_frac_gas_ms (gas_id, mms_id, livestock_category_id, [value],
 INSERT INTO default_frac_gas_ms (gas_id, mms_id, livestock_category_id, [value], [range], remark) VALUES (3, 10, 11, 0.25, '10-30%', NULL);
 INSERT INTO default_frac_gas_ms (gas_id, mms_id, livestock_category_id, [value], [range], remark) VALUES (3, 3, 11, 0.12, '5-20%', NULL);
 
+-- Table 10.23: total nitrogen loss from manure management, Frac_LossMS [%] (loss and range set by 04_upgrade_data.sql
+-- in the table's order: swine, dairy cows, poultry, other cattle, other): livestock category and system of each row.
+UPDATE cl_mms_nitrogen_loss SET livestock_category_id = 9, mms_id = 6 WHERE ID = 1;
+UPDATE cl_mms_nitrogen_loss SET livestock_category_id = 9, mms_id = 7 WHERE ID = 2;
+UPDATE cl_mms_nitrogen_loss SET livestock_category_id = 9, mms_id = 10 WHERE ID = 3;
+UPDATE cl_mms_nitrogen_loss SET livestock_category_id = 9, mms_id = 5 WHERE ID = 4;
+UPDATE cl_mms_nitrogen_loss SET livestock_category_id = 9, mms_id = 3 WHERE ID = 5;
+UPDATE cl_mms_nitrogen_loss SET livestock_category_id = 1, mms_id = 6 WHERE ID = 6;
+UPDATE cl_mms_nitrogen_loss SET livestock_category_id = 1, mms_id = 5 WHERE ID = 7;
+UPDATE cl_mms_nitrogen_loss SET livestock_category_id = 1, mms_id = 7 WHERE ID = 8;
+UPDATE cl_mms_nitrogen_loss SET livestock_category_id = 1, mms_id = 4 WHERE ID = 9;
+UPDATE cl_mms_nitrogen_loss SET livestock_category_id = 1, mms_id = 3 WHERE ID = 10;
+UPDATE cl_mms_nitrogen_loss SET livestock_category_id = 1, mms_id = 2 WHERE ID = 11;
+UPDATE cl_mms_nitrogen_loss SET livestock_category_id = 10, mms_id = 16 WHERE ID = 12;
+UPDATE cl_mms_nitrogen_loss SET livestock_category_id = 10, mms_id = 6 WHERE ID = 13;
+UPDATE cl_mms_nitrogen_loss SET livestock_category_id = 10, mms_id = 15 WHERE ID = 14;
+UPDATE cl_mms_nitrogen_loss SET livestock_category_id = 2, mms_id = 4 WHERE ID = 15;
+UPDATE cl_mms_nitrogen_loss SET livestock_category_id = 2, mms_id = 3 WHERE ID = 16;
+UPDATE cl_mms_nitrogen_loss SET livestock_category_id = 2, mms_id = 10 WHERE ID = 17;
+UPDATE cl_mms_nitrogen_loss SET livestock_category_id = 11, mms_id = 10 WHERE ID = 18;
+UPDATE cl_mms_nitrogen_loss SET livestock_category_id = 11, mms_id = 3 WHERE ID = 19;
+-- Table 10.19: nitrogen excretion rate of swine (9) [kg N/(1000 kg animal mass day)].
+INSERT INTO default_excretion_rate_3A2 (gas_id, livestock_category_id, region_id, [value], remark) VALUES (3, 9, 4, 0.42, 'North America');
+INSERT INTO default_excretion_rate_3A2 (gas_id, livestock_category_id, region_id, [value], remark) VALUES (3, 9, 3, 0.51, 'Western Europe');
+INSERT INTO default_excretion_rate_3A2 (gas_id, livestock_category_id, region_id, [value], remark) VALUES (3, 9, 3, 0.55, 'Eastern Europe');
+INSERT INTO default_excretion_rate_3A2 (gas_id, livestock_category_id, region_id, [value], remark) VALUES (3, 9, 5, 0.53, 'Oceania');
+INSERT INTO default_excretion_rate_3A2 (gas_id, livestock_category_id, region_id, [value], remark) VALUES (3, 9, 4, 1.57, 'Latin America');
+INSERT INTO default_excretion_rate_3A2 (gas_id, livestock_category_id, region_id, [value], remark) VALUES (3, 9, 2, 1.57, 'Africa');
+INSERT INTO default_excretion_rate_3A2 (gas_id, livestock_category_id, region_id, [value], remark) VALUES (3, 9, 1, 1.57, 'Middle East');
 -- Calculation types of the peat extraction worksheet (by volume or by weight)
 INSERT INTO calculation_types_for_worksheet (ipcc_code, worksheet, calc_type_id) VALUES ('3.B.4.a.i', 'worksheet_3B4_3', 9);
 INSERT INTO calculation_types_for_worksheet (ipcc_code, worksheet, calc_type_id) VALUES ('3.B.4.a.i', 'worksheet_3B4_3', 10);
 INSERT INTO calculation_types_for_worksheet (ipcc_code, worksheet, calc_type_id) VALUES ('3.B.4.b.i', 'worksheet_3B4_3', 9);
 INSERT INTO calculation_types_for_worksheet (ipcc_code, worksheet, calc_type_id) VALUES ('3.B.4.b.i', 'worksheet_3B4_3', 10);
+-- The sheet is also on the other wetland categories: its type box needs at least one entry there too
+INSERT INTO calculation_types_for_worksheet (ipcc_code, worksheet, calc_type_id) VALUES ('3.B.4.a.ii', 'worksheet_3B4_3', 9);
+INSERT INTO calculation_types_for_worksheet (ipcc_code, worksheet, calc_type_id) VALUES ('3.B.4.a.ii', 'worksheet_3B4_3', 10);
+INSERT INTO calculation_types_for_worksheet (ipcc_code, worksheet, calc_type_id) VALUES ('3.B.4.b.ii', 'worksheet_3B4_3', 9);
+INSERT INTO calculation_types_for_worksheet (ipcc_code, worksheet, calc_type_id) VALUES ('3.B.4.b.ii', 'worksheet_3B4_3', 10);
+INSERT INTO calculation_types_for_worksheet (ipcc_code, worksheet, calc_type_id) VALUES ('3.B.4.b.iii', 'worksheet_3B4_3', 9);
+INSERT INTO calculation_types_for_worksheet (ipcc_code, worksheet, calc_type_id) VALUES ('3.B.4.b.iii', 'worksheet_3B4_3', 10);

@@ -109,6 +109,7 @@ namespace PRILANIX
             {
                 frm.Initialize();
                 frm.ShowDialog(this);
+                refreshWorksheets(frm.ChangedData);
             }
         }
 
@@ -120,6 +121,18 @@ namespace PRILANIX
             using (FormLivestock frm = new FormLivestock(Program.Translator))
             {
                 frm.ShowDialog(this);
+                refreshWorksheets(frm.ChangedData);
+            }
+        }
+
+        /// <summary>
+        /// The open worksheet reads again what a manager has changed (its lists and rows).
+        /// </summary>
+        private void refreshWorksheets(bool changedData)
+        {
+            if (changedData && frmWorksheets != null && !frmWorksheets.IsDisposed)
+            {
+                frmWorksheets.RefreshActualWorksheet();
             }
         }
 

@@ -152,8 +152,8 @@ namespace PRILANIX
         private string A_NumberOfMines { get {return "A" + Environment.NewLine + getText(255); }}
         private string B_GassyMines { get {return "B" + Environment.NewLine + "% " + getText(256) + Environment.NewLine + getText(258); } }
         private string C_EmissionFactor { get {return "C" + Environment.NewLine + getText(220) + Environment.NewLine + "(m3/" + getText(259) + ")"; }}
-        private string D_ConversionFactor { get { return "D" + Environment.NewLine + getText(218) + Environment.NewLine + "(Gg CH4/m3))"; } }
-        private string E_EmissionsCH4 { get {return "E" + Environment.NewLine + getText(228) + Environment.NewLine + "(Gg CH4)" + Environment.NewLine + "E=A*B*C*D)"; } }
+        private string D_ConversionFactor { get { return "D" + Environment.NewLine + getText(218) + Environment.NewLine + "(Gg CH4/m3)"; } }
+        private string E_EmissionsCH4 { get {return "E" + Environment.NewLine + getText(228) + Environment.NewLine + "(Gg CH4)" + Environment.NewLine + "E=A*B*C*D"; } }
         private string MethaneRecovered { get { return "F" + Environment.NewLine + getText(1629) + Environment.NewLine + "(Gg CH4)";}}
         private string EmissionsReported { get {return "G" + Environment.NewLine + getText(1630) + Environment.NewLine + "(Gg CH4)" + Environment.NewLine + "G=E-F";}}
         private string Remark { get { return getText(144); } }

@@ -414,7 +414,7 @@ namespace PRILANIX
             e.Layout.Bands[0].Groups.Add("fC", "");
             e.Layout.Bands[0].Groups.Add("fD", "");
             e.Layout.Bands[0].Groups.Add("fE", "E = A * B * C * D");
-            e.Layout.Bands[0].Groups.Add("fF", "F = C / 10^6");
+            e.Layout.Bands[0].Groups.Add("fF", "F = E / 10^6");
             e.Layout.Bands[0].Groups.Add("fDoc", "");
             e.Layout.Bands[0].Groups["fProcess"].RowLayoutGroupInfo.ParentGroup = e.Layout.Bands[0].Groups["grpColProcess"];
             e.Layout.Bands[0].Groups["fA"].RowLayoutGroupInfo.ParentGroup = e.Layout.Bands[0].Groups["grpColA"];

@@ -1998,7 +1998,7 @@ namespace PRILANIX
             {
                 if (row.Index != cell.Row.Index
                     && Utilities.Convert2Int32OrDefault(cell.EditorResolved.Value, -1) ==
-                    ((int)row.Cells[COL_CUSTOM_REGION_ID].Value))
+                    Utilities.Convert2Int32OrDefault(row.Cells[COL_CUSTOM_REGION_ID].Value, -1))
                 {
                     return true;
                 }

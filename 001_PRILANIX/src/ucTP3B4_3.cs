@@ -120,6 +120,9 @@ namespace PRILANIX
                 this.ShrItems.IpccCategory.FillLandTypeConversionData();
             }
 
+            // The control is kept across categories, so the list is read for the category shown now
+            Managers.MngCalcType.FillCalculationType(this.bsCalcType, this.Data4UC.SelectedIPCCCategory.IpccCode, "worksheet_3B4_3");
+
             // Get stored calculation type and show it
             CalculationType ct = Managers.MngCalcType.getStoredCalculationType(this.Data4UC.CurrentInventory.InventoryId,
                                                                                this.Data4UC.SelectedIPCCCategory.IpccCode,

@@ -181,7 +181,7 @@ namespace PRILANIX
         private string LegendEmissions
         {
             // This produces two lines with no brackets.
-            get { return String.Format("{1}{0}{2}", System.Environment.NewLine, this.getText(826), this.getText(663)); }
+            get { return String.Format("{1}{0}{2}", System.Environment.NewLine, this.getText(826), this.getText(5157)); }
         }
 
         private string LegendEmissionsCO2

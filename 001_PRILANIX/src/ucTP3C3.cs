@@ -156,7 +156,7 @@ namespace PRILANIX
         /// </summary>
         private string LegendAmount { get { return string.Format("{1}{0}({2})", Environment.NewLine, getText(898), getText(824)); } } 
         private string LegendEmissionFactor { get { return string.Format("{1}{0}({2})", Environment.NewLine, getText(220), getText(899)); } }
-        private string LegendEmissions { get { return string.Format("{1}{0}{2}", Environment.NewLine, getText(900), getText(663)); } }
+        private string LegendEmissions { get { return string.Format("{1}{0}{2}", Environment.NewLine, getText(900), getText(5157)); } }
         private string LegendEmissionsCO2 { get { return string.Format("{1}{0}({2})", Environment.NewLine, getText(901), getText(828)); } }
         private string LegendRemark { get { return getText(144); } }
         private string LegendDefaultValue { get { return getText(452); } }

@@ -10,7 +10,7 @@ namespace PRILANIX
     /// from the waste parameters (as in ucTP4A_HWP): the worksheet fills the shared worksheet table
     /// and the grid shows it.
     /// </summary>
-    public class ucTP4AWasteBase : ucTPWorksheetBase, IWasteWorksheetUC
+    public class ucTP4AWasteBase : ucTPWorksheetBase, IWasteWorksheetUC, IWindowOperation
     {
         /// <summary>
         /// Designer support.
@@ -25,6 +25,23 @@ namespace PRILANIX
         }
 
         public IData4WasteUC Data4WasteUC { get; set; }
+
+        public IUCWindowManager UCWindowMng { get; set; }
+
+        /// <summary>
+        /// Shows the rows only when the country's waste parameters are saved; otherwise asks, as
+        /// ucTP4A_HWP does, whether to switch to the waste parameters.
+        /// </summary>
+        public override void OnUCActivate()
+        {
+            Grid.DataSource = null;
+            if (Data4WasteUC.WasteParameterProvider.GetWasteParameters(ShrItems.Country.Code).Loaded)
+                base.OnUCActivate();
+            else if (MessageBox.Show(getText(1017), getText(122), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.No)
+                MessageBox.Show(getText(1018), getText(122), MessageBoxButtons.OK, MessageBoxIcon.Information);
+            else if (UCWindowMng != null)
+                UCWindowMng.SwitchToUCWindow(ShrItems.IpccCategory.IpccCode, "waste_parameters");
+        }
 
         /// <summary>
         /// The rows are the years of the inventory period.
@@ -53,30 +70,28 @@ namespace PRILANIX
         }
 
         /// <summary>
-        /// Column headers of the year tables of 4.A (activity data, results, stored carbon).
+        /// Text ids of the column headers of the year tables of 4.A (activity data, results, stored carbon).
         /// </summary>
-        private static readonly Dictionary<string, string> Captions = new Dictionary<string, string>
+        private static readonly Dictionary<string, int> Captions = new Dictionary<string, int>
         {
-            { "row_label", "" }, { "year", "Year" }, { "population", "Population [millions]" },
-            { "waste_per_capita", "Waste per capita [t/cap/yr]" }, { "total_msw", "Total MSW [Gg]" },
-            { "perc_to_swds", "% to SWDS" }, { "food", "Food" }, { "garden", "Garden" }, { "paper", "Paper" },
-            { "wood", "Wood" }, { "textile", "Textiles" }, { "nappies", "Nappies" }, { "other", "Plastics, other inert" },
-            { "gdp", "GDP [$ millions]" }, { "waste_gen_rate", "Waste generation rate [Gg/$m GDP/yr]" },
-            { "total_industrial", "Total industrial waste [Gg]" }, { "documentation", "Documentation" },
-            { "bulk_msw", "Bulk MSW" }, { "sludge", "Sewage sludge" }, { "industrial", "Industrial waste" },
-            { "recovery", "Recovery [Gg]" }, { "msw", "MSW" }, { "c_industry", "Industrial waste" },
-            { "paper_industry", "Paper (industrial)" }, { "wood_industry", "Wood (industrial)" },
-            { "long_term_c", "Long-term stored C [Gg]" }, { "long_term_c_acc", "Accumulated stored C [Gg]" }, { "total", "Total [Gg]" }
+            { "year", 259 }, { "population", 5200 }, { "waste_per_capita", 5201 }, { "total_msw", 5202 },
+            { "perc_to_swds", 5203 }, { "food", 976 }, { "garden", 952 }, { "paper", 948 }, { "wood", 977 },
+            { "textile", 949 }, { "nappies", 979 }, { "other", 5204 }, { "gdp", 5205 }, { "waste_gen_rate", 5206 },
+            { "total_industrial", 5207 }, { "documentation", 484 }, { "bulk_msw", 5208 }, { "sludge", 954 },
+            { "industrial", 955 }, { "recovery", 5209 }, { "msw", 1007 }, { "c_industry", 1008 },
+            { "paper_industry", 1009 }, { "wood_industry", 1010 }, { "long_term_c", 1011 }, { "long_term_c_acc", 1012 }
         };
 
         /// <summary>
-        /// Gives the band's columns their headers.
+        /// Gives the band's columns their headers (the row label column none; stored C in Gg).
         /// </summary>
-        protected static void SetCaptions(UltraGridBand band)
+        protected void SetCaptions(UltraGridBand band)
         {
             foreach (UltraGridColumn column in band.Columns)
-                if (Captions.ContainsKey(column.Key))
-                    column.Header.Caption = Captions[column.Key];
+                if (column.Key == "row_label")
+                    column.Header.Caption = "";
+                else if (Captions.ContainsKey(column.Key))
+                    column.Header.Caption = getText(Captions[column.Key]) + (column.Key.StartsWith("long_term_c") ? " [Gg]" : "");
         }
     }
 }

@@ -49,7 +49,7 @@ namespace PRILANIX
         protected override void LayoutBand(UltraGridBand band)
         {
             ShowColumn(band, "year", "Year", false);
-            ShowColumn(band, "deposited", "DDOCm deposited [Gg]", false);
+            ShowColumn(band, "deposited", "Amount deposited [Gg]", false);
             ShowColumn(band, "mcf", "MCF", false);
             ShowColumn(band, "decomposable", "DDOCm decomposable [Gg]", false);
             ShowColumn(band, "not_reacted", "DDOCm not reacted [Gg]", false);

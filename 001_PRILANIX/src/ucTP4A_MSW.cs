@@ -72,6 +72,9 @@ namespace PRILANIX
                 {
                     row.Cells["waste_per_capita"].ValueList = RegionalList(worksheet.GetMswWastePerCapita(), d => d.SubregionId, d => d.CountryCode, d => d.DefaultValue);
                     row.Cells["perc_to_swds"].ValueList = RegionalList(worksheet.GetMswDisposedToSWDS(), d => d.SubregionId, d => d.CountryCode, d => d.DefaultValue);
+                    System.Collections.Generic.List<MSWComposition> compositions = new System.Collections.Generic.List<MSWComposition>(worksheet.GetMswCompositions());
+                    foreach (WasteComponents component in new WasteComponents[] { WasteComponents.FoodWaste, WasteComponents.Paper, WasteComponents.Wood, WasteComponents.Textiles, WasteComponents.Other })
+                        row.Cells[CompositionColumn(component)].ValueList = RegionalList(compositions.FindAll(d => d.ComponentId == (int)component), d => d.SubregionId, d => string.Empty, d => d.DefaultValue);
                 }
             }
         }
@@ -94,6 +97,22 @@ namespace PRILANIX
                 }
             }
             return list;
+        }
+
+        /// <summary>
+        /// The column of the "IPCC Regional Defaults" row that takes a component's default share (Table 2.3
+        /// gives none for garden waste and nappies).
+        /// </summary>
+        private static string CompositionColumn(WasteComponents component)
+        {
+            switch (component)
+            {
+                case WasteComponents.FoodWaste: return "food";
+                case WasteComponents.Paper: return "paper";
+                case WasteComponents.Wood: return "wood";
+                case WasteComponents.Textiles: return "textile";
+                default: return "other";
+            }
         }
 
         protected override void LayoutBand(UltraGridBand band)

@@ -74,7 +74,7 @@ namespace PRILANIX
             column.ValueList = uddFactors;
             column.Style = ColumnStyle.DropDown;
             ShowColumn(band, "recovered_ch4", "R [Gg CH4]", true);
-            AddFormulaColumn(band, "emissions", "[Gg]", "[amount] * [ef_value] / 1000 - [recovered_ch4]", true);
+            AddFormulaColumn(band, "emissions", ShrItems.Gas.Formulae + " [Gg]", "[amount] * [ef_value] / 1000 - [recovered_ch4]", true);
         }
     }
 }

@@ -15,6 +15,7 @@ namespace PRILANIX
         public ucTP4C1_1(IEventDistributor eventDistributor)
             : base(eventDistributor, "Waste", "4.C.1 Waste Incineration")
         {
+            AddCalculationTypeBox();
         }
 
         /// <summary>
@@ -49,7 +50,7 @@ namespace PRILANIX
             }
             else
             {
-                AddFormulaColumn(band, "emissions", "[Gg]", "[amount_incinerated] * [factor] / 1000000", true);
+                AddFormulaColumn(band, "emissions", SelectedGas.Formulae + " [Gg]", "[amount_incinerated] * [factor] / 1000000", true);
             }
         }
     }

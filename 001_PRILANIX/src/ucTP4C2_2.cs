@@ -15,6 +15,7 @@ namespace PRILANIX
         public ucTP4C2_2(IEventDistributor eventDistributor)
             : base(eventDistributor, "Waste", "4.C.2 Open Burning of Waste")
         {
+            AddCalculationTypeBox();
         }
 
         /// <summary>
@@ -49,7 +50,7 @@ namespace PRILANIX
             }
             else
             {
-                AddFormulaColumn(band, "emissions", "[Gg]", "[amount] * [factor] / 1000000", true);
+                AddFormulaColumn(band, "emissions", SelectedGas.Formulae + " [Gg]", "[amount] * [factor] / 1000000", true);
             }
         }
     }

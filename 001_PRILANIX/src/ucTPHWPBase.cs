@@ -20,6 +20,7 @@ namespace PRILANIX
         public ucTPHWPBase(IEventDistributor eventDistributor, string sheet)
             : base(eventDistributor, "Agriculture, Forestry, and Other Land Use", sheet)
         {
+            Category = "Other";
         }
 
         public IData4HWPUC Data4HWPUC { get; set; }

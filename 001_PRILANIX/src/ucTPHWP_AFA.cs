@@ -1,3 +1,4 @@
+using Infragistics.Win.UltraWinGrid;
 using MimeVex.Common.Events;
 
 namespace PRILANIX
@@ -18,6 +19,13 @@ namespace PRILANIX
             if (worksheet == null) return false;
             worksheet.FillWorksheetData(table, hwpParameters);
             return true;
+        }
+
+        protected override void LayoutBand(UltraGridBand band)
+        {
+            base.LayoutBand(band);
+            ShowColumn(band, "hwp_year", getText(259), false);
+            ShowColumn(band, "c_sink", getText(5140), false);
         }
     }
 }

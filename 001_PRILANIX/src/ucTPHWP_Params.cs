@@ -35,17 +35,17 @@ namespace PRILANIX
 
             DataTable table = new DataTable("hwp_parameters");
             SqlParams.AddColumns(table, "parameter", typeof(string), "value", typeof(object));
-            table.Rows.Add("Starting year", hwpParameters.StartingYear);
-            table.Rows.Add("Approach", hwpParameters.Approach);
-            table.Rows.Add("Half-life of solid wood products [yr]", hwpParameters.SolidWoodProductsHalfLife);
-            table.Rows.Add("Half-life of paper products [yr]", hwpParameters.PaperProductsHalfLife);
-            table.Rows.Add("Carbon conversion factor, sawnwood [Mg C/m3]", hwpParameters.CFSawnwood);
-            table.Rows.Add("Carbon conversion factor, wood-based panels [Mg C/m3]", hwpParameters.CFWoodBasedPanels);
-            table.Rows.Add("Carbon conversion factor, paper products [Mg C/t]", hwpParameters.CFPaperProcucts);
-            table.Rows.Add("Carbon conversion factor, charcoal [Mg C/t]", hwpParameters.CFCharcoal);
-            table.Rows.Add("Carbon conversion factor, bark [Mg C/t]", hwpParameters.CFBark);
-            table.Rows.Add("Include other industrial roundwood", hwpParameters.IncludeOtherIndustrialRoundwood);
-            table.Rows.Add("Estimated HWP growth rate", hwpParameters.EstimatedHWPGrowthRate);
+            table.Rows.Add(getText(937), hwpParameters.StartingYear);
+            table.Rows.Add(getText(1609), hwpParameters.Approach);
+            table.Rows.Add(getText(5148), hwpParameters.SolidWoodProductsHalfLife);
+            table.Rows.Add(getText(5149), hwpParameters.PaperProductsHalfLife);
+            table.Rows.Add(getText(5150), hwpParameters.CFSawnwood);
+            table.Rows.Add(getText(5151), hwpParameters.CFWoodBasedPanels);
+            table.Rows.Add(getText(5152), hwpParameters.CFPaperProcucts);
+            table.Rows.Add(getText(5153), hwpParameters.CFCharcoal);
+            table.Rows.Add(getText(5154), hwpParameters.CFBark);
+            table.Rows.Add(getText(5155), hwpParameters.IncludeOtherIndustrialRoundwood);
+            table.Rows.Add(getText(5156), hwpParameters.EstimatedHWPGrowthRate);
             table.AcceptChanges();
             table.RowChanged += table_RowChanged;
             Grid.DataSource = null;
@@ -54,8 +54,8 @@ namespace PRILANIX
 
         protected override void LayoutBand(UltraGridBand band)
         {
-            ShowColumn(band, "parameter", "Parameter", false);
-            band.Columns["value"].Header.Caption = "Value";
+            ShowColumn(band, "parameter", getText(5147), false);
+            band.Columns["value"].Header.Caption = getText(347);
         }
 
         /// <summary>
@@ -86,7 +86,7 @@ namespace PRILANIX
             }
             catch (FormatException)
             {
-                System.Windows.Forms.MessageBox.Show(getText(143), getText(122),
+                System.Windows.Forms.MessageBox.Show(getText(1559), getText(122),
                     System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
                 return;
             }

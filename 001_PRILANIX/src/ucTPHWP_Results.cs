@@ -1,3 +1,4 @@
+using Infragistics.Win.UltraWinGrid;
 using MimeVex.Common.Events;
 
 namespace PRILANIX
@@ -19,6 +20,18 @@ namespace PRILANIX
             if (worksheet == null) return false;
             worksheet.FillWorksheetData(table, hwpParameters);
             return true;
+        }
+
+        protected override void LayoutBand(UltraGridBand band)
+        {
+            base.LayoutBand(band);
+            ShowColumn(band, "year", getText(259), false);
+            ShowColumn(band, "app_sc", getText(5141), false);
+            ShowColumn(band, "app_af", getText(5142), false);
+            ShowColumn(band, "app_prod", getText(5143), false);
+            ShowColumn(band, "app_sd_h", getText(5144), false);
+            ShowColumn(band, "app_sd_r", getText(5145), false);
+            ShowColumn(band, "app_sd_total", getText(5146), false);
         }
     }
 }

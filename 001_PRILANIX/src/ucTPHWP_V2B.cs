@@ -1,3 +1,4 @@
+using Infragistics.Win.UltraWinGrid;
 using MimeVex.Common.Events;
 
 namespace PRILANIX
@@ -19,6 +20,17 @@ namespace PRILANIX
             if (worksheet == null) return false;
             worksheet.FillWorksheetData(table, hwpParameters);
             return true;
+        }
+
+        protected override void LayoutBand(UltraGridBand band)
+        {
+            base.LayoutBand(band);
+            ShowColumn(band, "year", getText(259), false);
+            ShowColumn(band, "percentage", getText(5127), false);
+            ShowColumn(band, "inflow", getText(5139), false);
+            ShowColumn(band, "stock", getText(757), false);
+            ShowColumn(band, "stock_change", getText(1148), false);
+            ShowColumn(band, "c_release", getText(383), false);
         }
     }
 }

@@ -1,3 +1,4 @@
+using Infragistics.Win.UltraWinGrid;
 using MimeVex.Common.Events;
 
 namespace PRILANIX
@@ -18,6 +19,21 @@ namespace PRILANIX
             if (worksheet == null) return false;
             worksheet.FillWorksheetData(table, hwpParameters);
             return true;
+        }
+
+        protected override void LayoutBand(UltraGridBand band)
+        {
+            base.LayoutBand(band);
+            ShowColumn(band, "hwp_year", getText(259), false);
+            ShowColumn(band, "rw_flow", getText(5101), false);
+            ShowColumn(band, "chips_flow", getText(5120), false);
+            ShowColumn(band, "char_flow", getText(5122), false);
+            ShowColumn(band, "res_flow", getText(5124), false);
+            ShowColumn(band, "sw_flow", getText(5104), false);
+            ShowColumn(band, "wbp_flow", getText(5107), false);
+            ShowColumn(band, "pp_flow", getText(5110), false);
+            ShowColumn(band, "wp_flow", getText(5112), false);
+            ShowColumn(band, "total", getText(344), false);
         }
     }
 }

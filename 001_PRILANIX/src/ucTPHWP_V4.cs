@@ -1,3 +1,4 @@
+using Infragistics.Win.UltraWinGrid;
 using MimeVex.Common.Events;
 
 namespace PRILANIX
@@ -19,6 +20,21 @@ namespace PRILANIX
             if (worksheet == null) return false;
             worksheet.FillWorksheetData(table, hwpParameters);
             return true;
+        }
+
+        protected override void LayoutBand(UltraGridBand band)
+        {
+            base.LayoutBand(band);
+            ShowColumn(band, "hwp_year", getText(259), false);
+            ShowColumn(band, "rw_flow", getText(5102), false);
+            ShowColumn(band, "chips_flow", getText(5121), false);
+            ShowColumn(band, "char_flow", getText(5123), false);
+            ShowColumn(band, "res_flow", getText(5125), false);
+            ShowColumn(band, "sw_flow", getText(5105), false);
+            ShowColumn(band, "wbp_flow", getText(5108), false);
+            ShowColumn(band, "pp_flow", getText(5111), false);
+            ShowColumn(band, "wp_flow", getText(5113), false);
+            ShowColumn(band, "total", getText(344), false);
         }
     }
 }

@@ -135,11 +135,13 @@ namespace PRILANIX
         public string Sheet { get { return lblSheet.Text; } }
 
         /// <summary>
-        /// Fills the gas list of the category, announces the selected gas and loads the rows.
+        /// Shows the category's name (as ucTP3BAET does), fills the gas list of the category,
+        /// announces the selected gas and loads the rows.
         /// </summary>
         public virtual void OnUCActivate()
         {
             Initialization = true;
+            Category = ShrItems.IpccCategory.GetCategoryName();
             cbxGas.Items.Clear();
             if (Data4UC.MngGas != null)
             {
@@ -193,7 +195,32 @@ namespace PRILANIX
         /// </summary>
         protected virtual void LoadData()
         {
+            if (cbxCalcType != null)
+            {
+                int gasId = SelectedGas == null ? 1 : SelectedGas.Id;
+                cbxCalcType.Items.Clear();
+                Managers.MngExtendedCalcType.FillCalculationType(type => cbxCalcType.Items.Add(type), ShrItems.IpccCategory.IpccCode, ShrItems.Worksheet, gasId);
+                cbxCalcType.SelectedItem = Managers.MngExtendedCalcType.getStoredCalculationType(ShrItems.CurrentInventory.InventoryId, ShrItems.IpccCategory.IpccCode, ShrItems.Worksheet, gasId);
+            }
             Data4UC.FillData(this);
+        }
+
+        /// <summary>
+        /// The calculation type of the chosen gas (e.g. amount of waste as a whole or by its components), which
+        /// the worksheet keeps per inventory; a sheet that has one adds the box in its constructor.
+        /// </summary>
+        private ComboBox cbxCalcType;
+
+        protected void AddCalculationTypeBox()
+        {
+            cbxCalcType = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(560, 18), Size = new Size(250, 21) };
+            gbxData.Controls.Add(cbxCalcType);
+            cbxCalcType.SelectionChangeCommitted += (sender, e) =>
+            {
+                Managers.MngExtendedCalcType.UpdateSelectedCalculationType(ShrItems.CurrentInventory.InventoryId, ShrItems.IpccCategory.IpccCode,
+                    ShrItems.Worksheet, SelectedGas == null ? 1 : SelectedGas.Id, (CalculationType)cbxCalcType.SelectedItem);
+                LoadData();
+            };
         }
 
         /// <summary>

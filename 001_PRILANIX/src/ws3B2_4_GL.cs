@@ -287,8 +287,8 @@ namespace PRILANIX
                     CustomLandTypeCropland cltFinal = ltFinal.GetCustomLandType((int)rd["clt_id_final"]) as CustomLandTypeCropland;
                     
                     // Returning from the delegate skips only this record, and the reader goes on
-                    // to the next one.
-                    if (cltFinal == null)
+                    // to the next one; a record whose initial type is no grassland is left out.
+                    if (cltInitial == null || cltFinal == null)
                         return;
 
 					dataRow = ipccDataTable.NewRow();

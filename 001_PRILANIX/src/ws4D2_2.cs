@@ -51,6 +51,7 @@ namespace PRILANIX
             SqlParams.AddColumns(ipccDataTable, "record_id", typeof(int), "treatment_type", typeof(string),
                 "b0", typeof(double), "mcf", typeof(double), "documentation", typeof(string), "e_nk", typeof(string));
             ipccDataTable.Columns["e_nk"].DefaultValue = "";
+            ipccDataTable.Columns["b0"].DefaultValue = 0.25;
             RowIdentifier.Parameters.Add(new RowIdentifierParameter<string, string>(ipccDataTable.Columns["treatment_type"], getText(1066)));
             Parameters.Add(new TimeseriesParameter<double?, int>(ipccDataTable.Columns["b0"], "B0 (kg CH4/kg COD)", ParameterType.EmissionFactor, "e_nk"));
             Parameters.Add(new TimeseriesParameter<double?, int>(ipccDataTable.Columns["mcf"], "MCF", ParameterType.EmissionFactor, "e_nk"));

@@ -260,14 +260,27 @@ namespace Infragistics.Win.UltraWinGrid
                 AddChildBands(band0, table);
 
             rows = new RowsCollection(band0, null, list);
-            if (InitializeLayout != null)
-                InitializeLayout(this, new InitializeLayoutEventArgs(displayLayout));
-            Initialized = true;
-            boundList = list as IBindingList;
-            rows.Load(true);
-            RecalculateFormulas();
+            // The rows are there while the layout is initialized (a view may activate one of them); like the rows of
+            // a bound grid they get their InitializeRow when first shown or read after the binding.
+            Binding = true;
+            try
+            {
+                rows.Load(false, true);
+                if (InitializeLayout != null)
+                    InitializeLayout(this, new InitializeLayoutEventArgs(displayLayout));
+                Initialized = true;
+                boundList = list as IBindingList;
+                RecalculateFormulas();
+            }
+            finally
+            {
+                Binding = false;
+            }
             OnColumnsChanged();
         }
+
+        /// <summary>True while the grid binds its list.</summary>
+        internal bool Binding { get; private set; }
 
         private static IList ResolveList(object source, string member)
         {
@@ -416,6 +429,11 @@ namespace Infragistics.Win.UltraWinGrid
         internal virtual void OnColumnsChanged()
         {
             OnLayoutChanged();
+        }
+
+        /// <summary>Ends the edit of the active cell, its text becoming the cell's value (the view's).</summary>
+        internal virtual void EndEdit()
+        {
         }
 
         /// <summary>Anything shown changed.</summary>

@@ -18,6 +18,7 @@ namespace Infragistics.Win.UltraWinGrid
     {
         private readonly List<UltraGridRow> rows = new List<UltraGridRow>();
         private readonly Dictionary<object, UltraGridRow> byItem = new Dictionary<object, UltraGridRow>();
+        private readonly HashSet<UltraGridRow> uninitialized = new HashSet<UltraGridRow>();
 
         internal RowsCollection(UltraGridBand band, UltraGridRow parentRow, IList list)
         {
@@ -49,7 +50,20 @@ namespace Infragistics.Win.UltraWinGrid
 
         public int Count { get { return rows.Count; } }
 
-        public UltraGridRow this[int index] { get { return rows[index]; } }
+        public UltraGridRow this[int index] { get { InitializePending(); return rows[index]; } }
+
+        /// <summary>Rows built while the grid was bound get their InitializeRow when they are first used.</summary>
+        private void InitializePending()
+        {
+            UltraGridBase grid = Band.Layout.GridBase;
+            if (uninitialized.Count == 0 || grid.Binding)
+                return;
+            foreach (UltraGridRow row in rows.ToArray())
+            {
+                if (uninitialized.Remove(row))
+                    grid.FireInitializeRow(row, false);
+            }
+        }
 
         public int IndexOf(UltraGridRow row)
         {
@@ -60,6 +74,7 @@ namespace Infragistics.Win.UltraWinGrid
 
         public UltraGridRow[] GetFilteredInNonGroupByRows()
         {
+            InitializePending();
             return rows.FindAll(r => !r.IsFilteredOut).ToArray();
         }
 
@@ -85,8 +100,11 @@ namespace Infragistics.Win.UltraWinGrid
             grid.OnLayoutChanged();
         }
 
-        /// <summary>Builds the rows from the list, keeping the row objects of items that stay.</summary>
-        internal void Load(bool fireInitializeRow)
+        /// <summary>
+        /// Builds the rows from the list, keeping the row objects of items that stay. Rows built while the grid
+        /// binds (binding) get their InitializeRow when first used.
+        /// </summary>
+        internal void Load(bool fireInitializeRow, bool binding = false)
         {
             var old = new Dictionary<object, UltraGridRow>(byItem);
             rows.Clear();
@@ -99,7 +117,11 @@ namespace Infragistics.Win.UltraWinGrid
                     object key = KeyOf(item);
                     UltraGridRow row;
                     if (old.TryGetValue(key, out row))
+                    {
                         row.ListObject = item;
+                        if (uninitialized.Remove(row))
+                            created.Add(row);
+                    }
                     else
                         created.Add(row = new UltraGridRow(this, item));
                     rows.Add(row);
@@ -107,6 +129,11 @@ namespace Infragistics.Win.UltraWinGrid
                 }
             }
             Sort();
+            if (binding)
+            {
+                uninitialized.UnionWith(created);
+                return;
+            }
             UltraGridBase grid = Band.Layout.GridBase;
             foreach (UltraGridRow row in rows.ToArray())
             {
@@ -153,6 +180,7 @@ namespace Infragistics.Win.UltraWinGrid
 
         public IEnumerator<UltraGridRow> GetEnumerator()
         {
+            InitializePending();
             return ((IEnumerable<UltraGridRow>)rows.ToArray()).GetEnumerator();
         }
 
@@ -417,6 +445,9 @@ namespace Infragistics.Win.UltraWinGrid
         /// <summary>Commits the row's changes to the list (BeforeRowUpdate / AfterRowUpdate).</summary>
         public bool Update()
         {
+            // The text being edited in the row's active cell is part of the row's changes.
+            if (Grid.InEditMode && Grid.ActiveRow == this)
+                Grid.EndEdit();
             if (!DataChanged)
                 return true;
             var args = new CancelableRowEventArgs(this);
@@ -446,7 +477,11 @@ namespace Infragistics.Win.UltraWinGrid
             changed = false;
             originalValues.Clear();
             if (wasNew)
+            {
+                // The child rows follow the committed row's key now, not the key it had while it was added.
+                childBands = null;
                 Grid.OnListReset(ParentCollection);
+            }
             Grid.OnAfterRowUpdate(new RowEventArgs(this));
             return true;
         }

@@ -82,6 +82,7 @@ namespace Infragistics.Win.UltraWinGrid
                     return;
                 e.Control.Tag = this;
                 e.Control.PreviewKeyDown += View_PreviewKeyDown;
+                e.Control.TextChanged += View_EditorTextChanged;
                 e.Control.MouseDown += (editor, me) =>
                 {
                     if (view.CurrentCell == null || me.Button != MouseButtons.Left)
@@ -220,7 +221,7 @@ namespace Infragistics.Win.UltraWinGrid
                     // add row, else an empty line without a list object) on top of its rows or below them.
                     AllowAddNew allow = child.Band.OwnOverride != null ? child.Band.OwnOverride.AllowAddNew : AllowAddNew.Default;
                     UltraGridRow addRow = null;
-                    if (allow != AllowAddNew.Default && allow != AllowAddNew.No)
+                    if (ShowsAddRow(allow))
                     {
                         foreach (UltraGridRow r in child.Rows)
                             if (addRow == null && r.IsAddRow)
@@ -290,6 +291,12 @@ namespace Infragistics.Win.UltraWinGrid
             return string.Join(Environment.NewLine, parts);
         }
 
+        internal override void EndEdit()
+        {
+            if (view.IsCurrentCellInEditMode)
+                view.EndEdit();
+        }
+
         internal override void OnLayoutChanged()
         {
             if (IsUpdating || syncPending || !IsHandleCreated)
@@ -352,7 +359,13 @@ namespace Infragistics.Win.UltraWinGrid
         {
             UltraGridOverride own = DisplayLayout.Bands[0].OwnOverride;
             AllowAddNew allow = own != null && own.AllowAddNew != AllowAddNew.Default ? own.AllowAddNew : DisplayLayout.Override.AllowAddNew;
-            return allow != AllowAddNew.Default && allow != AllowAddNew.No;
+            return ShowsAddRow(allow);
+        }
+
+        /// <summary>A template or fixed add row is shown; Yes lets only the code add rows.</summary>
+        private static bool ShowsAddRow(AllowAddNew allow)
+        {
+            return allow != AllowAddNew.Default && allow != AllowAddNew.No && allow != AllowAddNew.Yes;
         }
 
         private void SyncSummaries()
@@ -476,6 +489,9 @@ namespace Infragistics.Win.UltraWinGrid
             if (cell.Activation == Activation.Disabled || cell.Column.CellActivation == Activation.Disabled)
                 e.CellStyle.ForeColor = SystemColors.GrayText;
             e.CellStyle.WrapMode = cell.Column.CellMultiLine == DefaultableBoolean.True ? DataGridViewTriState.True : DataGridViewTriState.False;
+            // The text keeps clear of the cell's button.
+            if (ShowsButton(cell))
+                e.CellStyle.Padding = new Padding(0, 0, ButtonWidth + 2, 0);
         }
 
         /// <summary>Draws the editor buttons (and a drop-down mark for value lists) at the right of a cell.</summary>
@@ -532,6 +548,15 @@ namespace Infragistics.Win.UltraWinGrid
                 e.Paint(e.ClipBounds, DataGridViewPaintParts.All);
             var box = new Rectangle(e.CellBounds.Right - ButtonWidth - 1, e.CellBounds.Top + 1, ButtonWidth, e.CellBounds.Height - 3);
             ButtonRenderer.DrawButton(e.Graphics, box, System.Windows.Forms.VisualStyles.PushButtonState.Normal);
+            var combo = (cell.Editor ?? cell.Column.Editor) as EditorWithCombo;
+            if (combo != null && combo.ButtonsRight.Count > 0 && cell.ValueListResolved != null)
+            {
+                var own = new Rectangle(combo.ButtonAlignment == ButtonAlignment.Left ? e.CellBounds.Left + 1 : box.Left - ButtonWidth, box.Top, ButtonWidth, box.Height);
+                ButtonRenderer.DrawButton(e.Graphics, own, System.Windows.Forms.VisualStyles.PushButtonState.Normal);
+                var image = combo.ButtonsRight[0].Appearance.Image as Image;
+                if (image != null)
+                    e.Graphics.DrawImage(image, Rectangle.Inflate(own, -2, -2));
+            }
             using (var brush = new SolidBrush(SystemColors.ControlText))
             {
                 int x = box.Left + box.Width / 2, y = box.Top + box.Height / 2;
@@ -642,13 +667,29 @@ namespace Infragistics.Win.UltraWinGrid
             RaiseAfterEnterEditMode();
         }
 
+        /// <summary>Each change of the editor's text is a change of the cell (Mono's editor does not mark the cell dirty).</summary>
+        private void View_EditorTextChanged(object sender, EventArgs e)
+        {
+            if (!InEditMode || view.EditingControl != sender || ((Control)sender).Text == EditText)
+                return;
+            view.NotifyCurrentCellDirty(true);
+            NoteEditorChange();
+        }
+
         private void View_CurrentCellDirtyStateChanged(object sender, EventArgs e)
         {
+            if (view.IsCurrentCellDirty)
+                NoteEditorChange();
+        }
+
+        /// <summary>The editor's text is the active cell's new text (CellChange).</summary>
+        private void NoteEditorChange()
+        {
             UltraGridCell cell = view.CurrentCell == null ? null : CellAt(view.CurrentCell.RowIndex, view.CurrentCell.ColumnIndex);
-            if (cell == null || !view.IsCurrentCellDirty)
+            string text = view.EditingControl != null ? view.EditingControl.Text : EditText;
+            if (cell == null || (ActiveCellChanged && text == EditText))
                 return;
-            if (view.EditingControl != null)
-                EditText = view.EditingControl.Text;
+            EditText = text;
             ActiveCellChanged = true;
             RaiseCellEvent("CellChange", cell);
         }
@@ -788,6 +829,22 @@ namespace Infragistics.Win.UltraWinGrid
             if (action != CellClickAction.RowSelect && action != CellClickAction.CellSelect && cell == ActiveCell && !view.IsCurrentCellInEditMode)
                 view.BeginEdit(action == CellClickAction.EditAndSelectText);
             Rectangle bounds = view.GetCellDisplayRectangle(e.ColumnIndex, e.RowIndex, false);
+            // A combo editor's own button sits at the cell's left edge (ButtonAlignment.Left) or left of the list's arrow.
+            var combo = (cell.Editor ?? cell.Column.Editor) as EditorWithCombo;
+            if (combo != null && combo.ButtonsRight.Count > 0 && cell.ValueListResolved != null && ShowsButton(cell))
+            {
+                int right = bounds.Width - ButtonWidth - 1;
+                if (combo.ButtonAlignment == ButtonAlignment.Left ? e.X < ButtonWidth : e.X >= right - ButtonWidth && e.X < right)
+                {
+                    combo.ButtonsRight[0].PerformClick(cell);
+                    RaiseCellEvent("ClickCellButton", cell);
+                }
+                else if (e.X >= right && cell.CanEnterEditMode && RaiseBeforeCellListDropDown(cell))
+                {
+                    ShowList(cell, cell.ValueListResolved);
+                }
+                return;
+            }
             // A list-only cell (DropDownList/DropDownValidate) drops its list on a click anywhere in it.
             ColumnStyle style = cell.Style != ColumnStyle.Default ? cell.Style : cell.Column.Style;
             bool listOnly = cell.ValueListResolved != null && (style == ColumnStyle.DropDownList || style == ColumnStyle.DropDownValidate);
@@ -830,6 +887,7 @@ namespace Infragistics.Win.UltraWinGrid
         private void ShowList(UltraGridCell cell, IValueList list)
         {
             var items = new List<KeyValuePair<object, string>>();
+            var lines = new List<string>();
             var valueList = list as ValueList;
             var dropDown = list as UltraDropDownBase;
             if (valueList != null)
@@ -843,13 +901,27 @@ namespace Infragistics.Win.UltraWinGrid
                     return;
                 foreach (UltraGridRow row in dropDown.Rows.GetFilteredInNonGroupByRows())
                 {
-                    if (!row.Hidden)
-                        items.Add(new KeyValuePair<object, string>(dropDown.MemberValue(row, dropDown.ValueMember), Convert.ToString(dropDown.MemberValue(row, dropDown.DisplayMember))));
+                    if (row.Hidden)
+                        continue;
+                    string text = Convert.ToString(dropDown.MemberValue(row, dropDown.DisplayMember));
+                    items.Add(new KeyValuePair<object, string>(dropDown.MemberValue(row, dropDown.ValueMember), text));
+                    // The drop-down's other shown columns follow the text (e.g. the region of a factor).
+                    var parts = new List<string> { text };
+                    foreach (UltraGridColumn column in row.Band.Columns)
+                    {
+                        if (!column.Hidden && !string.Equals(column.Key, dropDown.DisplayMember, StringComparison.OrdinalIgnoreCase))
+                            parts.Add(row.Cells[column].Text);
+                    }
+                    lines.Add(string.Join("   ", parts).TrimEnd());
                 }
             }
             var box = new ListBox { IntegralHeight = false, Font = view.Font, Width = Math.Max(120, view.CurrentCell != null ? view.CurrentCell.Size.Width : 120) };
-            foreach (KeyValuePair<object, string> item in items)
-                box.Items.Add(item.Value);
+            for (int i = 0; i < items.Count; i++)
+            {
+                string line = i < lines.Count ? lines[i] : items[i].Value;
+                box.Items.Add(line);
+                box.Width = Math.Max(box.Width, Math.Min(600, TextRenderer.MeasureText(line, box.Font).Width + 24));
+            }
             // Room for every item (up to 200 pixels), and for two at least: Mono's list fails on a click in a one-line list.
             box.Height = Math.Min(200, Math.Max(2, items.Count) * Math.Max(box.ItemHeight, view.Font.Height + 2) + 4);
             var host = new ToolStripDropDown { Padding = Padding.Empty };
@@ -866,7 +938,7 @@ namespace Infragistics.Win.UltraWinGrid
                     dropDown.ActiveRow = dropDown.SelectedRow = dropDown.FindRow(items[index].Key);
                 // An open text editor shows the pick, so that leaving the cell keeps it.
                 if (view.EditingControl != null)
-                    view.EditingControl.Text = items[index].Value;
+                    view.EditingControl.Text = EditText = items[index].Value;
                 SetCellValue(cell, items[index].Key, true);
                 if (cell.Row == untouchedAddRow)
                     untouchedAddRow = null;

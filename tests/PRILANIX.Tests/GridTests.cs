@@ -17,10 +17,10 @@ namespace PRILANIX.Tests
         [Fact]
         public void FormulaColumnsAndSummariesFollowTheValuesOfTwoRows()
         {
-            FormWorksheets form = OpenCementWorksheet("grid-formulas");
+            FormWorksheets form = OpenWorksheet("grid-formulas", "2.A.1", GasId.CO2, "worksheet_2A1");
             try
             {
-                UltraGrid grid = FindView(form).Grid;
+                UltraGrid grid = FindView<ucTP2A1>(form).Grid;
                 DataTable table = (DataTable)grid.DataSource;
                 foreach (string cementType in new[] { "Portland", "Masonry" })
                 {
@@ -49,10 +49,10 @@ namespace PRILANIX.Tests
         [Fact]
         public void ValuesTypedIntoTheNewRowLineAreSavedWhenTheRowIsLeft()
         {
-            FormWorksheets form = OpenCementWorksheet("grid-typing");
+            FormWorksheets form = OpenWorksheet("grid-typing", "2.A.1", GasId.CO2, "worksheet_2A1");
             try
             {
-                UltraGrid grid = FindView(form).Grid;
+                UltraGrid grid = FindView<ucTP2A1>(form).Grid;
                 DataGridView view = (DataGridView)grid.Controls[0];
                 view.Focus();
                 Type(view, 0, "cement_type", "Portland");
@@ -70,23 +70,59 @@ namespace PRILANIX.Tests
             }
         }
 
+        [Fact]
+        public void AnAnimalTypedUnderANewRegionRowIsSavedUnderThatRegion()
+        {
+            FormWorksheets form = OpenWorksheet("grid-child-rows", "3.A.2.b", GasId.N2O, "worksheet_3A_calculations", () =>
+            {
+                // A region and a buffalo category as the livestock manager stores them.
+                string country = SharedItems.Instance.Country.Code;
+                TestDatabase.Insert("INSERT INTO custom_regions (custom_region, country_code, temperature) VALUES ('North', ?, 18)", country);
+                int type = TestDatabase.Insert("INSERT INTO livestock_type (country_code, livestock_category_id, livestock_type) VALUES (?, 3, 'Buffalo 1')", country);
+                TestDatabase.Insert("INSERT INTO livestock (livestock_type_id, inventory_id, country_code, livestock_category_id, amount, mass, excretion_rate) VALUES (?, ?, ?, 3, 100, 400, 0.32)",
+                    type, SharedItems.Instance.CurrentInventory.InventoryId, country);
+            });
+            try
+            {
+                DataGridView view = (DataGridView)FindView<ucTP3ACalculations>(form).Grid.Controls[0];
+                view.Focus();
+                Type(view, 0, "custom_region_id", "North");
+                // Entering the animal line under the region commits the region row, and leaving the animal commits it.
+                Type(view, 1, "livestock_id", "Buffalo 1");
+                view.CurrentCell = view.Rows[0].Cells[0];
+
+                // The worksheet loads the animals of the category's regions only (joined on the region's key).
+                var animals = new DataTable();
+                var ws = (ws3ACalculations)WSManager.CreateWSByName("worksheet_3A_calculations");
+                ws.InitializeAnimalsTable(animals);
+                ws.FillAnimalsData(animals, (livestock, amount) => { });
+                Assert.Single(animals.Rows);
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
         /// <summary>
-        /// A new database, the cement worksheet's inventory data as the new-inventory window makes it, and the
-        /// worksheets window opened on 2.A.1 as the main window opens it.
+        /// A new database, the worksheet's inventory data as the new-inventory window makes it, and the
+        /// worksheets window opened on the category as the main window opens it.
         /// </summary>
-        private static FormWorksheets OpenCementWorksheet(string name)
+        private static FormWorksheets OpenWorksheet(string name, string ipccCode, short gasId, string worksheet, System.Action prepare = null)
         {
             User user = TestDatabase.CreateNew(name);
-            SharedItems.Instance.IpccCategory = Managers.MngIpccCategory.GetItem("2.A.1");
-            SharedItems.Instance.Gas = Managers.MngGas.GetItem(GasId.CO2);
-            WSManager.CreateWSByName("worksheet_2A1").InitializeInventoryData(SharedItems.Instance.CurrentInventory);
+            SharedItems.Instance.IpccCategory = Managers.MngIpccCategory.GetItem(ipccCode);
+            SharedItems.Instance.Gas = Managers.MngGas.GetItem(gasId);
+            WSManager.CreateWSByName(worksheet).InitializeInventoryData(SharedItems.Instance.CurrentInventory);
+            if (prepare != null)
+                prepare();
             // The window reads the session's user and preferences dialog, which the start sets. The dialog
             // is left unbuilt: it reads its presets beside the executable, which the test host is not.
             typeof(Program).GetProperty("currentUser").SetValue(null, user);
             if (Program.frmPreferences == null)
                 typeof(Program).GetProperty("frmPreferences").SetValue(null, FormatterServices.GetUninitializedObject(typeof(FormPreferences)));
             Properties.Settings.Default.AutoNavigateToLastVisitedIpccCategory = true;
-            Properties.Settings.Default.LastVisitedIpccCategory = "2.A.1";
+            Properties.Settings.Default.LastVisitedIpccCategory = ipccCode;
 
             FormWorksheets form = new FormWorksheets();
             form.MngGas = Managers.MngGas;
@@ -107,11 +143,11 @@ namespace PRILANIX.Tests
             return form;
         }
 
-        private static ucTP2A1 FindView(Control parent)
+        private static T FindView<T>(Control parent) where T : Control
         {
             foreach (Control child in parent.Controls)
             {
-                ucTP2A1 found = child as ucTP2A1 ?? FindView(child);
+                T found = child as T ?? FindView<T>(child);
                 if (found != null)
                     return found;
             }
@@ -124,9 +160,9 @@ namespace PRILANIX.Tests
             UltraGrid grid = (UltraGrid)view.Parent;
             int column = 0;
             view.CurrentCell = view.Rows[row].Cells[column];
-            while (grid.ActiveCell == null || grid.ActiveCell.Column.Key != key)
+            // An empty line of a child band makes its row when a cell of that band begins to edit.
+            while (!view.BeginEdit(true) || grid.ActiveCell == null || grid.ActiveCell.Column.Key != key)
                 view.CurrentCell = view.Rows[row].Cells[++column];
-            view.BeginEdit(true);
             view.EditingControl.Text = text;
             view.NotifyCurrentCellDirty(true);
             view.EndEdit();

@@ -54,6 +54,25 @@ namespace PRILANIX.Tests
         }
 
         /// <summary>
+        /// Runs an INSERT of data another window keeps and gives the new record id.
+        /// </summary>
+        public static int Insert(string sql, params object[] values)
+        {
+            System.Data.Common.DbCommand cmd = DatabaseManager.Instance.CommandFactory.getDbCommand();
+            cmd.CommandText = sql;
+            foreach (object value in values)
+            {
+                System.Data.Common.DbParameter parameter = cmd.CreateParameter();
+                parameter.Value = value;
+                cmd.Parameters.Add(parameter);
+            }
+            DatabaseManager.Instance.CommandExecutor.executeNonQuery(cmd);
+            cmd.Parameters.Clear();
+            cmd.CommandText = "SELECT @@IDENTITY";
+            return (int)DatabaseManager.Instance.CommandExecutor.executeScalar(cmd);
+        }
+
+        /// <summary>
         /// Loads the saved rows of the worksheet into a new table.
         /// </summary>
         public static IpccDataTable Reload(IWorksheet ws, string worksheet)

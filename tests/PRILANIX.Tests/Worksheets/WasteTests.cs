@@ -107,6 +107,10 @@ namespace PRILANIX.Tests.Worksheets
             // 2020: (5 + 5 e^-0.1) (1 - e^-0.1) = 5 (1 - e^-0.2), CH4 = that * 16 / 12 * 0.5 Gg
             Emission emission = ws.ComputeEmissions(2020, new ArrayList { "4.A" }, GasId.CH4);
             Assert.Equal(Bulk2020, emission.ToGg().Value, 9);
+            // The time series of 4.A (and so of sector 4) sums the worksheets linked to 4.A
+            TimeSeriesDataTable series = new TimeSeriesDataTable();
+            series.FillData("4.A", Managers.MngGas.GetItem(GasId.CH4));
+            Assert.Equal(emission.ToGgCO2Equivalent(GasId.CH4).Value, (double)series.Rows[2020 - SharedItems.Instance.YearStart]["emissions"], 9);
         }
 
         [Fact]
