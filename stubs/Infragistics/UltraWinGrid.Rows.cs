@@ -777,7 +777,9 @@ namespace Infragistics.Win.UltraWinGrid
             {
                 EmbeddableEditorBase editor = Editor ?? Column.Editor ?? (Column.Editor = new EditorWithText());
                 editor.IsInEditMode = IsEditing;
-                editor.Value = IsEditing ? (object)Row.Grid.EditText : Value;
+                // While editing, the text's value (a list item's data value, a number) where the text has one.
+                object parsed;
+                editor.Value = !IsEditing ? Value : UltraGrid.Parse(this, Row.Grid.EditText, out parsed) == null ? parsed : Row.Grid.EditText;
                 return editor;
             }
         }

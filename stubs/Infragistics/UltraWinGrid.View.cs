@@ -756,7 +756,7 @@ namespace Infragistics.Win.UltraWinGrid
         }
 
         /// <summary>Text to a value for the cell: value-list text to its data value, numbers in the current culture.</summary>
-        private static Exception Parse(UltraGridCell cell, string text, out object value)
+        internal static Exception Parse(UltraGridCell cell, string text, out object value)
         {
             value = null;
             text = text ?? string.Empty;

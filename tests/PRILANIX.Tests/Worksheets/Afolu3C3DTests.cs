@@ -229,8 +229,8 @@ namespace PRILANIX.Tests.Worksheets
             ICustomLandType meadow = AddLandType(new CustomLandTypeGrassland(-1, Common(3, "Wet meadow", SoilType.Organic)));
             string country = SharedItems.Instance.Country.Code;
             int inventory = SharedItems.Instance.CurrentInventory.InventoryId;
-            Insert("INSERT INTO worksheet_3B2_3 (country_code, inventory_id, clt_id_final, area) VALUES (?, ?, ?, 100)", country, inventory, peat.Id);
-            Insert("INSERT INTO worksheet_3B3_2 (country_code, inventory_id, clt_id_final, area) VALUES (?, ?, ?, 50)", country, inventory, meadow.Id);
+            TestDatabase.Insert("INSERT INTO worksheet_3B2_3 (country_code, inventory_id, clt_id_final, area) VALUES (?, ?, ?, 100)", country, inventory, peat.Id);
+            TestDatabase.Insert("INSERT INTO worksheet_3B3_2 (country_code, inventory_id, clt_id_final, area) VALUES (?, ?, ?, 50)", country, inventory, meadow.Id);
 
             table = TestDatabase.Reload(ws, "worksheet_3C4_2");
             table.AcceptChanges();  // the rows the worksheet makes for organic soils, loaded as the view loads them
@@ -360,34 +360,15 @@ namespace PRILANIX.Tests.Worksheets
         {
             string country = SharedItems.Instance.Country.Code;
             int inventory = SharedItems.Instance.CurrentInventory.InventoryId;
-            int region = Insert("INSERT INTO custom_regions (custom_region, country_code) VALUES ('North', ?)", country);
-            region = Insert("INSERT INTO worksheet_3A_regions (country_code, custom_region_id, inventory_id) VALUES (?, ?, ?)", country, region, inventory);
-            int type = Insert("INSERT INTO livestock_type (country_code, livestock_category_id, livestock_type) VALUES (?, 1, 'Dairy')", country);
-            int livestock = Insert("INSERT INTO livestock (livestock_type_id, inventory_id, country_code, livestock_category_id, mass, excretion_rate) VALUES (?, ?, ?, 1, 500, 0.4)", type, inventory, country);
-            int animal = Insert("INSERT INTO worksheet_3A_animals (ws3A_region_id, livestock_id, livestock_amount) VALUES (?, ?, 1000)", region, livestock);
-            int pasture = Insert("INSERT INTO custom_mms (default_id, country_code, [system]) VALUES (1, ?, 'Pasture')", country);
-            int storage = Insert("INSERT INTO custom_mms (default_id, country_code, [system]) VALUES (2, ?, 'Solid storage')", country);
-            Insert("INSERT INTO worksheet_3A_mms (animal_id, custom_mms_id, fract_manure) VALUES (?, ?, 0.6)", animal, pasture);
-            Insert("INSERT INTO worksheet_3A_mms (animal_id, custom_mms_id, fract_manure) VALUES (?, ?, 0.4)", animal, storage);
-        }
-
-        /// <summary>
-        /// Runs an INSERT of data another worksheet keeps and gives the new record id.
-        /// </summary>
-        private static int Insert(string sql, params object[] values)
-        {
-            System.Data.Common.DbCommand cmd = DatabaseManager.Instance.CommandFactory.getDbCommand();
-            cmd.CommandText = sql;
-            foreach (object value in values)
-            {
-                System.Data.Common.DbParameter parameter = cmd.CreateParameter();
-                parameter.Value = value;
-                cmd.Parameters.Add(parameter);
-            }
-            DatabaseManager.Instance.CommandExecutor.executeNonQuery(cmd);
-            cmd.Parameters.Clear();
-            cmd.CommandText = "SELECT @@IDENTITY";
-            return (int)DatabaseManager.Instance.CommandExecutor.executeScalar(cmd);
+            int region = TestDatabase.Insert("INSERT INTO custom_regions (custom_region, country_code) VALUES ('North', ?)", country);
+            region = TestDatabase.Insert("INSERT INTO worksheet_3A_regions (country_code, custom_region_id, inventory_id) VALUES (?, ?, ?)", country, region, inventory);
+            int type = TestDatabase.Insert("INSERT INTO livestock_type (country_code, livestock_category_id, livestock_type) VALUES (?, 1, 'Dairy')", country);
+            int livestock = TestDatabase.Insert("INSERT INTO livestock (livestock_type_id, inventory_id, country_code, livestock_category_id, mass, excretion_rate) VALUES (?, ?, ?, 1, 500, 0.4)", type, inventory, country);
+            int animal = TestDatabase.Insert("INSERT INTO worksheet_3A_animals (ws3A_region_id, livestock_id, livestock_amount) VALUES (?, ?, 1000)", region, livestock);
+            int pasture = TestDatabase.Insert("INSERT INTO custom_mms (default_id, country_code, [system]) VALUES (1, ?, 'Pasture')", country);
+            int storage = TestDatabase.Insert("INSERT INTO custom_mms (default_id, country_code, [system]) VALUES (2, ?, 'Solid storage')", country);
+            TestDatabase.Insert("INSERT INTO worksheet_3A_mms (animal_id, custom_mms_id, fract_manure) VALUES (?, ?, 0.6)", animal, pasture);
+            TestDatabase.Insert("INSERT INTO worksheet_3A_mms (animal_id, custom_mms_id, fract_manure) VALUES (?, ?, 0.4)", animal, storage);
         }
 
         private static DataRow NewLandRow(IpccDataTable table, double fsn, double? fon, double ef)
