@@ -192,27 +192,27 @@ namespace PRILANIX
         }
         string LegendInventoryPrev
         {
-            get { return String.Format("{1}{0}({2})", Environment.NewLine, getText(1835), getText(1836)); } // Inventory (year t-1) (HFC charge in charged equipment)
+            get { return String.Format("{1}{0}({2})", Environment.NewLine, getText(1835), getText(1834)); } // Inventory (year t-1) (HFC charge in charged equipment)
         }
         string LegendPurchase
         {
-            get { return String.Format("{1}{0}({2})", Environment.NewLine, getText(1837), getText(1836)); } // Purchase (HFC purchase during the year)
+            get { return String.Format("{1}{0}({2})", Environment.NewLine, getText(1837), getText(1834)); } // Purchase (HFC purchase during the year)
         }
         string LegendChargeInstalled
         {
-            get { return String.Format("{1}{0}({2})", Environment.NewLine, getText(1838), getText(1836)); } // Charge in new installed equipment
+            get { return String.Format("{1}{0}({2})", Environment.NewLine, getText(1838), getText(1834)); } // Charge in new installed equipment
         }
         string LegendChargeSold
         {
-            get { return String.Format("{1}{0}({2})", Environment.NewLine, getText(1839), getText(1836)); } // Charge in sold used equipment
+            get { return String.Format("{1}{0}({2})", Environment.NewLine, getText(1839), getText(1834)); } // Charge in sold used equipment
         }
         string LegendInventoryEnd
         {
-            get { return String.Format("{1}{0}({2})", Environment.NewLine, getText(1840), getText(1836)); } // Inventory (year t) (HFC charge in charged equipment)
+            get { return String.Format("{1}{0}({2})", Environment.NewLine, getText(1840), getText(1834)); } // Inventory (year t) (HFC charge in charged equipment)
         }
         string LegendRecovered
         {
-            get { return String.Format("{1}{0}({2})", Environment.NewLine, getText(1841), getText(1836)); } // HFC recovered from running or decommissioned equipment
+            get { return String.Format("{1}{0}({2})", Environment.NewLine, getText(1841), getText(1834)); } // HFC recovered from running or decommissioned equipment
         }
         string LegendEmissions
         {

@@ -468,9 +468,7 @@ namespace PRILANIX
         {
             get
             {
-                    // The text and the parenthesised unit go on separate lines, for example "Text"
-                    // then "(Unit)". Argument {0} is the line break.
-                    return string.Format("{1}{0}({2})", Environment.NewLine, getText(463), getText(464)); 
+                    return getText(1697);
             }
         }
 

@@ -232,9 +232,7 @@ namespace PRILANIX
         {
             get
             {
-                // The line break puts the parenthesised unit under the label in the wrapped
-                // header.
-                return string.Format("{1}{0}({2})", Environment.NewLine, getText(463), getText(464));
+                return getText(1697);
             }
         }
 

@@ -173,7 +173,7 @@ namespace PRILANIX
 
         private string Legend
         {
-            get { return String.Format("{1}{0}({2})", Environment.NewLine, this.getText(463), this.getText(464)); }
+            get { return this.getText(1697); }
         }
 
         private string Quantity

@@ -48,15 +48,15 @@ namespace PRILANIX
 
         protected override void LayoutBand(UltraGridBand band)
         {
-            ShowColumn(band, "year", "Year", false);
-            ShowColumn(band, "deposited", "Amount deposited [Gg]", false);
-            ShowColumn(band, "mcf", "MCF", false);
-            ShowColumn(band, "decomposable", "DDOCm decomposable [Gg]", false);
-            ShowColumn(band, "not_reacted", "DDOCm not reacted [Gg]", false);
-            ShowColumn(band, "decomposed_year", "DDOCm decomposed in the year [Gg]", false);
-            ShowColumn(band, "accumulated", "DDOCma [Gg]", false);
-            ShowColumn(band, "decomposed", "DDOCm decomposed [Gg]", false);
-            ShowColumn(band, "ch4_generated", "CH4 generated [Gg]", false).CellAppearance.BackColor = Color.LightGreen;
+            ShowColumn(band, "year", getText(259), false);
+            ShowColumn(band, "deposited", getText(982) + " [Gg]", false);
+            ShowColumn(band, "mcf", getText(5300), false);
+            ShowColumn(band, "decomposable", getText(5301) + " [Gg]", false);
+            ShowColumn(band, "not_reacted", getText(5302) + " [Gg]", false);
+            ShowColumn(band, "decomposed_year", getText(5303) + " [Gg]", false);
+            ShowColumn(band, "accumulated", getText(5304) + " [Gg]", false);
+            ShowColumn(band, "decomposed", getText(5305) + " [Gg]", false);
+            ShowColumn(band, "ch4_generated", getText(993) + " [Gg]", false).CellAppearance.BackColor = Color.LightGreen;
         }
     }
 }

@@ -29,11 +29,11 @@ namespace PRILANIX
 
         protected override void LayoutBand(UltraGridBand band)
         {
-            ShowColumn(band, "year", "Year", false);
-            ShowColumn(band, "total", "CH4 generated [Gg]", false);
-            ShowColumn(band, "recovery", "R [Gg]", true);
-            ShowColumn(band, "oxidised", "OX", false);
-            AddFormulaColumn(band, "emissions", "CH4 emitted [Gg]", "([total] - [recovery]) * (1 - [oxidised])", false);
+            ShowColumn(band, "year", getText(259), false);
+            ShowColumn(band, "total", getText(993) + " [Gg]", false);
+            ShowColumn(band, "recovery", getText(1629) + " (R) [Gg]", true);
+            ShowColumn(band, "oxidised", getText(942), false);
+            AddFormulaColumn(band, "emissions", getText(1013) + " [Gg]", "([total] - [recovery]) * (1 - [oxidised])", false);
         }
     }
 }

@@ -34,7 +34,7 @@ namespace PRILANIX
             foreach (UltraGridColumn column in band.Columns)
                 column.CellActivation = Activation.NoEdit;
             SetCaptions(band);
-            AddFormulaColumn(band, "total", "Total [Gg]", "([food] + [garden] + [paper] + [wood] + [textile] + [nappies] + [bulk_msw] + [sludge] + [industrial] - [recovery]) * (1 - " + oxidationFactor.ToString(System.Globalization.CultureInfo.InvariantCulture) + ")", false);
+            AddFormulaColumn(band, "total", getText(344) + " [Gg]", "([food] + [garden] + [paper] + [wood] + [textile] + [nappies] + [bulk_msw] + [sludge] + [industrial] - [recovery]) * (1 - " + oxidationFactor.ToString(System.Globalization.CultureInfo.InvariantCulture) + ")", false);
         }
     }
 }

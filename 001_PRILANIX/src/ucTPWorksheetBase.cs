@@ -205,12 +205,12 @@ namespace PRILANIX
             Data4UC.FillData(this);
         }
 
-        /// <summary>
-        /// The calculation type of the chosen gas (e.g. amount of waste as a whole or by its components), which
-        /// the worksheet keeps per inventory; a sheet that has one adds the box in its constructor.
-        /// </summary>
         private ComboBox cbxCalcType;
 
+        /// <summary>
+        /// Adds the box of the calculation type of the chosen gas (e.g. amount of waste as a whole or by its
+        /// components), which the worksheet keeps per inventory; a sheet that has one calls it in its constructor.
+        /// </summary>
         protected void AddCalculationTypeBox()
         {
             cbxCalcType = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(560, 18), Size = new Size(250, 21) };

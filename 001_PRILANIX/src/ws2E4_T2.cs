@@ -817,7 +817,7 @@ namespace PRILANIX
             get
             {
                 String legend =
-                    string.Format("{0} ({1})", getText(1835), getText(1836));
+                    string.Format("{0} ({1})", getText(1835), getText(1834));
 
                 return legend;
             }
@@ -828,7 +828,7 @@ namespace PRILANIX
             get
             {
                 String legend =
-                    string.Format("{0} ({1})", getText(1837), getText(1836));
+                    string.Format("{0} ({1})", getText(1837), getText(1834));
 
                 return legend;
             }
@@ -840,7 +840,7 @@ namespace PRILANIX
             get
             {
                 String legend =
-                    string.Format("{0} ({1})", getText(1838), getText(1836));
+                    string.Format("{0} ({1})", getText(1838), getText(1834));
 
                 return legend;
             }
@@ -852,7 +852,7 @@ namespace PRILANIX
             get
             {
                 String legend =
-                    string.Format("{0} ({1})", getText(1839), getText(1836));
+                    string.Format("{0} ({1})", getText(1839), getText(1834));
 
                 return legend;
             }
@@ -863,7 +863,7 @@ namespace PRILANIX
             get
             {
                 String legend =
-                    string.Format("{0} ({1})", getText(1840), getText(1836));
+                    string.Format("{0} ({1})", getText(1840), getText(1834));
 
                 return legend;
             }
@@ -874,7 +874,7 @@ namespace PRILANIX
             get
             {
                 String legend =
-                    string.Format("{0} ({1})", getText(1841), getText(1836));
+                    string.Format("{0} ({1})", getText(1841), getText(1834));
 
                 return legend;
             }

@@ -477,7 +477,7 @@ INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (659, 'Above-ground and below
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (660, 'Carbon fraction');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (661, '(tonne C/tonne d.m.)');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (662, 'Carbon increase');
-INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (663, 'Annual Carbon Stock Change; tonnes Carbon');
+INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (663, '(tonnes C yr-1)');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (664, 'Initial land use');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (665, 'Final land use');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (666, 'Subcategories for reporting year');
@@ -1464,7 +1464,7 @@ INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (1881, 'The total consumption
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (1882, 'Apply to worksheet cell');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (1884, 'Default');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (1885, 'Data for by-product gas is editable only when not already present in F-gas manager');
-INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (1887, 'kg');
+INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (1887, 'number of units');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (3000, 'Database');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (3001, 'New Database...');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (3002, 'Open Database...');
@@ -1642,6 +1642,12 @@ INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (5206, 'Waste generation rate
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (5207, 'Total industrial waste [Gg]');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (5208, 'Bulk MSW');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (5209, 'Recovery [Gg]');
+INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (5300, 'MCF');
+INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (5301, 'DDOCm decomposable');
+INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (5302, 'DDOCm not reacted');
+INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (5303, 'DDOCm decomposed in the year');
+INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (5304, 'DDOCma');
+INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (5305, 'DDOCm decomposed');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (10000, 'F-Gases data');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (10001, '&Close');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (10002, '&Save');

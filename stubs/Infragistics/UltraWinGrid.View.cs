@@ -821,6 +821,9 @@ namespace Infragistics.Win.UltraWinGrid
         private void View_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
         {
             UltraGridCell cell = CellAt(e.RowIndex, e.ColumnIndex);
+            // A click into an empty add line of a child band starts its new row there.
+            if (cell == null && e.Button == MouseButtons.Left && e.RowIndex >= 0 && e.RowIndex < shownRows.Count && shownRows[e.RowIndex].ListObject == null && view.BeginEdit(true))
+                cell = CellAt(e.RowIndex, e.ColumnIndex);
             if (cell == null || e.Button != MouseButtons.Left)
                 return;
             RaiseClickCell(cell);
