@@ -627,11 +627,11 @@ namespace PRILANIX
 
         /// <summary>
         /// Disabling the remarks panel, as tab_SelectedTabChanged does for the chart tab, empties
-        /// the text box.
+        /// the text box. A modal box disables the whole form under Mono; that leaves the text.
         /// </summary>
         private void panel2_EnabledChanged(object sender, System.EventArgs e)
         {
-            if (!pnlWorksheetRemark.Enabled)
+            if (!pnlWorksheetRemark.Enabled && Enabled)
             {
                 txtWorksheetRemark.Text = "";
             }
@@ -755,11 +755,12 @@ namespace PRILANIX
 
         /// <summary>
         /// Disabling clears the data source so no old series is kept. Enabling only shows the
-        /// chart; the FillData methods bind it again.
+        /// chart; the FillData methods bind it again. A modal box disables the whole form under
+        /// Mono; that leaves the chart bound.
         /// </summary>
         private void panel3_EnabledChanged(object sender, EventArgs e)
         {
-            if (!pnlWTS.Enabled)
+            if (!pnlWTS.Enabled && Enabled)
             {
                 chartWorksheet.DataSource = null;
                 chartWorksheet.Visible = false;

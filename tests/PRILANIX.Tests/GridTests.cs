@@ -108,7 +108,7 @@ namespace PRILANIX.Tests
         /// A new database, the worksheet's inventory data as the new-inventory window makes it, and the
         /// worksheets window opened on the category as the main window opens it.
         /// </summary>
-        private static FormWorksheets OpenWorksheet(string name, string ipccCode, short gasId, string worksheet, System.Action prepare = null)
+        internal static FormWorksheets OpenWorksheet(string name, string ipccCode, short gasId, string worksheet, System.Action prepare = null)
         {
             User user = TestDatabase.CreateNew(name);
             SharedItems.Instance.IpccCategory = Managers.MngIpccCategory.GetItem(ipccCode);

@@ -129,6 +129,25 @@ namespace PRILANIX.Tests
             Assert.Equal("Reported under 2.A.1", row["documentation"]);
         }
 
+        [Fact]
+        public void TypedRemarkIsKeptWhileAMessageBoxIsUp()
+        {
+            FormWorksheets form = GridTests.OpenWorksheet("remark-box", "2.A.1", GasId.CO2, "worksheet_2A1");
+            try
+            {
+                Control remark = form.Controls.Find("txtWorksheetRemark", true)[0];
+                remark.Text = "Clinker from the plant survey";
+                // Under Mono a modal box disables its owner form while it is up, then enables it again.
+                form.Enabled = false;
+                form.Enabled = true;
+                Assert.Equal("Clinker from the plant survey", remark.Text);
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
         /// <summary>
         /// Enters a value into a year cell of the time series table as the grid does: on a copy of the cell.
         /// </summary>
