@@ -340,7 +340,7 @@ namespace PRILANIX
 
             if (Properties.Settings.Default.InventoryDialogAtStartup || !chooseUsersInventory())
             {
-                chooseInventory();
+                chooseInventory(new FormInventoryChoose());
             }
 
             if (Properties.Settings.Default.OpenWorksheetsAfterLogin && SharedItems.Instance.CurrentInventory.InventoryId != -1)
@@ -372,11 +372,16 @@ namespace PRILANIX
             return true;
         }
 
-        private void chooseInventory()
+        /// <summary>
+        /// Shows the form that chooses or creates a year; FormInventoryNew closes without OK but
+        /// makes the new year the current one, so a changed year is stored too.
+        /// </summary>
+        private void chooseInventory(Form frm)
         {
-            using (FormInventoryChoose frm = new FormInventoryChoose())
+            int inventoryId = SharedItems.Instance.CurrentInventory.InventoryId;
+            using (frm)
             {
-                if (frm.ShowDialog(this) == DialogResult.OK)
+                if (frm.ShowDialog(this) == DialogResult.OK || SharedItems.Instance.CurrentInventory.InventoryId != inventoryId)
                 {
                     Program.currentUser.SetInventory(SharedItems.Instance.CurrentInventory.InventoryId);
                 }
@@ -668,8 +673,8 @@ namespace PRILANIX
             this.mnuUser = newItem("mnuUser", null);
             this.mnuUser.DropDownItems.AddRange(new ToolStripItem[] { this.mnuLogin, this.mnuLogout, new ToolStripSeparator(), this.mnuUsers });
 
-            this.mnuInventoryNew = newItem("mnuInventoryNew", (s, e) => showDialog(new FormInventoryNew()));
-            this.mnuInventoryChoose = newItem("mnuInventoryChoose", (s, e) => chooseInventory());
+            this.mnuInventoryNew = newItem("mnuInventoryNew", (s, e) => chooseInventory(new FormInventoryNew()));
+            this.mnuInventoryChoose = newItem("mnuInventoryChoose", (s, e) => chooseInventory(new FormInventoryChoose()));
             this.mnuWorksheets = newItem("mnuWorksheets", (s, e) => openWorksheets());
             this.mnuLandTypes = newItem("mnuLandTypes", (s, e) => OpenLandTypeManager());
             this.mnuLivestock = newItem("mnuLivestock", (s, e) => OpenLivestockManager());
