@@ -1713,7 +1713,7 @@ CREATE TABLE worksheet_1C (
     ipcc_code TEXT(15) COLLATE NOCASE,
     transported DOUBLE,
     documentation MEMO COLLATE NOCASE,
-    aggregated TEXT(255) COLLATE NOCASE,
+    aggregated TEXT(255) COLLATE NOCASE DEFAULT 'N',
     ad_u_lower DOUBLE,
     ad_u_upper DOUBLE
 );

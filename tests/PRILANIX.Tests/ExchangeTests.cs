@@ -80,6 +80,39 @@ namespace PRILANIX.Tests
         }
 
         [Fact]
+        public void CarbonCaptureRoundTrip()
+        {
+            IpccDataTable table;
+            IWorksheet ws = TestDatabase.OpenWorksheet("worksheet_1C", "1.C.1.a", GasId.CO2, out table);
+            ws.InitializeInventoryData(SharedItems.Instance.CurrentInventory);
+            table = TestDatabase.Reload(ws, "worksheet_1C");
+            table.AcceptChanges();
+            table.Select("ipcc_code = '1.C.1.a'")[0]["transported"] = 1000.0;
+            ws.SaveIpccDataTable(table);
+
+            // FormExportWorksheetData.Export with 1.C ticked: the leaf rows carry aggregated 'N'.
+            XmlDocument doc = NewDocument("PRILANIXExport", "IPCC2006Export.xsd");
+            Append(doc, "inventoryYear", "2020");
+            Append(doc, "countryCode", SharedItems.Instance.Country.Code);
+            Append(doc, "tiers", null);
+            ws.FillXmlRootElement(doc.DocumentElement, "1.C.1.a");
+            Append(doc, "skipIpccCodeList", null);
+            string file = Save(doc, "worksheets-1C");
+
+            // FormImportWorksheetData: the record saved by its worksheet in a new database.
+            TestDatabase.CreateNew("worksheets-1C-import");
+            doc = Load(file, "PRILANIXExport.xsd");
+            XmlNodeReader nodeReader = new XmlNodeReader(doc);
+            nodeReader.ReadToFollowing("worksheet1C");
+            WSManager.CreateWSByXmlElementName("worksheet1C").SaveXmlRecord(nodeReader.ReadSubtree(), new ArrayList { "1.C.1.a" }, code => { });
+
+            Open("worksheet_1C", "1.C.1.a", GasId.CO2, out table);
+            DataRow row = table.Select("ipcc_code = '1.C.1.a'")[0];
+            Assert.Equal(1000.0, (double)row["transported"], 9);
+            Assert.Equal("N", row["aggregated"]);
+        }
+
+        [Fact]
         public void GwpRoundTrip()
         {
             TestDatabase.CreateNew("gwp");
