@@ -889,7 +889,7 @@ namespace PRILANIX
                         if (rd["em_n2o"] != DBNull.Value)
                             em_b_n2o += (double)rd["em_n2o"] * this.ShrItems.GwpType.GetGwpValue(DefaultGwpType.N2O_AR4);
                     }
-                    else
+                    if ((int)rd["inventory_id"] == yearTId)
                     {
                         if (rd["em_co2"] != DBNull.Value)
                             em_co2 += (double)rd["em_co2"] * this.ShrItems.GwpType.GetGwpValue(DefaultGwpType.CO2_AR4);

@@ -262,8 +262,8 @@ namespace PRILANIX {
 				category = (string)rd["ipcc_code"] + " - " + ((string)rd["ipcc_name"]);
 				ipcc_code = (string)rd["ipcc_code"];
 				// The cast is to short, so inventory_id must be read back as a 16-bit value; any
-				// other stored type throws here. Rows of yearT land in the else branch, which
-				// alone sets the AD uncertainty limits.
+				// other stored type throws here. Rows of yearT (also when it is the base year)
+				// alone set the AD uncertainty limits.
 				if ((short)rd["inventory_id"] == yearBaseId) {
 					// Emissions are turned into CO2 equivalents using the GWP for gas ids 1, 2 and
 					// 3; a NULL emission counts as zero.
@@ -271,7 +271,7 @@ namespace PRILANIX {
 					em_b_ch4 = Utilities.Convert2DoubleOrDefault(rd["em_ch4"], 0.0) * ShrItems.GwpType.GetGwpValue(2);
 					em_b_n2o = Utilities.Convert2DoubleOrDefault(rd["em_n2o"], 0.0) * ShrItems.GwpType.GetGwpValue(3);
 				}
-				else {
+				if ((short)rd["inventory_id"] == yearCompareId) {
 					em_co2 = Utilities.Convert2DoubleOrDefault(rd["em_co2"], 0.0) * ShrItems.GwpType.GetGwpValue(1);
 					em_ch4 = Utilities.Convert2DoubleOrDefault(rd["em_ch4"], 0.0) * ShrItems.GwpType.GetGwpValue(2);
 					em_n2o = Utilities.Convert2DoubleOrDefault(rd["em_n2o"], 0.0) * ShrItems.GwpType.GetGwpValue(3);

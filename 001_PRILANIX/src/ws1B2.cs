@@ -681,7 +681,7 @@ namespace PRILANIX
                         em_b_n2o += (double) rd["em_n2o"]*ShrItems.GwpType.GetGwpValue(3);
                     }
                 }
-                else
+                if ((int) rd["inventory_id"] == yearTId)
                 {
                     if (rd["em_co2"] != DBNull.Value)
                     {

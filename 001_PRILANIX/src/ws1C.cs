@@ -486,8 +486,7 @@ namespace PRILANIX
                old_ipcc_code = (string)rd["ipcc_code"];
             }
 
-            // Any inventory id other than the base year's counts as year T. If yearBase and yearT
-            // map to the same id, every record takes this branch, so em_year_t and adu stay 0.
+            // If yearBase and yearT map to the same id, a record counts for both years.
             if ((int)rd["inventory_id"] == yearBaseId)
             {
                if (rd["fugitive"] != DBNull.Value)
@@ -498,7 +497,7 @@ namespace PRILANIX
                   em_base_year += (double)rd["fugitive"] * ShrItems.GwpType.GetGwpValue(1);
                }
             }
-            else
+            if ((int)rd["inventory_id"] == yearTId)
             {
                // The uncertainty comes only from the year-T record's limits, read as asymmetric
                // percentages. A code with no year-T record keeps adu at 0.

@@ -36,6 +36,28 @@ namespace PRILANIX.Tests.Worksheets
             Emission emission = ws.ComputeEmissions(2020, new ArrayList { "1.A.1.a.i" }, GasId.CO2);
             Assert.Equal(4500.19, emission.ToGg().Value, 6);
         }
+
+        [Fact]
+        public void UncertaintyBaseYearIsYearT1A()
+        {
+            IpccDataTable table;
+            IWorksheet ws = TestDatabase.OpenWorksheet("worksheet_1A", "1.A.1.a.i", GasId.CO2, out table);
+            DataRow row = table.NewRow();
+            row["fuel"] = Managers.MngFuel.GetItem(1);
+            row["a_consumption"] = 1000.0;
+            row["b_conversion_factor"] = 42.3;
+            row["d_co2_ef"] = 73300.0;
+            table.Rows.Add(row);
+            ws.SaveIpccDataTable(table);
+
+            // A first inventory is the base year and year T: 1000 * 42.3 * 73300 / 1e6 = 3100.59 Gg in both columns
+            UncertaintyAnalysisDataTable uaTable = new UncertaintyAnalysisDataTable(Managers.MngGas);
+            ws.FillUncertaintyAnalysisDataTable(uaTable, 2020, 2020);
+            DataRow co2 = uaTable.Select("gas = 'CO2'")[0];
+            Assert.Equal(3100.59, (double)co2["em_base_year"], 6);
+            Assert.Equal(3100.59, (double)co2["em_year_t"], 6);
+        }
+
         [Fact]
         public void AviationLto1A3aT2()
         {
