@@ -447,10 +447,10 @@ namespace PRILANIX
                 // cc_factor 17, co_factor 1 and urea_produced 600 give 1000*30*17*1*44/12 -
                 // 600*44/60 = 1870000 - 440 = 1869560. Left to right, each product is already a
                 // double before it is divided. Regrouping as x*(44/60) would give 0 in engines
-                // that divide integers as integers. A row with any operand NULL yields NULL and
-                // SUM leaves it out, so in this branch a NULL urea_produced drops the whole row.
+                // that divide integers as integers. A NULL urea_produced counts as 0, so the row
+                // stays in the total as in the grid.
                 if (includeUreaProduced)
-                    commandText = "SELECT SUM((amm_produced * fuel_req * cc_factor * co_factor * 44 / 12) - (urea_produced * 44/60)) as emissions, ";
+                    commandText = "SELECT SUM((amm_produced * fuel_req * cc_factor * co_factor * 44 / 12) - (IIF(IsNull(urea_produced), 0, urea_produced) * 44/60)) as emissions, ";
                 else
                     commandText = "SELECT SUM((amm_produced * fuel_req * cc_factor * co_factor * 44 / 12)) as emissions, ";
                 commandText += "c.em_unit_id, a.e_nk AS e_nk ";

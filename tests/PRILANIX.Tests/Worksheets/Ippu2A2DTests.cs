@@ -150,6 +150,20 @@ namespace PRILANIX.Tests.Worksheets
         }
 
         [Fact]
+        public void AmmoniaWithoutUrea2B1()
+        {
+            IpccDataTable table;
+            IWorksheet ws = TestDatabase.OpenWorksheet("worksheet_2B1", "2.B.1", GasId.CO2, out table);
+            AddRow(table, "amm_produced", 1000.0, "fuel_req", 30.0, "cc_factor", 15.0, "co_factor", 1.0, "urea_produced", 600.0);
+            AddRow(table, "amm_produced", 500.0, "fuel_req", 30.0, "cc_factor", 15.0, "co_factor", 1.0);
+            ws.SaveIpccDataTable(table);
+
+            // The row without a urea figure stays in the total, as in the grid: 2475000 - 440 kg = 2.47456 Gg
+            Emission emission = ws.ComputeEmissions(2020, new ArrayList { "2.B.1" }, GasId.CO2);
+            Assert.Equal(2.47456, emission.ToGg().Value, 9);
+        }
+
+        [Fact]
         public void NitricAcidProduction2B2()
         {
             IpccDataTable table;
