@@ -110,9 +110,9 @@ namespace PRILANIX
             DbCommand cmd = CmdFactory.getDbCommand();
             StringBuilder queryBase = new StringBuilder();
 
-            queryBase.Append("INSERT INTO uncertainty_ad (inventory_id, ipcc_code, ad_u_lower, ad_u_upper) VALUES (");
+            queryBase.Append("INSERT INTO uncertainty_ad (inventory_id, ipcc_code, worksheet, ad_u_lower, ad_u_upper) VALUES (");
             queryBase.Append(inventory.InventoryId.ToString() + ", '" +
-                "2.B.5'" + ", -5, 5)");
+                "2.B.5', '" + WorksheetName + "', -5, 5)");
             cmd.CommandText = queryBase.ToString();
             CmdExecutor.executeNonQuery(cmd);
         }
@@ -122,16 +122,16 @@ namespace PRILANIX
             DbCommand cmd = CmdFactory.getDbCommand();
             StringBuilder queryBase = new StringBuilder();
 
-            queryBase.Append("INSERT INTO uncertainty_ef (inventory_id, ipcc_code, gas_id, ef_u_lower, ef_u_upper) VALUES (");
+            queryBase.Append("INSERT INTO uncertainty_ef (inventory_id, ipcc_code, worksheet, gas_id, ef_u_lower, ef_u_upper) VALUES (");
             queryBase.Append(inventory.InventoryId.ToString() + ", '" +
-                "2.B.5'" + ", " + 1 + ", -10, 10)");
+                "2.B.5', '" + WorksheetName + "', " + 1 + ", -10, 10)");
             cmd.CommandText = queryBase.ToString();
             CmdExecutor.executeNonQuery(cmd);
 
             queryBase = new StringBuilder();
-            queryBase.Append("INSERT INTO uncertainty_ef (inventory_id, ipcc_code, gas_id, ef_u_lower, ef_u_upper) VALUES (");
+            queryBase.Append("INSERT INTO uncertainty_ef (inventory_id, ipcc_code, worksheet, gas_id, ef_u_lower, ef_u_upper) VALUES (");
             queryBase.Append(inventory.InventoryId.ToString() + ", '" +
-                "2.B.5'" + ", " + 2 + ", -10, 10)");
+                "2.B.5', '" + WorksheetName + "', " + 2 + ", -10, 10)");
             cmd.CommandText = queryBase.ToString();
             CmdExecutor.executeNonQuery(cmd);
         }

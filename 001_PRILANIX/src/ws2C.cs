@@ -150,9 +150,8 @@ namespace PRILANIX
             s += "ad_u_lower, ad_u_upper ";
             s += "FROM uncertainty_ad WHERE ";
             s += "inventory_id = " + sourceInventory.InventoryId + " AND ";
-            // Uncertainty rows are selected by the 2.C prefix of their category code. This filter
-            // has to change if the category codes change.
-            s += "ipcc_code LIKE '2.C%'"; // this should be considered if worksheets code is changed
+            // Only this worksheet's 2.C rows: the other 2.C worksheets copy their own.
+            s += "ipcc_code LIKE '2.C%' AND worksheet = '" + WorksheetName + "'";
 
             c.CommandText = s;
 
@@ -174,7 +173,7 @@ namespace PRILANIX
             s += "ef_u_lower, ef_u_upper ";
             s += "FROM uncertainty_ef WHERE ";
             s += "inventory_id = " + sourceInventory.InventoryId + " AND ";
-            s += "ipcc_code LIKE '2.C%'"; // this should be considered if worksheets code is changed
+            s += "ipcc_code LIKE '2.C%' AND worksheet = '" + WorksheetName + "'";
 
             c.CommandText = s;
 

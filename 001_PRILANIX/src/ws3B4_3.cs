@@ -65,6 +65,11 @@ namespace PRILANIX
 
             cmd.CommandText = sCmdText;
             CmdExecutor.executeNonQuery(cmd);
+
+            CmdExecutor.executeNonQuery(SqlParams.Command(CmdFactory,
+                "INSERT INTO worksheet_calculation_type (inventory_id, country_code, ipcc_code, worksheet, calculation_type_id) " +
+                "SELECT ?, country_code, ipcc_code, worksheet, calculation_type_id FROM worksheet_calculation_type WHERE inventory_id = ? AND worksheet = ?",
+                targetInventory.InventoryId, sourceInventory.InventoryId, WorksheetName));
         }
 
         public override void InitializeIpccDataTable(IpccDataTable ipccDataTable)

@@ -49,18 +49,23 @@ namespace PRILANIX.Tests
             table.Rows.Add(row);
             ws.SaveIpccDataTable(table);
 
-            // FormInventoryNew.CopyDataFromPreviousInventory: livestock, then each worksheet
-            Inventory second = new Inventory();
-            second.Year = 2021;
-            second.Insert();
-            LivestockManager.CopyLivestock(first.InventoryId, second.InventoryId);
-            LandType.CopyAETProcessed = LandType.CopyAATProcessed = false;
-            WSManager.MngWSNeutralName.LoopSecondaryIndexKeys("WSName", key =>
-                WSManager.CreateWSByName((string)key[0]).CopyInventoryData(first, second));
-            new ReferenceApproachData().CopyInventoryData(first, second, SharedItems.Instance.Country);
+            Inventory second = CopyAsFormInventoryNew(first);
 
             SharedItems.Instance.CurrentInventory.Copy(second);
             Assert.Equal(1000.0, (double)TestDatabase.Reload(ws, "worksheet_2A3").Rows[0]["glass_produced"], 9);
+        }
+
+        [Fact]
+        public void NewInventoryYearCopiedFromTheFirstHasItsUncertaintyAndCalculationTypeRows()
+        {
+            TestDatabase.CreateNew("inventory-copy-defaults");
+            Inventory first = SharedItems.Instance.CurrentInventory;
+            InitializeAsFormInventoryNew(first);
+
+            Inventory second = CopyAsFormInventoryNew(first);
+            // A new year's default rows, among them 2.B.5's uncertainties and 3.B.4.a.i's calculation type
+            foreach (string table in new[] { "uncertainty_ad", "uncertainty_ef", "worksheet_calculation_type" })
+                Assert.Equal(Rows(table, first), Rows(table, second));
         }
 
         [Fact]
@@ -108,6 +113,31 @@ namespace PRILANIX.Tests
             });
             new ReferenceApproachData().InitializeInventoryData(inventory, SharedItems.Instance.Country);
             new ReferenceApproachAuxiliaryData().InitializeInventoryData(inventory, SharedItems.Instance.Country);
+        }
+
+        /// <summary>
+        /// FormInventoryNew.CopyDataFromPreviousInventory: a year 2021 with livestock, then each worksheet.
+        /// </summary>
+        private static Inventory CopyAsFormInventoryNew(Inventory first)
+        {
+            Inventory second = new Inventory();
+            second.Year = 2021;
+            second.Insert();
+            LivestockManager.CopyLivestock(first.InventoryId, second.InventoryId);
+            LandType.CopyAETProcessed = LandType.CopyAATProcessed = false;
+            WSManager.MngWSNeutralName.LoopSecondaryIndexKeys("WSName", key =>
+                WSManager.CreateWSByName((string)key[0]).CopyInventoryData(first, second));
+            new ReferenceApproachData().CopyInventoryData(first, second, SharedItems.Instance.Country);
+            return second;
+        }
+
+        private static List<string> Rows(string table, Inventory inventory)
+        {
+            System.Data.Common.DbCommand cmd = DatabaseManager.Instance.CommandFactory.getDbCommand();
+            cmd.CommandText = "SELECT ipcc_code, worksheet FROM " + table + " WHERE inventory_id = " + inventory.InventoryId + " ORDER BY ipcc_code, worksheet";
+            List<string> rows = new List<string>();
+            DatabaseManager.Instance.CommandExecutor.executeReader(cmd, record => rows.Add(record["ipcc_code"] + " " + record["worksheet"]));
+            return rows;
         }
     }
 }
