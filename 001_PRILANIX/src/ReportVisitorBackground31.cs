@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Data;
 
 namespace PRILANIX
@@ -44,8 +45,8 @@ namespace PRILANIX
                 if (worksheetLoaded == null) continue;
 
                 // The last worksheet with an activity gives the activity; a notation key takes the
-                // place of the number.
-                AggregatedActivity activity = Utilities.AggregateActivityList(worksheetLoaded.GetActivityList(SharedItems.Instance.CurrentInventory.Year, ipccCategory.IpccCode));
+                // place of the number. A worksheet without activities gives null, taken as empty.
+                AggregatedActivity activity = Utilities.AggregateActivityList(worksheetLoaded.GetActivityList(SharedItems.Instance.CurrentInventory.Year, ipccCategory.IpccCode) ?? new List<Activity>());
                 if (activity != null)
                     dr[activityColumn] = activity.NotationKey != string.Empty ? (object)activity.NotationKey : activity.Value;
 
