@@ -1007,7 +1007,7 @@ INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (1348, 'Memo and Information 
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (1349, 'Energy Background Tables');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (1350, 'Energy background table');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (1351, 'Overview');
-INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (1352, 'Legendreference approcah');
+INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (1352, 'Reference approach');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (1353, 'Solid');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (1354, 'Liquid');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (1355, 'Other fossil fuels');
@@ -1119,7 +1119,7 @@ INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (1465, 'Ask user to set passw
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (1466, 'IPCC categories');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (1467, 'Add new');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (1468, 'Delete');
-INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (1470, 'Active node');
+INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (1470, 'currently logged in');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (1471, 'An error occurred:');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (1472, 'The login name must not be empty.');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (1473, 'this login name exists already.');
