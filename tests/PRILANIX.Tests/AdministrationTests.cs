@@ -133,10 +133,10 @@ namespace PRILANIX.Tests
 
         private static List<string> Rows(string table, Inventory inventory)
         {
-            System.Data.Common.DbCommand cmd = DatabaseManager.Instance.CommandFactory.getDbCommand();
-            cmd.CommandText = "SELECT ipcc_code, worksheet FROM " + table + " WHERE inventory_id = " + inventory.InventoryId + " ORDER BY ipcc_code, worksheet";
             List<string> rows = new List<string>();
-            DatabaseManager.Instance.CommandExecutor.executeReader(cmd, record => rows.Add(record["ipcc_code"] + " " + record["worksheet"]));
+            SqlParams.Read(DatabaseManager.Instance.CommandExecutor, DatabaseManager.Instance.CommandFactory,
+                "SELECT ipcc_code, worksheet FROM " + table + " WHERE inventory_id = ? ORDER BY ipcc_code, worksheet",
+                record => rows.Add(record["ipcc_code"] + " " + record["worksheet"]), inventory.InventoryId);
             return rows;
         }
     }
