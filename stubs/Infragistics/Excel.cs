@@ -83,7 +83,7 @@ namespace Infragistics.Excel
         }
 
         /// <summary>
-        /// Formulas are not recalculated by the stand-in, so there is nothing to suspend.
+        /// Formulas are computed only when the workbook is saved, so there is nothing to suspend.
         /// </summary>
         public void SuspendCalculations()
         {
@@ -798,6 +798,8 @@ namespace Infragistics.Excel
             foreach (Worksheet ws in workbook.Worksheets) book.CreateSheet(ws.Name);
             foreach (Worksheet ws in workbook.Worksheets) WriteSheet(ws);
             if (workbook.Worksheets.Count == 0) book.CreateSheet("Sheet1");
+            // Formula cells keep their computed values, as Excel writes them.
+            HSSFFormulaEvaluator.EvaluateAllFormulaCells(book);
             book.Write(stream);
         }
 

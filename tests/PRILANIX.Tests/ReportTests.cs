@@ -293,6 +293,8 @@ namespace PRILANIX.Tests
                 ICell formula = read.GetSheet("1.A").GetRow(1).GetCell(7);
                 Assert.Equal(CellType.Formula, formula.CellType);
                 Assert.Equal("(C2+D2-E2-F2-G2)", formula.CellFormula);
+                // The apparent consumption is written computed: the 500 imported.
+                Assert.Equal(500.0, formula.NumericCellValue, 9);
             }
 
             // FormImportExcel reads the file into the reference approach of a new database.
