@@ -42,6 +42,18 @@ namespace Infragistics.Win.UltraWinTabControl
     /// <summary>The page that holds the controls of one tab.</summary>
     public class UltraTabPageControl : Panel
     {
+        private bool layoutHeld;
+
+        /// <summary>
+        /// The designer code adds the page's controls while the page still has a panel's default size and sizes
+        /// it after: its layout waits for its tab control, so that anchored controls keep their designer distances.
+        /// </summary>
+        public UltraTabPageControl()
+        {
+            SuspendLayout();
+            layoutHeld = true;
+        }
+
         internal UltraTab OwnerTab { get; set; }
 
         public UltraTab Tab
@@ -53,10 +65,19 @@ namespace Infragistics.Win.UltraWinTabControl
         {
             get { return Parent as UltraTabControl; }
         }
+
+        /// <summary>Lays the controls out from now on, anchored at their present distances from the page's edges.</summary>
+        internal void ReleaseLayout()
+        {
+            if (!layoutHeld) return;
+            layoutHeld = false;
+            ResumeLayout(false);
+            PerformLayout();
+        }
     }
 
     /// <summary>The page that keeps the shared controls while no tab shows them.</summary>
-    public class UltraTabSharedControlsPage : Panel
+    public class UltraTabSharedControlsPage : UltraTabPageControl
     {
     }
 
@@ -260,6 +281,7 @@ namespace Infragistics.Win.UltraWinTabControl
         private readonly List<KeyValuePair<UltraTab, Rectangle>> tabBounds = new List<KeyValuePair<UltraTab, Rectangle>>();
         private UltraTab selectedTab;
         private UltraTabSharedControlsPage sharedControlsPage;
+        private bool initializing;
 
         public UltraTabControl()
         {
@@ -308,10 +330,15 @@ namespace Infragistics.Win.UltraWinTabControl
 
         public void BeginInit()
         {
+            initializing = true;
         }
 
+        /// <summary>The pages the designer code filled and sized lay out their controls from here on.</summary>
         public void EndInit()
         {
+            initializing = false;
+            foreach (Control c in Controls)
+                if (c is UltraTabPageControl) ((UltraTabPageControl)c).ReleaseLayout();
             PerformLayout();
         }
 
@@ -427,10 +454,6 @@ namespace Infragistics.Win.UltraWinTabControl
                     }
                     page.Visible = show;
                 }
-                else if (c is UltraTabSharedControlsPage)
-                {
-                    c.Visible = false;
-                }
             }
             Invalidate();
         }
@@ -443,8 +466,12 @@ namespace Infragistics.Win.UltraWinTabControl
         protected override void OnControlAdded(ControlEventArgs e)
         {
             base.OnControlAdded(e);
-            if (e.Control is UltraTabPageControl || e.Control is UltraTabSharedControlsPage)
+            if (e.Control is UltraTabPageControl)
+            {
                 e.Control.Visible = selectedTab != null && selectedTab.TabPage == e.Control;
+                // A page that code adds after the designer code is filled and sized by then.
+                if (!initializing) ((UltraTabPageControl)e.Control).ReleaseLayout();
+            }
         }
 
         protected override void OnCreateControl()
