@@ -1,6 +1,7 @@
 // Stand-in for the Infragistics.Win.UltraWinEditors editor controls and buttons,
 // written from this project's callers only: the members they use, over WinForms controls.
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Globalization;
@@ -144,6 +145,77 @@ namespace Infragistics.Win.UltraWinEditors
         {
             if (ValueChanged != null)
                 ValueChanged(this, e);
+        }
+
+        /// <summary>
+        /// Shows the right-hand buttons inside the editor. Mono's one-line text box leaves no room beside its text,
+        /// so an editor with buttons is a multiline box of one line whose vertical scroll bar, under the buttons,
+        /// keeps the text clear of them.
+        /// </summary>
+        protected override void OnCreateControl()
+        {
+            base.OnCreateControl();
+            if (buttonsRight.Count == 0)
+                return;
+            Multiline = true;
+            WordWrap = false;
+            ScrollBars = ScrollBars.Vertical;
+            foreach (EditorButton button in buttonsRight)
+            {
+                EditorButton editorButton = button;
+                var shown = new Button { Dock = DockStyle.Right, Width = SystemInformation.VerticalScrollBarWidth, TabStop = false, Cursor = Cursors.Default };
+                shown.Click += (sender, e) => ClickButton(editorButton);
+                shown.Paint += (sender, e) =>
+                {
+                    int x = shown.Width / 2, y = shown.Height / 2;
+                    e.Graphics.FillPolygon(SystemBrushes.ControlText, new[] { new Point(x - 3, y - 1), new Point(x + 4, y - 1), new Point(x, y + 3) });
+                };
+                Controls.Add(shown);
+                shown.BringToFront();
+            }
+        }
+
+        /// <summary>A drop-down button drops its list's rows below the editor (a pick selects the row); another button raises Click.</summary>
+        private void ClickButton(EditorButton button)
+        {
+            var dropDownButton = button as DropDownEditorButton;
+            var dropDown = dropDownButton == null ? null : dropDownButton.Control as UltraDropDownBase;
+            if (dropDown == null)
+            {
+                button.PerformClick(this);
+                return;
+            }
+            if (!dropDown.RaiseBeforeDropDown())
+                return;
+            var rows = new List<UltraGridRow>();
+            var box = new ListBox { IntegralHeight = false, Font = Font, Width = Width };
+            foreach (UltraGridRow row in dropDown.Rows.GetFilteredInNonGroupByRows())
+            {
+                if (row.Hidden)
+                    continue;
+                var parts = new List<string>();
+                foreach (UltraGridColumn column in row.Band.Columns)
+                {
+                    if (!column.Hidden)
+                        parts.Add(row.Cells[column].Text);
+                }
+                string line = string.Join("   ", parts).TrimEnd();
+                rows.Add(row);
+                box.Items.Add(line);
+                box.Width = Math.Max(box.Width, Math.Min(600, TextRenderer.MeasureText(line, box.Font).Width + 24));
+            }
+            // Room for every row (up to 200 pixels), and for two at least: Mono's list fails on a click in a one-line list.
+            box.Height = Math.Min(200, Math.Max(2, rows.Count) * Math.Max(box.ItemHeight, Font.Height + 2) + 4);
+            var host = new ToolStripDropDown { Padding = Padding.Empty };
+            host.Items.Add(new ToolStripControlHost(box) { Padding = Padding.Empty, Margin = Padding.Empty, AutoSize = false, Size = box.Size });
+            box.Click += (sender, e) =>
+            {
+                int index = box.SelectedIndex;
+                host.Close();
+                if (index >= 0)
+                    dropDown.SelectedRow = rows[index];
+            };
+            host.Show(this, new Point(0, Height));
         }
 
         protected override void OnEnter(EventArgs e)
