@@ -640,8 +640,12 @@ namespace Infragistics.Win.UltraWinGrid
             UltraGridRow line = e.RowIndex < shownRows.Count ? shownRows[e.RowIndex] : null;
             if (cell == null && line != null && line.ListObject == null && shownColumns[e.ColumnIndex].Band == line.Band)
             {
-                // Editing the empty line of a child band adds its new row there.
-                UltraGridRow added = AddNewRow(line.ParentCollection);
+                // Editing the empty line of a child band adds its new row there; a parent row still being
+                // added is committed first, so that the new row takes the parent's key.
+                RowsCollection target = line.ParentCollection;
+                if (line.ParentRow != null && line.ParentRow.IsAddRow && line.ParentRow.Update())
+                    target = line.ParentRow.ChildBands[line.Band.Key].Rows;
+                UltraGridRow added = AddNewRow(target);
                 if (added != null)
                 {
                     shownRows[e.RowIndex] = added;

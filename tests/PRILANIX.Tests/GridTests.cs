@@ -104,6 +104,42 @@ namespace PRILANIX.Tests
             }
         }
 
+        [Fact]
+        public void AnAnimalTypedUnderARegionStillBeingAddedIsSavedWithBothKeys()
+        {
+            int livestock = 0;
+            FormWorksheets form = OpenWorksheet("grid-child-of-new-row", "3.A.2.b", GasId.N2O, "worksheet_3A_calculations", () =>
+            {
+                string country = SharedItems.Instance.Country.Code;
+                TestDatabase.Insert("INSERT INTO custom_regions (custom_region, country_code, temperature) VALUES ('North', ?, 18)", country);
+                int type = TestDatabase.Insert("INSERT INTO livestock_type (country_code, livestock_category_id, livestock_type) VALUES (?, 3, 'Buffalo 1')", country);
+                livestock = TestDatabase.Insert("INSERT INTO livestock (livestock_type_id, inventory_id, country_code, livestock_category_id, amount, mass, excretion_rate) VALUES (?, ?, ?, 3, 100, 400, 0.32)",
+                    type, SharedItems.Instance.CurrentInventory.InventoryId, country);
+            });
+            try
+            {
+                DataGridView view = (DataGridView)FindView<ucTP3ACalculations>(form).Grid.Controls[0];
+                view.Focus();
+                // The new region row is shown with its animal line before the region is typed, so that
+                // leaving the region cell does not commit the row: it is still being added.
+                view.CurrentCell = view.Rows[0].Cells[0];
+                Application.DoEvents();
+                Type(view, 0, "custom_region_id", "North");
+                Type(view, 1, "livestock_id", "Buffalo 1");
+                view.CurrentCell = view.Rows[0].Cells[0];
+
+                var animals = new DataTable();
+                var ws = (ws3ACalculations)WSManager.CreateWSByName("worksheet_3A_calculations");
+                ws.InitializeAnimalsTable(animals);
+                ws.FillAnimalsData(animals, (id, amount) => { });
+                Assert.Equal(livestock, ((DataRow)Assert.Single(animals.Rows))["livestock_id"]);
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
         /// <summary>
         /// A new database, the worksheet's inventory data as the new-inventory window makes it, and the
         /// worksheets window opened on the category as the main window opens it.
