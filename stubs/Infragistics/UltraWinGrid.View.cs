@@ -462,6 +462,9 @@ namespace Infragistics.Win.UltraWinGrid
                     e.CellStyle.BackColor = SystemColors.Control;
                 return;
             }
+            // The view draws a "&" of a text as a mnemonic prefix; the editor takes the text as it is.
+            if (!cell.IsEditing && e.Value is string)
+                e.Value = ((string)e.Value).Replace("&", "&&");
             Appearance[] layers =
             {
                 DisplayLayout.Override.CellAppearance, DisplayLayout.Override.RowAppearance, cell.Column.CellAppearance,
@@ -624,9 +627,11 @@ namespace Infragistics.Win.UltraWinGrid
 
         private bool tabbing;
 
-        /// <summary>Notes a Tab until the view has handled it.</summary>
+        /// <summary>Notes a Tab until the view has handled it; ends the edit an Escape cancels (Mono's view raises no CellEndEdit then).</summary>
         private void View_PreviewKeyDown(object sender, PreviewKeyDownEventArgs e)
         {
+            if (e.KeyCode == Keys.Escape && InEditMode)
+                BeginInvoke((MethodInvoker)delegate { if (InEditMode && !view.IsCurrentCellInEditMode) View_CellEndEdit(view, null); });
             if (e.KeyCode != Keys.Tab || tabbing)
                 return;
             tabbing = true;
@@ -706,7 +711,8 @@ namespace Infragistics.Win.UltraWinGrid
                 return;
             EditText = Convert.ToString(e.FormattedValue);
             object value;
-            Exception error = Parse(cell, EditText, out value);
+            // A cell left with the text it showed keeps its value (see CellValuePushed): its text is not parsed.
+            Exception error = EditText == editStartText ? null : Parse(cell, EditText, out value);
             EmbeddableEditorBase editor = cell.Editor ?? cell.Column.Editor;
             if (editor != null)
                 editor.Invalid = error != null;
