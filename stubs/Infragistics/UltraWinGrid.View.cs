@@ -462,6 +462,9 @@ namespace Infragistics.Win.UltraWinGrid
                     e.CellStyle.BackColor = SystemColors.Control;
                 return;
             }
+            // The view draws a "&" of a text as a mnemonic prefix; the editor takes the text as it is.
+            if (!cell.IsEditing && e.Value is string)
+                e.Value = ((string)e.Value).Replace("&", "&&");
             Appearance[] layers =
             {
                 DisplayLayout.Override.CellAppearance, DisplayLayout.Override.RowAppearance, cell.Column.CellAppearance,
@@ -624,9 +627,11 @@ namespace Infragistics.Win.UltraWinGrid
 
         private bool tabbing;
 
-        /// <summary>Notes a Tab until the view has handled it.</summary>
+        /// <summary>Notes a Tab until the view has handled it; ends the edit an Escape cancels (Mono's view raises no CellEndEdit then).</summary>
         private void View_PreviewKeyDown(object sender, PreviewKeyDownEventArgs e)
         {
+            if (e.KeyCode == Keys.Escape && InEditMode)
+                BeginInvoke((MethodInvoker)delegate { if (InEditMode && !view.IsCurrentCellInEditMode) View_CellEndEdit(view, null); });
             if (e.KeyCode != Keys.Tab || tabbing)
                 return;
             tabbing = true;
@@ -640,8 +645,12 @@ namespace Infragistics.Win.UltraWinGrid
             UltraGridRow line = e.RowIndex < shownRows.Count ? shownRows[e.RowIndex] : null;
             if (cell == null && line != null && line.ListObject == null && shownColumns[e.ColumnIndex].Band == line.Band)
             {
-                // Editing the empty line of a child band adds its new row there.
-                UltraGridRow added = AddNewRow(line.ParentCollection);
+                // Editing the empty line of a child band adds its new row there; a parent row still being
+                // added is committed first, so that the new row takes the parent's key.
+                RowsCollection target = line.ParentCollection;
+                if (line.ParentRow != null && line.ParentRow.IsAddRow && line.ParentRow.Update())
+                    target = line.ParentRow.ChildBands[line.Band.Key].Rows;
+                UltraGridRow added = AddNewRow(target);
                 if (added != null)
                 {
                     shownRows[e.RowIndex] = added;
@@ -702,7 +711,8 @@ namespace Infragistics.Win.UltraWinGrid
                 return;
             EditText = Convert.ToString(e.FormattedValue);
             object value;
-            Exception error = Parse(cell, EditText, out value);
+            // A cell left with the text it showed keeps its value (see CellValuePushed): its text is not parsed.
+            Exception error = EditText == editStartText ? null : Parse(cell, EditText, out value);
             EmbeddableEditorBase editor = cell.Editor ?? cell.Column.Editor;
             if (editor != null)
                 editor.Invalid = error != null;
