@@ -1014,6 +1014,10 @@ namespace Infragistics.Win.UltraWinGrid
                 int c;
                 if (p.Key.SortComparer != null)
                     c = p.Key.SortComparer.Compare(x.Cells[p.Key], y.Cells[p.Key]);
+                else if (p.Key.GroupByComparer != null)
+                    // A group-by column orders its rows as the comparer orders their groups.
+                    c = p.Key.GroupByComparer.Compare(new UltraGridGroupByRow(x.ParentCollection, Normal(x.GetCellValue(p.Key))),
+                        new UltraGridGroupByRow(y.ParentCollection, Normal(y.GetCellValue(p.Key))));
                 else
                     c = Comparer.Default.Compare(Normal(x.GetCellValue(p.Key)), Normal(y.GetCellValue(p.Key)));
                 if (c != 0)
