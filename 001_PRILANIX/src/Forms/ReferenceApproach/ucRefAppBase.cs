@@ -116,9 +116,11 @@ namespace PRILANIX.Forms.ReferenceApproach
                 if (column.Key == "record_id" || column.Key == "documentation" || column.Key.EndsWith("_id"))
                     column.Hidden = true;
                 // As in energy background table 1.5: the fuel type under "Fuel types", the fuel
-                // level without a header of its own.
+                // level without a header of its own, the auxiliary column under "Excluded carbon".
                 if (column.Key == "fuel_type")
                     column.Header.Caption = getText(1212);
+                if (column.Key == "excluded")
+                    column.Header.Caption = getText(1208);
                 if (column.Key == "fuel_level")
                     column.Header.Caption = string.Empty;
                 if (!Editable)
