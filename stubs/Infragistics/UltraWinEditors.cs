@@ -175,11 +175,23 @@ namespace Infragistics.Win.UltraWinEditors
             }
         }
 
-        /// <summary>A drop-down button drops its list's rows below the editor (a pick selects the row); another button raises Click.</summary>
+        /// <summary>
+        /// A drop-down button drops its list's rows below the editor (a pick selects the row), or its grid as it is (the
+        /// form takes the grid's selection; a click outside closes it); another button raises Click.
+        /// </summary>
         private void ClickButton(EditorButton button)
         {
             var dropDownButton = button as DropDownEditorButton;
             var dropDown = dropDownButton == null ? null : dropDownButton.Control as UltraDropDownBase;
+            if (dropDown == null && dropDownButton != null && dropDownButton.Control != null)
+            {
+                Control list = dropDownButton.Control;
+                list.Visible = true;
+                var popup = new ToolStripDropDown { Padding = Padding.Empty };
+                popup.Items.Add(new ToolStripControlHost(list) { Padding = Padding.Empty, Margin = Padding.Empty, AutoSize = false, Size = new Size(Math.Max(Width, list.Width), list.Height) });
+                popup.Show(this, new Point(0, Height));
+                return;
+            }
             if (dropDown == null)
             {
                 button.PerformClick(this);
