@@ -482,7 +482,18 @@ namespace Infragistics.Win.UltraWinGrid
             }
         }
         public IComparer SortComparer { get; set; }
-        public IComparer GroupByComparer { get; set; }
+        private IComparer groupByComparer;
+
+        /// <summary>Orders the groups of a group-by column; a sorted column is sorted again by it.</summary>
+        public IComparer GroupByComparer
+        {
+            get { return groupByComparer; }
+            set
+            {
+                groupByComparer = value;
+                Band.SortedColumns.Set(this, sortIndicator);
+            }
+        }
         public object Tag { get; set; }
         public UltraGridGroup Group { get; set; }
         public int MinWidth { get; set; }
@@ -1019,7 +1030,11 @@ namespace Infragistics.Win.UltraWinGrid
                     c = p.Key.GroupByComparer.Compare(new UltraGridGroupByRow(x.ParentCollection, Normal(x.GetCellValue(p.Key))),
                         new UltraGridGroupByRow(y.ParentCollection, Normal(y.GetCellValue(p.Key))));
                 else
-                    c = Comparer.Default.Compare(Normal(x.GetCellValue(p.Key)), Normal(y.GetCellValue(p.Key)));
+                {
+                    object a = Normal(x.GetCellValue(p.Key)), b = Normal(y.GetCellValue(p.Key));
+                    // Values that cannot be compared (e.g. code-list items before their comparer is set) go by their text.
+                    c = a == null || b == null || a is IComparable ? Comparer.Default.Compare(a, b) : string.Compare(a.ToString(), b.ToString(), StringComparison.CurrentCulture);
+                }
                 if (c != 0)
                     return p.Value ? -c : c;
             }
