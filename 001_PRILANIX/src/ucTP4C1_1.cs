@@ -23,6 +23,17 @@ namespace PRILANIX
         /// </summary>
         private readonly UltraDropDown uddFactors = new UltraDropDown();
 
+        /// <summary>
+        /// Shows the rows that ws4C1_1 counts for the gas: of the MSW the Bulk MSW on wet weight, else its components.
+        /// </summary>
+        protected override void LoadData()
+        {
+            base.LoadData();
+            int gasId = SelectedGas == null ? 1 : SelectedGas.Id;
+            bool bulk = Managers.MngExtendedCalcType.getStoredCalculationType(ShrItems.CurrentInventory.InventoryId, ShrItems.IpccCategory.IpccCode, ShrItems.Worksheet, gasId).Abbreviation == CalculationTypeConstants.CALC_TYPE_ABBREVIATION_AMW;
+            ((DataTable)grid.DataSource).DefaultView.RowFilter = "composition_type_id <> 1 OR component_id " + (bulk ? "=" : "<>") + " 17";
+        }
+
         protected override void LayoutBand(UltraGridBand band)
         {
             foreach (string key in new string[] { "row_type", "composition_type_id", "component_id" })

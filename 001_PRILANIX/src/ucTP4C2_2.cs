@@ -23,6 +23,18 @@ namespace PRILANIX
         /// </summary>
         private readonly UltraDropDown uddFactors = new UltraDropDown();
 
+        /// <summary>
+        /// Shows the rows that ws4C2_2 counts for the gas: of the MSW the Bulk MSW on wet weight and for N2O,
+        /// else its components.
+        /// </summary>
+        protected override void LoadData()
+        {
+            base.LoadData();
+            int gasId = SelectedGas == null ? 1 : SelectedGas.Id;
+            bool bulk = gasId == 3 || Managers.MngExtendedCalcType.getStoredCalculationType(ShrItems.CurrentInventory.InventoryId, ShrItems.IpccCategory.IpccCode, ShrItems.Worksheet, gasId).Abbreviation == CalculationTypeConstants.CALC_TYPE_ABBREVIATION_AMW;
+            ((DataTable)grid.DataSource).DefaultView.RowFilter = "waste_composition_type_id <> 1 OR waste_component_id " + (bulk ? "=" : "<>") + " 17";
+        }
+
         protected override void LayoutBand(UltraGridBand band)
         {
             foreach (string key in new string[] { "calc_type_id", "waste_composition_type_id", "waste_component_id" })

@@ -140,6 +140,41 @@ namespace PRILANIX.Tests
             }
         }
 
+        [Fact]
+        public void OpenBurningShowsTheEmissionsItsCalculationTypeCounts()
+        {
+            IWorksheet ws = null;
+            FormWorksheets form = OpenWorksheet("grid-open-burning", "4.C.2", GasId.CO2, "worksheet_4C2_2", () =>
+            {
+                // Food waste and Bulk MSW alike; on dry weight (the default) Bulk MSW is the sum of the components.
+                ws = WSManager.CreateWSByName("worksheet_4C2_2");
+                IpccDataTable table = TestDatabase.Reload(ws, "worksheet_4C2_2");
+                table.AcceptChanges();
+                foreach (DataRow row in table.Select("waste_component_id IN (3, 17)"))
+                {
+                    row["amount"] = 10.0;
+                    foreach (string key in new[] { "dm_content", "dm_c_fraction", "fossil_c_fraction", "factor" })
+                        row[key] = 0.5;
+                }
+                ws.SaveIpccDataTable(table);
+            });
+            try
+            {
+                Infragistics.Win.UltraWinTabControl.UltraTabControl tabs = FindView<Infragistics.Win.UltraWinTabControl.UltraTabControl>(form);
+                tabs.SelectedTab = tabs.Tabs["worksheet_4C2_2"];
+                Application.DoEvents();
+
+                // The grid counts the food waste only, as the model: 10 * 0.5^4 * 44 / 12
+                double shown = FindView<ucTP4C2_2>(form).Grid.Rows.Cast<UltraGridRow>().Sum(row => System.Convert.ToDouble(row.Cells["emissions"].Value));
+                Assert.Equal(0.625 * 44 / 12, ws.ComputeEmissions(2020, new System.Collections.ArrayList { "4.C.2" }, GasId.CO2).ToGg().Value, 9);
+                Assert.Equal(0.625 * 44 / 12, shown, 9);
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
         /// <summary>
         /// A new database, the worksheet's inventory data as the new-inventory window makes it, and the
         /// worksheets window opened on the category as the main window opens it.
