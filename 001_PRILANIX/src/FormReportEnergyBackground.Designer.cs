@@ -144,6 +144,7 @@ namespace PRILANIX
             this.grid15.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
             this.grid15.Location = new System.Drawing.Point(1, 1);
             this.grid15.Size = new System.Drawing.Size(956, 424);
+            this.grid15.CalcManager = this.ultraCalcManager1;
             this.grid15.DisplayLayout.ScrollBounds = Infragistics.Win.UltraWinGrid.ScrollBounds.ScrollToFill;
             this.grid15.Name = "grid15";
             this.grid15.TabIndex = 6;

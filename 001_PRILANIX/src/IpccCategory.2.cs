@@ -36,11 +36,13 @@ namespace PRILANIX
         };
 
         /// <summary>
-        /// Has no code. Only the name and the energy group are set, and everything else keeps the
-        /// defaults from initialization.
+        /// Its code is the one the worksheet export writes for the reference approach record. Only
+        /// the code, the name and the energy group are set, and everything else keeps the defaults
+        /// from initialization.
         /// </summary>
         public static readonly IpccCategory ReferenceApproach = new IpccCategory()
         {
+            IpccCode = "1.A - Reference Approach",
             IpccName = "1.A - Reference Approach",
             Group = "energy"
         };

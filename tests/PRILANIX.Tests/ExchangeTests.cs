@@ -113,6 +113,57 @@ namespace PRILANIX.Tests
         }
 
         [Fact]
+        public void EmptyReferenceApproachRoundTrip()
+        {
+            TestDatabase.CreateNew("refapp");
+            ReferenceApproachData data = new ReferenceApproachData();
+            data.InitializeInventoryData(SharedItems.Instance.CurrentInventory, SharedItems.Instance.Country);
+
+            // FormExportWorksheetData.Export with 1.A.1 ticked: no tiers, the reference approach never filled.
+            XmlDocument doc = NewDocument("PRILANIXExport", "IPCC2006Export.xsd");
+            Append(doc, "inventoryYear", "2020");
+            Append(doc, "countryCode", SharedItems.Instance.Country.Code);
+            Append(doc, "tiers", null);
+            data.FillXmlDataElement(doc.DocumentElement, SharedItems.Instance.CurrentInventory, SharedItems.Instance.Country);
+            Append(doc, "skipIpccCodeList", null);
+            string file = Save(doc, "refapp");
+
+            // FormImportWorksheetData into 2021, whose reference approach holds an import.
+            TestDatabase.CreateNew("refapp-import", 2021);
+            data.InitializeInventoryData(SharedItems.Instance.CurrentInventory, SharedItems.Instance.Country);
+            data.FillData(SharedItems.Instance.CurrentInventory, SharedItems.Instance.Country);
+            data.DataTable.Rows[0]["import"] = 5.0;
+            data.SaveData();
+            doc = Load(file, "PRILANIXExport.xsd");
+            // The codes of the file; the reference approach node, ticked, adds its category's code.
+            ArrayList ipccList = new ArrayList { doc.GetElementsByTagName("ipccCode")[0].InnerText };
+            if (!ipccList.Contains(IpccCategory.ReferenceApproach.IpccCode))
+                ipccList.Add(IpccCategory.ReferenceApproach.IpccCode);
+            // The tiers of the ticked codes, then the record after its ipccCode.
+            XmlNodeReader nodeReader = new XmlNodeReader(doc);
+            nodeReader.ReadToFollowing("tiers");
+            XmlReader reader = nodeReader.ReadSubtree();
+            while (reader.Read())
+            {
+                reader.ReadToFollowing("ipccCode");
+                if (ipccList.Contains(reader.ReadString()))
+                {
+                    reader.ReadToFollowing("tierId");
+                    short.Parse(reader.ReadString());
+                }
+            }
+            reader.Close();
+            nodeReader.ReadToFollowing("record");
+            reader = nodeReader.ReadSubtree();
+            reader.ReadToFollowing("ipccCode");
+            Assert.True(ipccList.Contains(reader.ReadString()));
+            data.SaveXmlDataReader(reader, SharedItems.Instance.CurrentInventory, SharedItems.Instance.Country, XmlImportMode.ReplaceData);
+
+            data.FillData(SharedItems.Instance.CurrentInventory, SharedItems.Instance.Country);
+            Assert.Equal(DBNull.Value, data.DataTable.Rows[0]["import"]);
+        }
+
+        [Fact]
         public void GwpRoundTrip()
         {
             TestDatabase.CreateNew("gwp");

@@ -1,9 +1,11 @@
 using System.Data;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using Infragistics.Excel;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinGrid.ExcelExport;
+using Infragistics.Win.UltraWinTabControl;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using Xunit;
@@ -170,6 +172,43 @@ namespace PRILANIX.Tests
             // Crude oil is a liquid fuel: 10 TJ * 40 and 28 Gg CO2 (see CreateWithTwoSectors)
             DataRow row = Find(table, "ipcc_code", "1.A.1.a.i");
             Assert.Equal(28.0, (double)row["e_liquid_co2"], 9);
+        }
+
+        [Fact]
+        public void EnergyBackgroundReferenceApproachTable()
+        {
+            // The report opened from the main window beside the worksheets window.
+            FormWorksheets worksheets = GridTests.OpenWorksheet("report-energy-background-15", "1.A.1.a.i", GasId.CO2, "worksheet_1A");
+            ReferenceApproachData data = new ReferenceApproachData();
+            data.InitializeInventoryData(SharedItems.Instance.CurrentInventory, SharedItems.Instance.Country);
+            data.FillData(SharedItems.Instance.CurrentInventory, SharedItems.Instance.Country);
+            Fuel crudeOil = Managers.MngFuel.GetItem(1);
+            DataRow crude = data.DataTable.Select().First(r => r["fuel"].Equals(crudeOil));
+            crude["prod"] = 1000.0;
+            crude["import"] = 200.0;
+            crude["export"] = 100.0;
+            crude["fraction_oxidised"] = 1.0;
+            data.SaveData();
+            FormReportEnergyBackground form = new FormReportEnergyBackground(Program.Translator);
+            try
+            {
+                form.Show();
+                UltraTabControl tab = (UltraTabControl)form.Controls.Find("tab", true)[0];
+                tab.SelectedTab = tab.Tabs["ebt5"];
+                UltraGrid grid = (UltraGrid)form.Controls.Find("grid15", true)[0];
+                UltraGridRow row = grid.Rows.GetFilteredInNonGroupByRows().First(r => r.Cells["fuel"].Value.Equals(crudeOil));
+
+                // 1000 + 200 - 100 = 1100 Gg * 42.3 TJ/Gg = 46530 TJ * 20 t C/TJ = 930.6 Gg C, * 44/12 = 3412.2 Gg CO2
+                Assert.Equal(1100.0, (double)row.Cells["colF"].Value, 9);
+                Assert.Equal(46530.0, (double)row.Cells["colH"].Value, 9);
+                Assert.Equal(930.6, (double)row.Cells["colL"].Value, 9);
+                Assert.Equal(930.6 * 44 / 12, (double)row.Cells["colO"].Value, 9);
+            }
+            finally
+            {
+                form.Close();
+                worksheets.Close();
+            }
         }
 
         [Fact]
