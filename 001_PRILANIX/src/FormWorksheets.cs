@@ -187,7 +187,11 @@ namespace PRILANIX
         {
             // this operation must be after all commands which affect form size
             if (Properties.Settings.Default.OpenWorksheetsMaximized)
+            {
+                // Mono only asks a window manager to maximize; where none runs (Xvfb) the window takes the screen itself.
+                Bounds = Screen.FromControl(this).WorkingArea;
                 WindowState = FormWindowState.Maximized;
+            }
 
             // chage mouse cursor to default
             System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;

@@ -723,7 +723,8 @@ namespace PRILANIX
             changeStaticTexts();
 
             bsCalcType = new BindingSource();
-            bsCalcType.CurrentChanged += new EventHandler(bsCalcType_CurrentChanged);
+            // Mono's BindingSource raises CurrentChanged twice for one change; PositionChanged comes once.
+            bsCalcType.PositionChanged += new EventHandler(bsCalcType_CurrentChanged);
             Managers.MngCalcType.FillCalculationType(bsCalcType, Data4UC.SelectedIPCCCategory.IpccCode, "worksheet_2A1");
             cbxCalcType.DataSource = bsCalcType;
             cbxCalcType.DisplayMember = "Value";
@@ -743,7 +744,7 @@ namespace PRILANIX
             // activation). Prompting or wiping data must only happen for a change the user makes.
             if (Initialization) return;
 
-            // The flag swallows exactly one CurrentChanged event: the one raised when the declined
+            // The flag swallows exactly one PositionChanged event: the one raised when the declined
             // choice is reverted below. It is cleared as soon as it is consumed, so the next real
             // user change prompts again.
             if (bsCalcTypeBlocked)

@@ -773,7 +773,8 @@ namespace PRILANIX
             this.changeStaticTexts();
 
             this.bsCalcType = new System.Windows.Forms.BindingSource();
-            this.bsCalcType.CurrentChanged += new EventHandler(bsCalcType_CurrentChanged);
+            // Mono's BindingSource raises CurrentChanged twice for one change; PositionChanged comes once.
+            this.bsCalcType.PositionChanged += new EventHandler(bsCalcType_CurrentChanged);
             Managers.MngCalcType.FillCalculationType(this.bsCalcType, this.Data4UC.SelectedIPCCCategory.IpccCode, "worksheet_2C3_t2");
             this.cbxCalcType.DataSource = this.bsCalcType;
             this.cbxCalcType.DisplayMember = "Value";

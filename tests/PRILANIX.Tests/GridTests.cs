@@ -71,6 +71,48 @@ namespace PRILANIX.Tests
         }
 
         [Fact]
+        public void OnCementProductionBothGridsShowTheirRows()
+        {
+            FormWorksheets form = OpenWorksheet("grid-cement", "2.A.1", GasId.CO2, "worksheet_2A1", () =>
+            {
+                CalculationType cement = null;
+                Managers.MngCalcType.FillCalculationType(ct => { if (ct.Abbreviation == "CEM") cement = ct; }, "2.A.1", "worksheet_2A1");
+                Managers.MngCalcType.UpdateSelectedCalculationType(SharedItems.Instance.CurrentInventory.InventoryId, "2.A.1", "worksheet_2A1", cement);
+                TestDatabase.Insert("INSERT INTO worksheet_2A1 (inventory_id, ipcc_code, gas_id, cement_type, cement_produced, clinker_fraction) VALUES (?, '2.A.1', 1, 'Portland', 1000, 0.75)",
+                    SharedItems.Instance.CurrentInventory.InventoryId);
+            });
+            try
+            {
+                ucTP2A1 view = FindView<ucTP2A1>(form);
+                // The cement row and the new-row line above; below, the clinker row with C = A * B = 750 t.
+                Assert.Equal(2, ((DataGridView)view.Grid.Controls[0]).DisplayedRowCount(false));
+                Assert.Equal(1, ((DataGridView)view.GridCem.Controls[0]).DisplayedRowCount(false));
+                Assert.Equal(750.0, (double)view.GridCem.Rows[0].Cells["clinker_produced"].Value, 9);
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void ChangingTheCalculationTypeAsksOnce()
+        {
+            FormWorksheets form = OpenWorksheet("grid-calculation-type", "2.A.1", GasId.CO2, "worksheet_2A1");
+            try
+            {
+                ComboBox calculationType = (ComboBox)FindView<ucTP2A1>(form).Controls.Find("cbxCalcType", true)[0];
+                int closed = ClosedBoxes;
+                calculationType.SelectedIndex = 1 - calculationType.SelectedIndex;
+                Assert.Equal(closed + 1, ClosedBoxes);
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
         public void AnAnimalTypedUnderANewRegionRowIsSavedUnderThatRegion()
         {
             FormWorksheets form = OpenWorksheet("grid-child-rows", "3.A.2.b", GasId.N2O, "worksheet_3A_calculations", () =>
@@ -140,6 +182,9 @@ namespace PRILANIX.Tests
             }
         }
 
+        /// <summary>The message boxes (and other modal windows) the worksheets window opened, closed by the test.</summary>
+        private static int ClosedBoxes;
+
         /// <summary>
         /// A new database, the worksheet's inventory data as the new-inventory window makes it, and the
         /// worksheets window opened on the category as the main window opens it.
@@ -169,7 +214,10 @@ namespace PRILANIX.Tests
                 foreach (Form open in new List<Form>(Application.OpenForms.Cast<Form>()))
                 {
                     if (open.Modal)
+                    {
                         open.Close();
+                        ClosedBoxes++;
+                    }
                 }
             };
             closer.Start();
