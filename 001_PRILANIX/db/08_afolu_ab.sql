@@ -63,6 +63,8 @@ INSERT INTO ipcc_3B_conversion (ipcc_code, land_type_id_initial, land_type_id_fi
 -- The area entry and annual area tables are entered under every land category, as under 3.B.4.
 INSERT INTO ipcc_worksheet_ass (ipcc_code, worksheet, ord, activity_unit_id, tier_id) SELECT ipcc_code, 'worksheet_3B_AET', -2, 2, 0 FROM prilanix WHERE ipcc_code LIKE '3.B._.%' AND ipcc_code NOT LIKE '3.B.4.%' AND final = 'Y';
 INSERT INTO ipcc_worksheet_ass (ipcc_code, worksheet, ord, activity_unit_id, tier_id) SELECT ipcc_code, 'worksheet_3B_AAT', -1, 2, 0 FROM prilanix WHERE ipcc_code LIKE '3.B._.%' AND ipcc_code NOT LIKE '3.B.4.%' AND final = 'Y';
+-- The land-use matrix gives each land category its area in background Table 3.2.
+INSERT INTO ipcc_worksheet_ass (ipcc_code, worksheet, ord, activity_unit_id, tier_id) SELECT ipcc_code, '3B_matrix', 9, 2, 0 FROM prilanix WHERE ipcc_code LIKE '3.B._.%' AND final = 'Y';
 INSERT INTO ipcc_gas_ass (ipcc_code, worksheet, gas_id, em_unit_id) SELECT ipcc_code, 'worksheet_3B_AET', 1, 40 FROM prilanix WHERE ipcc_code LIKE '3.B._.%' AND ipcc_code NOT LIKE '3.B.4.%' AND final = 'Y';
 INSERT INTO ipcc_gas_ass (ipcc_code, worksheet, gas_id, em_unit_id) SELECT ipcc_code, 'worksheet_3B_AAT', 1, 40 FROM prilanix WHERE ipcc_code LIKE '3.B._.%' AND ipcc_code NOT LIKE '3.B.4.%' AND final = 'Y';
 -- Above-ground biomass (and its growth) of natural forests: region_id is the country's region of the region table

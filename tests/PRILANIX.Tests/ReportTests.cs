@@ -227,17 +227,37 @@ namespace PRILANIX.Tests
         }
 
         [Fact]
-        public void BackgroundReportAfolu39()
+        public void BackgroundReportAfolu()
         {
             CreateWithTwoSectors("report-background-afolu");
-            // (2000 + 1000) kg dm * 4 g/kg = 12000 g CH4 = 1.2e-5 Gg
-            Save("worksheet_3C1_3", "3.C.1.a", GasId.CH4, new object[] { "description", "Residues", "amount", 2000.0, "ef_value", 4.0 },
-                new object[] { "description", "Litter", "amount", 1000.0, "ef_value", 4.0 });
-            ICrateReportHandler handler = new BackgroundAFOLUReportManager().Reports["backReport39"];
-            handler.InitializeDataSource();
-            handler.Reload();
+            // Cropland remaining cropland: 1000 ha, growth 2.1 t C, removed 0.6 t C.
+            SharedItems.Instance.IpccCategory = Managers.MngIpccCategory.GetItem("3.B.2.a");
+            SharedItems.Instance.IpccCategory.FillLandTypeConversionData();
+            IWorksheet ws = WSManager.CreateWSByName("worksheet_3B_AET");
+            IpccDataTable table = TestDatabase.Reload(ws, "worksheet_3B_AET");
+            table.AcceptChanges();
+            table.Rows[0]["2020"] = 1000.0;
+            ws.SaveIpccDataTable(table);
+            ws = WSManager.CreateWSByName("worksheet_3B2_1");
+            table = TestDatabase.Reload(ws, "worksheet_3B2_1");
+            table.AcceptChanges();
+            table.Rows[0]["growth_rate"] = 2.1;
+            table.Rows[0]["cs_removed"] = 0.6;
+            ws.SaveIpccDataTable(table);
+            // Urea on cropland: 100 t * 0.2 t C/t * 44/12 = 73.33 t CO2
+            Save("worksheet_3C3", "3.C.3", GasId.CO2, new object[] { "country_code", SharedItems.Instance.Country.Code, "ipcc_code", "3.C.3",
+                "gas_id", GasId.CO2, "land_type_id", 2, "custom_land_type_id", 1, "amount", 100.0, "ef_value", 0.2 });
+            BackgroundAFOLUReportManager manager = new BackgroundAFOLUReportManager();
+            foreach (string report in new[] { "backReport32", "backReport36" })
+            {
+                manager.Reports[report].InitializeDataSource();
+                manager.Reports[report].Reload();
+            }
 
-            Assert.Equal(1.2e-5, (double)Find(handler.DataSource, "ipcc_code", "3.C.1.a")["em_CH4"], 12);
+            DataRow land = Find(manager.Reports["backReport32"].DataSource, "ipcc_code", "3.B.2.a");
+            Assert.Equal(1000.0, (double)land["area_total"], 9);
+            Assert.Equal(0.0015, (double)land["biomass_net_carbon_stock_change"], 12);
+            Assert.Equal(0.0733333333, (double)Find(manager.Reports["backReport36"].DataSource, "ipcc_code", "3.C.3.2")["em_co2"], 9);
         }
 
         [Fact]
