@@ -149,8 +149,9 @@ namespace Infragistics.Win.UltraWinGrid.ExcelExport
         private static List<UltraGridColumn> VisibleColumns(UltraGridBand band)
         {
             List<UltraGridColumn> columns = new List<UltraGridColumn>();
+            // As the grid shows them: a band with groups (and no row layout) only the columns placed in a group.
             foreach (UltraGridColumn column in band.Columns)
-                if (!column.Hidden && (column.Group == null || !column.Group.Hidden)) columns.Add(column);
+                if (!column.Hidden && (column.Group == null ? band.Groups.Count == 0 || band.RowLayoutStyle != RowLayoutStyle.None : !column.Group.Hidden)) columns.Add(column);
             List<UltraGridColumn> order = new List<UltraGridColumn>(columns);
             columns.Sort((a, b) =>
             {
@@ -190,7 +191,7 @@ namespace Infragistics.Win.UltraWinGrid.ExcelExport
 
         private static string Caption(UltraGridColumn column)
         {
-            return string.IsNullOrEmpty(column.Header.Caption) ? column.Key : column.Header.Caption;
+            return column.Header.Caption ?? column.Key;
         }
 
         private static void HeaderFormat(IWorksheetCellFormat format)

@@ -1,11 +1,16 @@
 using System.Data;
 using System.Drawing;
 using System.IO;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
 using Infragistics.Excel;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinGrid.ExcelExport;
+using Infragistics.Win.UltraWinTabControl;
+using MimeVex.Common.Events;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
+using PRILANIX.Forms.ReferenceApproach;
 using Xunit;
 
 namespace PRILANIX.Tests
@@ -173,6 +178,37 @@ namespace PRILANIX.Tests
         }
 
         [Fact]
+        public void EnergyBackgroundTable15ExportsItsHeadersAsShown()
+        {
+            typeof(Program).GetProperty("currentUser").SetValue(null, TestDatabase.CreateNew("report-energy-background-15"));
+            if (Program.frmPreferences == null)
+                typeof(Program).GetProperty("frmPreferences").SetValue(null, FormatterServices.GetUninitializedObject(typeof(FormPreferences)));
+            FormReportEnergyBackground form = new FormReportEnergyBackground(Program.Translator);
+            form.Show();
+            try
+            {
+                // Table 1.5 as its tab shows it, exported as the form exports its grid
+                UltraTabControl tab = (UltraTabControl)form.Controls.Find("tab", true)[0];
+                tab.SelectedTab = tab.Tabs["ebt5"];
+                Workbook workbook = new Workbook();
+                new UltraGridExcelExporter().Export((UltraGrid)form.Controls.Find("grid15", true)[0], workbook.Worksheets.Add("1.5"), 1, 0);
+                string file = Path.Combine(Path.GetTempPath(), "prilanix-table15.xls");
+                workbook.Save(file);
+
+                using (FileStream stream = File.OpenRead(file))
+                {
+                    // The columns headed by their groups only (fuel, production, imports, ...) have an empty header
+                    IRow header = new HSSFWorkbook(stream).GetSheet("1.5").GetRow(2);
+                    Assert.Equal(new[] { "", "", "", "", "", "", "", "", "TJ" }, header.Cells.GetRange(0, 9).ConvertAll(c => c.StringCellValue));
+                }
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
         public void ReferenceApproachCompared()
         {
             CreateWithTwoSectors("report-reference-approach");
@@ -206,6 +242,32 @@ namespace PRILANIX.Tests
                 }
             }
             Assert.Equal(1, found);
+        }
+
+        [Fact]
+        public void ReferenceApproachFuelsAreNotTypedOver()
+        {
+            TestDatabase.CreateNew("report-reference-approach-fuels");
+            ucRefApp_Step1 step = new ucRefApp_Step1(new ReferenceApproachData(), new EventDistributor(), Program.Translator);
+            Form form = new Form { Controls = { step } };
+            form.Show();
+            try
+            {
+                step.OnUCActivate();
+                Application.DoEvents();
+                DataGridView view = (DataGridView)step.Grid.Controls[0];
+
+                // The fuel cell of a row does not open for typing; its production does
+                view.CurrentCell = view.Rows[0].Cells[2];
+                Assert.Equal("fuel", step.Grid.ActiveCell.Column.Key);
+                Assert.False(view.BeginEdit(true));
+                view.CurrentCell = view.Rows[0].Cells[4];
+                Assert.True(view.BeginEdit(true));
+            }
+            finally
+            {
+                form.Close();
+            }
         }
 
         [Fact]

@@ -123,7 +123,8 @@ namespace PRILANIX.Forms.ReferenceApproach
                     column.Header.Caption = getText(1208);
                 if (column.Key == "fuel_level")
                     column.Header.Caption = string.Empty;
-                if (!Editable)
+                // The fuel of a row is fixed; only its figures are typed.
+                if (!Editable || column.Key == "fuel_type" || column.Key == "fuel_level" || column.Key == "fuel")
                     column.CellActivation = Activation.NoEdit;
             }
             LayoutBand(band);
