@@ -2,12 +2,15 @@ using System.Data;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using Infragistics.Excel;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinGrid.ExcelExport;
 using Infragistics.Win.UltraWinTabControl;
+using MimeVex.Common.Events;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
+using PRILANIX.Forms.ReferenceApproach;
 using Xunit;
 
 namespace PRILANIX.Tests
@@ -203,6 +206,19 @@ namespace PRILANIX.Tests
                 Assert.Equal(46530.0, (double)row.Cells["colH"].Value, 9);
                 Assert.Equal(930.6, (double)row.Cells["colL"].Value, 9);
                 Assert.Equal(930.6 * 44 / 12, (double)row.Cells["colO"].Value, 9);
+
+                // exported as the form exports its grid
+                Workbook workbook = new Workbook();
+                new UltraGridExcelExporter().Export((UltraGrid)form.Controls.Find("grid15", true)[0], workbook.Worksheets.Add("1.5"), 1, 0);
+                string file = Path.Combine(Path.GetTempPath(), "prilanix-table15.xls");
+                workbook.Save(file);
+
+                using (FileStream stream = File.OpenRead(file))
+                {
+                    // The columns headed by their groups only (fuel, production, imports, ...) have an empty header
+                    IRow header = new HSSFWorkbook(stream).GetSheet("1.5").GetRow(2);
+                    Assert.Equal(new[] { "", "", "", "", "", "", "", "", "TJ" }, header.Cells.GetRange(0, 9).ConvertAll(c => c.StringCellValue));
+                }
             }
             finally
             {
@@ -245,6 +261,32 @@ namespace PRILANIX.Tests
                 }
             }
             Assert.Equal(1, found);
+        }
+
+        [Fact]
+        public void ReferenceApproachFuelsAreNotTypedOver()
+        {
+            TestDatabase.CreateNew("report-reference-approach-fuels");
+            ucRefApp_Step1 step = new ucRefApp_Step1(new ReferenceApproachData(), new EventDistributor(), Program.Translator);
+            Form form = new Form { Controls = { step } };
+            form.Show();
+            try
+            {
+                step.OnUCActivate();
+                Application.DoEvents();
+                DataGridView view = (DataGridView)step.Grid.Controls[0];
+
+                // The fuel cell of a row does not open for typing; its production does
+                view.CurrentCell = view.Rows[0].Cells[2];
+                Assert.Equal("fuel", step.Grid.ActiveCell.Column.Key);
+                Assert.False(view.BeginEdit(true));
+                view.CurrentCell = view.Rows[0].Cells[4];
+                Assert.True(view.BeginEdit(true));
+            }
+            finally
+            {
+                form.Close();
+            }
         }
 
         [Fact]
