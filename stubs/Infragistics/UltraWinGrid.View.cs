@@ -124,6 +124,7 @@ namespace Infragistics.Win.UltraWinGrid
                     e.ToolTipText = ErrorText(cell) is string error && error.Length > 0 ? error : cell.ToolTipText;
             };
             view.ColumnWidthChanged += (sender, e) => SyncSummaryWidths();
+            view.ClientSizeChanged += (sender, e) => FitColumns();
             view.Scroll += (sender, e) => summaryView.HorizontalScrollingOffset = view.HorizontalScrollingOffset;
             view.CellMouseEnter += (sender, e) => RaiseElement(true, e.RowIndex, e.ColumnIndex);
             view.CellMouseLeave += (sender, e) => RaiseElement(false, e.RowIndex, e.ColumnIndex);
@@ -192,7 +193,31 @@ namespace Infragistics.Win.UltraWinGrid
                 view.RowHeadersVisible = DisplayLayout.Override.RowSelectors != DefaultableBoolean.False;
                 view.SelectionMode = DisplayLayout.Override.CellClickAction == CellClickAction.RowSelect
                     ? DataGridViewSelectionMode.FullRowSelect : DataGridViewSelectionMode.RowHeaderSelect;
-                view.AutoSizeColumnsMode = DisplayLayout.AutoFitStyle == AutoFitStyle.ResizeAllColumns ? DataGridViewAutoSizeColumnsMode.Fill : DataGridViewAutoSizeColumnsMode.None;
+                FitColumns();
+            }
+        }
+
+        /// <summary>
+        /// AutoFitStyle.ResizeAllColumns: the columns share the grid's width by their own widths, locked widths staying.
+        /// The room of the vertical scroll bar is kept, so that the columns stay put when it comes or goes.
+        /// </summary>
+        private void FitColumns()
+        {
+            if (DisplayLayout.AutoFitStyle != AutoFitStyle.ResizeAllColumns)
+                return;
+            int room = view.ClientSize.Width - SystemInformation.VerticalScrollBarWidth - 2 - (view.RowHeadersVisible ? view.RowHeadersWidth : 0);
+            float weights = 0;
+            foreach (DataGridViewColumn c in view.Columns)
+            {
+                if (c.AutoSizeMode == DataGridViewAutoSizeColumnMode.None)
+                    room -= c.Width;
+                else
+                    weights += c.FillWeight;
+            }
+            foreach (DataGridViewColumn c in view.Columns)
+            {
+                if (c.AutoSizeMode != DataGridViewAutoSizeColumnMode.None)
+                    c.Width = Math.Max(c.MinimumWidth, (int)(Math.Max(0, room) * c.FillWeight / weights));
             }
         }
 
@@ -324,14 +349,13 @@ namespace Infragistics.Win.UltraWinGrid
                 shownRows = new List<UltraGridRow>();
                 AddShownRows(Rows);
                 bool allowAdd = DisplayLayout.Bands.Count > 0 && AllowsAddNew();
-                if (!view.IsCurrentCellInEditMode && !view.IsCurrentRowDirty)
-                {
-                    if (view.AllowUserToAddRows != allowAdd)
-                        view.AllowUserToAddRows = allowAdd;
-                    int count = shownRows.Count + (allowAdd ? 1 : 0);
-                    if (view.RowCount != count && view.ColumnCount > 0)
-                        view.RowCount = count;
-                }
+                bool idle = !view.IsCurrentCellInEditMode && !view.IsCurrentRowDirty;
+                if (idle && view.AllowUserToAddRows != allowAdd)
+                    view.AllowUserToAddRows = allowAdd;
+                int count = shownRows.Count + (view.AllowUserToAddRows ? 1 : 0);
+                // While a row edits, lines are only added below it (a child row committed by the click into it, its add line).
+                if (view.RowCount != count && view.ColumnCount > 0 && (idle || (count > view.RowCount && !view.CurrentRow.IsNewRow)))
+                    view.RowCount = count;
                 SyncCurrentCell();
                 SyncSummaries();
                 view.Invalidate();

@@ -140,6 +140,44 @@ namespace PRILANIX.Tests
             }
         }
 
+        [Fact]
+        public void AnAnimalAddedUnderARegionStaysShownWhenAnotherAnimalIsClicked()
+        {
+            FormWorksheets form = OpenWorksheet("grid-child-stays", "3.A.2.b", GasId.N2O, "worksheet_3A_calculations", () =>
+            {
+                // Region South with Buffalo A under it, Buffalo B to be added.
+                string country = SharedItems.Instance.Country.Code;
+                int inventory = SharedItems.Instance.CurrentInventory.InventoryId;
+                int region = TestDatabase.Insert("INSERT INTO custom_regions (custom_region, country_code, temperature) VALUES ('South', ?, 18)", country);
+                var livestock = new List<int>();
+                foreach (string name in new[] { "Buffalo A", "Buffalo B" })
+                {
+                    int type = TestDatabase.Insert("INSERT INTO livestock_type (country_code, livestock_category_id, livestock_type) VALUES (?, 3, ?)", country, name);
+                    livestock.Add(TestDatabase.Insert("INSERT INTO livestock (livestock_type_id, inventory_id, country_code, livestock_category_id, amount, mass, excretion_rate) VALUES (?, ?, ?, 3, 100, 400, 0.32)",
+                        type, inventory, country));
+                }
+                int row = TestDatabase.Insert("INSERT INTO worksheet_3A_regions (inventory_id, country_code, ipcc_code, custom_region_id) VALUES (?, ?, '3.A.2.b', ?)", inventory, country, region);
+                TestDatabase.Insert("INSERT INTO worksheet_3A_animals (ws3A_region_id, livestock_id, livestock_amount) VALUES (?, ?, 80)", row, livestock[0]);
+            });
+            try
+            {
+                DataGridView view = (DataGridView)FindView<ucTP3ACalculations>(form).Grid.Controls[0];
+                view.Focus();
+                // South, its animal line, Buffalo A: Buffalo B typed into the line is committed by editing Buffalo A.
+                Type(view, 1, "livestock_id", "Buffalo B");
+                int column = view.CurrentCell.ColumnIndex;
+                view.CurrentCell = view.Rows[2].Cells[column + 1];
+                view.BeginEdit(true);
+                Application.DoEvents();
+
+                Assert.Contains("Buffalo B", Enumerable.Range(0, view.RowCount).Select(i => view.Rows[i].Cells[column].FormattedValue));
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
         /// <summary>
         /// A new database, the worksheet's inventory data as the new-inventory window makes it, and the
         /// worksheets window opened on the category as the main window opens it.
