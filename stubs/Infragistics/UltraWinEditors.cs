@@ -176,20 +176,30 @@ namespace Infragistics.Win.UltraWinEditors
         }
 
         /// <summary>
-        /// A drop-down button drops its list's rows below the editor (a pick selects the row), or its grid as it is (the
-        /// form takes the grid's selection; a click outside closes it); another button raises Click.
+        /// A drop-down button drops its list's rows below the editor (a pick selects the row), or its grid at the size of
+        /// its rows (the form takes the row a click or Enter selects, which closes it); another button raises Click.
         /// </summary>
         private void ClickButton(EditorButton button)
         {
             var dropDownButton = button as DropDownEditorButton;
             var dropDown = dropDownButton == null ? null : dropDownButton.Control as UltraDropDownBase;
-            if (dropDown == null && dropDownButton != null && dropDownButton.Control != null)
+            var grid = dropDownButton == null ? null : dropDownButton.Control as UltraGrid;
+            if (grid != null)
             {
-                Control list = dropDownButton.Control;
-                list.Visible = true;
-                var popup = new ToolStripDropDown { Padding = Padding.Empty };
-                popup.Items.Add(new ToolStripControlHost(list) { Padding = Padding.Empty, Margin = Padding.Empty, AutoSize = false, Size = new Size(Math.Max(Width, list.Width), list.Height) });
+                grid.Visible = true;
+                // The host leaves the grid where the form had placed it.
+                grid.Location = Point.Empty;
+                Size size = grid.RowsSize();
+                var popup = new ToolStripDropDown { Padding = Padding.Empty, Font = Font };
+                var item = new ToolStripControlHost(grid) { Padding = Padding.Empty, Margin = Padding.Empty, AutoSize = false, Size = new Size(Math.Max(Width, size.Width), size.Height) };
+                AfterSelectChangeEventHandler picked = (sender, e) => UltraGrid.CloseDropDown(popup);
+                grid.AfterSelectChange += picked;
+                popup.Closed += (sender, e) => grid.AfterSelectChange -= picked;
+                // Enter goes to the drop-down's selected item: it closes the drop-down and clicks the item.
+                item.Click += (sender, e) => grid.SelectCurrentRow();
+                popup.Items.Add(item);
                 popup.Show(this, new Point(0, Height));
+                item.Select();
                 return;
             }
             if (dropDown == null)

@@ -452,6 +452,7 @@ namespace Infragistics.Win.UltraWinGrid
         {
             if (AfterSelectChange != null)
                 AfterSelectChange(this, new AfterSelectChangeEventArgs(typeof(UltraGridRow)));
+            OnLayoutChanged();
         }
 
         #endregion

@@ -32,6 +32,7 @@ namespace Infragistics.Win.UltraWinGrid
                 Dock = DockStyle.Fill,
                 VirtualMode = true,
                 AllowUserToAddRows = false,
+                AllowUserToDeleteRows = false,
                 AllowUserToResizeRows = false,
                 RowHeadersVisible = false,
                 AutoGenerateColumns = false,
@@ -104,8 +105,8 @@ namespace Infragistics.Win.UltraWinGrid
                 Point click = view.PointToClient(MousePosition);
                 if ((MouseButtons & MouseButtons.Left) != 0 && view.HitTest(click.X, click.Y).RowIndex != e.Row.Index)
                     return;
-                // Nor its move there while Tab goes on to the next cell of the new row.
-                if (tabbing)
+                // Nor its move there while Tab goes on to the next cell of the new row, or while the grid sets its row count.
+                if (tabbing || syncing)
                     return;
                 if (view.ContainsFocus)
                     View_NewRowNeeded(sender, null);
@@ -333,6 +334,9 @@ namespace Infragistics.Win.UltraWinGrid
                         view.RowCount = count;
                 }
                 SyncCurrentCell();
+                // The view shows as selected only the rows the grid holds selected (not its own current row after a rebind).
+                foreach (DataGridViewRow r in view.SelectedRows)
+                    r.Selected = r.Index < shownRows.Count && shownRows[r.Index].Selected;
                 SyncSummaries();
                 view.Invalidate();
             }
@@ -413,6 +417,31 @@ namespace Infragistics.Win.UltraWinGrid
             summaryView.ClearSelection();
             for (int i = 0; i < view.Columns.Count && i < summaryView.Columns.Count; i++)
                 summaryView.Columns[i].Width = view.Columns[i].Width;
+        }
+
+        /// <summary>The size that shows the headers and every row, each column at its own width (a filled column's is its weight).</summary>
+        internal Size RowsSize()
+        {
+            if (syncPending)
+                SyncView();
+            int width = (view.RowHeadersVisible ? view.RowHeadersWidth : 0) + 2;
+            foreach (DataGridViewColumn c in view.Columns)
+                width += view.AutoSizeColumnsMode == DataGridViewAutoSizeColumnsMode.Fill ? (int)c.FillWeight : c.Width;
+            return new Size(width, view.ColumnHeadersHeight + view.Rows.GetRowsHeight(DataGridViewElementStates.Visible) + 2);
+        }
+
+        /// <summary>Selects the row of the view's current cell, as a click on it does (Enter in a drop-down grid).</summary>
+        internal void SelectCurrentRow()
+        {
+            if (view.CurrentRow != null)
+                view.CurrentRow.Selected = true;
+        }
+
+        /// <summary>Closes a drop-down as Escape does: Mono's drop-down closed by Close() keeps the keyboard.</summary>
+        internal static void CloseDropDown(ToolStripDropDown dropDown)
+        {
+            Message escape = Message.Create(dropDown.Handle, 0x100, (IntPtr)Keys.Escape, IntPtr.Zero);
+            dropDown.PreProcessMessage(ref escape);
         }
 
         private UltraGridCell CellAt(int rowIndex, int columnIndex)
@@ -627,11 +656,18 @@ namespace Infragistics.Win.UltraWinGrid
 
         private bool tabbing;
 
-        /// <summary>Notes a Tab until the view has handled it; ends the edit an Escape cancels (Mono's view raises no CellEndEdit then).</summary>
+        /// <summary>
+        /// Notes a Tab until the view has handled it; ends the edit an Escape cancels (Mono's view raises no CellEndEdit then),
+        /// outside an edit cancels the add row (nor CancelRowEdit); Delete deletes the selected rows (nor UserDeletingRow).
+        /// </summary>
         private void View_PreviewKeyDown(object sender, PreviewKeyDownEventArgs e)
         {
             if (e.KeyCode == Keys.Escape && InEditMode)
                 BeginInvoke((MethodInvoker)delegate { if (InEditMode && !view.IsCurrentCellInEditMode) View_CellEndEdit(view, null); });
+            else if (e.KeyCode == Keys.Escape)
+                View_CancelRowEdit(view, null);
+            else if (e.KeyCode == Keys.Delete && !InEditMode && view.SelectedRows.Count > 0)
+                View_UserDeletingRow(view, new DataGridViewRowCancelEventArgs(view.SelectedRows[0]));
             if (e.KeyCode != Keys.Tab || tabbing)
                 return;
             tabbing = true;
@@ -942,7 +978,7 @@ namespace Infragistics.Win.UltraWinGrid
             box.Click += (sender, e) =>
             {
                 int index = box.SelectedIndex;
-                host.Close();
+                CloseDropDown(host);
                 if (index < 0)
                     return;
                 if (valueList != null)
@@ -1023,8 +1059,12 @@ namespace Infragistics.Win.UltraWinGrid
 
         private void View_SelectionChanged(object sender, EventArgs e)
         {
-            if (syncing)
+            // Only the user selects: not the grid syncing the view, nor the view selecting its first row as it makes its window.
+            if (syncing || !view.Created)
                 return;
+            // A row the user selects is active, also the one where the view had put its current cell by itself.
+            if (ActiveRow == null && view.CurrentCell != null)
+                ActiveCell = CellAt(view.CurrentCell.RowIndex, view.CurrentCell.ColumnIndex);
             var chosen = new HashSet<UltraGridRow>();
             foreach (DataGridViewRow r in view.SelectedRows)
             {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Data;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
@@ -10,7 +11,8 @@ namespace PRILANIX.Tests
 {
     /// <summary>
     /// The cement worksheet view (2.A.1) in the worksheets window, its grid bound by the window to the
-    /// worksheet's table: formula columns, summaries and values typed into the grid on screen.
+    /// worksheet's table: formula columns, summaries and values typed into the grid on screen; the lists
+    /// dropped by grid cells and by the land-type window's default-value fields.
     /// </summary>
     public class GridTests
     {
@@ -138,6 +140,150 @@ namespace PRILANIX.Tests
             {
                 form.Close();
             }
+        }
+
+        [Fact]
+        public void ANewRowMadeByDownIsDroppedByEscape()
+        {
+            FormWorksheets form = OpenWorksheet("grid-escape", "2.A.1", GasId.CO2, "worksheet_2A1");
+            try
+            {
+                UltraGrid grid = FindView<ucTP2A1>(form).Grid;
+                DataGridView view = (DataGridView)grid.Controls[0];
+                view.Focus();
+                Type(view, 0, "cement_type", "Grey");
+                Type(view, 0, "clinker_produced", "1000");
+                // Down on the last row enters the new-row line: a new row.
+                view.CurrentCell = view.Rows[1].Cells[view.CurrentCell.ColumnIndex];
+                Application.DoEvents();
+                Assert.Equal(2, grid.Rows.Count);
+
+                Press(view, Keys.Escape);
+                Assert.Equal(1, grid.Rows.Count);
+                Assert.Equal(2, view.RowCount);
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void AfterAPickFromACellListTheKeysGoToTheGridAgain()
+        {
+            FormWorksheets form = OpenWorksheet("grid-list-pick", "4.D.2", GasId.CH4, "worksheet_4D2_1");
+            try
+            {
+                UltraGrid grid = FindView<ucTP4D2_1>(form).Grid;
+                DataGridView view = (DataGridView)grid.Controls[0];
+                view.Focus();
+                Type(view, 0, "product", "100");
+                view.CurrentCell = view.Rows[0].Cells[0];
+                // A click on the industry cell's button drops its list; a click in the list picks the fourth industry.
+                var bounds = view.GetCellDisplayRectangle(0, 0, false);
+                Raise(view, "OnCellMouseClick", new DataGridViewCellMouseEventArgs(0, 0, bounds.Width - 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+                ListBox list = (ListBox)((ToolStripControlHost)KeyboardCapture().Items[0]).Control;
+                list.SelectedIndex = 3;
+                Raise(list, "OnClick", System.EventArgs.Empty);
+
+                Assert.Equal("Dairy products", grid.Rows[0].Cells["sector"].Text);
+                // Mono's message loop gives the keys to a drop-down that holds them: the closed list holds none.
+                Assert.Null(KeyboardCapture());
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void ALandTypeDefaultValueListFillsItsFieldFromAPickedRowOnly()
+        {
+            TestDatabase.CreateNew("grid-land-type-lists");
+            // The land-type window as the main window opens it, on the forest land type of a new database.
+            FormLandType form = new FormLandType(new CrateLandType
+            {
+                MngLandType = Managers.MngLandType,
+                MngSoilType = ManagersAfolu.MngSoilType,
+                MngClimateRegion = ManagersAfolu.MngClimateRegion,
+                MngForestType = ManagersAfolu.MngForestType,
+                MngContinentType = ManagersAfolu.MngContinentType,
+                MngAgeClass = ManagersAfolu.MngAgeClass,
+                MngGSL = ManagersAfolu.MngGrowingStockLevel
+            });
+            form.Initialize();
+            form.Show();
+            var forest = ((Infragistics.Win.UltraWinTree.UltraTree)form.Controls.Find("uTreeLandTypes", true)[0]).Nodes[0].Nodes[0];
+            forest.Selected = true;
+            Application.DoEvents();
+            try
+            {
+                var fraction = (Infragistics.Win.UltraWinEditors.UltraNumericEditor)form.Controls.Find("uneCarbonFraction", true)[0];
+                var stock = (Infragistics.Win.UltraWinEditors.UltraNumericEditor)form.Controls.Find("uneReferenceCarbonStock", true)[0];
+
+                // Opening the list changes nothing; it shows its three rows below the field, none cut off.
+                UltraGrid grid = DropDown(fraction);
+                DataGridView view = (DataGridView)grid.Controls[0];
+                int header = view.ColumnHeadersHeight;
+                Assert.Equal(0.5, (double)fraction.Value, 9);
+                Assert.Equal(System.Drawing.Point.Empty, grid.Location);
+                Assert.Equal(3, view.DisplayedRowCount(false));
+                // A click on a row, also on the first one shown as the current row, fills the field and closes the list.
+                view.Rows[0].Selected = true;
+                Assert.Equal(0.47, (double)fraction.Value, 9);
+                Assert.False(grid.Parent.Visible);
+                // So does a click on the row picked before, and on another row; the header keeps its height.
+                DropDown(fraction);
+                Assert.Equal(header, view.ColumnHeadersHeight);
+                view.Rows[0].Selected = true;
+                Assert.False(grid.Parent.Visible);
+                DropDown(fraction);
+                view.CurrentCell = view.Rows[1].Cells[0];
+                Assert.Equal(0.48, (double)fraction.Value, 9);
+
+                // The only row of a list, shown as the current one, is taken by Enter.
+                DropDown(stock);
+                Press(grid.Parent, Keys.Enter);
+                Assert.Equal(95.0, (double)stock.Value, 9);
+                Assert.Null(KeyboardCapture());
+            }
+            finally
+            {
+                // Undone, the land type lets the window close without asking.
+                ((IVersionControl<ICustomLandType>)forest.Tag).Reset();
+                form.Close();
+            }
+        }
+
+        /// <summary>Enters the field and clicks its drop-down button; gives the grid it drops.</summary>
+        private static UltraGrid DropDown(Infragistics.Win.UltraWinEditors.UltraNumericEditor field)
+        {
+            field.Focus();
+            Application.DoEvents();
+            ((Button)field.Controls[0]).PerformClick();
+            Application.DoEvents();
+            return (UltraGrid)((Infragistics.Win.UltraWinEditors.DropDownEditorButton)field.ButtonsRight[0]).Control;
+        }
+
+        /// <summary>A key press as the message loop hands it to the control before the control's window gets it.</summary>
+        private static void Press(Control control, Keys key)
+        {
+            Message message = Message.Create(control.Handle, 0x100, (System.IntPtr)key, System.IntPtr.Zero);
+            control.PreProcessControlMessage(ref message);
+            Application.DoEvents();
+        }
+
+        /// <summary>The drop-down Mono's message loop gives the keys to, if any.</summary>
+        private static ToolStrip KeyboardCapture()
+        {
+            return (ToolStrip)typeof(Application).GetProperty("KeyboardCapture", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null, null);
+        }
+
+        /// <summary>Raises a control's event as its window does on a mouse click.</summary>
+        private static void Raise(Control control, string method, System.EventArgs e)
+        {
+            control.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { e.GetType() }, null).Invoke(control, new object[] { e });
+            Application.DoEvents();
         }
 
         /// <summary>
