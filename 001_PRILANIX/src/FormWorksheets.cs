@@ -397,6 +397,8 @@ namespace PRILANIX
 
             // a new category, keep IPCC category code & name in shared data
             ShrItems.IpccCategory = Managers.MngIpccCategory.GetItem(e.TreeNode.Key);
+            // The time series pane names the category at once, also where the rules below stop early.
+            this.ultraDockManager1.ControlPanes["time_series"].Text = string.Format("{0} - {1}", ShrItems.IpccCategory.IpccCode, getText(156));
 
             // Saved at once, so FormWorksheets_Load can reopen this category next time when
             // AutoNavigateToLastVisitedIpccCategory is on.
@@ -557,8 +559,6 @@ namespace PRILANIX
             }
             else
                 tab.Visible = false;
-
-            this.ultraDockManager1.ControlPanes["time_series"].Text = string.Format("{0} - {1}", ShrItems.IpccCategory.IpccCode, getText(156));
 
         }
 
