@@ -681,13 +681,14 @@ namespace Infragistics.Win.UltraWinGrid
         private bool tabbing;
 
         /// <summary>
-        /// Notes a Tab until the view has handled it; ends the edit an Escape cancels (Mono's view raises no CellEndEdit then),
+        /// Notes a Tab until the view has handled it; ends the edit an Escape cancels (Mono's view raises no CellEndEdit then,
+        /// nor gives the focus back from the editor it drops),
         /// outside an edit cancels the add row (nor CancelRowEdit); Delete deletes the selected rows (nor UserDeletingRow).
         /// </summary>
         private void View_PreviewKeyDown(object sender, PreviewKeyDownEventArgs e)
         {
             if (e.KeyCode == Keys.Escape && InEditMode)
-                BeginInvoke((MethodInvoker)delegate { if (InEditMode && !view.IsCurrentCellInEditMode) View_CellEndEdit(view, null); });
+                BeginInvoke((MethodInvoker)delegate { if (InEditMode && !view.IsCurrentCellInEditMode) { View_CellEndEdit(view, null); view.Focus(); } });
             else if (e.KeyCode == Keys.Escape)
                 View_CancelRowEdit(view, null);
             else if (e.KeyCode == Keys.Delete && !InEditMode && view.SelectedRows.Count > 0)

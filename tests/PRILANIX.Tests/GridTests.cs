@@ -283,6 +283,30 @@ namespace PRILANIX.Tests
             }
         }
 
+        [Fact]
+        public void AfterEscapeInACellTheKeysGoToTheGridAgain()
+        {
+            FormWorksheets form = OpenWorksheet("grid-escape-keys", "2.A.1", GasId.CO2, "worksheet_2A1");
+            try
+            {
+                UltraGrid grid = FindView<ucTP2A1>(form).Grid;
+                DataGridView view = (DataGridView)grid.Controls[0];
+                view.Focus();
+                Type(view, 0, "clinker_produced", "1000");
+                view.BeginEdit(true);
+                view.EditingControl.Text = "7";
+                Press(view.EditingControl, Keys.Escape);
+
+                Assert.Equal(1000.0, (double)grid.Rows[0].Cells["clinker_produced"].Value, 9);
+                // The view, not the editor it dropped, has the keyboard.
+                Assert.True(view.Focused);
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
         /// <summary>The message boxes (and other modal windows) the worksheets window opened, closed by the test.</summary>
         private static int ClosedBoxes;
 
