@@ -443,14 +443,15 @@ namespace Infragistics.Win.UltraWinGrid
                 summaryView.Columns[i].Width = view.Columns[i].Width;
         }
 
-        /// <summary>The size that shows the headers and every row, each column at its own width (a filled column's is its weight).</summary>
+        /// <summary>The size that shows the headers and every row, each column at its own width (a fitted column's is its weight, the room of the scroll bar kept).</summary>
         internal Size RowsSize()
         {
             if (syncPending)
                 SyncView();
-            int width = (view.RowHeadersVisible ? view.RowHeadersWidth : 0) + 2;
+            bool fitted = DisplayLayout.AutoFitStyle == AutoFitStyle.ResizeAllColumns;
+            int width = (view.RowHeadersVisible ? view.RowHeadersWidth : 0) + 2 + (fitted ? SystemInformation.VerticalScrollBarWidth + 2 : 0);
             foreach (DataGridViewColumn c in view.Columns)
-                width += view.AutoSizeColumnsMode == DataGridViewAutoSizeColumnsMode.Fill ? (int)c.FillWeight : c.Width;
+                width += fitted ? (int)c.FillWeight : c.Width;
             return new Size(width, view.ColumnHeadersHeight + view.Rows.GetRowsHeight(DataGridViewElementStates.Visible) + 2);
         }
 

@@ -358,6 +358,10 @@ namespace PRILANIX.Tests
                 DropDown(fraction);
                 view.CurrentCell = view.Rows[1].Cells[0];
                 Assert.Equal(0.48, (double)fraction.Value, 9);
+                // The R list, with columns wider than the form had left the grid, shows all its three rows too.
+                DropDown((Infragistics.Win.UltraWinEditors.UltraNumericEditor)form.Controls.Find("uneRatio", true)[0]);
+                Assert.Equal(3, view.DisplayedRowCount(false));
+                view.Rows[0].Selected = true;
 
                 // The only row of a list, shown as the current one, is taken by Enter.
                 DropDown(stock);
