@@ -29,7 +29,7 @@ namespace PRILANIX
         protected override void LoadData()
         {
             base.LoadData();
-            int gasId = SelectedGas == null ? 1 : SelectedGas.Id;
+            int gasId = SelectedGas == null ? GasId.CO2 : SelectedGas.Id;
             bool bulk = Managers.MngExtendedCalcType.getStoredCalculationType(ShrItems.CurrentInventory.InventoryId, ShrItems.IpccCategory.IpccCode, ShrItems.Worksheet, gasId).Abbreviation == CalculationTypeConstants.CALC_TYPE_ABBREVIATION_AMW;
             ((DataTable)grid.DataSource).DefaultView.RowFilter = "composition_type_id <> 1 OR component_id " + (bulk ? "=" : "<>") + " 17";
         }

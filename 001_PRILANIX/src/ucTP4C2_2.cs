@@ -30,8 +30,8 @@ namespace PRILANIX
         protected override void LoadData()
         {
             base.LoadData();
-            int gasId = SelectedGas == null ? 1 : SelectedGas.Id;
-            bool bulk = gasId == 3 || Managers.MngExtendedCalcType.getStoredCalculationType(ShrItems.CurrentInventory.InventoryId, ShrItems.IpccCategory.IpccCode, ShrItems.Worksheet, gasId).Abbreviation == CalculationTypeConstants.CALC_TYPE_ABBREVIATION_AMW;
+            int gasId = SelectedGas == null ? GasId.CO2 : SelectedGas.Id;
+            bool bulk = gasId == GasId.N2O || Managers.MngExtendedCalcType.getStoredCalculationType(ShrItems.CurrentInventory.InventoryId, ShrItems.IpccCategory.IpccCode, ShrItems.Worksheet, gasId).Abbreviation == CalculationTypeConstants.CALC_TYPE_ABBREVIATION_AMW;
             ((DataTable)grid.DataSource).DefaultView.RowFilter = "waste_composition_type_id <> 1 OR waste_component_id " + (bulk ? "=" : "<>") + " 17";
         }
 
