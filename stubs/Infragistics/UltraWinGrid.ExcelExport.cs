@@ -164,13 +164,13 @@ namespace Infragistics.Win.UltraWinGrid.ExcelExport
         /// <summary>Writes one row of group captions, each merged over its adjacent columns; false when no column has a group.</summary>
         private static bool WriteGroupHeaders(Worksheet worksheet, UltraGridBand band, List<UltraGridColumn> columns, int row, int startColumn)
         {
-            if (!columns.Exists(c => c.Group != null)) return false;
+            if (!columns.Exists(c => Group(c) != null)) return false;
             int first = 0;
             while (first < columns.Count)
             {
-                UltraGridGroup group = columns[first].Group;
+                UltraGridGroup group = Group(columns[first]);
                 int last = first;
-                while (last + 1 < columns.Count && columns[last + 1].Group == group) last++;
+                while (last + 1 < columns.Count && Group(columns[last + 1]) == group) last++;
                 string caption = group == null ? string.Empty : (group.Header.Caption ?? group.Key);
                 if (last > first)
                 {
@@ -187,6 +187,12 @@ namespace Infragistics.Win.UltraWinGrid.ExcelExport
                 first = last + 1;
             }
             return true;
+        }
+
+        /// <summary>The group a column shows under: its row layout parent group, else its group.</summary>
+        private static UltraGridGroup Group(UltraGridColumn column)
+        {
+            return column.RowLayoutColumnInfo.ParentGroup ?? column.Group;
         }
 
         private static string Caption(UltraGridColumn column)

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Xml;
 using System.Xml.Schema;
 using Infragistics.Excel;
@@ -281,6 +282,38 @@ namespace PRILANIX.Tests
                 Assert.Equal(2, opened.NumberOfSheets);
                 Assert.Equal("Inventory year: 2020", opened.GetSheetAt(0).GetRow(0).GetCell(0).StringCellValue);
                 Assert.True(opened.GetSheetAt(0).LastRowNum > nai1.Rows.Count / 2);
+            }
+        }
+
+        [Fact]
+        public void NaiWorkbookGasGroups()
+        {
+            // The NAI window opened from the main window, its Table 2 tab shown and exported as btnExcel_Click exports it.
+            FormWorksheets worksheets = GridTests.OpenWorksheet("nai-gas-groups", "2.A.3", GasId.CO2, "worksheet_2A3");
+            FormExportNai form = new FormExportNai();
+            try
+            {
+                form.Show();
+                Infragistics.Win.UltraWinTabControl.UltraTabControl tab = (Infragistics.Win.UltraWinTabControl.UltraTabControl)form.Controls.Find("tab", true)[0];
+                tab.SelectedTab = tab.Tabs["nai2"];
+                Workbook workbook = new Workbook();
+                Worksheet sheet = workbook.Worksheets.Add("NAI 2");
+                new UltraGridExcelExporter().Export((UltraGrid)form.Controls.Find("grid2", true)[0], sheet, 1, 0);
+                string file = Path.Combine(Path.GetTempPath(), "prilanix-nai-groups.xls");
+                workbook.Save(file);
+
+                using (FileStream stream = File.OpenRead(file))
+                {
+                    // Row 2 names the gas over its columns (HFC-23, HFC-134, Other; CF4, C2F6, Other; SF6), row 3 the columns
+                    var sheet2 = new HSSFWorkbook(stream).GetSheet("NAI 2");
+                    Assert.Equal(new[] { "", "HFC", "PFC", "SF6" }, new[] { 0, 1, 4, 7 }.Select(c => sheet2.GetRow(1).GetCell(c).StringCellValue));
+                    Assert.Equal("CF4\n(Gg)", sheet2.GetRow(2).GetCell(4).StringCellValue.Replace("\r", ""));
+                }
+            }
+            finally
+            {
+                form.Close();
+                worksheets.Close();
             }
         }
 
