@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Drawing;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using MimeVex.Common.Events;
@@ -16,6 +17,22 @@ namespace PRILANIX
             : base(eventDistributor, "Waste", "4.C.1 Waste Incineration")
         {
             AddCalculationTypeBox();
+            grid.InitializeRow += grid_InitializeRow;
+        }
+
+        /// <summary>
+        /// The user's own rows (custom, as a new row is) are named in the grid; the seeded rows keep their names.
+        /// </summary>
+        private void grid_InitializeRow(object sender, InitializeRowEventArgs e)
+        {
+            if (!ws4C1_1.RowType.Custom.Equals(e.Row.Cells["row_type"].Value))
+            {
+                foreach (string key in new string[] { "composition_type", "component" })
+                {
+                    e.Row.Cells[key].Activation = Activation.NoEdit;
+                    e.Row.Cells[key].Appearance.BackColor = Color.LightGray;
+                }
+            }
         }
 
         /// <summary>
@@ -38,8 +55,8 @@ namespace PRILANIX
         {
             foreach (string key in new string[] { "row_type", "composition_type_id", "component_id" })
                 if (band.Columns.Exists(key)) band.Columns[key].Hidden = true;
-            ShowColumn(band, "composition_type", getText(1059), false);
-            ShowColumn(band, "component", "Waste", false);
+            ShowColumn(band, "composition_type", getText(1059), true);
+            ShowColumn(band, "component", "Waste", true);
             UltraGridColumn column;
             bool co2 = SelectedGas == null || SelectedGas.Id == 1;
             ShowColumn(band, "amount_incinerated", "Amount incinerated [Gg]", true);

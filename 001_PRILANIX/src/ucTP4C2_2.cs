@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Drawing;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using MimeVex.Common.Events;
@@ -16,6 +17,22 @@ namespace PRILANIX
             : base(eventDistributor, "Waste", "4.C.2 Open Burning of Waste")
         {
             AddCalculationTypeBox();
+            grid.InitializeRow += grid_InitializeRow;
+        }
+
+        /// <summary>
+        /// The user's own rows (of the custom ids, as a new row is) are named in the grid; the seeded rows keep their names.
+        /// </summary>
+        private void grid_InitializeRow(object sender, InitializeRowEventArgs e)
+        {
+            if (!Equals(e.Row.Cells["waste_composition_type_id"].Value, CustomComponentConstants.WASTE_COMPOSITION_TYPE_CUSTOM_DEFAULT_ID))
+            {
+                foreach (string key in new string[] { "waste_composition_type", "waste_component" })
+                {
+                    e.Row.Cells[key].Activation = Activation.NoEdit;
+                    e.Row.Cells[key].Appearance.BackColor = Color.LightGray;
+                }
+            }
         }
 
         /// <summary>
@@ -39,8 +56,8 @@ namespace PRILANIX
         {
             foreach (string key in new string[] { "calc_type_id", "waste_composition_type_id", "waste_component_id" })
                 if (band.Columns.Exists(key)) band.Columns[key].Hidden = true;
-            ShowColumn(band, "waste_composition_type", getText(1059), false);
-            ShowColumn(band, "waste_component", "Waste", false);
+            ShowColumn(band, "waste_composition_type", getText(1059), true);
+            ShowColumn(band, "waste_component", "Waste", true);
             UltraGridColumn column;
             bool co2 = SelectedGas == null || SelectedGas.Id == 1;
             ShowColumn(band, "amount", "Amount burned [Gg]", true);

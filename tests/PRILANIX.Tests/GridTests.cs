@@ -220,6 +220,42 @@ namespace PRILANIX.Tests
         }
 
         [Fact]
+        public void AWasteNamedInTheNewOpenBurningRowIsComputedSavedAndReadBack()
+        {
+            FormWorksheets form = OpenWorksheet("grid-open-burning-named", "4.C.2", GasId.CO2, "worksheet_4C2_2");
+            try
+            {
+                Infragistics.Win.UltraWinTabControl.UltraTabControl tabs = FindView<Infragistics.Win.UltraWinTabControl.UltraTabControl>(form);
+                tabs.SelectedTab = tabs.Tabs["worksheet_4C2_2"];
+                Application.DoEvents();
+                UltraGrid grid = FindView<ucTP4C2_2>(form).Grid;
+                DataGridView view = (DataGridView)grid.Controls[0];
+                view.Focus();
+                // The new-row line below the seeded rows: a waste of the user's own, 5 Gg burned, its factors 0.5.
+                int line = view.RowCount - 1;
+                Type(view, line, "waste_composition_type", "Other");
+                Type(view, line, "waste_component", "Tyres");
+                Type(view, line, "amount", "5");
+                foreach (string key in new[] { "dm_content", "dm_c_fraction", "fossil_c_fraction", "factor" })
+                    Type(view, line, key, "0.5");
+                view.CurrentCell = view.Rows[line + 1].Cells[0];
+
+                // Computed on screen and by the model (5 * 0.5^4 * 44 / 12), stored and read back under its names.
+                IWorksheet ws = WSManager.CreateWSByName("worksheet_4C2_2");
+                DataRow saved = TestDatabase.Reload(ws, "worksheet_4C2_2").Select("waste_component = 'Tyres'").Single();
+                Assert.Equal("Other", saved["waste_composition_type"]);
+                Assert.Equal(5.0, (double)saved["amount"], 9);
+                UltraGridRow shown = grid.Rows.Cast<UltraGridRow>().Single(row => "Tyres".Equals(row.Cells["waste_component"].Value));
+                Assert.Equal(0.3125 * 44 / 12, System.Convert.ToDouble(shown.Cells["emissions"].Value), 9);
+                Assert.Equal(0.3125 * 44 / 12, ws.ComputeEmissions(2020, new System.Collections.ArrayList { "4.C.2" }, GasId.CO2).ToGg().Value, 9);
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
         public void AnAnimalAddedUnderARegionStaysShownWhenAnotherAnimalIsClicked()
         {
             FormWorksheets form = OpenWorksheet("grid-child-stays", "3.A.2.b", GasId.N2O, "worksheet_3A_calculations", () =>
