@@ -5,6 +5,9 @@ namespace PRILANIX
     /// </summary>
     public static class TableType
     {
-        public const int NATIONAL_CIRCUMSTANCES = 3;
+        /// <summary>
+        /// Table 2.3's sheet: A1 the inventory year, rows 2 to 4 the header.
+        /// </summary>
+        public const int NATIONAL_CIRCUMSTANCES = 4;
     }
 }

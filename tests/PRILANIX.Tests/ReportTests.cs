@@ -132,6 +132,39 @@ namespace PRILANIX.Tests
         }
 
         [Fact]
+        public void BackgroundReportIppu23Export()
+        {
+            CreateWithTwoSectors("report-background-23");
+            Save("worksheet_2B1", "2.B.1", GasId.CO2, new object[] { "amm_produced", 1000.0, "fuel_req", 1.0, "cc_factor", 1.0, "co_factor", 1.0 });
+            // Exported as FormReportCommon exports a tab: the handler's header, then the grid laid out for export
+            // without the grid's headers, from the handler's header row count on.
+            ICrateReportHandler handler = new BackgroundIPPUReportManager().Reports["backReport23"];
+            handler.InitializeDataSource();
+            handler.Reload();
+            UltraGrid grid = new UltraGrid();
+            grid.InitializeLayout += (o, e) => handler.InitializeLayout(e, "export");
+            grid.DataSource = handler.DataSource;
+            Workbook workbook = new Workbook();
+            Worksheet sheet = workbook.Worksheets.Add("Table 2.3");
+            handler.CreateHeader(sheet, Color.LightBlue, Color.Black);
+            UltraGridExcelExporter exporter = new UltraGridExcelExporter();
+            exporter.HeaderRowExporting += (o, e) => e.Cancel = true;
+            exporter.Export(grid, sheet, handler.HeaderRowsCount, 0);
+            string file = Path.Combine(Path.GetTempPath(), "prilanix-report-23.xls");
+            workbook.Save(file);
+
+            using (FileStream stream = File.OpenRead(file))
+            {
+                ISheet report = new HSSFWorkbook(stream).GetSheet("Table 2.3");
+                Assert.Equal(Program.Translator.getTextByID(481), report.GetRow(1).GetCell(0).StringCellValue);
+                Assert.Equal(Program.Translator.getTextByID(553), report.GetRow(3).GetCell(2).StringCellValue);
+                // The first data row, below the four header rows: 1000 t ammonia
+                Assert.StartsWith("2.B.1", report.GetRow(4).GetCell(0).StringCellValue.Trim());
+                Assert.Equal(1000.0, report.GetRow(4).GetCell(2).NumericCellValue, 9);
+            }
+        }
+
+        [Fact]
         public void SectoralReportWaste()
         {
             CreateWithTwoSectors("report-sectoral");
