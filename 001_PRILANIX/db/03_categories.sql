@@ -2590,6 +2590,13 @@ INSERT INTO report_category_ass (report_name, ipcc_code) VALUES ('br_ippu_28', '
 INSERT INTO report_category_ass (report_name, ipcc_code) VALUES ('br_ippu_29', '2.G.3.a');
 INSERT INTO report_category_ass (report_name, ipcc_code) VALUES ('br_ippu_29', '2.G.3.b');
 INSERT INTO report_category_ass (report_name, ipcc_code) VALUES ('br_ippu_29', '2.G.3.c');
+INSERT INTO report_category_ass (report_name, ipcc_code) VALUES ('br_ippu_210', '2.A.5');
+INSERT INTO report_category_ass (report_name, ipcc_code) VALUES ('br_ippu_210', '2.B.10');
+INSERT INTO report_category_ass (report_name, ipcc_code) VALUES ('br_ippu_210', '2.C.7');
+INSERT INTO report_category_ass (report_name, ipcc_code) VALUES ('br_ippu_210', '2.D.4');
+INSERT INTO report_category_ass (report_name, ipcc_code) VALUES ('br_ippu_210', '2.E.5');
+INSERT INTO report_category_ass (report_name, ipcc_code) VALUES ('br_ippu_210', '2.G.4');
+INSERT INTO report_category_ass (report_name, ipcc_code) VALUES ('br_ippu_210', '2.H.3');
 INSERT INTO report_category_ass (report_name, ipcc_code) VALUES ('br_ippu_211', '2.E.1');
 INSERT INTO report_category_ass (report_name, ipcc_code) VALUES ('br_ippu_211', '2.E.2');
 INSERT INTO report_category_ass (report_name, ipcc_code) VALUES ('br_ippu_211', '2.E.3');

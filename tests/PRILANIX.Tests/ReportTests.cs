@@ -165,6 +165,19 @@ namespace PRILANIX.Tests
         }
 
         [Fact]
+        public void BackgroundReportIppu210()
+        {
+            CreateWithTwoSectors("report-background-210");
+            // Other mineral industry: 10 * 0.5 = 5 Gg CO2
+            Save("worksheet_other", "2.A.5", GasId.CO2, new object[] { "source", "Other", "activity", 10.0, "activity_unit", "t", "ef_value", 0.5 });
+            ICrateReportHandler handler = new BackgroundIPPUReportManager().Reports["backReport210"];
+            handler.InitializeDataSource();
+            handler.Reload();
+
+            Assert.Equal(5.0, (double)Find(handler.DataSource, "ipcc_code", "2.A.5")["em_co2"], 9);
+        }
+
+        [Fact]
         public void SectoralReportWaste()
         {
             CreateWithTwoSectors("report-sectoral");
