@@ -391,8 +391,9 @@ namespace Infragistics.Win.UltraWinTabControl
             }
             UltraTab previous = selectedTab;
             selectedTab = tab;
-            PlaceSharedControls();
+            // The page takes the control's size first, so that the shared controls keep their distances from its edges.
             ShowPages();
+            PlaceSharedControls();
             CreatePage(tab);
             if (SelectedTabChanged != null) SelectedTabChanged(this, new SelectedTabChangedEventArgs(tab, previous));
             return true;

@@ -274,6 +274,38 @@ namespace PRILANIX.Tests
         }
 
         [Fact]
+        public void EnergyBackgroundExportStaysOnEveryTab()
+        {
+            // The report opened from the main window beside the worksheets window, then enlarged.
+            FormWorksheets worksheets = GridTests.OpenWorksheet("report-energy-background-resize", "1.A.1.a.i", GasId.CO2, "worksheet_1A");
+            FormReportEnergyBackground form = new FormReportEnergyBackground(Program.Translator);
+            try
+            {
+                form.Show();
+                Application.DoEvents();
+                UltraTabControl tab = (UltraTabControl)form.Controls.Find("tab", true)[0];
+                Button export = (Button)form.Controls.Find("btnExcel", true)[0];
+                int gap = export.Parent.ClientSize.Height - export.Bottom;
+                form.Size = new Size(form.Width + 400, form.Height + 300);
+                Application.DoEvents();
+                foreach (string key in new[] { "ebt2", "ebt5", "ebt1" })
+                {
+                    tab.SelectedTab = tab.Tabs[key];
+                    Application.DoEvents();
+
+                    // At the bottom of the page, as far from its edge as on the first tab at the first size
+                    Assert.Same(tab.SelectedTab.TabPage, export.Parent);
+                    Assert.Equal(gap, export.Parent.ClientSize.Height - export.Bottom);
+                }
+            }
+            finally
+            {
+                form.Close();
+                worksheets.Close();
+            }
+        }
+
+        [Fact]
         public void ReferenceApproachCompared()
         {
             CreateWithTwoSectors("report-reference-approach");
