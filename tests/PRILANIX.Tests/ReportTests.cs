@@ -132,6 +132,52 @@ namespace PRILANIX.Tests
         }
 
         [Fact]
+        public void BackgroundReportIppu23Export()
+        {
+            CreateWithTwoSectors("report-background-23");
+            Save("worksheet_2B1", "2.B.1", GasId.CO2, new object[] { "amm_produced", 1000.0, "fuel_req", 1.0, "cc_factor", 1.0, "co_factor", 1.0 });
+            // Exported as FormReportCommon exports a tab: the handler's header, then the grid laid out for export
+            // without the grid's headers, from the handler's header row count on.
+            ICrateReportHandler handler = new BackgroundIPPUReportManager().Reports["backReport23"];
+            handler.InitializeDataSource();
+            handler.Reload();
+            UltraGrid grid = new UltraGrid();
+            grid.InitializeLayout += (o, e) => handler.InitializeLayout(e, "export");
+            grid.DataSource = handler.DataSource;
+            Workbook workbook = new Workbook();
+            Worksheet sheet = workbook.Worksheets.Add("Table 2.3");
+            handler.CreateHeader(sheet, Color.LightBlue, Color.Black);
+            UltraGridExcelExporter exporter = new UltraGridExcelExporter();
+            exporter.HeaderRowExporting += (o, e) => e.Cancel = true;
+            exporter.Export(grid, sheet, handler.HeaderRowsCount, 0);
+            string file = Path.Combine(Path.GetTempPath(), "prilanix-report-23.xls");
+            workbook.Save(file);
+
+            using (FileStream stream = File.OpenRead(file))
+            {
+                ISheet report = new HSSFWorkbook(stream).GetSheet("Table 2.3");
+                Assert.Equal(Program.Translator.getTextByID(481), report.GetRow(1).GetCell(0).StringCellValue);
+                Assert.Equal(Program.Translator.getTextByID(553), report.GetRow(3).GetCell(2).StringCellValue);
+                // The first data row, below the four header rows: 1000 t ammonia
+                Assert.StartsWith("2.B.1", report.GetRow(4).GetCell(0).StringCellValue.Trim());
+                Assert.Equal(1000.0, report.GetRow(4).GetCell(2).NumericCellValue, 9);
+            }
+        }
+
+        [Fact]
+        public void BackgroundReportIppu210()
+        {
+            CreateWithTwoSectors("report-background-210");
+            // Other mineral industry: 10 * 0.5 = 5 Gg CO2
+            Save("worksheet_other", "2.A.5", GasId.CO2, new object[] { "source", "Other", "activity", 10.0, "activity_unit", "t", "ef_value", 0.5 });
+            ICrateReportHandler handler = new BackgroundIPPUReportManager().Reports["backReport210"];
+            handler.InitializeDataSource();
+            handler.Reload();
+
+            Assert.Equal(5.0, (double)Find(handler.DataSource, "ipcc_code", "2.A.5")["em_co2"], 9);
+        }
+
+        [Fact]
         public void SectoralReportWaste()
         {
             CreateWithTwoSectors("report-sectoral");
@@ -218,6 +264,38 @@ namespace PRILANIX.Tests
                     // The columns headed by their groups only (fuel, production, imports, ...) have an empty header
                     IRow header = new HSSFWorkbook(stream).GetSheet("1.5").GetRow(2);
                     Assert.Equal(new[] { "", "", "", "", "", "", "", "", "TJ" }, header.Cells.GetRange(0, 9).ConvertAll(c => c.StringCellValue));
+                }
+            }
+            finally
+            {
+                form.Close();
+                worksheets.Close();
+            }
+        }
+
+        [Fact]
+        public void EnergyBackgroundExportStaysOnEveryTab()
+        {
+            // The report opened from the main window beside the worksheets window, then enlarged.
+            FormWorksheets worksheets = GridTests.OpenWorksheet("report-energy-background-resize", "1.A.1.a.i", GasId.CO2, "worksheet_1A");
+            FormReportEnergyBackground form = new FormReportEnergyBackground(Program.Translator);
+            try
+            {
+                form.Show();
+                Application.DoEvents();
+                UltraTabControl tab = (UltraTabControl)form.Controls.Find("tab", true)[0];
+                Button export = (Button)form.Controls.Find("btnExcel", true)[0];
+                int gap = export.Parent.ClientSize.Height - export.Bottom;
+                form.Size = new Size(form.Width + 400, form.Height + 300);
+                Application.DoEvents();
+                foreach (string key in new[] { "ebt2", "ebt5", "ebt1" })
+                {
+                    tab.SelectedTab = tab.Tabs[key];
+                    Application.DoEvents();
+
+                    // At the bottom of the page, as far from its edge as on the first tab at the first size
+                    Assert.Same(tab.SelectedTab.TabPage, export.Parent);
+                    Assert.Equal(gap, export.Parent.ClientSize.Height - export.Bottom);
                 }
             }
             finally
