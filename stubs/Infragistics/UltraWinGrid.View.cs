@@ -126,7 +126,7 @@ namespace Infragistics.Win.UltraWinGrid
             };
             view.ColumnWidthChanged += (sender, e) => SyncSummaryWidths();
             view.ClientSizeChanged += (sender, e) => FitColumns();
-            view.Scroll += (sender, e) => summaryView.HorizontalScrollingOffset = view.HorizontalScrollingOffset;
+            view.Scroll += (sender, e) => SyncSummaryWidths();
             view.CellMouseEnter += (sender, e) => RaiseElement(true, e.RowIndex, e.ColumnIndex);
             view.CellMouseLeave += (sender, e) => RaiseElement(false, e.RowIndex, e.ColumnIndex);
         }
@@ -439,8 +439,12 @@ namespace Infragistics.Win.UltraWinGrid
             summaryView.RowHeadersVisible = view.RowHeadersVisible;
             summaryView.RowHeadersWidth = view.RowHeadersWidth;
             summaryView.ClearSelection();
+            // Mono's view scrolls by whole columns (and one without scroll bars not at all): the summaries leave out the columns scrolled out of sight.
             for (int i = 0; i < view.Columns.Count && i < summaryView.Columns.Count; i++)
+            {
                 summaryView.Columns[i].Width = view.Columns[i].Width;
+                summaryView.Columns[i].Visible = view.GetColumnDisplayRectangle(i, false).Width > 0;
+            }
         }
 
         /// <summary>The size that shows the headers and every row, each column at its own width (a fitted column's is its weight, the room of the scroll bar kept).</summary>
