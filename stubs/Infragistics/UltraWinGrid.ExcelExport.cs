@@ -50,7 +50,7 @@ namespace Infragistics.Win.UltraWinGrid.ExcelExport
 
     /// <summary>
     /// Writes a grid into a worksheet: group captions and column headers (unless HeaderRowExporting cancels them),
-    /// then one worksheet row per visible grid row, with the cell values and the columns' number formats, and a row of summaries.
+    /// then one worksheet row per visible grid row (and group-by row), with the cell values and the columns' number formats, and a row of summaries.
     /// </summary>
     public class UltraGridExcelExporter : Component
     {
@@ -98,13 +98,19 @@ namespace Infragistics.Win.UltraWinGrid.ExcelExport
                     row++;
                 }
 
-                foreach (UltraGridRow gridRow in grid.Rows)
+                foreach (UltraGridRow gridRow in grid.Rows.GetRowsWithGroupByRows())
                 {
-                    if (gridRow.Hidden || gridRow.IsFilteredOut) continue;
+                    if (gridRow.Hidden) continue;
+                    // A group-by row: its description in the first column, its rows' summaries under their columns.
+                    UltraGridGroupByRow group = gridRow as UltraGridGroupByRow;
                     for (int c = 0; c < columns.Count; c++)
                     {
                         WorksheetCell cell = worksheet.Rows[row].Cells[startColumn + c];
-                        cell.Value = ExcelValue(gridRow.Cells[columns[c].Key].Value);
+                        SummarySettings summary = group == null ? null : group.SummaryAt(columns[c]);
+                        if (group == null)
+                            cell.Value = ExcelValue(gridRow.Cells[columns[c].Key].Value);
+                        else
+                            cell.Value = c == 0 ? group.Description : summary == null ? null : ExcelValue(summary.GetValue(grid.Rows, group.GroupedRows));
                         cell.CellFormat.TopBorderStyle = CellBorderLineStyle.Thin;
                         cell.CellFormat.BottomBorderStyle = CellBorderLineStyle.Thin;
                         cell.CellFormat.LeftBorderStyle = CellBorderLineStyle.Thin;

@@ -649,10 +649,10 @@ namespace Infragistics.Win.UltraWinGrid
         public string Formula { get; internal set; }
         public SummaryDisplayAreas SummaryDisplayArea { get; set; }
 
-        /// <summary>The summary of the given rows (filtered-out rows are left out).</summary>
-        internal object GetValue(RowsCollection rows)
+        /// <summary>The summary of the given rows (filtered-out rows are left out), or of only some of them (a group's).</summary>
+        internal object GetValue(RowsCollection rows, IEnumerable<UltraGridRow> only = null)
         {
-            var visible = new List<UltraGridRow>(rows.GetFilteredInNonGroupByRows());
+            var visible = new List<UltraGridRow>(only ?? rows.GetFilteredInNonGroupByRows());
             switch (SummaryType)
             {
                 case SummaryType.Custom:
@@ -686,9 +686,9 @@ namespace Infragistics.Win.UltraWinGrid
         }
 
         /// <summary>The summary text as shown: DisplayFormat applied to the value.</summary>
-        internal string GetText(RowsCollection rows)
+        internal string GetText(RowsCollection rows, IEnumerable<UltraGridRow> only = null)
         {
-            object value = GetValue(rows);
+            object value = GetValue(rows, only);
             string format = DisplayFormat ?? "{0}";
             if (SourceColumn != null && !string.IsNullOrEmpty(SourceColumn.Format) && format == "{0}")
                 format = "{0:" + SourceColumn.Format + "}";
@@ -981,6 +981,8 @@ namespace Infragistics.Win.UltraWinGrid
 
         public int Count { get { return sorted.Count; } }
 
+        internal UltraGridColumn GroupByColumn { get; private set; }
+
         public UltraGridColumn Add(string key, bool descending)
         {
             return Add(Band.Columns[key], descending, false);
@@ -991,9 +993,11 @@ namespace Infragistics.Win.UltraWinGrid
             return Add(column, descending, false);
         }
 
-        /// <summary>Sorts by the column; group-by is shown as a sort.</summary>
+        /// <summary>Sorts by the column; a group-by column also puts a group-by row over each run of its values (see RowsCollection).</summary>
         public UltraGridColumn Add(UltraGridColumn column, bool descending, bool groupBy)
         {
+            if (groupBy)
+                GroupByColumn = column;
             column.SortIndicator = descending ? SortIndicator.Descending : SortIndicator.Ascending;
             return column;
         }

@@ -78,6 +78,23 @@ namespace Infragistics.Win.UltraWinGrid
             return rows.FindAll(r => !r.IsFilteredOut).ToArray();
         }
 
+        /// <summary>The filtered-in rows; with a group-by column, each run of one of its values under a group-by row.</summary>
+        internal List<UltraGridRow> GetRowsWithGroupByRows()
+        {
+            var shown = new List<UltraGridRow>();
+            UltraGridColumn column = Band.SortedColumns.GroupByColumn;
+            UltraGridGroupByRow group = null;
+            foreach (UltraGridRow row in GetFilteredInNonGroupByRows())
+            {
+                if (column != null && (group == null || !Equals(group.Value, row.GetCellValue(column))))
+                    shown.Add(group = new UltraGridGroupByRow(this, row.GetCellValue(column)));
+                if (group != null)
+                    group.GroupedRows.Add(row);
+                shown.Add(row);
+            }
+            return shown;
+        }
+
         public void Refresh(RefreshRow action)
         {
             Refresh(action, false);
@@ -567,6 +584,29 @@ namespace Infragistics.Win.UltraWinGrid
         }
 
         public object Value { get; private set; }
+
+        internal readonly List<UltraGridRow> GroupedRows = new List<UltraGridRow>();
+
+        /// <summary>The layout's GroupByRowDescriptionMask with [value] and [count] filled in.</summary>
+        internal string Description
+        {
+            get
+            {
+                string mask = Band.Layout.Override.GroupByRowDescriptionMask ?? "[value]";
+                return mask.Replace("[value]", Convert.ToString(Value)).Replace("[count]", GroupedRows.Count.ToString(CultureInfo.CurrentCulture));
+            }
+        }
+
+        /// <summary>The summary the row shows under the column (one shown InGroupByRows), or null.</summary>
+        internal SummarySettings SummaryAt(UltraGridColumn column)
+        {
+            foreach (SummarySettings summary in Band.Summaries)
+            {
+                if ((summary.SummaryPositionColumn ?? summary.SourceColumn) == column && (summary.SummaryDisplayArea & SummaryDisplayAreas.InGroupByRows) != 0)
+                    return summary;
+            }
+            return null;
+        }
     }
 
     public class SelectedRowsCollection : IEnumerable

@@ -234,7 +234,7 @@ namespace Infragistics.Win.UltraWinGrid
 
         private void AddShownRows(RowsCollection rows, UltraGridRow skip = null)
         {
-            foreach (UltraGridRow row in rows.GetFilteredInNonGroupByRows())
+            foreach (UltraGridRow row in rows.GetRowsWithGroupByRows())
             {
                 if (row.Hidden || row == skip)
                     continue;
@@ -357,6 +357,9 @@ namespace Infragistics.Win.UltraWinGrid
                 // While a row edits, lines are only added below it (a child row committed by the click into it, its add line).
                 if (view.RowCount != count && view.ColumnCount > 0 && (idle || (count > view.RowCount && !view.CurrentRow.IsNewRow)))
                     view.RowCount = count;
+                // Nothing edits a group-by row (nor adds a row there).
+                for (int i = 0; Rows.Band.SortedColumns.GroupByColumn != null && i < shownRows.Count && i < view.RowCount; i++)
+                    view.Rows[i].ReadOnly = shownRows[i] is UltraGridGroupByRow;
                 SyncCurrentCell();
                 // The view shows as selected only the rows the grid holds selected (not its own current row after a rebind).
                 foreach (DataGridViewRow r in view.SelectedRows)
@@ -491,11 +494,23 @@ namespace Infragistics.Win.UltraWinGrid
 
         #region Showing cells
 
+        private UltraGridGroupByRow GroupByRowAt(int rowIndex)
+        {
+            return rowIndex >= 0 && rowIndex < shownRows.Count ? shownRows[rowIndex] as UltraGridGroupByRow : null;
+        }
+
         private void View_CellValueNeeded(object sender, DataGridViewCellValueEventArgs e)
         {
             UltraGridCell cell = CellAt(e.RowIndex, e.ColumnIndex);
             if (cell == null)
+            {
+                // A group-by row shows its description in the first column and its rows' summaries under their columns.
+                UltraGridGroupByRow group = GroupByRowAt(e.RowIndex);
+                SummarySettings summary = group == null ? null : group.SummaryAt(shownColumns[e.ColumnIndex]);
+                if (group != null)
+                    e.Value = e.ColumnIndex == 0 ? group.Description : summary == null ? null : summary.GetText(group.ParentCollection, group.GroupedRows);
                 return;
+            }
             if (cell.Column.Style == ColumnStyle.Button)
             {
                 e.Value = cell.Column.Header.Caption;
@@ -518,6 +533,16 @@ namespace Infragistics.Win.UltraWinGrid
             {
                 if (e.RowIndex >= 0 && e.RowIndex < shownRows.Count && (shownRows[e.RowIndex].ListObject != null || shownColumns[e.ColumnIndex].Band != shownRows[e.RowIndex].Band))
                     e.CellStyle.BackColor = SystemColors.Control;
+                UltraGridGroupByRow group = GroupByRowAt(e.RowIndex);
+                if (group == null)
+                    return;
+                Appearance appearance = group.SummaryAt(shownColumns[e.ColumnIndex]) != null ? DisplayLayout.Override.GroupBySummaryValueAppearance : DisplayLayout.Override.GroupByRowAppearance;
+                e.CellStyle.BackColor = appearance.BackColor.IsEmpty ? SystemColors.Control : appearance.BackColor;
+                e.CellStyle.SelectionBackColor = e.CellStyle.BackColor;
+                if (!appearance.ForeColor.IsEmpty)
+                    e.CellStyle.ForeColor = appearance.ForeColor;
+                e.CellStyle.SelectionForeColor = e.CellStyle.ForeColor;
+                e.CellStyle.Alignment = e.ColumnIndex > 0 && DisplayLayout.Override.SummaryValueAppearance.TextHAlign == HAlign.Right ? DataGridViewContentAlignment.MiddleRight : DataGridViewContentAlignment.MiddleLeft;
                 return;
             }
             // The view draws a "&" of a text as a mnemonic prefix; the editor takes the text as it is.
@@ -571,6 +596,22 @@ namespace Infragistics.Win.UltraWinGrid
                 if (!header.ForeColor.IsEmpty)
                     e.CellStyle.ForeColor = header.ForeColor;
                 e.Paint(e.ClipBounds, DataGridViewPaintParts.All & ~DataGridViewPaintParts.Background);
+                e.Handled = true;
+                return;
+            }
+            UltraGridGroupByRow group = GroupByRowAt(e.RowIndex);
+            if (group != null && group.SummaryAt(shownColumns[e.ColumnIndex]) == null)
+            {
+                // A group-by row's description runs on over the cells beside it that show no summary.
+                int left = e.CellBounds.Left;
+                for (int i = 0; i < e.ColumnIndex; i++)
+                    left -= view.Columns[i].Width;
+                e.Paint(e.ClipBounds, DataGridViewPaintParts.All & ~DataGridViewPaintParts.ContentForeground);
+                Region clip = e.Graphics.Clip;
+                e.Graphics.IntersectClip(e.CellBounds);
+                TextRenderer.DrawText(e.Graphics, group.Description, e.CellStyle.Font, new Rectangle(left + 2, e.CellBounds.Top, e.CellBounds.Right - left, e.CellBounds.Height),
+                    e.CellStyle.ForeColor, TextFormatFlags.Left | TextFormatFlags.VerticalCenter | TextFormatFlags.NoPrefix | TextFormatFlags.SingleLine);
+                e.Graphics.Clip = clip;
                 e.Handled = true;
                 return;
             }

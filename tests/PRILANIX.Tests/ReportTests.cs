@@ -228,6 +228,67 @@ namespace PRILANIX.Tests
         }
 
         [Fact]
+        public void EnergyBackgroundReferenceApproachFuelTypeSubtotals()
+        {
+            FormWorksheets worksheets = GridTests.OpenWorksheet("report-energy-background-15-groups", "1.A.1.a.i", GasId.CO2, "worksheet_1A");
+            ReferenceApproachData data = new ReferenceApproachData();
+            data.InitializeInventoryData(SharedItems.Instance.CurrentInventory, SharedItems.Instance.Country);
+            data.FillData(SharedItems.Instance.CurrentInventory, SharedItems.Instance.Country);
+            // Crude oil and gas/diesel oil are liquid fuels, anthracite a solid one.
+            foreach (var entry in new[] { ((short)1, "prod", 1100.0), ((short)10, "import", 250.0), ((short)23, "import", 100.0) })
+            {
+                DataRow fuel = data.DataTable.Select().First(r => r["fuel"].Equals(Managers.MngFuel.GetItem(entry.Item1)));
+                fuel[entry.Item2] = entry.Item3;
+                fuel["fraction_oxidised"] = 1.0;
+            }
+            data.SaveData();
+            FormReportEnergyBackground form = new FormReportEnergyBackground(Program.Translator);
+            try
+            {
+                form.Show();
+                UltraTabControl tab = (UltraTabControl)form.Controls.Find("tab", true)[0];
+                tab.SelectedTab = tab.Tabs["ebt5"];
+                UltraGrid grid = (UltraGrid)form.Controls.Find("grid15", true)[0];
+                Application.DoEvents();
+
+                // Liquid: 1100 Gg * 42.3 + 250 Gg * 43 = 57280 TJ, * 20 and 20.2 t C/TJ = 1147.75 Gg C = 4208.417 Gg CO2;
+                // solid: 100 Gg * 26.7 = 2670 TJ, * 26.8 t C/TJ = 71.556 Gg C = 262.372 Gg CO2.
+                // On screen the group rows come in the order of the fuel types' ids, each over its rows.
+                DataGridView view = (DataGridView)grid.Controls[0];
+                int liquid = Enumerable.Range(0, view.RowCount).First(i => "Liquid Fuels: 22 item(s)".Equals(view.Rows[i].Cells[0].Value));
+                int solid = Enumerable.Range(0, view.RowCount).First(i => "Solid Fuels: 15 item(s)".Equals(view.Rows[i].Cells[0].Value));
+                Assert.Equal(new[] { 0, 23 }, new[] { liquid, solid });
+                string[] texts = view.Rows[liquid].Cells.Cast<DataGridViewCell>().Select(c => System.Convert.ToString(c.Value)).ToArray();
+                Assert.Contains("57,280", texts);
+                Assert.Contains("1,147.75", texts);
+                Assert.Contains("4,208.41667", texts);
+
+                // The export writes the same group rows with their subtotals.
+                Workbook workbook = new Workbook();
+                new UltraGridExcelExporter().Export(grid, workbook.Worksheets.Add("1.5"), 1, 0);
+                string file = Path.Combine(Path.GetTempPath(), "prilanix-table15-groups.xls");
+                workbook.Save(file);
+                using (FileStream stream = File.OpenRead(file))
+                {
+                    ISheet sheet = new HSSFWorkbook(stream).GetSheet("1.5");
+                    IRow liquidRow = sheet.GetRow(3), solidRow = sheet.GetRow(3 + 23);
+                    Assert.Equal("Liquid Fuels: 22 item(s)", liquidRow.GetCell(0).StringCellValue);
+                    Assert.Equal("Solid Fuels: 15 item(s)", solidRow.GetCell(0).StringCellValue);
+                    double[] numbers(IRow r) => r.Cells.Where(c => c.CellType == CellType.Numeric).Select(c => c.NumericCellValue).ToArray();
+                    Assert.Contains(57280.0, numbers(liquidRow));
+                    Assert.Contains(numbers(liquidRow), n => System.Math.Abs(n - 1147.75 * 44 / 12) < 1e-6);
+                    Assert.Contains(2670.0, numbers(solidRow));
+                    Assert.Contains(numbers(solidRow), n => System.Math.Abs(n - 71.556 * 44 / 12) < 1e-6);
+                }
+            }
+            finally
+            {
+                form.Close();
+                worksheets.Close();
+            }
+        }
+
+        [Fact]
         public void ReferenceApproachCompared()
         {
             CreateWithTwoSectors("report-reference-approach");
