@@ -899,6 +899,9 @@ namespace Infragistics.Win.UltraWinGrid
             if (cell == null || e.Button != MouseButtons.Left)
                 return;
             RaiseClickCell(cell);
+            // An add row the click committed moves the lines below it: they are shown again before the clicked cell edits.
+            if (syncPending)
+                SyncView();
             // A click into a cell edits it, unless the grid selects rows or cells on a click.
             CellClickAction action = DisplayLayout.Override.CellClickAction;
             if (action != CellClickAction.RowSelect && action != CellClickAction.CellSelect && cell == ActiveCell && !view.IsCurrentCellInEditMode)

@@ -258,6 +258,56 @@ namespace PRILANIX.Tests
         }
 
         [Fact]
+        public void AClickThatCommitsAPendingManureSystemEditsTheClickedAnimal()
+        {
+            var livestock = new List<int>();
+            FormWorksheets form = OpenWorksheet("grid-click-commits", "3.A.1.a.i", GasId.CH4, "worksheet_3A_calculations", () =>
+            {
+                // Region North with Cows A (30) and Cows B (45) under it, Dry lot in use.
+                string country = SharedItems.Instance.Country.Code;
+                int inventory = SharedItems.Instance.CurrentInventory.InventoryId;
+                TestDatabase.Insert("INSERT INTO custom_mms (country_code, system, default_id, selected) VALUES (?, 'Dry lot', 4, 1)", country);
+                int region = TestDatabase.Insert("INSERT INTO custom_regions (custom_region, country_code, temperature) VALUES ('North', ?, 18)", country);
+                int row = TestDatabase.Insert("INSERT INTO worksheet_3A_regions (inventory_id, country_code, ipcc_code, custom_region_id) VALUES (?, ?, '3.A.1.a.i', ?)", inventory, country, region);
+                foreach (string name in new[] { "Cows A", "Cows B" })
+                {
+                    int type = TestDatabase.Insert("INSERT INTO livestock_type (country_code, livestock_category_id, livestock_type) VALUES (?, 1, ?)", country, name);
+                    livestock.Add(TestDatabase.Insert("INSERT INTO livestock (livestock_type_id, inventory_id, country_code, livestock_category_id, amount, mass, excretion_rate) VALUES (?, ?, ?, 1, 100, 600, 0.5)",
+                        type, inventory, country));
+                    TestDatabase.Insert("INSERT INTO worksheet_3A_animals (ws3A_region_id, livestock_id, livestock_amount) VALUES (?, ?, ?)", row, livestock[livestock.Count - 1], name == "Cows A" ? 30 : 45);
+                }
+            });
+            try
+            {
+                UltraGrid grid = FindView<ucTP3ACalculations>(form).Grid;
+                DataGridView view = (DataGridView)grid.Controls[0];
+                view.Focus();
+                // North, its animal line, Cows A, Cows A's MMS line, Cows B: Dry lot and 0 typed into the MMS line, the 0 still edited.
+                Type(view, 3, "custom_mms_id", "Dry lot");
+                Type(view, 3, "fract_manure", "0");
+                view.BeginEdit(true);
+                int amount = Enumerable.Range(0, view.ColumnCount).First(i => view.Columns[i].HeaderText.Contains("Number of animals"));
+                // A click on Cows B's number commits the MMS row, and 50 typed goes to Cows B.
+                view.CurrentCell = view.Rows[4].Cells[amount];
+                Raise(view, "OnCellMouseClick", new DataGridViewCellMouseEventArgs(amount, 4, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+                view.EditingControl.Text = "50";
+                view.NotifyCurrentCellDirty(true);
+                view.CurrentCell = view.Rows[0].Cells[0];
+                Application.DoEvents();
+
+                var animals = new DataTable();
+                var ws = (ws3ACalculations)WSManager.CreateWSByName("worksheet_3A_calculations");
+                ws.InitializeAnimalsTable(animals);
+                ws.FillAnimalsData(animals, (id, count) => { });
+                Assert.Equal(50.0, System.Convert.ToDouble(animals.Select("livestock_id = " + livestock[1])[0]["livestock_amount"]), 9);
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
         public void ANewRowMadeByDownIsDroppedByEscape()
         {
             FormWorksheets form = OpenWorksheet("grid-escape", "2.A.1", GasId.CO2, "worksheet_2A1");
