@@ -356,7 +356,12 @@ namespace Infragistics.Win.UltraWinGrid
                 int count = shownRows.Count + (view.AllowUserToAddRows ? 1 : 0);
                 // While a row edits, lines are only added below it (a child row committed by the click into it, its add line).
                 if (view.RowCount != count && view.ColumnCount > 0 && (idle || (count > view.RowCount && !view.CurrentRow.IsNewRow)))
+                {
                     view.RowCount = count;
+                    // Mono's view keeps the address of a current line removed from below it (the first Up then only mends it).
+                    if (view.CurrentCell != null && view.CurrentCellAddress.Y >= view.RowCount)
+                        view.CurrentCell = view.Rows[view.CurrentCell.RowIndex].Cells[view.CurrentCell.ColumnIndex];
+                }
                 SyncCurrentCell();
                 // The view shows as selected only the rows the grid holds selected (not its own current row after a rebind).
                 foreach (DataGridViewRow r in view.SelectedRows)

@@ -334,6 +334,28 @@ namespace PRILANIX.Tests
         }
 
         [Fact]
+        public void AfterEscapeDropsANewRowTheFirstUpMovesToTheRowAbove()
+        {
+            FormWorksheets form = OpenWorksheet("grid-escape-up", "2.A.1", GasId.CO2, "worksheet_2A1");
+            try
+            {
+                DataGridView view = (DataGridView)FindView<ucTP2A1>(form).Grid.Controls[0];
+                view.Focus();
+                Type(view, 0, "cement_type", "Grey");
+                view.CurrentCell = view.Rows[1].Cells[view.CurrentCell.ColumnIndex];
+                Application.DoEvents();
+                Press(view, Keys.Escape);
+
+                Raise(view, "OnKeyDown", new KeyEventArgs(Keys.Up));
+                Assert.Equal(0, view.CurrentCell.RowIndex);
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
         public void AfterEscapeInACellTheKeysGoToTheGridAgain()
         {
             FormWorksheets form = OpenWorksheet("grid-escape-keys", "2.A.1", GasId.CO2, "worksheet_2A1");
