@@ -356,7 +356,12 @@ namespace Infragistics.Win.UltraWinGrid
                 int count = shownRows.Count + (view.AllowUserToAddRows ? 1 : 0);
                 // While a row edits, lines are only added below it (a child row committed by the click into it, its add line).
                 if (view.RowCount != count && view.ColumnCount > 0 && (idle || (count > view.RowCount && !view.CurrentRow.IsNewRow)))
+                {
                     view.RowCount = count;
+                    // Mono's view keeps the address of a current line removed from below it (the first Up then only mends it).
+                    if (view.CurrentCell != null && view.CurrentCellAddress.Y >= view.RowCount)
+                        view.CurrentCell = view.Rows[view.CurrentCell.RowIndex].Cells[view.CurrentCell.ColumnIndex];
+                }
                 // Nothing edits a group-by row (nor adds a row there).
                 for (int i = 0; Rows.Band.SortedColumns.GroupByColumn != null && i < shownRows.Count && i < view.RowCount; i++)
                     view.Rows[i].ReadOnly = shownRows[i] is UltraGridGroupByRow;
@@ -944,6 +949,9 @@ namespace Infragistics.Win.UltraWinGrid
             if (cell == null || e.Button != MouseButtons.Left)
                 return;
             RaiseClickCell(cell);
+            // An add row the click committed moves the lines below it: they are shown again before the clicked cell edits.
+            if (syncPending)
+                SyncView();
             // A click into a cell edits it, unless the grid selects rows or cells on a click.
             CellClickAction action = DisplayLayout.Override.CellClickAction;
             if (action != CellClickAction.RowSelect && action != CellClickAction.CellSelect && cell == ActiveCell && !view.IsCurrentCellInEditMode)
