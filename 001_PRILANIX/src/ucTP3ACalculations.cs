@@ -1712,7 +1712,7 @@ namespace PRILANIX
                 if (row.Band == Grid.DisplayLayout.Bands[REL_REGION_ANIMAL])
                 {
                     key = Convert.ToInt32(row.Cells[COL_LIVESTOCK_ID].Value);
-                    value = Convert.ToInt32(row.Cells[COL_AMOUNT].Value);
+                    value = Utilities.Convert2Int32OrDefault(row.Cells[COL_AMOUNT].Value, 0);
 
                     if (!dictCandidate2Delete.ContainsKey(key))
                         dictCandidate2Delete.Add(key, 0);

@@ -260,6 +260,8 @@ namespace PRILANIX
                 ShrItems.CurrentInventory.InventoryId, ShrItems.Country.Code, ShrItems.IpccCategory.IpccCode,
                 row[COL_CUSTOM_REGION_ID], row[COL_DOCUMENTATION]);
             row[COL_RECORD_ID] = SqlParams.Identity(CmdExecutor, CmdFactory, "worksheet_3A_regions");
+            // Stored: a delete of the row reads its record id from the original values.
+            row.AcceptChanges();
         }
 
         public void ModifyRegionRow(DataRow row)
@@ -282,6 +284,8 @@ namespace PRILANIX
             initializeTable(table, COL_RECORD_ID, typeof(int), COL_WS3A_REGION_ID, typeof(int),
                 COL_LIVESTOCK_ID, typeof(int), COL_AMOUNT, typeof(int), COL_ANIMAL_MASS, typeof(double),
                 COL_EXCRETION_RATE, typeof(double), COL_DOCUMENTATION, typeof(string));
+            // An animal row is stored only with its animal; the grid refuses a row without one.
+            table.Columns[COL_LIVESTOCK_ID].AllowDBNull = false;
         }
 
         /// <summary>
@@ -296,9 +300,12 @@ namespace PRILANIX
                  "WHERE r.inventory_id = ? AND r.country_code = ? AND r.ipcc_code = ? ORDER BY a.record_id",
                 rd =>
                 {
+                    // A row without its animal (stored before such rows were refused) is left out.
+                    if (rd["livestock_id"] == DBNull.Value)
+                        return;
                     table.Rows.Add(rd["record_id"], rd["ws3A_region_id"], rd["livestock_id"], rd["livestock_amount"],
                         rd["mass"], rd["excretion_rate"], rd["documentation"]);
-                    if (livestockAmount != null && rd["livestock_id"] != DBNull.Value)
+                    if (livestockAmount != null)
                         livestockAmount(Convert.ToInt32(rd["livestock_id"]), Utilities.Convert2Int32OrDefault(rd["livestock_amount"], 0));
                 },
                 ShrItems.CurrentInventory.InventoryId, ShrItems.Country.Code, ShrItems.IpccCategory.IpccCode);
@@ -310,6 +317,8 @@ namespace PRILANIX
             SqlParams.Execute(CmdExecutor, CmdFactory, "INSERT INTO worksheet_3A_animals (ws3A_region_id, livestock_id, livestock_amount, documentation) VALUES (?, ?, ?, ?)",
                 row[COL_WS3A_REGION_ID], row[COL_LIVESTOCK_ID], row[COL_AMOUNT], row[COL_DOCUMENTATION]);
             row[COL_RECORD_ID] = SqlParams.Identity(CmdExecutor, CmdFactory, "worksheet_3A_animals");
+            // Stored: a delete of the row reads its record id from the original values.
+            row.AcceptChanges();
         }
 
         public void ModifyAnimalRow(DataRow row)
@@ -356,6 +365,8 @@ namespace PRILANIX
                 row[COL_ANIMAL_ID], row[COL_CUSTOM_MMS_ID], row[COL_FRACT_MANURE], row[COL_FRACT_LOSS],
                 row[COL_N_BEDDING_MS], row[COL_DOCUMENTATION]);
             row[COL_RECORD_ID] = SqlParams.Identity(CmdExecutor, CmdFactory, "worksheet_3A_mms");
+            // Stored: a delete of the row reads its record id from the original values.
+            row.AcceptChanges();
         }
 
         public void ModifyMMSRow(DataRow row)

@@ -258,6 +258,46 @@ namespace PRILANIX.Tests
         }
 
         [Fact]
+        public void AnAnimalRowIsStoredOnlyWithItsAnimalAndADeleteRemovesIt()
+        {
+            FormWorksheets form = OpenWorksheet("grid-child-without-key", "3.A.2.c", GasId.N2O, "worksheet_3A_calculations", () =>
+            {
+                // Region North stored, Sheep A kept in the inventory.
+                string country = SharedItems.Instance.Country.Code;
+                int inventory = SharedItems.Instance.CurrentInventory.InventoryId;
+                int region = TestDatabase.Insert("INSERT INTO custom_regions (custom_region, country_code, temperature) VALUES ('North', ?, 12)", country);
+                TestDatabase.Insert("INSERT INTO worksheet_3A_regions (inventory_id, country_code, ipcc_code, custom_region_id) VALUES (?, ?, '3.A.2.c', ?)", inventory, country, region);
+                int type = TestDatabase.Insert("INSERT INTO livestock_type (country_code, livestock_category_id, livestock_type) VALUES (?, 4, 'Sheep A')", country);
+                TestDatabase.Insert("INSERT INTO livestock (livestock_type_id, inventory_id, country_code, livestock_category_id, amount, mass, excretion_rate) VALUES (?, ?, ?, 4, 1000, 40, 0.5)",
+                    type, inventory, country);
+            });
+            try
+            {
+                UltraGrid grid = FindView<ucTP3ACalculations>(form).Grid;
+                DataGridView view = (DataGridView)grid.Controls[0];
+                view.Focus();
+                // North and its animal line: Sheep A typed (no number yet) is stored, then deleted as the Delete key does.
+                Type(view, 1, "livestock_id", "Sheep A");
+                view.CurrentCell = view.Rows[0].Cells[0];
+                grid.Rows[0].ChildBands[0].Rows[0].Selected = true;
+                grid.DeleteSelectedRows(false);
+                Application.DoEvents();
+                // 100 animals typed into the line without an animal: leaving the row does not store it.
+                Type(view, 1, "livestock_amount", "100");
+                view.CurrentCell = view.Rows[0].Cells[0];
+                Application.DoEvents();
+
+                System.Data.Common.DbCommand count = DatabaseManager.Instance.CommandFactory.getDbCommand();
+                count.CommandText = "SELECT COUNT(*) FROM worksheet_3A_animals";
+                Assert.Equal(0, System.Convert.ToInt32(DatabaseManager.Instance.CommandExecutor.executeScalar(count)));
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
         public void ANewRowMadeByDownIsDroppedByEscape()
         {
             FormWorksheets form = OpenWorksheet("grid-escape", "2.A.1", GasId.CO2, "worksheet_2A1");
