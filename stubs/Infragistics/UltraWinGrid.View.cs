@@ -896,6 +896,12 @@ namespace Infragistics.Win.UltraWinGrid
             // A click into an empty add line of a child band starts its new row there.
             if (cell == null && e.Button == MouseButtons.Left && e.RowIndex >= 0 && e.RowIndex < shownRows.Count && shownRows[e.RowIndex].ListObject == null && view.BeginEdit(true))
                 cell = CellAt(e.RowIndex, e.ColumnIndex);
+            // So does a click into the template line the view's current cell was already in (moved there as rows were deleted).
+            if (cell == null && e.Button == MouseButtons.Left && e.RowIndex == shownRows.Count && view.AllowUserToAddRows)
+            {
+                View_NewRowNeeded(view, null);
+                cell = CellAt(e.RowIndex, e.ColumnIndex);
+            }
             if (cell == null || e.Button != MouseButtons.Left)
                 return;
             RaiseClickCell(cell);
