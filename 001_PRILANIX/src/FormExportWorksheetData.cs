@@ -252,7 +252,7 @@ namespace PRILANIX
                 doc.AppendChild(doc.CreateXmlDeclaration("1.0", "utf-8", null));
 
                 // Loading schema
-                doc.Schemas.Add(myNameSpace, Application.StartupPath + "\\xsd\\IPCC2006Export.xsd");
+                doc.Schemas.Add(myNameSpace, AppDomain.CurrentDomain.BaseDirectory + "\\xsd\\IPCC2006Export.xsd");
                 System.Xml.Schema.ValidationEventHandler eventHandler = new System.Xml.Schema.ValidationEventHandler(this.ValidationEventHandler);
 
                 // Create root element

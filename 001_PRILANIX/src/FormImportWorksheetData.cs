@@ -146,7 +146,7 @@ namespace PRILANIX
                 validationError = false;
                 // A new XmlDocument is created on every open, so the schema is added to an empty
                 // set each time. The schema is read from the xsd folder beside the executable.
-                xmlDoc.Schemas.Add(schemaFileName, Application.StartupPath + @"\xsd\PRILANIXExport.xsd");
+                xmlDoc.Schemas.Add(schemaFileName, AppDomain.CurrentDomain.BaseDirectory + @"\xsd\PRILANIXExport.xsd");
                 xmlDoc.Validate(eventHandler);
                 if (validationError)
                 {
@@ -182,11 +182,12 @@ namespace PRILANIX
             }
 
             // Collects each ipccCode found anywhere in the document once. This list seeds the tree
-            // and is the filter for every later import step.
+            // and is the filter for every later import step. The empty code of a remark kept for a
+            // whole worksheet (1.C) names no category and is left out.
             ipccList = new ArrayList();
             foreach (XmlNode node in xmlDoc.DocumentElement.GetElementsByTagName("ipccCode"))
             {
-                if (!ipccList.Contains(node.InnerText))
+                if (node.InnerText != "" && !ipccList.Contains(node.InnerText))
                 {
                     ipccList.Add(node.InnerText);
                 }

@@ -1,12 +1,16 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Schema;
 using Infragistics.Excel;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinGrid.ExcelExport;
+using Infragistics.Win.UltraWinTree;
 using NPOI.HSSF.UserModel;
 using Xunit;
 
@@ -16,7 +20,9 @@ namespace PRILANIX.Tests
     /// Export and import files. The forms' handlers open file dialogs around their work, so the
     /// steps between the dialogs are taken here as the forms take them: the document built from the
     /// same calls, validated against the shipped schema, signed, saved; then loaded into a new
-    /// database, verified, validated and saved through the same calls.
+    /// database, verified, validated and saved through the same calls. The worksheet data forms
+    /// themselves are run where a test answers their boxes (ExportWorksheetData,
+    /// ImportWorksheetData).
     /// </summary>
     public class ExchangeTests
     {
@@ -113,52 +119,42 @@ namespace PRILANIX.Tests
         }
 
         [Fact]
-        public void EmptyReferenceApproachRoundTrip()
+        public void CarbonCaptureRemarkImports()
         {
-            TestDatabase.CreateNew("refapp");
+            IpccDataTable table;
+            User user = TestDatabase.CreateNew("capture-remark");
+            IWorksheet fuel = Open("worksheet_1A", "1.A.1.b", GasId.CO2, out table);
+            AddRow(table, "fuel", Managers.MngFuel.GetItem(11), "a_consumption", 1000.0, "b_conversion_factor", 40.4);
+            fuel.SaveIpccDataTable(table);
+            IWorksheet capture = Open("worksheet_1C", "1.C.3", GasId.CO2, out table);
+            capture.InitializeInventoryData(SharedItems.Instance.CurrentInventory);
+            table = TestDatabase.Reload(capture, "worksheet_1C");
+            table.AcceptChanges();
+            table.Select("ipcc_code = '1.C.3'")[0]["injected"] = 50.0;
+            table.Select("ipcc_code = '1.C.3'")[0]["fugitive"] = 2.0;
+            capture.SaveIpccDataTable(table);
+            // ws1C keeps its remark under an empty ipcc_code.
+            capture.WorksheetRemark = "Injection site of the north field";
+            capture.SaveWorksheetRemark();
+            string file = ExportWorksheetData(user, "capture-remark", "1.A.1", "1.C");
+
+            // Into 2021, whose 1.C rows are made and whose reference approach holds an import.
+            user = TestDatabase.CreateNew("capture-remark-import", 2021);
+            capture.InitializeInventoryData(SharedItems.Instance.CurrentInventory);
             ReferenceApproachData data = new ReferenceApproachData();
-            data.InitializeInventoryData(SharedItems.Instance.CurrentInventory, SharedItems.Instance.Country);
-
-            // FormExportWorksheetData.Export with 1.A.1 ticked: no tiers, the reference approach never filled.
-            XmlDocument doc = NewDocument("PRILANIXExport", "IPCC2006Export.xsd");
-            Append(doc, "inventoryYear", "2020");
-            Append(doc, "countryCode", SharedItems.Instance.Country.Code);
-            Append(doc, "tiers", null);
-            data.FillXmlDataElement(doc.DocumentElement, SharedItems.Instance.CurrentInventory, SharedItems.Instance.Country);
-            Append(doc, "skipIpccCodeList", null);
-            string file = Save(doc, "refapp");
-
-            // FormImportWorksheetData into 2021, whose reference approach holds an import.
-            TestDatabase.CreateNew("refapp-import", 2021);
             data.InitializeInventoryData(SharedItems.Instance.CurrentInventory, SharedItems.Instance.Country);
             data.FillData(SharedItems.Instance.CurrentInventory, SharedItems.Instance.Country);
             data.DataTable.Rows[0]["import"] = 5.0;
             data.SaveData();
-            doc = Load(file, "PRILANIXExport.xsd");
-            // The codes of the file; the reference approach node, ticked, adds its category's code.
-            ArrayList ipccList = new ArrayList { doc.GetElementsByTagName("ipccCode")[0].InnerText };
-            if (!ipccList.Contains(IpccCategory.ReferenceApproach.IpccCode))
-                ipccList.Add(IpccCategory.ReferenceApproach.IpccCode);
-            // The tiers of the ticked codes, then the record after its ipccCode.
-            XmlNodeReader nodeReader = new XmlNodeReader(doc);
-            nodeReader.ReadToFollowing("tiers");
-            XmlReader reader = nodeReader.ReadSubtree();
-            while (reader.Read())
-            {
-                reader.ReadToFollowing("ipccCode");
-                if (ipccList.Contains(reader.ReadString()))
-                {
-                    reader.ReadToFollowing("tierId");
-                    short.Parse(reader.ReadString());
-                }
-            }
-            reader.Close();
-            nodeReader.ReadToFollowing("record");
-            reader = nodeReader.ReadSubtree();
-            reader.ReadToFollowing("ipccCode");
-            Assert.True(ipccList.Contains(reader.ReadString()));
-            data.SaveXmlDataReader(reader, SharedItems.Instance.CurrentInventory, SharedItems.Instance.Country, XmlImportMode.ReplaceData);
+            ImportWorksheetData(user, file);
 
+            Open("worksheet_1A", "1.A.1.b", GasId.CO2, out table);
+            Assert.Equal(1000.0, (double)table.Rows[0]["a_consumption"], 9);
+            Open("worksheet_1C", "1.C.3", GasId.CO2, out table);
+            DataRow row = table.Select("ipcc_code = '1.C.3'")[0];
+            Assert.Equal(new[] { 50.0, 2.0 }, new[] { (double)row["injected"], (double)row["fugitive"] });
+            Assert.Equal("Injection site of the north field", table.WorksheetRemark);
+            // The reference approach of the file was never filled, so it empties 2021's.
             data.FillData(SharedItems.Instance.CurrentInventory, SharedItems.Instance.Country);
             Assert.Equal(DBNull.Value, data.DataTable.Rows[0]["import"]);
         }
@@ -281,6 +277,75 @@ namespace PRILANIX.Tests
                 Assert.Equal(2, opened.NumberOfSheets);
                 Assert.Equal("Inventory year: 2020", opened.GetSheetAt(0).GetRow(0).GetCell(0).StringCellValue);
                 Assert.True(opened.GetSheetAt(0).LastRowNum > nai1.Rows.Count / 2);
+            }
+        }
+
+        /// <summary>
+        /// FormExportWorksheetData as the user runs it: the categories ticked in its tree, Export, the
+        /// file named in the save dialog.
+        /// </summary>
+        private static string ExportWorksheetData(User user, string name, params string[] ipccCodes)
+        {
+            string file = Path.Combine(Path.GetTempPath(), "prilanix-" + System.Diagnostics.Process.GetCurrentProcess().Id + "-" + name + ".xml");
+            File.Delete(file);
+            typeof(Program).GetProperty("currentUser").SetValue(null, user);
+            using (FormExportWorksheetData form = new FormExportWorksheetData())
+            {
+                form.Show();
+                UltraTree tree = (UltraTree)form.Controls.Find("treeCategories", true)[0];
+                foreach (string ipccCode in ipccCodes)
+                    tree.GetNodeByKey(ipccCode).CheckedState = CheckState.Checked;
+                Answering(file, ((Button)form.Controls.Find("btnExport", true)[0]).PerformClick);
+            }
+            Assert.True(File.Exists(file));
+            return file;
+        }
+
+        /// <summary>
+        /// FormImportWorksheetData as the user runs it: the file opened, the categories left ticked,
+        /// Import, the question answered Yes.
+        /// </summary>
+        private static void ImportWorksheetData(User user, string file)
+        {
+            typeof(Program).GetProperty("currentUser").SetValue(null, user);
+            using (FormImportWorksheetData form = new FormImportWorksheetData())
+            {
+                form.Show();
+                Answering(file, ((Button)form.Controls.Find("btnOpen", true)[0]).PerformClick);
+                Answering(file, ((Button)form.Controls.Find("btnImport", true)[0]).PerformClick);
+            }
+        }
+
+        /// <summary>
+        /// Runs a step of a form, answering the boxes it opens as the user does: a file dialog gets
+        /// the file, a question Yes, a message OK.
+        /// </summary>
+        private static void Answering(string file, Action step)
+        {
+            Timer answer = new Timer { Interval = 100 };
+            answer.Tick += (sender, e) =>
+            {
+                foreach (Form open in new List<Form>(Application.OpenForms.Cast<Form>()))
+                {
+                    if (!open.Modal)
+                        continue;
+                    List<Control> controls = new List<Control>();
+                    for (int i = -1; i < controls.Count; i++)
+                        controls.AddRange((i < 0 ? open : controls[i]).Controls.Cast<Control>());
+                    ComboBox fileName = controls.OfType<ComboBox>().FirstOrDefault(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle != ComboBoxStyle.DropDownList);
+                    if (fileName != null)
+                        fileName.Text = file;
+                    controls.OfType<Button>().First(b => new[] { "Yes", "OK", "Open", "Save" }.Contains(b.Text.Replace("&", ""))).PerformClick();
+                }
+            };
+            answer.Start();
+            try
+            {
+                step();
+            }
+            finally
+            {
+                answer.Dispose();
             }
         }
 
