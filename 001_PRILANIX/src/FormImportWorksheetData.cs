@@ -659,6 +659,7 @@ namespace PRILANIX
                                     checkDuplicityAndAddIpccCode(lstIpccCode, ipccCode);
                                     reader.ReadToFollowing("remark");
                                     string remark;
+                                    string remarkText = null;
                                     // A nil remark is inserted as NULL. The delete keys only on
                                     // worksheet and code, so the old remark is removed either way.
                                     if (reader.GetAttribute("xsi:nil") == "true")
@@ -667,7 +668,21 @@ namespace PRILANIX
                                     }
                                     else
                                     {
-                                        remark = Apostrophe + escapeSql(reader.ReadString()) + Apostrophe;
+                                        remarkText = reader.ReadString();
+                                        remark = Apostrophe + escapeSql(remarkText) + Apostrophe;
+                                    }
+
+                                    // Worksheets built on AWorksheetExt read their remarks from
+                                    // worksheet_remark_ext, which keys them by country as well.
+                                    if (WSManager.CreateWSByName(worksheet) is AWorksheetExt)
+                                    {
+                                        SqlParams.Execute(DatabaseManager.Instance.CommandExecutor, DatabaseManager.Instance.CommandFactory,
+                                            "DELETE FROM worksheet_remark_ext WHERE inventory_id = ? AND country_code = ? AND worksheet = ? AND ipcc_code = ?",
+                                            ShrItems.CurrentInventory.InventoryId, ShrItems.Country.Code, worksheet, ipccCode);
+                                        SqlParams.Execute(DatabaseManager.Instance.CommandExecutor, DatabaseManager.Instance.CommandFactory,
+                                            "INSERT INTO worksheet_remark_ext (inventory_id, country_code, worksheet, ipcc_code, remark) VALUES (?, ?, ?, ?, ?)",
+                                            ShrItems.CurrentInventory.InventoryId, ShrItems.Country.Code, worksheet, ipccCode, remarkText);
+                                        break;
                                     }
 
                                     //delete current records

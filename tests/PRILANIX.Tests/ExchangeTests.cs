@@ -160,6 +160,24 @@ namespace PRILANIX.Tests
         }
 
         [Fact]
+        public void CompostRemarkImports()
+        {
+            IpccDataTable table;
+            User user = TestDatabase.CreateNew("compost-remark");
+            // ws4B keeps its remark in worksheet_remark_ext.
+            IWorksheet compost = Open("worksheet_4B", "4.B", GasId.CH4, out table);
+            compost.WorksheetRemark = "Compost remark E2; windrow site";
+            compost.SaveWorksheetRemark();
+            string file = ExportWorksheetData(user, "compost-remark", "4.B");
+
+            user = TestDatabase.CreateNew("compost-remark-import", 2021);
+            ImportWorksheetData(user, file);
+
+            Open("worksheet_4B", "4.B", GasId.CH4, out table);
+            Assert.Equal("Compost remark E2; windrow site", table.WorksheetRemark);
+        }
+
+        [Fact]
         public void GwpRoundTrip()
         {
             TestDatabase.CreateNew("gwp");
