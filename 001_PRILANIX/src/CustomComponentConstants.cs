@@ -5,7 +5,7 @@ namespace PRILANIX
     /// </summary>
     public static class CustomComponentConstants
     {
-        public const int WASTE_COMPOSITION_TYPE_CUSTOM_DEFAULT_ID = 6;
-        public const int WASTE_COMPONENT_CUSTOM_DEFAULT_ID = 16;
+        public const int WASTE_COMPOSITION_TYPE_CUSTOM_DEFAULT_ID = 1000;
+        public const int WASTE_COMPONENT_CUSTOM_DEFAULT_ID = 1000;
     }
 }

@@ -178,6 +178,32 @@ namespace PRILANIX.Tests
         }
 
         [Fact]
+        public void OpenBurningGasRowsImport()
+        {
+            IpccDataTable table;
+            User user = TestDatabase.CreateNew("open-burning");
+            // Fossil liquid waste (type 6, component 16 of the code lists) in the grid of each gas.
+            short[] gases = { GasId.CO2, GasId.CH4, GasId.N2O };
+            foreach (short gas in gases)
+            {
+                IWorksheet ws = Open("worksheet_4C2_2", "4.C.2", gas, out table);
+                table.AcceptChanges();
+                DataRow row = table.Select("waste_component_id = 16")[0];
+                row["amount"] = 1.0;
+                row["factor"] = 6500.0 + gas;
+                ws.SaveIpccDataTable(table);
+            }
+            string[] grids = gases.Select(Grid4C2).ToArray();
+            Assert.Contains("16: 1 6501", grids[0]);
+            string file = ExportWorksheetData(user, "open-burning", "4.C.2");
+
+            // Into the same year.
+            ImportWorksheetData(user, file);
+
+            Assert.Equal(grids, gases.Select(Grid4C2).ToArray());
+        }
+
+        [Fact]
         public void GwpRoundTrip()
         {
             TestDatabase.CreateNew("gwp");
@@ -365,6 +391,14 @@ namespace PRILANIX.Tests
             {
                 answer.Dispose();
             }
+        }
+
+        /// <summary>The rows of the 4.C.2 grid of a gas: component, amount and factor.</summary>
+        private static string Grid4C2(short gas)
+        {
+            IpccDataTable table;
+            Open("worksheet_4C2_2", "4.C.2", gas, out table);
+            return string.Join("; ", table.Rows.Cast<DataRow>().Select(row => row["waste_component_id"] + ": " + row["amount"] + " " + row["factor"]));
         }
 
         private static IWorksheet Open(string worksheet, string ipccCode, short gasId, out IpccDataTable table)
