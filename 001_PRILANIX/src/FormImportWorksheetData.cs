@@ -146,7 +146,7 @@ namespace PRILANIX
                 validationError = false;
                 // A new XmlDocument is created on every open, so the schema is added to an empty
                 // set each time. The schema is read from the xsd folder beside the executable.
-                xmlDoc.Schemas.Add(schemaFileName, Application.StartupPath + @"\xsd\PRILANIXExport.xsd");
+                xmlDoc.Schemas.Add(schemaFileName, AppDomain.CurrentDomain.BaseDirectory + @"\xsd\PRILANIXExport.xsd");
                 xmlDoc.Validate(eventHandler);
                 if (validationError)
                 {
@@ -182,11 +182,12 @@ namespace PRILANIX
             }
 
             // Collects each ipccCode found anywhere in the document once. This list seeds the tree
-            // and is the filter for every later import step.
+            // and is the filter for every later import step. The empty code of a remark kept for a
+            // whole worksheet (1.C) names no category and is left out.
             ipccList = new ArrayList();
             foreach (XmlNode node in xmlDoc.DocumentElement.GetElementsByTagName("ipccCode"))
             {
-                if (!ipccList.Contains(node.InnerText))
+                if (node.InnerText != "" && !ipccList.Contains(node.InnerText))
                 {
                     ipccList.Add(node.InnerText);
                 }
@@ -658,6 +659,7 @@ namespace PRILANIX
                                     checkDuplicityAndAddIpccCode(lstIpccCode, ipccCode);
                                     reader.ReadToFollowing("remark");
                                     string remark;
+                                    string remarkText = null;
                                     // A nil remark is inserted as NULL. The delete keys only on
                                     // worksheet and code, so the old remark is removed either way.
                                     if (reader.GetAttribute("xsi:nil") == "true")
@@ -666,7 +668,21 @@ namespace PRILANIX
                                     }
                                     else
                                     {
-                                        remark = Apostrophe + escapeSql(reader.ReadString()) + Apostrophe;
+                                        remarkText = reader.ReadString();
+                                        remark = Apostrophe + escapeSql(remarkText) + Apostrophe;
+                                    }
+
+                                    // Worksheets built on AWorksheetExt read their remarks from
+                                    // worksheet_remark_ext, which keys them by country as well.
+                                    if (WSManager.CreateWSByName(worksheet) is AWorksheetExt)
+                                    {
+                                        SqlParams.Execute(DatabaseManager.Instance.CommandExecutor, DatabaseManager.Instance.CommandFactory,
+                                            "DELETE FROM worksheet_remark_ext WHERE inventory_id = ? AND country_code = ? AND worksheet = ? AND ipcc_code = ?",
+                                            ShrItems.CurrentInventory.InventoryId, ShrItems.Country.Code, worksheet, ipccCode);
+                                        SqlParams.Execute(DatabaseManager.Instance.CommandExecutor, DatabaseManager.Instance.CommandFactory,
+                                            "INSERT INTO worksheet_remark_ext (inventory_id, country_code, worksheet, ipcc_code, remark) VALUES (?, ?, ?, ?, ?)",
+                                            ShrItems.CurrentInventory.InventoryId, ShrItems.Country.Code, worksheet, ipccCode, remarkText);
+                                        break;
                                     }
 
                                     //delete current records
