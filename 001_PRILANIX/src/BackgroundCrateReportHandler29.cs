@@ -611,10 +611,6 @@ namespace PRILANIX
             column.Caption = "Unit";
             DataSource.Columns.Add(column);
       
-            column = new DataColumn("em_co2", System.Type.GetType("System.Object"));
-            column.Caption = "Emissions";
-            DataSource.Columns.Add(column);
- 
             column = new DataColumn("em_n2o", System.Type.GetType("System.Object"));
             column.Caption = "Emissions";
             DataSource.Columns.Add(column);          
@@ -623,6 +619,10 @@ namespace PRILANIX
             column.Caption = "Information Item Reduction";
             DataSource.Columns.Add(column);
         
+            column = new DataColumn("em_co2", System.Type.GetType("System.Object"));
+            column.Caption = "Emissions";
+            DataSource.Columns.Add(column);
+ 
             column = new DataColumn("inf_item_co2", System.Type.GetType("System.Double"));
             column.Caption = "Information Item Reduction";
             DataSource.Columns.Add(column);

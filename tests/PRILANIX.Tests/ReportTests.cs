@@ -136,32 +136,13 @@ namespace PRILANIX.Tests
         {
             CreateWithTwoSectors("report-background-23");
             Save("worksheet_2B1", "2.B.1", GasId.CO2, new object[] { "amm_produced", 1000.0, "fuel_req", 1.0, "cc_factor", 1.0, "co_factor", 1.0 });
-            // Exported as FormReportCommon exports a tab: the handler's header, then the grid laid out for export
-            // without the grid's headers, from the handler's header row count on.
-            ICrateReportHandler handler = new BackgroundIPPUReportManager().Reports["backReport23"];
-            handler.InitializeDataSource();
-            handler.Reload();
-            UltraGrid grid = new UltraGrid();
-            grid.InitializeLayout += (o, e) => handler.InitializeLayout(e, "export");
-            grid.DataSource = handler.DataSource;
-            Workbook workbook = new Workbook();
-            Worksheet sheet = workbook.Worksheets.Add("Table 2.3");
-            handler.CreateHeader(sheet, Color.LightBlue, Color.Black);
-            UltraGridExcelExporter exporter = new UltraGridExcelExporter();
-            exporter.HeaderRowExporting += (o, e) => e.Cancel = true;
-            exporter.Export(grid, sheet, handler.HeaderRowsCount, 0);
-            string file = Path.Combine(Path.GetTempPath(), "prilanix-report-23.xls");
-            workbook.Save(file);
+            ISheet report = ExportBackgroundTable("backReport23", "Table 2.3");
 
-            using (FileStream stream = File.OpenRead(file))
-            {
-                ISheet report = new HSSFWorkbook(stream).GetSheet("Table 2.3");
-                Assert.Equal(Program.Translator.getTextByID(481), report.GetRow(1).GetCell(0).StringCellValue);
-                Assert.Equal(Program.Translator.getTextByID(553), report.GetRow(3).GetCell(2).StringCellValue);
-                // The first data row, below the four header rows: 1000 t ammonia
-                Assert.StartsWith("2.B.1", report.GetRow(4).GetCell(0).StringCellValue.Trim());
-                Assert.Equal(1000.0, report.GetRow(4).GetCell(2).NumericCellValue, 9);
-            }
+            Assert.Equal(Program.Translator.getTextByID(481), report.GetRow(1).GetCell(0).StringCellValue);
+            Assert.Equal(Program.Translator.getTextByID(553), report.GetRow(3).GetCell(2).StringCellValue);
+            // The first data row, below the four header rows: 1000 t ammonia
+            Assert.StartsWith("2.B.1", report.GetRow(4).GetCell(0).StringCellValue.Trim());
+            Assert.Equal(1000.0, report.GetRow(4).GetCell(2).NumericCellValue, 9);
         }
 
         [Fact]
@@ -170,11 +151,36 @@ namespace PRILANIX.Tests
             CreateWithTwoSectors("report-background-210");
             // Other mineral industry: 10 * 0.5 = 5 Gg CO2
             Save("worksheet_other", "2.A.5", GasId.CO2, new object[] { "source", "Other", "activity", 10.0, "activity_unit", "t", "ef_value", 0.5 });
-            ICrateReportHandler handler = new BackgroundIPPUReportManager().Reports["backReport210"];
+            ISheet report = ExportBackgroundTable("backReport210", "Table 2.10");
+
+            // Under its gas: N2O, CO2 and CH4 head two columns each (emissions, reduction) from column E on
+            Assert.Equal("CO2 (Gg)", report.GetRow(2).GetCell(6).StringCellValue);
+            IRow row = Enumerable.Range(4, report.LastRowNum - 3).Select(report.GetRow).First(r => r.GetCell(0).StringCellValue.Trim().StartsWith("2.A.5"));
+            Assert.Equal(5.0, row.GetCell(6).NumericCellValue, 9);
+        }
+
+        /// <summary>
+        /// A background table exported as FormReportCommon exports its tab: the handler's header, then the grid laid
+        /// out for export without the grid's headers, from the handler's header row count on.
+        /// </summary>
+        private static ISheet ExportBackgroundTable(string report, string sheetName)
+        {
+            ICrateReportHandler handler = new BackgroundIPPUReportManager().Reports[report];
             handler.InitializeDataSource();
             handler.Reload();
-
-            Assert.Equal(5.0, (double)Find(handler.DataSource, "ipcc_code", "2.A.5")["em_co2"], 9);
+            UltraGrid grid = new UltraGrid();
+            grid.InitializeLayout += (o, e) => handler.InitializeLayout(e, "export");
+            grid.DataSource = handler.DataSource;
+            Workbook workbook = new Workbook();
+            Worksheet sheet = workbook.Worksheets.Add(sheetName);
+            handler.CreateHeader(sheet, Color.LightBlue, Color.Black);
+            UltraGridExcelExporter exporter = new UltraGridExcelExporter();
+            exporter.HeaderRowExporting += (o, e) => e.Cancel = true;
+            exporter.Export(grid, sheet, handler.HeaderRowsCount, 0);
+            string file = Path.Combine(Path.GetTempPath(), "prilanix-report-" + report + ".xls");
+            workbook.Save(file);
+            using (FileStream stream = File.OpenRead(file))
+                return new HSSFWorkbook(stream).GetSheet(sheetName);
         }
 
         [Fact]
