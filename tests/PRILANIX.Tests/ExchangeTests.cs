@@ -327,32 +327,27 @@ namespace PRILANIX.Tests
         [Fact]
         public void NaiWorkbookGasGroups()
         {
-            // The NAI window opened from the main window, its Table 2 tab shown and exported as btnExcel_Click exports it.
-            FormWorksheets worksheets = GridTests.OpenWorksheet("nai-gas-groups", "2.A.3", GasId.CO2, "worksheet_2A3");
+            // The NAI window opened from the main window, then Export to Excel (both tables).
+            GridTests.StartSession(TestDatabase.CreateNew("nai-gas-groups"));
             FormExportNai form = new FormExportNai();
+            string file = Path.Combine(Path.GetTempPath(), "prilanix-" + System.Diagnostics.Process.GetCurrentProcess().Id + "-nai-groups.xls");
+            File.Delete(file);
             try
             {
                 form.Show();
-                Infragistics.Win.UltraWinTabControl.UltraTabControl tab = (Infragistics.Win.UltraWinTabControl.UltraTabControl)form.Controls.Find("tab", true)[0];
-                tab.SelectedTab = tab.Tabs["nai2"];
-                Workbook workbook = new Workbook();
-                Worksheet sheet = workbook.Worksheets.Add("NAI 2");
-                new UltraGridExcelExporter().Export((UltraGrid)form.Controls.Find("grid2", true)[0], sheet, 1, 0);
-                string file = Path.Combine(Path.GetTempPath(), "prilanix-nai-groups.xls");
-                workbook.Save(file);
-
-                using (FileStream stream = File.OpenRead(file))
-                {
-                    // Row 2 names the gas over its columns (HFC-23, HFC-134, Other; CF4, C2F6, Other; SF6), row 3 the columns
-                    var sheet2 = new HSSFWorkbook(stream).GetSheet("NAI 2");
-                    Assert.Equal(new[] { "", "HFC", "PFC", "SF6" }, new[] { 0, 1, 4, 7 }.Select(c => sheet2.GetRow(1).GetCell(c).StringCellValue));
-                    Assert.Equal("CF4\n(Gg)", sheet2.GetRow(2).GetCell(4).StringCellValue.Replace("\r", ""));
-                }
+                Answering(file, ((Button)form.Controls.Find("btnExcel", true)[0]).PerformClick);
             }
             finally
             {
                 form.Close();
-                worksheets.Close();
+            }
+
+            using (FileStream stream = File.OpenRead(file))
+            {
+                // Row 2 names the gas over its columns (HFC-23, HFC-134, Other; CF4, C2F6, Other; SF6), row 3 the columns
+                var sheet2 = new HSSFWorkbook(stream).GetSheet("NAI Reporting Table 2");
+                Assert.Equal(new[] { "", "HFC", "PFC", "SF6" }, new[] { 0, 1, 4, 7 }.Select(c => sheet2.GetRow(1).GetCell(c).StringCellValue));
+                Assert.Equal("CF4\n(Gg)", sheet2.GetRow(2).GetCell(4).StringCellValue.Replace("\r", ""));
             }
         }
 
@@ -396,7 +391,7 @@ namespace PRILANIX.Tests
         /// Runs a step of a form, answering the boxes it opens as the user does: a file dialog gets
         /// the file, a question Yes, a message OK.
         /// </summary>
-        private static void Answering(string file, Action step)
+        internal static void Answering(string file, Action step)
         {
             Timer answer = new Timer { Interval = 100 };
             answer.Tick += (sender, e) =>

@@ -581,6 +581,17 @@ namespace PRILANIX.Tests
         }
 
         /// <summary>
+        /// The session's user and preferences dialog, which the start sets and the windows read. The dialog
+        /// is left unbuilt: it reads its presets beside the executable, which the test host is not.
+        /// </summary>
+        internal static void StartSession(User user)
+        {
+            typeof(Program).GetProperty("currentUser").SetValue(null, user);
+            if (Program.frmPreferences == null)
+                typeof(Program).GetProperty("frmPreferences").SetValue(null, FormatterServices.GetUninitializedObject(typeof(FormPreferences)));
+        }
+
+        /// <summary>
         /// A new database, the worksheet's inventory data as the new-inventory window makes it, and the
         /// worksheets window opened on the category as the main window opens it.
         /// </summary>
@@ -592,11 +603,7 @@ namespace PRILANIX.Tests
             WSManager.CreateWSByName(worksheet).InitializeInventoryData(SharedItems.Instance.CurrentInventory);
             if (prepare != null)
                 prepare();
-            // The window reads the session's user and preferences dialog, which the start sets. The dialog
-            // is left unbuilt: it reads its presets beside the executable, which the test host is not.
-            typeof(Program).GetProperty("currentUser").SetValue(null, user);
-            if (Program.frmPreferences == null)
-                typeof(Program).GetProperty("frmPreferences").SetValue(null, FormatterServices.GetUninitializedObject(typeof(FormPreferences)));
+            StartSession(user);
             Properties.Settings.Default.AutoNavigateToLastVisitedIpccCategory = true;
             Properties.Settings.Default.LastVisitedIpccCategory = ipccCode;
 

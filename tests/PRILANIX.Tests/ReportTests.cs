@@ -22,9 +22,9 @@ namespace PRILANIX.Tests
     /// </summary>
     public class ReportTests
     {
-        private static void CreateWithTwoSectors(string name)
+        private static User CreateWithTwoSectors(string name)
         {
-            TestDatabase.CreateNew(name);
+            User user = TestDatabase.CreateNew(name);
             // The default rows of every worksheet, as the new-inventory window gives them.
             WSManager.MngWSNeutralName.LoopSecondaryIndexKeys("WSName", keys =>
             {
@@ -47,6 +47,7 @@ namespace PRILANIX.Tests
             Save("worksheet_4B", "4.B", GasId.CH4,
                 new object[] { "bio_treatment_type_id", 1, "waste_composition_type", "MSW", "waste_component", "Food", "waste_basis_id", 2, "amount", 10.0, "gas_id", 2, "ef_value", 4.0 },
                 new object[] { "bio_treatment_type_id", 2, "waste_composition_type", "MSW", "waste_component", "Garden", "waste_basis_id", 2, "amount", 5.0, "gas_id", 2, "ef_value", 0.8, "recovered_ch4", 0.001 });
+            return user;
         }
 
         private static void Save(string worksheet, string ipccCode, short gasId, params object[][] rows)
@@ -134,9 +135,9 @@ namespace PRILANIX.Tests
         [Fact]
         public void BackgroundReportIppu23Export()
         {
-            CreateWithTwoSectors("report-background-23");
+            GridTests.StartSession(CreateWithTwoSectors("report-background-23"));
             Save("worksheet_2B1", "2.B.1", GasId.CO2, new object[] { "amm_produced", 1000.0, "fuel_req", 1.0, "cc_factor", 1.0, "co_factor", 1.0 });
-            ISheet report = ExportBackgroundTable("backReport23", "Table 2.3");
+            ISheet report = ExportBackgroundTable("Table 2.3");
 
             Assert.Equal(Program.Translator.getTextByID(481), report.GetRow(1).GetCell(0).StringCellValue);
             Assert.Equal(Program.Translator.getTextByID(553), report.GetRow(3).GetCell(2).StringCellValue);
@@ -148,10 +149,10 @@ namespace PRILANIX.Tests
         [Fact]
         public void BackgroundReportIppu210()
         {
-            CreateWithTwoSectors("report-background-210");
+            GridTests.StartSession(CreateWithTwoSectors("report-background-210"));
             // Other mineral industry: 10 * 0.5 = 5 Gg CO2
             Save("worksheet_other", "2.A.5", GasId.CO2, new object[] { "source", "Other", "activity", 10.0, "activity_unit", "t", "ef_value", 0.5 });
-            ISheet report = ExportBackgroundTable("backReport210", "Table 2.10");
+            ISheet report = ExportBackgroundTable("Table 2.10");
 
             // Under its gas: N2O, CO2 and CH4 head two columns each (emissions, reduction) from column E on
             Assert.Equal("CO2 (Gg)", report.GetRow(2).GetCell(6).StringCellValue);
@@ -160,25 +161,22 @@ namespace PRILANIX.Tests
         }
 
         /// <summary>
-        /// A background table exported as FormReportCommon exports its tab: the handler's header, then the grid laid
-        /// out for export without the grid's headers, from the handler's header row count on.
+        /// The IPPU background report window's Export to Excel, its save dialog answered: the sheet of one table.
         /// </summary>
-        private static ISheet ExportBackgroundTable(string report, string sheetName)
+        private static ISheet ExportBackgroundTable(string sheetName)
         {
-            ICrateReportHandler handler = new BackgroundIPPUReportManager().Reports[report];
-            handler.InitializeDataSource();
-            handler.Reload();
-            UltraGrid grid = new UltraGrid();
-            grid.InitializeLayout += (o, e) => handler.InitializeLayout(e, "export");
-            grid.DataSource = handler.DataSource;
-            Workbook workbook = new Workbook();
-            Worksheet sheet = workbook.Worksheets.Add(sheetName);
-            handler.CreateHeader(sheet, Color.LightBlue, Color.Black);
-            UltraGridExcelExporter exporter = new UltraGridExcelExporter();
-            exporter.HeaderRowExporting += (o, e) => e.Cancel = true;
-            exporter.Export(grid, sheet, handler.HeaderRowsCount, 0);
-            string file = Path.Combine(Path.GetTempPath(), "prilanix-report-" + report + ".xls");
-            workbook.Save(file);
+            string file = Path.Combine(Path.GetTempPath(), "prilanix-" + System.Diagnostics.Process.GetCurrentProcess().Id + "-ippu-background.xls");
+            File.Delete(file);
+            FormReportCommon form = new FormReportCommon(new BackgroundIPPUReportManager());
+            try
+            {
+                form.Show();
+                ExchangeTests.Answering(file, ((Button)form.Controls.Find("btnExcel", true)[0]).PerformClick);
+            }
+            finally
+            {
+                form.Close();
+            }
             using (FileStream stream = File.OpenRead(file))
                 return new HSSFWorkbook(stream).GetSheet(sheetName);
         }
@@ -314,9 +312,8 @@ namespace PRILANIX.Tests
         [Fact]
         public void EnergyBackgroundReferenceApproachFuelTypeSubtotals()
         {
-            FormWorksheets worksheets = GridTests.OpenWorksheet("report-energy-background-15-groups", "1.A.1.a.i", GasId.CO2, "worksheet_1A");
+            GridTests.StartSession(CreateWithTwoSectors("report-energy-background-15-groups"));
             ReferenceApproachData data = new ReferenceApproachData();
-            data.InitializeInventoryData(SharedItems.Instance.CurrentInventory, SharedItems.Instance.Country);
             data.FillData(SharedItems.Instance.CurrentInventory, SharedItems.Instance.Country);
             // Crude oil and gas/diesel oil are liquid fuels, anthracite a solid one.
             foreach (var entry in new[] { ((short)1, "prod", 1100.0), ((short)10, "import", 250.0), ((short)23, "import", 100.0) })
@@ -347,14 +344,14 @@ namespace PRILANIX.Tests
                 Assert.Contains("1,147.75", texts);
                 Assert.Contains("4,208.41667", texts);
 
-                // The export writes the same group rows with their subtotals.
-                Workbook workbook = new Workbook();
-                new UltraGridExcelExporter().Export(grid, workbook.Worksheets.Add("1.5"), 1, 0);
-                string file = Path.Combine(Path.GetTempPath(), "prilanix-table15-groups.xls");
-                workbook.Save(file);
+                // The window's Export to Excel writes the same group rows with their subtotals.
+                string file = Path.Combine(Path.GetTempPath(), "prilanix-" + System.Diagnostics.Process.GetCurrentProcess().Id + "-table15-groups.xls");
+                File.Delete(file);
+                ExchangeTests.Answering(file, ((Button)form.Controls.Find("btnExcel", true)[0]).PerformClick);
                 using (FileStream stream = File.OpenRead(file))
                 {
-                    ISheet sheet = new HSSFWorkbook(stream).GetSheet("1.5");
+                    HSSFWorkbook workbook = new HSSFWorkbook(stream);
+                    ISheet sheet = workbook.GetSheetAt(Enumerable.Range(0, workbook.NumberOfSheets).First(i => workbook.GetSheetName(i).Contains("1.5")));
                     IRow liquidRow = sheet.GetRow(3), solidRow = sheet.GetRow(3 + 23);
                     Assert.Equal("Liquid Fuels: 22 item(s)", liquidRow.GetCell(0).StringCellValue);
                     Assert.Equal("Solid Fuels: 15 item(s)", solidRow.GetCell(0).StringCellValue);
@@ -368,7 +365,6 @@ namespace PRILANIX.Tests
             finally
             {
                 form.Close();
-                worksheets.Close();
             }
         }
 
