@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Drawing;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using MimeVex.Common.Events;
@@ -14,6 +15,19 @@ namespace PRILANIX
         public ucTP4C1_2(IEventDistributor eventDistributor)
             : base(eventDistributor, "Waste", "4.C.1 Fossil liquid incineration")
         {
+            grid.InitializeRow += grid_InitializeRow;
+        }
+
+        /// <summary>
+        /// The user's own rows (not fixed, as a new row is) are named in the grid; the seeded rows keep their names.
+        /// </summary>
+        private void grid_InitializeRow(object sender, InitializeRowEventArgs e)
+        {
+            if (true.Equals(e.Row.Cells["fixed"].Value))
+            {
+                e.Row.Cells["waste_type"].Activation = Activation.NoEdit;
+                e.Row.Cells["waste_type"].Appearance.BackColor = Color.LightGray;
+            }
         }
 
         protected override void LayoutBand(UltraGridBand band)

@@ -256,6 +256,34 @@ namespace PRILANIX.Tests
         }
 
         [Fact]
+        public void OnFossilLiquidIncinerationTheSeededNamesAreLockedAndANewRowIsNamed()
+        {
+            FormWorksheets form = OpenWorksheet("grid-fossil-names", "4.C.1", GasId.CO2, "worksheet_4C1_2");
+            try
+            {
+                Infragistics.Win.UltraWinTabControl.UltraTabControl tabs = FindView<Infragistics.Win.UltraWinTabControl.UltraTabControl>(form);
+                tabs.SelectedTab = tabs.Tabs["worksheet_4C1_2"];
+                Application.DoEvents();
+                UltraGrid grid = FindView<ucTP4C1_2>(form).Grid;
+                DataGridView view = (DataGridView)grid.Controls[0];
+                view.Focus();
+                // The seeded Lubricants row's name takes no edit; the new-row line's name is typed and stored.
+                view.CurrentCell = view.Rows[0].Cells[0];
+                Assert.Equal("Lubricants", grid.ActiveCell.Value);
+                Assert.False(view.BeginEdit(true));
+                int line = view.RowCount - 1;
+                Type(view, line, "waste_type", "Tar");
+                view.CurrentCell = view.Rows[line + 1].Cells[0];
+
+                Assert.Single(TestDatabase.Reload(WSManager.CreateWSByName("worksheet_4C1_2"), "worksheet_4C1_2").Select("waste_type = 'Tar' AND fixed = false"));
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
         public void AnAnimalAddedUnderARegionStaysShownWhenAnotherAnimalIsClicked()
         {
             FormWorksheets form = OpenWorksheet("grid-child-stays", "3.A.2.b", GasId.N2O, "worksheet_3A_calculations", () =>
