@@ -280,6 +280,9 @@ namespace PRILANIX
 
             e.Layout.Bands[0].Columns[COL_CUSTOM_MMS_ID].Hidden = true;
             e.Layout.Bands[0].Columns[COL_DEFAULT_ID].Hidden = true;
+            e.Layout.Bands[0].Columns["selected"].Hidden = true;
+            // Only the systems ticked in the livestock manager are offered; a stored one keeps its name.
+            UltraUtilities.ApplyGenericFilter(e.Layout.Bands[0], "selected", true);
 
             e.Layout.Bands[0].Columns[COL_MMS_SYSTEM].RowLayoutColumnInfo.ParentGroup = e.Layout.Bands[0].Groups["grpA"];
             e.Layout.Bands[0].Columns[COL_MMS_SYSTEM].CellMultiLine = DefaultableBoolean.True;

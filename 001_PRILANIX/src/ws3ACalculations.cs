@@ -193,17 +193,18 @@ namespace PRILANIX
         public void InitializeMmsCodeList(DataTable table)
         {
             initializeTable(table, COL_CUSTOM_MMS_ID, typeof(int), COL_MMS_SYSTEM, typeof(string),
-                COL_MMS_DEFINITION, typeof(string), COL_DEFAULT_ID, typeof(int));
+                COL_MMS_DEFINITION, typeof(string), COL_DEFAULT_ID, typeof(int), "selected", typeof(bool));
         }
 
         /// <summary>
-        /// Fills the manure management systems of the country (custom_mms).
+        /// Fills the manure management systems of the country (custom_mms) with their tick of the
+        /// livestock manager; the view offers the ticked ones and names stored rows by all.
         /// </summary>
         public void LoadMmsCodeList(DataTable table, string countryCode)
         {
             table.Rows.Clear();
-            SqlParams.Read(CmdExecutor, CmdFactory, "SELECT id, system, definition, default_id FROM custom_mms WHERE country_code = ? ORDER BY id",
-                rd => table.Rows.Add(rd["id"], rd["system"], rd["definition"], rd["default_id"]), countryCode);
+            SqlParams.Read(CmdExecutor, CmdFactory, "SELECT id, system, definition, default_id, selected FROM custom_mms WHERE country_code = ? ORDER BY id",
+                rd => table.Rows.Add(rd["id"], rd["system"], rd["definition"], rd["default_id"], rd["selected"]), countryCode);
             table.AcceptChanges();
         }
 

@@ -1,5 +1,7 @@
 using System.Collections;
 using System.Data;
+using System.Linq;
+using Infragistics.Win.UltraWinGrid;
 using Xunit;
 
 namespace PRILANIX.Tests.Worksheets
@@ -95,6 +97,35 @@ namespace PRILANIX.Tests.Worksheets
             // 100 head * 0.5 * 600 / 1000 * 365 kg N/head * (0.6 + 0.4) = 10950 kg N, nothing lost
             int inventoryId = SharedItems.Instance.CurrentInventory.InventoryId;
             Assert.Equal(10950.0, ws.GetManagedManureNforAllMMSExceptPRP(inventoryId, SharedItems.Instance.Country.Code), 9);
+        }
+
+        [Fact]
+        public void ManureSystemListOffersTheSystemsTickedInTheLivestockManager()
+        {
+            FormWorksheets form = GridTests.OpenWorksheet("mms-ticks", "3.A.1.a.i", GasId.CH4, "worksheet_3A_calculations", () =>
+            {
+                // The cows' manure stored in daily spread; then Pasture/Range/Paddock and Dry lot ticked and saved in the manager.
+                AddRegionAnimalsAndSystems(true, 1.0);
+                LivestockManager manager = new LivestockManager();
+                DataTable systems = new DataTable();
+                manager.tableCustomMMSInitialize(systems);
+                manager.LoadCustomMMS(systems);
+                foreach (DataRow system in systems.Select("system IN ('Pasture/Range/Paddock', 'Dry lot')"))
+                    system["selected"] = true;
+                manager.SaveCustomMMSChanges(systems);
+            });
+            try
+            {
+                UltraGrid grid = (UltraGrid)form.Controls.Find("grid3ACalc", true)[0];
+                UltraDropDown list = (UltraDropDown)grid.DisplayLayout.Bands["REL_ANIMAL_MMS"].Columns["custom_mms_id"].ValueList;
+                Assert.Equal(new[] { "Pasture/Range/Paddock", "Dry lot" },
+                    list.Rows.GetFilteredInNonGroupByRows().Where(r => !r.Hidden).Select(r => r.Cells["system"].Text));
+                Assert.Equal("Daily spread", grid.Rows[0].ChildBands[0].Rows[0].ChildBands[0].Rows[0].Cells["custom_mms_id"].Text);
+            }
+            finally
+            {
+                form.Close();
+            }
         }
 
         [Fact]
