@@ -467,7 +467,8 @@ namespace Infragistics.Win.UltraWinGrid
         public object MinValue { get; set; }
         public object MaxValue { get; set; }
         public object DefaultCellValue { get; set; }
-        public string Format { get; set; }
+        private string format;
+        public string Format { get { return format; } set { format = value; Band.Layout.GridBase.OnLayoutChanged(); } }
         public string MaskInput { get; set; }
         private SortIndicator sortIndicator;
 
@@ -626,7 +627,7 @@ namespace Infragistics.Win.UltraWinGrid
 
     public class UltraGridSummary
     {
-        public string DisplayFormat { get; set; }
+        public virtual string DisplayFormat { get; set; }
     }
 
     public class SummarySettings : UltraGridSummary
@@ -641,6 +642,7 @@ namespace Infragistics.Win.UltraWinGrid
 
         public UltraGridBand Band { get; private set; }
         public string Key { get; private set; }
+        public override string DisplayFormat { get { return base.DisplayFormat; } set { base.DisplayFormat = value; Band.Layout.GridBase.OnLayoutChanged(); } }
         public SummaryType SummaryType { get; internal set; }
         public UltraGridColumn SourceColumn { get; internal set; }
         public SummaryPosition SummaryPosition { get; set; }

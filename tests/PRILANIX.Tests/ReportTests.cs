@@ -369,6 +369,44 @@ namespace PRILANIX.Tests
         }
 
         [Fact]
+        public void EnergyBackgroundDecimalPlacesShowAtOnce()
+        {
+            GridTests.StartSession(CreateWithTwoSectors("report-energy-background-decimals"));
+            ReferenceApproachData data = new ReferenceApproachData();
+            data.FillData(SharedItems.Instance.CurrentInventory, SharedItems.Instance.Country);
+            // Gas/diesel oil (liquid): 250 Gg * 43 TJ/Gg * 20.2 t C/TJ = 217.15 Gg C = 796.21667 Gg CO2.
+            DataRow fuel = data.DataTable.Select().First(r => r["fuel"].Equals(Managers.MngFuel.GetItem(10)));
+            fuel["import"] = 250.0;
+            fuel["fraction_oxidised"] = 1.0;
+            data.SaveData();
+            FormReportEnergyBackground form = new FormReportEnergyBackground(Program.Translator);
+            try
+            {
+                form.Show();
+                UltraTabControl tab = (UltraTabControl)form.Controls.Find("tab", true)[0];
+                tab.SelectedTab = tab.Tabs["ebt5"];
+                UltraGrid grid = (UltraGrid)form.Controls.Find("grid15", true)[0];
+                Application.DoEvents();
+
+                ((NumericUpDown)form.Controls.Find("numDecimal", true)[0]).Value = 1;
+                Application.DoEvents();
+
+                // The cell, the liquid fuels' subtotal and the total show one decimal place, on the same tab.
+                DataGridView view = (DataGridView)grid.Controls[0];
+                string[] texts(DataGridViewRow r) => r.Cells.Cast<DataGridViewCell>().Select(c => c.FormattedValue as string).ToArray();
+                int liquid = Enumerable.Range(0, view.RowCount).First(i => "Liquid Fuels: 22 item(s)".Equals(view.Rows[i].Cells[0].FormattedValue));
+                int gasDiesel = Enumerable.Range(0, view.RowCount).First(i => texts(view.Rows[i]).Contains("10,750"));
+                Assert.Contains("796.2", texts(view.Rows[gasDiesel]));
+                Assert.Contains("796.2", texts(view.Rows[liquid]));
+                Assert.Contains("796.2", texts(((DataGridView)grid.Controls[1]).Rows[0]));
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
         public void ReferenceApproachCompared()
         {
             CreateWithTwoSectors("report-reference-approach");
