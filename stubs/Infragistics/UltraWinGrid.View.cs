@@ -634,6 +634,16 @@ namespace Infragistics.Win.UltraWinGrid
                 e.Handled = true;
                 return;
             }
+            // A bool column's cell is a check box (the suite's default editor of the type).
+            if (cell.Column.DataType == typeof(bool))
+            {
+                e.Paint(e.ClipBounds, DataGridViewPaintParts.All & ~DataGridViewPaintParts.ContentForeground);
+                Size glyph = CheckBoxRenderer.GetGlyphSize(e.Graphics, System.Windows.Forms.VisualStyles.CheckBoxState.UncheckedNormal);
+                CheckBoxRenderer.DrawCheckBox(e.Graphics, new Point(e.CellBounds.Left + (e.CellBounds.Width - glyph.Width) / 2, e.CellBounds.Top + (e.CellBounds.Height - glyph.Height) / 2),
+                    true.Equals(cell.Value) ? System.Windows.Forms.VisualStyles.CheckBoxState.CheckedNormal : System.Windows.Forms.VisualStyles.CheckBoxState.UncheckedNormal);
+                e.Handled = true;
+                return;
+            }
             if (!string.IsNullOrEmpty(ErrorText(cell)))
             {
                 e.Paint(e.ClipBounds, DataGridViewPaintParts.All);
@@ -776,8 +786,8 @@ namespace Infragistics.Win.UltraWinGrid
                 e.Cancel = e.RowIndex < shownRows.Count;
                 return;
             }
-            // Only the active cell edits: the view's own move to a cell (after a rebind) activates nothing.
-            if (cell != ActiveCell || !cell.CanEnterEditMode || cell.Column.Style == ColumnStyle.Button || !RaiseBeforeEnterEditMode())
+            // Only the active cell edits: the view's own move to a cell (after a rebind) activates nothing. A check box takes clicks, not text.
+            if (cell != ActiveCell || !cell.CanEnterEditMode || cell.Column.Style == ColumnStyle.Button || cell.Column.DataType == typeof(bool) || !RaiseBeforeEnterEditMode())
             {
                 e.Cancel = true;
                 return;
@@ -958,6 +968,12 @@ namespace Infragistics.Win.UltraWinGrid
             // An add row the click committed moves the lines below it: they are shown again before the clicked cell edits.
             if (syncPending)
                 SyncView();
+            // A click on an editable check box sets or clears it.
+            if (cell.Column.DataType == typeof(bool) && cell.CanEnterEditMode)
+            {
+                SetCellValue(cell, !true.Equals(cell.Value), true);
+                return;
+            }
             // A click into a cell edits it, unless the grid selects rows or cells on a click.
             CellClickAction action = DisplayLayout.Override.CellClickAction;
             if (action != CellClickAction.RowSelect && action != CellClickAction.CellSelect && cell == ActiveCell && !view.IsCurrentCellInEditMode)

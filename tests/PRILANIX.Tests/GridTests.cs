@@ -344,6 +344,45 @@ namespace PRILANIX.Tests
         }
 
         [Fact]
+        public void AClickOnAManureSystemsTickSetsAndClearsItAndSaveStoresIt()
+        {
+            StartSession(TestDatabase.CreateNew("grid-mms-tick"));
+            // The livestock manager as the main window opens it, on its Manure Management Systems tab.
+            FormLivestock form = new FormLivestock(Program.Translator);
+            form.Show();
+            try
+            {
+                var tabs = (Infragistics.Win.UltraWinTabControl.UltraTabControl)form.Controls.Find("uGbxRegionsControls", true)[0];
+                tabs.SelectedTab = tabs.Tabs["mms"];
+                Application.DoEvents();
+                UltraGrid grid = (UltraGrid)form.Controls.Find("uGridMMS", true)[0];
+                DataGridView view = (DataGridView)grid.Controls[0];
+                Button save = (Button)form.Controls.Find("uBtnMMSSave", true)[0];
+                int id = (int)grid.Rows[0].Cells["id"].Value;
+                var stored = new DataTable();
+                var manager = new LivestockManager();
+                manager.tableCustomMMSInitialize(stored);
+                // The tick column is the first without a caption (the delete buttons come after it).
+                int tick = Enumerable.Range(0, view.ColumnCount).First(i => grid.DisplayLayout.Bands[0].Columns["selected"].Header.Caption == view.Columns[i].HeaderText);
+                // A click on the first system's tick, then Save; a second click and Save clear it.
+                foreach (bool ticked in new[] { true, false })
+                {
+                    view.Focus();
+                    view.CurrentCell = view.Rows[0].Cells[tick];
+                    Raise(view, "OnCellMouseClick", new DataGridViewCellMouseEventArgs(tick, 0, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+                    save.Focus();
+                    ExchangeTests.Answering(null, save.PerformClick);
+                    manager.LoadCustomMMS(stored);
+                    Assert.Equal(ticked, stored.Select("id = " + id)[0]["selected"]);
+                }
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
         public void AnAnimalRowIsStoredOnlyWithItsAnimalAndADeleteRemovesIt()
         {
             FormWorksheets form = OpenWorksheet("grid-child-without-key", "3.A.2.c", GasId.N2O, "worksheet_3A_calculations", () =>
