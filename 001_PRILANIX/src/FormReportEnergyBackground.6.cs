@@ -113,6 +113,9 @@ namespace PRILANIX
         private void grid15_InitializeLayout(object sender, InitializeLayoutEventArgs e)
         {
             initializeLayout(e.Layout, RowLayoutStyle.None);
+            // Must run after the columns and summaries exist, because it styles the group-by
+            // summaries. It styles grid15 itself, so the export's layout (BeginExport) leaves it out.
+            applyStyle2Grid15();
         }
 
         private void initializeLayout(UltraGridLayout layout, RowLayoutStyle rowLayoutStyle)
@@ -354,10 +357,6 @@ namespace PRILANIX
                 SummaryDisplayAreas.Bottom |
                 SummaryDisplayAreas.InGroupByRows |
                 SummaryDisplayAreas.GroupByRowsFooter;
-
-            // Must run after the columns and summaries exist, because it styles the group-by
-            // summaries defined above.
-            applyStyle2Grid15();
         }
 
         private void grid15_InitializeRow(object sender, InitializeRowEventArgs e)

@@ -134,6 +134,18 @@ namespace Infragistics.Win.UltraWinGrid
         public int MaxRowScrollRegions { get; set; }
         public bool UseFixedHeaders { get; set; }
         public int InterBandSpacing { get; set; }
+
+        /// <summary>
+        /// A copy of the bands (settings, groups, columns, summaries) over the same grid and rows: an export's own
+        /// layout, which its handlers change without changing the grid on screen.
+        /// </summary>
+        internal UltraGridLayout Clone()
+        {
+            var copy = new UltraGridLayout(GridBase) { ViewStyle = ViewStyle, ViewStyleBand = ViewStyleBand };
+            foreach (UltraGridBand band in bands)
+                band.CopyTo(copy.bands.Add(band.Key, band.ParentBand == null ? null : copy.bands[band.ParentBand.Index]));
+            return copy;
+        }
     }
 
     #endregion
@@ -245,6 +257,30 @@ namespace Infragistics.Win.UltraWinGrid
         /// <summary>The band's own override when one was touched, else null.</summary>
         internal UltraGridOverride OwnOverride { get { return @override; } }
 
+        /// <summary>Copies the band's settings, groups, columns and summaries into another layout's band.</summary>
+        internal void CopyTo(UltraGridBand copy)
+        {
+            copy.RowLayoutStyle = RowLayoutStyle;
+            copy.ColHeadersVisible = ColHeadersVisible;
+            copy.SummaryFooterCaption = SummaryFooterCaption;
+            copy.ColHeaderLines = ColHeaderLines;
+            copy.GroupHeaderLines = GroupHeaderLines;
+            copy.Relation = Relation;
+            foreach (UltraGridGroup group in groups)
+                copy.groups.Add(group.Key, group.Header.Caption).Hidden = group.Hidden;
+            foreach (UltraGridColumn column in columns)
+                copy.columns.Add(column.CopyTo(copy));
+            UltraGridColumn copied(UltraGridColumn column) => column == null ? null : copy.columns.Find(column.Key);
+            foreach (SummarySettings summary in summaries)
+            {
+                SummarySettings s = copy.summaries.Add(summary.Key, summary.SummaryType, summary.CustomSummaryCalculator, copied(summary.SourceColumn),
+                    summary.SummaryPosition, copied(summary.SummaryPositionColumn));
+                s.Formula = summary.Formula;
+                s.DisplayFormat = summary.DisplayFormat;
+                s.SummaryDisplayArea = summary.SummaryDisplayArea;
+            }
+        }
+
         /// <summary>Every data row of this band, under all parents.</summary>
         public IEnumerable GetRowEnumerator(GridRowType rowType)
         {
@@ -300,6 +336,15 @@ namespace Infragistics.Win.UltraWinGrid
         public bool Fixed { get; set; }
         public DefaultableBoolean FixOnRight { get; set; }
         public Appearance Appearance { get { return appearance ?? (appearance = new Appearance()); } set { appearance = value; } }
+
+        /// <summary>A copy of the header for a column of another band; its appearance starts empty.</summary>
+        internal HeaderBase CopyTo(UltraGridBand band)
+        {
+            var copy = (HeaderBase)MemberwiseClone();
+            copy.Band = band;
+            copy.appearance = null;
+            return copy;
+        }
     }
 
     public class RowLayoutColumnInfo
@@ -384,6 +429,11 @@ namespace Infragistics.Win.UltraWinGrid
             Band.Layout.GridBase.OnColumnsChanged();
         }
 
+        internal void Add(UltraGridColumn column)
+        {
+            columns.Add(column);
+        }
+
         internal void AddBound(PropertyDescriptor property)
         {
             var column = new UltraGridColumn(Band, property.Name, property);
@@ -404,8 +454,8 @@ namespace Infragistics.Win.UltraWinGrid
 
     public class UltraGridColumn
     {
-        private readonly HeaderBase header;
-        private readonly RowLayoutColumnInfo rowLayoutColumnInfo = new RowLayoutColumnInfo();
+        private HeaderBase header;
+        private RowLayoutColumnInfo rowLayoutColumnInfo = new RowLayoutColumnInfo();
         private Appearance cellAppearance, mergedCellAppearance, cellButtonAppearance;
         private string formula;
         private Type dataType;
@@ -516,6 +566,18 @@ namespace Infragistics.Win.UltraWinGrid
         public void PerformAutoResize()
         {
             PerformAutoResize(PerformAutoSizeType.VisibleRows, true);
+        }
+
+        /// <summary>A copy of the column in another band: its settings and header, its groups that band's (by key); appearances start empty.</summary>
+        internal UltraGridColumn CopyTo(UltraGridBand band)
+        {
+            var copy = (UltraGridColumn)MemberwiseClone();
+            copy.Band = band;
+            copy.header = header.CopyTo(band);
+            copy.rowLayoutColumnInfo = new RowLayoutColumnInfo { ParentGroup = rowLayoutColumnInfo.ParentGroup == null ? null : band.Groups[rowLayoutColumnInfo.ParentGroup.Key] };
+            copy.Group = Group == null ? null : band.Groups[Group.Key];
+            copy.cellAppearance = copy.mergedCellAppearance = copy.cellButtonAppearance = null;
+            return copy;
         }
 
         public override string ToString()

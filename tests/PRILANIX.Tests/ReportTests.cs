@@ -369,6 +369,51 @@ namespace PRILANIX.Tests
         }
 
         [Fact]
+        public void EnergyBackgroundExportLeavesTable15AsShown()
+        {
+            GridTests.StartSession(CreateWithTwoSectors("report-energy-background-15-export"));
+            ReferenceApproachData data = new ReferenceApproachData();
+            data.FillData(SharedItems.Instance.CurrentInventory, SharedItems.Instance.Country);
+            Fuel crudeOil = Managers.MngFuel.GetItem(1);
+            data.DataTable.Select().First(r => r["fuel"].Equals(crudeOil))["prod"] = 1100.0;
+            data.SaveData();
+            FormReportEnergyBackground form = new FormReportEnergyBackground(Program.Translator);
+            try
+            {
+                form.Show();
+                UltraTabControl tab = (UltraTabControl)form.Controls.Find("tab", true)[0];
+                tab.SelectedTab = tab.Tabs["ebt5"];
+                ((NumericUpDown)form.Controls.Find("numDecimal", true)[0]).Value = 2;
+                ((CheckBox)form.Controls.Find("chkDecimalStrict", true)[0]).Checked = true;
+                UltraGrid grid = (UltraGrid)form.Controls.Find("grid15", true)[0];
+                UltraGridRow crude = grid.Rows.GetFilteredInNonGroupByRows().First(r => r.Cells["fuel"].Value.Equals(crudeOil));
+                string[] shown() => grid.DisplayLayout.Bands[0].Columns.Select(c => c.Key + " " + c.Header.VisiblePosition + " " + crude.Cells[c.Key].Text)
+                    .Concat(grid.DisplayLayout.Bands[0].Summaries.Select(s => s.Key + " " + s.DisplayFormat)).ToArray();
+                string[] before = shown();
+                // Crude oil's apparent consumption in 2 decimal places, ticked
+                Assert.Equal("1,100.00", crude.Cells["colF"].Text);
+
+                string file = Path.Combine(Path.GetTempPath(), "prilanix-" + System.Diagnostics.Process.GetCurrentProcess().Id + "-table15-shown.xls");
+                File.Delete(file);
+                ExchangeTests.Answering(file, ((Button)form.Controls.Find("btnExcel", true)[0]).PerformClick);
+
+                // The window keeps Table 1.5 as it was; the sheet has crude oil's figures.
+                Assert.Equal(before, shown());
+                using (FileStream stream = File.OpenRead(file))
+                {
+                    HSSFWorkbook workbook = new HSSFWorkbook(stream);
+                    ISheet sheet = workbook.GetSheetAt(Enumerable.Range(0, workbook.NumberOfSheets).First(i => workbook.GetSheetName(i).Contains("1.5")));
+                    IRow row = Enumerable.Range(3, 30).Select(sheet.GetRow).First(r => r.Cells.Any(c => c.CellType == CellType.String && c.StringCellValue == "Crude Oil"));
+                    Assert.Equal(new[] { 1100.0, 42.3, 20, 1100, 46530, 930.6, 930.6, 0, 0 }, row.Cells.Where(c => c.CellType == CellType.Numeric).Select(c => System.Math.Round(c.NumericCellValue, 9)));
+                }
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
         public void ReferenceApproachCompared()
         {
             CreateWithTwoSectors("report-reference-approach");
