@@ -296,7 +296,26 @@ namespace Infragistics.Win.UltraWinGrid
         internal UltraGridBand Band { get; private set; }
 
         public string Caption { get { return caption; } set { caption = value; Band.Layout.GridBase.OnColumnsChanged(); } }
-        public int VisiblePosition { get { return visiblePosition; } set { visiblePosition = value; Band.Layout.GridBase.OnColumnsChanged(); } }
+        public int VisiblePosition
+        {
+            get { return visiblePosition; }
+            set
+            {
+                // As in the suite a column moves to that place among its band's columns and the others shift: each keeps its own of 0..count-1.
+                var order = new List<UltraGridColumn>(Band.Columns);
+                order.Sort((a, b) => a.Header.visiblePosition.CompareTo(b.Header.visiblePosition));
+                UltraGridColumn column = order.Find(c => c.Header == this);
+                visiblePosition = value;
+                if (column != null)
+                {
+                    order.Remove(column);
+                    order.Insert(Math.Max(0, Math.Min(value, order.Count)), column);
+                    for (int i = 0; i < order.Count; i++)
+                        order[i].Header.visiblePosition = i;
+                }
+                Band.Layout.GridBase.OnColumnsChanged();
+            }
+        }
         public bool Fixed { get; set; }
         public DefaultableBoolean FixOnRight { get; set; }
         public Appearance Appearance { get { return appearance ?? (appearance = new Appearance()); } set { appearance = value; } }
@@ -374,6 +393,7 @@ namespace Infragistics.Win.UltraWinGrid
             var column = new UltraGridColumn(Band, key, null);
             column.Header.Caption = caption;
             columns.Insert(Math.Min(index, columns.Count), column);
+            column.Header.VisiblePosition = columns.IndexOf(column);
             Band.Layout.GridBase.OnColumnsChanged();
             return column;
         }
@@ -389,6 +409,7 @@ namespace Infragistics.Win.UltraWinGrid
             var column = new UltraGridColumn(Band, property.Name, property);
             column.Header.Caption = property.DisplayName;
             columns.Add(column);
+            column.Header.VisiblePosition = columns.Count - 1;
         }
 
         public IEnumerator<UltraGridColumn> GetEnumerator()

@@ -411,6 +411,29 @@ namespace PRILANIX.Tests
         }
 
         [Fact]
+        public void TheManureSystemsTickColumnIsShownFirst()
+        {
+            StartSession(TestDatabase.CreateNew("grid-mms-tick-first"));
+            FormLivestock form = new FormLivestock(Program.Translator);
+            form.Show();
+            try
+            {
+                var tabs = (Infragistics.Win.UltraWinTabControl.UltraTabControl)form.Controls.Find("uGbxRegionsControls", true)[0];
+                tabs.SelectedTab = tabs.Tabs["mms"];
+                Application.DoEvents();
+                UltraGrid grid = (UltraGrid)form.Controls.Find("uGridMMS", true)[0];
+                DataGridView view = (DataGridView)grid.Controls[0];
+                // customMMS_InitializeLayout sets the tick column's VisiblePosition to 0.
+                view.CurrentCell = view.Rows[0].Cells[0];
+                Assert.Equal("selected", grid.ActiveCell.Column.Key);
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
         public void AnAnimalRowIsStoredOnlyWithItsAnimalAndADeleteRemovesIt()
         {
             FormWorksheets form = OpenWorksheet("grid-child-without-key", "3.A.2.c", GasId.N2O, "worksheet_3A_calculations", () =>
