@@ -136,12 +136,12 @@ namespace Infragistics.Win.UltraWinGrid
         public int InterBandSpacing { get; set; }
 
         /// <summary>
-        /// A copy of the bands (settings, groups, columns, summaries) over the same grid and rows: an export's own
-        /// layout, which its handlers change without changing the grid on screen.
+        /// A copy of the bands (settings, groups, columns, summaries) over a grid of its own, without rows: an export's
+        /// own layout, which its handlers change without changing (or redrawing) the grid on screen.
         /// </summary>
         internal UltraGridLayout Clone()
         {
-            var copy = new UltraGridLayout(GridBase) { ViewStyle = ViewStyle, ViewStyleBand = ViewStyleBand };
+            var copy = new UltraGridLayout(new UltraGridBase()) { ViewStyle = ViewStyle, ViewStyleBand = ViewStyleBand };
             foreach (UltraGridBand band in bands)
                 band.CopyTo(copy.bands.Add(band.Key, band.ParentBand == null ? null : copy.bands[band.ParentBand.Index]));
             return copy;
