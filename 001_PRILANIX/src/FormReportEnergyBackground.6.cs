@@ -116,6 +116,7 @@ namespace PRILANIX
             // Must run after the columns and summaries exist, because it styles the group-by
             // summaries. It styles grid15 itself, so the export's layout (BeginExport) leaves it out.
             applyStyle2Grid15();
+            AdjustDecimalPlaces();
         }
 
         private void initializeLayout(UltraGridLayout layout, RowLayoutStyle rowLayoutStyle)

@@ -342,7 +342,7 @@ namespace PRILANIX.Tests
                 string[] texts = view.Rows[liquid].Cells.Cast<DataGridViewCell>().Select(c => System.Convert.ToString(c.Value)).ToArray();
                 Assert.Contains("57,280", texts);
                 Assert.Contains("1,147.75", texts);
-                Assert.Contains("4,208.41667", texts);
+                Assert.Contains("4,208.417", texts);
 
                 // The window's Export to Excel writes the same group rows with their subtotals.
                 string file = Path.Combine(Path.GetTempPath(), "prilanix-" + System.Diagnostics.Process.GetCurrentProcess().Id + "-table15-groups.xls");
@@ -387,15 +387,17 @@ namespace PRILANIX.Tests
                 tab.SelectedTab = tab.Tabs["ebt5"];
                 UltraGrid grid = (UltraGrid)form.Controls.Find("grid15", true)[0];
                 Application.DoEvents();
+                DataGridView view = (DataGridView)grid.Controls[0];
+                string[] texts(DataGridViewRow r) => r.Cells.Cast<DataGridViewCell>().Select(c => c.FormattedValue as string).ToArray();
+                int liquid = Enumerable.Range(0, view.RowCount).First(i => "Liquid Fuels: 22 item(s)".Equals(view.Rows[i].Cells[0].FormattedValue));
+                int gasDiesel = Enumerable.Range(0, view.RowCount).First(i => texts(view.Rows[i]).Contains("10,750"));
+                // First shown in the window's setting (3 places).
+                Assert.Contains("796.217", texts(view.Rows[gasDiesel]));
 
                 ((NumericUpDown)form.Controls.Find("numDecimal", true)[0]).Value = 1;
                 Application.DoEvents();
 
                 // The cell, the liquid fuels' subtotal and the total show one decimal place, on the same tab.
-                DataGridView view = (DataGridView)grid.Controls[0];
-                string[] texts(DataGridViewRow r) => r.Cells.Cast<DataGridViewCell>().Select(c => c.FormattedValue as string).ToArray();
-                int liquid = Enumerable.Range(0, view.RowCount).First(i => "Liquid Fuels: 22 item(s)".Equals(view.Rows[i].Cells[0].FormattedValue));
-                int gasDiesel = Enumerable.Range(0, view.RowCount).First(i => texts(view.Rows[i]).Contains("10,750"));
                 Assert.Contains("796.2", texts(view.Rows[gasDiesel]));
                 Assert.Contains("796.2", texts(view.Rows[liquid]));
                 Assert.Contains("796.2", texts(((DataGridView)grid.Controls[1]).Rows[0]));
