@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Drawing;
+using System.Windows.Forms;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using MimeVex.Common.Events;
@@ -16,10 +17,12 @@ namespace PRILANIX
             : base(eventDistributor, "Waste", "4.C.1 Fossil liquid incineration")
         {
             grid.InitializeRow += grid_InitializeRow;
+            grid.BeforeRowsDeleted += grid_BeforeRowsDeleted;
         }
 
         /// <summary>
-        /// The user's own rows (not fixed, as a new row is) are named in the grid; the seeded rows keep their names.
+        /// The user's own rows (not fixed, as a new row is) are named and deleted in the grid; the seeded rows keep their
+        /// names and have no delete button.
         /// </summary>
         private void grid_InitializeRow(object sender, InitializeRowEventArgs e)
         {
@@ -27,6 +30,23 @@ namespace PRILANIX
             {
                 e.Row.Cells["waste_type"].Activation = Activation.NoEdit;
                 e.Row.Cells["waste_type"].Appearance.BackColor = Color.LightGray;
+                e.Row.Cells["_btnDelete"].Hidden = true;
+            }
+        }
+
+        /// <summary>
+        /// A deletion holding a seeded row is cancelled as a whole (ws4C1_2 keeps the seeded rows), as in the livestock manager.
+        /// </summary>
+        private void grid_BeforeRowsDeleted(object sender, BeforeRowsDeletedEventArgs e)
+        {
+            foreach (UltraGridRow row in e.Rows)
+            {
+                if (true.Equals(row.Cells["fixed"].Value))
+                {
+                    MessageBox.Show("The seeded waste types cannot be deleted.", getText(122), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    e.Cancel = true;
+                    return;
+                }
             }
         }
 

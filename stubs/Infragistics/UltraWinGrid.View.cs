@@ -623,6 +623,13 @@ namespace Infragistics.Win.UltraWinGrid
             UltraGridCell cell = CellAt(e.RowIndex, e.ColumnIndex);
             if (cell == null)
                 return;
+            // A hidden cell shows its background only (e.g. the delete button of a built-in row).
+            if (cell.Hidden)
+            {
+                e.PaintBackground(e.ClipBounds, false);
+                e.Handled = true;
+                return;
+            }
             if (cell.Column.Style == ColumnStyle.Button)
             {
                 e.PaintBackground(e.ClipBounds, false);
@@ -1029,7 +1036,7 @@ namespace Infragistics.Win.UltraWinGrid
         private void View_CellContentClick(object sender, DataGridViewCellEventArgs e)
         {
             UltraGridCell cell = CellAt(e.RowIndex, e.ColumnIndex);
-            if (cell != null && cell.Column.Style == ColumnStyle.Button)
+            if (cell != null && cell.Column.Style == ColumnStyle.Button && !cell.Hidden)
                 RaiseCellEvent("ClickCellButton", cell);
         }
 

@@ -284,6 +284,39 @@ namespace PRILANIX.Tests
         }
 
         [Fact]
+        public void OnFossilLiquidIncinerationASeededRowIsNotDeletedAndAUserRowIs()
+        {
+            FormWorksheets form = OpenWorksheet("grid-fossil-delete", "4.C.1", GasId.CO2, "worksheet_4C1_2");
+            try
+            {
+                Infragistics.Win.UltraWinTabControl.UltraTabControl tabs = FindView<Infragistics.Win.UltraWinTabControl.UltraTabControl>(form);
+                tabs.SelectedTab = tabs.Tabs["worksheet_4C1_2"];
+                Application.DoEvents();
+                ucTP4C1_2 uc = FindView<ucTP4C1_2>(form);
+                DataGridView view = (DataGridView)uc.Grid.Controls[0];
+                view.Focus();
+                int line = view.RowCount - 1;
+                Type(view, line, "waste_type", "Tar");
+                view.CurrentCell = view.Rows[line + 1].Cells[0];
+                // The grid's delete of the selected row keeps the seeded Lubricants row (a warning tells so, closed by the window's
+                // box closer) and deletes the user's Tar row; the grid's Yes/No prompt is left out, as the closer would answer it No.
+                foreach (string name in new[] { "Lubricants", "Tar" })
+                {
+                    uc.Grid.Selected.Rows.Clear();
+                    uc.Grid.Rows.Cast<UltraGridRow>().First(row => name.Equals(row.Cells["waste_type"].Value)).Selected = true;
+                    uc.Grid.DeleteSelectedRows(false);
+                }
+
+                Assert.Equal(new[] { "Lubricants", "Solvents", "Waste oil" }, uc.Grid.Rows.Cast<UltraGridRow>().Where(row => !row.IsAddRow).Select(row => row.Cells["waste_type"].Value));
+                Assert.Equal(new[] { "Lubricants", "Solvents", "Waste oil" }, TestDatabase.Reload(WSManager.CreateWSByName("worksheet_4C1_2"), "worksheet_4C1_2").Rows.Cast<DataRow>().Select(row => row["waste_type"]));
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
         public void AnAnimalAddedUnderARegionStaysShownWhenAnotherAnimalIsClicked()
         {
             FormWorksheets form = OpenWorksheet("grid-child-stays", "3.A.2.b", GasId.N2O, "worksheet_3A_calculations", () =>
