@@ -751,7 +751,8 @@ namespace Infragistics.Win.UltraWinGrid
         /// <summary>
         /// Notes a Tab until the view has handled it; ends the edit an Escape cancels (Mono's view raises no CellEndEdit then,
         /// nor gives the focus back from the editor it drops),
-        /// outside an edit cancels the add row (nor CancelRowEdit); Delete deletes the selected rows (nor UserDeletingRow).
+        /// outside an edit cancels the add row (nor CancelRowEdit); Delete deletes the selected rows (nor UserDeletingRow);
+        /// Space sets or clears the active check box.
         /// </summary>
         private void View_PreviewKeyDown(object sender, PreviewKeyDownEventArgs e)
         {
@@ -761,6 +762,8 @@ namespace Infragistics.Win.UltraWinGrid
                 View_CancelRowEdit(view, null);
             else if (e.KeyCode == Keys.Delete && !InEditMode && view.SelectedRows.Count > 0)
                 View_UserDeletingRow(view, new DataGridViewRowCancelEventArgs(view.SelectedRows[0]));
+            else if (e.KeyCode == Keys.Space && !InEditMode && ActiveCell != null && ActiveCell.Column.DataType == typeof(bool) && ActiveCell.CanEnterEditMode)
+                SetCellValue(ActiveCell, !true.Equals(ActiveCell.Value), true);
             if (e.KeyCode != Keys.Tab || tabbing)
                 return;
             tabbing = true;

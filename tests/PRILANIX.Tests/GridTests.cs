@@ -444,6 +444,43 @@ namespace PRILANIX.Tests
         }
 
         [Fact]
+        public void TheSpaceKeyOnAManureSystemsTickSetsItAndSaveStoresIt()
+        {
+            StartSession(TestDatabase.CreateNew("grid-mms-tick-space"));
+            // The livestock manager as the main window opens it, on its Manure Management Systems tab.
+            FormLivestock form = new FormLivestock(Program.Translator);
+            form.Show();
+            try
+            {
+                var tabs = (Infragistics.Win.UltraWinTabControl.UltraTabControl)form.Controls.Find("uGbxRegionsControls", true)[0];
+                tabs.SelectedTab = tabs.Tabs["mms"];
+                Application.DoEvents();
+                UltraGrid grid = (UltraGrid)form.Controls.Find("uGridMMS", true)[0];
+                DataGridView view = (DataGridView)grid.Controls[0];
+                int id = (int)grid.Rows[0].Cells["id"].Value;
+                int tick = Enumerable.Range(0, view.ColumnCount).First(i => grid.DisplayLayout.Bands[0].Columns["selected"].Header.Caption == view.Columns[i].HeaderText);
+                view.Focus();
+                view.CurrentCell = view.Rows[0].Cells[tick];
+
+                // Space on the first system's tick, then Save.
+                Press(view, Keys.Space);
+                Button save = (Button)form.Controls.Find("uBtnMMSSave", true)[0];
+                save.Focus();
+                ExchangeTests.Answering(null, save.PerformClick);
+
+                var stored = new DataTable();
+                var manager = new LivestockManager();
+                manager.tableCustomMMSInitialize(stored);
+                manager.LoadCustomMMS(stored);
+                Assert.Equal(true, stored.Select("id = " + id)[0]["selected"]);
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
         public void TheManureSystemsTickColumnIsShownFirst()
         {
             StartSession(TestDatabase.CreateNew("grid-mms-tick-first"));
