@@ -107,7 +107,7 @@ namespace Infragistics.Win.UltraWinGrid.ExcelExport
                     for (int c = 0; c < columns.Count; c++)
                     {
                         WorksheetCell cell = worksheet.Rows[row].Cells[startColumn + c];
-                        SummarySettings summary = group == null ? null : SummaryAt(band, columns[c]);
+                        SummarySettings summary = group == null ? null : band.GroupBySummaryAt(columns[c]);
                         if (group == null)
                             cell.Value = ExcelValue(gridRow.Cells[columns[c].Key].Value);
                         else
@@ -151,14 +151,6 @@ namespace Infragistics.Win.UltraWinGrid.ExcelExport
                 if (!string.IsNullOrEmpty(columns[c].Format)) cell.CellFormat.FormatString = columns[c].Format;
             }
             return true;
-        }
-
-        /// <summary>The summary a group-by row shows under the column (one shown InGroupByRows), or null.</summary>
-        private static SummarySettings SummaryAt(UltraGridBand band, UltraGridColumn column)
-        {
-            foreach (SummarySettings summary in band.Summaries)
-                if ((summary.SummaryPositionColumn ?? summary.SourceColumn) == column && (summary.SummaryDisplayArea & SummaryDisplayAreas.InGroupByRows) != 0) return summary;
-            return null;
         }
 
         private static List<UltraGridColumn> VisibleColumns(UltraGridBand band)

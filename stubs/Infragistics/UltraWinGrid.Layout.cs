@@ -281,6 +281,17 @@ namespace Infragistics.Win.UltraWinGrid
             }
         }
 
+        /// <summary>The summary a group-by row of the band shows under the column (one shown InGroupByRows), or null.</summary>
+        internal SummarySettings GroupBySummaryAt(UltraGridColumn column)
+        {
+            foreach (SummarySettings summary in summaries)
+            {
+                if ((summary.SummaryPositionColumn ?? summary.SourceColumn) == column && (summary.SummaryDisplayArea & SummaryDisplayAreas.InGroupByRows) != 0)
+                    return summary;
+            }
+            return null;
+        }
+
         /// <summary>Every data row of this band, under all parents.</summary>
         public IEnumerable GetRowEnumerator(GridRowType rowType)
         {

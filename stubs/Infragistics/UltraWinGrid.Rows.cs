@@ -600,12 +600,7 @@ namespace Infragistics.Win.UltraWinGrid
         /// <summary>The summary the row shows under the column (one shown InGroupByRows), or null.</summary>
         internal SummarySettings SummaryAt(UltraGridColumn column)
         {
-            foreach (SummarySettings summary in Band.Summaries)
-            {
-                if ((summary.SummaryPositionColumn ?? summary.SourceColumn) == column && (summary.SummaryDisplayArea & SummaryDisplayAreas.InGroupByRows) != 0)
-                    return summary;
-            }
-            return null;
+            return Band.GroupBySummaryAt(column);
         }
     }
 
