@@ -1,9 +1,11 @@
 using System;
 using System.Data;
 using System.Drawing;
+using System.Windows.Forms;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using MimeVex.Common.Events;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 
 namespace PRILANIX
 {
@@ -18,10 +20,12 @@ namespace PRILANIX
         {
             AddCalculationTypeBox();
             grid.InitializeRow += grid_InitializeRow;
+            grid.BeforeRowsDeleted += grid_BeforeRowsDeleted;
         }
 
         /// <summary>
-        /// The user's own rows (custom, as a new row is) are named in the grid; the seeded rows keep their names.
+        /// The user's own rows (custom, as a new row is) are named and deleted in the grid; the seeded rows keep their names
+        /// and have no delete button.
         /// </summary>
         private void grid_InitializeRow(object sender, InitializeRowEventArgs e)
         {
@@ -31,6 +35,23 @@ namespace PRILANIX
                 {
                     e.Row.Cells[key].Activation = Activation.NoEdit;
                     e.Row.Cells[key].Appearance.BackColor = Color.LightGray;
+                }
+                e.Row.Cells["_btnDelete"].Hidden = true;
+            }
+        }
+
+        /// <summary>
+        /// A deletion holding a seeded row is cancelled as a whole (ws4C1_1 keeps the seeded rows), as in the livestock manager.
+        /// </summary>
+        private void grid_BeforeRowsDeleted(object sender, BeforeRowsDeletedEventArgs e)
+        {
+            foreach (UltraGridRow row in e.Rows)
+            {
+                if (!ws4C1_1.RowType.Custom.Equals(row.Cells["row_type"].Value))
+                {
+                    MessageBox.Show(getText(5306), getText(122), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    e.Cancel = true;
+                    return;
                 }
             }
         }

@@ -43,7 +43,7 @@ namespace PRILANIX
             {
                 if (true.Equals(row.Cells["fixed"].Value))
                 {
-                    MessageBox.Show("The seeded waste types cannot be deleted.", getText(122), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    MessageBox.Show(getText(5306), getText(122), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     e.Cancel = true;
                     return;
                 }

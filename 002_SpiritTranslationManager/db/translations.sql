@@ -1648,6 +1648,7 @@ INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (5302, 'DDOCm not reacted');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (5303, 'DDOCm decomposed in the year');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (5304, 'DDOCma');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (5305, 'DDOCm decomposed');
+INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (5306, 'Only the user-defined rows of this worksheet can be deleted.');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (10000, 'F-Gases data');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (10001, '&Close');
 INSERT INTO Neutral_Text (ID, Neutral_Text) VALUES (10002, '&Save');

@@ -317,6 +317,38 @@ namespace PRILANIX.Tests
         }
 
         [Fact]
+        public void OnWasteIncinerationASeededRowIsNotDeletedAndAUserRowIs()
+        {
+            FormWorksheets form = OpenWorksheet("grid-incineration-delete", "4.C.1", GasId.CO2, "worksheet_4C1_1");
+            try
+            {
+                ucTP4C1_1 uc = FindView<ucTP4C1_1>(form);
+                DataGridView view = (DataGridView)uc.Grid.Controls[0];
+                view.Focus();
+                int line = view.RowCount - 1;
+                Type(view, line, "composition_type", "Other");
+                Type(view, line, "component", "Tyres");
+                view.CurrentCell = view.Rows[line + 1].Cells[0];
+                // As on the fossil liquid tab: the seeded Glass row is kept (its warning closed by the box closer), Tyres deleted.
+                foreach (string name in new[] { "Glass", "Tyres" })
+                {
+                    uc.Grid.Selected.Rows.Clear();
+                    uc.Grid.Rows.Cast<UltraGridRow>().First(row => name.Equals(row.Cells["component"].Value)).Selected = true;
+                    uc.Grid.DeleteSelectedRows(false);
+                }
+
+                Assert.Single(uc.Grid.Rows.Cast<UltraGridRow>().Where(row => "Glass".Equals(row.Cells["component"].Value)));
+                DataTable saved = TestDatabase.Reload(WSManager.CreateWSByName("worksheet_4C1_1"), "worksheet_4C1_1");
+                Assert.Single(saved.Select("component = 'Glass'"));
+                Assert.Empty(saved.Select("component = 'Tyres'"));
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
         public void AnAnimalAddedUnderARegionStaysShownWhenAnotherAnimalIsClicked()
         {
             FormWorksheets form = OpenWorksheet("grid-child-stays", "3.A.2.b", GasId.N2O, "worksheet_3A_calculations", () =>
