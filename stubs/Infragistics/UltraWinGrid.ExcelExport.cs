@@ -83,7 +83,7 @@ namespace Infragistics.Win.UltraWinGrid.ExcelExport
             if (layout.Bands.Count > 0)
             {
                 UltraGridBand band = layout.Bands[0];
-                List<UltraGridColumn> columns = VisibleColumns(band);
+                List<UltraGridColumn> columns = band.ShownColumns();
 
                 HeaderRowExportingEventArgs header = new HeaderRowExportingEventArgs();
                 if (HeaderRowExporting != null) HeaderRowExporting(this, header);
@@ -151,21 +151,6 @@ namespace Infragistics.Win.UltraWinGrid.ExcelExport
                 if (!string.IsNullOrEmpty(columns[c].Format)) cell.CellFormat.FormatString = columns[c].Format;
             }
             return true;
-        }
-
-        private static List<UltraGridColumn> VisibleColumns(UltraGridBand band)
-        {
-            List<UltraGridColumn> columns = new List<UltraGridColumn>();
-            // As the grid shows them: a band with groups (and no row layout) only the columns placed in a group.
-            foreach (UltraGridColumn column in band.Columns)
-                if (!column.Hidden && (column.Group == null ? band.Groups.Count == 0 || band.RowLayoutStyle != RowLayoutStyle.None : !column.Group.Hidden)) columns.Add(column);
-            List<UltraGridColumn> order = new List<UltraGridColumn>(columns);
-            columns.Sort((a, b) =>
-            {
-                int byPosition = a.Header.VisiblePosition.CompareTo(b.Header.VisiblePosition);
-                return byPosition != 0 ? byPosition : order.IndexOf(a).CompareTo(order.IndexOf(b));
-            });
-            return columns;
         }
 
         /// <summary>Writes one row of group captions, each merged over its adjacent columns; false when no column has a group.</summary>

@@ -292,6 +292,50 @@ namespace Infragistics.Win.UltraWinGrid
             return null;
         }
 
+        /// <summary>
+        /// The columns the band shows, in the grid's order: by their outermost group, then their VisiblePosition. A band with
+        /// groups (and no row layout) shows only the columns placed in a group.
+        /// </summary>
+        internal List<UltraGridColumn> ShownColumns()
+        {
+            var ordered = new List<UltraGridColumn>(columns);
+            var position = new Dictionary<UltraGridColumn, int>();
+            for (int i = 0; i < ordered.Count; i++)
+                position[ordered[i]] = GroupIndex(this, ordered[i]) * 100000 + ordered[i].Header.VisiblePosition * 1000 + i;
+            ordered.Sort((a, b) => position[a].CompareTo(position[b]));
+            ordered.RemoveAll(column => column.Hidden || GroupHidden(column) || (groups.Count > 0 && RowLayoutStyle == RowLayoutStyle.None && GroupIndex(this, column) == 0));
+            return ordered;
+        }
+
+        private static int GroupIndex(UltraGridBand band, UltraGridColumn column)
+        {
+            UltraGridGroup group = column.RowLayoutColumnInfo.ParentGroup ?? column.Group;
+            if (group == null)
+                return 0;
+            while (group.RowLayoutGroupInfo.ParentGroup != null && group.RowLayoutGroupInfo.ParentGroup != group)
+                group = group.RowLayoutGroupInfo.ParentGroup;
+            int index = 0;
+            foreach (UltraGridGroup g in band.Groups)
+            {
+                if (g == group)
+                    return index + 1;
+                index++;
+            }
+            return 0;
+        }
+
+        private static bool GroupHidden(UltraGridColumn column)
+        {
+            for (UltraGridGroup g = column.RowLayoutColumnInfo.ParentGroup ?? column.Group; g != null; g = g.RowLayoutGroupInfo.ParentGroup)
+            {
+                if (g.Hidden)
+                    return true;
+                if (g.RowLayoutGroupInfo.ParentGroup == g)
+                    break;
+            }
+            return false;
+        }
+
         /// <summary>Every data row of this band, under all parents.</summary>
         public IEnumerable GetRowEnumerator(GridRowType rowType)
         {

@@ -152,16 +152,8 @@ namespace Infragistics.Win.UltraWinGrid
             shownColumns.Clear();
             foreach (UltraGridBand band in ShownBands())
             {
-                var ordered = new List<UltraGridColumn>(band.Columns);
-                var position = new Dictionary<UltraGridColumn, int>();
-                for (int i = 0; i < ordered.Count; i++)
-                    position[ordered[i]] = GroupIndex(band, ordered[i]) * 100000 + ordered[i].Header.VisiblePosition * 1000 + i;
-                ordered.Sort((a, b) => position[a].CompareTo(position[b]));
-                foreach (UltraGridColumn column in ordered)
+                foreach (UltraGridColumn column in band.ShownColumns())
                 {
-                    // A band with groups (and no row layout) shows only the columns placed in a group.
-                    if (column.Hidden || GroupHidden(column) || (band.Groups.Count > 0 && band.RowLayoutStyle == RowLayoutStyle.None && GroupIndex(band, column) == 0))
-                        continue;
                     shownColumns.Add(column);
                     DataGridViewColumn c = column.Style == ColumnStyle.Button ? (DataGridViewColumn)new DataGridViewButtonColumn() : new DataGridViewTextBoxColumn();
                     c.HeaderText = HeaderText(band, column, shownColumns.Count > 1 ? shownColumns[shownColumns.Count - 2] : null);
@@ -262,35 +254,6 @@ namespace Infragistics.Win.UltraWinGrid
                         shownRows.Add(addRow);
                 }
             }
-        }
-
-        private static int GroupIndex(UltraGridBand band, UltraGridColumn column)
-        {
-            UltraGridGroup group = column.RowLayoutColumnInfo.ParentGroup ?? column.Group;
-            if (group == null)
-                return 0;
-            while (group.RowLayoutGroupInfo.ParentGroup != null && group.RowLayoutGroupInfo.ParentGroup != group)
-                group = group.RowLayoutGroupInfo.ParentGroup;
-            int index = 0;
-            foreach (UltraGridGroup g in band.Groups)
-            {
-                if (g == group)
-                    return index + 1;
-                index++;
-            }
-            return 0;
-        }
-
-        private static bool GroupHidden(UltraGridColumn column)
-        {
-            for (UltraGridGroup g = column.RowLayoutColumnInfo.ParentGroup ?? column.Group; g != null; g = g.RowLayoutGroupInfo.ParentGroup)
-            {
-                if (g.Hidden)
-                    return true;
-                if (g.RowLayoutGroupInfo.ParentGroup == g)
-                    break;
-            }
-            return false;
         }
 
         /// <summary>

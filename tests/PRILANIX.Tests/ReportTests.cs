@@ -267,7 +267,7 @@ namespace PRILANIX.Tests
                 {
                     // The columns headed by their groups only (fuel, production, imports, ...) have an empty header
                     IRow header = new HSSFWorkbook(stream).GetSheet("1.5").GetRow(2);
-                    Assert.Equal(new[] { "", "", "", "", "", "", "", "", "TJ" }, header.Cells.GetRange(0, 9).ConvertAll(c => c.StringCellValue));
+                    Assert.Equal(new[] { "", "", "", "", "", "", "", "", "TJ/Unit" }, header.Cells.GetRange(0, 9).ConvertAll(c => c.StringCellValue));
                 }
             }
             finally
@@ -437,14 +437,19 @@ namespace PRILANIX.Tests
                 File.Delete(file);
                 ExchangeTests.Answering(file, ((Button)form.Controls.Find("btnExcel", true)[0]).PerformClick);
 
-                // The window keeps Table 1.5 as it was; the sheet has crude oil's figures.
+                // The window keeps Table 1.5 as it was; the sheet has its columns in the grid's order, each group caption
+                // over its own columns, and crude oil's figures.
                 Assert.Equal(before, shown());
+                DataGridView view = (DataGridView)grid.Controls[0];
                 using (FileStream stream = File.OpenRead(file))
                 {
                     HSSFWorkbook workbook = new HSSFWorkbook(stream);
                     ISheet sheet = workbook.GetSheetAt(Enumerable.Range(0, workbook.NumberOfSheets).First(i => workbook.GetSheetName(i).Contains("1.5")));
+                    string header(int c) => string.Join("\n", new[] { 1, 2 }.Select(r => sheet.GetRow(r).GetCell(c)?.StringCellValue).Where(t => !string.IsNullOrEmpty(t)));
+                    Assert.Equal(view.Columns.Cast<DataGridViewColumn>().Select(c => string.Join("\n", c.HeaderText.Split('\n').Select(t => t.Trim()).Where(t => t != ""))),
+                        Enumerable.Range(0, view.ColumnCount).Select(header));
                     IRow row = Enumerable.Range(3, 30).Select(sheet.GetRow).First(r => r.Cells.Any(c => c.CellType == CellType.String && c.StringCellValue == "Crude Oil"));
-                    Assert.Equal(new[] { 1100.0, 42.3, 20, 1100, 46530, 930.6, 930.6, 0, 0 }, row.Cells.Where(c => c.CellType == CellType.Numeric).Select(c => System.Math.Round(c.NumericCellValue, 9)));
+                    Assert.Equal(new[] { 1100.0, 1100, 42.3, 46530, 20, 930.6, 930.6, 0, 0 }, row.Cells.Where(c => c.CellType == CellType.Numeric).Select(c => System.Math.Round(c.NumericCellValue, 9)));
                 }
             }
             finally
