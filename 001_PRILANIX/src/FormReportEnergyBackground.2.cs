@@ -316,7 +316,7 @@ namespace PRILANIX
                 //End adding Extra Documentation Box
 
                 // To avoid invalid char error, just substring first 31 char fro report name 
-                worksheetName = string.Format("{0} 1.1 1.A.3-1.A.5", LegendTable);
+                worksheetName = string.Format("{0} 1.2 1.A.3-1.A.5", LegendTable);
                 worksheetName = (worksheetName.Length > 31) ? worksheetName.Substring(0, 31) : worksheetName;
                 wsReport = workbook.Worksheets.Add(worksheetName);
 

@@ -230,7 +230,7 @@ namespace PRILANIX
             // feeds N and O). Each one has to be added before any formula that names it.
             UltraGridColumn colF = layout.Bands[0].Columns.Add("colF");
             colF.Group = layout.Bands[0].Groups["grpF1"];
-            colF.Header.Caption = LegendTJUnit;
+            colF.Header.Caption = string.Empty;
             colF.CellAppearance.TextHAlign = HAlign.Right;
             colF.CellAppearance.BackColor = System.Drawing.Color.LightGreen;
             // Apparent consumption is production plus imports, minus exports, bunkers and stock
@@ -240,14 +240,14 @@ namespace PRILANIX
             colF.MinWidth = minColumnWidth;
 
             layout.Bands[0].Columns["conv_factor"].Group = layout.Bands[0].Groups["grpG1"];
-            layout.Bands[0].Columns["conv_factor"].Header.Caption = "TJ";
+            layout.Bands[0].Columns["conv_factor"].Header.Caption = LegendTJUnit;
             layout.Bands[0].Columns["conv_factor"].CellAppearance.TextHAlign = HAlign.Right;
             layout.Bands[0].Columns["conv_factor"].CellActivation = Activation.Disabled;
             layout.Bands[0].Columns["conv_factor"].MinWidth = minColumnWidth;
 
             UltraGridColumn colH = layout.Bands[0].Columns.Add("colH");
             colH.Group = layout.Bands[0].Groups["grpH1"];
-            colH.Header.Caption = "t C/TJ";
+            colH.Header.Caption = "TJ";
             colH.CellAppearance.TextHAlign = HAlign.Right;
             colH.CellAppearance.BackColor = System.Drawing.Color.LightGreen;
             // Converts apparent consumption with the row's conversion factor. Example: 115 * 2 =
@@ -257,7 +257,7 @@ namespace PRILANIX
             colH.MinWidth = minColumnWidth;
 
             layout.Bands[0].Columns["carbon_content"].Group = layout.Bands[0].Groups["grpI1"];
-            layout.Bands[0].Columns["carbon_content"].Header.Caption = "t C";
+            layout.Bands[0].Columns["carbon_content"].Header.Caption = "t C/TJ";
             layout.Bands[0].Columns["carbon_content"].CellAppearance.TextHAlign = HAlign.Right;
             layout.Bands[0].Columns["carbon_content"].CellActivation = Activation.Disabled;
             layout.Bands[0].Columns["carbon_content"].MinWidth = minColumnWidth;

@@ -602,7 +602,7 @@ namespace PRILANIX
 				// minus import 50 plus export 20 gives 720, and 720 × 0.52 = 374.4. Grouping by
 				// the single worksheet_2A1_cem row lets its import, export and factor appear next
 				// to the SUM.
-				txt = "SELECT ((SUM(c.cement_produced * c.clinker_fraction) - a.import + a.export) * a.ef_value) as emissions, a.e_nk ";
+				txt = "SELECT ((SUM(c.cement_produced * c.clinker_fraction) - IIF(IsNull(a.import), 0, a.import) + IIF(IsNull(a.export), 0, a.export)) * a.ef_value) as emissions, a.e_nk ";
 				txt += "FROM ((worksheet_2A1_cem a ";
 				txt += "INNER JOIN worksheet_2A1 c ON c.inventory_id = a.inventory_id) ";
 				txt += "INNER JOIN inventory b ON a.inventory_id = b.inventory_id) ";
@@ -616,8 +616,8 @@ namespace PRILANIX
 				
 				CmdExecutor.executeReader(cmd, delegate(IDataRecord rd)
                     {
-				        // A null result, such as when import, export or ef_value is NULL, is
-				        // converted to 0 here rather than dropping the group.
+				        // A null result, such as when ef_value is NULL, is converted to 0 here
+				        // rather than dropping the group; a blank import or export counts as 0.
 				        em += new Emission(gid, Utilities.Convert2DoubleOrDefault(rd["emissions"], 0), 4, rd["e_nk"].ToString());
 				    });
 				

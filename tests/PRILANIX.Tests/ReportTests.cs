@@ -267,7 +267,7 @@ namespace PRILANIX.Tests
                 {
                     // The columns headed by their groups only (fuel, production, imports, ...) have an empty header
                     IRow header = new HSSFWorkbook(stream).GetSheet("1.5").GetRow(2);
-                    Assert.Equal(new[] { "", "", "", "", "", "", "", "", "TJ/Unit" }, header.Cells.GetRange(0, 9).ConvertAll(c => c.StringCellValue));
+                    Assert.Equal(new[] { "", "", "", "", "", "", "", "", "", "TJ/Unit" }, header.Cells.GetRange(0, 10).ConvertAll(c => c.StringCellValue));
                 }
             }
             finally
