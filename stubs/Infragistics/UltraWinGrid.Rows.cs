@@ -596,12 +596,6 @@ namespace Infragistics.Win.UltraWinGrid
                 return mask.Replace("[value]", Convert.ToString(Value)).Replace("[count]", GroupedRows.Count.ToString(CultureInfo.CurrentCulture));
             }
         }
-
-        /// <summary>The summary the row shows under the column (one shown InGroupByRows), or null.</summary>
-        internal SummarySettings SummaryAt(UltraGridColumn column)
-        {
-            return Band.GroupBySummaryAt(column);
-        }
     }
 
     public class SelectedRowsCollection : IEnumerable

@@ -474,7 +474,7 @@ namespace Infragistics.Win.UltraWinGrid
             {
                 // A group-by row shows its description in the first column and its rows' summaries under their columns.
                 UltraGridGroupByRow group = GroupByRowAt(e.RowIndex);
-                SummarySettings summary = group == null ? null : group.SummaryAt(shownColumns[e.ColumnIndex]);
+                SummarySettings summary = group == null ? null : group.Band.GroupBySummaryAt(shownColumns[e.ColumnIndex]);
                 if (group != null)
                     e.Value = e.ColumnIndex == 0 ? group.Description : summary == null ? null : summary.GetText(group.ParentCollection, group.GroupedRows);
                 return;
@@ -504,7 +504,7 @@ namespace Infragistics.Win.UltraWinGrid
                 UltraGridGroupByRow group = GroupByRowAt(e.RowIndex);
                 if (group == null)
                     return;
-                Appearance appearance = group.SummaryAt(shownColumns[e.ColumnIndex]) != null ? DisplayLayout.Override.GroupBySummaryValueAppearance : DisplayLayout.Override.GroupByRowAppearance;
+                Appearance appearance = group.Band.GroupBySummaryAt(shownColumns[e.ColumnIndex]) != null ? DisplayLayout.Override.GroupBySummaryValueAppearance : DisplayLayout.Override.GroupByRowAppearance;
                 e.CellStyle.BackColor = appearance.BackColor.IsEmpty ? SystemColors.Control : appearance.BackColor;
                 e.CellStyle.SelectionBackColor = e.CellStyle.BackColor;
                 if (!appearance.ForeColor.IsEmpty)
@@ -568,7 +568,7 @@ namespace Infragistics.Win.UltraWinGrid
                 return;
             }
             UltraGridGroupByRow group = GroupByRowAt(e.RowIndex);
-            if (group != null && group.SummaryAt(shownColumns[e.ColumnIndex]) == null)
+            if (group != null && group.Band.GroupBySummaryAt(shownColumns[e.ColumnIndex]) == null)
             {
                 // A group-by row's description runs on over the cells beside it that show no summary.
                 int left = e.CellBounds.Left;
