@@ -50,7 +50,7 @@ namespace Infragistics.Win.UltraWinGrid.ExcelExport
 
     /// <summary>
     /// Writes a grid into a worksheet: group captions and column headers (unless HeaderRowExporting cancels them),
-    /// then one worksheet row per visible grid row (and group-by row), with the cell values and the columns' number formats, and a row of summaries.
+    /// then one worksheet row per visible grid row (and group-by row), with the cell values, their bold and the columns' number formats, and a row of summaries.
     /// </summary>
     public class UltraGridExcelExporter : Component
     {
@@ -109,7 +109,13 @@ namespace Infragistics.Win.UltraWinGrid.ExcelExport
                         WorksheetCell cell = worksheet.Rows[row].Cells[startColumn + c];
                         SummarySettings summary = group == null ? null : band.GroupBySummaryAt(columns[c]);
                         if (group == null)
-                            cell.Value = ExcelValue(gridRow.Cells[columns[c].Key].Value);
+                        {
+                            UltraGridCell gridCell = gridRow.Cells[columns[c].Key];
+                            cell.Value = ExcelValue(gridCell.Value);
+                            // A cell shown bold is bold in the sheet.
+                            if (gridCell.HasAppearance && gridCell.Appearance.FontData.Bold == DefaultableBoolean.True)
+                                cell.CellFormat.Font.Bold = ExcelDefaultableBoolean.True;
+                        }
                         else
                             cell.Value = c == 0 ? group.Description : summary == null ? null : ExcelValue(summary.GetValue(grid.Rows, group.GroupedRows));
                         cell.CellFormat.TopBorderStyle = CellBorderLineStyle.Thin;

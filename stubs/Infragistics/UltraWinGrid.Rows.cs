@@ -52,11 +52,11 @@ namespace Infragistics.Win.UltraWinGrid
 
         public UltraGridRow this[int index] { get { InitializePending(); return rows[index]; } }
 
-        /// <summary>Rows built while the grid was bound get their InitializeRow when they are first used.</summary>
+        /// <summary>Rows built while the grid was bound or updating get their InitializeRow when they are first used after.</summary>
         private void InitializePending()
         {
             UltraGridBase grid = Band.Layout.GridBase;
-            if (uninitialized.Count == 0 || grid.Binding)
+            if (uninitialized.Count == 0 || grid.Binding || grid.IsUpdating)
                 return;
             foreach (UltraGridRow row in rows.ToArray())
             {
@@ -119,7 +119,7 @@ namespace Infragistics.Win.UltraWinGrid
 
         /// <summary>
         /// Builds the rows from the list, keeping the row objects of items that stay. Rows built while the grid
-        /// binds (binding) get their InitializeRow when first used.
+        /// binds (binding) or is in BeginUpdate get their InitializeRow when first used.
         /// </summary>
         internal void Load(bool fireInitializeRow, bool binding = false)
         {
@@ -146,7 +146,7 @@ namespace Infragistics.Win.UltraWinGrid
                 }
             }
             Sort();
-            if (binding)
+            if (binding || Band.Layout.GridBase.IsUpdating)
             {
                 uninitialized.UnionWith(created);
                 return;

@@ -370,8 +370,10 @@ namespace Infragistics.Win.UltraWinGrid
         private void SyncSummaries()
         {
             UltraGridBand band = DisplayLayout.Bands.Count > 0 ? DisplayLayout.Bands[0] : null;
-            summaryView.Visible = band != null && band.Summaries.Count > 0 && shownColumns.Count > 0;
-            if (!summaryView.Visible)
+            // The view's Visible reads false while the grid is on a hidden page: the summaries are filled there too.
+            bool shown = band != null && band.Summaries.Count > 0 && shownColumns.Count > 0;
+            summaryView.Visible = shown;
+            if (!shown)
                 return;
             if (summaryView.RowCount != 1)
                 summaryView.RowCount = 1;

@@ -215,6 +215,31 @@ namespace PRILANIX.Tests
         }
 
         [Fact]
+        public void KeyCategoryLevelMarksTheRowsUpToTheFirstPast95PercentBold()
+        {
+            GridTests.StartSession(CreateWithTwoSectors("report-kca-bold"));
+            // 10000 t * 0.2 more glass: 2.A.3 is 2.25 Gg, so 1.A.1 (28 Gg) stays below 0.95 and 2.A.3 passes it
+            Save("worksheet_2A3", "2.A.3", GasId.CO2, new object[] { "glass_produced", 10000.0, "ef_value", 0.2 });
+            FormKeyCategoryAnalysis form = new FormKeyCategoryAnalysis();
+            try
+            {
+                form.Show();
+                Application.DoEvents();
+                UltraGrid grid = (UltraGrid)form.Controls.Find("gridKCA1Level", true)[0];
+                UltraGridRow[] rows = grid.Rows.GetFilteredInNonGroupByRows();
+                int past = System.Array.FindIndex(rows, r => (double)r.Cells["lxt_cum"].Value > 0.95);
+
+                Assert.True(past > 0);
+                Assert.Equal(Infragistics.Win.DefaultableBoolean.True, rows[past].Cells["lxt"].Appearance.FontData.Bold);
+                Assert.Equal(Infragistics.Win.DefaultableBoolean.False, rows[past + 1].Cells["lxt"].Appearance.FontData.Bold);
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
         public void EnergyBackgroundTable()
         {
             CreateWithTwoSectors("report-energy-background");
