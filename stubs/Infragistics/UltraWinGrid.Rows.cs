@@ -146,12 +146,12 @@ namespace Infragistics.Win.UltraWinGrid
                 }
             }
             Sort();
-            if (binding || Band.Layout.GridBase.IsUpdating)
+            UltraGridBase grid = Band.Layout.GridBase;
+            if (binding || grid.IsUpdating)
             {
                 uninitialized.UnionWith(created);
                 return;
             }
-            UltraGridBase grid = Band.Layout.GridBase;
             foreach (UltraGridRow row in rows.ToArray())
             {
                 if (fireInitializeRow || created.Contains(row))
