@@ -188,12 +188,12 @@ namespace PRILANIX
                 if (rd["area"] == DBNull.Value)
                     return;
 
-                colKey = rd["land_type_id_initial"].ToString() + "_" + rd["land_type_custom_id_initial"];
+                colKey = rd["land_type_id_initial"].ToString() + "_" + (rd["land_type_custom_id_initial"] == DBNull.Value ? "null" : rd["land_type_custom_id_initial"].ToString());
 
                 foreach (DataRow dr in this.Rows)
                 {
                     if ((int)dr["land_type_id"] == (int)rd["land_type_id_final"] &&
-                        (int)dr["land_type_custom_id"] == (int)rd["land_type_custom_id_final"] &&
+                        object.Equals(dr["land_type_custom_id"], rd["land_type_custom_id_final"]) &&
                         Columns.Contains(colKey))
                     {
                         dr[colKey] = rd["area"];
