@@ -33,7 +33,11 @@ namespace PRILANIX
             get
             {
                 if (ContinentTypeId != null)
-                    return ManagersAfolu.MngContinentType.GetItem((int)ContinentTypeId).ContinentTypeValue;
+                {
+                    var objContinentType = ManagersAfolu.MngContinentType.GetItem((int)ContinentTypeId);
+                    if (objContinentType != null)
+                        return objContinentType.ContinentTypeValue;
+                }
 
                 return String.Empty;
             }
