@@ -212,6 +212,10 @@ namespace PRILANIX
 
 		private void createInventoryYearRows()
 		{
+			foreach(DataRow oldRow in this.dictRows.Values)
+			{
+				DataTable.Rows.Remove(oldRow);
+			}
 			this.dictRows.Clear();
 
 			DataRow dr = null;
@@ -842,7 +846,7 @@ namespace PRILANIX
 							}
 							else
 							{
-								categorize(em, dr);
+								categorize(em, ipccCategory.IpccCode == "4.A" ? this.dictRows["4.A"] : dr);
 							}
 						}
 					}, new IpccWsIndex(ipccCategory.IpccCode, wsName));
