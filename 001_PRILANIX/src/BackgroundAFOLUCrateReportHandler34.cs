@@ -564,16 +564,16 @@ namespace PRILANIX
                 //filters only the aggregated rows
                 if ((bool)DataSource.Rows[i][AGGREGATED])
                 {
-                    //sets the record to ZERO if it is DB null (to avoid a conversion error)
-                    setDefaultValue(DataSource.Rows[i], EM_CO2);
-                    setDefaultValue(DataSource.Rows[i], EM_CH4_BIO);
-                    setDefaultValue(DataSource.Rows[i], EM_CH4_DOM);
-                    setDefaultValue(DataSource.Rows[i], EM_N2O);
-                    setDefaultValue(DataSource.Rows[i], EM_CO_BIO);
-                    setDefaultValue(DataSource.Rows[i], EM_CO_DOM);
-                    setDefaultValue(DataSource.Rows[i], EM_NOX);
-                    setDefaultValue(DataSource.Rows[i], CARBON_BIO);
-                    setDefaultValue(DataSource.Rows[i], CARBON_DOM);
+                    //sets the record to ZERO before summing (also avoids a conversion error)
+                    DataSource.Rows[i][EM_CO2] = 0.0;
+                    DataSource.Rows[i][EM_CH4_BIO] = 0.0;
+                    DataSource.Rows[i][EM_CH4_DOM] = 0.0;
+                    DataSource.Rows[i][EM_N2O] = 0.0;
+                    DataSource.Rows[i][EM_CO_BIO] = 0.0;
+                    DataSource.Rows[i][EM_CO_DOM] = 0.0;
+                    DataSource.Rows[i][EM_NOX] = 0.0;
+                    DataSource.Rows[i][CARBON_BIO] = 0.0;
+                    DataSource.Rows[i][CARBON_DOM] = 0.0;
 
                     aggRow = DataSource.Rows[i];
 
