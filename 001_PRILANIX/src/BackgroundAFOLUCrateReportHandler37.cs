@@ -174,16 +174,16 @@ namespace PRILANIX {
 
         /// <summary>
         /// Rows at ipcc_level 1 or lower get a bold category. Aggregated rows are locked and styled
-        /// as computed, because their values come from ComputeAggregatedValues. The cast to bool
-        /// throws if aggregated is null, so every row must set it.
+        /// as computed, because their values come from ComputeAggregatedValues. A row whose level
+        /// or aggregated value is null, such as a newly added row, is neither bold nor aggregated.
         /// </summary>
         public override void InitializeRow(InitializeRowEventArgs e) {
             DataRowView drv = (DataRowView)e.Row.ListObject;
 
-            if ((int)e.Row.Cells["ipcc_level"].Value <= 1)
+            if (e.Row.Cells["ipcc_level"].Value is int && (int)e.Row.Cells["ipcc_level"].Value <= 1)
                 e.Row.Cells["category"].Appearance.FontData.Bold = DefaultableBoolean.True;
 
-            if ((bool)e.Row.Cells["aggregated"].Value) {
+            if (e.Row.Cells["aggregated"].Value is bool && (bool)e.Row.Cells["aggregated"].Value) {
                 ApplyStyleToCell(e.Row.Cells["amount"]);
                 e.Row.Cells["amount"].Activation = Activation.NoEdit;
 
@@ -358,7 +358,7 @@ namespace PRILANIX {
 
         private void sum(DataRow aggRow, DataRow addRow, string columnName) {
             if (addRow[columnName] != DBNull.Value && !(addRow[columnName] is string)) {
-                aggRow[columnName] = aggRow[columnName] == DBNull.Value ? (double)0 : (Convert.ToDouble(aggRow[columnName]) + Convert.ToDouble(addRow[columnName]));
+                aggRow[columnName] = aggRow[columnName] == DBNull.Value ? Convert.ToDouble(addRow[columnName]) : (Convert.ToDouble(aggRow[columnName]) + Convert.ToDouble(addRow[columnName]));
             }
         }
 
