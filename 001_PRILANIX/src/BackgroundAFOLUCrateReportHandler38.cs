@@ -92,7 +92,7 @@ namespace PRILANIX {
         /// </summary>
         public override void InitializeLayout(InitializeLayoutEventArgs e, string initializationType) {
             // Set the override properties that will apply to the entire grid.
-            e.Layout.Override.AllowAddNew = AllowAddNew.Yes;
+            e.Layout.Override.AllowAddNew = AllowAddNew.No;
             e.Layout.Override.AllowDelete = DefaultableBoolean.False;
 
             e.Layout.Override.RowSizing = RowSizing.AutoFree;
@@ -312,7 +312,7 @@ namespace PRILANIX {
         /// </summary>
         private void sum(DataRow aggRow, DataRow addRow, string columnName) {
             if (addRow[columnName] != DBNull.Value && !(addRow[columnName] is string)) {
-                aggRow[columnName] = aggRow[columnName] == DBNull.Value ? (double)0 : (Convert.ToDouble(aggRow[columnName]) + Convert.ToDouble(addRow[columnName]));
+                aggRow[columnName] = aggRow[columnName] == DBNull.Value ? Convert.ToDouble(addRow[columnName]) : (Convert.ToDouble(aggRow[columnName]) + Convert.ToDouble(addRow[columnName]));
             }
         }
 
