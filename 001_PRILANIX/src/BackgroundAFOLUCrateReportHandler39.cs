@@ -80,7 +80,7 @@ namespace PRILANIX
 
 		public override void InitializeLayout(InitializeLayoutEventArgs e, string initializationType)
 		{
-			e.Layout.Override.AllowAddNew = AllowAddNew.Yes;
+			e.Layout.Override.AllowAddNew = AllowAddNew.No;
 
 			e.Layout.Override.AllowDelete = DefaultableBoolean.False;
 			e.Layout.Override.RowSizing = RowSizing.AutoFree;
