@@ -478,9 +478,13 @@ namespace PRILANIX
         bool isChild(string ipccParentCode, string ipccChildCode)
         {
             // Prefix match that ignores case, so every code starting with the parent's code counts
-            // as a child. With parent "1A" both "1A1" and "1A" itself match, and so does "1A10"
-            // when the parent is "1A1". An empty parent code matches every row.
-            return string.Compare(ipccParentCode, 0, ipccChildCode, 0, ipccParentCode.Length, true) == 0;
+            // as a child. With parent "1A" both "1A1" and "1A" itself match, but "1A10" does not
+            // match parent "1A1", because a digit run may not continue past the parent's code.
+            // An empty parent code matches every row.
+            return string.Compare(ipccParentCode, 0, ipccChildCode, 0, ipccParentCode.Length, true) == 0
+                && !(ipccParentCode.Length > 0 && ipccChildCode.Length > ipccParentCode.Length
+                     && char.IsDigit(ipccParentCode[ipccParentCode.Length - 1])
+                     && char.IsDigit(ipccChildCode[ipccParentCode.Length]));
         }
     }
 }
