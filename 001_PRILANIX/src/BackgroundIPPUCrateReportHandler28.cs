@@ -359,7 +359,7 @@ namespace PRILANIX
         private void sum(DataRow aggRow, DataRow addRow, string columnName)
         {
             if (addRow[columnName] != DBNull.Value && !(addRow[columnName] is string))
-                aggRow[columnName] = aggRow[columnName] == DBNull.Value ? (double)0 : Convert.ToDouble(aggRow[columnName]) +
+                aggRow[columnName] = (aggRow[columnName] == DBNull.Value ? (double)0 : Convert.ToDouble(aggRow[columnName])) +
                     Convert.ToDouble(addRow[columnName]); 
         }
 
@@ -524,8 +524,8 @@ namespace PRILANIX
                 // Category 2.B.10 also gets its extended text on its co2Eq row.
                 if (ipccCode == "2.B.10")
                 {
-                    // CategoryExt is not set in this key, so it keeps the default char value.
-                    tk = new TempKey { IpccCode = (string)data["ipcc_code"], CO2Eq = true };
+                    // Matches the co2Eq row of the category with extension ' '.
+                    tk = new TempKey { IpccCode = (string)data["ipcc_code"], CO2Eq = true, CategoryExt = ' ' };
                     if (indexIpcc.ContainsKey(tk))
                     {
                         row = indexIpcc[tk];
