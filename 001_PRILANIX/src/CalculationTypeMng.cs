@@ -7,12 +7,13 @@ using System.Collections.Generic;
 
 namespace PRILANIX {
 	/// <summary>
-	/// Caches the calculation types of the last requested IPCC code, so repeated fills for the same
-	/// code skip the database.
+	/// Caches the calculation types of the last requested IPCC code and worksheet, so repeated fills
+	/// for the same pair skip the database.
 	/// </summary>
 	public class CalculationTypeMng : ICalculationTypeMng
 	{
 		private string selectedIpccCode;
+		private string selectedWorksheet;
 		private Dictionary<int, CalculationType> dictCalcTypes;
 
 		private CommandExecutor cmdExec;
@@ -45,14 +46,14 @@ namespace PRILANIX {
 
 		public void FillCalculationType(BindingSource bs, string ipccCode, string worksheet)
 		{
-			// The cache is keyed on the IPCC code only; a different worksheet under the same code
-			// reuses the previously loaded list.
-			if (ipccCode != selectedIpccCode)
+			// The cache is keyed on the IPCC code and the worksheet.
+			if (ipccCode != selectedIpccCode || worksheet != selectedWorksheet)
 			{
 				// Load before recording the code, so the cached code never points at a list that
 				// was not loaded.
 				loadCalculationType(ipccCode, worksheet);
 				selectedIpccCode = ipccCode;
+				selectedWorksheet = worksheet;
 			}
 			
 			// Clearing first keeps the binding source from accumulating duplicates across calls.
@@ -65,10 +66,11 @@ namespace PRILANIX {
 
 		public void FillCalculationType(Action<CalculationType> action, string ipccCode, string worksheet)
 		{
-			if (ipccCode != selectedIpccCode)
+			if (ipccCode != selectedIpccCode || worksheet != selectedWorksheet)
 			{
 				loadCalculationType(ipccCode, worksheet);
 				selectedIpccCode = ipccCode;
+				selectedWorksheet = worksheet;
 			}
 
 			foreach (CalculationType ct in dictCalcTypes.Values)
