@@ -62,8 +62,8 @@ namespace PRILANIX
 
             IList<Country> listCountries = new List<Country>();
             Country country = null;
-            // A country with no region still gets a Region object, but a NULL region_id or
-            // region_name from the outer join fails the cast or conversion.
+            // A country with no region still gets a Region object, with a default id and an
+            // empty name when the outer join yields NULL region columns.
             CmdExecutor.executeReader(cmd, delegate(IDataRecord data)
             {
                 country = new Country(
@@ -71,8 +71,8 @@ namespace PRILANIX
                                 (string)data["country_name"],
                                 new Region
                                     {
-                                        Id = Convert.ToInt16(data["region_id"]),
-                                        Name = (string)data["region_name"]
+                                        Id = data["region_id"] == DBNull.Value ? default(short) : Convert.ToInt16(data["region_id"]),
+                                        Name = data["region_name"] == DBNull.Value ? string.Empty : (string)data["region_name"]
                                     }
                                 );
 

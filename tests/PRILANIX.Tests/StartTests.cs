@@ -34,5 +34,14 @@ namespace PRILANIX.Tests
                 DatabaseManager.Instance.CloseDatabase();
             }
         }
+
+        [Fact]
+        public void ACountryWithoutARegionIsLoadedWithTheOthers()
+        {
+            TestDatabase.CreateNew("country-without-region");
+            TestDatabase.Insert("INSERT INTO country (country_code, country_name) VALUES (?, ?)", "YYY", "No region");
+            Managers.Initialize();
+            Assert.NotNull(Managers.MngCountry.GetItem("YYY"));
+        }
     }
 }
