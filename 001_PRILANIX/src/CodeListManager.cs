@@ -134,7 +134,7 @@ namespace PRILANIX
                     if (!secIndex.ContainsKey(kIndex))
                         secIndex.Add(kIndex, new List<T>());
                     else if (!allowDuplicates)
-                        return;
+                        continue;
 
                     secIndex[kIndex].Add(item);
                 }
@@ -443,7 +443,7 @@ namespace PRILANIX
                     return false;
 
                 for (int i = 0; i < arrSecondIndexValues.Length; i++)                
-                    if (!this.arrSecondIndexValues[i].Equals(key.arrSecondIndexValues[i]))
+                    if (!object.Equals(this.arrSecondIndexValues[i], key.arrSecondIndexValues[i]))
                         return false;
                 
 
@@ -459,7 +459,7 @@ namespace PRILANIX
             {
                 string tmp = string.Empty;
                 foreach (object item in this.arrSecondIndexValues)
-                    tmp += item.GetHashCode().ToString();
+                    tmp += (item == null ? 0 : item.GetHashCode()).ToString();
 
                 return tmp.GetHashCode();
             }

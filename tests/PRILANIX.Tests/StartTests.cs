@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using PRILANIX;
 using Xunit;
 
@@ -42,6 +43,17 @@ namespace PRILANIX.Tests
             TestDatabase.Insert("INSERT INTO country (country_code, country_name) VALUES (?, ?)", "YYY", "No region");
             Managers.Initialize();
             Assert.NotNull(Managers.MngCountry.GetItem("YYY"));
+        }
+
+        [Fact]
+        public void AnIndexWithoutDuplicatesHoldsEveryKey()
+        {
+            TestDatabase.CreateNew("index-without-duplicates");
+            // Most gases share their group with another gas.
+            Managers.MngGas.CreateSecondaryIndex("OneGasOfEachGroup", false, "GroupId");
+            int keys = 0;
+            Managers.MngGas.LoopSecondaryIndexKeys("OneGasOfEachGroup", key => keys++);
+            Assert.Equal(Managers.MngGas.GetItems().Select(gas => gas.GroupId).Distinct().Count(), keys);
         }
     }
 }
