@@ -568,17 +568,17 @@ namespace PRILANIX
             dbCommand.CommandText = query;
             CmdExecutor.executeNonQuery(dbCommand);
             
-            // The 3B2 worksheets filter on the custom id alone, with no land type or country
-            // filter.
+            // The 3B2 worksheets have no land type or country filter. The initial id is matched
+            // only for 3.B.2.a, where it refers to a cropland category.
             query = "DELETE FROM worksheet_3B2_1 WHERE ";
-            query = query + "clt_id_init = " + Id.ToString() + " OR ";
+            query = query + "(ipcc_code = '3.B.2.a' AND clt_id_init = " + Id.ToString() + ") OR ";
             query = query + "clt_id_final = " + Id.ToString();
             
             dbCommand.CommandText = query;
             CmdExecutor.executeNonQuery(dbCommand);
             
             query = "DELETE FROM worksheet_3B2_2 WHERE ";
-            query = query + "clt_id_init = " + Id.ToString() + " OR ";
+            query = query + "(ipcc_code = '3.B.2.a' AND clt_id_init = " + Id.ToString() + ") OR ";
             query = query + "clt_id_final = " + Id.ToString();
             
             dbCommand.CommandText = query;
