@@ -247,15 +247,14 @@ namespace PRILANIX
         commandText += this.LandTypeCommonData.Managed + ", ";
         commandText += this.LandTypeCommonData.ClimateRegion.Id + ", ";
         commandText += this.LandTypeCommonData.SoilType.Id + ", ";
-        // The insert reads ids from the referenced objects, while the update reads the Id
-        // properties.
-        commandText += this.EcosystemType.Id + ", ";
+        // These ids are read from the Id properties, as in the update.
+        commandText += this.EcosystemTypeId + ", ";
         commandText += this.Plantation + ", ";
         commandText += this.ForestTypeId + ", ";
         commandText += this.PlantationTypeId + ",";
         commandText += this.ContinentTypeId + ", ";
-        commandText += this.AgeClass.Id + ", ";
-        commandText += this.GrowingStockLevel.Id + ", ";
+        commandText += this.AgeClassId + ", ";
+        commandText += this.GrowingStockLevelId + ", ";
         commandText += this.CarbonFraction.ToCultureInvariantString() + ", ";
         commandText += this.Ratio.ToCultureInvariantString() + ", ";
         commandText += this.BCEF.ToCultureInvariantString() + ", ";

@@ -187,6 +187,16 @@ namespace PRILANIX.Tests.Worksheets
         }
 
         [Fact]
+        public void NewForestTypeSavedWithLookUpIdsOnly()
+        {
+            OpenLandWorksheet("worksheet_3B_AET", "3.B.1.a");
+            // Ecosystem, age class and growing stock level given by id, as the type list loads them.
+            CustomLandTypeForest forest = new CustomLandTypeForest(-1, CommonData(1, "Natural"), 1, false, -1, -1, -1, 1, 1);
+            forest.Save();
+            Assert.NotEqual(-1, forest.Id);
+        }
+
+        [Fact]
         public void ForestBiomassIncrease3B1_1()
         {
             AddForestAreas(OpenLandWorksheet("worksheet_3B_AET", "3.B.1.a"), 1000.0, 500.0);
