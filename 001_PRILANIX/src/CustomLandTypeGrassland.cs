@@ -440,6 +440,8 @@ namespace PRILANIX
                   query += "rschf_tillage = " + mfTillage + ", ";
                   query += "rschf_input = " + mfInput + ", ";
                   query += "biomass_stock_woody = " + biomassStockWoody + ", ";
+                  query += "carbon_fraction_herb = " + carbonFractionHerb + ", ";
+                  query += "carbon_fraction_woody = " + carbonFractionWoody + ", ";
                   query += "biomass_stock_herb = " + biomassStockHerb + ", ";
                   query += "biomass_stock_herb_after = " + biomassStockHerbAfter + ", ";
                   query += "biomass_stock_woody_after = " + biomassStockWoodyAfter + " ";
