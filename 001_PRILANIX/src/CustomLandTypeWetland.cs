@@ -556,9 +556,9 @@ namespace PRILANIX
       CmdExecutor.executeNonQuery(DbCmd);
 
       // Delete related entries in worksheet_3B4_4
-      sqlExpression = "DELETE FROM worksheet_3B4_4 WHERE country_code = '" + countryCode + "' AND ";
+      sqlExpression = "DELETE FROM worksheet_3B4_4 WHERE country_code = '" + countryCode + "' AND (";
       sqlExpression = sqlExpression + "clt_id_init = " + Id.ToString() + " OR ";
-      sqlExpression = sqlExpression + "clt_id_final = " + Id.ToString() + "";
+      sqlExpression = sqlExpression + "clt_id_final = " + Id.ToString() + ")";
       DbCmd.CommandText = sqlExpression;
       CmdExecutor.executeNonQuery(DbCmd);
 
