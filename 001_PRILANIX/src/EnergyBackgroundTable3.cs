@@ -363,6 +363,10 @@ namespace PRILANIX
                     return;
             }
 
+            // Rows without an ebt_1C record id are not A, B or C and are ignored.
+            if (Rows[rowIndex]["record_id"] == System.DBNull.Value)
+                return;
+
             try
             {
                 sCommand = "UPDATE ebt_1C SET ";
