@@ -39,6 +39,7 @@ namespace PRILANIX
         private void StartCompress()
         {
             string line;
+            bool started = false;
             Process proc = new Process();
 
             Cursor.Current = Cursors.WaitCursor;
@@ -59,6 +60,7 @@ namespace PRILANIX
                 proc.StartInfo.CreateNoWindow = true;
 
                 proc.Start();
+                started = true;
 
                 txtCompress.Text += String.Format("{0}{1}", getText(1499), Environment.NewLine);
 
@@ -76,11 +78,15 @@ namespace PRILANIX
                     }
                 }
                 proc.WaitForExit();
+                if (proc.ExitCode != 0)
+                {
+                    throw new Exception(proc.ExitCode.ToString());
+                }
             }
             catch (Exception ex)
             {
                 txtCompress.Text += "- " + getText(1500) + " " + ex.Message;
-                if (!proc.HasExited)
+                if (started && !proc.HasExited)
                 {
                     proc.WaitForExit();
                 }
@@ -111,6 +117,10 @@ namespace PRILANIX
                     }
                 }
                 proc.WaitForExit();
+                if (proc.ExitCode != 0)
+                {
+                    throw new Exception(proc.ExitCode.ToString());
+                }
             }
             catch (Exception ex)
             {

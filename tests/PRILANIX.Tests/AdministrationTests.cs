@@ -69,6 +69,23 @@ namespace PRILANIX.Tests
         }
 
         [Fact]
+        public void ABackupWhoseArchiverDoesNotStartKeepsTheCopyAndCanBeClosed()
+        {
+            TestDatabase.CreateNew("backup");
+            // As the main window's backup: the copy of the database handed to FormCompress, here
+            // with no 7za.exe beside the program.
+            string copy = System.IO.Path.GetTempFileName();
+            using (FormCompress form = new FormCompress())
+            {
+                form.FileName = copy;
+                form.Show();
+                System.Windows.Forms.Application.DoEvents();
+                Assert.True(form.Controls.Find("btnOK", true)[0].Enabled);
+            }
+            Assert.True(System.IO.File.Exists(copy));
+        }
+
+        [Fact]
         public void SavedPreferenceSurvivesANewSettingsLoad()
         {
             Properties.Settings.Default.WorksheetMaxDecimalPlaces = 5;
