@@ -234,7 +234,7 @@ namespace PRILANIX
                         gv.GasId = gas.Id;
                         if (xeGwpValue.FirstChild.NextSibling.Attributes["xsi:nil"] == null)
                         {
-                            gv.Value = Convert.ToDouble(xeGwpValue.FirstChild.NextSibling.InnerText);
+                            gv.Value = XmlConvert.ToDouble(xeGwpValue.FirstChild.NextSibling.InnerText);
                         }
                         // The GwpValue stored in DataKey is how the selection helpers recognise
                         // leaf nodes and collect what to save.

@@ -247,6 +247,38 @@ namespace PRILANIX.Tests
         }
 
         [Fact]
+        public void GwpFractionImportsOnACommaLocale()
+        {
+            TestDatabase.CreateNew("gwp-comma");
+            XmlDocument doc = NewDocument("PRILANIXExportGwp", "GWP.xsd");
+            XmlElement gwpType = Append(doc, "gwpType", null);
+            gwpType.AppendChild(doc.CreateElement("gwpTypeName")).InnerText = "Comma locale";
+            XmlElement gwpValue = (XmlElement)gwpType.AppendChild(doc.CreateElement("gwpValue"));
+            gwpValue.AppendChild(doc.CreateElement("gasId")).InnerText = GasId.CH4.ToString();
+            gwpValue.AppendChild(doc.CreateElement("value")).InnerText = "27.9";
+            doc = Load(Save(doc, "gwp-comma"), "GWP.xsd");
+
+            // FormImportGWP.AddTreeNodes on a machine whose decimal separator is a comma: the value
+            // its leaf keeps is the one btnImport_Click saves.
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                using (FormImportGWP form = new FormImportGWP())
+                {
+                    typeof(FormImportGWP).GetMethod("AddTreeNodes", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(form, new object[] { doc });
+                    Gas ch4 = Managers.MngGas.GetItem(GasId.CH4);
+                    UltraTreeNode leaf = ((UltraTree)form.Controls.Find("tree", true)[0]).GetNodeByKey("Comma locale_gas_group_" + ch4.GroupId + "_gwp_value_" + ch4.Id);
+                    Assert.Equal(27.9, (double)((GwpValue)leaf.DataKey).Value, 9);
+                }
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
         public void FGasesRoundTrip()
         {
             TestDatabase.CreateNew("fgases");
