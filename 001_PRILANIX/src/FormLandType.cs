@@ -276,6 +276,7 @@ namespace PRILANIX
         {
             DatabaseManager.Instance.OnConnectionClosed -= DatabaseManager_OnConnectionClosed;
             Program.LanguageManager.AfterLanguageChange -= this.OnChangeLanguage;
+            this.ShrItems.PropertyChanged -= ShrItems_PropertyChanged;
             // Every detail control created so far is told to deactivate when the form closes.
             foreach (Control uc in stcCustomLandType)
                 if (uc is IUCLandTypeCustom) ( (IUCLandTypeCustom)uc ).OnDeactivate();
