@@ -307,7 +307,8 @@ namespace PRILANIX
             Properties.Settings.Default.GridHeaderTextColor = cpHeaderText.Color;
             Properties.Settings.Default.GridHeaderBackColor1 = cpHeaderBack1.Color;
             Properties.Settings.Default.GridHeaderBackColor2 = cpHeaderBack2.Color;
-            Properties.Settings.Default.GridHeaderGradientStyle = (Infragistics.Win.GradientStyle)comGradientStyle.SelectedItem;
+            if (comGradientStyle.SelectedItem != null)
+                Properties.Settings.Default.GridHeaderGradientStyle = (Infragistics.Win.GradientStyle)comGradientStyle.SelectedItem;
             if (!Properties.Settings.Default.AppFirstRun)
             {
                 // Only the styles the dialog font has are set to True. The rest keep the FontData
@@ -330,7 +331,8 @@ namespace PRILANIX
             Properties.Settings.Default.GridSelectedRowTextColor = cpSelRowText.Color;
             Properties.Settings.Default.GridSelectedRowBackColor1 = cpSelRowBack1.Color;
             Properties.Settings.Default.GridSelectedRowBackColor2 = cpSelRowBack2.Color;
-            Properties.Settings.Default.GridSelectedRowGradientStyle = (Infragistics.Win.GradientStyle)comSelRowGradientStyle.SelectedItem;
+            if (comSelRowGradientStyle.SelectedItem != null)
+                Properties.Settings.Default.GridSelectedRowGradientStyle = (Infragistics.Win.GradientStyle)comSelRowGradientStyle.SelectedItem;
             Properties.Settings.Default.GridComputedCellTextColor = cpComputedCellText.Color;
             Properties.Settings.Default.GridComputedCellBackColor1 = cpComputedCellBack1.Color;
             Properties.Settings.Default.GridComputedCellBackColor2 = cpComputedCellBack2.Color;
