@@ -708,10 +708,10 @@ namespace PRILANIX
                         if (wsAux.Rows[auxRow].Cells[0].Value.ToString() == key)
                         {
                             // Column 12 of the main row gets a formula pointing at column 6 of the
-                            // matching auxiliary row. The reference is written in R1C1 form and
+                            // matching auxiliary row. The reference is written in A1 form and
                             // includes the worksheet name, so it resolves across sheets. Main rows
                             // with no match keep the value the export wrote.
-                            wsMain.Rows[row].Cells[12].ApplyFormula("=" + wsAux.Rows[auxRow].Cells[6].ToString(CellReferenceMode.R1C1, true));
+                            wsMain.Rows[row].Cells[12].ApplyFormula("=" + wsAux.Rows[auxRow].Cells[6].ToString(CellReferenceMode.A1, true));
                             break;
                         }
                     }
