@@ -190,7 +190,11 @@ namespace PRILANIX
             // Recalculate when needed
             if (mustRecalculate && DatabaseManager.Instance.Connection.State == ConnectionState.Open)
             {
+                // Unsaved notes in the box are put back after the reload.
+                string pendingDoc = this.txtDocBox.Text;
+                bool docEdited = pendingDoc.Replace("'", "`") != this.documentation;
                 this.Recalculate();
+                if (docEdited) this.txtDocBox.Text = pendingDoc;
             }
         }
 
@@ -427,10 +431,12 @@ namespace PRILANIX
             try
             {
                 this.txtDocBox.Text = this.ReportManager.Reports[this.tab.ActiveTab.Key].LoadDocumentation();
+                this.documentation = this.txtDocBox.Text.Replace("'", "`");
             }
             catch (Exception ex)
             {
                 this.txtDocBox.Text = string.Empty;
+                this.documentation = string.Empty;
                 MessageBox.Show(String.Format("{0} {1}", this.getText(1328), ex.Message), this.getText(122), MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
@@ -440,6 +446,7 @@ namespace PRILANIX
             try
             {
                 this.ReportManager.Reports[this.tab.ActiveTab.Key].SaveDocumentation(this.txtDocBox.Text);
+                this.documentation = this.txtDocBox.Text.Replace("'", "`");
             }
             catch (Exception ex)
             {
