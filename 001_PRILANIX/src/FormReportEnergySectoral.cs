@@ -1177,8 +1177,8 @@ namespace PRILANIX
         }
 
         /// <summary>
-        /// Once the form has been deactivated, every later activation reloads the documentation and
-        /// the selected table.
+        /// Each activation that follows a deactivation reloads the documentation and the selected
+        /// table. A note edited in the box but not yet saved is kept in the box.
         /// </summary>
         private void FormReportEnergySectoral_Activated(object sender, EventArgs e)
         {
@@ -1187,7 +1187,16 @@ namespace PRILANIX
                 return;
             }
 
+            mustRecalculate = false;
+            string unsavedText = txtDocBox.Text;
+            bool hasUnsavedNote = unsavedText.Replace("'", "`") != documentation;
+
             this.Recalculate();
+
+            if (hasUnsavedNote)
+            {
+                txtDocBox.Text = unsavedText;
+            }
         }
 
         private void FormReportEnergySectoral_Deactivate(object sender, EventArgs e)
