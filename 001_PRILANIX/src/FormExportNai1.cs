@@ -787,7 +787,12 @@ namespace PRILANIX
             if (!mustRecalculate) return;
             // Recalculating needs an open connection. When it is not open the refresh is skipped.
             if (DatabaseManager.Instance.Connection.State != ConnectionState.Open) return;
+            // A note typed in the box but not yet saved is put back after the reload.
+            string pendingDoc = txtDocBox.Text;
+            bool docEdited = tab.SelectedTab != null && pendingDoc.Replace("'", "`")
+                != (tab.SelectedTab.Key == "nai1" ? naiTable1.Documentation : naiTable2.Documentation);
             Recalculate();
+            if (docEdited) txtDocBox.Text = pendingDoc;
         }
 
         private void FormExportNai1_Deactivate(object sender, EventArgs e)

@@ -232,7 +232,7 @@ namespace PRILANIX
         /// Activated and Deactivate work together. Once the form has lost focus, it recalculates
         /// the next time it gains focus, so edits made in other windows show up. mustRecalculate is
         /// never cleared in this file, so every activation after the first deactivation
-        /// recalculates.
+        /// recalculates. A note typed in the box but not yet saved is put back after the reload.
         /// </summary>
         private void FormReportEnergyBackground_Activated(object sender, EventArgs e)
         {
@@ -240,7 +240,13 @@ namespace PRILANIX
             {
                 return;
             }
+            string pendingDoc = this.txtDocBox.Text;
+            string key = this.tab.SelectedTab == null ? "" : this.tab.SelectedTab.Key;
+            // Only tabs ebt1 to ebt4 reload the box; for the others the box is left as it is.
+            bool docEdited = pendingDoc.Replace("'", "`") != (key == "ebt1" ? ebt1Table.Documentation
+                : key == "ebt2" ? ebt2Table.Documentation : key == "ebt3" ? ebt3Table.Documentation : ebt4Table.Documentation);
             this.Recalculate();
+            if (docEdited) this.txtDocBox.Text = pendingDoc;
         }
 
         private void FormReportEnergyBackground_Deactivate(object sender, EventArgs e)

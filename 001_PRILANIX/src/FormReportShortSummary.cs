@@ -555,7 +555,11 @@ namespace PRILANIX
             // Nothing is reloaded until the form has been deactivated once.
             if (!mustRecalculate) return;
 
+            // Unsaved notes in the box are put back after the reload.
+            string pendingDoc = txtDocBox.Text;
+            bool docEdited = pendingDoc.Replace("'", "`") != documentation;
             this.Recalculate();
+            if (docEdited) txtDocBox.Text = pendingDoc;
         }
 
         private void FormReportShortSummary_Deactivate(object sender, EventArgs e)

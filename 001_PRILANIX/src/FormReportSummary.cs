@@ -626,7 +626,11 @@ namespace PRILANIX
       {
         return;
       }
+      // Unsaved notes in the box are put back after the reload.
+      string pendingDoc = txtDocBox.Text;
+      bool docEdited = pendingDoc.Replace("'", "`") != documentation;
       Recalculate();
+      if (docEdited) txtDocBox.Text = pendingDoc;
     }
 
     private void FormReportSummary_Deactivate(object sender, EventArgs e)

@@ -335,6 +335,33 @@ namespace PRILANIX.Tests
         }
 
         [Fact]
+        public void EnergyBackgroundKeepsUnsavedNoteOnActivation()
+        {
+            GridTests.StartSession(CreateWithTwoSectors("report-energy-background-note"));
+            FormReportEnergyBackground form = new FormReportEnergyBackground(Program.Translator);
+            try
+            {
+                form.Show();
+                Application.DoEvents();
+                Control box = form.Controls.Find("txtDocBox", true)[0];
+                box.Text = "Note typed, not saved";
+
+                // The window loses focus and gets it back, as when the user looks at another window.
+                foreach (string raise in new[] { "OnDeactivate", "OnActivated" })
+                {
+                    typeof(Form).GetMethod(raise, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(form, new object[] { System.EventArgs.Empty });
+                }
+
+                Assert.Equal("Note typed, not saved", box.Text);
+                box.Text = "";
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
         public void EnergyBackgroundReferenceApproachFuelTypeSubtotals()
         {
             GridTests.StartSession(CreateWithTwoSectors("report-energy-background-15-groups"));
