@@ -207,6 +207,9 @@ namespace PRILANIX
             // Function returns true if successfull
             // Checks for valid input and saves changes
 
+            // Kept so a failed add leaves the selected user in place
+            User previousUser = this.selectedUser;
+
             // Check if login is empty
             if (this.txtLogin.Text.Trim() == "")
             {
@@ -295,6 +298,7 @@ namespace PRILANIX
                                         getText(122),
                                         MessageBoxButtons.OK,
                                         MessageBoxIcon.Warning);
+                        this.selectedUser = previousUser;
                         return false;
                     }
 
@@ -333,6 +337,7 @@ namespace PRILANIX
                     getText(122),
                     MessageBoxButtons.OK,
                     MessageBoxIcon.Error);
+                if (newUser) this.selectedUser = previousUser;
                 return false;
             }
 

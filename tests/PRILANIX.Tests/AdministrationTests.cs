@@ -33,6 +33,30 @@ namespace PRILANIX.Tests
         }
 
         [Fact]
+        public void AnAddRefusedForATakenLoginLeavesTheSelectedUserToSave()
+        {
+            typeof(Program).GetProperty("currentUser").SetValue(null, TestDatabase.CreateNew("users-add-refused"));
+            User user = new User();
+            user.Login = "clerk";
+            user.AllowedIpccCategories = new List<string>();
+            user.Insert();
+            using (FormUsers form = new FormUsers())
+            {
+                form.Show();
+                System.Windows.Forms.Application.DoEvents();
+                Infragistics.Win.UltraWinTree.UltraTree users = (Infragistics.Win.UltraWinTree.UltraTree)form.Controls.Find("treeUsers", true)[0];
+                users.ActiveNode = users.GetNodeByKey(user.UserId.ToString());
+                System.Windows.Forms.Control login = form.Controls.Find("txtLogin", true)[0];
+                // Add with the login of the administrator, then the clerk renamed and saved
+                login.Text = "admin";
+                ExchangeTests.Answering(null, ((System.Windows.Forms.Button)form.Controls.Find("btnAdd", true)[0]).PerformClick);
+                login.Text = "clerk2";
+                ExchangeTests.Answering(null, ((System.Windows.Forms.Button)form.Controls.Find("btnSave", true)[0]).PerformClick);
+            }
+            Assert.True(User.LoginExists("clerk2"));
+        }
+
+        [Fact]
         public void NewInventoryYearCopiedFromTheFirstCarriesItsRows()
         {
             TestDatabase.CreateNew("inventory-copy");
