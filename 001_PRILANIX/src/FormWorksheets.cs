@@ -132,10 +132,12 @@ namespace PRILANIX
                     // A new row that never reached the data source is removed without a prompt; an
                     // existing row gets its original values back.
                     if ((wUC.Grid.CurrentState & UltraGridState.AddRow) == UltraGridState.AddRow)
+                    {
                         if (wUC.Grid.ActiveRow.IsAddRow)
                             wUC.Grid.ActiveRow.Delete(false);
-                        else
-                            wUC.Grid.ActiveRow.CancelUpdate();
+                    }
+                    else
+                        wUC.Grid.ActiveRow.CancelUpdate();
                 }
             }
 

@@ -73,6 +73,30 @@ namespace PRILANIX.Tests
         }
 
         [Fact]
+        public void ClosingTheDatabaseDropsAnEditOfASavedRowAndClosesTheWindowWithoutAsking()
+        {
+            FormWorksheets form = OpenWorksheet("grid-close-database", "2.A.1", GasId.CO2, "worksheet_2A1");
+            try
+            {
+                DataGridView view = (DataGridView)FindView<ucTP2A1>(form).Grid.Controls[0];
+                view.Focus();
+                Type(view, 0, "cement_type", "Portland");
+                view.CurrentCell = view.Rows[1].Cells[0];
+                Type(view, 0, "cement_type", "White");
+                int closed = ClosedBoxes;
+                DatabaseManager.Instance.CloseDatabase();
+                Application.DoEvents();
+                Assert.Equal(closed, ClosedBoxes);
+                Assert.True(form.IsDisposed);
+            }
+            finally
+            {
+                if (!form.IsDisposed)
+                    form.Close();
+            }
+        }
+
+        [Fact]
         public void OnCementProductionBothGridsShowTheirRows()
         {
             FormWorksheets form = OpenWorksheet("grid-cement", "2.A.1", GasId.CO2, "worksheet_2A1", () =>
