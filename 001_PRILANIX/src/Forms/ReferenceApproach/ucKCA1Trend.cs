@@ -464,9 +464,10 @@ namespace PRILANIX.Forms.ReferenceApproach
                 // bold and the third plain.
                 cell.Appearance.FontData.Bold = this.isKC;
             }
-            // The cumulative value is a fraction, not a percent. The unboxing cast needs a double
-            // in every row; DBNull or any other boxed type throws InvalidCastException.
-            if ((double)e.Row.Cells["trend_contrib_cum"].Value > 0.95)
+            // The cumulative value is a fraction, not a percent. Rows whose value is not a double,
+            // such as an empty new row, are not checked against the threshold.
+            if (e.Row.Cells["trend_contrib_cum"].Value is double
+                && (double)e.Row.Cells["trend_contrib_cum"].Value > 0.95)
             {
                 this.isKC = DefaultableBoolean.False;
             }
