@@ -1,5 +1,6 @@
 using System;
 using System.Data.OleDb;
+using System.Globalization;
 using System.Xml;
 
 using static PRILANIX.Managers;
@@ -109,7 +110,7 @@ namespace PRILANIX
                         {
                             break;
                         }
-                        GrowthRate = Convert.ToDouble(iter.InnerText);
+                        GrowthRate = Convert.ToDouble(iter.InnerText, CultureInfo.InvariantCulture);
                         break;
                     case "lifetime":
                         if (iter.Attributes["xsi:nil"] != null)
@@ -123,14 +124,14 @@ namespace PRILANIX
                         {
                             break;
                         }
-                        EmissionFactor = Convert.ToDouble(iter.InnerText);
+                        EmissionFactor = Convert.ToDouble(iter.InnerText, CultureInfo.InvariantCulture);
                         break;
                     case "destroyed":
                         if (iter.Attributes["xsi:nil"] != null)
                         {
                             break;
                         }
-                        Destroyed = Convert.ToDouble(iter.InnerText);
+                        Destroyed = Convert.ToDouble(iter.InnerText, CultureInfo.InvariantCulture);
                         break;
                     default:
                         break;

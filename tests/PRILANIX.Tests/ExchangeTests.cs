@@ -313,6 +313,11 @@ namespace PRILANIX.Tests
             Assert.Equal((short?)1995, data.IntroYear);
             Assert.Equal(0.05, data.GrowthRate, 9);
             Assert.Equal((short)15, data.Lifetime);
+            // read on a machine whose decimal separator is a comma
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try { Assert.Equal(0.05, new Gas2F1Data(doc.GetElementsByTagName("fGas2F1Data")[0].ChildNodes).GrowthRate, 9); }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
         }
 
         [Fact]
