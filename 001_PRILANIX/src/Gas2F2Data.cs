@@ -52,12 +52,12 @@ namespace PRILANIX
                     case "efFirstYear":
                         if (node.Attributes["xsi:nil"] != null)
                             break;
-                        this.EmissionFactorFirstYear = Convert.ToDouble(node.InnerText);
+                        this.EmissionFactorFirstYear = Convert.ToDouble(node.InnerText, System.Globalization.CultureInfo.InvariantCulture);
                         break;
                     case "efOtherYear":
                         if (node.Attributes["xsi:nil"] != null)
                             break;
-                        this.EmissionFactorOtherYear = Convert.ToDouble(node.InnerText);
+                        this.EmissionFactorOtherYear = Convert.ToDouble(node.InnerText, System.Globalization.CultureInfo.InvariantCulture);
                         break;
                 }
             }
