@@ -1,5 +1,6 @@
 using System;
 using System.Data.OleDb;
+using System.Globalization;
 using System.Xml;
 
 namespace PRILANIX
@@ -70,7 +71,7 @@ namespace PRILANIX
 					case "growthRate":
 						if (node.Attributes["xsi:nil"] != null)
 							break;
-						this.GrowthRate = Convert.ToDouble(node.InnerText);
+						this.GrowthRate = Convert.ToDouble(node.InnerText, CultureInfo.InvariantCulture);
 						break;
 					case "lifetime":
 						if (node.Attributes["xsi:nil"] != null)
@@ -80,12 +81,12 @@ namespace PRILANIX
 					case "efValue":
 						if (node.Attributes["xsi:nil"] != null)
 							break;
-						this.EmissionFactor = Convert.ToDouble(node.InnerText);
+						this.EmissionFactor = Convert.ToDouble(node.InnerText, CultureInfo.InvariantCulture);
 						break;
 					case "destroyed":
 						if (node.Attributes["xsi:nil"] != null)
 							break;
-						this.Destroyed = Convert.ToDouble(node.InnerText);
+						this.Destroyed = Convert.ToDouble(node.InnerText, CultureInfo.InvariantCulture);
 						break;
 				}
 			}
