@@ -38,8 +38,7 @@ namespace PRILANIX
             String xText = (String)((UltraGridCell)x).Value;
             String yText = (String)((UltraGridCell)y).Value;
 
-            // "Unspecified" returns -1 against any other text whichever side it is on, so the
-            // ordering is not symmetric for it.
+            // "Unspecified" sorts before any other text, whichever side it is on.
             if ((xText == "Unspecified") || (yText == "Unspecified"))
             {
                 if (xText == yText)
@@ -48,7 +47,7 @@ namespace PRILANIX
                 }
                 else
                 {
-                    return -1;
+                    return (xText == "Unspecified") ? -1 : 1;
                 }
             }
 
