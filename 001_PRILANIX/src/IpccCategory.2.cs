@@ -304,12 +304,13 @@ namespace PRILANIX
                 //provisional, se libera para que se vuelva a incializar al pedirse
                 if (Managers.MngIpccCategory != null)
                 {
-                    // Any category whose cached child map holds this code drops that cache,
-                    // because the map's sheet lists depend on each child's tier. The cache is
-                    // rebuilt on the next call to getChildIpccCodesAWorksheets.
+                    // Any category whose cached child map holds this code, or that is an ancestor
+                    // of this category, drops that cache, because the map's sheet lists depend on
+                    // each child's tier. The cache is rebuilt on the next call to
+                    // getChildIpccCodesAWorksheets.
                     Managers.MngIpccCategory.LoopAndExecute((IpccCategory ipcc) =>
                     {
-                        if (ipcc.dictICWS != null && ipcc.dictICWS.ContainsKey(ipcc_code))
+                        if (ipcc.dictICWS != null && (ipcc.dictICWS.ContainsKey(ipcc_code) || this.isDescendantOf(ipcc.IpccCode)))
                         {
                             ipcc.dictICWS.Clear();
                             ipcc.dictICWS = null;
@@ -317,6 +318,20 @@ namespace PRILANIX
                     });
                 }
             }
+        }
+
+        private bool isDescendantOf(string ancestorCode)
+        {
+            IpccCategory cat = this;
+            while (cat != null && !string.IsNullOrEmpty(cat.ipcc_parent))
+            {
+                if (cat.ipcc_parent == ancestorCode)
+                {
+                    return true;
+                }
+                cat = Managers.MngIpccCategory.GetItem(cat.ipcc_parent);
+            }
+            return false;
         }
 
         public List<Tier> AvailableTiers
@@ -748,8 +763,8 @@ namespace PRILANIX
                 codes.Add(this.IpccCode, worksheetsParent);
             }
 
-            // The descendant map is built once and cached. It is reset to null when any category
-            // holding this code changes tier. The parent entry is added outside the cache, so it
+            // The descendant map is built once and cached. It is reset to null when any descendant
+            // category changes tier. The parent entry is added outside the cache, so it
             // always uses the current tier's sheets.
             if (dictICWS == null)
             {
@@ -770,26 +785,31 @@ namespace PRILANIX
         {
             OleDbCommand sComm = new OleDbCommand("", DatabaseManager.Instance.Connection);
             OleDbDataReader sReader = null;
-            string sComText = "SELECT i.ipcc_code, w.worksheet FROM prilanix i LEFT OUTER JOIN ipcc_worksheet_ass w ON i.ipcc_code = w.ipcc_code WHERE ";
-            sComText += "i.ipcc_parent = ? AND ";
-            // A child row is kept when it has no sheet (tier_id NULL from the outer join), a
-            // tier-independent sheet (0), or a sheet for the child's own stored tier. Children
-            // with no sheet still get recursed into, but are not added to the map.
-            sComText += "(w.tier_id IS NULL OR w.tier_id = 0 OR w.tier_id = i.tier_id)";
+            string sComText = "SELECT i.ipcc_code, i.tier_id AS ipcc_tier_id, w.worksheet, w.tier_id AS ws_tier_id FROM prilanix i LEFT OUTER JOIN ipcc_worksheet_ass w ON i.ipcc_code = w.ipcc_code WHERE ";
+            sComText += "i.ipcc_parent = ?";
+            // Every child row is read. A sheet is used only when it is tier-independent (0) or
+            // for the child's own stored tier. Children with no usable sheet still get recursed
+            // into, but are not added to the map.
             sComm.CommandText = sComText;            
             sComm.Parameters.AddWithValue("@ipcc_parent", ipccParent);
 
             sReader = sComm.ExecuteReader();
             string ipccCodeToAdd = string.Empty;
             string worksheetCodeToAdd = string.Empty;
+            HashSet<string> visitedChildren = new HashSet<string>();
 
             while (sReader.Read())
             {
                 ipccCodeToAdd = (string)sReader["ipcc_code"];
-                worksheetCodeToAdd = (sReader["worksheet"] != System.DBNull.Value) ? (string)sReader["worksheet"] : string.Empty;
+                string wsTier = Convert.ToString(sReader["ws_tier_id"]);
+                bool tierMatches = wsTier == "0" || (wsTier != string.Empty && wsTier == Convert.ToString(sReader["ipcc_tier_id"]));
+                worksheetCodeToAdd = (sReader["worksheet"] != System.DBNull.Value && tierMatches) ? (string)sReader["worksheet"] : string.Empty;
 
                 //recursion
-                this.fillDictICWS(ipccCodeToAdd);
+                if (visitedChildren.Add(ipccCodeToAdd))
+                {
+                    this.fillDictICWS(ipccCodeToAdd);
+                }
 
                 //tratamiento del dict
                 if (!string.IsNullOrEmpty(worksheetCodeToAdd))

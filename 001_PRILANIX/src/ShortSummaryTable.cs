@@ -239,14 +239,12 @@ namespace PRILANIX
 
                     // This finds every code that rolls up into this category, together with its
                     // worksheet. A worksheet link counts only when it has no tier, tier 0, or the
-                    // tier stored for that code in prilanix. The LEFT JOINs keep codes that have
-                    // no worksheet at all.
+                    // tier stored for that code in prilanix. The LEFT JOIN keeps codes that have
+                    // no such worksheet.
                     strsel = "SELECT a.ipcc_code_agg, b.worksheet FROM ";
-                    strsel+= "((ipcc_agglist a LEFT JOIN ipcc_worksheet_ass b ON b.ipcc_code = a.ipcc_code_agg) ";
-                    strsel+= "LEFT JOIN prilanix c ON c.ipcc_code = a.ipcc_code_agg) ";
-                    strsel+= "WHERE ";
-                    strsel+= "a.ipcc_code = ? AND ";
-                    strsel+= "(b.tier_id IS NULL OR b.tier_id = 0 OR b.tier_id = c.tier_id) ";
+                    strsel+= "ipcc_agglist a LEFT JOIN (SELECT w.ipcc_code, w.worksheet FROM ipcc_worksheet_ass w LEFT JOIN prilanix c ON c.ipcc_code = w.ipcc_code ";
+                    strsel+= "WHERE w.tier_id IS NULL OR w.tier_id = 0 OR w.tier_id = c.tier_id) b ON b.ipcc_code = a.ipcc_code_agg ";
+                    strsel+= "WHERE a.ipcc_code = ? ";
                     // The grouping loop below depends on this ORDER BY. Rows for one worksheet
                     // must be adjacent, or that worksheet would be split into several lists.
                     strsel+= "ORDER BY b.worksheet";

@@ -228,14 +228,12 @@ namespace PRILANIX
                     newRow["enabled_cells"] = GetEnabledCellsList(ipccCategory);
 
                     sqlString = "SELECT a.ipcc_code_agg, b.worksheet FROM ";
-                    sqlString += "((ipcc_agglist a LEFT JOIN ipcc_worksheet_ass b ON b.ipcc_code = a.ipcc_code_agg) ";
-                    sqlString += "LEFT JOIN prilanix c ON c.ipcc_code = a.ipcc_code_agg) ";
-                    sqlString += "WHERE ";
-                    sqlString += "a.ipcc_code = ? AND ";
                     // A worksheet link is kept when it has no tier, tier 0, or the same tier as
                     // the category. This way only the worksheet for the category's chosen tier
-                    // contributes.
-                    sqlString += "(b.tier_id IS NULL OR b.tier_id = 0 OR b.tier_id = c.tier_id) ";                    
+                    // contributes; a code whose links are all for other tiers stays, with none.
+                    sqlString += "ipcc_agglist a LEFT JOIN (SELECT w.ipcc_code, w.worksheet FROM ipcc_worksheet_ass w LEFT JOIN prilanix c ON c.ipcc_code = w.ipcc_code ";
+                    sqlString += "WHERE w.tier_id IS NULL OR w.tier_id = 0 OR w.tier_id = c.tier_id) b ON b.ipcc_code = a.ipcc_code_agg ";
+                    sqlString += "WHERE a.ipcc_code = ? ";
                     sqlString += "ORDER BY b.worksheet";
 
                     sqlCommand.CommandText = sqlString;
