@@ -360,11 +360,10 @@ namespace PRILANIX
                         return;
                     }
 
-                    // The resolved final type is passed as the first, initial argument, so the
-                    // managed, climate and soil checks run with the roles swapped.
-                    if (!IsTransissionValid(clt, thisCLT))
+                    // thisCLT is the initial side and the resolved type is the final side.
+                    if (!IsTransissionValid(thisCLT, clt))
                     {
-                        wsAET.DeleteTransition(clt, thisCLT);
+                        wsAET.DeleteTransition(thisCLT, clt);
                     }
                 }
                 );
@@ -413,9 +412,9 @@ namespace PRILANIX
                         return;
                     }
 
-                    if (!IsTransissionValid(clt, thisCLT))
+                    if (!IsTransissionValid(thisCLT, clt))
                     {
-                        wsAAT.DeleteTransition(clt, thisCLT);
+                        wsAAT.DeleteTransition(thisCLT, clt);
                     }
                 }
                 );

@@ -187,6 +187,25 @@ namespace PRILANIX.Tests.Worksheets
         }
 
         [Fact]
+        public void LandTypeChangeDeletesItsInvalidConversions3B_AET()
+        {
+            IWorksheet ws = OpenLandWorksheet("worksheet_3B_AET", "3.B.2.b.i");
+            IpccDataTable table = TestDatabase.Reload(ws, "worksheet_3B_AET");
+            table.AcceptChanges();
+            table.Rows[0]["2020"] = 40.0;
+            ws.SaveIpccDataTable(table);
+            Assert.Equal(40.0, (double)TestDatabase.Reload(ws, "worksheet_3B_AET").Rows[0]["2020"], 9);
+
+            // The seeded forest land moves to another climate region: its conversion to the seeded
+            // cropland is no longer valid and its area leaves the matrix.
+            ICustomLandType forest = Managers.MngLandType.GetItem(1).GetCustomLandType(1);
+            forest.LandTypeCommonData.ClimateRegion = ManagersAfolu.MngClimateRegion.GetItem(5);
+            forest.Save();
+            AFOLUMatrixDataTable matrix = new AFOLUMatrixDataTable().FillData(false);
+            Assert.Equal(System.DBNull.Value, matrix.Select("land_type_id = 2 AND land_type_custom_id = 1")[0]["1_1"]);
+        }
+
+        [Fact]
         public void NewForestTypeSavedWithLookUpIdsOnly()
         {
             OpenLandWorksheet("worksheet_3B_AET", "3.B.1.a");
