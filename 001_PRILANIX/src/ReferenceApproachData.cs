@@ -129,6 +129,7 @@ namespace PRILANIX
         {
             this.Inventory = inventory;
             this.Country = country;
+            loadedDocumentation = false;
 
             DbCommand cmd = CmdFactory.getDbCommand();
 
@@ -854,6 +855,7 @@ namespace PRILANIX
             set
             {
                 documentation = value.Replace("'", "`");
+                loadedDocumentation = true;
 
                 SaveDocumentation();
             }

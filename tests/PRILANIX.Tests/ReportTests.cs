@@ -547,6 +547,26 @@ namespace PRILANIX.Tests
         }
 
         [Fact]
+        public void ReferenceApproachDocumentationIsKeptPerInventory()
+        {
+            TestDatabase.CreateNew("report-reference-approach-documentation");
+            Inventory year2020 = SharedItems.Instance.CurrentInventory;
+            Inventory year2021 = new Inventory();
+            year2021.Year = 2021;
+            year2021.Insert();
+            // The note of Table 1.5 as the energy background report saves it
+            ReferenceApproachData data = new ReferenceApproachData();
+            data.ReportId = 5;
+            data.FillData(year2020, SharedItems.Instance.Country);
+            data.Documentation = "Stocks from the 2020 survey";
+
+            data.FillData(year2021, SharedItems.Instance.Country);
+            Assert.Equal("", data.Documentation);
+            data.FillData(year2020, SharedItems.Instance.Country);
+            Assert.Equal("Stocks from the 2020 survey", data.Documentation);
+        }
+
+        [Fact]
         public void ReferenceApproachFuelsAreNotTypedOver()
         {
             TestDatabase.CreateNew("report-reference-approach-fuels");
