@@ -63,7 +63,7 @@ namespace PRILANIX
             drEq["co2Eq"] = true;
 
             // Mass rows go just before the first CO2-equivalent row, which keeps all mass rows
-            // above every CO2-equivalent row; -1 means no such row exists yet.
+            // above every CO2-equivalent row; the row count means no such row exists yet.
             int rowIdx = getRowIdx();
             DataTable.Rows.InsertAt(dr, rowIdx);
             if (drRed != null)
@@ -140,7 +140,7 @@ namespace PRILANIX
                 if ((bool)DataTable.Rows[i]["co2Eq"])
                     return i;
             }
-            return -1;
+            return DataTable.Rows.Count;
         }
 
         /// <summary>
