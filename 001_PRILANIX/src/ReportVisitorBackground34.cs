@@ -532,7 +532,7 @@ namespace PRILANIX
             str = "Wildfires";
             dr["category"] = str.PadLeft(str.Length + padding + 10);
             dr["aggregated"] = false;
-            dr["ipcc_level"] = ipccLevel;
+            dr["ipcc_level"] = ipccLevel + 2;
             dr["ipcc_code"] = this.getIpccCode4BurningType(ipccCode, initialLandType, unitAbbr, 'W');
 
             // Add new row to data table.
