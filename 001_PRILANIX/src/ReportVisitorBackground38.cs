@@ -58,10 +58,11 @@ namespace PRILANIX
 
             Emission emGg = null;
 
-            // Set to true as soon as any worksheet returns a total over all land types. From then
-            // on, no later worksheet in this category adds land-type rows either.
+            // Set to true as soon as a worksheet returns a total over all land types. It is reset
+            // for each worksheet, so only that worksheet skips its land-type rows.
             bool flgEmptyActivities = false;
             foreach (string wsName in ipccCategory.Worksheets) {
+                flgEmptyActivities = false;
                 iWS = WSManager.CreateWSByName(wsName);
                 if (iWS != null) {
                     if (ipccCategory.IpccCode == "3.C.5") {
