@@ -82,7 +82,7 @@ namespace PRILANIX
             // All numeric parameters start at zero and InventoryId at -1 until the caller fills
             // them in.
             InventoryId = -1;
-            this.CustomLandType = null;
+            this.CustomLandType = clt;
             Area = 0.0;
             SOCRef = 0.0;
             FactorLandUseSystem = 0.0;
