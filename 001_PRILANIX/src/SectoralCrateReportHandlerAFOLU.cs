@@ -326,6 +326,7 @@ namespace PRILANIX
         public override void InitializeRow(InitializeRowEventArgs e)
         {
             DataRowView dr = (DataRowView)e.Row.ListObject;
+            bool editedByUser = dr.Row.RowState == DataRowState.Modified;
             // The cast needs ipcc_level to hold a non-null Int32. Rows at level 1 or below are
             // shown in bold.
             if ((int)e.Row.Cells["ipcc_level"].Value <= 1)
@@ -379,7 +380,8 @@ namespace PRILANIX
                 }
             }
             // This must stay after the NK writes above, so that those writes are accepted as well.
-            dr.Row.AcceptChanges();
+            if (!editedByUser)
+                dr.Row.AcceptChanges();
         }
 
         /// <summary>
@@ -516,6 +518,9 @@ namespace PRILANIX
         /// </summary>
         private void sum(DataRow aggRow, DataRow addRow, String columnName)
         {
+            double parsed;
+            if (addRow[columnName] is String && !Double.TryParse((String)addRow[columnName], out parsed))
+                return;
             if (addRow[columnName] != DBNull.Value)
             {
                 aggRow[columnName] = aggRow[columnName] == DBNull.Value ? Convert.ToDouble(addRow[columnName]) : Convert.ToDouble(aggRow[columnName]) + Convert.ToDouble(addRow[columnName]);
