@@ -519,6 +519,7 @@ namespace PRILANIX
         public override void InitializeRow(InitializeRowEventArgs e)
         {
             DataRowView drv = (DataRowView)e.Row.ListObject;
+            DataRowState stateBeforeInit = drv.Row.RowState;
 
             // apply ipcc tree display
             if ((int)e.Row.Cells["ipcc_level"].Value <= 1)
@@ -612,10 +613,13 @@ namespace PRILANIX
 
             }
 
-            // The NK substitution above writes back into the row. Accepting here keeps those
-            // display-only writes from marking the row as Added or Modified, which would otherwise
-            // make SaveChanges store it.
-            drv.Row.AcceptChanges();
+            // The NK substitution above writes back into the row. Accepting here, for rows that had
+            // no pending changes, keeps those display-only writes from marking the row as Modified,
+            // which would otherwise make SaveChanges store it.
+            if (stateBeforeInit == DataRowState.Unchanged)
+            {
+                drv.Row.AcceptChanges();
+            }
         }
         #endregion
 
@@ -704,7 +708,7 @@ namespace PRILANIX
         /// </summary>
         private void sum(DataRow aggRow, DataRow addRow, string columnName)
         {
-            if (addRow[columnName] != DBNull.Value)
+            if (addRow[columnName] != DBNull.Value && !(addRow[columnName] is string))
             {
                 // An empty total counts as 0 only once a child has a value to add. If every child
                 // is DBNull, the total stays DBNull and is not shown as 0. For example, a total of
