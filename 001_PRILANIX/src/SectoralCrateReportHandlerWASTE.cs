@@ -281,6 +281,7 @@ namespace PRILANIX
         public override void InitializeRow(InitializeRowEventArgs e)
         {
             DataRowView drv = (DataRowView)e.Row.ListObject;
+            DataRowState initialState = drv.Row.RowState;
 
             // ipcc_level must never be DBNull, or the cast throws; the same applies to the
             // aggregated and *_locked casts below. Rows at level 1 or above the tree are shown in
@@ -344,10 +345,9 @@ namespace PRILANIX
             }
             
             // Marks the row unchanged after the NK tooltips rewrite the direct-gas values, so that
-            // SaveChanges sees only edits made by the user afterwards. Any pending edit on the row
-            // is also accepted here, so InitializeRow must not run between an edit and
-            // SaveChanges, or that edit is not saved.
-            drv.Row.AcceptChanges();
+            // SaveChanges sees only edits made by the user afterwards. A row that already held a
+            // pending edit keeps its Modified state, so that edit is still saved.
+            if (initialState != DataRowState.Modified) drv.Row.AcceptChanges();
         }
 
         public override void SaveChanges()
@@ -484,7 +484,7 @@ namespace PRILANIX
         {
             // Child cells in the direct-gas columns are typed object and may hold DBNull; only
             // real values are added.
-            if (addRow[columnName] != DBNull.Value)
+            if (addRow[columnName] != DBNull.Value && !(addRow[columnName] is string))
             {
                 // An empty aggregate cell counts as 0.0 for the first addend. For example, DBNull
                 // plus 1.5 plus 2.0 gives 3.5. Empty cells in the child are skipped, so an

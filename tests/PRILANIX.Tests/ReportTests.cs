@@ -193,6 +193,31 @@ namespace PRILANIX.Tests
         }
 
         [Fact]
+        public void SectoralReportWasteSavesAnEditedPrecursor()
+        {
+            GridTests.StartSession(CreateWithTwoSectors("report-sectoral-precursor"));
+            SectoralWASTEReportManager manager = new SectoralWASTEReportManager();
+            FormReportCommon form = new FormReportCommon(manager);
+            try
+            {
+                form.Show();
+                Application.DoEvents();
+                // NOx of 4.B as the grid commits a typed value: the changed row is initialized again, then saved.
+                Find(manager.Reports["secReport"].DataSource, "ipcc_code", "4.B")["em_nox"] = 0.5;
+                manager.Reports["secReport"].SaveChanges();
+            }
+            finally
+            {
+                form.Close();
+            }
+            ICrateReportHandler handler = new SectoralWASTEReportManager().Reports["secReport"];
+            handler.InitializeDataSource();
+            handler.Reload();
+
+            Assert.Equal(0.5, System.Convert.ToDouble(Find(handler.DataSource, "ipcc_code", "4.B")["em_nox"]), 9);
+        }
+
+        [Fact]
         public void UncertaintyReport()
         {
             CreateWithTwoSectors("report-uncertainty");
