@@ -871,6 +871,7 @@ namespace PRILANIX
                             row["worksheet"] = associatedWorksheet;
                         }
                         if (!rd.IsClosed) rd.Close();
+                        if (row == null) continue;
 
                         // Lấy CO2EQ của năm cuối cùng
                         row["em_year_t"] = emissionData[YearT.Year].ToGgCO2Equivalent(gas_id).Value;
