@@ -68,7 +68,8 @@ namespace PRILANIX
                 {
                     lock (syncRoot)
                     {
-                        singletonInstance = new UnitManager();
+                        if (singletonInstance == null)
+                            singletonInstance = new UnitManager();
                     }
                 }
 
