@@ -49,7 +49,8 @@ namespace PRILANIX
                 {
                     lock (syncRoot)
                     {
-                        singletonInstance = new Utilities();
+                        if (singletonInstance == null)
+                            singletonInstance = new Utilities();
                     }
                 }
 
@@ -366,7 +367,7 @@ namespace PRILANIX
         {
             if (pkValue.ValueType == typeof(string))
             {
-                return "'" + Utilities.ToCultureInvariantString(pkValue.Value) + "'";
+                return "'" + Utilities.ToCultureInvariantString(pkValue.Value).Replace("'", "''") + "'";
             }
             else
             {
