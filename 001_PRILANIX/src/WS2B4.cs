@@ -229,7 +229,7 @@ namespace PRILANIX
             }
             if (row["a_nk"] == DBNull.Value)
             {
-                query += "a_nk = NULL, ";
+                query += "a_nk = '', ";
             }
             else
             {
@@ -238,7 +238,7 @@ namespace PRILANIX
             }
             if (row["e_nk"] == DBNull.Value)
             {
-                query += "e_nk = NULL, ";
+                query += "e_nk = '', ";
             }
             else
             {
@@ -606,8 +606,8 @@ namespace PRILANIX
             query += "e_nk = '', ";
             query += "documentation = NULL ";
             query += "WHERE ";
-            // The rows are chosen by the current inventory and the IPCC code.
-            query = query + "inventory_id = " + ShrItems.CurrentInventory.InventoryId.ToString() + " AND ";
+            // The rows are chosen by the given inventory and the IPCC code.
+            query = query + "inventory_id = " + inventoryId.ToString() + " AND ";
             query += "ipcc_code = @ipccCode";
 
             dbCommand.CommandText = query;
