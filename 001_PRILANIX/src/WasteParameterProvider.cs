@@ -165,6 +165,7 @@ namespace PRILANIX
                 wasteParams.DOCf = convertDoubleOrDefault(data["doc_fraction"]);
                 wasteParams.DelayTime = convertDoubleOrDefault(data["delay_time"]);
                 wasteParams.CH4Fraction = convertDoubleOrDefault(data["ch4_fraction"]);
+                wasteParams.ConversionFactor = convertDoubleOrDefault(data["conversion_factor"]);
                 wasteParams.OxidationFactor = convertDoubleOrDefault(data["oxidation_factor"]);
                 wasteParams.PaperInIndustrialWaste = convertDoubleOrDefault(data["paper_iw"]);
                 wasteParams.WoodInIndustrialWaste = convertDoubleOrDefault(data["wood_iw"]);
