@@ -548,6 +548,7 @@ namespace PRILANIX {
             activeUneControl = uneTillage;
 
             uddDataList.DataSource = blRelativeStockChangeFactor;
+            uddDataList.DisplayLayout.Bands[0].ColumnFilters.ClearAllFilters();
             // FMG picker. It shows relative stock change factor rows with FactorTypeId 2.
             UltraUtilities.ApplyGenericFilter( uddDataList.DisplayLayout.Bands[0],
                                                "FactorTypeId",
@@ -563,6 +564,7 @@ namespace PRILANIX {
             activeUneControl = uneInput;
 
             uddDataList.DataSource = blRelativeStockChangeFactor;
+            uddDataList.DisplayLayout.Bands[0].ColumnFilters.ClearAllFilters();
             // FI picker. It shows relative stock change factor rows with FactorTypeId 3.
             UltraUtilities.ApplyGenericFilter( uddDataList.DisplayLayout.Bands[0],
                                                "FactorTypeId",
