@@ -391,6 +391,7 @@ namespace PRILANIX
         {
             changeGridDataSource = true;
             activeUneControl = uneBiomassCLoss;
+            setDefaultValueBindingListToUne(blBiomassCStock);
             changeGridDataSource = false;
         }
 
