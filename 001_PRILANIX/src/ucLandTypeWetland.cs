@@ -961,7 +961,7 @@ namespace PRILANIX
 
                 // For a climate region with DomainId 1, only the rich-nutrient factor row is
                 // shown, under a different label text. The poor-nutrient row is hidden.
-                if (Data.LandTypeCommonData.ClimateRegion != null)
+                if (Data != null && Data.LandTypeCommonData.ClimateRegion != null)
                     uneEFNutrientPoor.Visible = lblEFNutrientPoor.Visible =
                         !(Data.LandTypeCommonData.ClimateRegion.DomainId == 1);
                 
