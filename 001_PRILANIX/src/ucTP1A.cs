@@ -1237,7 +1237,7 @@ namespace PRILANIX {
 
         private void uddNCV_InitializeLayout(object sender, InitializeLayoutEventArgs e) {
             uddNCV.DisplayMember = "default";
-            uddNCV.DataMember = "default";
+            uddNCV.ValueMember = "default";
             e.Layout.Override.RowSizing = Infragistics.Win.UltraWinGrid.RowSizing.AutoFreeForm;
             e.Layout.Bands[0].Columns["default"].CellAppearance.TextHAlign = Infragistics.Win.HAlign.Right;
             e.Layout.Bands[0].Columns["lower"].CellAppearance.TextHAlign = Infragistics.Win.HAlign.Right;
