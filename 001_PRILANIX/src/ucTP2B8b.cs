@@ -489,7 +489,7 @@ namespace PRILANIX
                 // A missing factor is only an error while emissions are not marked NE. NE removes
                 // the need for factors.
                 if (e.Row.Cells["emission_factor"].Value == DBNull.Value && ne == "") drv.Row.SetColumnError("emission_factor", this.MissingValue);
-                if (e.Row.Cells["geo_factor"].Value == DBNull.Value && ne == "") drv.Row.SetColumnError("geo_factor", this.MissingValue);
+                if (e.Row.Cells["geo_factor"].Value == DBNull.Value && ne == "" && Data4UC.SelectedGas.Formulae == "CO2") drv.Row.SetColumnError("geo_factor", this.MissingValue);
                 if (a == "C")
                 {
                     e.Row.Cells["eth_produced"].Appearance.Image = PRILANIX.Properties.Resources.c;
@@ -676,7 +676,7 @@ namespace PRILANIX
 
             UltraDropDown dd = sender as UltraDropDown;
             dd.DisplayMember = "factor";
-            dd.DataMember = "factor";
+            dd.ValueMember = "factor";
 
 
             e.Layout.Override.RowSizing = RowSizing.AutoFree;

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Data;
 using System.Linq;
+using Infragistics.Win.UltraWinGrid;
 using Xunit;
 
 namespace PRILANIX.Tests.Worksheets
@@ -389,6 +390,24 @@ namespace PRILANIX.Tests.Worksheets
             // CO2: 1000 * 1.73 * 110 / 100 + 500 * 0.95 * 100 / 100 = 1903 + 475 = 2378 tonnes
             Emission emission = ws.ComputeEmissions(2020, new ArrayList { "2.B.8.b" }, GasId.CO2);
             Assert.Equal(2.378, emission.ToGg().Value, 9);
+        }
+
+        [Fact]
+        public void EthyleneGeographicFactorListGivesTheFactor2B8b()
+        {
+            FormWorksheets form = GridTests.OpenWorksheet("geo-factor", "2.B.8.b", GasId.CO2, "worksheet_2B8b", () =>
+                TestDatabase.Insert("INSERT INTO worksheet_2B8b_geo_factors (region, factor, remark) VALUES ('Western Europe', ?, '')", 110.0));
+            try
+            {
+                UltraGrid grid = (UltraGrid)form.Controls.Find("grid2B8b", true)[0];
+                UltraDropDown list = (UltraDropDown)grid.DisplayLayout.Bands[0].Columns["geo_factor"].ValueList;
+                // Choosing the region puts its factor into the cell
+                Assert.Equal(110.0, list.GetValue(0));
+            }
+            finally
+            {
+                form.Close();
+            }
         }
 
         [Fact]
