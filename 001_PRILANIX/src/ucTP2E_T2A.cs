@@ -76,6 +76,11 @@ namespace PRILANIX
         /// </summary>
         public void OnUCActivate()
         {
+            // controller events subscribe again (removed first so they are never attached twice)
+            EventDistributor.ColorSchemeChanged -= OnColorSchemeChanged;
+            EventDistributor.ColorSchemeChanged += OnColorSchemeChanged;
+            EventDistributor.LanguageChanged -= OnLanguageChanged;
+            EventDistributor.LanguageChanged += OnLanguageChanged;
             // Stays true only around the data source swap below.
             Initialization = true; // turn off some event handling during initialization
             // grid 
@@ -99,7 +104,7 @@ namespace PRILANIX
         {
             // controller events unsubscribe
             EventDistributor.ColorSchemeChanged -= OnColorSchemeChanged;
-            // These handlers are attached in the constructor.
+            // These handlers are attached in the constructor and again in OnUCActivate.
             EventDistributor.LanguageChanged -= OnLanguageChanged;
         }
         
