@@ -116,6 +116,11 @@ namespace PRILANIX
 
             Initialization = false;
 
+            EventDistributor.ColorSchemeChanged -= new EventHandler<AppPreferencesChangedEventArgs>(OnColorSchemeChanged);
+            EventDistributor.LanguageChanged -= new EventHandler<LanguageArgs>(OnLanguageChanged);
+            EventDistributor.ColorSchemeChanged += new EventHandler<AppPreferencesChangedEventArgs>(OnColorSchemeChanged);
+            EventDistributor.LanguageChanged += new EventHandler<LanguageArgs>(OnLanguageChanged);
+
             // The list holds only the gases registered for the current category code and
             // worksheet. It is rebuilt each time the control is activated.
             BindingSource bs = new BindingSource();
@@ -136,7 +141,7 @@ namespace PRILANIX
 
         public void OnUCDeactivate()
         {
-            // These handlers were attached in the constructor, not in OnUCActivate.
+            // These handlers are attached in the constructor and again in OnUCActivate.
             EventDistributor.ColorSchemeChanged -= new EventHandler<AppPreferencesChangedEventArgs>(OnColorSchemeChanged);
             EventDistributor.LanguageChanged -= new EventHandler<LanguageArgs>(OnLanguageChanged);
         }
@@ -277,10 +282,9 @@ namespace PRILANIX
                         // Production is cleared before a_nk changes. grid_BeforeCellUpdate refuses
                         // production updates on rows already marked IE or NO, and it reads a_nk to
                         // decide.
-                        grid2F1.ActiveRow.Cells["production"].Value = System.DBNull.Value;
-                        grid2F1.ActiveRow.Cells["production"].CancelUpdate();
-                        grid2F1.ActiveRow.Cells["a_nk"].Value = frm.SelectedNotationKey.NotationKeyAbbreviation;
                         grid2F1.ActiveCell.CancelUpdate();
+                        grid2F1.ActiveRow.Cells["production"].Value = System.DBNull.Value;
+                        grid2F1.ActiveRow.Cells["a_nk"].Value = frm.SelectedNotationKey.NotationKeyAbbreviation;
                     }
                     else
                     if (frm.SelectedNotationKey.NotationKeyAbbreviation == "C")
@@ -540,7 +544,7 @@ namespace PRILANIX
             // Destroyed is a percentage and is written into the formula text when the layout is
             // built. A different gas or new gas data therefore needs the layout built again.
             // Example: retired 200 with Destroyed 25 gives 200 * 25 / 100 = 50.
-            e.Layout.Bands[0].Columns["destruction"].Formula = "[retired_agent] * " + gData.Destroyed.ToString() + " / 100";
+            e.Layout.Bands[0].Columns["destruction"].Formula = "[retired_agent] * " + Convert.ToString(gData.Destroyed, System.Globalization.CultureInfo.InvariantCulture) + " / 100";
             e.Layout.Bands[0].Columns["destruction"].CellActivation = Activation.ActivateOnly;
 
             e.Layout.Bands[0].Columns.Add("release", "");
@@ -562,7 +566,7 @@ namespace PRILANIX
             e.Layout.Bands[0].Columns["emissions"].CellAppearance.TextHAlign = HAlign.Center;
             // The emission factor is also a percentage baked into the formula text. Example: bank
             // 1000, EF 15 and release 150 give 1000 * 15 / 100 + 150 = 300.
-            e.Layout.Bands[0].Columns["emissions"].Formula = "[bank] * " + gData.EmissionFactor.ToString() + " / 100 + [release]";
+            e.Layout.Bands[0].Columns["emissions"].Formula = "[bank] * " + Convert.ToString(gData.EmissionFactor, System.Globalization.CultureInfo.InvariantCulture) + " / 100 + [release]";
             e.Layout.Bands[0].Columns["emissions"].CellActivation = Activation.ActivateOnly;
 
 

@@ -417,7 +417,7 @@ namespace PRILANIX
          // layout is built. The formula does not track later changes to the gas parameters until
          // the layout is built again. Example: retired 200 with Destroyed 30 gives 200 * 30 / 100
          // = 60.
-         e.Layout.Bands[0].Columns["destruction"].Formula = "[retired_agent] * " + f3.Destroyed.ToString() + " / 100";
+         e.Layout.Bands[0].Columns["destruction"].Formula = "[retired_agent] * " + Convert.ToString(f3.Destroyed, System.Globalization.CultureInfo.InvariantCulture) + " / 100";
          e.Layout.Bands[0].Columns["destruction"].CellActivation = Activation.NoEdit;
 
          e.Layout.Bands[0].Columns.Add("release", "");
@@ -438,7 +438,7 @@ namespace PRILANIX
          // Emissions are the bank times the percentage EF plus release, with EF written into the
          // formula at layout time. Example: bank 1000, EF 2 and release 140 give 1000 * 2 / 100 +
          // 140 = 160.
-         e.Layout.Bands[0].Columns["emissions"].Formula = "[bank] * " + f3.EmissionFactor.ToString() + " / 100" + " + [release]";
+         e.Layout.Bands[0].Columns["emissions"].Formula = "[bank] * " + Convert.ToString(f3.EmissionFactor, System.Globalization.CultureInfo.InvariantCulture) + " / 100" + " + [release]";
          e.Layout.Bands[0].Columns["emissions"].CellActivation = Activation.NoEdit;
 
       	UltraUtilities.CreateActionButtons(e.Layout.Bands[0].Columns, e.Layout.Bands[0].Groups["fDoc"]);
