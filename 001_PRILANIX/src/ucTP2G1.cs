@@ -855,7 +855,7 @@ namespace PRILANIX
 
             // for performing NK operation in ucTP2G1, the flags which are set with the W1 picture must be checked and reset also with the notation key operations!
 
-            SetNKAndErrorToRow(e.Row.Cells, drv.Row, (string)e.Row.Cells["activity_nk"].Value, (string)e.Row.Cells["activity_e_nk"].Value,
+            SetNKAndErrorToRow(e.Row.Cells, drv.Row, (e.Row.Cells["activity_nk"].Value != DBNull.Value ? (string)e.Row.Cells["activity_nk"].Value : string.Empty), (e.Row.Cells["activity_e_nk"].Value != DBNull.Value ? (string)e.Row.Cells["activity_e_nk"].Value : string.Empty),
                                                          "activity", "activity_ef_value", "activity_emissions");
             if (Data4UC.SelectedIPCCCategory.IpccCode == "2.G.1.a")
             {
