@@ -1252,7 +1252,8 @@ namespace PRILANIX
 
                     // The release must come before the take, or an unchanged id would end up
                     // available again.
-                    ddmAnimals.AddToAvailable(e.Row[COL_LIVESTOCK_ID, DataRowVersion.Original]);
+                    if (e.Row.HasVersion(DataRowVersion.Original))
+                        ddmAnimals.AddToAvailable(e.Row[COL_LIVESTOCK_ID, DataRowVersion.Original]);
                     ddmAnimals.RemoveFromToAvailable(e.Row[COL_LIVESTOCK_ID, DataRowVersion.Current]);
                     wsCalc.ModifyAnimalRow(e.Row);
                     break;
@@ -1295,7 +1296,8 @@ namespace PRILANIX
                     //do not react, when adding a new row in the row collection
                     if (changeDuringAdding) break;
 
-                    ddmRegions.AddToAvailable(e.Row[COL_CUSTOM_REGION_ID, DataRowVersion.Original]);
+                    if (e.Row.HasVersion(DataRowVersion.Original))
+                        ddmRegions.AddToAvailable(e.Row[COL_CUSTOM_REGION_ID, DataRowVersion.Original]);
                     ddmRegions.RemoveFromToAvailable(e.Row[COL_CUSTOM_REGION_ID, DataRowVersion.Current]);
                     wsCalc.ModifyRegionRow(e.Row);
                     break;
@@ -1481,8 +1483,8 @@ namespace PRILANIX
             {
                 if (uddLivestock != null && uddLivestock.ActiveRow != null)
                 {
-                    // A newly chosen animal type starts at zero heads. Zero passes
-                    // BeforeCellUpdate without changing the counters.
+                    // A newly chosen animal type starts at zero heads; BeforeCellUpdate has
+                    // released them from the previous type.
                     e.Cell.Row.Cells[COL_AMOUNT].Value = 0;
 
                     //update animal data on parent-row
@@ -1628,6 +1630,11 @@ namespace PRILANIX
 
         private void grid3ACalc_BeforeCellUpdate(object sender, BeforeCellUpdateEventArgs e)
         {
+            // The row still holds the animal type chosen before, so setting its heads to zero here
+            // releases them from that type's counter.
+            if (e.Cell.Column.Key == COL_LIVESTOCK_ID)
+                e.Cell.Row.Cells[COL_AMOUNT].Value = 0;
+
             if (e.Cell.Column.Key == COL_AMOUNT)
             {
                 // Convert.ToInt32 rounds a fractional value to the nearest integer, with halves
@@ -1640,9 +1647,9 @@ namespace PRILANIX
                                    ? Convert.ToInt32(e.NewValue)
                                    : 0;
 
-                // A new value of zero or empty returns before the counters are touched, so this
-                // path never lowers Used.
-                if (newValue == 0) return;
+                // When both the old and the new value are zero or empty, the counters are not
+                // touched.
+                if (newValue == 0 && currentValue == 0) return;
 
                 int delta = newValue - currentValue;
 
@@ -1698,7 +1705,8 @@ namespace PRILANIX
 
         /// <summary>
         /// Before the grid deletes rows, the head counts of animal rows are collected per livestock
-        /// id, and AfterRowsDeleted subtracts them from Used. Region and MMS rows add nothing here.
+        /// id, and AfterRowsDeleted subtracts them from Used. A region row adds the animal rows
+        /// beneath it; MMS rows add nothing here.
         /// </summary>
         private void grid3ACalc_BeforeRowsDeleted(object sender, BeforeRowsDeletedEventArgs e)
         {
@@ -1723,6 +1731,26 @@ namespace PRILANIX
                     // Deleted rows of the same livestock id add up. Example: rows holding 300 and
                     // 200 give 500.
                     dictCandidate2Delete[key] = dictCandidate2Delete[key] + value;
+                }
+                else if (row.Band == Grid.DisplayLayout.Bands[TBL_REGIONS] && row.HasChild(true))
+                {
+                    foreach (UltraGridChildBand childBand in row.ChildBands)
+                    {
+                        if (childBand.Band.Key != REL_REGION_ANIMAL) continue;
+
+                        foreach (UltraGridRow childRow in childBand.Rows)
+                        {
+                            if (childRow.Cells[COL_LIVESTOCK_ID].Value == DBNull.Value) continue;
+
+                            key = Convert.ToInt32(childRow.Cells[COL_LIVESTOCK_ID].Value);
+                            value = Utilities.Convert2Int32OrDefault(childRow.Cells[COL_AMOUNT].Value, 0);
+
+                            if (!dictCandidate2Delete.ContainsKey(key))
+                                dictCandidate2Delete.Add(key, 0);
+
+                            dictCandidate2Delete[key] = dictCandidate2Delete[key] + value;
+                        }
+                    }
                 }
             }
         }

@@ -129,6 +129,45 @@ namespace PRILANIX.Tests.Worksheets
         }
 
         [Fact]
+        public void HeadsOfAnAnimalRowSetToZeroAndBackOrGivenAnotherAnimal()
+        {
+            int dairyB = 0;
+            FormWorksheets form = GridTests.OpenWorksheet("heads-zero", "3.A.1.a.i", GasId.CH4, "worksheet_3A_calculations", () =>
+            {
+                // The region holds all 100 cows of the livestock manager; 50 more of another dairy type.
+                AddRegionAnimalsAndSystems(true, 1.0);
+                dairyB = AddLivestock(1, "Dairy B", 50);
+            });
+            try
+            {
+                UltraGrid grid = (UltraGrid)form.Controls.Find("grid3ACalc", true)[0];
+                UltraGridRow animal = grid.Rows[0].ChildBands[0].Rows[0];
+                int dairyA = (int)animal.Cells["livestock_id"].Value;
+                // The 100 heads set to 0 are free again; the box that refuses too many heads is answered.
+                animal.Cells["livestock_amount"].Value = 0;
+                ExchangeTests.Answering(null, () => animal.Cells["livestock_amount"].Value = 100);
+                Assert.Equal(100, animal.Cells["livestock_amount"].Value);
+                // Another animal picked from the list starts at 0 heads, as the grid does it; its 50 can be entered,
+                // and the 100 heads of the first are free for it again.
+                UltraDropDown list = (UltraDropDown)grid.DisplayLayout.Bands["REL_REGION_ANIMAL"].Columns["livestock_id"].ValueList;
+                foreach (int picked in new[] { dairyB, dairyA })
+                {
+                    animal.Cells["livestock_id"].Value = picked;
+                    list.ActiveRow = list.Rows.Cast<UltraGridRow>().First(r => (int)r.Cells["livestock_id"].Value == picked);
+                    typeof(UltraGrid).GetMethod("RaiseCellEvent", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                        .Invoke(grid, new object[] { "CellListSelect", animal.Cells["livestock_id"] });
+                    Assert.Equal(0, animal.Cells["livestock_amount"].Value);
+                    ExchangeTests.Answering(null, () => animal.Cells["livestock_amount"].Value = picked == dairyB ? 50 : 100);
+                    Assert.Equal(picked == dairyB ? 50 : 100, animal.Cells["livestock_amount"].Value);
+                }
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
         public void CroplandBiomass3B2_1()
         {
             IWorksheet ws = OpenLandWorksheet("worksheet_3B2_1", "3.B.2.a");
