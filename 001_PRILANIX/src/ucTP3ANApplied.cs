@@ -320,8 +320,8 @@ namespace PRILANIX
                 // or accepted edit.
                 if (uneManure_checkSum(uneManureFuel, previousValue))
                 {
-                    wsParams.FractionOfManureUsedForFuel = Convert.ToDouble(uneManureFuel.Value);
-                    previousValue = wsParams.FractionOfManureUsedForFuel;
+                    if (wsParams != null) wsParams.FractionOfManureUsedForFuel = Convert.ToDouble(uneManureFuel.Value);
+                    previousValue = Convert.ToDouble(uneManureFuel.Value);
 
                     recalculateFractionAppliedToSoils();
                 }
@@ -336,8 +336,8 @@ namespace PRILANIX
             {
                 if (uneManure_checkSum(uneManureFeed, previousValue))
                 {
-                    wsParams.FractionOfManureUsedForFeed = Convert.ToDouble(uneManureFeed.Value);
-                    previousValue = wsParams.FractionOfManureUsedForFeed;
+                    if (wsParams != null) wsParams.FractionOfManureUsedForFeed = Convert.ToDouble(uneManureFeed.Value);
+                    previousValue = Convert.ToDouble(uneManureFeed.Value);
 
                     recalculateFractionAppliedToSoils();
                 }
@@ -350,8 +350,8 @@ namespace PRILANIX
             {
                 if (uneManure_checkSum(uneManureConstruction, previousValue))
                 {
-                    wsParams.FractionOfManureUsedForConstruction = Convert.ToDouble(uneManureConstruction.Value);
-                    previousValue = wsParams.FractionOfManureUsedForConstruction;
+                    if (wsParams != null) wsParams.FractionOfManureUsedForConstruction = Convert.ToDouble(uneManureConstruction.Value);
+                    previousValue = Convert.ToDouble(uneManureConstruction.Value);
 
                     recalculateFractionAppliedToSoils();
                 }
@@ -362,22 +362,22 @@ namespace PRILANIX
             }
             else if (sender == uneCompostApplied)
             {
-                wsParams.CompostApplied = Convert.ToDouble(uneCompostApplied.Value);
+                if (wsParams != null) wsParams.CompostApplied = Convert.ToDouble(uneCompostApplied.Value);
                 recalculateNAppliedToSoils();
             }
             else if (sender == uneSewageSludgeApplied)
             {
-                wsParams.SewageSludgeApplied = Convert.ToDouble(uneSewageSludgeApplied.Value);
+                if (wsParams != null) wsParams.SewageSludgeApplied = Convert.ToDouble(uneSewageSludgeApplied.Value);
                 recalculateNAppliedToSoils();
             }
             else if (sender == uneOtherOrganicAmendments)
             {
-                wsParams.OtherOrganicAmendments = Convert.ToDouble(uneOtherOrganicAmendments.Value);
+                if (wsParams != null) wsParams.OtherOrganicAmendments = Convert.ToDouble(uneOtherOrganicAmendments.Value);
                 recalculateNAppliedToSoils();
             }
             else if (sender == uneFractionOfN)
             {
-                wsParams.FractionOfNAppliedToFloodedRice = Convert.ToDouble(uneFractionOfN.Value);
+                if (wsParams != null) wsParams.FractionOfNAppliedToFloodedRice = Convert.ToDouble(uneFractionOfN.Value);
             }
 
             // Initialization is true while OnUCActivate loads stored values into the editors, so
