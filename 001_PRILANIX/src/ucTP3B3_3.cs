@@ -382,7 +382,7 @@ namespace PRILANIX
 			// A subtotal row shows only its label and its value. It is never recomputed as a
 			// regular row, because its carbon_change is written only by the subtotal pass in
 			// updateCarbonChange.
-			if ((string)e.Row.Cells["vegetation"].Value == "Subtotal")
+			if ((e.Row.Cells["vegetation"].Value as string) == "Subtotal")
 			{
 				foreach (UltraGridCell cell in e.Row.Cells)
 				{

@@ -252,7 +252,7 @@ namespace PRILANIX
 
         protected override void ModifyRow(DataRow row)
         {
-            if ((string)row["vegetation"] == "Subtotal")
+            if ((row["vegetation"] as string) == "Subtotal")
                 return;
             
             string strSQL = "";
