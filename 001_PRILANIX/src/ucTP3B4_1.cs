@@ -633,11 +633,11 @@ namespace PRILANIX
                 double tmpSum = (double)e.NewValue;
                 if (e.Cell.Column.Key == "area_rich")
                 {
-                    tmpSum += Utilities.Convert2Int16OrDefault(e.Cell.Row.Cells["area_poor"].Value);
+                    tmpSum += Utilities.Convert2DoubleOrDefault(e.Cell.Row.Cells["area_poor"].Value, 0);
                 }
                 else
                 {
-                    tmpSum += Utilities.Convert2Int16OrDefault(e.Cell.Row.Cells["area_rich"].Value);
+                    tmpSum += Utilities.Convert2DoubleOrDefault(e.Cell.Row.Cells["area_rich"].Value, 0);
                 }
                 if (tmpSum > (double)e.Cell.Row.Cells["area_max"].Value)
                 {

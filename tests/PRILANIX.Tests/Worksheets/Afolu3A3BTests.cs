@@ -446,6 +446,37 @@ namespace PRILANIX.Tests.Worksheets
             Assert.Equal(0.5866666667, emission.ToGg().Value, 9);
         }
 
+        [Fact]
+        public void PeatlandAreasTypedIn3B4_1StayWithinTheAvailableArea()
+        {
+            System.Windows.Forms.Form form = GridTests.OpenWorksheet("view-3B4_1", "3.B.4.a.i", GasId.CO2, "worksheet_3B4_1", () =>
+            {
+                SharedItems.Instance.IpccCategory.FillLandTypeConversionData();
+                LandTypeCommonData data = CommonData(4, "Raised bog");
+                data.SoilType = ManagersAfolu.MngSoilType.GetItem(7);
+                ICustomLandType bog = AddCustomLandType(new CustomLandTypeWetland(-1, data) { CustomWetlandType = CustomLandTypeWetland.WetlandType.Peatland });
+                TestDatabase.Insert("INSERT INTO afolu_area_entry (area, tyear, country_code, land_type_custom_id_initial, land_type_custom_id_final, " +
+                    "land_type_id_initial, land_type_id_final) VALUES (100, 2020, ?, ?, ?, 4, 4)", SharedItems.Instance.Country.Code, bog.Id, bog.Id);
+            });
+            try
+            {
+                var tabs = (Infragistics.Win.UltraWinTabControl.UltraTabControl)form.Controls.Find("tab", true)[0];
+                tabs.SelectedTab = tabs.Tabs["worksheet_3B4_1"];
+                System.Windows.Forms.Application.DoEvents();
+                UltraGridRow row = ((UltraGrid)form.Controls.Find("grid3B4_1", true)[0]).Rows[0];
+                row.Cells["area_poor"].Value = 40.4;
+                // 40.4 + 59.8 = 100.2 ha of the 100 ha available: refused
+                row.Cells["area_rich"].Value = 59.8;
+                Assert.Equal(System.DBNull.Value, row.Cells["area_rich"].Value);
+                row.Cells["area_rich"].Value = 59.5;
+                Assert.Equal(59.5, row.Cells["area_rich"].Value);
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
         /// <summary>Worksheet 3B4_2 computes the same way (in Gg) for land converted to peatland.</summary>
         [Fact]
         public void LandConvertedToFloodedLand3B4_6()
