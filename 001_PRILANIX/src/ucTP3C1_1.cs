@@ -972,7 +972,7 @@ namespace PRILANIX
                 {
                     // Operands typed as an interface compare by reference, so rows match only when
                     // they hold the same subcategory object.
-                    if ((ICustomLandType)ugr.Cells["CustomLandType"].Value == ilct)
+                    if ((ugr.Cells["CustomLandType"].Value as ICustomLandType) == ilct)
                     {
                         // Empty area cells in other rows count as 0.
                         plochaSuma += Utilities.Convert2DoubleOrDefault(ugr.Cells["area"].Value, 0);
@@ -1005,9 +1005,9 @@ namespace PRILANIX
             {
                 if (ugr.Index != row.Index)
                 {
-                    if (ilct == (ICustomLandType)ugr.Cells["CustomLandType"].Value)
+                    if (ilct == (ugr.Cells["CustomLandType"].Value as ICustomLandType))
                     {
-                        if (Utilities.Convert2Int32OrDefault(row.Cells["burning_type_id"].Value, 0) == (int)ugr.Cells["burning_type_id"].Value)
+                        if (Utilities.Convert2Int32OrDefault(row.Cells["burning_type_id"].Value, 0) == Utilities.Convert2Int32OrDefault(ugr.Cells["burning_type_id"].Value, 0))
                         {
                             MessageBox.Show(getText(1736), getText(122), MessageBoxButtons.OK,
                                     MessageBoxIcon.Warning);
