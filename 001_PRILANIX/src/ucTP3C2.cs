@@ -611,7 +611,7 @@ namespace PRILANIX
                 drv.Row["custom_land_type_name"] = "(Total)";
             }
 
-            UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, drv.Row, (string)e.Row.Cells["q_nk"].Value, (string)e.Row.Cells["e_nk"].Value);
+            UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, drv.Row, e.Row.Cells["q_nk"].Value as string, e.Row.Cells["e_nk"].Value as string);
         }
 
         private void grid_BeforeCellDeactivate(object sender, CancelEventArgs e)
@@ -964,7 +964,7 @@ namespace PRILANIX
                 {
                     // Its only caller is the land_type_name branch of grid_BeforeExitEditMode, so
                     // the active cell here is the land type cell being committed.
-                    if (this.Grid.ActiveCell.Value.ToString() == "(Total)")
+                    if (this.Grid.ActiveCell.Text == "(Total)")
                     {
                         // The literal "(Total)" is compared, not a translated text. It matches
                         // what customLandType2Row and grid_InitializeRow write.
