@@ -537,7 +537,7 @@ namespace PRILANIX
                 rowView.Row["custom_land_type_name"] = "(Total)";
                 }
 
-            UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, rowView.Row, (string)e.Row.Cells["q_nk"].Value, (string)e.Row.Cells["e_nk"].Value);
+            UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, rowView.Row, e.Row.Cells["q_nk"].Value as string, e.Row.Cells["e_nk"].Value as string);
             }//grid_InitializeRow()
 
 
