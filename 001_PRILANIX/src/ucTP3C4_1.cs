@@ -399,9 +399,8 @@ namespace PRILANIX{
 
 		    DataRowView drv = (DataRowView)e.Row.ListObject;
 
-		    // The direct casts need q_nk and e_nk to hold a string or null; a DBNull value would
-		    // throw here.
-		    UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, drv.Row, (string)e.Row.Cells["q_nk"].Value, (string)e.Row.Cells["e_nk"].Value);
+		    // "as string" turns DBNull notation keys into null.
+		    UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, drv.Row, e.Row.Cells["q_nk"].Value as string, e.Row.Cells["e_nk"].Value as string);
 
 			// Rows with fertilizer_id 2 get a read-only, greyed amount cell; the cast needs the
 			// cell to hold a non-null int.
