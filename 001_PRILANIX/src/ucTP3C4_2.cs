@@ -389,10 +389,10 @@ namespace PRILANIX
 		private void grid_InitializeRow(object sender, InitializeRowEventArgs e)
         {
 			// The grid must be bound to a DataTable or DataView, since each row's ListObject is
-			// cast to DataRowView. The NK values are cast directly, so they must be strings or
-			// null.
+			// cast to DataRowView. The NK values are read as strings; any other value, such as a
+			// database null, is passed on as null.
 			DataRowView drv = (DataRowView)e.Row.ListObject;
-			UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, drv.Row, (String)e.Row.Cells["a_nk"].Value, (String)e.Row.Cells["e_nk"].Value);
+			UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, drv.Row, e.Row.Cells["a_nk"].Value as String, e.Row.Cells["e_nk"].Value as String);
 		}
 
 		// EMISSIONS_NK BUTTON CLICKED
