@@ -237,6 +237,9 @@ namespace PRILANIX
         public static void SetNKAndErrorToRow(CellsCollection cells, DataRow dr, string a_nk = "", string e_nk = "")
         {
             ColumnTag tag = ColumnTag.skip;
+            // A key cell that holds DBNull comes here as null: no key.
+            a_nk = a_nk ?? string.Empty;
+            e_nk = e_nk ?? string.Empty;
 
             dr.ClearErrors();
 

@@ -388,7 +388,7 @@ namespace PRILANIX
         {
             // The row's not-known flags and error state come from the a_nk and e_nk cells, which
             // are hidden but kept in the data.
-            UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, ((DataRowView)e.Row.ListObject).Row, (string)e.Row.Cells["a_nk"].Value, (string)e.Row.Cells["e_nk"].Value);
+            UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, ((DataRowView)e.Row.ListObject).Row, e.Row.Cells["a_nk"].Value as string, e.Row.Cells["e_nk"].Value as string);
         }
 
         private void grid_Activity_NK_Click(object sender, EditorButtonEventArgs e)

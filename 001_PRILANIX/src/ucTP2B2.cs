@@ -245,9 +245,9 @@ namespace PRILANIX
         }
 
         /// <summary>
-        /// a_nk and e_nk must hold strings here, because a DBNull would make the cast throw.
+        /// A DBNull a_nk or e_nk is passed as null, which counts as no key.
         /// </summary>
-        private void grid_InitializeRow(object sender, InitializeRowEventArgs e) { UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, ((DataRowView)e.Row.ListObject).Row, (string)e.Row.Cells["a_nk"].Value, (string)e.Row.Cells["e_nk"].Value); }
+        private void grid_InitializeRow(object sender, InitializeRowEventArgs e) { UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, ((DataRowView)e.Row.ListObject).Row, e.Row.Cells["a_nk"].Value as string, e.Row.Cells["e_nk"].Value as string); }
 
         private void grid_Activity_NK_Click(object sender, EditorButtonEventArgs e)
         {

@@ -375,8 +375,8 @@ namespace PRILANIX
             // The casts require a_nk and e_nk to hold a string or null. Any other cell value makes
             // the cast throw.
             UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, (DataRow)((DataRowView)e.Row.ListObject).Row,
-                    (string)e.Row.Cells["a_nk"].Value,
-                    (string)e.Row.Cells["e_nk"].Value);
+                    e.Row.Cells["a_nk"].Value as string,
+                    e.Row.Cells["e_nk"].Value as string);
         }
         #endregion
 
@@ -782,7 +782,7 @@ namespace PRILANIX
         {
             // Assumes an active row exists whenever a cell is being left. Its a_nk and e_nk cells
             // must also hold strings or null.
-            UltraUtilities.OnChangeCell(Grid.ActiveCell, (string)Grid.ActiveRow.Cells["a_nk"].Value, (string)Grid.ActiveRow.Cells["e_nk"].Value);
+            UltraUtilities.OnChangeCell(Grid.ActiveCell, Grid.ActiveRow.Cells["a_nk"].Value as string, Grid.ActiveRow.Cells["e_nk"].Value as string);
         }
         #region UserControl static methods
 

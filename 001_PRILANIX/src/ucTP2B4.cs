@@ -447,8 +447,8 @@ namespace PRILANIX
             DataRowView drv = (DataRowView)e.Row.ListObject;
             drv.Row.SetColumnError("ch_produced", "");
             drv.Row.SetColumnError("ef_value", "");
-            string a_nk = (string)e.Row.Cells["a_nk"].Value;
-            string e_nk = (string)e.Row.Cells["e_nk"].Value;
+            string a_nk = e.Row.Cells["a_nk"].Value as string;
+            string e_nk = e.Row.Cells["e_nk"].Value as string;
 
             // With no key, or with C (confidential), an activity value is still expected. Empty
             // cells get error text 166, shown through SupportDataErrorInfo. A missing factor
@@ -497,7 +497,7 @@ namespace PRILANIX
             // A row keyed IE or NO has no activity value, so any edit to ch_produced is refused.
             // An empty a_nk means no key; "C" still takes a value.
             if (e.Cell.Column.Key == "ch_produced" &&
-                (string)e.Cell.Row.Cells["a_nk"].Value != "" && (string)e.Cell.Row.Cells["a_nk"].Value != "C")
+                Convert.ToString(e.Cell.Row.Cells["a_nk"].Value) != "" && Convert.ToString(e.Cell.Row.Cells["a_nk"].Value) != "C")
             {
                 e.Cancel = true;
             }

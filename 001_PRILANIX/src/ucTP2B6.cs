@@ -322,8 +322,8 @@ namespace PRILANIX {
 
 			// a_nk and e_nk must hold strings, with "" meaning no key; a DBNull value throws on
 			// these casts.
-			string a_nk = (string)e.Row.Cells["a_nk"].Value;
-			string e_nk = (string)e.Row.Cells["e_nk"].Value;
+			string a_nk = e.Row.Cells["a_nk"].Value as string;
+			string e_nk = e.Row.Cells["e_nk"].Value as string;
 			// With no activity key or with C (confidential), both values still count, so an empty
 			// produced is flagged, and an empty ef_value is flagged only when no NE key explains
 			// it.
@@ -358,9 +358,8 @@ namespace PRILANIX {
 		}
 		#endregion
 		private void grid2B6_BeforeCellUpdate(object sender, BeforeCellUpdateEventArgs e) {
-			// Any activity key other than blank or C blocks edits to produced; the same string
-			// precondition on a_nk applies.
-			if (e.Cell.Column.Key == "produced" && (string)e.Cell.Row.Cells["a_nk"].Value != "" && (string)e.Cell.Row.Cells["a_nk"].Value != "C") {
+			// Any activity key other than blank or C blocks edits to produced.
+			if (e.Cell.Column.Key == "produced" && Convert.ToString(e.Cell.Row.Cells["a_nk"].Value) != "" && Convert.ToString(e.Cell.Row.Cells["a_nk"].Value) != "C") {
 				e.Cancel = true;
 			}
 		}

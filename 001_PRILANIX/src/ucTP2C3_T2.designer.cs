@@ -573,8 +573,8 @@ namespace PRILANIX
             UltraUtilities.SetNKAndErrorToRow(
                 e.Row.Cells,
                 ((System.Data.DataRowView)e.Row.ListObject).Row,
-                (string)e.Row.Cells["a_nk"].Value,
-                (string)e.Row.Cells["e_nk"].Value);
+                e.Row.Cells["a_nk"].Value as string,
+                e.Row.Cells["e_nk"].Value as string);
         }
         #endregion GRID ROW HANDLER
 

@@ -353,7 +353,7 @@ namespace PRILANIX
             // This assumes rows are bound through a DataView and that a_nk and e_nk hold strings.
             // A DBNull value fails the cast.
             UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, ((DataRowView)e.Row.ListObject).Row,
-            (string)e.Row.Cells["a_nk"].Value, (string)e.Row.Cells["e_nk"].Value);
+            e.Row.Cells["a_nk"].Value as string, e.Row.Cells["e_nk"].Value as string);
         }
 
         private void grid_Activity_NK_Click(object sender, Infragistics.Win.UltraWinEditors.EditorButtonEventArgs e)

@@ -340,7 +340,7 @@ namespace PRILANIX
         {
             // The grid must be bound to DataRowView rows, and a_nk and e_nk must hold strings. A
             // DBNull value fails the string cast.
-            UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, ((System.Data.DataRowView)e.Row.ListObject).Row, (String)e.Row.Cells["a_nk"].Value, (String)e.Row.Cells["e_nk"].Value);
+            UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, ((System.Data.DataRowView)e.Row.ListObject).Row, e.Row.Cells["a_nk"].Value as String, e.Row.Cells["e_nk"].Value as String);
         }
 
         private void grid_Activity_NK_Click(object sender, EditorButtonEventArgs e)

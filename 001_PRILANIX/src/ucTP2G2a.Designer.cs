@@ -384,7 +384,7 @@ namespace PRILANIX
         private void grid_InitializeRow(object sender, InitializeRowEventArgs e)
         {
             DataRowView drv = (DataRowView)e.Row.ListObject;
-            UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, drv.Row, (string)e.Row.Cells["q_nk"].Value, (string)e.Row.Cells["e_nk"].Value);
+            UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, drv.Row, e.Row.Cells["q_nk"].Value as string, e.Row.Cells["e_nk"].Value as string);
         }
         #endregion
                 

@@ -664,8 +664,8 @@ namespace PRILANIX
             // DBNull.
             UltraUtilities.SetNKAndErrorToRow(e.Row.Cells,
                                               ((DataRowView)e.Row.ListObject).Row,
-                                              (String)e.Row.Cells["a_nk"].Value,
-                                              (String)e.Row.Cells["e_nk"].Value);
+                                              e.Row.Cells["a_nk"].Value as String,
+                                              e.Row.Cells["e_nk"].Value as String);
         }
 
         private void grid_Activity_NK_Click(object sender, EditorButtonEventArgs e)

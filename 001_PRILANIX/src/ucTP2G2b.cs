@@ -547,7 +547,7 @@ namespace PRILANIX
             System.Data.DataRowView drv = (System.Data.DataRowView)e.Row.ListObject;
             // This colours cells by the row's notation keys and data errors. It needs the rows to
             // be bound as DataRowView.
-            UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, drv.Row, (String)e.Row.Cells["q_nk"].Value, (String)e.Row.Cells["e_nk"].Value);
+            UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, drv.Row, e.Row.Cells["q_nk"].Value as String, e.Row.Cells["e_nk"].Value as String);
         }
 
         private void grid_BeforeCellActivate(object sender, CancelableCellEventArgs e)
@@ -573,7 +573,7 @@ namespace PRILANIX
         {
             // Passes the notation keys of the row being left, so the cell's error or notation-key
             // state is re-evaluated.
-            UltraUtilities.OnChangeCell(Grid.ActiveCell, (String)Grid.ActiveRow.Cells["q_nk"].Value, (String)Grid.ActiveRow.Cells["e_nk"].Value);
+            UltraUtilities.OnChangeCell(Grid.ActiveCell, Grid.ActiveRow.Cells["q_nk"].Value as String, Grid.ActiveRow.Cells["e_nk"].Value as String);
         }
 
         private void grid_Activity_NK_Click(object sender, Infragistics.Win.UltraWinEditors.EditorButtonEventArgs e)

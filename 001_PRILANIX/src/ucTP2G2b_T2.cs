@@ -346,7 +346,7 @@ namespace PRILANIX
         private void grid_InitializeRow(object sender, InitializeRowEventArgs e)
         {
             // Set 'not known'-buttons and colors of error containing values.
-            UltraUtilities.SetNKAndErrorToRow(e.Row.Cells,((DataRowView)e.Row.ListObject).Row, (string)e.Row.Cells["a_nk"].Value, (string)e.Row.Cells["e_nk"].Value);
+            UltraUtilities.SetNKAndErrorToRow(e.Row.Cells,((DataRowView)e.Row.ListObject).Row, e.Row.Cells["a_nk"].Value as string, e.Row.Cells["e_nk"].Value as string);
         }
 
         private void grid_Activity_NK_Click(object sender, Infragistics.Win.UltraWinEditors.EditorButtonEventArgs e)

@@ -600,7 +600,7 @@ namespace PRILANIX
             DataRowView drv = (DataRowView) e.Row.ListObject;
             // Rebuilds the notation key and error display of each row from its hidden a_nk and
             // e_nk values. It runs again whenever rows are refreshed.
-            UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, drv.Row, (string)e.Row.Cells["a_nk"].Value, (string)e.Row.Cells["e_nk"].Value);
+            UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, drv.Row, e.Row.Cells["a_nk"].Value as string, e.Row.Cells["e_nk"].Value as string);
         }
 
         private void grid_BeforeCellActivate(object sender, CancelableCellEventArgs e)
@@ -625,7 +625,7 @@ namespace PRILANIX
         private void grid_BeforeCellDeactivate(object sender, CancelEventArgs e) {
             // On leaving a cell, the activity notation key of the active row is passed along with
             // an empty emission key.
-            UltraUtilities.OnChangeCell(Grid.ActiveCell, (string)Grid.ActiveRow.Cells["a_nk"].Value, string.Empty);
+            UltraUtilities.OnChangeCell(Grid.ActiveCell, Grid.ActiveRow.Cells["a_nk"].Value as string, string.Empty);
         }
         #endregion
         

@@ -507,13 +507,13 @@ namespace PRILANIX
             DataRowView rView = (DataRowView)e.Row.ListObject;
             // Applies the row's stored notation key from the hidden a_nk column to its cells on
             // every bind or refresh.
-            UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, rView.Row, (string)e.Row.Cells["a_nk"].Value, String.Empty);
+            UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, rView.Row, e.Row.Cells["a_nk"].Value as string, String.Empty);
         }
 
         private void grid_BeforeCellDeactivate(object sender, CancelEventArgs e)
         {
             // Passes the row's current notation key so the cell being left is checked against it.
-            UltraUtilities.OnChangeCell(Grid.ActiveCell, (string)Grid.ActiveRow.Cells["a_nk"].Value, String.Empty);
+            UltraUtilities.OnChangeCell(Grid.ActiveCell, Grid.ActiveRow.Cells["a_nk"].Value as string, String.Empty);
         }
 
         private void grid_Activity_NK_Click(object sender, Infragistics.Win.UltraWinEditors.EditorButtonEventArgs e)

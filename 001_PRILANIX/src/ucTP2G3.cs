@@ -530,9 +530,9 @@ namespace PRILANIX
                     e.Row.Cells["app_type"].Activation = Activation.Disabled;
                 }
                 
-                // The string casts need q_nk and e_nk to hold strings. That is why AfterRowInsert
-                // starts them as empty strings.
-                UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, dr.Row, (string)e.Row.Cells["q_nk"].Value, (string)e.Row.Cells["e_nk"].Value);
+                // AfterRowInsert starts q_nk and e_nk as empty strings; a DBNull one is passed as
+                // null, which counts as no key.
+                UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, dr.Row, e.Row.Cells["q_nk"].Value as string, e.Row.Cells["e_nk"].Value as string);
             }
             else
             {

@@ -639,7 +639,7 @@ namespace PRILANIX
             // must hold a string or null; a DBNull value would make the cast throw.
             DataRowView drv = (DataRowView)e.Row.ListObject;
 
-            UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, drv.Row, (String)e.Row.Cells["q_nk"].Value, (String)e.Row.Cells["e_nk"].Value);
+            UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, drv.Row, e.Row.Cells["q_nk"].Value as String, e.Row.Cells["e_nk"].Value as String);
 
             #endregion DataRow not available
         }
@@ -648,7 +648,7 @@ namespace PRILANIX
         {
             // Every cell change passes the current row's q_nk and e_nk flags, under the same
             // string-or-null rule as grid_InitializeRow.
-            UltraUtilities.OnChangeCell(Grid.ActiveCell, (String)Grid.ActiveRow.Cells["q_nk"].Value, (String)Grid.ActiveRow.Cells["e_nk"].Value);
+            UltraUtilities.OnChangeCell(Grid.ActiveCell, Grid.ActiveRow.Cells["q_nk"].Value as String, Grid.ActiveRow.Cells["e_nk"].Value as String);
         }
 
         private void grid_Activity_NK_Click(object sender, EditorButtonEventArgs e)

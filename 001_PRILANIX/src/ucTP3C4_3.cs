@@ -365,7 +365,7 @@ namespace PRILANIX
 
             // The row's notation keys are re-applied each time the row is initialised, including
             // the refresh after a language change.
-            UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, drv.Row, (string)e.Row.Cells["q_nk"].Value, (string)e.Row.Cells["e_nk"].Value);
+            UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, drv.Row, e.Row.Cells["q_nk"].Value as string, e.Row.Cells["e_nk"].Value as string);
 
         }
 

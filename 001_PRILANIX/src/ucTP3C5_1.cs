@@ -884,8 +884,8 @@ namespace PRILANIX
 
             DataRowView drv = (DataRowView)e.Row.ListObject;
 
-            UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, drv.Row, (string)e.Row.Cells["a_nk"].Value,
-                (string)e.Row.Cells["e_nk"].Value);
+            UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, drv.Row, e.Row.Cells["a_nk"].Value as string,
+                e.Row.Cells["e_nk"].Value as string);
 
             // Every row starts editable and uncoloured, and only the total-row branch below locks
             // it again. A row that stops being the total row becomes editable on its next

@@ -669,7 +669,7 @@ namespace PRILANIX
             System.Data.DataRowView drv = (System.Data.DataRowView)e.Row.ListObject;
 
             //sets NK and error states
-            UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, drv.Row, (string)e.Row.Cells["a_nk"].Value, (string)e.Row.Cells["e_nk"].Value);
+            UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, drv.Row, e.Row.Cells["a_nk"].Value as string, e.Row.Cells["e_nk"].Value as string);
 
             // Every row is first made editable with its default colour. InitializeRow runs again
             // on refresh, so a row that is no longer the Total row must lose the locked grey state

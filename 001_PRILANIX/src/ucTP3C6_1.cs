@@ -675,7 +675,7 @@ namespace PRILANIX {
 
             // The direct casts require q_nk and e_nk to hold a string or null; any other cell
             // value, DBNull included, makes the cast throw.
-            UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, drView.Row, (string)e.Row.Cells["q_nk"].Value, (string)e.Row.Cells["e_nk"].Value);
+            UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, drView.Row, e.Row.Cells["q_nk"].Value as string, e.Row.Cells["e_nk"].Value as string);
         }
         /// <summary>
         /// Fires before active cell unload

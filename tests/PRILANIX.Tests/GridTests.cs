@@ -122,6 +122,25 @@ namespace PRILANIX.Tests
         }
 
         [Fact]
+        public void ARowSavedWithoutNotationKeysIsShownWithItsMissingFactor()
+        {
+            FormWorksheets form = OpenWorksheet("grid-null-nk", "2.B.2", GasId.N2O, "worksheet_2B2", () =>
+                TestDatabase.Insert("INSERT INTO worksheet_2B2 (inventory_id, ipcc_code, gas_id, na_produced, ef_value, a_nk, e_nk) VALUES (?, '2.B.2', ?, 1000, NULL, NULL, NULL)",
+                    SharedItems.Instance.CurrentInventory.InventoryId, GasId.N2O));
+            try
+            {
+                UltraGridRow row = FindView<ucTP2B2>(form).Grid.Rows[0];
+                Assert.Equal(1000.0, (double)row.Cells["na_produced"].Value, 9);
+                Assert.Equal(Activation.AllowEdit, row.Cells["na_produced"].Activation);
+                Assert.NotEqual("", ((DataRowView)row.ListObject).Row.GetColumnError("ef_value"));
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
         public void ChangingTheCalculationTypeAsksOnce()
         {
             FormWorksheets form = OpenWorksheet("grid-calculation-type", "2.A.1", GasId.CO2, "worksheet_2A1");
