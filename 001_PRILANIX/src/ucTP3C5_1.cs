@@ -1235,7 +1235,7 @@ namespace PRILANIX
             {
                 if (row.Index != this.Grid.ActiveCell.Row.Index)
                 {
-                    if (this.Grid.ActiveCell.Value.ToString() == "(Total)")
+                    if (this.Grid.ActiveCell.Text == "(Total)")
                     {
                         if (row.Cells["land_type_name"].Value.ToString() != "(Total)")
                         {

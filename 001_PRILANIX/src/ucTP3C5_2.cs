@@ -970,7 +970,7 @@ namespace PRILANIX
                     // message depends on whether that row is also Total. If the active value is
                     // not Total, an existing Total row elsewhere makes it invalid. With no other
                     // rows the result is true.
-                    if (Grid.ActiveCell.Value.ToString() == "(Total)")
+                    if (Grid.ActiveCell.Text == "(Total)")
                     {
                         if (row.Cells["land_type_name"].Value.ToString() != "(Total)")
                         {
