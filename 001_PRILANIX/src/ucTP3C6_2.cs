@@ -618,7 +618,7 @@ namespace PRILANIX
             DataRowView drv = (DataRowView)e.Row.ListObject;
             // NK markers and errors are written onto the DataRow behind the grid row, which
             // SupportDataErrorInfo then displays.
-            UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, drv.Row, (string)e.Row.Cells["q_nk"].Value, (string)e.Row.Cells["e_nk"].Value);
+            UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, drv.Row, e.Row.Cells["q_nk"].Value as string, e.Row.Cells["e_nk"].Value as string);
         }
 
         private void grid_BeforeCellDeactivate(object sender, CancelEventArgs e)
