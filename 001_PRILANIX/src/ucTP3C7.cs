@@ -345,7 +345,7 @@ namespace PRILANIX
             e.Row.Cells["sfsr"].Appearance.ResetBackColor();
             // This runs before the ecosystem and area checks, so the errors set further down
             // override whatever this call leaves on those columns.
-            UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, drv.Row, (string)e.Row.Cells["a_nk"].Value, (string)e.Row.Cells["e_nk"].Value);
+            UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, drv.Row, e.Row.Cells["a_nk"].Value as string, e.Row.Cells["e_nk"].Value as string);
 
             // Rows whose rice_ecosys_id is 2 take no scaling factors. For them, sfw, sfp, roa,
             // cfoa and sfsr are blanked in the data row and locked. A missing or unconvertible id
@@ -427,7 +427,7 @@ namespace PRILANIX
                 // The edit is cancelled, and the old value kept, when the new area is below the
                 // row's area_max; the message shows that limit in parentheses. grid_InitializeRow
                 // flags existing rows by the same comparison, so both must change together.
-                if ((double)e.NewValue < (double)e.Cell.Row.Cells["area_max"].Value)
+                if ((double)e.NewValue < Utilities.Convert2DoubleOrDefault(e.Cell.Row.Cells["area_max"].Value, 0))
                 {
                     string msg = getText(1696) + " (" + e.Cell.Row.Cells["area_max"].Value.ToString() + ")";
                     MessageBox.Show(msg, getText(122), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -970,6 +970,7 @@ namespace PRILANIX
             this.cbxGas.Name = "cbxGas";
             this.cbxGas.Size = new Size(170, 21);
             this.cbxGas.TabIndex = 32;
+            this.cbxGas.SelectionChangeCommitted += new EventHandler(this.cbxGas_SelectionChangeCommitted);
             // 
             // lblGas
             // 
