@@ -1005,6 +1005,8 @@ namespace PRILANIX
                         uneMgrIndustrialWaste.Value = mgr.DefaultValue;
                         break;
                     case WasteComponents.Nappies:
+                        uneMgrNappies.Value = mgr.DefaultValue;
+                        break;
                     case WasteComponents.RubberAndLeather:
                     case WasteComponents.Plastic:
                     case WasteComponents.Metal:
