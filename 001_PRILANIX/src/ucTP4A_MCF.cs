@@ -673,9 +673,10 @@ namespace PRILANIX
                 recalculateRows();
             }
 
-            if ((ws4A_MCF.RowType)e.Cell.Row.Cells["row_type"].Value == ws4A_MCF.RowType.YearDistrib)
+            if ((ws4A_MCF.RowType)e.Cell.Row.Cells["row_type"].Value == ws4A_MCF.RowType.YearDistrib ||
+                (ws4A_MCF.RowType)e.Cell.Row.Cells["row_type"].Value == ws4A_MCF.RowType.BaseDistrib)
             {
-                // A year distribution change affects only its own total and weighted MCF.
+                // A base or year distribution change affects only its own total and weighted MCF.
                 handleComputedCells(e.Cell.Row);
             }
         }
@@ -695,7 +696,8 @@ namespace PRILANIX
                 recalculateRows();
             }
 
-            if ((ws4A_MCF.RowType)e.Row.Cells["row_type"].Value == ws4A_MCF.RowType.YearDistrib)
+            if ((ws4A_MCF.RowType)e.Row.Cells["row_type"].Value == ws4A_MCF.RowType.YearDistrib ||
+                (ws4A_MCF.RowType)e.Row.Cells["row_type"].Value == ws4A_MCF.RowType.BaseDistrib)
             {
                 handleComputedCells(e.Row);
             }
