@@ -436,7 +436,7 @@ namespace PRILANIX {
             // DataRowView.
             DataRowView drv = (DataRowView)e.Row.ListObject;
 
-            UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, drv.Row, (string)e.Row.Cells["a_nk"].Value, (string)e.Row.Cells["e_nk"].Value);
+            UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, drv.Row, e.Row.Cells["a_nk"].Value as string, e.Row.Cells["e_nk"].Value as string);
         }
 
         void grid_Emissions_NK_Click(object sender, EditorButtonEventArgs e) {
