@@ -776,6 +776,7 @@ namespace PRILANIX
             string ef_source = "";
             double em_b_co2 = 0, em_b_ch4 = 0, em_b_n2o = 0, em_co2 = 0, em_ch4 = 0, em_n2o = 0;
             DataRow row = null;
+            HashSet<string> addedTier2 = new HashSet<string>();
 
             yearBaseId = Inventory.GetIdByYear(yearBase);
             yearTId = Inventory.GetIdByYear(yearT);
@@ -900,7 +901,8 @@ namespace PRILANIX
                     }
                     
                     // if ef-source is worksheet_1A3a_t2 or worksheet_1A3a_2_t2 then an emission calculation using a special emission worksheet has to be made
-                    if (Utilities.Convert2StringOrDefault(rd["ef_source"], string.Empty) == "worksheet_1A3a_t2")
+                    if (Utilities.Convert2StringOrDefault(rd["ef_source"], string.Empty) == "worksheet_1A3a_t2" &&
+                        addedTier2.Add("worksheet_1A3a_t2|" + old_ipcc_code))
                     {
                         IpccCategory iCategory = Managers.MngIpccCategory.GetItem(old_ipcc_code);
                         ws1A3a_T2 ws1A3aSimplified = WSManager.CreateWSByName("worksheet_1A3a_t2") as ws1A3a_T2;
@@ -930,7 +932,8 @@ namespace PRILANIX
                         }
                     }
 
-                    if (Utilities.Convert2StringOrDefault(rd["ef_source"], string.Empty) == "worksheet_1A3a_2_t2")
+                    if (Utilities.Convert2StringOrDefault(rd["ef_source"], string.Empty) == "worksheet_1A3a_2_t2" &&
+                        addedTier2.Add("worksheet_1A3a_2_t2|" + old_ipcc_code))
                     {
                         IpccCategory iCategory = Managers.MngIpccCategory.GetItem(old_ipcc_code);
                         ws1A3a_2_T2 ws1A3aSimplified = WSManager.CreateWSByName("worksheet_1A3a_2_t2") as ws1A3a_2_T2;
