@@ -501,7 +501,7 @@ namespace PRILANIX
             {
                // The uncertainty comes only from the year-T record's limits, read as asymmetric
                // percentages. A code with no year-T record keeps adu at 0.
-               adu = Program.ComputeUncertainty(0, (double)rd["ad_u_lower"], (double)rd["ad_u_upper"], UncertaintyLimitType.PERCENT, UncertaintyComputeMethod.ASYMMETRIC);
+               adu = Program.ComputeUncertainty(0, Utilities.Convert2DoubleOrDefault(rd["ad_u_lower"], 0.0d), Utilities.Convert2DoubleOrDefault(rd["ad_u_upper"], 0.0d), UncertaintyLimitType.PERCENT, UncertaintyComputeMethod.ASYMMETRIC);
                if (rd["fugitive"] != DBNull.Value)
                {
                   em_year_t += (double)rd["fugitive"] * ShrItems.GwpType.GetGwpValue(1);
@@ -724,8 +724,8 @@ namespace PRILANIX
          // record_id selects at most one row. If none matches, adLimits keeps its previous values.
          CmdExecutor.executeReader(cmd, (rd) =>
          {
-            adLimits.LowerLimit = (double)rd["ad_u_lower"];
-            adLimits.UpperLimit = (double)rd["ad_u_upper"];
+            adLimits.LowerLimit = Utilities.Convert2DoubleOrDefault(rd["ad_u_lower"], adLimits.LowerLimit);
+            adLimits.UpperLimit = Utilities.Convert2DoubleOrDefault(rd["ad_u_upper"], adLimits.UpperLimit);
          });
       }
 
