@@ -236,10 +236,16 @@ namespace PRILANIX
             commandString += "'" + ((IpccCategory)row["ipccTarget"]).IpccCode + "', 1, ";
             commandString += Utilities.FormatStringToQueryValue(row["type_of_use"], "''") + ", " + Utilities.FormatNumberToQueryValue(row["carbonate_consumed"]) + ", ";
             commandString += Utilities.FormatNumberToQueryValue(row["ef_value"]) + ", " + ToSqlText(row["a_nk"].ToString()) + ", " + ToSqlText(row["e_nk"].ToString()) + ", ";
-            // New records start with fixed uncertainty limits: -10/+10 for activity data and -3/+3
-            // for the emission factor. They are changed later only through SaveAdUncertainties and
-            // SaveEfUncertainties.
-            commandString += "-10, 10, -3, 3, " + Utilities.FormatStringToQueryValue(row["documentation"], "''") + ")";
+            // New records take the uncertainty limits already stored for this category, or -10/+10
+            // for activity data and -3/+3 for the emission factor when there are none. They are
+            // changed later only through SaveAdUncertainties and SaveEfUncertainties.
+            AdLimits adLimits = new AdLimits { LowerLimit = -10, UpperLimit = 10 };
+            EfLimits efLimits = new EfLimits { LowerLimit = -3, UpperLimit = 3 };
+            CrateUncertaintyParams limits = new CrateUncertaintyParams { InventoryId = ShrItems.CurrentInventory.InventoryId, IpccCategory = ShrItems.IpccCategory };
+            FillAdUncertainties(adLimits, limits);
+            FillEfUncertainties(efLimits, limits);
+            commandString += Utilities.ToCultureInvariantString(adLimits.LowerLimit) + ", " + Utilities.ToCultureInvariantString(adLimits.UpperLimit) + ", " +
+                Utilities.ToCultureInvariantString(efLimits.LowerLimit) + ", " + Utilities.ToCultureInvariantString(efLimits.UpperLimit) + ", " + Utilities.FormatStringToQueryValue(row["documentation"], "''") + ")";
 
             cmd.CommandText = commandString;
 

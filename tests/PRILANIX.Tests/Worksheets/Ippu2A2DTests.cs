@@ -155,6 +155,27 @@ namespace PRILANIX.Tests.Worksheets
         }
 
         [Fact]
+        public void CarbonatesReportedElsewhereKeepTheCategorysLimits2A4Related()
+        {
+            IpccDataTable table;
+            ws2A4Related ws = (ws2A4Related)TestDatabase.OpenWorksheet("worksheet_2A4_related", "2.A.4.d", GasId.CO2, out table);
+            IpccCategory target = Managers.MngIpccCategory.GetItem("2.B.1");
+            AddRow(table, "type_of_use", "Flux", "ipccTarget", target, "carbonate_consumed", 100.0, "ef_value", 0.44);
+            ws.SaveIpccDataTable(table);
+            CrateUncertaintyParams limits = new CrateUncertaintyParams { InventoryId = SharedItems.Instance.CurrentInventory.InventoryId, IpccCategory = SharedItems.Instance.IpccCategory };
+            ws.SaveAdUncertainties(new AdLimits { LowerLimit = -5, UpperLimit = 7 }, limits);
+            table = TestDatabase.Reload(ws, "worksheet_2A4_related");
+            table.AcceptChanges();
+            AddRow(table, "type_of_use", "Other", "ipccTarget", target, "carbonate_consumed", 50.0, "ef_value", 0.48);
+            ws.SaveIpccDataTable(table);
+
+            // The second record takes the limits saved for the category, not -10/+10
+            AdLimits saved = new AdLimits();
+            ws.FillAdUncertainties(saved, limits);
+            Assert.Equal(new[] { -5.0, 7.0 }, new[] { saved.LowerLimit, saved.UpperLimit });
+        }
+
+        [Fact]
         public void AmmoniaProduction2B1()
         {
             IpccDataTable table;
