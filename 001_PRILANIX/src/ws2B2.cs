@@ -43,8 +43,8 @@ namespace PRILANIX
         protected override void CopyInventoryWorksheetActivityAndEmissionData(Inventory sourceInventory, Inventory targetInventory)
         {
             DbCommand cmd = CmdFactory.getDbCommand();
-            string sql = "INSERT INTO worksheet_2B2 (inventory_id, ipcc_code, gas_id, na_produced, ef_value, documentation) ";
-            sql += "SELECT " + targetInventory.InventoryId.ToString() + ", ipcc_code, gas_id, na_produced, ef_value, documentation ";
+            string sql = "INSERT INTO worksheet_2B2 (inventory_id, ipcc_code, gas_id, na_produced, ef_value, a_nk, e_nk, documentation) ";
+            sql += "SELECT " + targetInventory.InventoryId.ToString() + ", ipcc_code, gas_id, na_produced, ef_value, a_nk, e_nk, documentation ";
             sql += "FROM worksheet_2B2 WHERE ";
             // Copies every row of the source inventory, whatever its IPCC code, under the target
             // inventory's id.

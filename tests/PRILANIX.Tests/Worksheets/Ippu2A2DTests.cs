@@ -220,6 +220,22 @@ namespace PRILANIX.Tests.Worksheets
         }
 
         [Fact]
+        public void NitricAcidNotationKeysAreCopiedToTheNextInventory2B2()
+        {
+            IpccDataTable table;
+            IWorksheet ws = TestDatabase.OpenWorksheet("worksheet_2B2", "2.B.2", GasId.N2O, out table);
+            AddRow(table, "na_produced", 1000.0, "ef_value", 7.0, "a_nk", "C");
+            ws.SaveIpccDataTable(table);
+            Inventory year2 = new Inventory();
+            year2.Year = 2021;
+            year2.Insert();
+            ws.CopyInventoryData(SharedItems.Instance.CurrentInventory, year2);
+
+            SharedItems.Instance.CurrentInventory.Copy(year2);
+            Assert.Equal("C", TestDatabase.Reload(ws, "worksheet_2B2").Rows[0]["a_nk"]);
+        }
+
+        [Fact]
         public void NitricAcidProductionTier2B2()
         {
             IpccDataTable table;
