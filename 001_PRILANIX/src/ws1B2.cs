@@ -285,7 +285,7 @@ namespace PRILANIX
             else
             {
                 query += "@documentation, ";
-                AddParameter(cmd, "@documentation", row["documentation"].ToString().Replace("'", "`"));
+                AddParameter(cmd, "@documentation", row["documentation"].ToString());
             }
 
             query += "@nk_co2, ";
@@ -355,7 +355,7 @@ namespace PRILANIX
             else
             {
                 query += "documentation = @documentation, ";
-                AddParameter(cmd, "@documentation", row["documentation"].ToString().Replace("'", "`"));
+                AddParameter(cmd, "@documentation", row["documentation"].ToString());
             }
 
             query += "nk_co2 = @nk_co2, ";

@@ -186,9 +186,7 @@ namespace PRILANIX
 			}
 			if (row["documentation"] != DBNull.Value)
 			{
-				// Apostrophes in documentation are stored as backticks, so the text read back
-				// shows ` where ' was typed.
-				AddParameter(command, "@documentation", row["documentation"].ToString().Replace('\'', '`'));
+				AddParameter(command, "@documentation", row["documentation"].ToString());
 			}
 			command.CommandText = comm;
 			CmdExecutor.executeNonQuery(command);

@@ -299,7 +299,7 @@ namespace PRILANIX
             }
             else
             {
-                AddParameter(cmd, "@documentation", row["documentation"].ToString().Replace("'", "`"));
+                AddParameter(cmd, "@documentation", row["documentation"].ToString());
             }
 
             cmd.CommandText = commandText;
@@ -347,7 +347,7 @@ namespace PRILANIX
             }
             else
             {
-                AddParameter(cmd, "@documentation", row["documentation"].ToString().Replace("'", "`"));
+                AddParameter(cmd, "@documentation", row["documentation"].ToString());
             }
             AddParameter(cmd, "@record_id", row["record_id"]);
 
