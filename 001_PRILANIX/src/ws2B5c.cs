@@ -115,11 +115,11 @@ namespace PRILANIX
 
 			ipccDataTable.Rows[0]["Acetylen"] = eMdata == DBNull.Value || eMdata == null ? 0 : (double)eMdata;
 			
-			// Silicon and Calcium get a value only when the first query returned them. These casts
-			// need both to be set.
+			// Silicon and Calcium get a value only when the first query returned them. A missing
+			// one counts as 0 in the total.
 			ipccDataTable.Rows[0]["Total"] = 
-				(double)ipccDataTable.Rows[0]["Silicon"] 
-				+ (double)ipccDataTable.Rows[0]["Calcium"]
+				(ipccDataTable.Rows[0]["Silicon"] == DBNull.Value ? 0 : (double)ipccDataTable.Rows[0]["Silicon"]) 
+				+ (ipccDataTable.Rows[0]["Calcium"] == DBNull.Value ? 0 : (double)ipccDataTable.Rows[0]["Calcium"])
 			    + (double)ipccDataTable.Rows[0]["Acetylen"];
 		}
 		
