@@ -231,12 +231,12 @@ namespace PRILANIX
 
 
             if (row["a_nk"] == System.DBNull.Value)
-                sql += "a_nk = NULL, ";
+                sql += "a_nk = '', ";
             else
                 sql += "a_nk = '" + row["a_nk"].ToString().Replace("'", "''") + "', ";
 
             if (row["e_nk"] == System.DBNull.Value)
-                sql += "e_nk = NULL, ";
+                sql += "e_nk = '', ";
             else
                 sql += "e_nk = '" + row["e_nk"].ToString().Replace("'", "''") + "', ";
 
