@@ -187,7 +187,8 @@ namespace PRILANIX
                 commandString = "SELECT record_id, ipcc_code, ipcc_code_target, type_of_use, carbonate_consumed, ";
                 commandString += "ef_value, a_nk, e_nk, documentation ";
                 commandString += "FROM worksheet_2A4_related WHERE ";
-                commandString += "inventory_id = " + ShrItems.CurrentInventory.InventoryId.ToString() + " ";
+                commandString += "inventory_id = " + ShrItems.CurrentInventory.InventoryId.ToString() + " AND ";
+                commandString += "ipcc_code = '" + ShrItems.IpccCategory.IpccCode + "' ";
                 // Ordered by record_id so rows appear in the order they were inserted.
                 commandString += "ORDER BY record_id";
 

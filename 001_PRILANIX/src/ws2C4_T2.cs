@@ -141,6 +141,7 @@ namespace PRILANIX
                 sqlStatement = "SELECT record_id, plant, amount, ef_value, a_nk, e_nk, documentation ";
                 sqlStatement += "FROM " + this.WorksheetName + " WHERE ";
                 sqlStatement += "inventory_id = " + this.ShrItems.CurrentInventory.InventoryId.ToString() + " AND ";
+                sqlStatement += "ipcc_code = '" + this.ShrItems.IpccCategory.IpccCode + "' AND ";
                 sqlStatement += "gas_id = " + this.ShrItems.Gas.Id.ToString() + " ";
                 // Ordering by record_id shows rows in the order they were inserted.
                 sqlStatement += "ORDER BY record_id";

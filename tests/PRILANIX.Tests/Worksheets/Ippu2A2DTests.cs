@@ -176,6 +176,19 @@ namespace PRILANIX.Tests.Worksheets
         }
 
         [Fact]
+        public void CarbonatesReportedElsewhereShowOnlyTheCategorysRows2A4Related()
+        {
+            IpccDataTable table;
+            IWorksheet ws = TestDatabase.OpenWorksheet("worksheet_2A4_related", "2.A.4.a", GasId.CO2, out table);
+            AddRow(table, "type_of_use", "Bricks", "ipccTarget", Managers.MngIpccCategory.GetItem("2.B.1"), "carbonate_consumed", 10.0, "ef_value", 0.44);
+            ws.SaveIpccDataTable(table);
+
+            // The record of 2.A.4.a is not shown under 2.A.4.d
+            SharedItems.Instance.IpccCategory = Managers.MngIpccCategory.GetItem("2.A.4.d");
+            Assert.Empty(TestDatabase.Reload(ws, "worksheet_2A4_related").Rows);
+        }
+
+        [Fact]
         public void AmmoniaProduction2B1()
         {
             IpccDataTable table;
