@@ -499,7 +499,7 @@ namespace PRILANIX
         /// <summary>
         /// Updates the BP manager table.
         /// 
-        /// 1. Deletes all BP gases whose plant name no longer appears in the manager table.
+        /// 1. Deletes the BP gases of the current inventory and IPCC code whose plant name no longer appears in the manager table.
         /// 2. Deletes the BP entries of every plant and gas combination present in the manager table.
         /// </summary>
         private void updateBpManagerData()
@@ -508,7 +508,9 @@ namespace PRILANIX
             DbCommand cmd = CmdFactory.getDbCommand();
 
             // delete gases from the bp manager table if the plant no longer exists in the manager table.
-            cmdText = "DELETE FROM worksheet_2E_manager_bp WHERE plant NOT IN ";
+            cmdText = "DELETE FROM worksheet_2E_manager_bp WHERE ";
+            cmdText += "inventory_id=" + ShrItems.CurrentInventory.InventoryId + " AND ";
+            cmdText += "ipcc_code='" + ShrItems.IpccCategory.IpccCode + "' AND plant NOT IN ";
             cmdText += "(SELECT DISTINCT plant FROM " + WorksheetName + " WHERE ";
             cmdText += "inventory_id=" + ShrItems.CurrentInventory.InventoryId + " AND ";
             cmdText += "ipcc_code='" + ShrItems.IpccCategory.IpccCode + "')";

@@ -105,6 +105,16 @@ namespace PRILANIX.Tests.Worksheets
             Assert.Equal(1000.0, (double)table.Select("plant = 'A'")[0]["cons_total"]);
             // the manager only holds the plants' data; its own emissions are zero
             Assert.Equal(0.0, EmissionGg(ws, "2.E.1", GasId.CF4));
+
+            // deleting plant B keeps the by-product rows of another inventory
+            TestDatabase.Insert("INSERT INTO worksheet_2E_manager_bp (inventory_id, ipcc_code, plant, gas_id) VALUES (?, '2.E.1', 'X', ?)",
+                                SharedItems.Instance.CurrentInventory.InventoryId + 1, GasId.C2F6);
+            table.AcceptChanges();
+            table.Select("plant = 'B'")[0].Delete();
+            ws.SaveIpccDataTable(table);
+            System.Data.Common.DbCommand cmd = DatabaseManager.Instance.CommandFactory.getDbCommand();
+            cmd.CommandText = "SELECT COUNT(*) FROM worksheet_2E_manager_bp WHERE plant = 'X'";
+            Assert.Equal(1, System.Convert.ToInt32(DatabaseManager.Instance.CommandExecutor.executeScalar(cmd)));
         }
 
         [Fact]
