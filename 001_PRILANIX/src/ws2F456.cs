@@ -297,8 +297,8 @@ namespace PRILANIX
 				sCommand += Utilities.ToCultureInvariantString(row["quantity"]) + ", ";
 			// prev_quantity is only entered by the user in the start year. In later years it is
 			// stored as NULL because it comes from the previous inventory. A null prev_quantity in
-			// the start year is passed straight to the culture-invariant formatter.
-			if (ShrItems.CurrentInventory.Year == ShrItems.YearStart)
+			// the start year is stored as NULL.
+			if (ShrItems.CurrentInventory.Year == ShrItems.YearStart && row["prev_quantity"] != DBNull.Value)
 				sCommand += Utilities.ToCultureInvariantString(row["prev_quantity"]) + ", ";
 			else
 				sCommand += "NULL, ";
@@ -342,7 +342,7 @@ namespace PRILANIX
 				sCommand += "quantity = NULL, ";
 			else
 				sCommand += "quantity = " + Utilities.ToCultureInvariantString(row["quantity"]) + ", ";
-			if (ShrItems.CurrentInventory.Year == ShrItems.YearStart)
+			if (ShrItems.CurrentInventory.Year == ShrItems.YearStart && row["prev_quantity"] != DBNull.Value)
 				sCommand += "prev_quantity = " + Utilities.ToCultureInvariantString(row["prev_quantity"]) + ", ";
 			else
 				sCommand += "prev_quantity = NULL, ";
@@ -429,10 +429,8 @@ namespace PRILANIX
 			}
 			else
 			{
-				// Last year's quantity comes from a left join on gas_id only. A gas with no row in
-				// the prior year gets 0 as its previous quantity. A gas with several prior rows
-				// across the listed codes joins once per match, so its current row is counted more
-				// than once.
+				// Last year's quantity comes from a left join on gas_id and ipcc_code. A gas with no
+				// row in the prior year gets 0 as its previous quantity.
 				sCommand = string.Format(@" SELECT SUM((cur.quantity) * ef_value + IIF(IsNull(prev.quantity), 0, prev.quantity) * (1 - ef_value)) AS emissions, cur.e_nk AS e_nk, c.em_unit_id
                                         FROM (((  
                                                 SELECT ow.ipcc_code, ow.gas_id, ow.quantity, ow.ef_value, ow.e_nk AS e_nk
@@ -442,12 +440,12 @@ namespace PRILANIX
                                                   AND ow.gas_id = {3}
                                              ) cur LEFT OUTER JOIN 
                                              (
-                                                SELECT gas_id, quantity 
+                                                SELECT iw.ipcc_code, gas_id, quantity 
                                                         FROM worksheet_2F456 iw INNER JOIN inventory ii ON iw.inventory_id = ii.inventory_id
                                                         WHERE ii.year = {1} AND
                                                               iw.ipcc_code IN ({2})
                                                           AND iw.gas_id = {3}
-                                             ) prev ON cur.gas_id = prev.gas_id )
+                                             ) prev ON cur.gas_id = prev.gas_id AND cur.ipcc_code = prev.ipcc_code )
                                             INNER JOIN ipcc_gas_ass c ON c.ipcc_code = cur.ipcc_code AND c.gas_id = cur.gas_id)
                                             WHERE c.worksheet='worksheet_2F456'
                                     GROUP BY c.em_unit_id, cur.e_nk",
@@ -502,7 +500,7 @@ namespace PRILANIX
 			}
 			else
 			{
-				// Unlike ComputeEmissions, this query also matches prior-year rows on ipcc_code.
+				// Like ComputeEmissions, this query also matches prior-year rows on ipcc_code.
 				// The previous quantity therefore only comes from the same category and gas.
 				sCommand = string.Format(@"SELECT SUM((cur.quantity * cur.ef_value + IIF(IsNull(prev.quantity), 0, prev.quantity) * (1 - cur.ef_value)) * uc.factor * gwp.gwp_value)
                                     FROM   (((((

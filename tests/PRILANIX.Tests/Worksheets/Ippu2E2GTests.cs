@@ -329,6 +329,15 @@ namespace PRILANIX.Tests.Worksheets
             Assert.Equal(2, TestDatabase.Reload(ws, "worksheet_2F456").Rows.Count);
             // no previous year: 100 * 0.1 = 10 t of HFC-134a
             Assert.Equal(0.01, EmissionGg(ws, "2.F.4", GasId.HFC134a), 9);
+
+            // the year before, HFC-134a in 2.F.4 (80 t) and 2.F.5 (40 t): a row takes only its own category's
+            // previous quantity, 100 * 0.1 + 80 * (1 - 0.1) = 82 t
+            Inventory before = new Inventory();
+            before.Year = 2019;
+            before.Insert();
+            TestDatabase.Insert("INSERT INTO worksheet_2F456 (inventory_id, ipcc_code, gas_id, quantity, ef_value) VALUES (?, '2.F.4', ?, 80, 0.1)", before.InventoryId, GasId.HFC134a);
+            TestDatabase.Insert("INSERT INTO worksheet_2F456 (inventory_id, ipcc_code, gas_id, quantity, ef_value) VALUES (?, '2.F.5', ?, 40, 0.1)", before.InventoryId, GasId.HFC134a);
+            Assert.Equal(0.082, ws.ComputeEmissions(2020, new ArrayList { "2.F.4", "2.F.5" }, GasId.HFC134a).ToGg().Value, 9);
         }
 
         [Fact]
