@@ -497,7 +497,11 @@ namespace PRILANIX
 		  });
 
 	  if (!exist)
-		  efLimits = ComputeDefaultEFUncertainties(param);
+	  {
+		  EfLimits defaultLimits = ComputeDefaultEFUncertainties(param);
+		  efLimits.LowerLimit = defaultLimits.LowerLimit;
+		  efLimits.UpperLimit = defaultLimits.UpperLimit;
+	  }
 	}
 
     ///////////////////////////////////////////////////////////////////////////////
@@ -863,8 +867,8 @@ namespace PRILANIX
       string sqlStatement = string.Empty;
       IList<Gas> gasList = new System.Collections.Generic.List<Gas>();
 
-      // One gas is read per worksheet row of the given inventory and category.
-      sqlStatement = "SELECT gas_id FROM worksheet_2F6_2 WHERE ";
+      // Each gas used in the rows of the given inventory and category is read once.
+      sqlStatement = "SELECT DISTINCT gas_id FROM worksheet_2F6_2 WHERE ";
       sqlStatement += "inventory_id = " + inventory.InventoryId + " AND ";
       sqlStatement += "ipcc_code = '" + ipccCategory.IpccCode + "'";
 

@@ -354,6 +354,8 @@ namespace PRILANIX.Tests.Worksheets
             Assert.Equal(2, TestDatabase.Reload(ws, "worksheet_2F6_2").Rows.Count);
             // A: 100 * 0.02 + 500 * 0.1 + 10 * 1 = 62; B: 50 * 0.02 = 1; 63 t
             Assert.Equal(0.063, EmissionGg(ws, "2.F.6", GasId.HFC134a), 9);
+            // both rows use HFC-134a, which the aggregation lists once
+            Assert.Single(((IListUsedGases)ws).GetUsedGasesList(SharedItems.Instance.CurrentInventory, SharedItems.Instance.IpccCategory));
         }
 
         [Fact]
