@@ -839,9 +839,9 @@ namespace PRILANIX
             cmdText += "ws.activity AS activity, ";
             cmdText += "ipccws.activity_unit_id, ws.activity_nk AS a_nk ";
             cmdText += "FROM " + WorksheetName + " ws, ipcc_worksheet_ass ipccws, inventory i, ";
-            cmdText += "row_legend dt ";
+            cmdText += "row_legend_4_ws wsl, row_legend dt ";
             cmdText += "WHERE ";
-            cmdText += "dt.ID = ws.data_type AND ";
+            cmdText += "wsl.ID = ws.data_type AND dt.ID = wsl.row_legend_id AND ";
             cmdText += "ws.inventory_id = i.inventory_id AND ";
             cmdText += "i.year = " + inventoryYear.ToString() + " AND ";
             cmdText += "ipccws.worksheet = '" + WorksheetName + "' AND ";
@@ -857,9 +857,9 @@ namespace PRILANIX
             cmdText += "ws.sec_activity AS activity, ";
             cmdText += "ipccws.activity_unit_id, ws.sec_activity_nk AS a_nk ";
             cmdText += "FROM " + WorksheetName + " ws, ipcc_worksheet_ass ipccws, inventory i, ";
-            cmdText += "row_legend dt ";
+            cmdText += "row_legend_4_ws wsl, row_legend dt ";
             cmdText += "WHERE ";
-            cmdText += "dt.ID = ws.data_type AND ";
+            cmdText += "wsl.ID = ws.data_type AND dt.ID = wsl.row_legend_id AND ";
             cmdText += "ws.inventory_id = i.inventory_id AND ";
             cmdText += "i.year = " + inventoryYear.ToString() + " AND ";
             cmdText += "ipccws.worksheet = '" + WorksheetName + "' AND ";
