@@ -60,7 +60,7 @@ namespace PRILANIX
             // Initialize all activity data uncertainty records
             strSql =
                 "INSERT INTO uncertainty_ad (inventory_id, ipcc_code, worksheet, ad_u_lower, ad_u_upper) VALUES (" +
-                inventory.InventoryId.ToString() + ", '2.G.2.a', '" + WorksheetName + "', -10, 10)";
+                inventory.InventoryId.ToString() + ", '2.G.2.c', '" + WorksheetName + "', -10, 10)";
             dbCommand.CommandText = strSql;
             CmdExecutor.executeNonQuery(dbCommand);
         }
