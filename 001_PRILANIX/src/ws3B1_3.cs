@@ -571,7 +571,7 @@ namespace PRILANIX
 
             query = "SELECT COUNT(*) FROM worksheet_3B1_3 WHERE ";
             query += "inventory_id = " + inventoryId.ToString() + " AND ";
-            query += "country_code = '" + countryCode + "' AND ";
+            query += "country_code = '" + countryCode.Replace("'", "''") + "' AND ";
             query += "ipcc_code = '" + ipccCode + "' AND ";
             query += "clt_id_init = " + cltI.Id.ToString() + " AND ";
             query += "clt_id_final = " + cltF.Id.ToString();
@@ -598,7 +598,7 @@ namespace PRILANIX
                     query = "INSERT INTO worksheet_3B1_3 (inventory_id, country_code, ipcc_code, clt_id_init, clt_id_final, ";
                     query += "fw_removal_whole, fw_removal_parts, density, documentation) VALUES (";
                     query += keyValue.Key + ", '";
-                    query += countryCode + "', '";
+                    query += countryCode.Replace("'", "''") + "', '";
                     query += ipccCode + "', ";
                     query += cltI.Id.ToString() + ", " + cltF.Id.ToString() + ", NULL, NULL, NULL, NULL)";
 
