@@ -367,7 +367,7 @@ namespace PRILANIX
             q += "ad_u_upper = " + Utilities.ToCultureInvariantString(adLimits.UpperLimit) + " ";
             q += "WHERE ";
             q += "country_code = '" + ShrItems.Country.Code + "' AND ";
-            q += "inventory_id = " + ShrItems.CurrentInventory.InventoryId.ToString() + " AND ";
+            q += "inventory_id = " + param.InventoryId.ToString() + " AND ";
             q += "ipcc_code = '" + param.IpccCategory.IpccCode + "' AND ";
             q += "worksheet = 'worksheet_3B2_1'";
 
@@ -378,7 +378,7 @@ namespace PRILANIX
             {
                 q = "INSERT INTO uncertainty_ad_ext (country_code, inventory_id, ipcc_code, worksheet, ad_u_lower, ad_u_upper) VALUES (";
                 q += "'" + ShrItems.Country.Code + "', ";
-                q += ShrItems.CurrentInventory.InventoryId.ToString() + ", ";
+                q += param.InventoryId.ToString() + ", ";
                 q += "'" + param.IpccCategory.IpccCode + "', ";
                 q += "'worksheet_3B2_1', ";
                 q += Utilities.ToCultureInvariantString(adLimits.LowerLimit) + ", ";
@@ -399,7 +399,7 @@ namespace PRILANIX
             q += "ef_u_upper = " + Utilities.ToCultureInvariantString(efLimits.UpperLimit) + " ";
             q += "WHERE ";
             q += "country_code = '" + ShrItems.Country.Code + "' AND ";
-            q += "inventory_id = " + ShrItems.CurrentInventory.InventoryId.ToString() + " AND ";
+            q += "inventory_id = " + param.InventoryId.ToString() + " AND ";
             q += "ipcc_code = '" + param.IpccCategory.IpccCode + "' AND ";
             q += "worksheet = 'worksheet_3B2_1' AND ";
             q += "gas_id = " + param.Gas.Id.ToString();
@@ -410,7 +410,7 @@ namespace PRILANIX
             {
                 q = "INSERT INTO uncertainty_ef_ext (country_code, inventory_id, ipcc_code, worksheet, gas_id, ef_u_lower, ef_u_upper) VALUES (";
                 q += "'" + ShrItems.Country.Code + "', ";
-                q += ShrItems.CurrentInventory.InventoryId.ToString() + ", ";
+                q += param.InventoryId.ToString() + ", ";
                 q += "'" + param.IpccCategory.IpccCode + "', ";
                 q += "'worksheet_3B2_1', ";
                 q += param.Gas.Id.ToString() + ", ";
