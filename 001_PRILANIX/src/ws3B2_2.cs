@@ -704,11 +704,17 @@ namespace PRILANIX
                     return;
                 }
 
+                double period = Utilities.Convert2DoubleOrDefault(rd["time_period"], 0.0);
+                if (period == 0.0)
+                {
+                    return;
+                }
+
                 carbonStock += Utilities.Convert2DoubleOrDefault(rd["area"], 0.0) *
                     ((cltF.ReferenceCarbonStock * cltF.RelativeStockChangeFactorLandUse * cltF.RelativeStockChangeFactorTillage
                     * cltF.RelativeStockChangeFactorInput - cltF.ReferenceCarbonStock * cltI.RelativeStockChangeFactorLandUse
                     * cltI.RelativeStockChangeFactorTillage * cltI.RelativeStockChangeFactorInput)
-                    / Utilities.Convert2DoubleOrDefault(rd["time_period"], 0.0));
+                    / period);
 
             });
 

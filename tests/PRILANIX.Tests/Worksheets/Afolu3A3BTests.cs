@@ -386,6 +386,30 @@ namespace PRILANIX.Tests.Worksheets
             Assert.Equal(-0.5683333333, emission.ToGg().Value, 9);
         }
 
+        [Fact]
+        public void CroplandSoilCarbon3B2_2()
+        {
+            IWorksheet areaEntry = OpenLandWorksheet("worksheet_3B_AET", "3.B.2.b.ii");
+            // Grassland (F_LU 0.69) turned into cropland (SOCref 50 t C/ha, all factors 1), beside the
+            // seeded grassland turned into the seeded cropland.
+            AddCustomLandType(new CustomLandTypeGrassland(-1, CommonData(3, "Pasture")) { RelativeStockChangeFactorLandUse = 0.69 });
+            AddCustomLandType(new CustomLandTypeCropland(-1, CommonData(2, "Tilled")) { ReferenceCarbonStock = 50.0 });
+            EnterAreas(areaEntry, 100.0, 200.0);
+
+            IWorksheet ws = WSManager.CreateWSByName("worksheet_3B2_2");
+            IpccDataTable table = TestDatabase.Reload(ws, "worksheet_3B2_2");
+            Assert.Equal(2, table.Rows.Count);
+            table.AcceptChanges();
+            table.Rows[0]["time_period"] = (short)0;
+            table.Rows[1]["time_period"] = (short)20;
+            ws.SaveIpccDataTable(table);
+
+            // A row with a time period of 0 counts nothing; 200 ha * (50 * 1 - 50 * 0.69) t C/ha / 20 yr
+            // = 155 t C gained, 155 * 44 / 12 = 568.333 t CO2 removed = -0.568333 Gg
+            Emission emission = ws.ComputeEmissions(2020, new ArrayList { "3.B.2.b.ii" }, GasId.CO2);
+            Assert.Equal(-0.5683333333, emission.ToGg().Value, 9);
+        }
+
         /// <summary>Worksheet 3B4_5 is the same code for the wetlands that are not peatland.</summary>
         [Fact]
         public void PeatExtractionN2O3B4_4()
