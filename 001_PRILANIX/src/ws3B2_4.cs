@@ -225,7 +225,7 @@ namespace PRILANIX
                     // get custom land types and check if they are available
                     ICustomLandType cltInitial = ltInitial.GetCustomLandType((int)rd["clt_id_init"]);
                     CustomLandTypeCropland cltFinal = ltFinal.GetCustomLandType((int)rd["clt_id_final"]) as CustomLandTypeCropland;
-                    if (null == cltFinal)
+                    if (null == cltInitial || null == cltFinal)
                     {
                         return;
                     }
