@@ -669,8 +669,8 @@ namespace PRILANIX
             // Compose select
             cmdText = "SELECT COUNT(*) FROM worksheet_3B4_1 WHERE ";
             cmdText += "inventory_id = " + inventoryId.ToString() + " AND ";
-            cmdText += "country_code = '" + countryCode + "' AND ";
-            cmdText += "ipcc_code = '" + ipccCode + "' AND ";
+            cmdText += "country_code = '" + countryCode.Replace("'", "''") + "' AND ";
+            cmdText += "ipcc_code = '" + ipccCode.Replace("'", "''") + "' AND ";
             cmdText += "land_type_id_initial = " + cltI.LandTypeCommonData.LandType.Id.ToString() + " AND ";
             cmdText += "clt_id_init = " + cltI.Id.ToString() + " AND ";
             cmdText += "clt_id_final = " + cltF.Id.ToString();
@@ -693,8 +693,8 @@ namespace PRILANIX
                     cmdText = "INSERT INTO worksheet_3B4_1 (inventory_id, country_code, ipcc_code, gas_id, land_type_id_initial, clt_id_init, clt_id_final, ";
                     cmdText += "area_rich, area_poor, documentation, a_nk, e_nk) VALUES (";
                     cmdText += item.Key + ", '";
-                    cmdText += countryCode + "', '";
-                    cmdText += ipccCode + "', ";
+                    cmdText += countryCode.Replace("'", "''") + "', '";
+                    cmdText += ipccCode.Replace("'", "''") + "', ";
                     cmdText += "1, ";
                     cmdText += cltI.LandTypeCommonData.LandType.Id.ToString() + ", ";
                     cmdText += cltI.Id.ToString() + ", ";

@@ -673,7 +673,7 @@ namespace PRILANIX
 
             qry = "SELECT COUNT(*) FROM worksheet_3B4_6 WHERE ";
             qry += "inventory_id = " + inventoryId.ToString() + " AND ";
-            qry += "country_code = '" + countryCode + "' AND ";
+            qry += "country_code = '" + countryCode.Replace("'", "''") + "' AND ";
             qry += "ipcc_code = '" + ipccCode + "' AND ";
             qry += "land_type_id_initial = " + cltI.LandTypeCommonData.LandType.Id.ToString() + " AND ";
             qry += "clt_id_init = " + cltI.Id.ToString() + " AND ";
@@ -697,7 +697,7 @@ namespace PRILANIX
                     qry = "INSERT INTO worksheet_3B4_6 (inventory_id, country_code, ipcc_code, gas_id, ";
                     qry += "land_type_id_initial, clt_id_init, clt_id_final, ";
                     qry += "documentation, a_nk, e_nk) VALUES (";
-                    qry += inv.Key + ", '" + countryCode + "', '" + ipccCode + "', 1, ";
+                    qry += inv.Key + ", '" + countryCode.Replace("'", "''") + "', '" + ipccCode + "', 1, ";
                     qry += cltI.LandTypeCommonData.LandType.Id.ToString() + ", " + cltI.Id.ToString() + ", " +
                         cltF.Id.ToString() + ", ";
                     qry += "NULL, '', '')";
