@@ -677,8 +677,8 @@ namespace PRILANIX
 
             sCmdText = "SELECT COUNT(*) FROM worksheet_3B4_3 WHERE ";
             sCmdText += "inventory_id = " + inventoryId.ToString() + " AND ";
-            sCmdText += "country_code = '" + countryCode + "' AND ";
-            sCmdText += "ipcc_code = '" + ipccCode + "' AND ";
+            sCmdText += "country_code = '" + countryCode.Replace("'", "''") + "' AND ";
+            sCmdText += "ipcc_code = '" + ipccCode.Replace("'", "''") + "' AND ";
             sCmdText += "land_type_id_initial = " + cltI.LandTypeCommonData.LandType.Id.ToString() + " AND ";
             sCmdText += "clt_id_init = " + cltI.Id.ToString() + " AND ";
             sCmdText += "clt_id_final = " + cltF.Id.ToString();
@@ -704,7 +704,7 @@ namespace PRILANIX
                     sCmdText = "INSERT INTO worksheet_3B4_3 (inventory_id, country_code, ipcc_code, gas_id, land_type_id_initial, clt_id_init, clt_id_final, ";
                     sCmdText += "extracted_peat, documentation, a_nk, e_nk) VALUES (";
                     sCmdText += inv.Key.ToString() + ", '";
-                    sCmdText += countryCode + "', '" + ipccCode + "', 1, ";
+                    sCmdText += countryCode.Replace("'", "''") + "', '" + ipccCode.Replace("'", "''") + "', 1, ";
                     sCmdText += cltI.LandTypeCommonData.LandType.Id.ToString() + ", " + cltI.Id.ToString() + ", " + cltF.Id.ToString() + ", ";
                     sCmdText += "NULL, NULL, '', '')";
 
