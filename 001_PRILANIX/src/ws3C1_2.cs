@@ -54,7 +54,7 @@ namespace PRILANIX
                 query += rd["land_type_id_initial"].ToString() + ", ";
                 query += rd["land_type_id_final"].ToString() + ", ";
                 query += rd["land_type_custom_id"].ToString() + ", ";
-                query += "NULL, ";
+                query += Utilities.FormatNumberToQueryValue(rd["area"]) + ", ";
                 query += rd["burning_type_id"].ToString() + ", ";
                 query += Utilities.FormatNumberToQueryValue(rd["fuel_mass"]) + ", ";
                 query += Utilities.FormatNumberToQueryValue(rd["comb_factor"]) + ", ";

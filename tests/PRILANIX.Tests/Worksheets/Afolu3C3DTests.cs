@@ -199,6 +199,12 @@ namespace PRILANIX.Tests.Worksheets
             // (100 ha * 10 t/ha + 50 * 20) * 0.5 * 6.8 g/kg = 6800 kg CH4
             Emission emission = ws.ComputeEmissions(2020, new ArrayList { "3.C.1.c" }, GasId.CH4);
             Assert.Equal(6800 / 1e6, emission.ToGg().Value, 12);
+            // The rows copied into a new inventory year keep their areas.
+            Inventory year2 = new Inventory();
+            year2.Year = 2021;
+            year2.Insert();
+            ws.CopyInventoryData(SharedItems.Instance.CurrentInventory, year2);
+            Assert.Equal(6800 / 1e6, ws.ComputeEmissions(2021, new ArrayList { "3.C.1.c" }, GasId.CH4).ToGg().Value, 12);
         }
 
         [Fact]
