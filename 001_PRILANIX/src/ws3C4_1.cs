@@ -905,15 +905,16 @@ namespace PRILANIX
             CmdExecutor.executeReader(cmd,
                  delegate(IDataRecord data)
                  {
-                     // For fertilizer 2 the activity is the total from the 3A worksheet, whatever
-                     // emissionTypeId was passed; one entry is added per matching row.
+                     // For fertilizer 2 the activity comes from the 3A worksheet: non-rice for
+                     // emission type 1, rice otherwise; one entry is added per matching row.
                      if (fertilizerId != 2)
                      {
                          actList.Add(new Activity(data));
                      }
                      else
                      {
-                         double val = wsNApplied.GetTotalFON(inventoryId, ShrItems.Country.Code);
+                         double val = emissionTypeId == 1 ? wsNApplied.GetFONNonRice(inventoryId, ShrItems.Country.Code)
+                             : wsNApplied.GetFONRice(inventoryId, ShrItems.Country.Code);
                          actList.Add(new Activity("", val, Utilities.Convert2Int32OrDefault(data["activity_unit_id"], 0), Utilities.Convert2StringOrDefault(data["a_nk"], "")));
                      }
                  }

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using System.Data;
 using Xunit;
 
@@ -89,6 +90,12 @@ namespace PRILANIX.Tests.Worksheets
             // (100000 + 50000) kg N * 0.01 * 44/28 = 2357.14 kg N2O
             Emission emission = ws.ComputeEmissions(2020, new ArrayList { "3.C.4" }, GasId.N2O);
             Assert.Equal(1500 * 44 / 28.0 / 1e6, emission.ToGg().Value, 12);
+
+            // 1000 kg N of compost, a quarter of it to flooded rice: the organic N of the managed soils (EF1) is 750.
+            new Ws3AParametersProvider().SaveChanges(SharedItems.Instance.CurrentInventory.InventoryId, SharedItems.Instance.Country.Code,
+                new ws3AParams { CompostApplied = 1000.0, FractionOfNAppliedToFloodedRice = 0.25 });
+            IList<Activity> organic = ((ws3C4_1)ws).GetActivityListExtended(2020, "3.C.4", NitrogenAdditionsEnum.Fertilizers_SyntheticFertilizer, 2);
+            Assert.Equal(750.0, Utilities.AggregateActivityList(organic).Value, 9);
         }
 
         [Fact]
