@@ -90,8 +90,8 @@ namespace PRILANIX
                 // Get defaults for the GrowthRate. Since HWPGrowthRate can be either a country or a region       
                 // specified default growth rate, each entry is checked for a matching country or region.
                 IList<HWPGrowthRate> hwpGrowthRateList = new List<HWPGrowthRate>(dbProvider.GetHwpGrowthRates());
-                // Every matching entry assigns, so the last match in list order wins, whether it
-                // is a country entry or a region entry. If nothing matches, the growth rate keeps
+                // A country entry assigns and ends the loop; otherwise the last region match in
+                // list order wins. If nothing matches, the growth rate keeps
                 // whatever GetHWPParameters returned. The region test uses ShrItems.Country, while
                 // the country test uses the argument.
                 foreach (HWPGrowthRate hwpGrowthRate in hwpGrowthRateList)
@@ -101,6 +101,7 @@ namespace PRILANIX
                     {
                         // This HWPGrowthRate object represents the best default.
                         destParams.EstimatedHWPGrowthRate = hwpGrowthRate.DefaultValue;
+                        break;
                     }
                     else if (hwpGrowthRate.CountryCode == "" && hwpGrowthRate.RegionId == ShrItems.Country.Region.Id)
                     {

@@ -173,6 +173,23 @@ namespace PRILANIX.Tests.Worksheets
         }
 
         [Fact]
+        public void HarvestedWoodProductsGrowthRateOfTheCountryBeforeOneOfItsRegion()
+        {
+            TestDatabase.CreateNew("hwp-growth-rate");
+            Country country = SharedItems.Instance.Country;
+            System.Data.Common.DbCommand cmd = DatabaseManager.Instance.CommandFactory.getDbCommand();
+            cmd.CommandText = "DELETE FROM hwp_parameters";
+            DatabaseManager.Instance.CommandExecutor.executeNonQuery(cmd);
+            TestDatabase.Insert("INSERT INTO hwp_growth_rate (region_id, subregion, country_code, default_value) VALUES (?, ?, ?, ?)", (int)country.Region.Id, "Country", country.Code, 0.02);
+            TestDatabase.Insert("INSERT INTO hwp_growth_rate (region_id, subregion, default_value) VALUES (?, ?, ?)", (int)country.Region.Id, "Region", 0.05);
+
+            // The defaults a new inventory year gives the country: its own growth rate, not its region's.
+            IWorksheet ws = WSManager.CreateWSByName("hwp_parameters");
+            ((IInventoryDataManager)ws).InitializeInventoryData(SharedItems.Instance.CurrentInventory, country);
+            Assert.Equal(0.02, new HWPParameterProvider().GetHWPParameters(country.Code).EstimatedHWPGrowthRate, 9);
+        }
+
+        [Fact]
         public void BiomassBurningLandRemaining3C1_1()
         {
             IpccDataTable table;
