@@ -150,7 +150,7 @@ namespace PRILANIX
                 row["stock"] = (double)row["percentage"] * Utilities.Convert2DoubleOrDefault(table4ArowPrevious["wood_c_acc"], 0.0) / 1000.0;
                 if (table4ArowNext != null)
                 {
-                    row["stock_change"] = (double)row["percentage"] * (Utilities.Convert2DoubleOrDefault(table4ArowNext["wood_c_acc"], 0.0) / 1000.0 - (double)row["stock"]);
+                    row["stock_change"] = (double)row["percentage"] * (Utilities.Convert2DoubleOrDefault(table4ArowNext["wood_c_acc"], 0.0) / 1000.0 - Utilities.Convert2DoubleOrDefault(table4ArowPrevious["wood_c_acc"], 0.0) / 1000.0);
                 }
                 row["inflow"] = row["stock_change"];
                 ipccDataTable.Rows.Add(row);

@@ -173,6 +173,65 @@ namespace PRILANIX.Tests.Worksheets
         }
 
         [Fact]
+        public void HarvestedWoodProductsInSwdsOfDomesticWood()
+        {
+            // Wood deposited in solid waste disposal sites from 2018 on (4.A)
+            IpccDataTable table;
+            IWorksheet ws = TestDatabase.OpenWorksheet("waste_parameters", "4.A", GasId.CH4, out table);
+            ((IInventoryDataManager)ws).InitializeInventoryData(SharedItems.Instance.CurrentInventory, SharedItems.Instance.Country);
+            WasteParameters waste = new WasteParameterProvider().GetWasteParameters(SharedItems.Instance.Country.Code);
+            waste.StartingYear = 2018;
+            waste.BulkMSW = 0;
+            waste.ActivityData = 1;
+            new WasteParameterProvider().SaveChanges(waste);
+            ws4A_MSW msw = (ws4A_MSW)WSManager.CreateWSByName("worksheet_4A_MSW");
+            msw.SaveIpccDataTable(TestDatabase.Reload(msw, "worksheet_4A_MSW"));
+            DataTable industrial = new DataTable();
+            msw.InitializeIndustrialDataTable(industrial);
+            msw.FillIndustrialWorksheetData(industrial);
+            ws = WSManager.CreateWSByName("worksheet_4A_MCF");
+            table = TestDatabase.Reload(ws, "worksheet_4A_MCF");
+            table.AcceptChanges();
+            foreach (DataRow row in table.Select("composition_type_id = 1 AND row_type <> " + (int)ws4A_MCF.RowType.Header))
+                row["swds3"] = (ws4A_MCF.RowType)row["row_type"] == ws4A_MCF.RowType.BaseMCF ? 1.0 : 100.0;
+            ws.SaveIpccDataTable(table);
+            ws = WSManager.CreateWSByName("worksheet_4A_deposit");
+            table = TestDatabase.Reload(ws, "worksheet_4A_deposit");
+            table.AcceptChanges();
+            foreach (DataRow row in table.Select("year >= 2018"))
+                row["wood"] = 10.0;
+            ws.SaveIpccDataTable(table);
+
+            // Half of the industrial roundwood imported each year (3.D.1)
+            HWPParameterProvider provider = new HWPParameterProvider();
+            HWPParameters parameters = provider.GetHWPParameters(SharedItems.Instance.Country.Code);
+            parameters.StartingYear = 2018;
+            parameters.CFSawnwood = 0.25;
+            parameters.CFBark = 1.0;
+            provider.SaveChanges(parameters);
+            ws = WSManager.CreateWSByName("worksheet_3D1_data");
+            table = TestDatabase.Reload(ws, "worksheet_3D1_data");
+            table.AcceptChanges();
+            foreach (DataRow row in table.Rows)
+            {
+                row["ir_prod"] = 1e6;
+                row["ir_imp"] = 1e6;
+            }
+            ws.SaveIpccDataTable(table);
+
+            ws3D1_V2B v2b = (ws3D1_V2B)WSManager.CreateWSByName("worksheet_3D1_v2b");
+            table = new IpccDataTable("worksheet_3D1_v2b");
+            v2b.InitializeIpccDataTable(table);
+            v2b.FillWorksheetData(table, parameters);
+            DataRow row2019 = table.Select("year = 2019")[0];
+            DataRow row2020 = table.Select("year = 2020")[0];
+            Assert.Equal(0.5, (double)row2019["percentage"], 9);
+            Assert.NotEqual(0.0, (double)row2019["stock"]);
+            // The domestic share of the change in the carbon stock
+            Assert.Equal((double)row2020["stock"] - (double)row2019["stock"], (double)row2019["stock_change"], 9);
+        }
+
+        [Fact]
         public void HarvestedWoodProductsGrowthRateOfTheCountryBeforeOneOfItsRegion()
         {
             TestDatabase.CreateNew("hwp-growth-rate");
