@@ -310,10 +310,10 @@ namespace PRILANIX
             {
                 if (wasteParams.BulkMSW == 1)
                 {
-                    // The total_msw and perc_to_swds factors are not null-guarded here. A year
-                    // without an msw row therefore yields NULL for the whole msw sum, sludge
-                    // included, and Convert2DoubleOrDefault reads it as 0.
-                    strSql = "SELECT IIF(ISNULL(a.sludge), 0, a.sludge) + (ad.total_msw * (ad.perc_to_swds/100)) AS msw," +
+                    // The total_msw and perc_to_swds factors are null-guarded here. A year
+                    // without an msw row therefore still reports its stored sludge in the msw
+                    // sum.
+                    strSql = "SELECT IIF(ISNULL(a.sludge), 0, a.sludge) + (IIF(ISNULL(ad.total_msw), 0, ad.total_msw) * (IIF(ISNULL(ad.perc_to_swds), 0, ad.perc_to_swds)/100)) AS msw," +
                                     "(ind.total_industrial * (ind.perc_to_swds/100)) AS industrial ";
                     strSql += "FROM ((worksheet_4A_deposit a ";
                     strSql += "LEFT JOIN worksheet_4A_msw ad ON (a.country_code = ad.country_code AND a.w_year = ad.w_year)) ";

@@ -114,6 +114,25 @@ namespace PRILANIX.Tests.Worksheets
         }
 
         [Fact]
+        public void SludgeDepositedInAYearWithoutMsw4A()
+        {
+            SetUpDisposal(1);
+            IpccDataTable table;
+            IWorksheet msw = Open("worksheet_4A_MSW", "4.A", GasId.CH4, out table);
+            table.Select("year = 2019")[0]["total_msw"] = System.DBNull.Value;
+            msw.SaveIpccDataTable(table);
+            IWorksheet ws = Open("worksheet_4A_deposit", "4.A", GasId.CH4, out table);
+            table.Select("year = 2019")[0]["sludge"] = 2.0;
+            ws.SaveIpccDataTable(table);
+
+            // The 2 Gg of sludge are all the year deposits
+            double deposited = 0;
+            foreach (Activity activity in ws.GetActivityList(2019, "4.A"))
+                deposited += activity.Value;
+            Assert.Equal(2.0, deposited, 9);
+        }
+
+        [Fact]
         public void MethaneRecovery4A()
         {
             SetUpDisposal(1);
