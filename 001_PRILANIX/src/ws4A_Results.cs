@@ -194,15 +194,14 @@ namespace PRILANIX
 
 			// On stocke la valeur de récupération du biogas dans le fichier.
 			sql = "SELECT a.record_id, a.w_year, a.documentation, b.recovery ";
-			sql += "FROM worksheet_4A_results a, worksheet_4A_recovery b WHERE ";
+			sql += "FROM worksheet_4A_results a LEFT JOIN worksheet_4A_recovery b ON ";
 			sql += "b.country_code = a.country_code AND ";
-			sql += "b.w_year = a.w_year AND ";
+			sql += "b.w_year = a.w_year WHERE ";
 			sql += "a.country_code = '" + EscapeSqlString(ShrItems.Country.Code) + "' ";
 			sql += "ORDER BY a.w_year";
 			cmd.CommandText = sql;
 
-			// The inner join on recovery drops any year that has no worksheet_4A_recovery row, so
-			// that year yields zero emissions.
+			// A year that has no worksheet_4A_recovery row keeps the recovery default of 0.0.
 			CmdExecutor.executeReader(cmd, rd =>
 			{
 			    DataRow newRow = ipccDataTable.NewRow();
@@ -257,7 +256,10 @@ namespace PRILANIX
 			        newRow["bulk_msw"] = bulkMsw[year];
 			    }
 
-			    newRow["recovery"] = rd["recovery"];
+			    if (rd["recovery"] != DBNull.Value)
+			    {
+			        newRow["recovery"] = rd["recovery"];
+			    }
 			    newRow["documentation"] = rd["documentation"];
 
 			    ipccDataTable.Rows.Add(newRow);

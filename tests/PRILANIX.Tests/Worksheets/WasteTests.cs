@@ -114,6 +114,15 @@ namespace PRILANIX.Tests.Worksheets
         }
 
         [Fact]
+        public void MethaneWithTheRecoverySheetNeverOpened4A()
+        {
+            IWorksheet ws = SetUpDisposal(1, false);
+            // No methane recovered: the emissions are the methane generated
+            Emission emission = ws.ComputeEmissions(2020, new ArrayList { "4.A" }, GasId.CH4);
+            Assert.Equal(Bulk2020, emission.ToGg().Value, 9);
+        }
+
+        [Fact]
         public void SludgeDepositedInAYearWithoutMsw4A()
         {
             SetUpDisposal(1);
@@ -486,7 +495,7 @@ namespace PRILANIX.Tests.Worksheets
         /// MSW); bulk MSW (DOC 0.2, k 0.1) or its components (paper: DOC 0.4, k 0.06); no oxidation. Gives the
         /// results worksheet.
         /// </summary>
-        private static IWorksheet SetUpDisposal(int bulkMsw)
+        private static IWorksheet SetUpDisposal(int bulkMsw, bool openRecovery = true)
         {
             WasteParameters parameters = OpenWasteParameters();
             parameters.StartingYear = 2018;
@@ -522,8 +531,11 @@ namespace PRILANIX.Tests.Worksheets
                 row["sludge"] = 2.0 * (1 - bulkMsw);
             }
             ws.SaveIpccDataTable(table);
-            ws = Open("worksheet_4A_recovery", "4.A", GasId.CH4, out table);
-            ((ws4A_Recovery)ws).FillWorksheetData(table, parameters);
+            if (openRecovery)
+            {
+                ws = Open("worksheet_4A_recovery", "4.A", GasId.CH4, out table);
+                ((ws4A_Recovery)ws).FillWorksheetData(table, parameters);
+            }
             return Open("worksheet_4A_results", "4.A", GasId.CH4, out table);
         }
 
