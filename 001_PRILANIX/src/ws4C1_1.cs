@@ -692,7 +692,7 @@ namespace PRILANIX
                 query = query + "b.[year] = " + inventoryYear.ToString() + " AND ";
                 query = query + "a.country_code = '" + ShrItems.Country.Code + "' AND ";
                 query = query + "d.gas_id = " + gasId.ToString() + " ";
-                query = query + "AND " + caseClause;
+                query = query + (caseClause.Length > 0 ? "AND " + caseClause + " " : string.Empty);
                 query += "GROUP BY c.em_unit_id, d.e_nk";
 
                 cmd.CommandText = query;
@@ -798,7 +798,7 @@ namespace PRILANIX
             query = query + "ad_u_upper = " + Utilities.ToCultureInvariantString(adLimits.UpperLimit) + " ";
             query += "WHERE ";
             query = query + "country_code = '" + ShrItems.Country.Code + "' AND ";
-            query = query + "inventory_id = " + ShrItems.CurrentInventory.InventoryId.ToString() + " AND ";
+            query = query + "inventory_id = " + param.InventoryId.ToString() + " AND ";
             query = query + "ipcc_code = '" + param.IpccCategory.IpccCode + "' AND ";
             query += "worksheet = 'worksheet_4C1_1'";
             cmd.CommandText = query;
@@ -809,7 +809,7 @@ namespace PRILANIX
             {
                 query = "INSERT INTO uncertainty_ad_ext (country_code, inventory_id, ipcc_code, worksheet, ad_u_lower, ad_u_upper) VALUES (";
                 query = query + "'" + ShrItems.Country.Code + "', ";
-                query = query + ShrItems.CurrentInventory.InventoryId.ToString() + ", ";
+                query = query + param.InventoryId.ToString() + ", ";
                 query = query + "'" + param.IpccCategory.IpccCode + "', ";
                 query += "'worksheet_4C1_1', ";
                 query = query + Utilities.ToCultureInvariantString(adLimits.LowerLimit) + ", ";
@@ -829,7 +829,7 @@ namespace PRILANIX
             query = query + "ef_u_upper = " + Utilities.ToCultureInvariantString(efLimits.UpperLimit) + " ";
             query += "WHERE ";
             query = query + "country_code = '" + ShrItems.Country.Code + "' AND ";
-            query = query + "inventory_id = " + ShrItems.CurrentInventory.InventoryId.ToString() + " AND ";
+            query = query + "inventory_id = " + param.InventoryId.ToString() + " AND ";
             query = query + "ipcc_code = '" + param.IpccCategory.IpccCode + "' AND ";
             query += "worksheet = 'worksheet_4C1_1' AND ";
             query = query + "gas_id = " + param.Gas.Id.ToString();
@@ -840,7 +840,7 @@ namespace PRILANIX
             {
                 query = "INSERT INTO uncertainty_ef_ext (country_code, inventory_id, ipcc_code, worksheet, gas_id, ef_u_lower, ef_u_upper) VALUES (";
                 query = query + "'" + ShrItems.Country.Code + "', ";
-                query = query + ShrItems.CurrentInventory.InventoryId.ToString() + ", ";
+                query = query + param.InventoryId.ToString() + ", ";
                 query = query + "'" + param.IpccCategory.IpccCode + "', ";
                 query += "'worksheet_4C1_1', ";
                 query = query + param.Gas.Id.ToString() + ", ";
@@ -1437,7 +1437,7 @@ namespace PRILANIX
                 case @"carbon_fraction_fossil":
                     {
                         // MSW components are not editable for 'AMW'
-                        if (calcType.Abbreviation == "AMW" 
+                        if (calcType?.Abbreviation == "AMW" 
                             && (int)rd["composition_type_id"] == 1 
                             && (int)rd["component_id"] != 17)
                         { 
@@ -1448,7 +1448,7 @@ namespace PRILANIX
                         }
 
                         // The MSW total is not editable for 'DMW'
-                        if (calcType.Abbreviation == "DMW"
+                        if (calcType?.Abbreviation == "DMW"
                             && (int)rd["composition_type_id"] == 1
                             && (int)rd["component_id"] == 17)
                         {
@@ -1464,7 +1464,7 @@ namespace PRILANIX
                         if ((short)rd["gas_id"] == 1)
                         {
                             // MSW components are not editable for 'AMW'
-                            if (calcType.Abbreviation == "AMW" 
+                            if (calcType?.Abbreviation == "AMW" 
                                 && (int)rd["composition_type_id"] == 1
                                 && (int)rd["component_id"] != 17)
                             {
@@ -1473,7 +1473,7 @@ namespace PRILANIX
                             }
 
                             // The MSW total is not editable for 'DMW'
-                            if (calcType.Abbreviation == "DMW" 
+                            if (calcType?.Abbreviation == "DMW" 
                                 && (int)rd["composition_type_id"] == 1 
                                 && (int)rd["component_id"] == 17)
                             {
