@@ -328,9 +328,9 @@ namespace PRILANIX
 			if (!Convert.ToBoolean(row["fixed", DataRowVersion.Original]))
 			{
 				query = "DELETE FROM worksheet_4C1_2 WHERE record_id = " + row["record_id", DataRowVersion.Original].ToString();
+				cmd.CommandText = query;
+				CmdExecutor.executeNonQuery(cmd);
 			}
-			cmd.CommandText = query;
-			CmdExecutor.executeNonQuery(cmd);
 		}
 
 		public override void InitializeEFTable(IpccEfTable efTable)
@@ -437,7 +437,7 @@ namespace PRILANIX
 			query += "country_code = '" + ShrItems.Country.Code + "' AND ";
 			query += "inventory_id = " + param.InventoryId.ToString() + " AND ";
 			query += "ipcc_code = '" + param.IpccCategory.IpccCode + "' AND ";
-			query += "worksheet = 'worksheet_4C1_1'";
+			query += "worksheet = 'worksheet_4C1_2'";
 			cmd.CommandText = query;
 			CmdExecutor.executeReader(cmd, (IDataRecord data) =>
 			{
@@ -455,7 +455,7 @@ namespace PRILANIX
 			query += "country_code = '" + ShrItems.Country.Code + "' AND ";
 			query += "inventory_id = " + param.InventoryId.ToString() + " AND ";
 			query += "ipcc_code = '" + param.IpccCategory.IpccCode + "' AND ";
-			query += "worksheet = 'worksheet_4C1_1' AND ";
+			query += "worksheet = 'worksheet_4C1_2' AND ";
 			query += "gas_id = " + param.Gas.Id.ToString();
 			cmd.CommandText = query;
 			CmdExecutor.executeReader(cmd, (IDataRecord data) =>
@@ -480,17 +480,17 @@ namespace PRILANIX
 			query += "ad_u_upper = " + Utilities.ToCultureInvariantString(adLimits.UpperLimit) + " ";
 			query += "WHERE ";
 			query += "country_code = '" + ShrItems.Country.Code + "' AND ";
-			query += "inventory_id = " + ShrItems.CurrentInventory.InventoryId.ToString() + " AND ";
+			query += "inventory_id = " + param.InventoryId.ToString() + " AND ";
 			query += "ipcc_code = '" + param.IpccCategory.IpccCode + "' AND ";
-			query += "worksheet = 'worksheet_4C1_1'";
+			query += "worksheet = 'worksheet_4C1_2'";
 			cmd.CommandText = query;
 			if (CmdExecutor.executeNonQuery(cmd) == 0)
 			{
 				query = "INSERT INTO uncertainty_ad_ext (country_code, inventory_id, ipcc_code, worksheet, ad_u_lower, ad_u_upper) VALUES (";
 				query += "'" + ShrItems.Country.Code + "', ";
-				query += ShrItems.CurrentInventory.InventoryId.ToString() + ", ";
+				query += param.InventoryId.ToString() + ", ";
 				query += "'" + param.IpccCategory.IpccCode + "', ";
-				query += "'worksheet_4C1_1', ";
+				query += "'worksheet_4C1_2', ";
 				query += Utilities.ToCultureInvariantString(adLimits.LowerLimit) + ", ";
 				query += Utilities.ToCultureInvariantString(adLimits.UpperLimit) + ")";
 				cmd.CommandText = query;
@@ -511,18 +511,18 @@ namespace PRILANIX
 			query += "ef_u_upper = " + Utilities.ToCultureInvariantString(efLimits.UpperLimit) + " ";
 			query += "WHERE ";
 			query += "country_code = '" + ShrItems.Country.Code + "' AND ";
-			query += "inventory_id = " + ShrItems.CurrentInventory.InventoryId.ToString() + " AND ";
+			query += "inventory_id = " + param.InventoryId.ToString() + " AND ";
 			query += "ipcc_code = '" + param.IpccCategory.IpccCode + "' AND ";
-			query += "worksheet = 'worksheet_4C1_1' AND ";
+			query += "worksheet = 'worksheet_4C1_2' AND ";
 			query += "gas_id = " + param.Gas.Id.ToString();
 			cmd.CommandText = query;
 			if (CmdExecutor.executeNonQuery(cmd) == 0)
 			{
 				query = "INSERT INTO uncertainty_ef_ext (country_code, inventory_id, ipcc_code, worksheet, gas_id, ef_u_lower, ef_u_upper) VALUES (";
 				query += "'" + ShrItems.Country.Code + "', ";
-				query += ShrItems.CurrentInventory.InventoryId.ToString() + ", ";
+				query += param.InventoryId.ToString() + ", ";
 				query += "'" + param.IpccCategory.IpccCode + "', ";
-				query += "'worksheet_4C1_1', ";
+				query += "'worksheet_4C1_2', ";
 				query += param.Gas.Id.ToString() + ", ";
 				query += Utilities.ToCultureInvariantString(efLimits.LowerLimit) + ", ";
 				query += Utilities.ToCultureInvariantString(efLimits.UpperLimit) + ")";

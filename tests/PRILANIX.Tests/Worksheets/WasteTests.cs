@@ -215,6 +215,15 @@ namespace PRILANIX.Tests.Worksheets
             // (10 * 0.8 * 1 + 5 * 0.5 * 0.9) * 44 / 12 = 10.25 * 44 / 12 Gg
             Emission emission = ws.ComputeEmissions(2020, new ArrayList { "4.C.1" }, GasId.CO2);
             Assert.Equal(10.25 * 44 / 12, emission.ToGg().Value, 9);
+
+            // Its activity data limits are kept apart from those of the incineration worksheet of 4.C.1
+            CrateUncertaintyParams param = new CrateUncertaintyParams { InventoryId = SharedItems.Instance.CurrentInventory.InventoryId, IpccCategory = SharedItems.Instance.IpccCategory };
+            IWorksheet incineration = WSManager.CreateWSByName("worksheet_4C1_1");
+            incineration.SaveAdUncertainties(new AdLimits { LowerLimit = -10, UpperLimit = 10 }, param);
+            ws.SaveAdUncertainties(new AdLimits { LowerLimit = -20, UpperLimit = 20 }, param);
+            AdLimits limits = new AdLimits();
+            incineration.FillAdUncertainties(limits, param);
+            Assert.Equal(10.0, limits.UpperLimit, 9);
         }
 
         [Fact]
