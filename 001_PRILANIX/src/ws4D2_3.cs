@@ -56,9 +56,9 @@ namespace PRILANIX
             var query = string.Empty;
 
             query = "SELECT w3.country_code, w3.ipcc_code, w3.gas_id, ";
-            query += "w3.sludge_removed, w3.recovered, w3.documentation, w1.sector, w2.treatment_type ";
+            query += "w3.sludge_removed, w3.recovered, w3.documentation, w3.a_nk, w3.e_nk, w1.sector, w2.treatment_type ";
             query += "FROM (worksheet_4D2_3 w3 INNER JOIN worksheet_4D2_1 w1  ON w1.record_id = w3.sector_id) ";
-            query += "INNER JOIN worksheet_4D2_2 w2 ON w2.record_id = w3.treatment_type_id ";
+            query += "LEFT JOIN worksheet_4D2_2 w2 ON w2.record_id = w3.treatment_type_id ";
             query += "WHERE ";
             query += "w3.inventory_id = " + sourceInventory.InventoryId.ToString();
 
@@ -83,33 +83,39 @@ namespace PRILANIX
                 }
 
                 //lookup record ID of the TreatmentType record
-                query = "SELECT TOP 1 record_id FROM worksheet_4D2_2 ";
-                query += "WHERE inventory_id = " + targetInventory.InventoryId + " ";
-                query += "AND country_code = '" + data["country_code"] + "' ";
-                query += "AND ipcc_code = '4.D.2' ";
-                query += "AND treatment_type = '" + data["treatment_type"].ToString().Replace("'", "''") + "' ";
-
-                innerCmd.CommandText = query;
-
-                var treatmentTypeId = CmdExecutor.executeScalar(innerCmd);
-
-                if (treatmentTypeId == null || treatmentTypeId == DBNull.Value)
+                object treatmentTypeId = DBNull.Value;
+                if (data["treatment_type"] != DBNull.Value)
                 {
-                    throw new ArgumentOutOfRangeException("Unable to find record ID");
+                    query = "SELECT TOP 1 record_id FROM worksheet_4D2_2 ";
+                    query += "WHERE inventory_id = " + targetInventory.InventoryId + " ";
+                    query += "AND country_code = '" + data["country_code"] + "' ";
+                    query += "AND ipcc_code = '4.D.2' ";
+                    query += "AND treatment_type = '" + data["treatment_type"].ToString().Replace("'", "''") + "' ";
+
+                    innerCmd.CommandText = query;
+
+                    treatmentTypeId = CmdExecutor.executeScalar(innerCmd);
+
+                    if (treatmentTypeId == null || treatmentTypeId == DBNull.Value)
+                    {
+                        throw new ArgumentOutOfRangeException("Unable to find record ID");
+                    }
                 }
 
                 query = "INSERT INTO worksheet_4D2_3 (inventory_id, country_code, ipcc_code, gas_id, sector_id, treatment_type_id, ";
-                query += "sludge_removed, recovered, documentation) ";
+                query += "sludge_removed, recovered, documentation, a_nk, e_nk) ";
                 query += "VALUES ( ";
                 query += targetInventory.InventoryId + ", ";
                 query += "'" + data["country_code"] + "', ";
                 query += "'" + data["ipcc_code"] + "', ";
                 query += data["gas_id"] + ", ";
                 query += Convert.ToInt32(industrySectorId) + ", ";
-                query += Convert.ToInt32(treatmentTypeId) + ", ";
+                query += Utilities.FormatNumberToQueryValue(treatmentTypeId) + ", ";
                 query += Utilities.FormatNumberToQueryValue(data["sludge_removed"]) + ", ";
                 query += Utilities.FormatNumberToQueryValue(data["recovered"]) + ", ";
-                query += Utilities.FormatStringToQueryValue(data["documentation"], "NULL") + ")";
+                query += Utilities.FormatStringToQueryValue(data["documentation"], "NULL") + ", ";
+                query += Utilities.FormatStringToQueryValue(data["a_nk"], "NULL") + ", ";
+                query += Utilities.FormatStringToQueryValue(data["e_nk"], "NULL") + ")";
 
                 innerCmd.CommandText = query;
                 CmdExecutor.executeNonQuery(innerCmd);

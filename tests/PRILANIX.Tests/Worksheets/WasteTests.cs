@@ -440,6 +440,32 @@ namespace PRILANIX.Tests.Worksheets
         }
 
         [Fact]
+        public void IndustrialWastewaterRowsWithoutTreatmentAndTheirKeysAreCopied4D2_3()
+        {
+            IpccDataTable table;
+            IWorksheet sectors = TestDatabase.OpenWorksheet("worksheet_4D2_1", "4.D.2", GasId.CH4, out table);
+            AddSectors(table);
+            sectors.SaveIpccDataTable(table);
+            IWorksheet treatments = Open("worksheet_4D2_2", "4.D.2", GasId.CH4, out table);
+            AddTreatments(table);
+            treatments.SaveIpccDataTable(table);
+            object anaerobic = table.Rows[0]["record_id"];
+            IWorksheet ws = Open("worksheet_4D2_3", "4.D.2", GasId.CH4, out table);
+            SetRow(table.Rows[0], "treatment_type_id", anaerobic, "e_nk", "NE");
+            ws.SaveIpccDataTable(table);
+            Inventory year2 = new Inventory();
+            year2.Year = 2021;
+            year2.Insert();
+            foreach (IWorksheet copied in new[] { sectors, treatments, ws })
+                copied.CopyInventoryData(SharedItems.Instance.CurrentInventory, year2);
+
+            SharedItems.Instance.CurrentInventory.Copy(year2);
+            table = TestDatabase.Reload(ws, "worksheet_4D2_3");
+            Assert.Equal(2, table.Rows.Count);
+            Assert.Equal("NE", table.Rows[0]["e_nk"]);
+        }
+
+        [Fact]
         public void IndustrialWastewaterTier2_4D2()
         {
             IpccDataTable table;
