@@ -21,8 +21,8 @@ namespace Spirit.TranslationManager
     /// </summary>
     private Dictionary<int, string> dictTexts;
     /// <summary>
-    /// Maps control identifier to neutral text id. It is filled once in the constructor and is not
-    /// reloaded after controls are edited.
+    /// Maps control identifier to neutral text id. It is filled in the constructor and by
+    /// ChangeConnection, and is not reloaded after controls are edited.
     /// </summary>
     private Dictionary<string, int> dictCtrls;
 
@@ -91,10 +91,20 @@ namespace Spirit.TranslationManager
     public void ChangeConnection(OleDbConnection conn)
     {
       // The old connection is closed but not disposed. The neutral language and the cached
-      // dictionaries still come from the old database.
+      // dictionaries are reloaded from the new database.
       if (this.connection != null && this.connection.State != ConnectionState.Closed)
         this.connection.Close();
       this.connection = conn;
+      if (this.connection != null)
+      {
+        this.neutralLang = this.getDefaultLanguage();
+        this.dictCtrls = new Dictionary<string, int>();
+        this.dictTexts = new Dictionary<int, string>();
+        this.fillDictCtrls();
+      }
+      else
+        this.neutralLang = null;
+      this.usedLang = null;
     }
 
     /// <summary>
@@ -456,10 +466,17 @@ namespace Spirit.TranslationManager
     private int updateNeutralText(int ID, string neutralText, string remark)
     {
       string cmdText = string.Format("UPDATE Neutral_Text\r\n                                             SET Neutral_Text = '{1}',\r\n                                                 Remark = '{2}'\r\n                                             WHERE ID = {0}", ID, this.replaceQuotationMark(neutralText), this.replaceQuotationMark(remark));
-      // execQuery returns @@Identity, not the affected row count. The == 1 check in
-      // UpdateNeutralAndControlTable therefore compares against the last identity on the
-      // connection.
-      return this.execQuery(cmdText);
+      // Returns the affected row count, which UpdateNeutralAndControlTable compares with 1.
+      try
+      {
+        this.Connection.Open();
+        return new OleDbCommand(cmdText, this.Connection).ExecuteNonQuery();
+      }
+      finally
+      {
+        if (this.Connection != null)
+          this.Connection.Close();
+      }
     }
 
     private int deleteNeutralText(int ID)
@@ -501,6 +518,7 @@ namespace Spirit.TranslationManager
               // temporary id of the added row. The controls are inserted with the new DB id.
               this.updateAssociatedControls((int) row["ID"], ntIDNew, ct, row.RowState);
               row["ID"] = ntIDNew;
+              row.AcceptChanges();
               flag = true;
             }
             break;
@@ -592,13 +610,16 @@ namespace Spirit.TranslationManager
                 // The new control is linked to ntIDNew, so that it points to the DB id of a text
                 // added in the same pass.
                 current["ID"] = this.addControl(Convert.ToString(current["CtrlIdentifier"]), ntIDNew);
+                current.AcceptChanges();
                 break;
               case DataRowState.Deleted:
                 this.deleteControl(Convert.ToInt32(current["ID", DataRowVersion.Original]));
+                current.AcceptChanges();
                 break;
               case DataRowState.Modified:
                 // A modified control uses its own IDNeutralText value, not ntIDNew.
                 this.updateControl(Convert.ToInt32(current["ID"]), Convert.ToString(current["CtrlIdentifier"]), Convert.ToInt32(current["IDNeutralText"]));
+                current.AcceptChanges();
                 break;
             }
           }
@@ -607,7 +628,7 @@ namespace Spirit.TranslationManager
           rows = this.getRows(dt, ntIDOld, "IDNeutralText");
           foreach (DataRow current in rows)
           {
-            int ID = Convert.ToInt32(current["ID"]);
+            int ID = Convert.ToInt32(current.RowState == DataRowState.Deleted ? current["ID", DataRowVersion.Original] : current["ID"]);
             // Negative ids are skipped, since these rows were never inserted into the DB.
             if (ID >= 0)
               this.deleteControl(ID);

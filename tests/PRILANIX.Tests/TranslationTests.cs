@@ -17,17 +17,7 @@ namespace PRILANIX.Tests
         [Fact]
         public void NewLanguageTranslationsAndNeutralTextWithControlAreReadBack()
         {
-            string file = Path.Combine(Path.GetTempPath(), "prilanix-" + System.Diagnostics.Process.GetCurrentProcess().Id + "-translations.db");
-            File.Delete(file);
-            using (SqliteConnection conn = new SqliteConnection("Data Source=" + file))
-            {
-                conn.Open();
-                using (SqliteCommand cmd = conn.CreateCommand())
-                {
-                    cmd.CommandText = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "translations.sql"));
-                    cmd.ExecuteNonQuery();
-                }
-            }
+            string file = NewDatabase("translations");
             DAL dal = new DAL(NewConnection(DatabaseManager.Instance.Connection, file));
             bool changed = false;
             dal.DALChange += e => changed = true;
@@ -61,6 +51,48 @@ namespace PRILANIX.Tests
             translator.ChangeLanguage(translator.getDefaultLanguage());
             Assert.Equal("Export", translator.getTextByID(45));
             Assert.Equal("Example text", translator.getTextByCtrlName("FormExample.lblExample"));
+        }
+
+        [Fact]
+        public void AnEditedTextAndADeletedTextWithItsDeletedControlAreSaved()
+        {
+            DAL dal = new DAL(NewConnection(DatabaseManager.Instance.Connection, NewDatabase("edits")));
+            NeutralTable nt = dal.getNeutralTable();
+            CtrlTable ct = dal.GetControlTable();
+
+            // UCAppender: the text of Save edited; the control of Close deleted, then Close itself.
+            DataRow save = nt.Select("ID = 10002")[0];
+            save["NeutralText"] = "&Save all";
+            ct.Select("IDNeutralText = 10001")[0].Delete();
+            nt.Select("ID = 10001")[0].Delete();
+            dal.UpdateNeutralAndControlTable(nt, ct);
+
+            Assert.False(save.HasErrors);
+            Assert.Equal("&Save all", dal.getNeutralText(10002));
+            Assert.Null(dal.getNeutralText(10001));
+            Assert.Empty(dal.GetControlTable(10001).Rows);
+        }
+
+        /// <summary>
+        /// A new translations database file made from translations.sql, as the program makes it.
+        /// </summary>
+        private static string NewDatabase(string name)
+        {
+            string file = Path.Combine(Path.GetTempPath(), "prilanix-" + System.Diagnostics.Process.GetCurrentProcess().Id + "-" + name + ".db");
+            File.Delete(file);
+            using (SqliteConnection conn = new SqliteConnection("Data Source=" + file))
+            {
+                conn.Open();
+                using (SqliteTransaction transaction = conn.BeginTransaction())
+                using (SqliteCommand cmd = conn.CreateCommand())
+                {
+                    cmd.Transaction = transaction;
+                    cmd.CommandText = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "translations.sql"));
+                    cmd.ExecuteNonQuery();
+                    transaction.Commit();
+                }
+            }
+            return file;
         }
 
         /// <summary>
