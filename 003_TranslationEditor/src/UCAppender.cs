@@ -174,6 +174,7 @@ namespace TranslationEditor
 
 		private void setFilter4CtrlIdentifier(UltraGridBand ugb,string pattern, FilterComparisionOperator op)
 		{
+			if (ugb.Columns.Count == 0) return;
 			// Clearing comes first, so a null or empty pattern leaves the text list unfiltered.
 			ugb.ColumnFilters["NeutralText"].ClearFilterConditions();
 
@@ -225,10 +226,12 @@ namespace TranslationEditor
 
 			UltraGridRow activeRow = uGrdNeutralText.ActiveRow;
 
+			if (UsrDataDAL == null) return;
+
 			UsrDataDAL.UpdateNeutralAndControlTable(nt, cnt);
 
 			int nID = -1;
-			if (activeRow != null)
+			if (activeRow != null && activeRow.Cells["ID"].Value is int)
 			{
 				// The row's ID is read here because rebinding below replaces the grid's rows. With
 				// no active row, nID stays -1 and no reselection happens.
