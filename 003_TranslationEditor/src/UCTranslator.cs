@@ -182,11 +182,10 @@ namespace TranslationEditor
             if(tbl==null)
                 return true;
             bool bModified = false;
-            // Only Modified rows trigger the prompt. Added or deleted rows are discarded without
-            // asking.
+            // Modified, added or deleted rows trigger the prompt.
             foreach (DataRow dr in tbl.Rows)
             {
-                if (dr.RowState == DataRowState.Modified)
+                if (dr.RowState != DataRowState.Unchanged)
                 {
                     bModified = true;
                     break;
