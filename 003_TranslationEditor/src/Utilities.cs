@@ -28,11 +28,13 @@ namespace TranslationEditor
         }
         public static string getFullPath(ToolStripItem tsi)
         {
-            // GetCurrentParent returns a ToolStrip, so the recursion goes through the ToolStrip
-            // overload and follows its Parent.
+            // GetCurrentParent returns a ToolStrip; a drop-down menu goes through its own overload
+            // to follow the owner item, any other ToolStrip follows its Parent.
             if (tsi.GetCurrentParent() != null)
             {
-                return formatRetValue(getFullPath(tsi.GetCurrentParent()), tsi.Name);
+                return formatRetValue(tsi.GetCurrentParent() is ToolStripDropDownMenu
+                    ? getFullPath((ToolStripDropDownMenu)tsi.GetCurrentParent())
+                    : getFullPath(tsi.GetCurrentParent()), tsi.Name);
             }
             else
             {
