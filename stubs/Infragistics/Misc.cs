@@ -294,12 +294,12 @@ namespace Infragistics.Win.Misc
         /// <summary>The control's Value property if it has one (editors, combos), else its Text.</summary>
         private static object ValueOf(Control control)
         {
-            foreach (PropertyInfo value in control.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
+            foreach (PropertyInfo property in control.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
             {
-                if (value.Name != "Value" || value.GetIndexParameters().Length != 0 || !value.CanRead) continue;
+                if (property.Name != "Value" || property.GetIndexParameters().Length != 0 || !property.CanRead) continue;
                 try
                 {
-                    return value.GetValue(control, null);
+                    return property.GetValue(control, null);
                 }
                 catch (TargetInvocationException)
                 {
