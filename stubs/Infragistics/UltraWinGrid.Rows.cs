@@ -740,11 +740,11 @@ namespace Infragistics.Win.UltraWinGrid
                 if (IsEditing)
                     return Row.Grid.EditText ?? string.Empty;
                 object value = Value;
-                EmbeddableEditorBase filtered = Editor ?? Column.Editor;
-                if (filtered != null && filtered.DataFilter != null && value != null)
+                EmbeddableEditorBase editor = Editor ?? Column.Editor;
+                if (editor != null && editor.DataFilter != null && value != null)
                 {
                     var args = new EditorDataFilterConvertArgs(ConversionDirection.EditorToOwner, this, value);
-                    object shown = filtered.DataFilter.Convert(args);
+                    object shown = editor.DataFilter.Convert(args);
                     if (args.Handled)
                         return Convert.ToString(shown, CultureInfo.CurrentCulture);
                 }

@@ -867,11 +867,11 @@ namespace Infragistics.Win.UltraWinGrid
         {
             value = null;
             text = text ?? string.Empty;
-            EmbeddableEditorBase filtered = cell.Editor ?? cell.Column.Editor;
-            if (filtered != null && filtered.DataFilter != null)
+            EmbeddableEditorBase editor = cell.Editor ?? cell.Column.Editor;
+            if (editor != null && editor.DataFilter != null)
             {
                 var args = new EditorDataFilterConvertArgs(ConversionDirection.OwnerToEditor, cell, text);
-                object converted = filtered.DataFilter.Convert(args);
+                object converted = editor.DataFilter.Convert(args);
                 if (args.Handled)
                 {
                     value = converted;
