@@ -424,7 +424,7 @@ namespace Infragistics.Win.UltraWinTabControl
         internal void PlaceSharedControls()
         {
             if (placing) return;
-            Control target = selectedTab != null && selectedTab.TabPage != null ? (Control)selectedTab.TabPage : sharedControlsPage;
+            Control target = selectedTab != null && selectedTab.TabPage != null ? selectedTab.TabPage : sharedControlsPage;
             if (target == null) return;
             placing = true;
             try
