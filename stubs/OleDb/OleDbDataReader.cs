@@ -121,8 +121,7 @@ namespace System.Data.OleDb
 
         public override Type GetFieldType(int ordinal)
         {
-            Type type = JetType(inner.GetDataTypeName(ordinal));
-            return type ?? typeof(object);
+            return JetType(inner.GetDataTypeName(ordinal)) ?? typeof(object);
         }
 
         public override DataTable GetSchemaTable()
