@@ -4,7 +4,7 @@ using System.Drawing;
 namespace PRILANIX.Properties
 {
     /// <summary>
-    /// The images of the program's buttons and cells. The first commit carries no image files, so
+    /// The images of the program's buttons and cells. The sources carry no image files, so
     /// each image is a blank 16 x 16 placeholder, made once and then shared.
     /// </summary>
     internal static class Resources
