@@ -53,7 +53,7 @@ namespace PRILANIX
                 Managers.MngGas.LoopAndExecute("IpccCodeWS", delegate(Gas gas)
                 {
                     Emission em = worksheetLoaded.ComputeEmissions(SharedItems.Instance.CurrentInventory.Year, new ArrayList { ipccCategory.IpccCode }, gas.Id, true);
-                    string suffix = gas.Id == 1 ? "co2" : gas.Id == 2 ? "ch4" : gas.Id == 3 ? "n2o" : null;
+                    string suffix = gas.Id == GasId.CO2 ? "co2" : gas.Id == GasId.CH4 ? "ch4" : gas.Id == GasId.N2O ? "n2o" : null;
                     if (suffix == null || !DataTable.Columns.Contains("em_" + suffix)) return;
                     dr["em_" + suffix] = (dr["em_" + suffix] == DBNull.Value ? 0 : (double)dr["em_" + suffix]) + em.ToGg().Value;
                     setNK(em, dr, "e_nk_" + suffix);

@@ -79,7 +79,7 @@ namespace PRILANIX
             ShowColumn(band, "composition_type", getText(1059), true);
             ShowColumn(band, "component", "Waste", true);
             UltraGridColumn column;
-            bool co2 = SelectedGas == null || SelectedGas.Id == 1;
+            bool co2 = SelectedGas == null || SelectedGas.Id == GasId.CO2;
             ShowColumn(band, "amount_incinerated", "Amount incinerated [Gg]", true);
             ShowColumn(band, "dry_matter_content", "dm", true).MaxValue = 1;
             band.Columns["dry_matter_content"].Hidden = !co2;

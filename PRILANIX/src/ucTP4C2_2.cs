@@ -80,7 +80,7 @@ namespace PRILANIX
             ShowColumn(band, "waste_composition_type", getText(1059), true);
             ShowColumn(band, "waste_component", "Waste", true);
             UltraGridColumn column;
-            bool co2 = SelectedGas == null || SelectedGas.Id == 1;
+            bool co2 = SelectedGas == null || SelectedGas.Id == GasId.CO2;
             ShowColumn(band, "amount", "Amount burned [Gg]", true);
             ShowColumn(band, "dm_content", "dm", true).MaxValue = 1;
             band.Columns["dm_content"].Hidden = !co2;

@@ -197,7 +197,7 @@ namespace PRILANIX
         {
             if (cbxCalcType != null)
             {
-                int gasId = SelectedGas == null ? 1 : SelectedGas.Id;
+                int gasId = SelectedGas == null ? GasId.CO2 : SelectedGas.Id;
                 cbxCalcType.Items.Clear();
                 Managers.MngExtendedCalcType.FillCalculationType(type => cbxCalcType.Items.Add(type), ShrItems.IpccCategory.IpccCode, ShrItems.Worksheet, gasId);
                 cbxCalcType.SelectedItem = Managers.MngExtendedCalcType.getStoredCalculationType(ShrItems.CurrentInventory.InventoryId, ShrItems.IpccCategory.IpccCode, ShrItems.Worksheet, gasId);
@@ -218,7 +218,7 @@ namespace PRILANIX
             cbxCalcType.SelectionChangeCommitted += (sender, e) =>
             {
                 Managers.MngExtendedCalcType.UpdateSelectedCalculationType(ShrItems.CurrentInventory.InventoryId, ShrItems.IpccCategory.IpccCode,
-                    ShrItems.Worksheet, SelectedGas == null ? 1 : SelectedGas.Id, (CalculationType)cbxCalcType.SelectedItem);
+                    ShrItems.Worksheet, SelectedGas == null ? GasId.CO2 : SelectedGas.Id, (CalculationType)cbxCalcType.SelectedItem);
                 LoadData();
             };
         }
