@@ -47,7 +47,7 @@ namespace PRILANIX
             ShowColumn(band, "amount", "N [head]", false);
             foreach (string key in new string[] { "livestock_category_id", "livestock_id" })
                 if (band.Columns.Exists(key)) band.Columns[key].Hidden = true;
-            UltraGridColumn column = ShowColumn(band, "ef_value", string.Format("{0}{1}[kg CH4/head/yr]", getText(220), Environment.NewLine), true);
+            UltraGridColumn column = ShowColumn(band, "ef_value", string.Format("{0}{1}[kg CH4/head/yr]", getText(NeutralTextId.EmissionFactor), Environment.NewLine), true);
             column.ValueList = uddFactors;
             column.Style = ColumnStyle.DropDown;
             AddFormulaColumn(band, "emissions", "CH4 [Gg/yr]", "[amount] * [ef_value] / 1000000", true);

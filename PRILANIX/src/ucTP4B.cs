@@ -70,7 +70,7 @@ namespace PRILANIX
             column.Style = ColumnStyle.DropDownList;
             if (band.Columns.Exists("waste_basis")) band.Columns["waste_basis"].Hidden = true;
             ShowColumn(band, "amount", "M [Gg]", true);
-            column = ShowColumn(band, "ef_value", string.Format("{0}{1}[g/kg waste]", getText(220), Environment.NewLine), true);
+            column = ShowColumn(band, "ef_value", string.Format("{0}{1}[g/kg waste]", getText(NeutralTextId.EmissionFactor), Environment.NewLine), true);
             column.ValueList = uddFactors;
             column.Style = ColumnStyle.DropDown;
             ShowColumn(band, "recovered_ch4", "R [Gg CH4]", true);

@@ -88,7 +88,7 @@ namespace PRILANIX
             band.Columns["dm_c_fraction"].Hidden = !co2;
             ShowColumn(band, "fossil_c_fraction", "FCF", true).MaxValue = 1;
             band.Columns["fossil_c_fraction"].Hidden = !co2;
-            column = ShowColumn(band, "factor", co2 ? "OF" : getText(220), true);
+            column = ShowColumn(band, "factor", co2 ? "OF" : getText(NeutralTextId.EmissionFactor), true);
             uddFactors.DataSource = new DataView(Data4UC.GetEFTable(null), "gas_id = " + (co2 ? 1 : SelectedGas.Id), null, DataViewRowState.CurrentRows).ToTable(true, "value");
             uddFactors.DisplayMember = "value";
             uddFactors.ValueMember = "value";

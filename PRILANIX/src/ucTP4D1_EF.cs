@@ -53,7 +53,7 @@ namespace PRILANIX
             ShowColumn(band, "custom_comment", getText(1079), true);
             ShowColumn(band, "b0", "B0 [kg CH4/kg BOD]", true);
             ShowColumn(band, "mcf", "MCF", true).MaxValue = 1;
-            AddFormulaColumn(band, "ef", string.Format("{0}{1}[kg CH4/kg BOD]", getText(220), Environment.NewLine), "[b0] * [mcf]", false);
+            AddFormulaColumn(band, "ef", string.Format("{0}{1}[kg CH4/kg BOD]", getText(NeutralTextId.EmissionFactor), Environment.NewLine), "[b0] * [mcf]", false);
         }
     }
 }

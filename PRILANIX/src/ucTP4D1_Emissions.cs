@@ -65,7 +65,7 @@ namespace PRILANIX
             column = ShowColumn(band, "ef_id", getText(1086), true);
             column.ValueList = uddSystems;
             column.Style = ColumnStyle.DropDownList;
-            ShowColumn(band, "ef", string.Format("{0}{1}[kg CH4/kg BOD]", getText(220), Environment.NewLine), false);
+            ShowColumn(band, "ef", string.Format("{0}{1}[kg CH4/kg BOD]", getText(NeutralTextId.EmissionFactor), Environment.NewLine), false);
             ShowColumn(band, "Ui", "Ui", true).MaxValue = 1;
             ShowColumn(band, "Tij", "Tij", true).MaxValue = 1;
             ShowColumn(band, "sludge", string.Format("{0}{1}[{2}]", getText(1585), Environment.NewLine, getText(1064)), true);

@@ -35,7 +35,7 @@ namespace PRILANIX
         protected override void LayoutBand(UltraGridBand band)
         {
             ShowColumn(band, "effluent", "N EFFLUENT [kg N/yr]", false);
-            UltraGridColumn column = ShowColumn(band, "ef_value", string.Format("{0}{1}[kg N2O-N/kg N]", getText(220), Environment.NewLine), true);
+            UltraGridColumn column = ShowColumn(band, "ef_value", string.Format("{0}{1}[kg N2O-N/kg N]", getText(NeutralTextId.EmissionFactor), Environment.NewLine), true);
             column.ValueList = uddFactors;
             column.Style = ColumnStyle.DropDown;
             ShowColumn(band, "ww_plants", "N2O plants [kg N2O/yr]", true);

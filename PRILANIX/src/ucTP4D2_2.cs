@@ -48,7 +48,7 @@ namespace PRILANIX
             column.Style = ColumnStyle.DropDown;
             ShowColumn(band, "b0", "B0 [kg CH4/kg COD]", true);
             ShowColumn(band, "mcf", "MCF", true).MaxValue = 1;
-            AddFormulaColumn(band, "ef", string.Format("{0}{1}[kg CH4/kg COD]", getText(220), Environment.NewLine), "[b0] * [mcf]", false);
+            AddFormulaColumn(band, "ef", string.Format("{0}{1}[kg CH4/kg COD]", getText(NeutralTextId.EmissionFactor), Environment.NewLine), "[b0] * [mcf]", false);
         }
     }
 }

@@ -62,7 +62,7 @@ namespace PRILANIX
             column.Style = ColumnStyle.DropDownList;
             ShowColumn(band, "tow", string.Format("{0}{1}(kg COD/yr)", getText(1073), Environment.NewLine), false);
             ShowColumn(band, "sludge_removed", string.Format("{0} (Si) (kg COD/yr)", getText(1081)), true);
-            ShowColumn(band, "ef", string.Format("{0}{1}[kg CH4/kg COD]", getText(220), Environment.NewLine), false);
+            ShowColumn(band, "ef", string.Format("{0}{1}[kg CH4/kg COD]", getText(NeutralTextId.EmissionFactor), Environment.NewLine), false);
             ShowColumn(band, "recovered", string.Format("{0} (Ri) (kg CH4/yr)", getText(1083)), true);
             AddFormulaColumn(band, "emissions", "CH4 [kg CH4/yr]", "([tow] - [sludge_removed]) * [ef] - [recovered]", true);
         }

@@ -55,7 +55,7 @@ namespace PRILANIX
         protected override void LayoutBand(UltraGridBand band)
         {
             ShowColumn(band, "parameter", getText(5147), false);
-            band.Columns["value"].Header.Caption = getText(347);
+            band.Columns["value"].Header.Caption = getText(NeutralTextId.Value);
         }
 
         /// <summary>

@@ -43,7 +43,7 @@ namespace PRILANIX
             ShowColumn(band, "source", "Source", true);
             ShowColumn(band, "activity", "Activity", true);
             ShowColumn(band, "activity_unit", "Unit", true);
-            ShowColumn(band, "ef_value", getText(220), true);
+            ShowColumn(band, "ef_value", getText(NeutralTextId.EmissionFactor), true);
             AddFormulaColumn(band, "emissions", "Emissions", "[activity] * [ef_value]", true);
         }
     }

@@ -46,7 +46,7 @@ namespace PRILANIX
 
         protected override void LayoutBand(UltraGridBand band)
         {
-            if (band.Columns.Exists("gas")) ShowColumn(band, "gas", getText(247), false);
+            if (band.Columns.Exists("gas")) ShowColumn(band, "gas", getText(NeutralTextId.Gas), false);
             ShowColumn(band, "captured", "Captured [Gg]", true);
             ShowColumn(band, "reduced", "Reduced [Gg]", true);
             AddFormulaColumn(band, "total", "Total [Gg]", "[captured] + [reduced]", true);

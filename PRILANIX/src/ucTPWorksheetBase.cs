@@ -335,7 +335,7 @@ namespace PRILANIX
             gbxData.Text = getText(gbxData);
             btnUncertainties.Text = getText(btnUncertainties);
             btnDelSelRows.Text = getText(btnDelSelRows);
-            lblGas.Text = getText(247);
+            lblGas.Text = getText(NeutralTextId.Gas);
         }
 
         private void OnLanguageChanged(object sender, LanguageArgs e)

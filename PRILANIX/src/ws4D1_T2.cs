@@ -58,7 +58,7 @@ namespace PRILANIX
             RowIdentifier.Parameters.Add(new RowIdentifierParameter<string, string>(ipccDataTable.Columns["treatment_type"], getText(1086)));
             Parameters.Add(new TimeseriesParameter<double?, int>(ipccDataTable.Columns["Ui"], getText(1087), ParameterType.ActivityData, "a_nk"));
             Parameters.Add(new TimeseriesParameter<double?, int>(ipccDataTable.Columns["Tij"], getText(1088), ParameterType.ActivityData, "a_nk"));
-            Parameters.Add(new TimeseriesParameter<double?, int>(ipccDataTable.Columns["ef_value"], getText(220), ParameterType.EmissionFactor, "e_nk"));
+            Parameters.Add(new TimeseriesParameter<double?, int>(ipccDataTable.Columns["ef_value"], getText(NeutralTextId.EmissionFactor), ParameterType.EmissionFactor, "e_nk"));
             Parameters.Add(new TimeseriesParameter<double?, int>(ipccDataTable.Columns["tow"], getText(1063), ParameterType.ActivityData, "a_nk"));
             Parameters.Add(new TimeseriesParameter<double?, int>(ipccDataTable.Columns["sludge"], getText(1585), ParameterType.Other, "e_nk"));
             Parameters.Add(new TimeseriesParameter<double?, int>(ipccDataTable.Columns["recovery"], getText(1586), ParameterType.Other, "e_nk"));

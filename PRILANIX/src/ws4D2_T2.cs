@@ -55,7 +55,7 @@ namespace PRILANIX
             ipccDataTable.Columns["e_nk"].DefaultValue = "";
             RowIdentifier.Parameters.Add(new RowIdentifierParameter<string, string>(ipccDataTable.Columns["sector"], getText(1069)));
             RowIdentifier.Parameters.Add(new RowIdentifierParameter<string, string>(ipccDataTable.Columns["treatment_type"], getText(1066)));
-            Parameters.Add(new TimeseriesParameter<double?, int>(ipccDataTable.Columns["ef_value"], getText(220), ParameterType.EmissionFactor, "e_nk"));
+            Parameters.Add(new TimeseriesParameter<double?, int>(ipccDataTable.Columns["ef_value"], getText(NeutralTextId.EmissionFactor), ParameterType.EmissionFactor, "e_nk"));
             Parameters.Add(new TimeseriesParameter<double?, int>(ipccDataTable.Columns["tow"], getText(1073), ParameterType.ActivityData, "a_nk"));
             Parameters.Add(new TimeseriesParameter<double?, int>(ipccDataTable.Columns["sludge_removed"], getText(1081), ParameterType.Other, "e_nk"));
             Parameters.Add(new TimeseriesParameter<double?, int>(ipccDataTable.Columns["recovered"], getText(1083), ParameterType.Other, "e_nk"));
