@@ -21,9 +21,9 @@ namespace PRILANIX
 
         private IExcelWorkbookExporter exporter;
 
-        public FormExportExcel(IExcelWorkbookExporter owner)
+        public FormExportExcel(IExcelWorkbookExporter exporter)
         {
-            this.exporter = owner;
+            this.exporter = exporter;
             InitializeComponent();
 
             Program.LanguageManager.AfterLanguageChange += OnChangeLanguage;
