@@ -524,14 +524,14 @@ namespace PRILANIX.Tests.Worksheets
         public void Hcfc22Production2B9()
         {
             IpccDataTable table;
-            IWorksheet ws = TestDatabase.OpenWorksheet("worksheet_2B9", "2.B.9.a", 36, out table);
+            IWorksheet ws = TestDatabase.OpenWorksheet("worksheet_2B9", "2.B.9.a", GasId.HFC23, out table);
             AddRow(table, "produced", 1000.0, "emission_factor", 40.0);
             AddRow(table, "produced", 500.0, "emission_factor", 30.0);
             ws.SaveIpccDataTable(table);
 
             Assert.Equal(2, TestDatabase.Reload(ws, "worksheet_2B9").Rows.Count);
             // HFC-23: 1000 * 40 + 500 * 30 = 55000 kg = 0.055 Gg
-            Emission emission = ws.ComputeEmissions(2020, new ArrayList { "2.B.9.a" }, 36);
+            Emission emission = ws.ComputeEmissions(2020, new ArrayList { "2.B.9.a" }, GasId.HFC23);
             Assert.Equal(0.055, emission.ToGg().Value, 9);
         }
 
@@ -539,7 +539,7 @@ namespace PRILANIX.Tests.Worksheets
         public void Hcfc22ProductionTier2B9a()
         {
             IpccDataTable table;
-            IWorksheet ws = TestDatabase.OpenWorksheet("worksheet_2B9a_t2", "2.B.9.a", 36, out table);
+            IWorksheet ws = TestDatabase.OpenWorksheet("worksheet_2B9a_t2", "2.B.9.a", GasId.HFC23, out table);
             AddRow(table, "produced", 1000.0, "untreated", 1.0, "cbe", 0.0, "cbe_factor", 3.0, "fbe", 0.0, "fbe_factor", 1.0);
             AddRow(table, "produced", 500.0, "untreated", 0.5, "cbe", 50.0, "cbe_factor", 3.0, "fbe", 100.0, "fbe_factor", 1.0);
             ws.SaveIpccDataTable(table);
@@ -548,7 +548,7 @@ namespace PRILANIX.Tests.Worksheets
             // EF = ((100 - cbe) / 100 * cbe_factor * 0.81 + (100 - fbe) / 100 * fbe_factor * 0.54) / 2:
             // row 1 (2.43 + 0.54) / 2 = 1.485, row 2 (1.215 + 0) / 2 = 0.6075;
             // 1000 * 1 * 1.485 + 500 * 0.5 * 0.6075 = 1485 + 151.875 = 1636.875 kg
-            Emission emission = ws.ComputeEmissions(2020, new ArrayList { "2.B.9.a" }, 36);
+            Emission emission = ws.ComputeEmissions(2020, new ArrayList { "2.B.9.a" }, GasId.HFC23);
             Assert.Equal(0.001636875, emission.ToGg().Value, 12);
         }
 
@@ -556,14 +556,14 @@ namespace PRILANIX.Tests.Worksheets
         public void FluorochemicalProduction2B9ab()
         {
             IpccDataTable table;
-            IWorksheet ws = TestDatabase.OpenWorksheet("worksheet_2B9ab", "2.B.9.b", 72, out table);
-            AddRow(table, "gas_id", (short)72, "prod_type", "SF6", "produced", 1000.0, "emission_factor", 5.0);
-            AddRow(table, "gas_id", (short)72, "prod_type", "SF6", "produced", 500.0, "emission_factor", 2.0);
+            IWorksheet ws = TestDatabase.OpenWorksheet("worksheet_2B9ab", "2.B.9.b", GasId.SF6, out table);
+            AddRow(table, "gas_id", GasId.SF6, "prod_type", "SF6", "produced", 1000.0, "emission_factor", 5.0);
+            AddRow(table, "gas_id", GasId.SF6, "prod_type", "SF6", "produced", 500.0, "emission_factor", 2.0);
             ws.SaveIpccDataTable(table);
 
             Assert.Equal(2, TestDatabase.Reload(ws, "worksheet_2B9ab").Rows.Count);
             // SF6: 1000 * 5 + 500 * 2 = 6000 kg = 0.006 Gg
-            Emission emission = ws.ComputeEmissions(2020, new ArrayList { "2.B.9.b" }, 72);
+            Emission emission = ws.ComputeEmissions(2020, new ArrayList { "2.B.9.b" }, GasId.SF6);
             Assert.Equal(0.006, emission.ToGg().Value, 9);
         }
 
@@ -586,14 +586,14 @@ namespace PRILANIX.Tests.Worksheets
         public void AluminiumProductionTier2C3()
         {
             IpccDataTable table;
-            IWorksheet ws = OpenInitialized("worksheet_2C3_t2", "2.C.3", 61, out table);
+            IWorksheet ws = OpenInitialized("worksheet_2C3_t2", "2.C.3", GasId.CF4, out table);
             AddRow(table, "technology", "CWPB", "produced", 1000.0, "anode", 0.5, "coefficient", 0.143, "efficiency", 95.0, "weight_frac", 0.121);
             AddRow(table, "technology", "SWPB", "produced", 500.0, "anode", 1.0, "coefficient", 0.272, "efficiency", 90.0, "weight_frac", 0.252);
             ws.SaveIpccDataTable(table);
 
             Assert.Equal(2, TestDatabase.Reload(ws, "worksheet_2C3_t2").Rows.Count);
             // Slope method, CF4: 1000 * 0.5 * 0.143 + 500 * 1 * 0.272 = 71.5 + 136 = 207.5 kg
-            Emission emission = ws.ComputeEmissions(2020, new ArrayList { "2.C.3" }, 61);
+            Emission emission = ws.ComputeEmissions(2020, new ArrayList { "2.C.3" }, GasId.CF4);
             Assert.Equal(0.0002075, emission.ToGg().Value, 12);
         }
 
@@ -601,14 +601,14 @@ namespace PRILANIX.Tests.Worksheets
         public void MagnesiumProductionTier2C4()
         {
             IpccDataTable table;
-            IWorksheet ws = TestDatabase.OpenWorksheet("worksheet_2C4_t2", "2.C.4", 72, out table);
+            IWorksheet ws = TestDatabase.OpenWorksheet("worksheet_2C4_t2", "2.C.4", GasId.SF6, out table);
             AddRow(table, "plant", "P1", "amount", 10.0, "ef_value", 1.0);
             AddRow(table, "plant", "P2", "amount", 5.0, "ef_value", 1.0);
             ws.SaveIpccDataTable(table);
 
             Assert.Equal(2, TestDatabase.Reload(ws, "worksheet_2C4_t2").Rows.Count);
             // SF6 is the amount used: 10 + 5 = 15 tonnes = 0.015 Gg
-            Emission emission = ws.ComputeEmissions(2020, new ArrayList { "2.C.4" }, 72);
+            Emission emission = ws.ComputeEmissions(2020, new ArrayList { "2.C.4" }, GasId.SF6);
             Assert.Equal(0.015, emission.ToGg().Value, 9);
         }
 
