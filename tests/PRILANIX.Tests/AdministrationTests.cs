@@ -123,7 +123,7 @@ namespace PRILANIX.Tests
         {
             TestDatabase.CreateNew("gwp");
             // 1 Gg of CH4 (unit 40 = Gg)
-            Emission emission = new Emission(GasId.CH4, 1.0, 40);
+            Emission emission = new Emission(GasId.CH4, 1.0, Emission.EmissionUnits.Unit_Gg);
             double before = emission.ToGgCO2Equivalent(GasId.CH4).Value;
 
             // As FormGwp: a new set, its CH4 value edited in the grid, then set as default
