@@ -655,7 +655,7 @@ namespace PRILANIX.Tests
             ws.SaveIpccDataTable(table);
             // Urea on cropland: 100 t * 0.2 t C/t * 44/12 = 73.33 t CO2
             Save("worksheet_3C3", "3.C.3", GasId.CO2, new object[] { "country_code", SharedItems.Instance.Country.Code, "ipcc_code", "3.C.3",
-                "gas_id", GasId.CO2, "land_type_id", 2, "custom_land_type_id", 1, "amount", 100.0, "ef_value", 0.2 });
+                "gas_id", GasId.CO2, "land_type_id", LandTypeId.Cropland, "custom_land_type_id", 1, "amount", 100.0, "ef_value", 0.2 });
             BackgroundAFOLUReportManager manager = new BackgroundAFOLUReportManager();
             foreach (string report in new[] { "backReport32", "backReport36" })
             {

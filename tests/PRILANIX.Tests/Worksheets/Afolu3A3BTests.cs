@@ -173,7 +173,7 @@ namespace PRILANIX.Tests.Worksheets
             IWorksheet ws = OpenLandWorksheet("worksheet_3B2_1", "3.B.2.a");
             // Cropland remaining cropland: the seeded cropland type and a new perennial one of another
             // climate region each give one row.
-            AddCustomLandType(new CustomLandTypeCropland(-1, CommonData(2, "Orchards")) { PerennialCrops = true });
+            AddCustomLandType(new CustomLandTypeCropland(-1, CommonData(LandTypeId.Cropland, "Orchards")) { PerennialCrops = true });
 
             IpccDataTable table = TestDatabase.Reload(ws, "worksheet_3B2_1");
             Assert.Equal(2, table.Rows.Count);
@@ -210,7 +210,7 @@ namespace PRILANIX.Tests.Worksheets
         public void AnnualAreaAndMatrix3B_AAT()
         {
             IWorksheet ws = OpenLandWorksheet("worksheet_3B_AAT", "3.B.2.a");
-            ICustomLandType orchards = AddCustomLandType(new CustomLandTypeCropland(-1, CommonData(2, "Orchards")));
+            ICustomLandType orchards = AddCustomLandType(new CustomLandTypeCropland(-1, CommonData(LandTypeId.Cropland, "Orchards")));
             IpccDataTable table = TestDatabase.Reload(ws, "worksheet_3B_AAT");
             Assert.Equal(2, table.Rows.Count);
             table.AcceptChanges();
@@ -237,7 +237,7 @@ namespace PRILANIX.Tests.Worksheets
 
             // The seeded forest land moves to another climate region: its conversion to the seeded
             // cropland is no longer valid and its area leaves the matrix.
-            ICustomLandType forest = Managers.MngLandType.GetItem(1).GetCustomLandType(1);
+            ICustomLandType forest = Managers.MngLandType.GetItem(LandTypeId.Forest).GetCustomLandType(1);
             forest.LandTypeCommonData.ClimateRegion = ManagersAfolu.MngClimateRegion.GetItem(5);
             forest.Save();
             AFOLUMatrixDataTable matrix = new AFOLUMatrixDataTable().FillData(false);
@@ -249,7 +249,7 @@ namespace PRILANIX.Tests.Worksheets
         {
             OpenLandWorksheet("worksheet_3B_AET", "3.B.1.a");
             // Ecosystem, age class and growing stock level given by id, as the type list loads them.
-            CustomLandTypeForest forest = new CustomLandTypeForest(-1, CommonData(1, "Natural"), 1, false, -1, -1, -1, 1, 1);
+            CustomLandTypeForest forest = new CustomLandTypeForest(-1, CommonData(LandTypeId.Forest, "Natural"), 1, false, -1, -1, -1, 1, 1);
             forest.Save();
             Assert.NotEqual(-1, forest.Id);
         }
@@ -367,8 +367,8 @@ namespace PRILANIX.Tests.Worksheets
             IWorksheet areaEntry = OpenLandWorksheet("worksheet_3B_AET", "3.B.3.b.ii");
             // Cropland (F_LU 0.69) turned into grassland (SOCref 50 t C/ha, all factors 1), beside the
             // seeded cropland turned into the seeded grassland.
-            AddCustomLandType(new CustomLandTypeCropland(-1, CommonData(2, "Tilled")) { RelativeStockChangeFactorLandUse = 0.69 });
-            AddCustomLandType(new CustomLandTypeGrassland(-1, CommonData(3, "Pasture")) { ReferenceCarbonStock = 50.0 });
+            AddCustomLandType(new CustomLandTypeCropland(-1, CommonData(LandTypeId.Cropland, "Tilled")) { RelativeStockChangeFactorLandUse = 0.69 });
+            AddCustomLandType(new CustomLandTypeGrassland(-1, CommonData(LandTypeId.Grassland, "Pasture")) { ReferenceCarbonStock = 50.0 });
             EnterAreas(areaEntry, 100.0, 200.0);
 
             IWorksheet ws = WSManager.CreateWSByName("worksheet_3B3_1");
@@ -392,8 +392,8 @@ namespace PRILANIX.Tests.Worksheets
             IWorksheet areaEntry = OpenLandWorksheet("worksheet_3B_AET", "3.B.2.b.ii");
             // Grassland (F_LU 0.69) turned into cropland (SOCref 50 t C/ha, all factors 1), beside the
             // seeded grassland turned into the seeded cropland.
-            AddCustomLandType(new CustomLandTypeGrassland(-1, CommonData(3, "Pasture")) { RelativeStockChangeFactorLandUse = 0.69 });
-            AddCustomLandType(new CustomLandTypeCropland(-1, CommonData(2, "Tilled")) { ReferenceCarbonStock = 50.0 });
+            AddCustomLandType(new CustomLandTypeGrassland(-1, CommonData(LandTypeId.Grassland, "Pasture")) { RelativeStockChangeFactorLandUse = 0.69 });
+            AddCustomLandType(new CustomLandTypeCropland(-1, CommonData(LandTypeId.Cropland, "Tilled")) { ReferenceCarbonStock = 50.0 });
             EnterAreas(areaEntry, 100.0, 200.0);
 
             IWorksheet ws = WSManager.CreateWSByName("worksheet_3B2_2");
@@ -416,9 +416,9 @@ namespace PRILANIX.Tests.Worksheets
         {
             IWorksheet ws = OpenLandWorksheet("worksheet_3B4_4", "3.B.4.a.i");
             // Two peatlands of different climate regions, each remaining itself.
-            AddCustomLandType(new CustomLandTypeWetland(-1, CommonData(4, "Raised bog"))
+            AddCustomLandType(new CustomLandTypeWetland(-1, CommonData(LandTypeId.Wetlands, "Raised bog"))
                 { CustomWetlandType = CustomLandTypeWetland.WetlandType.Peatland, DefaultEFValueN2O = 1.8 });
-            LandTypeCommonData fen = CommonData(4, "Fen");
+            LandTypeCommonData fen = CommonData(LandTypeId.Wetlands, "Fen");
             fen.ClimateRegion = ManagersAfolu.MngClimateRegion.GetItem(7);
             AddCustomLandType(new CustomLandTypeWetland(-1, fen)
                 { CustomWetlandType = CustomLandTypeWetland.WetlandType.Peatland, DefaultEFValueN2O = 0.3 });
@@ -442,7 +442,7 @@ namespace PRILANIX.Tests.Worksheets
         {
             IWorksheet onSite = OpenLandWorksheet("worksheet_3B4_1", "3.B.4.a.i");
             // Two peatlands on organic soil (soil type 7) of different climate regions, each remaining itself.
-            LandTypeCommonData bog = CommonData(4, "Raised bog"), fen = CommonData(4, "Fen");
+            LandTypeCommonData bog = CommonData(LandTypeId.Wetlands, "Raised bog"), fen = CommonData(LandTypeId.Wetlands, "Fen");
             bog.SoilType = fen.SoilType = ManagersAfolu.MngSoilType.GetItem(7);
             fen.ClimateRegion = ManagersAfolu.MngClimateRegion.GetItem(7);
             AddCustomLandType(new CustomLandTypeWetland(-1, bog)
@@ -476,7 +476,7 @@ namespace PRILANIX.Tests.Worksheets
             System.Windows.Forms.Form form = GridTests.OpenWorksheet("view-3B4_1", "3.B.4.a.i", GasId.CO2, "worksheet_3B4_1", () =>
             {
                 SharedItems.Instance.IpccCategory.FillLandTypeConversionData();
-                LandTypeCommonData data = CommonData(4, "Raised bog");
+                LandTypeCommonData data = CommonData(LandTypeId.Wetlands, "Raised bog");
                 data.SoilType = ManagersAfolu.MngSoilType.GetItem(7);
                 ICustomLandType bog = AddCustomLandType(new CustomLandTypeWetland(-1, data) { CustomWetlandType = CustomLandTypeWetland.WetlandType.Peatland });
                 TestDatabase.Insert("INSERT INTO afolu_area_entry (area, tyear, country_code, land_type_custom_id_initial, land_type_custom_id_final, " +
@@ -508,7 +508,7 @@ namespace PRILANIX.Tests.Worksheets
             IWorksheet annualArea = OpenLandWorksheet("worksheet_3B_AAT", "3.B.4.b.ii");
             // Two grasslands (woody biomass 10 and 20 t dm/ha) flooded into a reservoir without biomass,
             // all on organic soil (soil type 7), which the code requires of land flooded into a reservoir.
-            LandTypeCommonData[] data = { CommonData(3, "Pasture"), CommonData(3, "Shrubland"), CommonData(4, "Reservoir") };
+            LandTypeCommonData[] data = { CommonData(LandTypeId.Grassland, "Pasture"), CommonData(LandTypeId.Grassland, "Shrubland"), CommonData(LandTypeId.Wetlands, "Reservoir") };
             foreach (LandTypeCommonData d in data)
                 d.SoilType = ManagersAfolu.MngSoilType.GetItem(7);
             AddCustomLandType(new CustomLandTypeGrassland(-1, data[0]) { BiomassStockWoody = 10.0 });
@@ -542,10 +542,10 @@ namespace PRILANIX.Tests.Worksheets
         {
             IWorksheet ws = OpenLandWorksheet("worksheet_3B5_1", "3.B.5.a");
             // Two settlements on organic soil (soil type 7) of different climate regions, each remaining itself.
-            LandTypeCommonData town = CommonData(5, "Town on peat");
+            LandTypeCommonData town = CommonData(LandTypeId.Settlements, "Town on peat");
             town.SoilType = ManagersAfolu.MngSoilType.GetItem(7);
             AddCustomLandType(new CustomLandTypeSettlement(-1, town) { AnnualEmissionFactor = 2.5 });
-            LandTypeCommonData village = CommonData(5, "Village on peat");
+            LandTypeCommonData village = CommonData(LandTypeId.Settlements, "Village on peat");
             village.SoilType = ManagersAfolu.MngSoilType.GetItem(7);
             village.ClimateRegion = ManagersAfolu.MngClimateRegion.GetItem(7);
             AddCustomLandType(new CustomLandTypeSettlement(-1, village) { AnnualEmissionFactor = 1.0 });
@@ -569,8 +569,8 @@ namespace PRILANIX.Tests.Worksheets
         {
             IWorksheet ws = OpenLandWorksheet("worksheet_3B6_1", "3.B.6.b.iii");
             // Grassland turned into other land, beside the seeded grassland turned into the seeded other land.
-            AddCustomLandType(new CustomLandTypeGrassland(-1, CommonData(3, "Pasture")));
-            AddCustomLandType(new CustomLandTypeOtherLand(-1, CommonData(6, "Bare rock")));
+            AddCustomLandType(new CustomLandTypeGrassland(-1, CommonData(LandTypeId.Grassland, "Pasture")));
+            AddCustomLandType(new CustomLandTypeOtherLand(-1, CommonData(LandTypeId.OtherLand, "Bare rock")));
             IpccDataTable table = TestDatabase.Reload(ws, "worksheet_3B6_1");
             Assert.Equal(2, table.Rows.Count);
             table.AcceptChanges();
@@ -601,7 +601,7 @@ namespace PRILANIX.Tests.Worksheets
         /// </summary>
         private static ICustomLandType AddPlantation()
         {
-            CustomLandTypeForest plantation = new CustomLandTypeForest(-1, CommonData(1, "Plantation"), -1, true, -1, -1, -1, -1, -1);
+            CustomLandTypeForest plantation = new CustomLandTypeForest(-1, CommonData(LandTypeId.Forest, "Plantation"), -1, true, -1, -1, -1, -1, -1);
             plantation.EcosystemType = new EcosystemType { Id = 1 };
             plantation.AgeClass = new AgeClass { Id = 1 };
             plantation.GrowingStockLevel = new GrowingStockLevel { Id = 1 };

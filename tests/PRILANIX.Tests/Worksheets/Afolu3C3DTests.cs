@@ -254,7 +254,7 @@ namespace PRILANIX.Tests.Worksheets
             IpccDataTable table;
             IWorksheet ws = TestDatabase.OpenWorksheet("worksheet_3C1_1", "3.C.1.c", GasId.CH4, out table);
             SharedItems.Instance.IpccCategory.FillLandTypeConversionData();  // as the view does
-            ICustomLandType grassland = AddLandType(new CustomLandTypeGrassland(-1, Common(3, "Savanna", 1)));
+            ICustomLandType grassland = AddLandType(new CustomLandTypeGrassland(-1, Common(LandTypeId.Grassland, "Savanna", 1)));
 
             AddBurningRow(table, null, grassland, 100.0, 10.0);
             AddBurningRow(table, null, grassland, 50.0, 20.0);
@@ -272,10 +272,10 @@ namespace PRILANIX.Tests.Worksheets
             IpccDataTable table;
             IWorksheet ws = TestDatabase.OpenWorksheet("worksheet_3C1_2", "3.C.1.c", GasId.CH4, out table);
             SharedItems.Instance.IpccCategory.FillLandTypeConversionData();  // as the view does
-            ICustomLandType grassland = AddLandType(new CustomLandTypeGrassland(-1, Common(3, "Savanna", 1)));
+            ICustomLandType grassland = AddLandType(new CustomLandTypeGrassland(-1, Common(LandTypeId.Grassland, "Savanna", 1)));
 
-            AddBurningRow(table, Managers.MngLandType.GetItem(2), grassland, 100.0, 10.0);
-            AddBurningRow(table, Managers.MngLandType.GetItem(1), grassland, 50.0, 20.0);
+            AddBurningRow(table, Managers.MngLandType.GetItem(LandTypeId.Cropland), grassland, 100.0, 10.0);
+            AddBurningRow(table, Managers.MngLandType.GetItem(LandTypeId.Forest), grassland, 50.0, 20.0);
             ws.SaveIpccDataTable(table);
 
             Assert.Equal(2, TestDatabase.Reload(ws, "worksheet_3C1_2").Rows.Count);
@@ -295,7 +295,7 @@ namespace PRILANIX.Tests.Worksheets
         {
             IpccDataTable table;
             IWorksheet ws = TestDatabase.OpenWorksheet("worksheet_3C7", "3.C.7", GasId.CH4, out table);
-            CustomLandTypeCropland paddy = new CustomLandTypeCropland(-1, Common(2, "Paddy", 1));
+            CustomLandTypeCropland paddy = new CustomLandTypeCropland(-1, Common(LandTypeId.Cropland, "Paddy", 1));
             paddy.RiceEcosystem = true;
             AddLandType(paddy);
 
@@ -314,8 +314,8 @@ namespace PRILANIX.Tests.Worksheets
         {
             IpccDataTable table;
             IWorksheet ws = TestDatabase.OpenWorksheet("worksheet_3C4_2", "3.C.4", GasId.N2O, out table);
-            ICustomLandType peat = AddLandType(new CustomLandTypeCropland(-1, Common(2, "Drained peat", SoilType.Organic)));
-            ICustomLandType meadow = AddLandType(new CustomLandTypeGrassland(-1, Common(3, "Wet meadow", SoilType.Organic)));
+            ICustomLandType peat = AddLandType(new CustomLandTypeCropland(-1, Common(LandTypeId.Cropland, "Drained peat", SoilType.Organic)));
+            ICustomLandType meadow = AddLandType(new CustomLandTypeGrassland(-1, Common(LandTypeId.Grassland, "Wet meadow", SoilType.Organic)));
             string country = SharedItems.Instance.Country.Code;
             int inventory = SharedItems.Instance.CurrentInventory.InventoryId;
             TestDatabase.Insert("INSERT INTO worksheet_3B2_3 (country_code, inventory_id, clt_id_final, area) VALUES (?, ?, ?, 100)", country, inventory, peat.Id);
@@ -463,7 +463,7 @@ namespace PRILANIX.Tests.Worksheets
         private static DataRow NewLandRow(IpccDataTable table, double fsn, double? fon, double ef)
         {
             DataRow row = table.NewRow();
-            row["land_type_id"] = 2;
+            row["land_type_id"] = LandTypeId.Cropland;
             row["custom_land_type_id"] = 1;
             row["f_sn"] = fsn;
             row["f_on"] = (object)fon ?? System.DBNull.Value;
@@ -478,7 +478,7 @@ namespace PRILANIX.Tests.Worksheets
             row["country_code"] = SharedItems.Instance.Country.Code;
             row["ipcc_code"] = ipccCode;
             row["gas_id"] = gasId;
-            row["land_type_id"] = 2;
+            row["land_type_id"] = LandTypeId.Cropland;
             row["custom_land_type_id"] = 1;
             row["amount"] = amount;
             row["ef_value"] = ef;
