@@ -443,7 +443,7 @@ namespace PRILANIX.Tests.Worksheets
             IWorksheet onSite = OpenLandWorksheet("worksheet_3B4_1", "3.B.4.a.i");
             // Two peatlands on organic soil (soil type 7) of different climate regions, each remaining itself.
             LandTypeCommonData bog = CommonData(LandTypeId.Wetlands, "Raised bog"), fen = CommonData(LandTypeId.Wetlands, "Fen");
-            bog.SoilType = fen.SoilType = ManagersAfolu.MngSoilType.GetItem(7);
+            bog.SoilType = fen.SoilType = ManagersAfolu.MngSoilType.GetItem(SoilType.Organic);
             fen.ClimateRegion = ManagersAfolu.MngClimateRegion.GetItem(7);
             AddCustomLandType(new CustomLandTypeWetland(-1, bog)
                 { CustomWetlandType = CustomLandTypeWetland.WetlandType.Peatland, DefaultEFValueRichNutrient = 1.1, DefaultEFValuePoorNutrient = 0.2 });
@@ -477,7 +477,7 @@ namespace PRILANIX.Tests.Worksheets
             {
                 SharedItems.Instance.IpccCategory.FillLandTypeConversionData();
                 LandTypeCommonData data = CommonData(LandTypeId.Wetlands, "Raised bog");
-                data.SoilType = ManagersAfolu.MngSoilType.GetItem(7);
+                data.SoilType = ManagersAfolu.MngSoilType.GetItem(SoilType.Organic);
                 ICustomLandType bog = AddCustomLandType(new CustomLandTypeWetland(-1, data) { CustomWetlandType = CustomLandTypeWetland.WetlandType.Peatland });
                 TestDatabase.Insert("INSERT INTO afolu_area_entry (area, tyear, country_code, land_type_custom_id_initial, land_type_custom_id_final, " +
                     "land_type_id_initial, land_type_id_final) VALUES (100, 2020, ?, ?, ?, 4, 4)", SharedItems.Instance.Country.Code, bog.Id, bog.Id);
@@ -510,7 +510,7 @@ namespace PRILANIX.Tests.Worksheets
             // all on organic soil (soil type 7), which the code requires of land flooded into a reservoir.
             LandTypeCommonData[] data = { CommonData(LandTypeId.Grassland, "Pasture"), CommonData(LandTypeId.Grassland, "Shrubland"), CommonData(LandTypeId.Wetlands, "Reservoir") };
             foreach (LandTypeCommonData d in data)
-                d.SoilType = ManagersAfolu.MngSoilType.GetItem(7);
+                d.SoilType = ManagersAfolu.MngSoilType.GetItem(SoilType.Organic);
             AddCustomLandType(new CustomLandTypeGrassland(-1, data[0]) { BiomassStockWoody = 10.0 });
             AddCustomLandType(new CustomLandTypeGrassland(-1, data[1]) { BiomassStockWoody = 20.0 });
             AddCustomLandType(new CustomLandTypeWetland(-1, data[2])
@@ -543,10 +543,10 @@ namespace PRILANIX.Tests.Worksheets
             IWorksheet ws = OpenLandWorksheet("worksheet_3B5_1", "3.B.5.a");
             // Two settlements on organic soil (soil type 7) of different climate regions, each remaining itself.
             LandTypeCommonData town = CommonData(LandTypeId.Settlements, "Town on peat");
-            town.SoilType = ManagersAfolu.MngSoilType.GetItem(7);
+            town.SoilType = ManagersAfolu.MngSoilType.GetItem(SoilType.Organic);
             AddCustomLandType(new CustomLandTypeSettlement(-1, town) { AnnualEmissionFactor = 2.5 });
             LandTypeCommonData village = CommonData(LandTypeId.Settlements, "Village on peat");
-            village.SoilType = ManagersAfolu.MngSoilType.GetItem(7);
+            village.SoilType = ManagersAfolu.MngSoilType.GetItem(SoilType.Organic);
             village.ClimateRegion = ManagersAfolu.MngClimateRegion.GetItem(7);
             AddCustomLandType(new CustomLandTypeSettlement(-1, village) { AnnualEmissionFactor = 1.0 });
 
