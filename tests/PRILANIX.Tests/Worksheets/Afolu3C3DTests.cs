@@ -352,7 +352,7 @@ namespace PRILANIX.Tests.Worksheets
         private static void AddBurningRow(IpccDataTable table, LandType initial, ICustomLandType final, double area, double fuelMass)
         {
             DataRow row = table.NewRow();
-            row["LandTypeInit"] = (object)initial ?? final.LandTypeCommonData.LandType;
+            row["LandTypeInit"] = initial ?? final.LandTypeCommonData.LandType;
             row["LandTypeFinal"] = final.LandTypeCommonData.LandType;
             row["CustomLandType"] = final;
             row["area"] = area;
