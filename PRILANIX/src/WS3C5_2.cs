@@ -717,7 +717,7 @@ namespace PRILANIX
 
         public override void AddEmissions(System.Data.DataRow row, short year, IpccAggList ipccAggList)
         {
-            row["em_n2o"] = (double)(((double)row["em_n2o"]) + ComputeEmissions(year, ipccAggList.IpccCodeList, (short)GasId.NITROUS_OXIDE, ipccAggList.IpccCode96).ToGg().Value);
+            row["em_n2o"] = ((double)row["em_n2o"]) + ComputeEmissions(year, ipccAggList.IpccCodeList, (short)GasId.NITROUS_OXIDE, ipccAggList.IpccCode96).ToGg().Value;
         }
 
         public override void FillUncertaintyAnalysisDataTable(UncertaintyAnalysisDataTable uaDataTable, short yearBase, short yearT)

@@ -206,17 +206,17 @@ namespace PRILANIX {
         /// emission. The keys are read as strings, so a DBNull key cell would fail the cast.
         /// </summary>
         private void grid1B1_4_BeforeCellUpdate(object sender, BeforeCellUpdateEventArgs e) {
-            if ((string)e.Cell.Column.Key == "a_transformed") {
+            if (e.Cell.Column.Key == "a_transformed") {
                 if ((string)e.Cell.Row.Cells["a_nk"].Value == "IE" ||
                     (string)e.Cell.Row.Cells["a_nk"].Value == "NO") { e.Cancel = true; } // no activity data --> no change of value
             }
-            if ((string)e.Cell.Column.Key == "em_co2") {
+            if (e.Cell.Column.Key == "em_co2") {
                 if ((string)e.Cell.Row.Cells["nk_co2"].Value != "") { e.Cancel = true; } // notation key --> no change of value
             }
-            if ((string)e.Cell.Column.Key == "em_ch4") {
+            if (e.Cell.Column.Key == "em_ch4") {
                 if ((string)e.Cell.Row.Cells["nk_ch4"].Value != "") { e.Cancel = true; } // notation key --> no change of value
             }
-            if ((string)e.Cell.Column.Key == "em_n2o") { 
+            if (e.Cell.Column.Key == "em_n2o") { 
                 if ((string)e.Cell.Row.Cells["nk_n2o"].Value != "") { e.Cancel = true; } // notation key --> no change of value
             }
         }
@@ -491,7 +491,7 @@ namespace PRILANIX {
                     this.Grid.ActiveRow.Cells["nk_n2o"].Value = "";
                     this.Grid.ActiveRow.Cells["a_nk"].Value = dlg.SelectedNotationKey.NotationKeyAbbreviation;
                 } else
-                    if((string)dlg.SelectedNotationKey.NotationKeyAbbreviation == "C") {
+                    if(dlg.SelectedNotationKey.NotationKeyAbbreviation == "C") {
                         // C keeps all existing values and emission keys.
                         this.Grid.ActiveRow.Cells["a_nk"].Value = "C";
                     }

@@ -536,7 +536,7 @@ namespace PRILANIX
             // Nothing to validate when no cell is active or the edit is being abandoned.
             if (gridCem.ActiveCell == null || e.CancellingEditOperation) return;
 
-            if ((string)gridCem.ActiveCell.Column.Key == "export")
+            if (gridCem.ActiveCell.Column.Key == "export")
             {
                 double value = 0.0d;
                 // Text that does not parse as a number skips the export check here entirely.
@@ -901,7 +901,7 @@ namespace PRILANIX
         private void grid2A1_BeforeExitEditMode(object sender, BeforeExitEditModeEventArgs e)
         {
             if (e.CancellingEditOperation) return;
-            switch ((string)Grid.ActiveCell.Column.Key)
+            switch (Grid.ActiveCell.Column.Key)
             {
                 case "cement_type":
                     // Only the cement_type column is checked for duplicates when editing ends.

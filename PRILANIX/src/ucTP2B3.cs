@@ -374,7 +374,7 @@ namespace PRILANIX
         {
             // The casts require a_nk and e_nk to hold a string or null. Any other cell value makes
             // the cast throw.
-            UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, (DataRow)((DataRowView)e.Row.ListObject).Row,
+            UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, ((DataRowView)e.Row.ListObject).Row,
                     e.Row.Cells["a_nk"].Value as string,
                     e.Row.Cells["e_nk"].Value as string);
         }

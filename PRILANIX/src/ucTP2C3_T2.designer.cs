@@ -53,7 +53,7 @@ namespace PRILANIX
         public void OnUCActivate()
         {
             this.Initialization = true;
-            CalculationType defaultCT = (CalculationType)Managers.MngCalcType.getStoredCalculationType(Data4UC.CurrentInventory.InventoryId, Data4UC.SelectedIPCCCategory.IpccCode, "worksheet_2C3_t2");
+            CalculationType defaultCT = Managers.MngCalcType.getStoredCalculationType(Data4UC.CurrentInventory.InventoryId, Data4UC.SelectedIPCCCategory.IpccCode, "worksheet_2C3_t2");
             this.cbxCalcType.SelectedItem = defaultCT;
             this.raiseSelectedGasChanged(new GasArgs() { SelectedGas = SelectedGas });
             this.EmissionFactors.DataSource = null;

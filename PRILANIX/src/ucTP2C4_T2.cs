@@ -412,7 +412,7 @@ namespace PRILANIX
             }
             // The event is raised before the refill, so listeners see the new gas before the grid
             // is rebuilt.
-            raiseSelectedGasChanged((Gas)gas);
+            raiseSelectedGasChanged(gas);
 
             // legendShown starts true, matching the legend label visible in the designer. The grid
             // height changes only when this flag flips, so picking the same kind of gas again

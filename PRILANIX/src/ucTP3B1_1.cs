@@ -612,7 +612,7 @@ namespace PRILANIX
       get
       {
         // A new lookup on every read, always for gas id 1, so this panel has no gas choice.
-        return (Gas)Managers.MngGas.GetItem((short)1);
+        return Managers.MngGas.GetItem((short)1);
       }
     }
 

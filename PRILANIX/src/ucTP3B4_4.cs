@@ -368,12 +368,12 @@ namespace PRILANIX
             e.Layout.Bands[0].Columns["area_rich"].Tag = UltraUtilities.ColumnTag.actvt_data_ass;
             // The grid's MinValue of 0 and the negative check in grid_BeforeCellUpdate both keep
             // area_rich from going below zero.
-            e.Layout.Bands[0].Columns["area_rich"].MinValue = (int)0;
+            e.Layout.Bands[0].Columns["area_rich"].MinValue = 0;
 
             e.Layout.Bands[0].Columns["ef_value_rich"].RowLayoutColumnInfo.ParentGroup = e.Layout.Bands[0].Groups["grpEFRich3"];
             e.Layout.Bands[0].Columns["ef_value_rich"].CellAppearance.TextHAlign = Infragistics.Win.HAlign.Right;
             e.Layout.Bands[0].Columns["ef_value_rich"].Tag = UltraUtilities.ColumnTag.skip;
-            e.Layout.Bands[0].Columns["ef_value_rich"].MinValue = (int)0;
+            e.Layout.Bands[0].Columns["ef_value_rich"].MinValue = 0;
             // The emission factor is shown but cannot be edited in this grid.
             e.Layout.Bands[0].Columns["ef_value_rich"].CellActivation = Activation.NoEdit;
             e.Layout.Bands[0].Columns["ef_value_rich"].CellAppearance.BackColor = Color.LightGray;

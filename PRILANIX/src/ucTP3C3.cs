@@ -227,7 +227,7 @@ namespace PRILANIX
                 }
             else
                 {
-                ltID = (int)lt.Id;
+                ltID = lt.Id;
                 row["land_type_id"] = lt.Id;
                 row["land_type_name"] = lt.ToString();
                 }
@@ -240,7 +240,7 @@ namespace PRILANIX
                 }
             else
                 {
-                iCltID = (int)iClt.Id;
+                iCltID = iClt.Id;
                 row["custom_land_type_id"] = iClt.Id;
                 row["custom_land_type_name"] = iClt.LandTypeCommonData.CustomName;
                 }

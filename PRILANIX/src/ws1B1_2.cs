@@ -123,14 +123,14 @@ namespace PRILANIX
             dataColumn.AllowDBNull = false;
             ipccDataTable.Columns.Add(dataColumn);
             // Rows are told apart by gas, which is why the gas column is read-only and required.
-            this.RowIdentifier.Parameters.Add(new RowIdentifierParameter<Gas, short>(dataColumn.Table.TableName, "gas_id", (string)this.getText(247), "gas_id", true));
+            this.RowIdentifier.Parameters.Add(new RowIdentifierParameter<Gas, short>(dataColumn.Table.TableName, "gas_id", this.getText(247), "gas_id", true));
 
             // Data fields
             dataColumn = new DataColumn("a_methane_combusted", System.Type.GetType("System.Double"));
             dataColumn.Caption = "A\n\rVolume of Methane combusted\n\r(m3)";
             ipccDataTable.Columns.Add(dataColumn);
             // notation_key holds the notation key that goes with this parameter.
-            this.Parameters.Add(new TimeseriesParameter<Nullable<double>, int>(dataColumn, (string)this.A_MethanCombusted, ParameterType.ActivityData, "notation_key"));
+            this.Parameters.Add(new TimeseriesParameter<Nullable<double>, int>(dataColumn, this.A_MethanCombusted, ParameterType.ActivityData, "notation_key"));
             dataColumn = new DataColumn("b_conversion_factor", System.Type.GetType("System.Double"));
             dataColumn.Caption = "B\n\rConversion Factor\n\r(Gg CH4/m3)";
             ipccDataTable.Columns.Add(dataColumn);

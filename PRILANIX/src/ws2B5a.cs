@@ -187,7 +187,7 @@ namespace PRILANIX
             #region T1 Calculation State Handling
             // Add CalculationTypeState
             cmdText = "INSERT INTO worksheet_calculation_type (inventory_id, ipcc_code, worksheet, calculation_type_id) ";
-            cmdText += "SELECT " + (int)targetInventory.InventoryId + ", ipcc_code, worksheet, calculation_type_id ";
+            cmdText += "SELECT " + targetInventory.InventoryId + ", ipcc_code, worksheet, calculation_type_id ";
             cmdText += "FROM worksheet_calculation_type ";
             cmdText += "WHERE inventory_id = " + sourceInventory.InventoryId.ToString();
             cmdText += " AND ipcc_code = '2.B.5'";

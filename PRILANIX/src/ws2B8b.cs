@@ -416,10 +416,10 @@ namespace PRILANIX
                 sumEmission = null;
                 CmdExecutor.executeReader(cmd, delegate(IDataRecord rd)
                 {
-                    sumEmission += new Emission((short)gasId, rd);
+                    sumEmission += new Emission(gasId, rd);
                 });
 
-                return sumEmission ?? new Emission((short)gasId, 0.0, "Gg");
+                return sumEmission ?? new Emission(gasId, 0.0, "Gg");
             }
             catch (Exception ex)
             {

@@ -889,7 +889,7 @@ namespace PRILANIX
             short sf6 = 72;
 
             Emission emission = ComputeEmissions(
-                year, ipccAggList.IpccCodeList, (short)sf6);
+                year, ipccAggList.IpccCodeList, sf6);
 
             // Under Is96Mapping the amount is added in Gg of gas, and only when the row has an
             // em_sf6 column. Otherwise nothing is added.

@@ -225,7 +225,7 @@ namespace PRILANIX
 
             // Only ef_value is a time-series parameter, with e_nk as its notation key column.
             Parameters.Add(new TimeseriesParameter<double?, int>(
-                (DataColumn)dataColumn,
+                dataColumn,
                 LegendEmissionFactor,
                 ParameterType.EmissionFactor,
                 "e_nk")

@@ -166,7 +166,7 @@ namespace PRILANIX
 
                 CmdExecutor.executeReader(cmd, delegate(IDataRecord rd)
                 {
-                    ICustomLandType cltFinal = (ICustomLandType)ltFinal.GetCustomLandType((int)rd["clt_id_final"]);
+                    ICustomLandType cltFinal = ltFinal.GetCustomLandType((int)rd["clt_id_final"]);
 
                     if (cltFinal is CustomLandTypeGrassland)
                     {

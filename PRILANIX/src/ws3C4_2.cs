@@ -158,7 +158,7 @@ namespace PRILANIX
                     row["record_id"] = rd["record_id"];
                     row["LandTypeFinal"] = finalLandType;
                     row["CustomLandType"] = finalCustomLandType;
-                    row["area"] = getArea(ShrItems.Country.Code, (int)ShrItems.CurrentInventory.InventoryId, finalCustomLandType);
+                    row["area"] = getArea(ShrItems.Country.Code, ShrItems.CurrentInventory.InventoryId, finalCustomLandType);
                     row["ef_value"] = rd["ef_value"];
                     row["documentation"] = rd["documentation"];
                     row["a_nk"] = rd["a_nk"];
@@ -718,7 +718,7 @@ namespace PRILANIX
 
             foreach (KeyValuePair<int, short> kp in Inventory.GetExistingInventoryYears())
             {
-                if (!DataInitialized(countryCode, (int)kp.Key, ipccCode, clt))
+                if (!DataInitialized(countryCode, kp.Key, ipccCode, clt))
                 {
                     query = "INSERT INTO worksheet_3C4_2 (inventory_id, ipcc_code, gas_id, country_code, ";
                     query += "land_type_id_final, land_type_custom_id, ";
@@ -730,7 +730,7 @@ namespace PRILANIX
 
                     cmd.CommandText = query;
                     cmd.Parameters.Clear();
-                    AddParameter(cmd, "@inventory_id", (int)kp.Key);
+                    AddParameter(cmd, "@inventory_id", kp.Key);
                     AddParameter(cmd, "@ipcc_code", ipccCode);
                     AddParameter(cmd, "@country_code", countryCode);
                     AddParameter(cmd, "@land_type_id_final", clt.LandTypeCommonData.LandType.Id);
