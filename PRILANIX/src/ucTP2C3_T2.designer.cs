@@ -756,7 +756,7 @@ namespace PRILANIX
 
         public Gas SelectedGas
         {
-            get { return Data4UC.MngGas.GetItem("Formulae", "CF4") as Gas; }
+            get { return Data4UC.MngGas.GetItem("Formulae", "CF4"); }
         }
 
         #endregion
