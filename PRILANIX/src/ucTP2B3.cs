@@ -372,8 +372,6 @@ namespace PRILANIX
 
         private void grid_InitializeRow(object sender, Infragistics.Win.UltraWinGrid.InitializeRowEventArgs e)
         {
-            // The casts require a_nk and e_nk to hold a string or null. Any other cell value makes
-            // the cast throw.
             UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, ((DataRowView)e.Row.ListObject).Row,
                     e.Row.Cells["a_nk"].Value as string,
                     e.Row.Cells["e_nk"].Value as string);

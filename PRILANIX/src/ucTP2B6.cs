@@ -320,8 +320,7 @@ namespace PRILANIX {
 			dataRowView.Row.SetColumnError("produced", "");
 			dataRowView.Row.SetColumnError("ef_value", "");
 
-			// a_nk and e_nk must hold strings, with "" meaning no key; a DBNull value throws on
-			// these casts.
+			// a_nk and e_nk hold strings, with "" meaning no key.
 			string a_nk = e.Row.Cells["a_nk"].Value as string;
 			string e_nk = e.Row.Cells["e_nk"].Value as string;
 			// With no activity key or with C (confidential), both values still count, so an empty

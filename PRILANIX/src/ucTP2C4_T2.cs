@@ -350,8 +350,7 @@ namespace PRILANIX
 
         private void grid_InitializeRow(object sender, InitializeRowEventArgs e)
         {
-            // This assumes rows are bound through a DataView and that a_nk and e_nk hold strings.
-            // A DBNull value fails the cast.
+            // This assumes rows are bound through a DataView.
             UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, ((DataRowView)e.Row.ListObject).Row,
             e.Row.Cells["a_nk"].Value as string, e.Row.Cells["e_nk"].Value as string);
         }

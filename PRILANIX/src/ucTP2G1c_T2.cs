@@ -338,8 +338,7 @@ namespace PRILANIX
 
         private void grid_InitializeRow(object sender, Infragistics.Win.UltraWinGrid.InitializeRowEventArgs e)
         {
-            // The grid must be bound to DataRowView rows, and a_nk and e_nk must hold strings. A
-            // DBNull value fails the string cast.
+            // The grid must be bound to DataRowView rows.
             UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, ((System.Data.DataRowView)e.Row.ListObject).Row, e.Row.Cells["a_nk"].Value as String, e.Row.Cells["e_nk"].Value as String);
         }
 

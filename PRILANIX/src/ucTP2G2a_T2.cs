@@ -660,8 +660,6 @@ namespace PRILANIX
                                        InitializeRowEventArgs e)
         {
             // The grid must be bound to a DataView-backed source for the DataRowView cast to work.
-            // a_nk and e_nk must hold strings, because a direct string cast does not accept
-            // DBNull.
             UltraUtilities.SetNKAndErrorToRow(e.Row.Cells,
                                               ((DataRowView)e.Row.ListObject).Row,
                                               e.Row.Cells["a_nk"].Value as String,

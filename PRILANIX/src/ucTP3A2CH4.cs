@@ -635,8 +635,7 @@ namespace PRILANIX
             #region DataRow not available
 
             // The row's ListObject is cast to DataRowView, so the grid must be bound to a
-            // DataTable or DataView. q_nk and e_nk are cast directly to String, so those cells
-            // must hold a string or null; a DBNull value would make the cast throw.
+            // DataTable or DataView.
             DataRowView drv = (DataRowView)e.Row.ListObject;
 
             UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, drv.Row, e.Row.Cells["q_nk"].Value as String, e.Row.Cells["e_nk"].Value as String);

@@ -673,8 +673,6 @@ namespace PRILANIX {
             // cast throw.
             DataRowView drView = (DataRowView)e.Row.ListObject;
 
-            // The direct casts require q_nk and e_nk to hold a string or null; any other cell
-            // value, DBNull included, makes the cast throw.
             UltraUtilities.SetNKAndErrorToRow(e.Row.Cells, drView.Row, e.Row.Cells["q_nk"].Value as string, e.Row.Cells["e_nk"].Value as string);
         }
         /// <summary>
