@@ -368,7 +368,7 @@ namespace PRILANIX {
         /// compared than the parent length.
         /// </summary>
         private bool isChild(string ipccParentCode, string ipccChildCode) {
-            return string.Compare(ipccParentCode, (int)0, ipccChildCode, (int)0, ipccParentCode.Length, true) == 0;
+            return string.Compare(ipccParentCode, 0, ipccChildCode, 0, ipccParentCode.Length, true) == 0;
         }
     }
 }

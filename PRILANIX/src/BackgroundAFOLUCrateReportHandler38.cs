@@ -321,7 +321,7 @@ namespace PRILANIX {
         /// child code shorter than the parent never matches.
         /// </summary>
         private bool isChild(string ipccParentCode, string ipccChildCode) {
-            return string.Compare(ipccParentCode, (int)0, ipccChildCode, (int)0, ipccParentCode.Length, true) == 0;
+            return string.Compare(ipccParentCode, 0, ipccChildCode, 0, ipccParentCode.Length, true) == 0;
         }
     }
 }

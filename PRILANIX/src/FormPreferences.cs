@@ -169,7 +169,7 @@ namespace PRILANIX
                 foreach (FileInfo FI in Files)
                 {
                     fileName = Path.GetFileNameWithoutExtension(FI.FullName);
-                    comGridPreset.Items.Add((object)fileName);
+                    comGridPreset.Items.Add(fileName);
                     if (Properties.Settings.Default.GridLookPreset == fileName)
                     {
                         selectedIndex = comGridPreset.Items.Count - 1;

@@ -269,13 +269,13 @@ namespace PRILANIX
 
                     // The superuser flag decides the group. Moving the node keeps its key and
                     // keeps the tree in step with the saved flag.
-                    if (this.selectedUser.Superuser && ((string)this.treeUsers.ActiveNode.Parent.Key == "users"))
+                    if (this.selectedUser.Superuser && (this.treeUsers.ActiveNode.Parent.Key == "users"))
                     {
                         // As Superuser, Node must be moved to different parent
                         this.treeUsers.ActiveNode.Reposition(this.treeUsers.Nodes["superusers"].Nodes);
                     }
 
-                    if (!this.selectedUser.Superuser && ((string)this.treeUsers.ActiveNode.Parent.Key == "superusers"))
+                    if (!this.selectedUser.Superuser && (this.treeUsers.ActiveNode.Parent.Key == "superusers"))
                     {
                         // As normal user, Node must be moved to different parent
                         this.treeUsers.ActiveNode.Reposition(this.treeUsers.Nodes["users"].Nodes);
