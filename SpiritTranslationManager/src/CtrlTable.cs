@@ -39,9 +39,9 @@ namespace Spirit.TranslationManager
         public void addRow(int ID, string ctrlIdentifier, int IDNeutralText)
         {
             DataRow newRow = this.NewRow();
-            newRow[(string)"ID"] = ID;
-            newRow[(string)"IDNeutralText"] = IDNeutralText;
-            newRow[(string)"CtrlIdentifier"] = ctrlIdentifier;
+            newRow["ID"] = ID;
+            newRow["IDNeutralText"] = IDNeutralText;
+            newRow["CtrlIdentifier"] = ctrlIdentifier;
 
             this.Rows.Add(newRow);
         }
@@ -58,11 +58,11 @@ namespace Spirit.TranslationManager
             if (data.Length < 3)
                 throw new ArgumentOutOfRangeException("Input data params must have 3 items");
 
-            newRow[(string)"ID"] = Convert.ToInt32(data[0]);
+            newRow["ID"] = Convert.ToInt32(data[0]);
             // DBNull becomes an empty string because the column refuses DBNull; any other
             // non-string value fails the cast.
-            newRow[(string)"CtrlIdentifier"] = (DBNull.Value.Equals(data[1])) ? string.Empty : (string)data[1];
-            newRow[(string)"IDNeutralText"] = Convert.ToInt32(data[2]);
+            newRow["CtrlIdentifier"] = (DBNull.Value.Equals(data[1])) ? string.Empty : (string)data[1];
+            newRow["IDNeutralText"] = Convert.ToInt32(data[2]);
 
             return newRow;
         }

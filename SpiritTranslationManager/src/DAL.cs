@@ -735,7 +735,7 @@ namespace Spirit.TranslationManager
     {
       // Reference comparison: a different Language instance for the same language reloads the
       // texts.
-      if ((object) lng == (object) this.UsedLanguage)
+      if (lng == this.UsedLanguage)
         return;
       this.UsedLanguage = lng;
       this.fillDictTexts(lng);

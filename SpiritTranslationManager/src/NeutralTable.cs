@@ -61,11 +61,11 @@ namespace Spirit.TranslationManager
 
             // Convert.ToInt32 turns DBNull into 0, so a missing ID becomes 0 instead of DBNull
             // even though the column allows it.
-            newRow[(string)"ID"] = Convert.ToInt32(data[0]);
-            newRow[(string)"NeutralText"] = (DBNull.Value.Equals(data[1])) ? string.Empty : (string)data[1];
+            newRow["ID"] = Convert.ToInt32(data[0]);
+            newRow["NeutralText"] = (DBNull.Value.Equals(data[1])) ? string.Empty : (string)data[1];
             // A DBNull remark is stored as an empty string, so rows read this way never carry
             // DBNull text.
-            newRow[(string)"Remark"] = (DBNull.Value.Equals(data[2])) ? string.Empty : (string)data[2];
+            newRow["Remark"] = (DBNull.Value.Equals(data[2])) ? string.Empty : (string)data[2];
 
             return newRow;
         }
@@ -73,9 +73,9 @@ namespace Spirit.TranslationManager
         public void addRow(int ID, string neutralText, string remark)
         {
             DataRow newRow = this.NewRow();
-            newRow[(string)"ID"] = ID;
-            newRow[(string)"NeutralText"] = neutralText;
-            newRow[(string)"Remark"] = remark;
+            newRow["ID"] = ID;
+            newRow["NeutralText"] = neutralText;
+            newRow["Remark"] = remark;
 
             this.Rows.Add(newRow);
         }

@@ -63,13 +63,13 @@ namespace Spirit.TranslationManager
         public void addRow(int ID, int IDLang, string neutralText, string remarkNT, int IDNeutralText, string translatedText, string remarkTT)
         {
             DataRow newRow = this.NewRow();
-            newRow[(string)"ID"] = ID;
-            newRow[(string)"IDLang"] = IDLang;
-            newRow[(string)"IDNeutralText"] = IDNeutralText;
-            newRow[(string)"NeutralText"] = neutralText;
-            newRow[(string)"RemarkNT"] = remarkNT;
-            newRow[(string)"TranslatedText"] = translatedText;
-            newRow[(string)"RemarkTT"] = remarkTT;
+            newRow["ID"] = ID;
+            newRow["IDLang"] = IDLang;
+            newRow["IDNeutralText"] = IDNeutralText;
+            newRow["NeutralText"] = neutralText;
+            newRow["RemarkNT"] = remarkNT;
+            newRow["TranslatedText"] = translatedText;
+            newRow["RemarkTT"] = remarkTT;
 
             this.Rows.Add(newRow);
         }
