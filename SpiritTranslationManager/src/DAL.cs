@@ -370,12 +370,12 @@ namespace Spirit.TranslationManager
         // the INSERT without any other insert in between, or it returns the wrong id.
         string cmdText2 = "Select @@Identity";
         oleDbCommand.CommandText = cmdText2;
-        int num = (int) oleDbCommand.ExecuteScalar();
-        lng.IDLang = num;
+        int newLangId = (int) oleDbCommand.ExecuteScalar();
+        lng.IDLang = newLangId;
         // Creates one empty Translated_Text row per existing neutral text, so that every text
         // appears in the new language's TranslationTable. These steps run without a transaction,
         // so a failure here leaves the language without rows.
-        string cmdText3 = string.Format("INSERT INTO Translated_Text (ID_Neutral_Text, ID_Lang)\r\n                                                   SELECT nt.ID, {0}\r\n                                                   FROM Neutral_Text nt", num);
+        string cmdText3 = string.Format("INSERT INTO Translated_Text (ID_Neutral_Text, ID_Lang)\r\n                                                   SELECT nt.ID, {0}\r\n                                                   FROM Neutral_Text nt", newLangId);
         oleDbCommand.CommandText = cmdText3;
         oleDbCommand.ExecuteNonQuery();
       }
@@ -448,13 +448,13 @@ namespace Spirit.TranslationManager
           throw new TranslationException(string.Format("Error during adding new neutral text: ({0})", neutralText));
         string cmdText2 = "Select @@Identity";
         oleDbCommand.CommandText = cmdText2;
-        int num = (int) oleDbCommand.ExecuteScalar();
+        int newTextId = (int) oleDbCommand.ExecuteScalar();
         // Adds an empty translation for every non-neutral language, the counterpart of the step in
         // AddNewLanguage.
-        string cmdText3 = string.Format("INSERT INTO Translated_Text (ID_Neutral_Text, ID_Lang)\r\n                                                   SELECT {0}, ln.ID\r\n                                                   FROM Lang ln\r\n                                                   WHERE Neutral = False", num);
+        string cmdText3 = string.Format("INSERT INTO Translated_Text (ID_Neutral_Text, ID_Lang)\r\n                                                   SELECT {0}, ln.ID\r\n                                                   FROM Lang ln\r\n                                                   WHERE Neutral = False", newTextId);
         oleDbCommand.CommandText = cmdText3;
         oleDbCommand.ExecuteNonQuery();
-        return num;
+        return newTextId;
       }
       finally
       {
@@ -504,7 +504,7 @@ namespace Spirit.TranslationManager
     /// <param name="ct"></param>
     public void UpdateNeutralAndControlTable(NeutralTable nt, CtrlTable ct)
     {
-      bool flag = false;
+      bool neutralTextChanged = false;
       foreach (DataRow row in nt.Rows)
       {
         int ntIDNew;
@@ -519,7 +519,7 @@ namespace Spirit.TranslationManager
               this.updateAssociatedControls((int) row["ID"], ntIDNew, ct, row.RowState);
               row["ID"] = ntIDNew;
               row.AcceptChanges();
-              flag = true;
+              neutralTextChanged = true;
             }
             break;
           case DataRowState.Deleted:
@@ -527,7 +527,7 @@ namespace Spirit.TranslationManager
             // at a missing text.
             this.updateAssociatedControls((int) row["ID", DataRowVersion.Original], (int) row["ID", DataRowVersion.Original], ct, row.RowState);
             this.deleteNeutralText((int) row["ID", DataRowVersion.Original]);
-            flag = true;
+            neutralTextChanged = true;
             break;
           case DataRowState.Modified:
             if (this.updateNeutralText((int) row["ID"], (string) row["NeutralText"], row["Remark"] is DBNull ? string.Empty : (string) row["Remark"]) == 1)
@@ -537,7 +537,7 @@ namespace Spirit.TranslationManager
             // Controls linked to edited or unchanged texts may still have their own pending
             // changes, so they are saved here too.
             this.updateAssociatedControls((int) row["ID"], (int) row["ID"], ct, row.RowState);
-            flag = true;
+            neutralTextChanged = true;
             break;
           case DataRowState.Unchanged:
             this.updateAssociatedControls((int) row["ID"], (int) row["ID"], ct, row.RowState);
@@ -547,7 +547,7 @@ namespace Spirit.TranslationManager
       }
       // The change event fires only when a neutral text was added, deleted or modified.
       // Control-only edits do not raise it.
-      if (!flag)
+      if (!neutralTextChanged)
         return;
       this.raiseDALChange(new DALChangeArgs(ChangeType.update, "NeutralTable"));
     }
