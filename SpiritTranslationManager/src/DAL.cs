@@ -368,15 +368,13 @@ namespace Spirit.TranslationManager
           throw new TranslationException(string.Format("Error during adding new language: ({0} ({1}))", lng.Name, lng.Abbreviation));
         // @@Identity is read on the same open connection right after the insert. It must follow
         // the INSERT without any other insert in between, or it returns the wrong id.
-        string cmdText2 = "Select @@Identity";
-        oleDbCommand.CommandText = cmdText2;
+        oleDbCommand.CommandText = "Select @@Identity";
         int newLangId = (int) oleDbCommand.ExecuteScalar();
         lng.IDLang = newLangId;
         // Creates one empty Translated_Text row per existing neutral text, so that every text
         // appears in the new language's TranslationTable. These steps run without a transaction,
         // so a failure here leaves the language without rows.
-        string cmdText3 = string.Format("INSERT INTO Translated_Text (ID_Neutral_Text, ID_Lang)\r\n                                                   SELECT nt.ID, {0}\r\n                                                   FROM Neutral_Text nt", newLangId);
-        oleDbCommand.CommandText = cmdText3;
+        oleDbCommand.CommandText = string.Format("INSERT INTO Translated_Text (ID_Neutral_Text, ID_Lang)\r\n                                                   SELECT nt.ID, {0}\r\n                                                   FROM Neutral_Text nt", newLangId);
         oleDbCommand.ExecuteNonQuery();
       }
       finally
@@ -446,13 +444,11 @@ namespace Spirit.TranslationManager
         OleDbCommand oleDbCommand = new OleDbCommand(cmdText1, this.Connection);
         if (oleDbCommand.ExecuteNonQuery() != 1)
           throw new TranslationException(string.Format("Error during adding new neutral text: ({0})", neutralText));
-        string cmdText2 = "Select @@Identity";
-        oleDbCommand.CommandText = cmdText2;
+        oleDbCommand.CommandText = "Select @@Identity";
         int newTextId = (int) oleDbCommand.ExecuteScalar();
         // Adds an empty translation for every non-neutral language, the counterpart of the step in
         // AddNewLanguage.
-        string cmdText3 = string.Format("INSERT INTO Translated_Text (ID_Neutral_Text, ID_Lang)\r\n                                                   SELECT {0}, ln.ID\r\n                                                   FROM Lang ln\r\n                                                   WHERE Neutral = False", newTextId);
-        oleDbCommand.CommandText = cmdText3;
+        oleDbCommand.CommandText = string.Format("INSERT INTO Translated_Text (ID_Neutral_Text, ID_Lang)\r\n                                                   SELECT {0}, ln.ID\r\n                                                   FROM Lang ln\r\n                                                   WHERE Neutral = False", newTextId);
         oleDbCommand.ExecuteNonQuery();
         return newTextId;
       }
@@ -564,8 +560,7 @@ namespace Spirit.TranslationManager
         this.Connection.Open();
         OleDbCommand oleDbCommand = new OleDbCommand(cmdText, this.Connection);
         oleDbCommand.ExecuteNonQuery();
-        string cmdText1 = "Select @@Identity";
-        oleDbCommand.CommandText = cmdText1;
+        oleDbCommand.CommandText = "Select @@Identity";
         return (int) oleDbCommand.ExecuteScalar();
       }
       finally
