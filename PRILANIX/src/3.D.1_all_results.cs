@@ -287,7 +287,7 @@ namespace PRILANIX {
         /// 1 to 4 gives zero Gg.
         /// </summary>
         public override Emission ComputeEmissions(short inventoryYear, ArrayList ipccCodeList, short gasId) {
-            if (gasId != 1) {
+            if (gasId != GasId.CO2) {
                 return new Emission(gasId, 0, "Gg");
             }
 

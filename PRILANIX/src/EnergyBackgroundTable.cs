@@ -801,7 +801,7 @@ namespace PRILANIX
                         if (cat.IsFinal)
                         {
                             List<Gas> gases = new List<Gas>(Managers.MngGas.GetItems("IpccCodeWS", new IpccWsIndex(cat.IpccCode, ws_name)));
-                            if (!gases.Contains(Managers.MngGas.GetItem((short)3)))
+                            if (!gases.Contains(Managers.MngGas.GetItem(GasId.N2O)))
                                 row["em_n2o"] = DBNull.Value;
                         }
                     }

@@ -300,7 +300,7 @@ namespace PRILANIX
                                 // code and worksheet, the N2O cell is disabled. The check of ar
                                 // keeps it from being added twice at first, but ar is the same
                                 // list, so later worksheets can add it again.
-                                if ((!gasToMap.Contains(MngGas.GetItem((short)3))) && !ar.Contains("em_n2o"))
+                                if ((!gasToMap.Contains(MngGas.GetItem(GasId.N2O))) && !ar.Contains("em_n2o"))
                                 {
                                     ((ArrayList)workRow["disabled_cells"]).Add("em_n2o");
                                 }

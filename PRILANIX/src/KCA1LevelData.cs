@@ -221,7 +221,7 @@ namespace PRILANIX
                                             // convert it to the corresponding Joint gas;
                                             // for example, current gas is CF4, replace it by PFCs,
                                             // current gas is C2F6, replace it by PFCs, ...
-                                            bool flagJointGases = jointGases.Contains(ipcc.IpccCode) && gas.Id != 1 && gas.Id != 2 && gas.Id != 3;
+                                            bool flagJointGases = jointGases.Contains(ipcc.IpccCode) && gas.Id != GasId.CO2 && gas.Id != GasId.CH4 && gas.Id != GasId.N2O;
                                             if (flagJointGases)
                                             {
                                                 // handling of specific conversions, i.e. 2.F.x

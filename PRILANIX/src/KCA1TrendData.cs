@@ -235,7 +235,7 @@ namespace PRILANIX
 										// Carbon dioxide, methane and nitrous oxide (ids 1 to 3)
 										// keep their own rows; other gases in joint categories are
 										// merged into one combined gas key per category.
-										if (jointGases.Contains(ipcc.IpccCode) && gas.Id != 1 && gas.Id != 2 && gas.Id != 3)
+										if (jointGases.Contains(ipcc.IpccCode) && gas.Id != GasId.CO2 && gas.Id != GasId.CH4 && gas.Id != GasId.N2O)
 										{
 											switch (ipcc.IpccCode)
 											{

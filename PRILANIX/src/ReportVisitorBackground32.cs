@@ -127,7 +127,7 @@ namespace PRILANIX
                         {
                             foreach (Emission em in bbdValue.Emissions)
                             {
-                                if (em.Gas.Id == 2 || em.Gas.Id == 71)//CH4 or CO
+                                if (em.Gas.Id == GasId.CH4 || em.Gas.Id == GasId.CO)//CH4 or CO
                                 {
                                     double carbonRatio = 0;
                                     switch (em.Gas.Id)

@@ -666,8 +666,8 @@ namespace PRILANIX
 		{
 			get 
 			{
-                // The short cast picks the overload that looks up by id.
-                return Managers.MngGas.GetItem((short)1);
+                // The short id picks the overload that looks up by id.
+                return Managers.MngGas.GetItem(GasId.CO2);
 			}
 		}
 
