@@ -630,7 +630,7 @@ namespace PRILANIX
 
 				// Group 3 gases are captioned by name, all others by formula; the column name is
 				// the gas id as text, which every other method uses to look up the column.
-				action.Invoke(ColumnType.gas, gas.Id.ToString(), (gas.GroupId == 3) ? gas.Name : gas.Formulae);
+				action.Invoke(ColumnType.gas, gas.Id.ToString(), (gas.GroupId == GasGroupId.HFC) ? gas.Name : gas.Formulae);
 			}, new object[] { (short)1 }, new object[] { (short)2 }, new object[] { (short)3 }, new object[] { (short)4 }, new object[] { (short)5 }, new object[] { (short)6 }, new object[] { (short)8 }, new object[] { (short)9 }, new object[] { (short)10 }, new object[] { (short)7 });
 		}
 	}

@@ -706,7 +706,7 @@ namespace PRILANIX
                 // Group 3 gases are captioned by name and all others by formula. The column name
                 // is the gas Id as text, which fillConversionValueFactors later parses back with
                 // Convert.ToInt16.
-                action(ColumnType.gas, p.Id.ToString(), p.GroupId == 3 ? p.Name : p.Formulae);
+                action(ColumnType.gas, p.Id.ToString(), p.GroupId == GasGroupId.HFC ? p.Name : p.Formulae);
             },
             new object[] { (short)1 }, new object[] { (short)2 }, new object[] { (short)3 }, new object[] { (short)4 },
             new object[] { (short)5 }, new object[] { (short)6 }, new object[] { (short)8 }, new object[] { (short)9 },

@@ -693,7 +693,7 @@ namespace PRILANIX
                 if (!shrItems.GwpType.HasGwpValue(gas.Id)) return;
 
                 // Group 3 gases are captioned by Name, every other group by Formulae.
-                action(ColumnType.gas, gas.Id.ToString(), gas.GroupId == 3 ? gas.Name : gas.Formulae);
+                action(ColumnType.gas, gas.Id.ToString(), gas.GroupId == GasGroupId.HFC ? gas.Name : gas.Formulae);
             }, new object[] { (short)2 }, new object[] { (short)3 }, new object[] { (short)4 }, new object[] { (short)5 }, new object[] { (short)6 }, new object[] { (short)8 }, new object[] { (short)9 }, new object[] { (short)10 }, new object[] { (short)7 });
 
             // The closing total fires only when changeGroup has stopped following groupId, which

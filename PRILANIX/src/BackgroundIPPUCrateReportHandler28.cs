@@ -694,7 +694,7 @@ namespace PRILANIX
                     // The column name is the gas id as a string. fillConversionValueFactors parses
                     // it back with Convert.ToInt16, so the name must stay numeric. Gases of group
                     // 3 are captioned by name, all others by formula.
-                    action(ColumnType.gas, gas.Id.ToString(), gas.GroupId == 3 ? gas.Name : gas.Formulae);
+                    action(ColumnType.gas, gas.Id.ToString(), gas.GroupId == GasGroupId.HFC ? gas.Name : gas.Formulae);
                 },
                 new object[] { (short)1 },
                 new object[] { (short)2 },

@@ -160,7 +160,7 @@ namespace PRILANIX
                         {
                             // Only gas groups with Id 3 and 5 get a node. Every other group is
                             // skipped, so its gases can never be selected or exported.
-                            if (gasGroup.Id != 3 && gasGroup.Id != 5)
+                            if (gasGroup.Id != GasGroupId.HFC && gasGroup.Id != GasGroupId.PFC)
                             {
                                 return;
                             }

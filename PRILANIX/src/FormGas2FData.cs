@@ -99,7 +99,7 @@ namespace PRILANIX
         {
             comGas.Items.Clear();
             Managers.MngGas.LoopAndExecute("GroupId", gas =>
-                    comGas.Items.Add(gas), new object[][]{ new object[]{(short)3}, new object[]{(short)5} });
+                    comGas.Items.Add(gas), new object[][]{ new object[]{GasGroupId.HFC}, new object[]{GasGroupId.PFC} });
             
             if (SelectedGas!=null)
             {
