@@ -16,7 +16,7 @@ namespace PRILANIX
 
         public object ConvertFromUltraCalcValue(UltraCalcValue calcValue, object context)
         {
-            UltraCalcValue val = (UltraCalcValue)calcValue;
+            UltraCalcValue val = calcValue;
             // Formula errors come back as the "#E" text marker rather than a number, so cells must
             // accept a string as well as a decimal.
             if (val.IsError)

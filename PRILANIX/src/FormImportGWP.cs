@@ -252,7 +252,7 @@ namespace PRILANIX
         {
             // Checking or unchecking a node gives all its descendants the same state. Parent nodes
             // are not updated.
-            CheckNode(e.TreeNode, (CheckState)e.TreeNode.CheckedState);
+            CheckNode(e.TreeNode, e.TreeNode.CheckedState);
         }
         private void CheckNode(UltraTreeNode node, CheckState checkState)
         {

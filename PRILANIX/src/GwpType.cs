@@ -154,7 +154,7 @@ namespace PRILANIX
                 // its value is null.
                 if (g.GasId == gas_id)
                 {
-                    return (bool)(g.Value != null);
+                    return g.Value != null;
                 }
             }
             return false;

@@ -481,7 +481,7 @@ namespace PRILANIX
                 nImported++;
                 // Rows whose fuel name matches no fuel, or whose fuel has no row in this
                 // inventory, are skipped without notice.
-                Fuel fuel = Managers.MngFuel.GetItem("FuelName", sheet.Rows[rowIndex].Cells[0].Value) as Fuel;
+                Fuel fuel = Managers.MngFuel.GetItem("FuelName", sheet.Rows[rowIndex].Cells[0].Value);
                 if (fuel != null)
                 {
                     DataRow dr = this.findDataRowByFuel(fuel);

@@ -146,7 +146,7 @@ namespace PRILANIX
                 {
                     // The same category objects come back from the manager, so setting MemoItem
                     // here changes the shared instance that IsMemoItem reads below.
-                    cat = (IpccCategory)Managers.MngIpccCategory.GetItem((string)dtreader["ipcc_code"]);
+                    cat = Managers.MngIpccCategory.GetItem((string)dtreader["ipcc_code"]);
                     cat.MemoItem = (string)dtreader["memo_item"];
 
                     // Bunkers is added once, just before the first memo category. The query's
