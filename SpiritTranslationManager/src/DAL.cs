@@ -362,8 +362,8 @@ namespace Spirit.TranslationManager
         this.Connection.Open();
         // Apostrophes are replaced, not escaped, so a name like O'Neil is stored as O`Neil. The
         // bool is formatted as True/False, which the SQL must accept as a literal.
-        string cmdText1 = string.Format("INSERT INTO Lang (Abbreviation, Lang, Neutral)\r\n                                                    VALUES ('{0}', '{1}', {2})", this.replaceQuotationMark(lng.Abbreviation), this.replaceQuotationMark(lng.Name), lng.Neutral);
-        OleDbCommand oleDbCommand = new OleDbCommand(cmdText1, this.Connection);
+        string cmdText = string.Format("INSERT INTO Lang (Abbreviation, Lang, Neutral)\r\n                                                    VALUES ('{0}', '{1}', {2})", this.replaceQuotationMark(lng.Abbreviation), this.replaceQuotationMark(lng.Name), lng.Neutral);
+        OleDbCommand oleDbCommand = new OleDbCommand(cmdText, this.Connection);
         if (oleDbCommand.ExecuteNonQuery() != 1)
           throw new TranslationException(string.Format("Error during adding new language: ({0} ({1}))", lng.Name, lng.Abbreviation));
         // @@Identity is read on the same open connection right after the insert. It must follow
@@ -440,8 +440,8 @@ namespace Spirit.TranslationManager
       try
       {
         this.Connection.Open();
-        string cmdText1 = string.Format("INSERT INTO Neutral_Text (Neutral_Text, Remark)\r\n                                                    VALUES ('{0}', '{1}')", this.replaceQuotationMark(neutralText), this.replaceQuotationMark(remark));
-        OleDbCommand oleDbCommand = new OleDbCommand(cmdText1, this.Connection);
+        string cmdText = string.Format("INSERT INTO Neutral_Text (Neutral_Text, Remark)\r\n                                                    VALUES ('{0}', '{1}')", this.replaceQuotationMark(neutralText), this.replaceQuotationMark(remark));
+        OleDbCommand oleDbCommand = new OleDbCommand(cmdText, this.Connection);
         if (oleDbCommand.ExecuteNonQuery() != 1)
           throw new TranslationException(string.Format("Error during adding new neutral text: ({0})", neutralText));
         oleDbCommand.CommandText = "Select @@Identity";
