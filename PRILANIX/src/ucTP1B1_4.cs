@@ -345,24 +345,24 @@ namespace PRILANIX {
                     e.Row.Cells["a_transformed"].Appearance.Image = Resources.c;
                     e.Row.Cells["a_transformed"].ToolTipText = this.Confidential;
                 }
-                if ((object)e.Row.Cells["a_transformed"].Value == DBNull.Value) { rv.Row.SetColumnError("a_transformed", this.MissingValue); }
+                if (e.Row.Cells["a_transformed"].Value == DBNull.Value) { rv.Row.SetColumnError("a_transformed", this.MissingValue); }
                 // NE shows an icon instead of the missing-value error. Only an empty emission with
                 // no key is flagged.
                 if ((string)e.Row.Cells["nk_co2"].Value == "NE") {
                     e.Row.Cells["em_co2"].Appearance.Image = Resources.ne;
                     e.Row.Cells["em_co2"].ToolTipText = this.NotEstimated;
                 } else 
-                    if ((object)e.Row.Cells["em_co2"].Value == DBNull.Value) { rv.Row.SetColumnError("em_co2", this.MissingValue); } 
+                    if (e.Row.Cells["em_co2"].Value == DBNull.Value) { rv.Row.SetColumnError("em_co2", this.MissingValue); } 
                 if ((string)e.Row.Cells["nk_ch4"].Value == "NE") {
                     e.Row.Cells["em_ch4"].Appearance.Image = Resources.ne;
                     e.Row.Cells["em_ch4"].ToolTipText = this.NotEstimated;
                 } else
-                    if ((object)e.Row.Cells["em_ch4"].Value == DBNull.Value) { rv.Row.SetColumnError("em_ch4", this.MissingValue); }
+                    if (e.Row.Cells["em_ch4"].Value == DBNull.Value) { rv.Row.SetColumnError("em_ch4", this.MissingValue); }
                 if ((string)e.Row.Cells["nk_n2o"].Value == "NE") {
                     e.Row.Cells["em_n2o"].Appearance.Image = Resources.ne;
                     e.Row.Cells["em_n2o"].ToolTipText = this.NotEstimated;
                 } else 
-                    if ((object)e.Row.Cells["em_n2o"].Value == DBNull.Value) { rv.Row.SetColumnError("em_n2o", this.MissingValue); }
+                    if (e.Row.Cells["em_n2o"].Value == DBNull.Value) { rv.Row.SetColumnError("em_n2o", this.MissingValue); }
             } else {
                 // Any other activity key, such as IE or NO, means there is nothing to report. The
                 // emissions are disabled and no missing value is flagged.

@@ -387,7 +387,7 @@ namespace PRILANIX
             foreach (UltraGridRow row_iter in this.Grid.Rows)
             {
                 drv = (DataRowView)row_iter.ListObject;
-                if (((object)row_iter.Cells["vegetation"].Value).ToString() == "Subtotal")
+                if (row_iter.Cells["vegetation"].Value.ToString() == "Subtotal")
                 {
                     drv.Row["carbon_change"] = subtotal;
                     subtotal = 0;
