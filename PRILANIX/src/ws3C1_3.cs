@@ -324,10 +324,14 @@ namespace PRILANIX
             query       += "                                    FROM ((worksheet_3C1_3 w INNER JOIN ipcc_worksheet_ass ipcc_ws_ass ON ipcc_ws_ass.ipcc_code = w.ipcc_code)\r\n";
             query       += "\t                                      INNER JOIN inventory i ON w.inventory_id = i.inventory_id)\r\n";
             query       += "                                    WHERE i.year = " + inventoryYear + " \r\n";
+            query       += "                                      AND w.ipcc_code = ? \r\n";
             query       += "                                      AND w.country_code = '" + ShrItems.Country.Code + "' \r\n";
             query       += "                                      AND ipcc_ws_ass.worksheet = '" + WorksheetName + "'\r\n";
             query       += "                                    GROUP BY NULL, w.a_nk, ipcc_ws_ass.activity_unit_id";
             cmd.CommandText = query;
+            DbParameter parameter = cmd.CreateParameter();
+            parameter.Value = ipccCode;
+            cmd.Parameters.Add(parameter);
 
             CmdExecutor.executeReader(cmd, delegate(IDataRecord data)
                                                 {

@@ -33,6 +33,18 @@ namespace PRILANIX.Tests.Worksheets
             // (2000 + 1000) kg dm * 4 g/kg = 12000 g CH4 = 1.2e-5 Gg
             Emission emission = ws.ComputeEmissions(2020, new ArrayList { "3.C.1.a" }, GasId.CH4);
             Assert.Equal(1.2e-5, emission.ToGg().Value, 12);
+
+            // A row of 3.C.1.b counts only in that category's activity, as the reports ask for it
+            SharedItems.Instance.IpccCategory = Managers.MngIpccCategory.GetItem("3.C.1.b");
+            table = TestDatabase.Reload(ws, "worksheet_3C1_3");
+            row = table.NewRow();
+            row["description"] = "Straw";
+            row["amount"] = 500.0;
+            row["ef_value"] = 4.0;
+            table.Rows.Add(row);
+            ws.SaveIpccDataTable(table);
+            Assert.Equal(3000.0, Utilities.AggregateActivityList(ws.GetActivityList(2020, "3.C.1.a")).Value, 9);
+            Assert.Equal(500.0, Utilities.AggregateActivityList(ws.GetActivityList(2020, "3.C.1.b")).Value, 9);
         }
 
         [Fact]
