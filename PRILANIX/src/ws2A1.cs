@@ -429,10 +429,6 @@ namespace PRILANIX
 		/// <param name="ipccDataTable">The IpccDataTable object which contains the activity data to save in the database</param>
         public override void SaveIpccDataTable(IpccDataTable ipccDataTable)
 		{
-			// Worksheet rows are saved first; only cement rows in the Modified state are written
-			// afterwards.
-			base.SaveIpccDataTable(ipccDataTable);
-			
             DbCommand cmd = CmdFactory.getDbCommand();
             string txt = string.Empty;
             
@@ -456,6 +452,10 @@ namespace PRILANIX
             // Accepting changes afterwards stops the same edit from being written again on the
             // next save.
             CemDataTable.AcceptChanges();
+			
+			// Worksheet rows are saved after the cement rows, since each row save reloads the
+			// cement table and would drop its unsaved edits.
+			base.SaveIpccDataTable(ipccDataTable);
 		}
 
 		/// <summary>
