@@ -620,7 +620,7 @@ namespace PRILANIX
                 storedC = 0;
 
                 if (row["deposited"] != DBNull.Value && row["mcf"] != DBNull.Value)
-                    storedC = (double)row["deposited"] * wasteParams.PaperInIndustrialWaste * paperCalcParams.DOC * (1 - CalcParams.DOCf) * (double)row["mcf"];
+                    storedC = (double)row["deposited"] * wasteParams.WoodInIndustrialWaste * paperCalcParams.DOC * (1 - CalcParams.DOCf) * (double)row["mcf"];
 
                 tmgList.Add((short)row["year"], storedC);
             }

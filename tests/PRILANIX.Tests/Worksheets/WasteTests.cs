@@ -175,6 +175,36 @@ namespace PRILANIX.Tests.Worksheets
         }
 
         [Fact]
+        public void LongTermStoredCarbonOfPaperAndWoodInIndustrialWaste4A()
+        {
+            SetUpDisposal(1);
+            WasteParameters parameters = new WasteParameterProvider().GetWasteParameters(SharedItems.Instance.Country.Code);
+            parameters.PaperInIndustrialWaste = 0.1;
+            parameters.WoodInIndustrialWaste = 0.2;
+            parameters.DocWoodWaste = 0.5;
+            new WasteParameterProvider().SaveChanges(parameters);
+            IpccDataTable table;
+            ws4A_MSW msw = (ws4A_MSW)Open("worksheet_4A_MSW", "4.A", GasId.CH4, out table);
+            IpccDataTable industrial = new IpccDataTable();
+            msw.InitializeIndustrialDataTable(industrial);
+            msw.FillIndustrialWorksheetData(industrial);
+            industrial.AcceptChanges();
+            SetRow(industrial.Select("year = 2019")[0], "total_industrial", 100.0, "perc_to_swds", 50.0);
+            msw.SaveIpccDataTable(industrial);
+            IWorksheet mcf = Open("worksheet_4A_MCF", "4.A", GasId.CH4, out table);
+            foreach (DataRow row in table.Select("composition_type_id = 2 AND row_type <> " + (int)ws4A_MCF.RowType.Header))
+                row["swds3"] = (ws4A_MCF.RowType)row["row_type"] == ws4A_MCF.RowType.BaseMCF ? 1.0 : 100.0;
+            mcf.SaveIpccDataTable(table);
+
+            ws4A_StoredC ws = (ws4A_StoredC)Open("worksheet_4A_storedC", "4.A", GasId.CH4, out table);
+            ws.FillWorksheetData(table, new WasteParameterProvider().GetWasteParameters(SharedItems.Instance.Country.Code));
+            // Industrial waste deposited 100 * 50 % = 50; paper: 50 * 0.1 * DOC 0.4 * (1 - 0.5) * MCF 1 = 1,
+            // wood: 50 * 0.2 * DOC 0.5 * (1 - 0.5) * MCF 1 = 2.5
+            Assert.Equal(1.0, (double)table.Select("year = 2019")[0]["paper_industry"], 9);
+            Assert.Equal(2.5, (double)table.Select("year = 2019")[0]["wood_industry"], 9);
+        }
+
+        [Fact]
         public void HarvestedWoodProductsInSwds4A()
         {
             SetUpDisposal(0);
