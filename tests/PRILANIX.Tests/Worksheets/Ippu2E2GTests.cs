@@ -234,6 +234,8 @@ namespace PRILANIX.Tests.Worksheets
             // 2019: agent 100, bank 100, emission 10 (10 % of the bank);
             // 2020: agent 200 + 50 - 30 = 220, bank 320 - 10 = 310, emission 31 t = 0.031 Gg
             Assert.Equal(0.031, EmissionGg(ws, "2.F.1.a", GasId.HFC134a), 9);
+            // The activity the reports list for 2020 is the year's production
+            Assert.Equal(200.0, Assert.Single(ws.GetActivityList(2020, "2.F.1.a")).Value, 9);
         }
 
         [Fact]
@@ -314,6 +316,7 @@ namespace PRILANIX.Tests.Worksheets
             Assert.Equal(100.0, (double)YearRow(TestDatabase.Reload(ws, "worksheet_2F3"), 2020)["production"]);
             // 2019: bank 50, emission 10; 2020: bank 150 - 10 = 140, emission 20 % = 28 t
             Assert.Equal(0.028, EmissionGg(ws, "2.F.3", GasId.HFC23), 9);
+            Assert.Equal(100.0, Assert.Single(ws.GetActivityList(2020, "2.F.3")).Value, 9);
         }
 
         [Fact]
