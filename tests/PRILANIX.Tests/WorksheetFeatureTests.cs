@@ -1,7 +1,10 @@
 using System.Collections;
 using System.Data;
+using System.Linq;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinEditors;
+using Infragistics.Win.UltraWinGrid;
+using MimeVex.Common.Comparers;
 using MimeVex.Common.Events;
 using Xunit;
 
@@ -127,6 +130,30 @@ namespace PRILANIX.Tests
             DataRow row = TestDatabase.Reload(ws, "worksheet_other").Rows[0];
             Assert.Equal("IE", row["a_nk"]);
             Assert.Equal("Reported under 2.A.1", row["documentation"]);
+        }
+
+        [Fact]
+        public void CustomLandTypeColumnSortsCellsWithoutALandTypeFirst()
+        {
+            TestDatabase.CreateNew("custom-land-type-sort");
+            ICustomLandType forest = Managers.MngLandType.GetItem(LandTypeId.Forest).GetCustomLandType(1);
+            ICustomLandType cropland = Managers.MngLandType.GetItem(LandTypeId.Cropland).GetCustomLandType(1);
+            DataTable data = new DataTable();
+            data.Columns.Add("CustomLandTypeFinal", typeof(object));
+            foreach (object value in new object[] { forest, System.DBNull.Value, cropland, System.DBNull.Value })
+                data.Rows.Add(value);
+
+            // As the 3.B worksheets set the column's comparer, then a click on its header sorts it
+            UltraGrid grid = new UltraGrid();
+            grid.DataSource = data;
+            UltraGridColumn column = grid.DisplayLayout.Bands[0].Columns["CustomLandTypeFinal"];
+            column.SortComparer = new CustomLandType4UltraGridCellComparer();
+            column.SortIndicator = SortIndicator.Ascending;
+            Assert.Equal(new object[] { System.DBNull.Value, System.DBNull.Value, cropland, forest },
+                grid.Rows.Cast<UltraGridRow>().Select(row => row.Cells["CustomLandTypeFinal"].Value));
+            column.SortIndicator = SortIndicator.Descending;
+            Assert.Equal(new object[] { forest, cropland, System.DBNull.Value, System.DBNull.Value },
+                grid.Rows.Cast<UltraGridRow>().Select(row => row.Cells["CustomLandTypeFinal"].Value));
         }
 
         [Fact]

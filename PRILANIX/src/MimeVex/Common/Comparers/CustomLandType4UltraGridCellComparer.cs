@@ -29,13 +29,13 @@ namespace MimeVex.Common.Comparers
             // check if any of the data does not represent a custom land type...
             if (!(((UltraGridCell)x).Value is ICustomLandType))
             {
-                // ... handle correctly by returning a number less than 0 so that the data can be Descending correctly
-                return -1;
+                // ... it sorts before a custom land type and equal to another such value
+                return ((UltraGridCell)y).Value is ICustomLandType ? -1 : 0;
             }
             if (!(((UltraGridCell)y).Value is ICustomLandType))
             {
-                // ... handle correctly by returning a number less than 0 so that the data can be Descending correctly
-                return -1;
+                // ... here only y is such a value, so x sorts after it
+                return 1;
             }
 
             var iCltX = (ICustomLandType)((UltraGridCell)x).Value;
