@@ -181,8 +181,9 @@ namespace PRILANIX
 
         /// <summary>
         /// The caller passes the key here, and it is used as given rather than read from
-        /// item.PrimaryIndex. Every existing secondary index is rebuilt after the add so that it
-        /// includes the new item.
+        /// item.PrimaryIndex. Every secondary index built from the items' fields is rebuilt after
+        /// the add so that it includes the new item; an index filled by AttachValueToSecondaryIndex
+        /// keeps its entries.
         /// </summary>
         public void AddCodeListItem(PI_T pi_key, T item)
         {
@@ -193,7 +194,8 @@ namespace PRILANIX
 
             // The rebuilds reuse each index's stored duplicate rule and resolver.
             foreach (string idxName in this.SecondaryIdxs.Keys)
-                RefreshSecondaryIndex(idxName);
+                if (this.SecondaryIdxs[idxName].Resolver != s_noResolver)
+                    RefreshSecondaryIndex(idxName);
         }
 
 

@@ -55,5 +55,18 @@ namespace PRILANIX.Tests
             Managers.MngGas.LoopSecondaryIndexKeys("OneGasOfEachGroup", key => keys++);
             Assert.Equal(Managers.MngGas.GetItems().Select(gas => gas.GroupId).Distinct().Count(), keys);
         }
+
+        [Fact]
+        public void AnItemAddedToACodeListKeepsTheValuesAttachedToAnIndex()
+        {
+            TestDatabase.CreateNew("add-to-code-list");
+            // The gases of each category and worksheet are attached to "IpccCodeWS" at the start.
+            IpccWsIndex cement = new IpccWsIndex("2.A.1", "worksheet_2A1_t2");
+            Assert.NotEmpty(Managers.MngGas.GetItems("IpccCodeWS", cement));
+            Gas gas = new Gas { Id = 999, GroupId = 1, Name = "Test gas", Formulae = "TG" };
+            Managers.MngGas.AddCodeListItem(gas.Id, gas);
+            Assert.Same(gas, Managers.MngGas.GetItem("Formulae", "TG"));
+            Assert.NotEmpty(Managers.MngGas.GetItems("IpccCodeWS", cement));
+        }
     }
 }
