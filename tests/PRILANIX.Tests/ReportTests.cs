@@ -363,26 +363,29 @@ namespace PRILANIX.Tests
         public void EnergyBackgroundKeepsUnsavedNoteOnActivation()
         {
             GridTests.StartSession(CreateWithTwoSectors("report-energy-background-note"));
-            FormReportEnergyBackground form = new FormReportEnergyBackground(Program.Translator);
-            try
+            // The summary table window reloads its note box on activation the same way.
+            foreach (Form form in new Form[] { new FormReportEnergyBackground(Program.Translator), new FormReportSummary() })
             {
-                form.Show();
-                Application.DoEvents();
-                Control box = form.Controls.Find("txtDocBox", true)[0];
-                box.Text = "Note typed, not saved";
-
-                // The window loses focus and gets it back, as when the user looks at another window.
-                foreach (string raise in new[] { "OnDeactivate", "OnActivated" })
+                try
                 {
-                    typeof(Form).GetMethod(raise, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(form, new object[] { System.EventArgs.Empty });
-                }
+                    form.Show();
+                    Application.DoEvents();
+                    Control box = form.Controls.Find("txtDocBox", true)[0];
+                    box.Text = "Note typed, not saved";
 
-                Assert.Equal("Note typed, not saved", box.Text);
-                box.Text = "";
-            }
-            finally
-            {
-                form.Close();
+                    // The window loses focus and gets it back, as when the user looks at another window.
+                    foreach (string raise in new[] { "OnDeactivate", "OnActivated" })
+                    {
+                        typeof(Form).GetMethod(raise, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(form, new object[] { System.EventArgs.Empty });
+                    }
+
+                    Assert.Equal("Note typed, not saved", box.Text);
+                    box.Text = "";
+                }
+                finally
+                {
+                    form.Close();
+                }
             }
         }
 
