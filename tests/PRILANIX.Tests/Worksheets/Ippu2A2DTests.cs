@@ -651,6 +651,23 @@ namespace PRILANIX.Tests.Worksheets
             Assert.Equal(22.0, emission.ToGg().Value, 9);
         }
 
+        [Fact]
+        public void LubricantCarbonContentListGivesTheDefault2D()
+        {
+            FormWorksheets form = GridTests.OpenWorksheet("carbon-content", "2.D.1", GasId.CO2, "worksheet_2D");
+            try
+            {
+                UltraGrid grid = (UltraGrid)form.Controls.Find("grid2D", true)[0];
+                UltraDropDown list = (UltraDropDown)grid.DisplayLayout.Bands[0].Columns["c_content"].ValueList;
+                // Choosing the lubricants' default puts it into the cell
+                Assert.Equal(Managers.MngFuel.GetItem(16).CCDefault, list.GetValue(0));
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
         /// <summary>
         /// Opens a worksheet on a new database whose inventory has been initialized as
         /// FormInventoryNew does it (the rows and calculation types a worksheet starts with).
