@@ -170,8 +170,8 @@ namespace PRILANIX
             // other cases return null.
             switch (conversionArgs.Direction)
             {
-                // Convert from database to editor
-                case Infragistics.Win.ConversionDirection.OwnerToEditor:
+                // Convert from editor to database
+                case Infragistics.Win.ConversionDirection.EditorToOwner:
                     conversionArgs.Handled = true;
                     // The grid cell's Value must be an ITimeseriesCell. Otherwise cell is null and
                     // CreateCopy throws outside the try.
@@ -214,8 +214,8 @@ namespace PRILANIX
                     }
                     return workcell;
 
-                // Convert from editor to database
-                case Infragistics.Win.ConversionDirection.EditorToOwner:
+                // Convert from database to editor
+                case Infragistics.Win.ConversionDirection.OwnerToEditor:
                     conversionArgs.Handled = true;
                     // DBNull passes through unchanged. Anything else must be an ITimeseriesCell
                     // and yields its DisplayValue, which is the abbreviation when a notation key

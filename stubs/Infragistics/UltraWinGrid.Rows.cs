@@ -743,7 +743,7 @@ namespace Infragistics.Win.UltraWinGrid
                 EmbeddableEditorBase editor = Editor ?? Column.Editor;
                 if (editor != null && editor.DataFilter != null && value != null)
                 {
-                    var args = new EditorDataFilterConvertArgs(ConversionDirection.EditorToOwner, this, value);
+                    var args = new EditorDataFilterConvertArgs(ConversionDirection.OwnerToEditor, this, value);
                     object shown = editor.DataFilter.Convert(args);
                     if (args.Handled)
                         return Convert.ToString(shown, CultureInfo.CurrentCulture);

@@ -870,7 +870,7 @@ namespace Infragistics.Win.UltraWinGrid
             EmbeddableEditorBase editor = cell.Editor ?? cell.Column.Editor;
             if (editor != null && editor.DataFilter != null)
             {
-                var args = new EditorDataFilterConvertArgs(ConversionDirection.OwnerToEditor, cell, text);
+                var args = new EditorDataFilterConvertArgs(ConversionDirection.EditorToOwner, cell, text);
                 object converted = editor.DataFilter.Convert(args);
                 if (args.Handled)
                 {
