@@ -462,8 +462,8 @@ namespace PRILANIX
                         // Activity must be cleared before a_nk takes IE or NO. Once a_nk is set,
                         // grid2B5b_BeforeCellUpdate cancels any activity change, so the old value
                         // would stay.
-                        this.Grid.ActiveRow.Cells["activity"].Value = DBNull.Value;
                         this.Grid.ActiveRow.Cells["activity"].CancelUpdate();
+                        this.Grid.ActiveRow.Cells["activity"].Value = DBNull.Value;
                         this.Grid.ActiveRow.Cells["ef_value"].Value = DBNull.Value;
                         this.Grid.ActiveRow.Cells["a_nk"].Value = fnk.SelectedNotationKey.NotationKeyAbbreviation;
                         // An IE or NO row drops any NE key and its emission factor, so both

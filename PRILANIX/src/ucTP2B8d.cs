@@ -610,20 +610,20 @@ namespace PRILANIX
             else if (frm.SelectedNotationKey.NotationKeyAbbreviation == "IE" ||
                 frm.SelectedNotationKey.NotationKeyAbbreviation == "NO")
             {
+                // The notation-key button sits on the produced cell, so that is the active cell
+                // here. Cancelling first drops any text still in its editor so the cleared value
+                // stands.
+                grid2B8d.ActiveCell.CancelUpdate();
                 // Clear produced while a_nk still holds its old key. Once a_nk is IE or NO,
                 // grid2B8d_BeforeCellUpdate cancels every update to produced, so this order
                 // matters.
-                grid2B8d.ActiveRow.Cells["produced"].Value = DBNull.Value;
                 grid2B8d.ActiveRow.Cells["produced"].CancelUpdate();
+                grid2B8d.ActiveRow.Cells["produced"].Value = DBNull.Value;
                 grid2B8d.ActiveRow.Cells["emission_factor"].Value = DBNull.Value;
                 grid2B8d.ActiveRow.Cells["a_nk"].Value = frm.SelectedNotationKey.NotationKeyAbbreviation;
                 // IE and NO exclude NE. The factor and emissions cells are disabled for IE/NO rows
                 // anyway, so the emission key is reset.
                 grid2B8d.ActiveRow.Cells["e_nk"].Value = "";
-
-                // The notation-key button sits on the produced cell, so that is the active cell
-                // here. Cancelling drops any text still in its editor so the cleared value stands.
-                grid2B8d.ActiveCell.CancelUpdate();
             }
             else if (frm.SelectedNotationKey.NotationKeyAbbreviation == "C")
             {

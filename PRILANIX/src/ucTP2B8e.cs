@@ -490,16 +490,16 @@ public class ucTP2B8e :
       else if (nkForm.SelectedNotationKey.NotationKeyAbbreviation == "IE" ||
                nkForm.SelectedNotationKey.NotationKeyAbbreviation == "NO")
       {
+          // Drops the pending edit in the active cell first so text typed before the button was
+          // pressed does not overwrite the values cleared below.
+          grid2B8e.ActiveCell.CancelUpdate();
           // Clear the values before setting a_nk: once a_nk is IE or NO, BeforeCellUpdate cancels
           // every change to produced, and this assignment would be rejected.
-          grid2B8e.ActiveRow.Cells["produced"].Value = System.DBNull.Value;
           grid2B8e.ActiveRow.Cells["produced"].CancelUpdate();
+          grid2B8e.ActiveRow.Cells["produced"].Value = System.DBNull.Value;
           grid2B8e.ActiveRow.Cells["emission_factor"].Value = System.DBNull.Value;
           grid2B8e.ActiveRow.Cells["a_nk"].Value = nkForm.SelectedNotationKey.NotationKeyAbbreviation;
           grid2B8e.ActiveRow.Cells["e_nk"].Value = ""; 
-          // Drops the pending edit in the active cell so text typed before the button was pressed
-          // does not overwrite the values cleared above.
-          grid2B8e.ActiveCell.CancelUpdate();
       }
       else if (nkForm.SelectedNotationKey.NotationKeyAbbreviation == "C")
       {

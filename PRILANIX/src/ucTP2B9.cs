@@ -618,18 +618,18 @@ namespace PRILANIX
             // somthing selected
             if ((dlg.SelectedNotationKey.NotationKeyAbbreviation == "IE") || (dlg.SelectedNotationKey.NotationKeyAbbreviation == "NO"))
             {
+                // First discards the pending editor text of the cell whose button was pressed, so
+                // typed text is not committed over the cleared value.
+                grid2B9.ActiveCell.CancelUpdate();
                 // Produced and the emission factor are cleared before a_nk is set, because once
                 // a_nk is IE or NO, grid2B9_BeforeCellUpdate cancels every change to produced.
-                grid2B9.ActiveRow.Cells["produced"].Value = System.DBNull.Value;
                 grid2B9.ActiveRow.Cells["produced"].CancelUpdate();
+                grid2B9.ActiveRow.Cells["produced"].Value = System.DBNull.Value;
                 grid2B9.ActiveRow.Cells["emission_factor"].Value = System.DBNull.Value;
                 grid2B9.ActiveRow.Cells["a_nk"].Value = dlg.SelectedNotationKey.NotationKeyAbbreviation;
                 // IE and NO also drop an NE key, because the emission factor no longer applies to
                 // this row.
                 grid2B9.ActiveRow.Cells["e_nk"].Value = "";
-                // Discards the pending editor text of the cell whose button was pressed, so typed
-                // text is not committed over the cleared value.
-                grid2B9.ActiveCell.CancelUpdate();
             }
             else if (dlg.SelectedNotationKey.NotationKeyAbbreviation == "C")
             {

@@ -717,18 +717,18 @@ namespace PRILANIX
             {
                 if (nkf.SelectedNotationKey.NotationKeyAbbreviation == "IE" || nkf.SelectedNotationKey.NotationKeyAbbreviation == "NO")
                 {
+                    // ActiveCell is the produced cell whose button opened the dialog. Cancelling
+                    // its edit first keeps the old typed text from reappearing once the cell
+                    // leaves edit mode.
+                    this.grid2B9ab.ActiveCell.CancelUpdate();
                     //-----
                     // nulovani hodnot pro produced a prislusnou cell
-                    this.grid2B9ab.ActiveRow.Cells["produced"].Value = DBNull.Value;
                     this.grid2B9ab.ActiveRow.Cells["produced"].CancelUpdate();
+                    this.grid2B9ab.ActiveRow.Cells["produced"].Value = DBNull.Value;
                     this.grid2B9ab.ActiveRow.Cells["emission_factor"].Value = DBNull.Value;
                     //-----
                     this.grid2B9ab.ActiveRow.Cells["a_nk"].Value = nkf.SelectedNotationKey.NotationKeyAbbreviation;
                     this.grid2B9ab.ActiveRow.Cells["e_nk"].Value = "";
-                    // ActiveCell is the produced cell whose button opened the dialog. Cancelling
-                    // its edit keeps the old typed text from reappearing once the cell leaves edit
-                    // mode.
-                    this.grid2B9ab.ActiveCell.CancelUpdate();
                 }
                 else if (nkf.SelectedNotationKey.NotationKeyAbbreviation == "C")
                 {

@@ -543,14 +543,14 @@ namespace PRILANIX
             else if (fNK.SelectedNotationKey.NotationKeyAbbreviation == "IE"
                  || fNK.SelectedNotationKey.NotationKeyAbbreviation == "NO")
             {
+                this.grid2F2.ActiveCell.CancelUpdate();
                 // The consumption cells are cleared before a_nk is set. Once a_nk is IE or NO,
                 // grid2F2_BeforeCellUpdate cancels any change to these two cells.
-                this.grid2F2.ActiveRow.Cells["c_closed"].Value = DBNull.Value;
                 this.grid2F2.ActiveRow.Cells["c_closed"].CancelUpdate();
+                this.grid2F2.ActiveRow.Cells["c_closed"].Value = DBNull.Value;
                 this.grid2F2.ActiveRow.Cells["c_open"].Value = DBNull.Value;
 
                 this.grid2F2.ActiveRow.Cells["a_nk"].Value = fNK.SelectedNotationKey.NotationKeyAbbreviation;
-                this.grid2F2.ActiveCell.CancelUpdate();
             }
             else if (fNK.SelectedNotationKey.NotationKeyAbbreviation == "C")
                 this.grid2F2.ActiveRow.Cells["a_nk"].Value = "C";

@@ -140,6 +140,65 @@ namespace PRILANIX.Tests
             }
         }
 
+        [Theory]
+        [InlineData("worksheet_2B5b", "2.B.5", GasId.CO2, "grid_Activity_NK_Click", "activity")]
+        [InlineData("worksheet_2B8d", "2.B.8.d", GasId.CO2, "grid_Activity_NK_Click", "produced", "proc_type", "Air")]
+        [InlineData("worksheet_2B8e", "2.B.8.e", GasId.CO2, "grid_Activity_NK_Click", "produced", "proc_type", "Direct")]
+        [InlineData("worksheet_2B9", "2.B.9.a", GasId.HFC23, "grid_Activity_NK_Click", "produced")]
+        [InlineData("worksheet_2B9ab", "2.B.9.b", GasId.SF6, "grid_Activity_NK_Click", "produced", "gas_id", GasId.SF6, "prod_type", "SF6")]
+        [InlineData("worksheet_2F2", "2.F.2", GasId.HFC134a, "grid_Activity_NK_Click", "c_closed", "year", (short)2020)]
+        public void TheActivityKeyIEClearsTheSavedActivityOfTheActiveRow(string worksheet, string ipccCode, short gasId, string handler, string column, params object[] others)
+        {
+            FormWorksheets form = OpenWorksheet("grid-nk-" + worksheet, ipccCode, gasId, worksheet, () =>
+            {
+                // 2.F.2 lists the years from the gas's introduction on.
+                if (worksheet == "worksheet_2F2")
+                    new Gas2F2Data(SharedItems.Instance.Country, SharedItems.Instance.IpccCategory, SharedItems.Instance.Gas) { IntroYear = 2020 }.Save();
+                IWorksheet ws = WSManager.CreateWSByName(worksheet);
+                IpccDataTable table = TestDatabase.Reload(ws, worksheet);
+                // Loaded rows count as unchanged, as IpccDataTable.FillData leaves them. A worksheet
+                // without rows of a new inventory gets one, with the other values it needs.
+                table.AcceptChanges();
+                DataRow row = table.Rows.Count > 0 ? table.Rows[0] : table.NewRow();
+                for (int i = 0; i < others.Length; i += 2)
+                    row[(string)others[i]] = others[i + 1];
+                row[column] = 1000.0;
+                if (row.RowState == DataRowState.Detached)
+                    table.Rows.Add(row);
+                ws.SaveIpccDataTable(table);
+            });
+            // The notation-key window is answered with IE and OK.
+            Answer = box =>
+            {
+                ListBox list = (ListBox)box.Controls.Find("lstNotationKeys", true)[0];
+                list.SelectedItem = list.Items.OfType<NotationKey>().First(nk => nk.NotationKeyAbbreviation == "IE");
+                ((Button)box.Controls.Find("btnOK", true)[0]).PerformClick();
+            };
+            try
+            {
+                Infragistics.Win.UltraWinTabControl.UltraTabControl tabs = FindView<Infragistics.Win.UltraWinTabControl.UltraTabControl>(form);
+                tabs.SelectedTab = tabs.Tabs[worksheet];
+                Application.DoEvents();
+                Control view = FindView(form, "ucTP" + worksheet.Substring("worksheet_".Length));
+                UltraGrid grid = FindView<UltraGrid>(view);
+                ((DataGridView)grid.Controls[0]).Focus();
+                // The saved row's cell is made current, as a click on it does.
+                UltraGridRow row = grid.Rows.Cast<UltraGridRow>().First(r => !(r.Cells[column].Value is System.DBNull));
+                grid.ActiveCell = row.Cells[column];
+                Assert.Equal(1000.0, System.Convert.ToDouble(grid.ActiveCell.Value), 9);
+
+                view.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { null, null });
+
+                Assert.Equal("IE", row.Cells["a_nk"].Value);
+                Assert.Equal(System.DBNull.Value, row.Cells[column].Value);
+            }
+            finally
+            {
+                Answer = null;
+                form.Close();
+            }
+        }
+
         [Fact]
         public void ChangingTheCalculationTypeAsksOnce()
         {
@@ -693,6 +752,9 @@ namespace PRILANIX.Tests
         /// <summary>The message boxes (and other modal windows) the worksheets window opened, closed by the test.</summary>
         private static int ClosedBoxes;
 
+        /// <summary>Answers the modal windows the worksheets window opens in place of closing them, where a test sets it.</summary>
+        private static System.Action<Form> Answer;
+
         [Fact]
         public void AfterAPickFromACellListTheKeysGoToTheGridAgain()
         {
@@ -844,7 +906,8 @@ namespace PRILANIX.Tests
 
             FormWorksheets form = new FormWorksheets();
             form.MngGas = Managers.MngGas;
-            // A message box the window opens would stop the test; it is closed so that the test goes on.
+            // A message box the window opens would stop the test; it is closed (or answered, where the
+            // test answers it) so that the test goes on.
             var closer = new Timer { Interval = 300 };
             closer.Tick += (sender, e) =>
             {
@@ -852,7 +915,10 @@ namespace PRILANIX.Tests
                 {
                     if (open.Modal)
                     {
-                        open.Close();
+                        if (Answer != null)
+                            Answer(open);
+                        else
+                            open.Close();
                         ClosedBoxes++;
                     }
                 }
@@ -869,6 +935,17 @@ namespace PRILANIX.Tests
             foreach (Control child in parent.Controls)
             {
                 T found = child as T ?? FindView<T>(child);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        private static Control FindView(Control parent, string typeName)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                Control found = child.GetType().Name == typeName ? child : FindView(child, typeName);
                 if (found != null)
                     return found;
             }
