@@ -890,6 +890,7 @@ namespace PRILANIX
 
             if (formNotationKey.SelectedNotationKey.NotationKeyAbbreviation != "C")
             {
+                Grid.ActiveCell.CancelUpdate();
                 Grid.ActiveRow.Cells["a_activity"].Value = DBNull.Value;
                 Grid.ActiveRow.Cells["unit_ad"].Value = DBNull.Value;
                 Grid.ActiveRow.Cells["b_co2_ef"].Value = DBNull.Value;
@@ -898,7 +899,6 @@ namespace PRILANIX
                 Grid.ActiveRow.Cells["nk_co2"].Value = "";
                 Grid.ActiveRow.Cells["nk_ch4"].Value = "";
                 Grid.ActiveRow.Cells["nk_n2o"].Value = "";
-                Grid.ActiveCell.CancelUpdate();
             }
 
             Grid.ActiveRow.Cells["a_nk"].Value = formNotationKey.SelectedNotationKey.NotationKeyAbbreviation;

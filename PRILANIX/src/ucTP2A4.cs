@@ -363,15 +363,15 @@ namespace PRILANIX
                     // Keep this order: carbonate_consumed and ef_value are cleared while a_nk
                     // still holds the previous key, and grid2A4_BeforeCellUpdate rejects changes
                     // to carbonate_consumed once a_nk holds anything other than empty or C.
+                    // Drops the edit still pending in the active cell first, so text typed before
+                    // the button was pressed does not overwrite the value cleared below.
+                    this.grid2A4.ActiveCell.CancelUpdate();
                     this.grid2A4.ActiveRow.Cells["carbonate_consumed"].Value = System.DBNull.Value;
                     this.grid2A4.ActiveRow.Cells["ef_value"].Value = System.DBNull.Value;
                     this.grid2A4.ActiveRow.Cells["a_nk"].Value = NKey;
                     // An activity key of IE or NO also clears any NE on emissions, so only the
                     // activity key locks ef_value and em_gg.
                     this.grid2A4.ActiveRow.Cells["e_nk"].Value = "";
-                    // Drops the edit still pending in the active cell, so text typed before the
-                    // button was pressed does not overwrite the cleared value.
-                    this.grid2A4.ActiveCell.CancelUpdate();
                 }
                 else if (NKey == "C")
                     this.grid2A4.ActiveRow.Cells["a_nk"].Value = "C";

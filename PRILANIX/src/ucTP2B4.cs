@@ -417,13 +417,13 @@ namespace PRILANIX
                 {
                     // IE and NO also clear the factor and any NE key, so the row holds no numbers
                     // at all.
+                    // The typed text still pending in the active cell is dropped first, so it
+                    // cannot be committed over the values cleared below when the edit ends.
+                    grid2B4.ActiveCell.CancelUpdate();
                     grid2B4.ActiveRow.Cells["ch_produced"].Value = DBNull.Value;
                     grid2B4.ActiveRow.Cells["ef_value"].Value = DBNull.Value;
                     grid2B4.ActiveRow.Cells["a_nk"].Value = fnk.SelectedNotationKey.NotationKeyAbbreviation;
                     grid2B4.ActiveRow.Cells["e_nk"].Value = "";
-                    // The typed text still pending in the active cell is dropped, so it cannot be
-                    // committed over the values just cleared when the edit ends.
-                    grid2B4.ActiveCell.CancelUpdate();
                 }
                 else if (fnk.SelectedNotationKey.NotationKeyAbbreviation == "C")
                 {

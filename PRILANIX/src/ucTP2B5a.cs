@@ -835,12 +835,12 @@ namespace PRILANIX
 					// them.
 					if (form.SelectedNotationKey.NotationKeyAbbreviation == "IE" || form.SelectedNotationKey.NotationKeyAbbreviation == "NO")
 					{
-						Grid.ActiveRow.Cells["activity"].Value = DBNull.Value;
+						Grid.ActiveCell.CancelUpdate();
 						Grid.ActiveRow.Cells["activity"].CancelUpdate();
+						Grid.ActiveRow.Cells["activity"].Value = DBNull.Value;
 						Grid.ActiveRow.Cells["ef_value"].Value = DBNull.Value;
 						Grid.ActiveRow.Cells["a_nk"].Value = form.SelectedNotationKey.NotationKeyAbbreviation;
 						Grid.ActiveRow.Cells["e_nk"].Value = "";
-						Grid.ActiveCell.CancelUpdate();
 					}
 					else if (form.SelectedNotationKey.NotationKeyAbbreviation == "C")
 					{

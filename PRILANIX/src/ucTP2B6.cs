@@ -291,13 +291,13 @@ namespace PRILANIX {
 			// produced and ef_value are cleared before a_nk takes IE or NO, because once a_nk
 			// holds either key grid2B6_BeforeCellUpdate cancels updates to produced.
 			if (frm.SelectedNotationKey.NotationKeyAbbreviation == "IE" || frm.SelectedNotationKey.NotationKeyAbbreviation == "NO") {
+				// Discards the value still pending in the active cell's editor first, so it
+				// cannot replace the values cleared below.
+				grid2B6.ActiveCell.CancelUpdate();
 				grid2B6.ActiveRow.Cells["produced"].Value = System.DBNull.Value;
 				grid2B6.ActiveRow.Cells["ef_value"].Value = System.DBNull.Value;
 				grid2B6.ActiveRow.Cells["a_nk"].Value = frm.SelectedNotationKey.NotationKeyAbbreviation;
 				grid2B6.ActiveRow.Cells["e_nk"].Value = "";
-				// Discards the value still pending in the active cell's editor, so it cannot
-				// replace the values just cleared.
-				grid2B6.ActiveCell.CancelUpdate();
 			} else if (frm.SelectedNotationKey.NotationKeyAbbreviation == "C") {
 				grid2B6.ActiveRow.Cells["a_nk"].Value = "C";
 			}

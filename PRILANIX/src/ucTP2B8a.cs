@@ -577,12 +577,12 @@ namespace PRILANIX
                     // numbers.
                     if (NKForm.SelectedNotationKey.NotationKeyAbbreviation == "IE" || NKForm.SelectedNotationKey.NotationKeyAbbreviation == "NO")
                     {
-                        grid2B8a.ActiveRow.Cells["meth_produced"].Value = DBNull.Value;
+                        grid2B8a.ActiveCell.CancelUpdate();
                         grid2B8a.ActiveRow.Cells["meth_produced"].CancelUpdate();
+                        grid2B8a.ActiveRow.Cells["meth_produced"].Value = DBNull.Value;
                         grid2B8a.ActiveRow.Cells["emission_factor"].Value = DBNull.Value;
                         grid2B8a.ActiveRow.Cells["a_nk"].Value = NKForm.SelectedNotationKey.NotationKeyAbbreviation;
                         grid2B8a.ActiveRow.Cells["e_nk"].Value = "";
-                        grid2B8a.ActiveCell.CancelUpdate();
                     }
                     else if (NKForm.SelectedNotationKey.NotationKeyAbbreviation == "C")
                     {

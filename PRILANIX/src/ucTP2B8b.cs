@@ -549,8 +549,9 @@ namespace PRILANIX
                 // The quantity is cleared before a_nk is set. Once a_nk holds IE or NO,
                 // grid2B8b_BeforeCellUpdate cancels every change to eth_produced, so this order
                 // matters.
-                grid2B8b.ActiveRow.Cells["eth_produced"].Value = DBNull.Value;
+                grid2B8b.ActiveCell.CancelUpdate();
                 grid2B8b.ActiveRow.Cells["eth_produced"].CancelUpdate();
+                grid2B8b.ActiveRow.Cells["eth_produced"].Value = DBNull.Value;
                 grid2B8b.ActiveRow.Cells["emission_factor"].Value = DBNull.Value;
                 grid2B8b.ActiveRow.Cells["geo_factor"].Value = DBNull.Value;
 
@@ -558,7 +559,6 @@ namespace PRILANIX
                 // any NE key on emissions are dropped so the row carries no estimate.
                 grid2B8b.ActiveRow.Cells["a_nk"].Value = notationkeyForm.SelectedNotationKey.NotationKeyAbbreviation;
                 grid2B8b.ActiveRow.Cells["e_nk"].Value = "";
-                grid2B8b.ActiveCell.CancelUpdate();
             }
             else if (notationkeyForm.SelectedNotationKey.NotationKeyAbbreviation == "C") {
                 grid2B8b.ActiveRow.Cells["a_nk"].Value = "C";

@@ -687,17 +687,17 @@ namespace PRILANIX
                 {
                     // produced must be cleared before a_nk becomes IE or NO. After that,
                     // BeforeCellUpdate cancels any change to produced.
-                    grid2B8f.ActiveRow.Cells["produced"].Value = System.DBNull.Value;//produced
+                    grid2B8f.ActiveCell.CancelUpdate();
                     // Discards the uncommitted edit in the produced cell so it is not written back
                     // over the cleared value.
                     grid2B8f.ActiveRow.Cells["produced"].CancelUpdate();
+                    grid2B8f.ActiveRow.Cells["produced"].Value = System.DBNull.Value;//produced
                     grid2B8f.ActiveRow.Cells["emission_factor"].Value = System.DBNull.Value;
 
                     grid2B8f.ActiveRow.Cells["a_nk"].Value = frm.SelectedNotationKey.NotationKeyAbbreviation;
                     // e_nk is cleared with IE and NO, so NE never stays on a row without activity
                     // data.
                     grid2B8f.ActiveRow.Cells["e_nk"].Value = "";
-                    grid2B8f.ActiveCell.CancelUpdate();
 
                 }
                 else if (frm.SelectedNotationKey.NotationKeyAbbreviation == "C")

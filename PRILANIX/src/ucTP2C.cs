@@ -753,12 +753,12 @@ namespace PRILANIX
                 {
                     // IE and NO mean there is no amount to report, so the amount and the factor
                     // are emptied, and any NE on the emissions side is dropped.
-                    grid2C.ActiveRow.Cells["produced"].Value = DBNull.Value;
+                    grid2C.ActiveCell.CancelUpdate();
                     grid2C.ActiveRow.Cells["produced"].CancelUpdate();
+                    grid2C.ActiveRow.Cells["produced"].Value = DBNull.Value;
                     grid2C.ActiveRow.Cells["emission_factor"].Value = DBNull.Value;
                     grid2C.ActiveRow.Cells["a_nk"].Value = frm.SelectedNotationKey.NotationKeyAbbreviation;
                     grid2C.ActiveRow.Cells["e_nk"].Value = "";
-                    grid2C.ActiveCell.CancelUpdate();
                 }
                 else if (frm.SelectedNotationKey.NotationKeyAbbreviation == "C")//C
                 {

@@ -498,18 +498,17 @@ namespace PRILANIX
                 // Activity is cleared while a_nk still holds its old key. grid2D_BeforeCellUpdate
                 // cancels activity updates once a_nk is IE or NO, so a_nk is assigned only after
                 // the value cells are emptied.
-                grid2D.ActiveRow.Cells["activity"].Value = DBNull.Value;
+                grid2D.ActiveCell.CancelUpdate();
                 // Discards text still pending in the editor, so it is not committed over the
                 // cleared value.
                 grid2D.ActiveRow.Cells["activity"].CancelUpdate();
+                grid2D.ActiveRow.Cells["activity"].Value = DBNull.Value;
                 grid2D.ActiveRow.Cells["c_content"].Value = DBNull.Value;
                 grid2D.ActiveRow.Cells["odu_factor"].Value = DBNull.Value;
 
                 grid2D.ActiveRow.Cells["a_nk"].Value = notationKeys.SelectedNotationKey.NotationKeyAbbreviation;
                 // IE or NO leaves nothing to estimate, so any emissions key is dropped as well.
                 grid2D.ActiveRow.Cells["e_nk"].Value = "";
-
-                grid2D.ActiveCell.CancelUpdate();
             }
 
             // C keeps the entered values and only marks them confidential.

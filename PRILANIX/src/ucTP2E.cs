@@ -676,9 +676,12 @@ namespace PRILANIX
                 // Inputs are cleared before a_nk is set because grid2E_BeforeCellUpdate rejects
                 // man_capacity changes once a_nk is IE or NO. Setting a_nk first could leave the
                 // old capacity in place.
+                // Discards the edit pending in the active cell first, so leaving edit mode does
+                // not write the typed text back over the values cleared below.
+                this.grid2E.ActiveCell.CancelUpdate();
+                this.grid2E.ActiveRow.Cells["man_capacity"].CancelUpdate();
                 this.grid2E.ActiveRow.Cells["appcu_fraction"].Value = DBNull.Value;
                 this.grid2E.ActiveRow.Cells["man_capacity"].Value = DBNull.Value;
-                this.grid2E.ActiveRow.Cells["man_capacity"].CancelUpdate();
                 // pv_fraction is shown only for 2.E.3, so it is cleared only there.
                 if (Data4UC.SelectedIPCCCategory.IpccCode == "2.E.3")
                 {
@@ -688,9 +691,6 @@ namespace PRILANIX
                 this.grid2E.ActiveRow.Cells["a_nk"].Value = frmNK.SelectedNotationKey.NotationKeyAbbreviation;
                 // An activity key replaces any emissions key on the row.
                 this.grid2E.ActiveRow.Cells["e_nk"].Value = "";
-                // Discards the edit pending in the active cell, so leaving edit mode does not
-                // write the typed text back over the cleared values.
-                this.grid2E.ActiveCell.CancelUpdate();
             }
             else if (frmNK.SelectedNotationKey.NotationKeyAbbreviation == "C")
             {

@@ -638,12 +638,12 @@ namespace PRILANIX
                     // IE and NO mean there is no quantity to report. Quantity and factor are
                     // emptied and any NE on emissions is dropped; grid_InitializeRow then locks
                     // the factor and Gg cells.
-                    Grid.ActiveRow.Cells["quantity"].Value = System.DBNull.Value;
+                    Grid.ActiveCell.CancelUpdate();
                     Grid.ActiveRow.Cells["quantity"].CancelUpdate();
+                    Grid.ActiveRow.Cells["quantity"].Value = System.DBNull.Value;
                     Grid.ActiveRow.Cells["ef_value"].Value = System.DBNull.Value;
                     Grid.ActiveRow.Cells["a_nk"].Value = dlg.SelectedNotationKey.NotationKeyAbbreviation;
                     Grid.ActiveRow.Cells["e_nk"].Value = "";
-                    Grid.ActiveCell.CancelUpdate();
                 }
                 else if (dlg.SelectedNotationKey.NotationKeyAbbreviation == "C")
                 {

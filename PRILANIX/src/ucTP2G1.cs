@@ -1142,8 +1142,9 @@ namespace PRILANIX
             if (nkDlg.SelectedNotationKey.NotationKeyAbbreviation == "IE" || nkDlg.SelectedNotationKey.NotationKeyAbbreviation == "NO")
             {
                 // the cell show no edit value like this " (IE)"
-                row.Cells[actvtCol].Value = DBNull.Value;
                 row.Cells[actvtCol].CancelUpdate();
+                row.Cells[actvtCol].CancelUpdate();
+                row.Cells[actvtCol].Value = DBNull.Value;
 
                 row.Cells[efValueCol].Value = DBNull.Value;
 
@@ -1152,8 +1153,6 @@ namespace PRILANIX
 
                 // reset the emission notation key
                 row.Cells[emNKCol].Value = "";
-
-                row.Cells[actvtCol].CancelUpdate();
             }
             else if (nkDlg.SelectedNotationKey.NotationKeyAbbreviation == "C")
             {

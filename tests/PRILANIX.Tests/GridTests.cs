@@ -147,6 +147,19 @@ namespace PRILANIX.Tests
         [InlineData("worksheet_2B9", "2.B.9.a", GasId.HFC23, "grid_Activity_NK_Click", "produced")]
         [InlineData("worksheet_2B9ab", "2.B.9.b", GasId.SF6, "grid_Activity_NK_Click", "produced", "gas_id", GasId.SF6, "prod_type", "SF6")]
         [InlineData("worksheet_2F2", "2.F.2", GasId.HFC134a, "grid_Activity_NK_Click", "c_closed", "year", (short)2020)]
+        [InlineData("worksheet_2B5a", "2.B.5", GasId.CO2, "grid_Activity_NK_Click", "activity")]
+        [InlineData("worksheet_2B8a", "2.B.8.a", GasId.CO2, "grid_Activity_NK_Click", "meth_produced", "proc_type", "Conventional")]
+        [InlineData("worksheet_2B8b", "2.B.8.b", GasId.CO2, "grid_Activity_NK_Click", "eth_produced", "feedstock", "Naphtha")]
+        [InlineData("worksheet_2B8f", "2.B.8.f", GasId.CO2, "grid_Activity_NK_Click", "produced", "proc_type", "Furnace")]
+        [InlineData("worksheet_2C", "2.C.1", GasId.CO2, "grid_Activity_NK_Click", "produced", "activity_type", "BOF")]
+        [InlineData("worksheet_2D", "2.D.1", GasId.CO2, "grid_Activity_NK_Click", "activity")]
+        [InlineData("worksheet_2E", "2.E.1", GasId.CF4, "grid_Activity_NK_Click", "man_capacity", "gas_id", GasId.CF4)]
+        [InlineData("worksheet_2F456", "2.F.4", GasId.HFC134a, "grid_Activity_NK_Click", "quantity", "gas_id", GasId.HFC134a)]
+        [InlineData("worksheet_2A4", "2.A.4.a", GasId.CO2, "grid_Activity_NK_Click", "carbonate_consumed", "type_of_use", "Bricks")]
+        [InlineData("worksheet_2B4", "2.B.4", GasId.N2O, "grid_Activity_NK_Click", "ch_produced")]
+        [InlineData("worksheet_2B6", "2.B.6", GasId.CO2, "grid_Activity_NK_Click", "produced")]
+        [InlineData("worksheet_2G1", "2.G.1.b", GasId.SF6, "grid_Activity_NK_Click", "activity")]
+        [InlineData("worksheet_1B2", "1.B.2.a.ii", GasId.CH4, "grid_Activity_NK_Click", "a_activity", "category", "Oil Production", "subcategory", "Conventional Oil")]
         public void TheActivityKeyIEClearsTheSavedActivityOfTheActiveRow(string worksheet, string ipccCode, short gasId, string handler, string column, params object[] others)
         {
             FormWorksheets form = OpenWorksheet("grid-nk-" + worksheet, ipccCode, gasId, worksheet, () =>
@@ -189,7 +202,7 @@ namespace PRILANIX.Tests
 
                 view.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { null, null });
 
-                Assert.Equal("IE", row.Cells["a_nk"].Value);
+                Assert.Equal("IE", row.Cells[row.Cells.Exists("a_nk") ? "a_nk" : column + "_nk"].Value);
                 Assert.Equal(System.DBNull.Value, row.Cells[column].Value);
             }
             finally
