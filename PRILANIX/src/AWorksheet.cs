@@ -1498,8 +1498,8 @@ namespace PRILANIX
 				{
 					DataRow dataRow = this.TimeseriesChartData.DataTable.NewRow();
 					dataRow["year"]		= dataColumn.Caption;
-					// A column without a timeseries cell is charted as zero.
-					dataRow["value"]	= dataRowCellObject == null ? 0d : dataRowCellObject.Value;
+					// A column without a timeseries cell is charted as zero, a cell without a value as no point.
+					dataRow["value"]	= dataRowCellObject == null ? 0d : dataRowCellObject.Value ?? DBNull.Value;
 
 					this.TimeseriesChartData.DataTable.Rows.Add(dataRow);
 				}

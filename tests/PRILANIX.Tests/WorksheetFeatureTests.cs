@@ -69,6 +69,9 @@ namespace PRILANIX.Tests
             uc.Data.FillTimeseriesData();
             DataTable series = uc.Data.DataTable;
             Assert.Single(series.Rows);
+            // The chart of the row, as the form draws it when the row becomes active, with a year left empty
+            SetYear(series.Rows[0], "2021", null);
+            uc.Data.GetChartData(series.DefaultView[0]);
             SetYear(series.Rows[0], "2020", 120.0);
             SetYear(series.Rows[0], "2021", 130.0);
             uc.Data.SaveTimeseriesData();
@@ -178,7 +181,7 @@ namespace PRILANIX.Tests
         /// <summary>
         /// Enters a value into a year cell of the time series table as the grid does: on a copy of the cell.
         /// </summary>
-        private static void SetYear(DataRow row, string year, double value)
+        private static void SetYear(DataRow row, string year, double? value)
         {
             ITimeseriesCell cell = ((ITimeseriesCell)row[year]).CreateCopy();
             cell.Value = value;
