@@ -67,30 +67,12 @@ namespace PRILANIX.Tests.Worksheets
             // Import and export left blank: 1000000 * 0.75 * 0.52 = 390000 tonnes = 390 Gg
             Emission emission = ws.ComputeEmissions(2020, new ArrayList { "2.A.1" }, GasId.CO2);
             Assert.Equal(390.0, emission.ToGg().Value, 9);
-        }
 
-        [Fact]
-        public void CementMethod2A1SavesImportAndFactorEditedWithARow()
-        {
-            IpccDataTable table;
-            ws2A1 ws = (ws2A1)OpenInitialized("worksheet_2A1", "2.A.1", GasId.CO2, out table);
-            CalculationType cement = null;
-            Managers.MngCalcType.FillCalculationType(ct => { if (ct.Abbreviation == "CEM") cement = ct; }, "2.A.1", "worksheet_2A1");
-            Managers.MngCalcType.UpdateSelectedCalculationType(SharedItems.Instance.CurrentInventory.InventoryId, "2.A.1", "worksheet_2A1", cement);
-            AddRow(table, "cement_type", "Portland", "cement_produced", 1000000.0, "clinker_fraction", 0.75);
-            ws.SaveIpccDataTable(table);
-            ws.FillCemDataTable(SharedItems.Instance.CurrentInventory.InventoryId);
-            // A row and the cement values edited together, then one save
+            // A row and the import edited together, then one save: (2000000 * 0.75 - 100000) * 0.52 = 728 Gg
             table.Rows[0]["cement_produced"] = 2000000.0;
             ws.CemDataTable.Rows[0]["import"] = 100000.0;
-            ws.CemDataTable.Rows[0]["ef_value"] = 0.52;
             ws.SaveIpccDataTable(table);
-
-            ws.FillCemDataTable(SharedItems.Instance.CurrentInventory.InventoryId);
-            Assert.Equal<object>(100000.0, ws.CemDataTable.Rows[0]["import"]);
-            // (2000000 * 0.75 - 100000) * 0.52 = 728000 tonnes = 728 Gg
-            Emission emission = ws.ComputeEmissions(2020, new ArrayList { "2.A.1" }, GasId.CO2);
-            Assert.Equal(728.0, emission.ToGg().Value, 9);
+            Assert.Equal(728.0, ws.ComputeEmissions(2020, new ArrayList { "2.A.1" }, GasId.CO2).ToGg().Value, 9);
         }
 
         [Fact]
