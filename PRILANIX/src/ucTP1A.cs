@@ -665,6 +665,9 @@ namespace PRILANIX {
 
             // IE and NO clear every input and the per-gas NE keys. "C" keeps the entered values.
             if (fnk.SelectedNotationKey.NotationKeyAbbreviation != "C") {
+                // This first discards the pending edit of the active cell, so the editor does not
+                // write back the value cleared below.
+                grid1A.ActiveCell.CancelUpdate();
                 grid1A.ActiveRow.Cells["a_consumption"].Value = DBNull.Value;
 
                 // In this category the unit is not editable, so its value is kept.
@@ -679,9 +682,6 @@ namespace PRILANIX {
                 grid1A.ActiveRow.Cells["nk_co2"].Value = "";
                 grid1A.ActiveRow.Cells["nk_ch4"].Value = "";
                 grid1A.ActiveRow.Cells["nk_n2o"].Value = "";
-                // This discards the pending edit of the active cell, so the editor does not write
-                // back the value just cleared.
-                grid1A.ActiveCell.CancelUpdate();
             }
         }
 

@@ -254,10 +254,11 @@ namespace PRILANIX
                     || notationKeyForm.SelectedNotationKey.NotationKeyAbbreviation == "NO"
                     || notationKeyForm.SelectedNotationKey.NotationKeyAbbreviation == "NE")
                 {
-                    // Activity is cleared while notation_key still holds the previous key. The new
-                    // key is written only afterwards, in the row's last step.
-                    row.Cells["a_methane_combusted"].Value = System.DBNull.Value;
+                    // A pending edit of the activity is dropped first, so that it cannot bring the
+                    // cleared value back. Activity is cleared while notation_key still holds the
+                    // previous key. The new key is written only afterwards, in the row's last step.
                     row.Cells["a_methane_combusted"].CancelUpdate();
+                    row.Cells["a_methane_combusted"].Value = System.DBNull.Value;
                     row.Cells["d_emissions"].Value = System.DBNull.Value;
                     row.Cells["notation_key"].Value = notationKeyForm.SelectedNotationKey.NotationKeyAbbreviation;
                 }

@@ -471,6 +471,9 @@ namespace PRILANIX {
             dlg.ShowDialog(this);
             // A cancelled dialog leaves the row untouched.
             if (dlg.DialogResult != DialogResult.OK) { return; }
+            // Drops any text still pending in the cell editor first, so it cannot overwrite the
+            // values set below.
+            this.Grid.ActiveRow.Cells["a_transformed"].CancelUpdate();
             if (dlg.SelectedNotationKey == null) { // no NK chosen --> delete it
                 // Values cleared by an earlier IE or NO stay DBNull, so grid_InitializeRow flags
                 // them as missing again.
@@ -495,9 +498,7 @@ namespace PRILANIX {
                         // C keeps all existing values and emission keys.
                         this.Grid.ActiveRow.Cells["a_nk"].Value = "C";
                     }
-            // Drops any text still pending in the cell editor so it cannot overwrite the values
-            // just set, then commits the row.
-            this.Grid.ActiveRow.Cells["a_transformed"].CancelUpdate();
+            // Commits the row.
             this.Grid.ActiveRow.Update();
         }
 
@@ -509,6 +510,7 @@ namespace PRILANIX {
             dlg.NkList.Add("NE");
             dlg.ShowDialog(this);
             if (dlg.DialogResult != DialogResult.OK) { return; }
+            this.Grid.ActiveRow.Cells["em_ch4"].CancelUpdate();
             if (dlg.SelectedNotationKey == null) { // no NK chosen --> delete it
                 this.Grid.ActiveRow.Cells["nk_ch4"].Value = "";
             } else
@@ -518,7 +520,6 @@ namespace PRILANIX {
                     this.Grid.ActiveRow.Cells["em_ch4"].Value = DBNull.Value;
                     this.Grid.ActiveRow.Cells["nk_ch4"].Value = "NE";
                 }
-            this.Grid.ActiveRow.Cells["em_ch4"].CancelUpdate();
             this.Grid.ActiveRow.Update();
         }
 
@@ -530,6 +531,7 @@ namespace PRILANIX {
             dlg.NkList.Add("NE");
             dlg.ShowDialog(this);
             if (dlg.DialogResult != DialogResult.OK) { return; }
+            this.Grid.ActiveRow.Cells["em_co2"].CancelUpdate();
             if (dlg.SelectedNotationKey == null) { // no NK chosen --> delete it
                 this.Grid.ActiveRow.Cells["nk_co2"].Value = "";
             } else {
@@ -540,7 +542,6 @@ namespace PRILANIX {
                     this.Grid.ActiveRow.Cells["nk_co2"].Value = "NE";
                 }
             }
-            this.Grid.ActiveRow.Cells["em_co2"].CancelUpdate();
             this.Grid.ActiveRow.Update();
         }
 
@@ -552,6 +553,7 @@ namespace PRILANIX {
             dlg.NkList.Add("NE");
             dlg.ShowDialog(this);
             if (dlg.DialogResult != DialogResult.OK) { return; }
+            this.Grid.ActiveRow.Cells["em_n2o"].CancelUpdate();
             if (dlg.SelectedNotationKey == null) { // no NK chosen --> delete it
                 this.Grid.ActiveRow.Cells["nk_n2o"].Value = "";
             } else
@@ -561,7 +563,6 @@ namespace PRILANIX {
                     this.Grid.ActiveRow.Cells["em_n2o"].Value = DBNull.Value;
                     this.Grid.ActiveRow.Cells["nk_n2o"].Value = "NE";
                 }
-            this.Grid.ActiveRow.Cells["em_n2o"].CancelUpdate();
             this.Grid.ActiveRow.Update();
         }
 

@@ -636,12 +636,13 @@ namespace PRILANIX
 
          if (frm.SelectedNotationKey.NotationKeyAbbreviation == "IE" || frm.SelectedNotationKey.NotationKeyAbbreviation == "NO")
          {
-            // Production is cleared before a_nk is set. Once a_nk already holds IE or NO,
+            // The pending edit is dropped first, so that it cannot bring the cleared production
+            // back. Production is cleared before a_nk is set. Once a_nk already holds IE or NO,
             // grid2F3_BeforeCellUpdate would cancel a change to production.
-            grid2F3.ActiveRow.Cells["production"].Value = DBNull.Value;
             grid2F3.ActiveRow.Cells["production"].CancelUpdate();
-            grid2F3.ActiveRow.Cells["a_nk"].Value = frm.SelectedNotationKey.NotationKeyAbbreviation;
             grid2F3.ActiveCell.CancelUpdate();
+            grid2F3.ActiveRow.Cells["production"].Value = DBNull.Value;
+            grid2F3.ActiveRow.Cells["a_nk"].Value = frm.SelectedNotationKey.NotationKeyAbbreviation;
             return;
          }
 

@@ -160,6 +160,9 @@ namespace PRILANIX.Tests
         [InlineData("worksheet_2B6", "2.B.6", GasId.CO2, "grid_Activity_NK_Click", "produced")]
         [InlineData("worksheet_2G1", "2.G.1.b", GasId.SF6, "grid_Activity_NK_Click", "activity")]
         [InlineData("worksheet_1B2", "1.B.2.a.ii", GasId.CH4, "grid_Activity_NK_Click", "a_activity", "category", "Oil Production", "subcategory", "Conventional Oil")]
+        [InlineData("worksheet_2F3", "2.F.3", GasId.HFC23, "grid_Activity_NK_Click", "production", "year", (short)2020)]
+        [InlineData("worksheet_1A", "1.A.1.a.i", GasId.CO2, "grid_Activity_NK_Click", "a_consumption", "b_conversion_factor", 40.0)]
+        [InlineData("worksheet_1B1_2", "1.B.1.a.i.4", GasId.CH4, "grid_Activity_NK_Click", "a_methane_combusted")]
         public void TheActivityKeyIEClearsTheSavedActivityOfTheActiveRow(string worksheet, string ipccCode, short gasId, string handler, string column, params object[] others)
         {
             FormWorksheets form = OpenWorksheet("grid-nk-" + worksheet, ipccCode, gasId, worksheet, () =>
@@ -167,6 +170,8 @@ namespace PRILANIX.Tests
                 // 2.F.2 lists the years from the gas's introduction on.
                 if (worksheet == "worksheet_2F2")
                     new Gas2F2Data(SharedItems.Instance.Country, SharedItems.Instance.IpccCategory, SharedItems.Instance.Gas) { IntroYear = 2020 }.Save();
+                if (worksheet == "worksheet_2F3")
+                    new Gas2F3Data(SharedItems.Instance.Country, SharedItems.Instance.IpccCategory, SharedItems.Instance.Gas) { IntroYear = 2020 }.Save();
                 IWorksheet ws = WSManager.CreateWSByName(worksheet);
                 IpccDataTable table = TestDatabase.Reload(ws, worksheet);
                 // Loaded rows count as unchanged, as IpccDataTable.FillData leaves them. A worksheet
@@ -176,16 +181,31 @@ namespace PRILANIX.Tests
                 for (int i = 0; i < others.Length; i += 2)
                     row[(string)others[i]] = others[i + 1];
                 row[column] = 1000.0;
+                if (worksheet == "worksheet_1A")
+                    row["fuel"] = Managers.MngFuel.GetItem(1);
+                // In 1.B.1.a.i.4 the key goes to every row: the second row has an activity too.
+                if (worksheet == "worksheet_1B1_2")
+                    table.Rows[1][column] = 1000.0;
                 if (row.RowState == DataRowState.Detached)
                     table.Rows.Add(row);
                 ws.SaveIpccDataTable(table);
             });
-            // The notation-key window is answered with IE and OK.
+            // The notation-key window is answered with IE and OK, and its question, where it asks one, with Yes.
+            bool picked = false;
             Answer = box =>
             {
+                if (box.Controls.Find("lstNotationKeys", true).Length == 0)
+                {
+                    box.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == "Yes").PerformClick();
+                    return;
+                }
+                if (picked)
+                    return;
+                picked = true;
                 ListBox list = (ListBox)box.Controls.Find("lstNotationKeys", true)[0];
                 list.SelectedItem = list.Items.OfType<NotationKey>().First(nk => nk.NotationKeyAbbreviation == "IE");
-                ((Button)box.Controls.Find("btnOK", true)[0]).PerformClick();
+                // Clicked from the window's own loop, so that a question it asks is answered on the next turn.
+                box.BeginInvoke(new System.Action(((Button)box.Controls.Find("btnOK", true)[0]).PerformClick));
             };
             try
             {
@@ -196,14 +216,18 @@ namespace PRILANIX.Tests
                 UltraGrid grid = FindView<UltraGrid>(view);
                 ((DataGridView)grid.Controls[0]).Focus();
                 // The saved row's cell is made current, as a click on it does.
-                UltraGridRow row = grid.Rows.Cast<UltraGridRow>().First(r => !(r.Cells[column].Value is System.DBNull));
+                UltraGridRow row = grid.Rows.Cast<UltraGridRow>().First(r => !(r.Cells[column].Value is System.DBNull) && System.Convert.ToDouble(r.Cells[column].Value) == 1000.0);
                 grid.ActiveCell = row.Cells[column];
                 Assert.Equal(1000.0, System.Convert.ToDouble(grid.ActiveCell.Value), 9);
 
                 view.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { null, null });
 
-                Assert.Equal("IE", row.Cells[row.Cells.Exists("a_nk") ? "a_nk" : column + "_nk"].Value);
-                Assert.Equal(System.DBNull.Value, row.Cells[column].Value);
+                string key = row.Cells.Exists("a_nk") ? "a_nk" : row.Cells.Exists("notation_key") ? "notation_key" : column + "_nk";
+                foreach (UltraGridRow keyed in worksheet == "worksheet_1B1_2" ? grid.Rows.Cast<UltraGridRow>() : new[] { row })
+                {
+                    Assert.Equal("IE", keyed.Cells[key].Value);
+                    Assert.Equal(System.DBNull.Value, keyed.Cells[column].Value);
+                }
             }
             finally
             {
