@@ -141,29 +141,29 @@ namespace PRILANIX.Tests
         }
 
         [Theory]
-        [InlineData("worksheet_2B5b", "2.B.5", GasId.CO2, "grid_Activity_NK_Click", "activity")]
-        [InlineData("worksheet_2B8d", "2.B.8.d", GasId.CO2, "grid_Activity_NK_Click", "produced", "proc_type", "Air")]
-        [InlineData("worksheet_2B8e", "2.B.8.e", GasId.CO2, "grid_Activity_NK_Click", "produced", "proc_type", "Direct")]
-        [InlineData("worksheet_2B9", "2.B.9.a", GasId.HFC23, "grid_Activity_NK_Click", "produced")]
-        [InlineData("worksheet_2B9ab", "2.B.9.b", GasId.SF6, "grid_Activity_NK_Click", "produced", "gas_id", GasId.SF6, "prod_type", "SF6")]
-        [InlineData("worksheet_2F2", "2.F.2", GasId.HFC134a, "grid_Activity_NK_Click", "c_closed", "year", (short)2020)]
-        [InlineData("worksheet_2B5a", "2.B.5", GasId.CO2, "grid_Activity_NK_Click", "activity")]
-        [InlineData("worksheet_2B8a", "2.B.8.a", GasId.CO2, "grid_Activity_NK_Click", "meth_produced", "proc_type", "Conventional")]
-        [InlineData("worksheet_2B8b", "2.B.8.b", GasId.CO2, "grid_Activity_NK_Click", "eth_produced", "feedstock", "Naphtha")]
-        [InlineData("worksheet_2B8f", "2.B.8.f", GasId.CO2, "grid_Activity_NK_Click", "produced", "proc_type", "Furnace")]
-        [InlineData("worksheet_2C", "2.C.1", GasId.CO2, "grid_Activity_NK_Click", "produced", "activity_type", "BOF")]
-        [InlineData("worksheet_2D", "2.D.1", GasId.CO2, "grid_Activity_NK_Click", "activity")]
-        [InlineData("worksheet_2E", "2.E.1", GasId.CF4, "grid_Activity_NK_Click", "man_capacity", "gas_id", GasId.CF4)]
-        [InlineData("worksheet_2F456", "2.F.4", GasId.HFC134a, "grid_Activity_NK_Click", "quantity", "gas_id", GasId.HFC134a)]
-        [InlineData("worksheet_2A4", "2.A.4.a", GasId.CO2, "grid_Activity_NK_Click", "carbonate_consumed", "type_of_use", "Bricks")]
-        [InlineData("worksheet_2B4", "2.B.4", GasId.N2O, "grid_Activity_NK_Click", "ch_produced")]
-        [InlineData("worksheet_2B6", "2.B.6", GasId.CO2, "grid_Activity_NK_Click", "produced")]
-        [InlineData("worksheet_2G1", "2.G.1.b", GasId.SF6, "grid_Activity_NK_Click", "activity")]
-        [InlineData("worksheet_1B2", "1.B.2.a.ii", GasId.CH4, "grid_Activity_NK_Click", "a_activity", "category", "Oil Production", "subcategory", "Conventional Oil")]
-        [InlineData("worksheet_2F3", "2.F.3", GasId.HFC23, "grid_Activity_NK_Click", "production", "year", (short)2020)]
-        [InlineData("worksheet_1A", "1.A.1.a.i", GasId.CO2, "grid_Activity_NK_Click", "a_consumption", "b_conversion_factor", 40.0)]
-        [InlineData("worksheet_1B1_2", "1.B.1.a.i.4", GasId.CH4, "grid_Activity_NK_Click", "a_methane_combusted")]
-        public void TheActivityKeyIEClearsTheSavedActivityOfTheActiveRow(string worksheet, string ipccCode, short gasId, string handler, string column, params object[] others)
+        [InlineData("worksheet_2B5b", "2.B.5", GasId.CO2, "activity")]
+        [InlineData("worksheet_2B8d", "2.B.8.d", GasId.CO2, "produced", "proc_type", "Air")]
+        [InlineData("worksheet_2B8e", "2.B.8.e", GasId.CO2, "produced", "proc_type", "Direct")]
+        [InlineData("worksheet_2B9", "2.B.9.a", GasId.HFC23, "produced")]
+        [InlineData("worksheet_2B9ab", "2.B.9.b", GasId.SF6, "produced", "gas_id", GasId.SF6, "prod_type", "SF6")]
+        [InlineData("worksheet_2F2", "2.F.2", GasId.HFC134a, "c_closed", "year", (short)2020)]
+        [InlineData("worksheet_2B5a", "2.B.5", GasId.CO2, "activity")]
+        [InlineData("worksheet_2B8a", "2.B.8.a", GasId.CO2, "meth_produced", "proc_type", "Conventional")]
+        [InlineData("worksheet_2B8b", "2.B.8.b", GasId.CO2, "eth_produced", "feedstock", "Naphtha")]
+        [InlineData("worksheet_2B8f", "2.B.8.f", GasId.CO2, "produced", "proc_type", "Furnace")]
+        [InlineData("worksheet_2C", "2.C.1", GasId.CO2, "produced", "activity_type", "BOF")]
+        [InlineData("worksheet_2D", "2.D.1", GasId.CO2, "activity")]
+        [InlineData("worksheet_2E", "2.E.1", GasId.CF4, "man_capacity", "gas_id", GasId.CF4)]
+        [InlineData("worksheet_2F456", "2.F.4", GasId.HFC134a, "quantity", "gas_id", GasId.HFC134a)]
+        [InlineData("worksheet_2A4", "2.A.4.a", GasId.CO2, "carbonate_consumed", "type_of_use", "Bricks")]
+        [InlineData("worksheet_2B4", "2.B.4", GasId.N2O, "ch_produced")]
+        [InlineData("worksheet_2B6", "2.B.6", GasId.CO2, "produced")]
+        [InlineData("worksheet_2G1", "2.G.1.b", GasId.SF6, "activity")]
+        [InlineData("worksheet_1B2", "1.B.2.a.ii", GasId.CH4, "a_activity", "category", "Oil Production", "subcategory", "Conventional Oil")]
+        [InlineData("worksheet_2F3", "2.F.3", GasId.HFC23, "production", "year", (short)2020)]
+        [InlineData("worksheet_1A", "1.A.1.a.i", GasId.CO2, "a_consumption", "b_conversion_factor", 40.0)]
+        [InlineData("worksheet_1B1_2", "1.B.1.a.i.4", GasId.CH4, "a_methane_combusted")]
+        public void TheActivityKeyIEClearsTheSavedActivityOfTheActiveRow(string worksheet, string ipccCode, short gasId, string column, params object[] others)
         {
             FormWorksheets form = OpenWorksheet("grid-nk-" + worksheet, ipccCode, gasId, worksheet, () =>
             {
@@ -220,7 +220,7 @@ namespace PRILANIX.Tests
                 grid.ActiveCell = row.Cells[column];
                 Assert.Equal(1000.0, System.Convert.ToDouble(grid.ActiveCell.Value), 9);
 
-                view.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { null, null });
+                view.GetType().GetMethod("grid_Activity_NK_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { null, null });
 
                 string key = row.Cells.Exists("a_nk") ? "a_nk" : row.Cells.Exists("notation_key") ? "notation_key" : column + "_nk";
                 foreach (UltraGridRow keyed in worksheet == "worksheet_1B1_2" ? grid.Rows.Cast<UltraGridRow>() : new[] { row })
