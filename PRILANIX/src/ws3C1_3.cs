@@ -240,6 +240,7 @@ namespace PRILANIX
             query  = "UPDATE worksheet_3C1_3 SET ";
             query += "description = " + Utilities.FormatStringToQueryValue(row["description"], "NULL") + ", ";
             query += "amount = " + Utilities.FormatNumberToQueryValue(row["amount"]) + ", ";
+            query += "a_nk = " + Utilities.FormatStringToQueryValue(row["a_nk"], "") + ", ";
             query += "burning_type_id = " + row["burning_type_id"].ToString() + " ";
             query += "WHERE record_id = " + row["record_id"].ToString();
             cmd.CommandText = query;

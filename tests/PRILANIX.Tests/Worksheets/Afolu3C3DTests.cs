@@ -45,6 +45,13 @@ namespace PRILANIX.Tests.Worksheets
             ws.SaveIpccDataTable(table);
             Assert.Equal(3000.0, Utilities.AggregateActivityList(ws.GetActivityList(2020, "3.C.1.a")).Value, 9);
             Assert.Equal(500.0, Utilities.AggregateActivityList(ws.GetActivityList(2020, "3.C.1.b")).Value, 9);
+
+            // A notation key put on the stored row's activity is kept
+            table = TestDatabase.Reload(ws, "worksheet_3C1_3");
+            table.AcceptChanges();
+            table.Rows[0]["a_nk"] = "NO";
+            ws.SaveIpccDataTable(table);
+            Assert.Equal("NO", TestDatabase.Reload(ws, "worksheet_3C1_3").Rows[0]["a_nk"]);
         }
 
         [Fact]
