@@ -82,7 +82,7 @@ namespace PRILANIX
             // through this subquery.
             RowIdentifier.Parameters.Add(new RowIdentifierParameter<string, int>(dataColumn.Table.TableName, "cltInit", SubcategoriesForReportingYear, "clt_id_init")
             {
-                Expression = "(SELECT clt.custom_name FROM custom_cropland_type clt WHERE clt.ID = " + ipccDataTable.TableName + ".clt_id_init)"
+                Expression = "(SELECT clt.custom_name FROM " + LandTypeCommonData.GetTableNameByLandTypeId(ShrItems.IpccCategory.LandTypeIdInitial) + " clt WHERE clt.ID = " + ipccDataTable.TableName + ".clt_id_init)"
             });
 
             // land_type_id_final

@@ -86,7 +86,7 @@ namespace PRILANIX
             RowIdentifier.Parameters.Add(new RowIdentifierParameter<string, int>(column.Table.TableName, "cltInit",
                 SubcategoriesForReportingYear, "clt_id_init")
             {
-                Expression = "(SELECT clt.custom_name FROM custom_cropland_type clt WHERE clt.ID = " + ipccDataTable.TableName + ".clt_id_init)"
+                Expression = "(SELECT clt.custom_name FROM " + LandTypeCommonData.GetTableNameByLandTypeId(ShrItems.IpccCategory.LandTypeIdInitial) + " clt WHERE clt.ID = " + ipccDataTable.TableName + ".clt_id_init)"
             });
 
             #endregion

@@ -81,7 +81,7 @@ namespace PRILANIX {
             RowIdentifier.Parameters.Add(new RowIdentifierParameter<string, int>(column.Table.TableName, "cltInit",
                                          SubcategoriesForReportingYear, "clt_id_init") {
                 Expression = String.Format(
-                    "(SELECT clt.custom_name FROM custom_grassland_type clt WHERE clt.ID = {0}.clt_id_init)",
+                    "(SELECT clt.custom_name FROM " + LandTypeCommonData.GetTableNameByLandTypeId(ShrItems.IpccCategory.LandTypeIdInitial) + " clt WHERE clt.ID = {0}.clt_id_init)",
                     ipccDataTable.TableName)
             });
             column = new System.Data.DataColumn("LandTypeFinal", Type.GetType("PRILANIX.LandType"));

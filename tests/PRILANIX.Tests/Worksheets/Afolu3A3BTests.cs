@@ -2,6 +2,7 @@ using System.Collections;
 using System.Data;
 using System.Linq;
 using Infragistics.Win.UltraWinGrid;
+using MimeVex.Common.Events;
 using Xunit;
 
 namespace PRILANIX.Tests.Worksheets
@@ -403,6 +404,12 @@ namespace PRILANIX.Tests.Worksheets
             table.Rows[0]["time_period"] = (short)0;
             table.Rows[1]["time_period"] = (short)20;
             ws.SaveIpccDataTable(table);
+
+            // The time-series entry names a row by its initial type, a grassland type here
+            ucTimeSeriesDataEntry uc = new ucTimeSeriesDataEntry(null, "worksheet_3B2_2", new EventDistributor(), Program.Translator);
+            uc.Data.SelectedParameter = uc.Data.Parameters[0];
+            uc.Data.FillTimeseriesData();
+            Assert.Contains("Pasture", uc.Data.DataTable.Rows.Cast<DataRow>().Select(r => ((ITimeseriesCell)r["cltInit"]).Value));
 
             // A row with a time period of 0 counts nothing; 200 ha * (50 * 1 - 50 * 0.69) t C/ha / 20 yr
             // = 155 t C gained, 155 * 44 / 12 = 568.333 t CO2 removed = -0.568333 Gg
