@@ -1782,7 +1782,7 @@ namespace PRILANIX
         /// <summary>
         /// Rebuilds only when the region changes, since previousRegionId holds the last one. A
         /// region with an empty code maps to -1, which is also the starting value, so visiting it
-        /// first triggers no rebuild.
+        /// first triggers no rebuild. A change of region also makes the next SetDdmMms rebuild.
         /// </summary>
         private void SetDdmAnimals(UltraGridRow rowRegion)
         {
@@ -1794,6 +1794,7 @@ namespace PRILANIX
             if (tmpRegionId != previousRegionId)
             {
                 previousRegionId = tmpRegionId;
+                previousAnimalId = -1;
                 // Availability starts again from the full list, and then every livestock id
                 // already present in this region's animal rows is removed.
                 ddmAnimals.RefreshAvailable();

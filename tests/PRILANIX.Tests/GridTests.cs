@@ -576,6 +576,45 @@ namespace PRILANIX.Tests
         }
 
         [Fact]
+        public void TheManureSystemListOfAnAnimalIsNotNarrowedByTheSameAnimalOfAnotherRegion()
+        {
+            int mms = 0;
+            FormWorksheets form = OpenWorksheet("grid-mms-per-region", "3.A.1.a.i", GasId.CH4, "worksheet_3A_calculations", () =>
+            {
+                // Cows under North and under South, Dry lot used by North's Cows only.
+                string country = SharedItems.Instance.Country.Code;
+                int inventory = SharedItems.Instance.CurrentInventory.InventoryId;
+                mms = TestDatabase.Insert("INSERT INTO custom_mms (country_code, system, default_id, selected) VALUES (?, 'Dry lot', 4, 1)", country);
+                int type = TestDatabase.Insert("INSERT INTO livestock_type (country_code, livestock_category_id, livestock_type) VALUES (?, 1, 'Cows')", country);
+                int livestock = TestDatabase.Insert("INSERT INTO livestock (livestock_type_id, inventory_id, country_code, livestock_category_id, amount, mass, excretion_rate) VALUES (?, ?, ?, 1, 100, 600, 0.5)",
+                    type, inventory, country);
+                foreach (string name in new[] { "North", "South" })
+                {
+                    int region = TestDatabase.Insert("INSERT INTO custom_regions (custom_region, country_code, temperature) VALUES (?, ?, 18)", name, country);
+                    int row = TestDatabase.Insert("INSERT INTO worksheet_3A_regions (inventory_id, country_code, ipcc_code, custom_region_id) VALUES (?, ?, '3.A.1.a.i', ?)", inventory, country, region);
+                    int animal = TestDatabase.Insert("INSERT INTO worksheet_3A_animals (ws3A_region_id, livestock_id, livestock_amount) VALUES (?, ?, 50)", row, livestock);
+                    if (name == "North")
+                        TestDatabase.Insert("INSERT INTO worksheet_3A_mms (animal_id, custom_mms_id, fract_manure) VALUES (?, ?, 1)", animal, mms);
+                }
+            });
+            try
+            {
+                ucTP3ACalculations view = FindView<ucTP3ACalculations>(form);
+                UltraGrid grid = view.Grid;
+                // North's Cows, then South's Cows: South's Cows has no system yet, so Dry lot is offered.
+                grid.Rows[0].ChildBands[0].Rows[0].Activate();
+                grid.Rows[1].ChildBands[0].Rows[0].Activate();
+
+                var systems = (UltraDropDown)typeof(ucTP3ACalculations).GetField("uddCustomMMS", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
+                Assert.False(systems.Rows.Cast<UltraGridRow>().Single(r => (int)r.Cells["custom_mms_id"].Value == mms).Hidden);
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
         public void AClickOnAManureSystemsTickSetsAndClearsItAndSaveStoresIt()
         {
             StartSession(TestDatabase.CreateNew("grid-mms-tick"));
