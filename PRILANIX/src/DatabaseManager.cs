@@ -58,6 +58,12 @@ namespace PRILANIX
 
         public ICommandFactory CommandFactory { get; private set; }
 
+        /// <summary>
+        /// The transaction pending on the connection, null when none; every command that
+        /// CommandFactory makes joins it.
+        /// </summary>
+        public DbTransaction Transaction { get; set; }
+
         public bool IsOpen
         {
             get { return Connection.State == ConnectionState.Open; }

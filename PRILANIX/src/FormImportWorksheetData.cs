@@ -362,6 +362,8 @@ namespace PRILANIX
             // replaces the previous statement, which has already executed.
             OleDbCommand cmd = new OleDbCommand("", DatabaseManager.Instance.Connection);
             IList<string> lstIpccCode = new List<string>();
+            // The tier each category had before the import changed it, put back on a rollback.
+            IList<KeyValuePair<IpccCategory, Tier>> oldTiers = new List<KeyValuePair<IpccCategory, Tier>>();
 
             Cursor.Current = Cursors.WaitCursor;
             FormProgress pForm = new FormProgress();
@@ -375,9 +377,13 @@ namespace PRILANIX
 
             // ClearDatabaseTables uses ipccList, so every ticked category's worksheets are emptied
             // before anything is written. This happens even when the file holds no record data for
-            // that category.
+            // that category. The clearing and all the writes run in one transaction, so a failure
+            // anywhere in the import leaves the stored data as it was.
             try
             {
+                DatabaseManager.Instance.Transaction = DatabaseManager.Instance.Connection.BeginTransaction();
+                // Set through DbCommand, as OleDbCommand.Transaction takes an OleDbTransaction.
+                ((System.Data.Common.DbCommand)cmd).Transaction = DatabaseManager.Instance.Transaction;
                 //delete current data and ipcc worksheet setting first
                 ClearDatabaseTables();
 
@@ -403,11 +409,12 @@ namespace PRILANIX
                         {
                             reader.ReadToFollowing("tierId");
                             // A tierId that is not a valid Int16 throws here and ends the import.
-                            // By this point the category tables are already cleared.
+                            // The rollback in the catch then restores the cleared category tables.
                             short tierId = short.Parse(reader.ReadString());
                             IpccCategory ipcc = Managers.MngIpccCategory.GetItem(ipccCode);
                             if (ipcc.CurrentTier.Id != tierId)
                             {
+                                oldTiers.Add(new KeyValuePair<IpccCategory, Tier>(ipcc, ipcc.CurrentTier));
                                 ipcc.ChangeTier(Managers.MngTier.GetItem(tierId));
                             }
                         }
@@ -842,6 +849,8 @@ namespace PRILANIX
                     pForm.ProgressBar.IncrementValue(1); //increment progress bar value
                 }
                 nodeReader.Close();
+                DatabaseManager.Instance.Transaction.Commit();
+                DatabaseManager.Instance.Transaction = null;
                 
                 //Saving data is done here
                 pForm.Close();
@@ -855,6 +864,18 @@ namespace PRILANIX
             }
             catch (Exception ex)
             {
+                // Undoes the clearing and every write of the import; the tiers the rollback puts
+                // back in the database are put back in memory too, the latest change undone first.
+                // There is no transaction left once it has been committed.
+                if (DatabaseManager.Instance.Transaction != null)
+                {
+                    DatabaseManager.Instance.Transaction.Rollback();
+                    DatabaseManager.Instance.Transaction = null;
+                    for (int i = oldTiers.Count - 1; i >= 0; i--)
+                    {
+                        oldTiers[i].Key.CurrentTier = oldTiers[i].Value;
+                    }
+                }
                 // The progress form is closed on failure too, so it never stays open after the
                 // message.
                 pForm.Close();

@@ -889,6 +889,8 @@ namespace PRILANIX
 
 
                 OleDbCommand sComm = new OleDbCommand("", DatabaseManager.Instance.Connection);
+                // Joins the transaction of a worksheet-data import, as OleDb requires.
+                ((System.Data.Common.DbCommand)sComm).Transaction = DatabaseManager.Instance.Transaction;
                 // The new tier is saved in the database before the in-memory tier changes. If the
                 // update throws, CurrentTier keeps the old value and the error is shown to the
                 // user.

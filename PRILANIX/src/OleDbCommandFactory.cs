@@ -12,8 +12,10 @@ namespace PRILANIX
         public DbCommand  getDbCommand()
         {
             // Each command uses the shared connection, which must already be open or
-            // CommandExecutor does nothing.
-            return new OleDbCommand("", DatabaseManager.Instance.Connection);
+            // CommandExecutor does nothing, and joins the transaction pending on it, if any.
+            DbCommand cmd = new OleDbCommand("", DatabaseManager.Instance.Connection);
+            cmd.Transaction = DatabaseManager.Instance.Transaction;
+            return cmd;
         }
 
         #endregion

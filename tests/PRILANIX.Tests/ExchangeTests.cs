@@ -201,6 +201,21 @@ namespace PRILANIX.Tests
             ImportWorksheetData(user, file);
 
             Assert.Equal(grids, gases.Select(Grid4C2).ToArray());
+
+            // A file that moves 2.A.2 to tier 2, then fails on a 4.C.2 precursor with a decimal
+            // comma, after the ticked 4.C.2 was cleared: the stored rows and the tier stay.
+            Tier lime = Managers.MngIpccCategory.GetItem("2.A.2").CurrentTier;
+            XmlDocument doc = NewDocument("PRILANIXExport", "PRILANIXExport.xsd");
+            Append(doc, "inventoryYear", "2020");
+            Append(doc, "countryCode", SharedItems.Instance.Country.Code);
+            Append(doc, "tiers", null).InnerXml = "<tier><ipccCode>2.A.2</ipccCode><tierId>2</tierId></tier>";
+            Append(doc, "record", null).InnerXml = "<precursor><ipccCode>4.C.2</ipccCode><emissionsNOX>1,5</emissionsNOX>"
+                + "<emissionsCO>1</emissionsCO><emissionsNMVOC>1</emissionsNMVOC><emissionsSO2>1</emissionsSO2></precursor>";
+            Append(doc, "skipIpccCodeList", null);
+            ImportWorksheetData(user, Save(doc, "open-burning-failing"));
+
+            Assert.Equal(grids, gases.Select(Grid4C2).ToArray());
+            Assert.Same(lime, Managers.MngIpccCategory.GetItem("2.A.2").CurrentTier);
         }
 
         [Fact]
