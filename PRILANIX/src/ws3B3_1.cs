@@ -81,8 +81,8 @@ namespace PRILANIX {
             RowIdentifier.Parameters.Add(new RowIdentifierParameter<string, int>(column.Table.TableName, "cltInit",
                                          SubcategoriesForReportingYear, "clt_id_init") {
                 Expression = String.Format(
-                    "(SELECT clt.custom_name FROM " + LandTypeCommonData.GetTableNameByLandTypeId(ShrItems.IpccCategory.LandTypeIdInitial) + " clt WHERE clt.ID = {0}.clt_id_init)",
-                    ipccDataTable.TableName)
+                    "(SELECT clt.custom_name FROM {0} clt WHERE clt.ID = {1}.clt_id_init)",
+                    LandTypeCommonData.GetTableNameByLandTypeId(ShrItems.IpccCategory.LandTypeIdInitial), ipccDataTable.TableName)
             });
             column = new System.Data.DataColumn("LandTypeFinal", Type.GetType("PRILANIX.LandType"));
             column.ReadOnly = true;
